@@ -1,0 +1,29 @@
+using System;
+
+using CommonData.TypeEnums;
+
+using Combat.Network.Requests;
+
+using Common.NetworkCodes;
+
+namespace Combat.Network.Requests.AllianceRole
+{
+    public class PromoteToConstructorRequest : GameNetworkRequest 
+    {
+		/// <summary>
+		/// The player to promote is sent under key 142; only the sub code tells this apart from the
+		/// other role requests.
+		/// </summary>
+		public PromoteToConstructorRequest(Guid targetPlayerId, Action<short> callBack, Action<ErrorCode, byte> reverseCallBack)
+            : base(callBack, reverseCallBack)
+	    {
+		    Parameters.Add(142, targetPlayerId);
+	    }
+
+	    public override MessageSubCode MessageSubCode { 
+		    get { 
+			    return MessageSubCode.PromoteToConstructor;
+		    }                                
+	    }
+    }
+}

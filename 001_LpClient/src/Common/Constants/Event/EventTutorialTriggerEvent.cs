@@ -1,0 +1,7 @@
+namespace Common.Constants.Event
+{
+    public enum EventTutorialTriggerEvent
+    {
+        SecondAttackStart = 0
+    }
+}

@@ -1,0 +1,9 @@
+using Common.Enum;
+
+namespace Common.Localization.LanguageCode {
+	/// <summary>
+	/// Uses the base code table unchanged.
+	/// </summary>
+	public class AndroidNativeLanguageConverter : AbstractLanguageCodeConverter
+	{}
+}

@@ -1,0 +1,10 @@
+using Common.Enum;
+
+namespace Common.Localization.LanguageCode
+{
+	/// <summary>
+	/// Uses the base code table unchanged.
+	/// </summary>
+	public class OneSkyAppLanguageConverter : AbstractLanguageCodeConverter
+	{}
+}

@@ -1,0 +1,8 @@
+namespace Common
+{
+    public enum ProfanityOption
+    {
+        MatchAll = 0,
+        MatchWholeWords = 1
+    }
+}

@@ -1,0 +1,12 @@
+namespace LpClient.AllianceStation
+{
+    /// <summary>
+    /// Describes the viewer's relation to an alliance: own, another, or none.
+    /// </summary>
+    public enum AllianceState
+    {
+        Internal,
+        External,
+        NonAlliance
+    }
+}

@@ -1,0 +1,4 @@
+namespace LpClient.BuildingSystem.Building.BuildingComponents
+{
+    public class SpriteChangeDirectionEffect { }
+}

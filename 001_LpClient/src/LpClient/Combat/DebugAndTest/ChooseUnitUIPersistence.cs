@@ -1,0 +1,9 @@
+namespace LpClient.Combat.DebugAndTest
+{
+    public class ChooseUnitUIPersistence
+    {
+        public ChooseUnitUIPersistence()
+        {
+        }
+    }
+}

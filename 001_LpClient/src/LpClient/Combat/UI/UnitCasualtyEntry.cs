@@ -1,0 +1,30 @@
+using LpClient.Combat.Data;
+using LpClient.GUI.Generic.CollectionEntries;
+using LpClient.UIRevamped;
+using UnityEngine;
+
+namespace LpClient.Combat.UI
+{
+    public class UnitCasualtyEntry : MonoBehaviour, ICollectionEntry
+    {
+        public UILabel AmountLabel;
+        public UnitIcon Icon;
+
+        /// <summary>
+        /// Inputs that are not UnitCasualtyData are ignored and the entry keeps its previous
+        /// content.
+        /// </summary>
+        public void DisplayData(object o)
+        {
+            var data = o as UnitCasualtyData;
+
+            if (data != null)
+            {
+                UnitCasualtyData unitData = data;
+
+                AmountLabel.text = unitData.Amount.ToString();
+                Icon.SetIcon(unitData.UnitType);
+            }
+        }
+    }
+}

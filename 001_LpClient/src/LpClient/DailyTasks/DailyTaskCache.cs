@@ -1,0 +1,15 @@
+using CommonData.TypeEnums;
+using LPCSGameCommon.Talents;
+
+namespace LpClient.DailyTasks
+{
+    /// <summary>
+    /// Holds no data; GetDailyTasks does nothing.
+    /// </summary>
+    public class DailyTaskCache
+    {
+        public void GetDailyTasks()
+        {
+        }
+    }
+}

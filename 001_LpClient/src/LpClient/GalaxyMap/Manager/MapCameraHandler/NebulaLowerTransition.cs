@@ -1,0 +1,22 @@
+using LpClient.GalaxyMap.Manager;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
+using UnityEngine;
+using System.Collections;
+
+namespace LpClient.GalaxyMap.Manager.MapCameraHandler
+{
+    public class NebulaLowerTransition : NebulaTransition
+    {
+        protected override IEnumerator PerformSpecialTransitionRoutine()
+        {
+            //Switch the active camera touch handler before the transition to prevent freezing
+            if (MapTouchHandler.Instance != null)
+            {
+                MapTouchHandler.Instance.ToggleOverviewCameraHandler(false);
+            }
+
+            Instantiate(NebulaEffect);
+            yield break;
+        }
+    }
+}

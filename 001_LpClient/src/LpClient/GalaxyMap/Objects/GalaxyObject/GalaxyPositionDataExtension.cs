@@ -1,0 +1,67 @@
+using CommonData;
+using CommonData.EntityCommons;
+using CommonData.Metrics;
+using CommonData.TypeEnums;
+using Common.Enum;
+using FleetSystem.Common;
+using LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectCanvas;
+using LpClient.Planet;
+using LpClient.GalaxyMap.Objects.GalaxyObject.Module;
+using LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler;
+using LpClient.GalaxyMap.Objects.GalaxyObject.Module.CustomCreationModule;
+using LpClient.GalaxyMap.Objects.GalaxyObject.Module.EventSlot;
+using LpClient.GalaxyMap.Objects.GalaxyObject.Module.HealthHandling;
+using LpClient.GalaxyMap.Objects.GalaxyObject.Module.Interaction;
+using LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem;
+using LpClient.GalaxyMap.SearchSystem;
+using LpClient.GalaxyMap.UI;
+using LpClient.GameEvents;
+using LpClient.Localization;
+using LpClient.Localization.Localization.LanguageManager.Enum;
+using LpClient.Localization.Localization.Scripts.Localization_System.LanguageManager;
+using LpClient.Localization.Localization.Scripts.Localization_System.LocalizationManagers;
+using LpClient.Settings;
+using LpClient.UIRevamped.Relic;
+using LpCommonWrapper;
+using UnityEngine;
+using Assets.UnityPackages.Common.Logic;
+using Common.Logic;
+using LpClient.Event;
+
+namespace LpClient.GalaxyMap.Objects.GalaxyObject
+{
+    public static class GalaxyPositionDataExtension
+    {
+        /// <summary>
+        /// Copies cluster, area and slot into a new instance; null in gives null out.
+        /// </summary>
+        public static GalaxyPositionData MakeDeepCopy(this GalaxyPositionData t)
+        {
+            if (t == null)
+            {
+                return null;
+            }
+
+            return new GalaxyPositionData
+            {
+                ClusterId = t.ClusterId,
+                AreaId = t.AreaId,
+                Slot = t.Slot
+            };
+
+        }
+
+        public static bool IsSameCoordinate(this GalaxyPositionData data1, GalaxyPositionData data2)
+        {
+            // Null on either side is never a match, even if both are null.
+            if (data1 == null || data2 == null)
+            {
+                return false;
+            }
+
+            return data1.ClusterId == data2.ClusterId
+                && data1.AreaId == data2.AreaId
+                && data1.Slot == data2.Slot;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace LpClient.GameEvents.InheritedGameEvents.AllianceStationEvents
+{
+    /// <summary>
+    /// Adds nothing; its type alone selects the listener.
+    /// </summary>
+    public class StationBuildingHealEvent : StationBuildingEvent
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using CommonData.EntityCommons;
+
+namespace LpClient.GameEvents.InheritedGameEvents.AllianceStationEvents
+{
+    /// <summary>
+    /// Adds nothing to StationEvent; its type alone selects the listener.
+    /// </summary>
+    public class StationDeactivateEvent : StationEvent
+    {
+        public StationDeactivateEvent(AllianceStationCommon stationCommon) : base(stationCommon)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using CommonData.EntityCommons;
+
+namespace LpClient.GameEvents.InheritedGameEvents.LeaderboardEvents
+{
+    /// <summary>
+    /// The callback receives an array of LeaderboardEntryCommon, not a LeaderboardDataCommon.
+    /// </summary>
+    public class GetFriendLeaderboardEvent : GameEvent
+    {
+        public System.Action<bool, LeaderboardEntryCommon[]> CallBack;
+    }
+}

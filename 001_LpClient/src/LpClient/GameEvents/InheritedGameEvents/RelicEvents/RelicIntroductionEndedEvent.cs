@@ -1,0 +1,4 @@
+namespace LpClient.GameEvents.InheritedGameEvents.RelicEvents
+{
+    public class RelicIntroductionEndedEvent : GameEvent { }
+}

@@ -1,0 +1,9 @@
+using Common.Localization.KeyValue;
+using UnityEngine;
+
+namespace LpClient.Localization.StringProcessor
+{
+	public class RemoteFetcher
+	{
+	}
+}

@@ -1,0 +1,16 @@
+using Common.NetworkCodes;
+using Common.NetworkCodes.RequestErrorCodes;
+
+namespace LpClient.Network.ErrorHandlers.Relic
+{
+    /// <summary>
+    /// A rejected relic activation shows a popup and reloads the View state.
+    /// </summary>
+    public class ActivateRelicErrorHandler : ReloadViewErrorHandler
+    {
+        public override MessageSubCode MessageSubCode
+        {
+            get { return MessageSubCode.ActivateRelic; }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Common.NetworkCodes;
+using Common.NetworkCodes.RequestErrorCodes;
+
+namespace LpClient.Network.ErrorHandlers.Station
+{
+    /// <summary>
+    /// A rejected upgrade contribution is handled by the generic own alliance denied handler.
+    /// </summary>
+    public class ContributeStationUpgradeErrorHandler : GenericOwnAllianceOperationDeniedHandler
+    {
+        public override MessageSubCode MessageSubCode
+        {
+            get { return MessageSubCode.ContributeToStationUpgrade; }
+        }
+    }
+}

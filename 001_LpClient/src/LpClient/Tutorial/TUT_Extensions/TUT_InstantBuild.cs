@@ -1,0 +1,6 @@
+namespace LpClient.Tutorial.TUT_Extensions
+{
+    public class TUT_InstantBuild : TUT_TapNonNGUIElement
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace LpClient.UIRevamped.ColorShop
+{
+    public class ColorShopDisplayer : MonoBehaviour
+    {
+        private void OnEnable()
+        {
+        }
+    }
+}

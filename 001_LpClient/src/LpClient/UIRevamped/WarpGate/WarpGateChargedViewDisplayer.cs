@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace LpClient.UIRevamped.WarpGate
+{
+	public class WarpGateChargedViewDisplayer : MonoBehaviour
+	{
+		private void OnEnable()
+		{
+		}
+	}
+}

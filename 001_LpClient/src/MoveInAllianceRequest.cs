@@ -1,0 +1,22 @@
+using System;
+
+using Combat.Network.Requests;
+
+using Common.NetworkCodes;
+
+public class MoveInAllianceRequest : GameNetworkRequest
+{
+	public MoveInAllianceRequest(Guid galaxyObjectId, short galaxySlotNumber, Action<short> callBack)
+		: base(callBack)
+	{
+		// Key 134 holds the galaxy object id and key 40 the slot number as a short.
+		Parameters.Add(134, galaxyObjectId);
+		Parameters.Add(40, galaxySlotNumber);
+	}
+	
+	public override MessageSubCode MessageSubCode { 
+		get { 
+			return MessageSubCode.MoveInAlliance;
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using ObveRex.ClientLogic;
+
+namespace ObveRex.AzureStorage.Login
+{
+    public class AzureAssetsPublicLogin : AzureStorageLogin
+    {
+        public AzureAssetsPublicLogin()
+            : base()
+        {
+        }
+
+        public override string Account
+        {
+            get { return EnvironmentLogic.IsTestEnviroment ? "storagetest01" : "storagecontent01"; }
+        }
+        public override string Container
+        {
+            get { return "assets-android"; }
+        }
+
+        public override bool IsContainerPublic
+        {
+            get { return true; }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using ObveRex.ClientLogic;
+
+namespace ObveRex.AzureStorage.Login
+{
+    public class AzureCdnPublicLogin : AzureAssetsPublicLogin
+    {
+        public AzureCdnPublicLogin()
+            : base()
+        {
+        }
+
+        public override string BlobEndPoint
+        {
+            get
+            {
+                return EnvironmentLogic.IsTestEnviroment ?
+                    base.BlobEndPoint :
+                    "http://cdn.example/";
+            }
+        }
+    }
+}

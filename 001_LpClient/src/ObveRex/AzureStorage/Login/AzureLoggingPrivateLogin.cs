@@ -1,0 +1,42 @@
+namespace ObveRex.AzureStorage.Login
+{
+    public class AzureLoggingPrivateLogin : AzureStorageLogin
+    {
+        public AzureLoggingPrivateLogin()
+            : base()
+        {
+        }
+
+        public override string Account
+        {
+            get { return "storagetest01"; }
+        }
+
+        public override string Container
+        {
+            get { return "client-logs"; }
+        }
+
+        public override string SharedKeyAuthorizationScheme
+        {
+            get { return "SharedKey"; }
+        }
+
+        public override string KeyString //Key1
+        {
+            get
+            {
+                return "YOUR_STORAGE_ACCOUNT_KEY";
+            }
+        }
+
+        public override string KeySecondString //Key2
+        {
+            get
+            {
+                return
+                    "YOUR_STORAGE_ACCOUNT_KEY";
+            }
+        }
+    }
+}

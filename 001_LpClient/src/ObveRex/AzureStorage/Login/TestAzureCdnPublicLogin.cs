@@ -1,0 +1,9 @@
+namespace ObveRex.AzureStorage.Login
+{
+    public class TestAzureCdnPublicLogin : TestAzureAssetsPublicLogin
+    {
+        public TestAzureCdnPublicLogin() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace CommonData.EntityCommons
+{
+    /// <summary>
+    /// Implicit values 0 and 1. Append new values only.
+    /// </summary>
+    public enum PlayerActivityType
+    {
+        PlayerAllianceInvite,
+        Attack
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using ProtoBuf;
+namespace CommonData.EntityCommons
+{
+    /// <summary>
+    /// Empty contract; it serializes to no bytes.
+    /// </summary>
+    [ProtoContract]
+    [Serializable]
+    public class RaidParticipantCommon
+    {
+    }
+}

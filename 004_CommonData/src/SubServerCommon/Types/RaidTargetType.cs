@@ -1,0 +1,9 @@
+namespace SubServerCommon.Types {
+    /// <summary>
+    /// Explicit values, stable for storage.
+    /// </summary>
+    public enum RaidTargetType {
+        Station = 0,
+        Relic = 1,
+    }
+}

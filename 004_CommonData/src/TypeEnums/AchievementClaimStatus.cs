@@ -1,0 +1,13 @@
+namespace CommonData.TypeEnums
+{
+    /// <summary>
+    /// Values are explicit and may be stored as ints. Do not renumber them.
+    /// </summary>
+    public enum AchievementClaimStatus
+    {
+        NoneClaimed = 0,
+        Tier1Claimed = 1,
+        Tier2Claimed = 2,
+        Tier3Claimed = 3,
+    }
+}

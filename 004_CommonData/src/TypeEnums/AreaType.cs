@@ -1,0 +1,14 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Byte-backed area kind; existing values must keep their numbers.
+    /// </summary>
+    public enum AreaType : byte
+    {
+        Normal = 0x0,
+        Alliance = 0x1,
+        Event = 0x2,
+        Empty = 0x3,
+        Relay = 0x4
+    }
+
+}

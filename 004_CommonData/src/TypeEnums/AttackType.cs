@@ -1,0 +1,11 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Implicit values from zero, so reordering members changes stored meaning.
+    /// </summary>
+    public enum AttackType {
+        Player,
+        Bots,
+        Alliance,
+        Event,
+    }
+}

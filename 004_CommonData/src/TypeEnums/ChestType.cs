@@ -1,0 +1,19 @@
+namespace CommonData.TypeEnums
+{
+    /// <summary>
+    /// Gaps group chest kinds: base rarities, event chests from 100, raid chests from 200.
+    /// </summary>
+    public enum ChestType
+    {
+        Normal = 0,
+        Rare = 1,
+        Unique = 2,
+        Day30Chest = 25,
+        Overseer = 50,
+        EventNormal = 100,
+        EventRare = 101,
+        EventUnique = 102,
+        RaidLoser = 200,
+        RaidWinner = 201
+    }
+}

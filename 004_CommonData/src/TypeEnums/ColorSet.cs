@@ -1,0 +1,12 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Byte-backed colour choice; numbers must stay fixed.
+    /// </summary>
+    public enum ColorSet : byte {
+        Red = 0,
+        Green = 1,
+        Blue = 2,
+        Orange = 3,
+        Cola = 4,
+    }
+}

@@ -1,0 +1,13 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Implicit values from zero; add new modifiers only at the end.
+    /// </summary>
+    public enum CombatModifierType
+    {
+        EMP,
+        ExplosiveRounds,
+        RepairBlast,
+        OverCharge,
+        BattleRadar,
+    }
+}

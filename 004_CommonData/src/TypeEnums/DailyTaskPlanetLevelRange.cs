@@ -1,0 +1,14 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Implicit values from zero; the ranges share their boundary levels.
+    /// </summary>
+    public enum DailyTaskPlanetLevelRange
+    {
+        Planet0To5,
+        Planet5To10,
+        Planet10To15,
+        Planet15To20,
+        Planet20To25,
+        Planet25To30
+    }
+}

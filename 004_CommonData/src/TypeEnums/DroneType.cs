@@ -1,0 +1,10 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Implicit values; append only.
+    /// </summary>
+    public enum DroneType
+    {
+        HealDrone,
+        ScoutDrone,
+    }
+}

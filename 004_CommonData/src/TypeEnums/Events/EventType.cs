@@ -1,0 +1,11 @@
+namespace CommonData.TypeEnums.Events {
+    /// <summary>
+    /// Byte-backed; NonEvent at 100 marks no event.
+    /// </summary>
+    public enum EventType : byte {
+        BigEvent = 0,
+        FreeForAll = 1,
+        Alliance = 2,
+        NonEvent = 100,
+    }
+}

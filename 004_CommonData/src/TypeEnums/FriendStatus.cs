@@ -1,0 +1,15 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Player and Target variants record which side acted.
+    /// </summary>
+    public enum FriendStatus
+    {
+        Friend,
+        WaitingPlayerConfirmation,
+        WaitingTargetConfirmation,
+        PlayerRejected,
+        TargetRejected,
+        PlayerBlocked,
+        TargetBlocked
+    }
+}

@@ -1,0 +1,12 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Implicit values from zero; append only.
+    /// </summary>
+    public enum GameCenterResult
+    {
+        ConnectedNow,
+        AlreadyConnected,
+        OtherAccountConnected,
+        TooHighPlayerLevel
+    }
+}

@@ -1,0 +1,8 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Single member with value zero.
+    /// </summary>
+    public enum PersonalNewsItemType {
+        PendingFriendRequest,
+    }
+}

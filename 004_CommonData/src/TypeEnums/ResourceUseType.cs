@@ -1,0 +1,11 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Implicit values from zero; append only.
+    /// </summary>
+    public enum ResourceUseType
+    {
+        BuyWithResources,
+        BuyWithGems,
+        BuyMissingResourcesWithGems
+    }
+}

@@ -1,0 +1,16 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// The first six members match CurrencyType values, for example Gem is 4 in both.
+    /// </summary>
+    public enum RewardType
+    {
+        Credit,
+        Plastic,
+        Alloy,
+        Exo,
+        Gem,
+        AllianceCredit,
+        AchievementPoint,
+        AlliancePoint
+    }
+}

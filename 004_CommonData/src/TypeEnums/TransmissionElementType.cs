@@ -1,0 +1,11 @@
+namespace CommonData.TypeEnums {
+    /// <summary>
+    /// Empty is zero; append new elements only.
+    /// </summary>
+    public enum TransmissionElementType
+    {
+        Empty,
+        LinkButton,
+        TimeleftLabel
+    }
+}
