@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: RectTransform, the Transform of UI objects.
+namespace UnityEngine
+{
+    public sealed class RectTransform : Transform
+    {
+        internal RectTransform()
+        {
+        }
+    }
+}

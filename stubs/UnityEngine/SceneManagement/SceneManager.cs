@@ -1,0 +1,135 @@
+// Stand-in for the Unity engine: UnityEngine.SceneManagement. Scenes exist by name only; loading one
+// destroys the objects not kept by DontDestroyOnLoad (single mode), makes it active and fires the events.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+
+    public struct Scene
+    {
+        internal int m_Handle;
+        internal string m_Name;
+
+        public string name
+        {
+            get { return m_Name; }
+        }
+
+        public int buildIndex
+        {
+            get { return -1; }
+        }
+
+        public bool isLoaded
+        {
+            get { return m_Handle != 0; }
+        }
+
+        public bool IsValid()
+        {
+            return m_Handle != 0;
+        }
+
+        public GameObject[] GetRootGameObjects()
+        {
+            var list = new List<GameObject>();
+            foreach (var go in GameObject.s_All)
+            {
+                if (go.transform != null && go.transform.parent == null)
+                    list.Add(go);
+            }
+            return list.ToArray();
+        }
+
+        public static bool operator ==(Scene a, Scene b)
+        {
+            return a.m_Handle == b.m_Handle;
+        }
+
+        public static bool operator !=(Scene a, Scene b)
+        {
+            return a.m_Handle != b.m_Handle;
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Scene && ((Scene)other).m_Handle == m_Handle;
+        }
+
+        public override int GetHashCode()
+        {
+            return m_Handle;
+        }
+    }
+
+    public static class SceneManager
+    {
+        static int s_NextHandle = 1;
+        static Scene s_Active = new Scene { m_Handle = 1, m_Name = "Main" };
+
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static event Action<Scene> sceneUnloaded;
+        public static event Action<Scene, Scene> activeSceneChanged;
+
+        public static int sceneCount
+        {
+            get { return 1; }
+        }
+
+        public static Scene GetActiveScene()
+        {
+            return s_Active;
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            var old = s_Active;
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (var go in GameObject.s_All.ToArray())
+                {
+                    if (go && go.transform.parent == null && !go.m_DontDestroyOnLoad)
+                        go.DestroyNow();
+                }
+                sceneUnloaded?.Invoke(old);
+            }
+            var scene = new Scene { m_Handle = ++s_NextHandle, m_Name = sceneName };
+            if (mode == LoadSceneMode.Single)
+            {
+                s_Active = scene;
+                Time.LevelLoaded();
+            }
+            sceneLoaded?.Invoke(scene, mode);
+            if (mode == LoadSceneMode.Single)
+                activeSceneChanged?.Invoke(old, scene);
+        }
+
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            LoadScene("Scene" + sceneBuildIndex, mode);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            LoadScene(sceneName, mode);
+            return new AsyncOperation();
+        }
+
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            LoadScene(sceneBuildIndex, mode);
+            return new AsyncOperation();
+        }
+
+        public static Scene GetSceneByName(string name)
+        {
+            return s_Active.m_Name == name ? s_Active : default(Scene);
+        }
+    }
+}
