@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection.Emit;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using CommonData.InterfaceDatas;
+using CommonData.SharedDataInterfaces;
 using CommonData.EntityCommons;
 public sealed partial class CommonSerializer : TypeModel {
 

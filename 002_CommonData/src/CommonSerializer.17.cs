@@ -370,7 +370,7 @@ public sealed partial class CommonSerializer : ProtoBuf.Meta.TypeModel
 	/// that key. The cast throws if value is not that type, so key and value must come from the
 	/// same lookup.
 	/// </summary>
-	protected internal override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest)
+	protected override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest)
 	{
 		switch (key)
 		{

@@ -10,7 +10,7 @@ public sealed partial class CommonSerializer : TypeModel
     /// mapping is the contract for the wire format: renumbering or reordering cases breaks decoding
     /// of data written with the old numbers, so new types should get new keys.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source)
+    protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source)
     {
         // Keys 0 to 91 cast value to a reference type. A null value passes through the cast
         // unchanged, and a value of the wrong type throws InvalidCastException.

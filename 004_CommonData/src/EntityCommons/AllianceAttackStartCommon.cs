@@ -1,6 +1,5 @@
 using System;
 using Common.EntityCommons;
-using Common.Extensions;
 using ProtoBuf;
 
 namespace CommonData.EntityCommons

@@ -1,5 +1,4 @@
 using System;
-using Common.Extensions;
 using ProtoBuf;
 
 namespace CommonData.EntityCommons

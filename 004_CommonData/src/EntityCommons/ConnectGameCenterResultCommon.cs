@@ -1,6 +1,5 @@
 using System;
 using CommonData.TypeEnums;
-using Common.Extensions;
 using ProtoBuf;
 
 namespace CommonData.EntityCommons

@@ -1,7 +1,6 @@
 using System;
 using Common.EntityCommons;
 using CommonData.TypeEnums;
-using Common.Extensions;
 using ProtoBuf;
 
 namespace CommonData.EntityCommons

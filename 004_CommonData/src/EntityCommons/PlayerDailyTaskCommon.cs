@@ -2,7 +2,6 @@ using System;
 using CommonData.SharedDataInterfaces;
 using ProtoBuf;
 using Common.EntityCommons;
-using CommonData.TypeEnums.Quests;
 
 namespace CommonData.EntityCommons
 {
