@@ -521,7 +521,7 @@ public sealed partial class CommonSerializer : ProtoBuf.Meta.TypeModel {
             // A Rank of 0 is not written. The reader sees the field as absent and keeps its
             // default of 0, so both sides agree on the value.
             if (tmp != default) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(tmp, writer);
             }
         }

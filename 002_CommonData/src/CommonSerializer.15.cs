@@ -81,7 +81,7 @@ public sealed partial class CommonSerializer : TypeModel {
         return value;
     }
 
-    private static void Write(CommonData.EntityCommons.SocialAttackLootShipCommon obj, ProtoWriter dest) {
+    internal static void Write(CommonData.EntityCommons.SocialAttackLootShipCommon obj, ProtoWriter dest) {
         // Only this exact type is accepted. A derived instance throws here, because its extra
         // members have no field numbers in this layout.
         if(obj.GetType() != typeof(CommonData.EntityCommons.SocialAttackLootShipCommon)) TypeModel.ThrowUnexpectedSubtype(typeof(CommonData.EntityCommons.SocialAttackLootShipCommon), obj.GetType());
@@ -103,7 +103,7 @@ public sealed partial class CommonSerializer : TypeModel {
         }
     }
 
-    private static CommonData.EntityCommons.SocialAttackLootShipCommon Read(CommonData.EntityCommons.SocialAttackLootShipCommon value, ProtoReader source) {
+    internal static CommonData.EntityCommons.SocialAttackLootShipCommon Read(CommonData.EntityCommons.SocialAttackLootShipCommon value, ProtoReader source) {
         int fieldNumber;
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             switch (fieldNumber) {

@@ -90,67 +90,67 @@ public sealed partial class CommonSerializer : TypeModel
 		bool useAllModifiers = obj.UseAllModifiers;
 		if (useAllModifiers)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(useAllModifiers, writer);
 		}
 		bool doNotUseModifiers = obj.DoNotUseModifiers;
 		if (doNotUseModifiers)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(doNotUseModifiers, writer);
 		}
 		bool doNotUseHealers = obj.DoNotUseHealers;
 		if (doNotUseHealers)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(doNotUseHealers, writer);
 		}
 		int fightersUsed = obj.FightersUsed;
 		if (fightersUsed != 0)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(fightersUsed, writer);
 		}
 		int tanksUsed = obj.TanksUsed;
 		if (tanksUsed != 0)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(tanksUsed, writer);
 		}
 		int snipersUsed = obj.SnipersUsed;
 		if (snipersUsed != 0)
 		{
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(snipersUsed, writer);
 		}
 		int fixbotsUsed = obj.FixbotsUsed;
 		if (fixbotsUsed != 0)
 		{
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(fixbotsUsed, writer);
 		}
 		int teslasUsed = obj.TeslasUsed;
 		if (teslasUsed != 0)
 		{
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(teslasUsed, writer);
 		}
 		int antiShieldsUSed = obj.AntiShieldsUSed;
 		if (antiShieldsUSed != 0)
 		{
-			ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(antiShieldsUSed, writer);
 		}
 		bool useOnlyOneSquad = obj.UseOnlyOneSquad;
 		if (useOnlyOneSquad)
 		{
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(useOnlyOneSquad, writer);
 		}
 		bool doNotDoInvalidWaypoints = obj.DoNotDoInvalidWaypoints;
 		if (doNotDoInvalidWaypoints)
 		{
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(doNotDoInvalidWaypoints, writer);
 		}
 	}
@@ -360,7 +360,7 @@ public sealed partial class CommonSerializer : TypeModel
 		bool attackerWon = obj.AttackerWon;
 		if (attackerWon)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(attackerWon, writer);
 		}
 		// Unlike every other field, the timestamp is written unconditionally, so field 6 is always
@@ -373,91 +373,91 @@ public sealed partial class CommonSerializer : TypeModel
 		int creditLoot = obj.CreditLoot;
 		if (creditLoot != 0)
 		{
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(creditLoot, writer);
 		}
 		bool isFriendDuel = obj.IsFriendDuel;
 		if (isFriendDuel)
 		{
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(isFriendDuel, writer);
 		}
 		int attackerXp = obj.AttackerXp;
 		if (attackerXp != 0)
 		{
-			ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(attackerXp, writer);
 		}
 		int alloyLoot = obj.AlloyLoot;
 		if (alloyLoot != 0)
 		{
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(alloyLoot, writer);
 		}
 		int plasticLoot = obj.PlasticLoot;
 		if (plasticLoot != 0)
 		{
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(plasticLoot, writer);
 		}
 		int exoLoot = obj.ExoLoot;
 		if (exoLoot != 0)
 		{
-			ProtoWriter.WriteFieldHeader(12, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(12, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(exoLoot, writer);
 		}
 		int captureLoot = obj.CaptureLoot;
 		if (captureLoot != 0)
 		{
-			ProtoWriter.WriteFieldHeader(13, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(13, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(captureLoot, writer);
 		}
 		int replicatorPercentage = obj.ReplicatorPercentage;
 		if (replicatorPercentage != 0)
 		{
-			ProtoWriter.WriteFieldHeader(14, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(14, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(replicatorPercentage, writer);
 		}
 		bool revengeUsed = obj.RevengeUsed;
 		if (revengeUsed)
 		{
-			ProtoWriter.WriteFieldHeader(15, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(15, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(revengeUsed, writer);
 		}
 		int fightersLost = obj.FightersLost;
 		if (fightersLost != 0)
 		{
-			ProtoWriter.WriteFieldHeader(16, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(16, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(fightersLost, writer);
 		}
 		int tanksLost = obj.TanksLost;
 		if (tanksLost != 0)
 		{
-			ProtoWriter.WriteFieldHeader(17, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(17, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(tanksLost, writer);
 		}
 		int snipersLost = obj.SnipersLost;
 		if (snipersLost != 0)
 		{
-			ProtoWriter.WriteFieldHeader(18, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(18, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(snipersLost, writer);
 		}
 		int teslaGuysLost = obj.TeslaGuysLost;
 		if (teslaGuysLost != 0)
 		{
-			ProtoWriter.WriteFieldHeader(19, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(19, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(teslaGuysLost, writer);
 		}
 		int fixBotsLost = obj.FixBotsLost;
 		if (fixBotsLost != 0)
 		{
-			ProtoWriter.WriteFieldHeader(20, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(20, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(fixBotsLost, writer);
 		}
 		int antiShieldsLost = obj.AntiShieldsLost;
 		if (antiShieldsLost != 0)
 		{
-			ProtoWriter.WriteFieldHeader(21, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(21, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(antiShieldsLost, writer);
 		}
 		// An empty but non-null ReplayVersion is still written, as a zero-length string, because
@@ -473,7 +473,7 @@ public sealed partial class CommonSerializer : TypeModel
 		int levelDifference = obj.LevelDifference;
 		if (levelDifference != 0)
 		{
-			ProtoWriter.WriteFieldHeader(23, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(23, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(levelDifference, writer);
 		}
 	}
@@ -831,13 +831,13 @@ public sealed partial class CommonSerializer : TypeModel
 		int captureLoot = obj.CaptureLoot;
 		if (captureLoot != 0)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(captureLoot, writer);
 		}
 		int captureLootType = obj.CaptureLootType;
 		if (captureLootType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(captureLootType, writer);
 		}
 		Guid capturedClusterId = obj.CapturedClusterId;
@@ -849,13 +849,13 @@ public sealed partial class CommonSerializer : TypeModel
 		int capturedAreaId = obj.CapturedAreaId;
 		if (capturedAreaId != 0)
 		{
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(capturedAreaId, writer);
 		}
 		int capturedSlot = obj.CapturedSlot;
 		if (capturedSlot != 0)
 		{
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(capturedSlot, writer);
 		}
 	}

@@ -699,7 +699,7 @@ public sealed partial class CommonSerializer : global::ProtoBuf.Meta.TypeModel
 	/// StartTime and EndTime are always written, while the other fields are omitted at their
 	/// defaults (Guid.Empty, null string, 0, false).
 	/// </summary>
-	static void Write(CommonData.EntityCommons.EventCommon value, global::ProtoBuf.ProtoWriter dest)
+	internal static void Write(CommonData.EntityCommons.EventCommon value, global::ProtoBuf.ProtoWriter dest)
 	{
 		if (value.GetType() != typeof(CommonData.EntityCommons.EventCommon))
 		{

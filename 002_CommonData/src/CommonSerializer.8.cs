@@ -11,7 +11,7 @@ public sealed partial class CommonSerializer : TypeModel
 	/// Writes an EventRewardCommon as fields 1 to 3. Each field is skipped when it holds its
 	/// default (null chest, StandardEvent, null name), so an all-default reward writes no bytes.
 	/// </summary>
-	private static void Write(EventRewardCommon a, ProtoWriter b)
+	internal static void Write(EventRewardCommon a, ProtoWriter b)
 	{
 		// Only the exact type is accepted; a derived instance throws rather than silently losing
 		// its extra members.
@@ -74,7 +74,7 @@ public sealed partial class CommonSerializer : TypeModel
 	/// Reads fields until the end marker (header 0). It fills the passed instance when one is given
 	/// and otherwise creates one lazily.
 	/// </summary>
-	private static EventRewardCommon Read(EventRewardCommon a, ProtoReader b)
+	internal static EventRewardCommon Read(EventRewardCommon a, ProtoReader b)
 	{
 		EventSubType eventSubType = default(EventSubType);
 		int num;

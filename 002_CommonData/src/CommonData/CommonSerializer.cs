@@ -11,7 +11,7 @@ namespace CommonData {
         /// Field numbers for EventCommon are its own. For example, EventId is field 1 here but
         /// field 5 in EventDataCommon. The two layouts are not interchangeable on the wire.
         /// </summary>
-        private static global::CommonData.EntityCommons.EventCommon Read(global::CommonData.EntityCommons.EventCommon obj, global::ProtoBuf.ProtoReader reader) {
+        internal static global::CommonData.EntityCommons.EventCommon Read(global::CommonData.EntityCommons.EventCommon obj, global::ProtoBuf.ProtoReader reader) {
             int fieldNumber;
             while((fieldNumber = reader.ReadFieldHeader()) > 0) {
                 switch(fieldNumber) {
@@ -116,7 +116,7 @@ namespace CommonData {
             return obj;
         }
         
-        private static void Write(global::CommonData.EntityCommons.EventAttackStartCommon obj, global::ProtoBuf.ProtoWriter writer) {
+        internal static void Write(global::CommonData.EntityCommons.EventAttackStartCommon obj, global::ProtoBuf.ProtoWriter writer) {
             // The type check must match exactly, so a subclass instance is rejected instead of
             // being written with only the base fields. The same exact-type rule applies to every
             // Write in this class.
@@ -208,7 +208,7 @@ namespace CommonData {
         /// This reader mirrors the writer's field numbers 1 to 6. Any change to a number must be
         /// made in both methods together.
         /// </summary>
-        private static global::CommonData.EntityCommons.EventAttackStartCommon Read(global::CommonData.EntityCommons.EventAttackStartCommon obj, global::ProtoBuf.ProtoReader reader) {
+        internal static global::CommonData.EntityCommons.EventAttackStartCommon Read(global::CommonData.EntityCommons.EventAttackStartCommon obj, global::ProtoBuf.ProtoReader reader) {
             CommonData.TypeEnums.Events.EventSubType eventSubTypeValue = default(global::CommonData.TypeEnums.Events.EventSubType);
             int fieldNumber;
             while((fieldNumber = reader.ReadFieldHeader()) > 0) {
@@ -355,7 +355,7 @@ namespace CommonData {
             return obj;
         }
         
-        private static void Write(global::CommonData.EntityCommons.EventDataCommon obj, global::ProtoBuf.ProtoWriter writer) {
+        internal static void Write(global::CommonData.EntityCommons.EventDataCommon obj, global::ProtoBuf.ProtoWriter writer) {
             // Only an exact EventDataCommon is accepted. Derived types throw through
             // ThrowUnexpectedSubtype.
             if(((object)obj).GetType() != typeof(global::CommonData.EntityCommons.EventDataCommon)) {
@@ -483,7 +483,7 @@ namespace CommonData {
         /// The field numbers 1 to 11 must match the writer above exactly. StartTime and EndTime
         /// normally arrive every time because the writer never omits them.
         /// </summary>
-        private static global::CommonData.EntityCommons.EventDataCommon Read(global::CommonData.EntityCommons.EventDataCommon obj, global::ProtoBuf.ProtoReader reader) {
+        internal static global::CommonData.EntityCommons.EventDataCommon Read(global::CommonData.EntityCommons.EventDataCommon obj, global::ProtoBuf.ProtoReader reader) {
             // These locals hold the decoded enum values. They are assigned to the object only when
             // their field appears. A missing field leaves the object's own default untouched.
             CommonData.TypeEnums.Events.EventType eventTypeValue = default(global::CommonData.TypeEnums.Events.EventType);
@@ -669,7 +669,7 @@ namespace CommonData {
             return obj;
         }
         
-        private static void Write(global::CommonData.EntityCommons.EventBuildingDamageStateCommon obj, global::ProtoBuf.ProtoWriter writer) {
+        internal static void Write(global::CommonData.EntityCommons.EventBuildingDamageStateCommon obj, global::ProtoBuf.ProtoWriter writer) {
             // Subtypes are rejected, so each damage state on the wire always has exactly these two
             // fields.
             if(((object)obj).GetType() != typeof(global::CommonData.EntityCommons.EventBuildingDamageStateCommon)) {
@@ -693,7 +693,7 @@ namespace CommonData {
         /// This is called with null from the array readers, so it always builds a new instance per
         /// element.
         /// </summary>
-        private static global::CommonData.EntityCommons.EventBuildingDamageStateCommon Read(global::CommonData.EntityCommons.EventBuildingDamageStateCommon obj, global::ProtoBuf.ProtoReader reader) {
+        internal static global::CommonData.EntityCommons.EventBuildingDamageStateCommon Read(global::CommonData.EntityCommons.EventBuildingDamageStateCommon obj, global::ProtoBuf.ProtoReader reader) {
             int fieldNumber;
             while((fieldNumber = reader.ReadFieldHeader()) > 0) {
                 switch(fieldNumber) {
@@ -733,7 +733,7 @@ namespace CommonData {
             return obj;
         }
         
-        private static void Write(global::CommonData.EntityCommons.EventLootShipRewardsCommon obj, global::ProtoBuf.ProtoWriter writer) {
+        internal static void Write(global::CommonData.EntityCommons.EventLootShipRewardsCommon obj, global::ProtoBuf.ProtoWriter writer) {
             // Only an exact EventLootShipRewardsCommon may be written. Any subclass throws.
             if(((object)obj).GetType() != typeof(global::CommonData.EntityCommons.EventLootShipRewardsCommon)) {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::CommonData.EntityCommons.EventLootShipRewardsCommon), ((object)obj).GetType());
@@ -769,7 +769,7 @@ namespace CommonData {
         /// EventRewards. Reading into a pre-filled object therefore accumulates data instead of
         /// resetting it.
         /// </summary>
-        private static global::CommonData.EntityCommons.EventLootShipRewardsCommon Read(global::CommonData.EntityCommons.EventLootShipRewardsCommon obj, global::ProtoBuf.ProtoReader reader) {
+        internal static global::CommonData.EntityCommons.EventLootShipRewardsCommon Read(global::CommonData.EntityCommons.EventLootShipRewardsCommon obj, global::ProtoBuf.ProtoReader reader) {
             int fieldNumber;
             while((fieldNumber = reader.ReadFieldHeader()) > 0) {
                 global::CommonData.EntityCommons.EventRewardCommon[] array;

@@ -9,5 +9,13 @@ namespace CommonData.TypeEnums
         Tier1Claimed = 1,
         Tier2Claimed = 2,
         Tier3Claimed = 3,
+        Unspecified,
+        Unclaimed,
+        Claimed,
+        ClaimFailed_NotEnoughStorage,
+        NEW,
+        VIEWED,
+        CLAIMED,
+        UNLOCKED,
     }
 }

@@ -14,6 +14,16 @@ namespace CommonData.TypeEnums
         EventRare = 101,
         EventUnique = 102,
         RaidLoser = 200,
-        RaidWinner = 201
+        RaidWinner = 201,
+        NONE,
+        DAILY,
+        ATTACK_CHEST,
+        RESEARCH_CLOSE_CALL_CHEST,
+        GEM_ACQUISITION_CHEST,
+        SOCIAL_CHEST,
+        REFERRAL_CHEST,
+        PVP_CHEST,
+        EXPLORATION_REWARD_ITEM,
+        EXPLORATION_REWARD_INSTANT,
     }
 }

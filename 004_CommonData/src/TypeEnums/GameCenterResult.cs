@@ -7,6 +7,14 @@ namespace CommonData.TypeEnums {
         ConnectedNow,
         AlreadyConnected,
         OtherAccountConnected,
-        TooHighPlayerLevel
+        TooHighPlayerLevel,
+        UNKNOWN,
+        UNAVAILABLE,
+        AVAILABLE,
+        AUTHENTICATION_ERROR,
+        Success,
+        Failed,
+        InvalidTicket,
+        ProfileInconsistent,
     }
 }

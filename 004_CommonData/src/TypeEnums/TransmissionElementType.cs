@@ -6,6 +6,12 @@ namespace CommonData.TypeEnums {
     {
         Empty,
         LinkButton,
-        TimeleftLabel
+        TimeleftLabel,
+        UNDEFINED,
+        SYSTEM_LEVEL,
+        GLOBAL,
+        NONE,
+        RESOURCE,
+        TRANSMISSION,
     }
 }

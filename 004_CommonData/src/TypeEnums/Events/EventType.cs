@@ -7,5 +7,13 @@ namespace CommonData.TypeEnums.Events {
         FreeForAll = 1,
         Alliance = 2,
         NonEvent = 100,
+        Chat,
+        Planet,
+        Social,
+        AdminMessage,
+        TARGETED,
+        GLOBAL,
+        RANDOM,
+        ERROR,
     }
 }
