@@ -10,76 +10,78 @@ namespace UnityEngine
             get { return true; }
         }
 
-        static void Write(string level, object message)
+        static void Write(LogType type, object message)
         {
-            Console.WriteLine(level == null ? message?.ToString() ?? "Null" : level + ": " + (message?.ToString() ?? "Null"));
+            var text = message?.ToString() ?? "Null";
+            Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
+            Application.CallLog(text, "", type);
         }
 
         public static void Log(object message)
         {
-            Write(null, message);
+            Write(LogType.Log, message);
         }
 
         public static void Log(object message, Object context)
         {
-            Write(null, message);
+            Write(LogType.Log, message);
         }
 
         public static void LogFormat(string format, params object[] args)
         {
-            Write(null, string.Format(format, args));
+            Write(LogType.Log, string.Format(format, args));
         }
 
         public static void LogWarning(object message)
         {
-            Write("Warning", message);
+            Write(LogType.Warning, message);
         }
 
         public static void LogWarning(object message, Object context)
         {
-            Write("Warning", message);
+            Write(LogType.Warning, message);
         }
 
         public static void LogWarningFormat(string format, params object[] args)
         {
-            Write("Warning", string.Format(format, args));
+            Write(LogType.Warning, string.Format(format, args));
         }
 
         public static void LogError(object message)
         {
-            Write("Error", message);
+            Write(LogType.Error, message);
         }
 
         public static void LogError(object message, Object context)
         {
-            Write("Error", message);
+            Write(LogType.Error, message);
         }
 
         public static void LogErrorFormat(string format, params object[] args)
         {
-            Write("Error", string.Format(format, args));
+            Write(LogType.Error, string.Format(format, args));
         }
 
         public static void LogException(Exception exception)
         {
-            Write("Exception", exception);
+            Write(LogType.Exception, exception);
         }
 
         public static void LogException(Exception exception, Object context)
         {
-            Write("Exception", exception);
+            Write(LogType.Exception, exception);
         }
 
         public static void Assert(bool condition)
         {
             if (!condition)
-                Write("Assertion failed", "");
+                Write(LogType.Assert, "");
         }
 
         public static void Assert(bool condition, object message)
         {
             if (!condition)
-                Write("Assertion failed", message);
+                Write(LogType.Assert, message);
         }
     }
 }

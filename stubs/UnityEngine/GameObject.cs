@@ -11,6 +11,7 @@ namespace UnityEngine
 
         internal readonly List<Component> m_Components = new List<Component>();
         bool m_ActiveSelf = true;
+        bool m_IsAsset;
         Transform m_Transform;
 
         public GameObject() : this("New Game Object")
@@ -37,6 +38,15 @@ namespace UnityEngine
         {
             tag = "Untagged";
             s_All.Add(this);
+        }
+
+        // A prefab asset: kept out of the scene, its scripts do not run; Instantiate makes live copies.
+        internal static GameObject CreatePrefabPlaceholder(string name)
+        {
+            var go = new GameObject(name);
+            go.m_IsAsset = true;
+            s_All.Remove(go);
+            return go;
         }
 
         public string tag { get; set; }
@@ -69,7 +79,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!m_ActiveSelf || m_Destroyed)
+                if (!m_ActiveSelf || m_Destroyed || m_IsAsset)
                     return false;
                 var p = m_Transform.parent;
                 return p == null || p.gameObject.activeInHierarchy;

@@ -118,6 +118,33 @@ namespace UnityEngine
             return (T)Instantiate((Object)original, parent, worldPositionStays);
         }
 
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation, parent);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Instantiate(original, position, rotation, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            var clone = Instantiate(original, parent, true);
+            var t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
+            if (t != null)
+            {
+                t.position = position;
+                t.rotation = rotation;
+            }
+            return clone;
+        }
+
         public static Object Instantiate(Object original)
         {
             return Instantiate(original, null, false);
@@ -136,8 +163,9 @@ namespace UnityEngine
             var comp = original as Component;
             if (go == null && comp == null)
             {
-                var copy = (Object)original.MemberwiseClone();
-                copy.Reinit(original.name + "(Clone)");
+                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
+                ObjectCloner.CopyFields(original, copy, new Dictionary<Object, Object>());
+                copy.name = original.name + "(Clone)";
                 return copy;
             }
             var src = go ?? comp.gameObject;
@@ -145,21 +173,6 @@ namespace UnityEngine
             if (go != null)
                 return clone;
             return clone.GetComponentAt(src.IndexOfComponent(comp));
-        }
-
-        internal void Reinit(string newName)
-        {
-            m_InstanceId = ++s_NextId;
-            m_Destroyed = false;
-            m_DestroyQueued = false;
-            m_DontDestroyOnLoad = false;
-            m_Name = newName;
-            s_Live.Add(this);
-        }
-
-        internal object ShallowCopy()
-        {
-            return MemberwiseClone();
         }
 
         public static T FindObjectOfType<T>() where T : Object

@@ -72,6 +72,7 @@ namespace UnityEngine.SceneManagement
     {
         static int s_NextHandle = 1;
         static Scene s_Active = new Scene { m_Handle = 1, m_Name = "Main" };
+        static readonly List<Scene> s_Loaded = new List<Scene> { s_Active };
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
@@ -80,6 +81,21 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount
         {
             get { return 1; }
+        }
+
+        public static int sceneCountInBuildSettings
+        {
+            get { return 1; }
+        }
+
+        public static bool SetActiveScene(Scene scene)
+        {
+            if (!scene.IsValid())
+                return false;
+            var old = s_Active;
+            s_Active = scene;
+            activeSceneChanged?.Invoke(old, scene);
+            return true;
         }
 
         public static Scene GetActiveScene()
@@ -100,6 +116,9 @@ namespace UnityEngine.SceneManagement
                 sceneUnloaded?.Invoke(old);
             }
             var scene = new Scene { m_Handle = ++s_NextHandle, m_Name = sceneName };
+            if (mode == LoadSceneMode.Single)
+                s_Loaded.Clear();
+            s_Loaded.Add(scene);
             if (mode == LoadSceneMode.Single)
             {
                 s_Active = scene;
@@ -129,7 +148,12 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetSceneByName(string name)
         {
-            return s_Active.m_Name == name ? s_Active : default(Scene);
+            foreach (var s in s_Loaded)
+            {
+                if (s.m_Name == name)
+                    return s;
+            }
+            return default(Scene);
         }
     }
 }

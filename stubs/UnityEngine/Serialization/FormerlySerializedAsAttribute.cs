@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine: UnityEngine.Serialization.FormerlySerializedAsAttribute.
+using System;
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
+    public class FormerlySerializedAsAttribute : Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+            this.oldName = oldName;
+        }
+
+        public string oldName { get; }
+    }
+}
