@@ -13,6 +13,9 @@ namespace BestHTTP
     {
         static readonly HttpClient s_Client = new HttpClient();
 
+        readonly Uri _uri;
+        readonly HTTPMethods _methodType;
+        readonly OnRequestFinishedDelegate _callback;
         readonly List<KeyValuePair<string, string>> _headers = new List<KeyValuePair<string, string>>();
         int _sendCount;
 
@@ -22,15 +25,12 @@ namespace BestHTTP
 
         public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback)
         {
-            Uri = uri;
-            MethodType = methodType;
-            Callback = callback;
+            _uri = uri;
+            _methodType = methodType;
+            _callback = callback;
             StreamFragmentSize = 4 * 1024;
         }
 
-        public Uri Uri { get; private set; }
-        public HTTPMethods MethodType { get; private set; }
-        public OnRequestFinishedDelegate Callback { get; set; }
         public OnDownloadProgressDelegate OnProgress { get; set; }
         public OnUploadProgressDelegate OnUploadProgress { get; set; }
         public byte[] RawData { get; set; }
@@ -62,9 +62,9 @@ namespace BestHTTP
             HTTPResponse response = null;
             try
             {
-                if (!Uri.IsLoopback)
+                if (!_uri.IsLoopback)
                 {
-                    throw new HttpRequestException("Only loopback hosts are reachable: " + Uri.Host);
+                    throw new HttpRequestException("Only loopback hosts are reachable: " + _uri.Host);
                 }
                 using (var message = BuildMessage())
                 using (var reply = await s_Client.SendAsync(message).ConfigureAwait(false))
@@ -88,7 +88,7 @@ namespace BestHTTP
                 {
                     if (sendCount == _sendCount)
                     {
-                        Callback(this, null);
+                        _callback(this, null);
                     }
                 });
                 return;
@@ -98,8 +98,8 @@ namespace BestHTTP
 
         HttpRequestMessage BuildMessage()
         {
-            var message = new HttpRequestMessage(new HttpMethod(MethodType.ToString().ToUpperInvariant()), Uri);
-            if (RawData != null || MethodType == HTTPMethods.Put || MethodType == HTTPMethods.Post)
+            var message = new HttpRequestMessage(new HttpMethod(_methodType.ToString().ToUpperInvariant()), _uri);
+            if (RawData != null || _methodType == HTTPMethods.Put || _methodType == HTTPMethods.Post)
             {
                 message.Content = new ByteArrayContent(RawData ?? new byte[0]);
             }
@@ -130,7 +130,7 @@ namespace BestHTTP
                 {
                     OnProgress(this, data.Length, data.Length);
                 }
-                Callback(this, response);
+                _callback(this, response);
                 return;
             }
             // Streaming hands the body over in fragments, one callback each; the last one reports
@@ -147,7 +147,7 @@ namespace BestHTTP
                 {
                     OnProgress(this, offset, data.Length);
                 }
-                Callback(this, response);
+                _callback(this, response);
             }
             while (offset < data.Length && sendCount == _sendCount);
         }

@@ -14,6 +14,7 @@ namespace ExitGames.Client.Photon
 
         readonly Queue<OperationRequest> _outgoing = new Queue<OperationRequest>();
         readonly Queue<Action> _incoming = new Queue<Action>();
+        bool _encrypted;
 
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType)
         {
@@ -23,7 +24,6 @@ namespace ExitGames.Client.Photon
         public IPhotonPeerListener Listener { get; private set; }
         public PeerStateValue PeerState { get; private set; }
         public int DisconnectTimeout { get; set; }
-        public bool IsEncryptionAvailable { get; private set; }
 
         // Registers how a custom parameter type goes over the wire; values of such types are sent
         // through these methods so both sides get their own copy, as over a real connection.
@@ -84,7 +84,7 @@ namespace ExitGames.Client.Photon
             }
             _incoming.Enqueue(() =>
             {
-                IsEncryptionAvailable = true;
+                _encrypted = true;
                 Listener.OnStatusChanged(StatusCode.EncryptionEstablished);
             });
             return true;
@@ -92,7 +92,7 @@ namespace ExitGames.Client.Photon
 
         public bool OpCustom(OperationRequest operationRequest, bool sendReliable, byte channelId, bool encrypt)
         {
-            if (PeerState != PeerStateValue.Connected || (encrypt && !IsEncryptionAvailable))
+            if (PeerState != PeerStateValue.Connected || (encrypt && !_encrypted))
             {
                 return false;
             }
@@ -130,7 +130,7 @@ namespace ExitGames.Client.Photon
         void Close(StatusCode statusCode)
         {
             PeerState = PeerStateValue.Disconnected;
-            IsEncryptionAvailable = false;
+            _encrypted = false;
             PhotonServerStandIn.Remove(this);
             Listener.OnStatusChanged(statusCode);
         }
