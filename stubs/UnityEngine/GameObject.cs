@@ -147,7 +147,6 @@ namespace UnityEngine
                 rt.TakeOver(m_Transform);
                 m_Components[m_Components.IndexOf(m_Transform)] = rt;
                 m_Transform.m_Destroyed = true;
-                Object.s_Live.Remove(m_Transform);
                 m_Transform = rt;
                 return rt;
             }
@@ -461,12 +460,8 @@ namespace UnityEngine
             foreach (var child in m_Transform.ChildrenSnapshot())
                 child.gameObject.DestroyTree();
             foreach (var c in m_Components)
-            {
                 c.m_Destroyed = true;
-                Object.s_Live.Remove(c);
-            }
             m_Destroyed = true;
-            Object.s_Live.Remove(this);
             s_All.Remove(this);
         }
     }

@@ -19,31 +19,33 @@ namespace UnityEngine
 
         public bool useGUILayout { get; set; }
 
+        // Finds a message method as Unity does: any visibility, declared on the script or a base class;
+        // a parameterless one first, else one with a single parameter.
         internal static MethodInfo FindMethod(Type type, string name)
         {
             MethodInfo m;
             if (s_Methods.TryGetValue((type, name), out m))
                 return m;
-            for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            MethodInfo withArg = null;
+            for (var t = type; t != null && m == null && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
             {
                 foreach (var mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.ContainsGenericParameters)
+                    if (mi.Name != name || mi.ContainsGenericParameters)
+                        continue;
+                    int n = mi.GetParameters().Length;
+                    if (n == 0)
                     {
-                        if (m == null || mi.GetParameters().Length == 0)
-                            m = mi;
+                        m = mi;
+                        break;
                     }
+                    if (n == 1 && withArg == null)
+                        withArg = mi;
                 }
-                if (m != null)
-                    break;
             }
+            m = m ?? withArg;
             s_Methods[(type, name)] = m;
             return m;
-        }
-
-        internal bool HasMessage(string name)
-        {
-            return FindMethod(GetType(), name) != null;
         }
 
         // Calls a message by name; returns false when the script has no such method.

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Object
     {
         static int s_NextId;
-        internal static readonly List<Object> s_Live = new List<Object>();
 
         int m_InstanceId;
         string m_Name = "";
@@ -18,7 +17,6 @@ namespace UnityEngine
         public Object()
         {
             m_InstanceId = ++s_NextId;
-            s_Live.Add(this);
         }
 
         public virtual string name
@@ -100,7 +98,6 @@ namespace UnityEngine
         internal virtual void DestroyNow()
         {
             m_Destroyed = true;
-            s_Live.Remove(this);
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -197,14 +194,17 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             var result = new List<Object>();
-            foreach (var o in s_Live.ToArray())
+            foreach (var go in GameObject.s_All.ToArray())
             {
-                if (o.m_Destroyed || !type.IsInstanceOfType(o))
+                if (!go.activeInHierarchy)
                     continue;
-                var go = o as GameObject ?? (o as Component)?.gameObject;
-                if (go != null && !go.activeInHierarchy)
-                    continue;
-                result.Add(o);
+                if (type.IsInstanceOfType(go))
+                    result.Add(go);
+                foreach (var c in go.m_Components)
+                {
+                    if (!c.m_Destroyed && type.IsInstanceOfType(c))
+                        result.Add(c);
+                }
             }
             return result.ToArray();
         }

@@ -6,5 +6,7 @@ namespace UnityEngine
         internal RectTransform()
         {
         }
+
+        public Rect rect { get; internal set; }
     }
 }

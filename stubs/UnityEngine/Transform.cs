@@ -87,6 +87,20 @@ namespace UnityEngine
             set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                var m = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
+                return m_Parent == null ? m : m_Parent.localToWorldMatrix * m;
+            }
+        }
+
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get { return localToWorldMatrix.inverse; }
+        }
+
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
         {
             this.position = position;
