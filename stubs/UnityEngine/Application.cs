@@ -112,14 +112,14 @@ namespace UnityEngine
             get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
+        // Scripts get OnApplicationQuit, then quitting fires; the start ends its frame loop on it.
+        public static event Action quitting;
+
         public static void Quit()
         {
             EngineLoop.SendToAll("OnApplicationQuit", null);
-            quitRequested = true;
+            quitting?.Invoke();
         }
-
-        // Set by Quit; the start ends its frame loop when it sees it.
-        public static bool quitRequested { get; private set; }
 
         public static void OpenURL(string url)
         {

@@ -65,11 +65,6 @@ namespace UnityEngine
             get { return this; }
         }
 
-        public SceneManagement.Scene scene
-        {
-            get { return SceneManagement.SceneManager.GetActiveScene(); }
-        }
-
         public bool activeSelf
         {
             get { return m_ActiveSelf; }
@@ -353,6 +348,8 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
+            if (!activeInHierarchy)
+                return;
             foreach (var c in m_Components.ToArray())
             {
                 var mb = c as MonoBehaviour;
