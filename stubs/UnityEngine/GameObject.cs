@@ -5,6 +5,16 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    public enum PrimitiveType
+    {
+        Sphere = 0,
+        Capsule = 1,
+        Cylinder = 2,
+        Cube = 3,
+        Plane = 4,
+        Quad = 5
+    }
+
     public sealed class GameObject : Object
     {
         internal static readonly List<GameObject> s_All = new List<GameObject>();
@@ -46,6 +56,15 @@ namespace UnityEngine
             var go = new GameObject(name);
             go.m_IsAsset = true;
             s_All.Remove(go);
+            return go;
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString());
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshRenderer>();
+            go.AddComponent(type == PrimitiveType.Sphere ? typeof(SphereCollider) : typeof(BoxCollider));
             return go;
         }
 
