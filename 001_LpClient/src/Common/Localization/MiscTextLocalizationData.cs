@@ -1,0 +1,10 @@
+namespace Common.Localization
+{
+    /// <summary>
+    /// Texts that belong to no window of their own.
+    /// </summary>
+    public class MiscTextLocalizationData
+    {
+
+    }
+}
