@@ -7,7 +7,6 @@ using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using Combat;
 using Combat.Army;
-using Combat.Events;
 using Combat.Units;
 using Common.MathUtils.FixedPointMath;
 

@@ -2,7 +2,6 @@ using System;
 using CommonData.EntityCommons;
 using CommonData.SharedDataInterfaces;
 
-using Common.Extensions;
 using Common.MathUtils;
 using Common.Constants;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common.MathUtils.FixedPointMath;
 using CommonData;
 using CommonData.EntityCommons;
-using CommonData.ServiceEntityCommons;
 using CommonData.TypeEnums;
 
 /// <summary>

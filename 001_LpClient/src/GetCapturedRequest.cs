@@ -1,9 +1,7 @@
 using System;
 using Combat.Network.Requests;
 using CommonData.EntityCommons;
-using Common.Framework.Resources;
 using CommonData;
-using Common.Models.ParameterModels;
 using Common.NetworkCodes;
 
 /// <summary>

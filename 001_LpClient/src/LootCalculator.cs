@@ -4,11 +4,8 @@ using System.Linq;
 using Common;
 using Common.Constants;
 using Common.Logic;
-using Common.TypeEnums;
-using Common.ModeLogic;
 using CommonData.TypeEnums;
 using CommonData.SharedDataInterfaces;
-using Assets.Unity_server_client_common.Common.Logic;
 
 public static class LootCalculator {
 

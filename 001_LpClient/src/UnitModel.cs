@@ -2,7 +2,6 @@ using System.Linq;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using Common.Constants;
-using Common.Interfaces;
 using Common.Utilities;
 using UnityEngine;
 using System;

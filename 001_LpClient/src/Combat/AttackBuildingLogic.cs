@@ -1,6 +1,5 @@
 using CommonData;
 using Common.MathUtils.FixedPointMath;
-using CommonData.DataCommons.AttackProperties;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using Combat.Upgrades;
 using CommonData.TypeEnums;
 using Common.MathUtils.FixedPointMath;
 

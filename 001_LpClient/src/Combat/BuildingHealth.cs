@@ -1,5 +1,4 @@
 using Common.MathUtils.FixedPointMath;
-using Common.Util;
 using CommonData;
 using CommonData.TypeEnums;
 using UnityEngine;

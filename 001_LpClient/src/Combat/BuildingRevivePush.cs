@@ -1,5 +1,4 @@
 using System;
-using Combat.Buildings;
 using Common.MathUtils.FixedPointMath;
 
 namespace Combat

@@ -3,7 +3,6 @@ using System.Linq;
 using Combat.Exceptions;
 using Common.MathUtils.FixedPointMath;
 using CommonData.EntityCommons;
-using CommonData.ServiceEntityCommons;
 using CommonData.TypeEnums;
 
 namespace Combat

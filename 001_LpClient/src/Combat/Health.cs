@@ -2,7 +2,6 @@ using System;
 using CommonData.EntityCommons;
 using Common.Utilities;
 using Common.MathUtils.FixedPointMath;
-using Common.ScriptableObjectDatabase;
 
 namespace Combat
 {

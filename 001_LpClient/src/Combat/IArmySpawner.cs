@@ -3,7 +3,6 @@ using Common.MathUtils.FixedPointMath;
 using CommonData;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
-using ModelViewInterface;
 using UnityEngine;
 
 namespace Combat

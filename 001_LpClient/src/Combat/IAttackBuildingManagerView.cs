@@ -1,5 +1,3 @@
-using ModelViewInterface;
-using CommonData.Managers;
 using CommonData.EntityCommons;
 
 namespace Combat

@@ -1,9 +1,6 @@
 using CommonData;
 using CommonData.EntityCommons;
-using CommonData.Managers;
 using CommonData.TypeEnums;
-using LpClient.Tracking;
-using ModelViewInterface;
 using UnityEngine;
 
 namespace Combat

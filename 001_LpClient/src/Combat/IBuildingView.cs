@@ -1,6 +1,4 @@
-using BuildingProcessor.BuildingUpgrader;
 using Common.MathUtils.FixedPointMath;
-using ModelViewInterface;
 using UnityEngine;
 
 namespace Combat

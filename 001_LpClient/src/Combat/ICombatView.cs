@@ -1,6 +1,5 @@
 using System;
 using Combat.Army;
-using Combat.Timers;
 using Combat.Units;
 using Common.MathUtils.FixedPointMath;
 

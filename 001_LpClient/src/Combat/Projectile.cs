@@ -1,4 +1,3 @@
-using CombatData.CombatInput;
 using UnityEngine;
 using System;
 using Common.MathUtils.FixedPointMath;

@@ -1,4 +1,3 @@
-using CombatData.CombatInput;
 using Common.MathUtils.FixedPointMath;
 using Common.Utilities;
 using UnityEngine;

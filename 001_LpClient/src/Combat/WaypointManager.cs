@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Combat;
 using Common.MathUtils;
+using FixedPointMath = Common.MathUtils.FixedPointMath;
 using CommonData.TypeEnums;
 
 namespace Combat

@@ -1,4 +1,3 @@
-using Assets.Utils.Common;
 using CommonData.TypeEnums;
 using Common.Logic;
 using Common.Utilities;

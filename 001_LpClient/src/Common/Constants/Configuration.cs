@@ -1,5 +1,4 @@
 using System;
-using XML;
 using SubServerCommon.Utilities;
 using Common.Logic;
 using System.Xml.Serialization;
@@ -8,7 +7,6 @@ using System.Linq;
 using Common.Enum;
 using Common.Constants.Campaign;
 using Common.Constants.Event;
-using Assets.Scripts.GameLoop;
 using CommonData.TypeEnums.Events;
 
 namespace Common.Constants

@@ -1,12 +1,9 @@
-using XML;
 using SubServerCommon.Utilities;
 using Common.Constants;
 using UnityEngine.Purchasing;
 using System.Xml.Serialization;
 using CommonData.TypeEnums;
-using CommonData.Exceptions;
 using Common.Logic;
-using Common.Comparators;
 using CommonData.TypeEnums.DailyTasks;
 
 namespace Common.Constants

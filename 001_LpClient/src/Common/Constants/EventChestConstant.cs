@@ -1,11 +1,9 @@
-using XML;
 using SubServerCommon.Utilities;
 
 using Common.Constants;
 using System.Xml.Serialization;
 using CommonData.TypeEnums;
 using CommonData.TypeEnums.Events;
-using CommonData.Logic.Event;
 
 namespace Common.Constants
 {

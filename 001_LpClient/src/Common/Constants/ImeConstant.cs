@@ -1,5 +1,4 @@
 using System;
-using XML;
 using SubServerCommon.Utilities;
 using Common.Constants;
 using System.Xml.Serialization;

@@ -1,6 +1,5 @@
 using Common.Enum;
 using System.Xml.Serialization;
-using XML;
 using SubServerCommon.Utilities;
 
 using Common.Constants;

@@ -1,5 +1,4 @@
 using CommonData.TypeEnums;
-using Server;
 using SubServerCommon.Utilities;
 
 namespace Common.Constants

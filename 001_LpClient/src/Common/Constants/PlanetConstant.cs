@@ -1,4 +1,3 @@
-using CommonData.ProcessData;
 using UnityEngine;
 
 namespace Common.Constants

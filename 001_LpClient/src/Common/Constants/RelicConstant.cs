@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-using Common.Constants.ExtensionMethods;
-using Common.Localization.ExtensionMethods;
 using SubServerCommon.Utilities;
 
 namespace Common.Constants

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using XML;
 using SubServerCommon.Utilities;
 using Common.Constants;
 using CommonData.TypeEnums;

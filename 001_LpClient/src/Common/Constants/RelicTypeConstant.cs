@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using CommonData.ProcessData;
 using CommonData.TypeEnums;
 using SubServerCommon.Utilities;
 

@@ -1,4 +1,3 @@
-using Server.Constants;
 using SubServerCommon.Utilities;
 
 namespace Common.Constants

@@ -1,7 +1,4 @@
 using System.Xml.Serialization;
-using CommonData.ProcessData;
-using CommonData.SocialFeed;
-using Server.Constants;
 using SubServerCommon.Utilities;
 
 namespace Common.Constants

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using CommonData.TypeEnums;
-using Server.Constants;
 using SubServerCommon.Utilities;
 
 namespace Common.Constants

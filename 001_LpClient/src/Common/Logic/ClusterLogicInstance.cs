@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CommonData.TypeEnums;
 using Common.Configurations;
 using Common.Constants;
-using Common.Extensions;
 using Common.MathUtils;
 using Common.Logic.MapCache;
 using System.Linq;

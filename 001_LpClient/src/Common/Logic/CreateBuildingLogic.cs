@@ -1,4 +1,3 @@
-using Common.Builders;
 using Common.Configurations;
 using Common.Constants;
 using Common.Logic.MapCache;

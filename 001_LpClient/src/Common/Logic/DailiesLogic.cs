@@ -6,6 +6,7 @@ using Common.Utilities;
 using CommonData;
 using CommonData.SharedDataInterfaces;
 using CommonData.TypeEnums;
+using DailyTasks = CommonData.TypeEnums.DailyTasks;
 using SubServerCommon.Utilities;
 
 namespace Common.Logic

@@ -1,6 +1,5 @@
 using Common.Constants;
 using Common.Constants.Event;
-using Common.Probability;
 using CommonData;
 using CommonData.TypeEnums;
 using CommonData.TypeEnums.Events;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Common.Constants;
 using Common.Constants.Event;
-using Common.Extensions;
 using Common.Utilities;
 using CommonData;
 using CommonData.TypeEnums.Events;

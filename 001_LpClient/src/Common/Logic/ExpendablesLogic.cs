@@ -1,4 +1,3 @@
-using Common.Extensions;
 using Common.Logic.GemConversion;
 using CommonData;
 using CommonData.EntityCommons;

@@ -5,7 +5,6 @@ using UnityEngine;
 using Common.Constants;
 using Common.Logic;
 using Common.Logic.MapCache;
-using Common.TypeEnums;
 using CommonData;
 using CommonData.EntityCommons;
 using CommonData.SharedDataInterfaces;

@@ -1,7 +1,6 @@
 using System;
 using Combat.Network.Requests;
 using CommonData.EntityCommons;
-using Common.Framework.Resources;
 using Common.NetworkCodes;
 
 namespace Common.ClientRequests.Player

@@ -1,7 +1,6 @@
 using System;
 using Combat.Network.Requests;
 using CommonData;
-using Common.Framework.Resources;
 using CommonData.TypeEnums;
 using Common.Logic;
 using CommonData.EntityCommons;

@@ -1,4 +1,3 @@
-using XML;
 using SubServerCommon.Utilities;
 using Common.Constants;
 using System.Xml.Serialization;

@@ -1,13 +1,9 @@
-using Assets.Scripts.GameLoop.CombatModifiers;
-using XML;
 using SubServerCommon.Utilities;
 
 using Common.Constants;
 using System.Xml.Serialization;
 using CommonData.TypeEnums;
-using CommonData.Exceptions;
 using Common.Logic;
-using Common.Comparators;
 using CommonData.TypeEnums.Events;
 
 namespace Common.Constants.Event

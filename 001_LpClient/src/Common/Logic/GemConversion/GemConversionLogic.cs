@@ -1,6 +1,5 @@
 using System;
 using Common.Constants;
-using Common.Extensions;
 using CommonData.EntityCommons;
 using CommonData.SharedDataInterfaces;
 
