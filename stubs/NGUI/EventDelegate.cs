@@ -1,0 +1,70 @@
+// Stand-in for NGUI's EventDelegate: a callback in a list; Execute runs every valid delegate of a list.
+using System.Collections.Generic;
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    Callback mCachedCallback;
+    public bool oneShot;
+
+    public EventDelegate() { }
+
+    public EventDelegate(Callback call)
+    {
+        mCachedCallback = call;
+    }
+
+    public bool isValid
+    {
+        get { return mCachedCallback != null; }
+    }
+
+    public bool Execute()
+    {
+        if (mCachedCallback == null)
+            return false;
+        mCachedCallback();
+        return true;
+    }
+
+    public override bool Equals(object obj)
+    {
+        if (obj == null)
+            return !isValid;
+        if (obj is Callback callback)
+            return callback.Equals(mCachedCallback);
+        if (obj is EventDelegate del)
+            return Equals(mCachedCallback, del.mCachedCallback);
+        return false;
+    }
+
+    public override int GetHashCode()
+    {
+        return mCachedCallback != null ? mCachedCallback.GetHashCode() : 0;
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null)
+            return;
+        for (int i = 0; i < list.Count;)
+        {
+            EventDelegate del = list[i];
+            if (del != null)
+            {
+                del.Execute();
+                if (i >= list.Count)
+                    break;
+                if (list[i] != del)
+                    continue;
+                if (del.oneShot)
+                {
+                    list.RemoveAt(i);
+                    continue;
+                }
+            }
+            ++i;
+        }
+    }
+}
