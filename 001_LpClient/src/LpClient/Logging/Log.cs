@@ -1,0 +1,10 @@
+namespace LpClient.Logging
+{
+    /// <summary>
+    /// Client-wide logging switch; LoggingController sets it at startup.
+    /// </summary>
+    public static class Log
+    {
+        public static bool AllowLogging = true;
+    }
+}
