@@ -10,5 +10,10 @@ namespace LpClient.GameState
         /// None is -1, so the default value 0 is Build, not None.
         /// </summary>
         None = -1,
+        Outside,
+        Prepare,
+        Merge,
+        Base,
+        Login,
     }
 }

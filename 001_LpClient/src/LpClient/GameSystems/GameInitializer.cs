@@ -58,7 +58,7 @@ namespace LpClient.GameSystems
                 MapManager.Initialize();
                 TutorialLogic.InitTutorialMap();
                 
-                ClientCache.CheckpointManager = new TutorialChecker.CheckpointManager();
+                ClientCache.CheckpointManager = new Tutorial.TutorialChecker.CheckpointManager();
                 // Starts the tutorial with one empty captured-planet record.
                 ClientCache.OwnCapturedPlanets.AddCapturedDataCommon(new CapturedDataCommon());
                 

@@ -1,5 +1,6 @@
 using CommonData;
 using LpClient.GameState;
+using GameStateType = LpClient.GameState.GameState;
 using LpClient.Utility.UnityExtensions;
 using System;
 using UnityEngine;

@@ -5,6 +5,7 @@ using LpClient.Event;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.GameState;
+using GameStateType = LpClient.GameState.GameState;
 using LpClient.HelpShift;
 using LpClient.Localization;
 using LpClient.Metrics;

@@ -9,7 +9,7 @@ using LpClient.Utility.Generic;
 using UnityEngine;
 using LpClient.Network.PhotonEngine;
 
-namespace LpClient.Tutorial
+namespace LpClient.Tutorial.TutorialChecker
 {
     /// <summary>
     /// Holds the set of completed tutorial checkpoints: saved locally before the account exists and

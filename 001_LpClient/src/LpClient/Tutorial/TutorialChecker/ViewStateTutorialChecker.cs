@@ -3,7 +3,7 @@ using Common.Tutorial;
 using CommonData.TypeEnums;
 using LpClient.GameEvents;
 using LpClient.GameSystems.Campaign;
-using LpClient.Tutorial.TutorialManager;
+using LpClient.Tutorial;
 using LpClient.Utility.Generic;
 
 namespace LpClient.Tutorial.TutorialChecker
