@@ -5,6 +5,16 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    public enum PrimitiveType
+    {
+        Sphere = 0,
+        Capsule = 1,
+        Cylinder = 2,
+        Cube = 3,
+        Plane = 4,
+        Quad = 5
+    }
+
     public sealed class GameObject : Object
     {
         internal static readonly List<GameObject> s_All = new List<GameObject>();
@@ -49,6 +59,15 @@ namespace UnityEngine
             return go;
         }
 
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString());
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshRenderer>();
+            go.AddComponent(type == PrimitiveType.Sphere ? typeof(SphereCollider) : typeof(BoxCollider));
+            return go;
+        }
+
         public string tag { get; set; }
 
         public int layer { get; set; }
@@ -63,11 +82,6 @@ namespace UnityEngine
         public GameObject gameObject
         {
             get { return this; }
-        }
-
-        public SceneManagement.Scene scene
-        {
-            get { return SceneManagement.SceneManager.GetActiveScene(); }
         }
 
         public bool activeSelf
@@ -147,7 +161,6 @@ namespace UnityEngine
                 rt.TakeOver(m_Transform);
                 m_Components[m_Components.IndexOf(m_Transform)] = rt;
                 m_Transform.m_Destroyed = true;
-                Object.s_Live.Remove(m_Transform);
                 m_Transform = rt;
                 return rt;
             }
@@ -354,6 +367,8 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
+            if (!activeInHierarchy)
+                return;
             foreach (var c in m_Components.ToArray())
             {
                 var mb = c as MonoBehaviour;
@@ -461,12 +476,8 @@ namespace UnityEngine
             foreach (var child in m_Transform.ChildrenSnapshot())
                 child.gameObject.DestroyTree();
             foreach (var c in m_Components)
-            {
                 c.m_Destroyed = true;
-                Object.s_Live.Remove(c);
-            }
             m_Destroyed = true;
-            Object.s_Live.Remove(this);
             s_All.Remove(this);
         }
     }
