@@ -6,7 +6,7 @@ using Common.Constants;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using CommonData.TypeEnums.DailyTasks;
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.Logging;
 using LpClient.Metrics;
 using LpClient.Network;

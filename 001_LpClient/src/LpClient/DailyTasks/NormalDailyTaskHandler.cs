@@ -8,7 +8,7 @@ using Combat.Network.Responses;
 using Common.Constants;
 using Common.Logic;
 using Common.Utilities;
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.GameEvents.GameEventObjects;
 using LpClient.Metrics;
 using LpClient.Network;

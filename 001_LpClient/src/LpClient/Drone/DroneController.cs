@@ -6,7 +6,7 @@ using Common.Constants;
 using Common.Logic;
 using Combat.Network.Responses;
 using Combat.Network.Requests.DailyTasks;
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.GameState.LocalState;
 using LpClient.Management;
 using LpClient.Metrics;

@@ -1,5 +1,5 @@
 using CommonData.EntityCommons;
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.Utility;
 using LpClient.Utility.UnityDataClasses;
 using LpClient.Ws.Pusher;

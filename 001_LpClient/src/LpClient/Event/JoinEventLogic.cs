@@ -14,7 +14,6 @@ using Common.Vector;
 using LpClient.GalaxyMap.GameEvent;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GameEvents;
-using LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.GameState;
 using LpClient.InputSystem;

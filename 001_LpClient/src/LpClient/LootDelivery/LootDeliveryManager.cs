@@ -9,7 +9,6 @@ using LpClient.ChestReward;
 using LpClient.Effects;
 using LpClient.ImageLoader;
 using LpClient.GameEvents;
-using LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents.ObjectSelectionEvents;
 using LpClient.LootDelivery.LootDeliveryEvents;
 using LpClient.Network;

@@ -1,7 +1,7 @@
 using System;
 using LpClient.Event;
 using LpClient.Extensions;
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.Localization;
 using LpClient.PusherChannelWrapper;
 using LpClient.PusherChannelWrapper.PushChannel;

@@ -1,4 +1,4 @@
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.AllianceStation;
 
 namespace LpClient.ViewState {

@@ -9,7 +9,6 @@ using LpClient.BuildingSystem;
 using LpClient.BuildingSystem.UnitTrain;
 using LpClient.Emitter;
 using LpClient.GameEvents;
-using LpClient.GameEvents.ClientCache;
 using LpClient.GUI.Toast;
 using LpClient.Localization;
 using LpClient.Metrics;

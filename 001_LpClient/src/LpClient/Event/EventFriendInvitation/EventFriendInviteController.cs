@@ -3,7 +3,7 @@ using Combat.Network.Requests.Events;
 using Common.Localization;
 using CommonData.TypeEnums.Events;
 using LpClient.ChatSystem.FriendList;
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.GUI;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.Localization;

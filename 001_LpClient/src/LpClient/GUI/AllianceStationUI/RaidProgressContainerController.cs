@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CommonData.EntityCommons;
 using LpClient.Alliance;
 using LpClient.GameEvents;
-using LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents.AllianceStationEvents;
 using LpClient.GUI.RaidProgressUI;
 using LpClient.LoadScene;

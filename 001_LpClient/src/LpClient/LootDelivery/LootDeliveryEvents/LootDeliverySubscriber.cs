@@ -5,7 +5,6 @@ using Common.Tutorial;
 using CommonData.TypeEnums;
 using LpClient.Network;
 using LpClient.GameEvents;
-using LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.Utility;
 

@@ -9,7 +9,7 @@ using Common.SharedDataInterfaces;
 using CommonData.EntityCommons;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.Alliance;
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.GUI;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.GUI.Toast;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CommonData.TypeEnums;
 using LpClient.GameEvents;
-using LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.GameState;
 using Common.Constants;

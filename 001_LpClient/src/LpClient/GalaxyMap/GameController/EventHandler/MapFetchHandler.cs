@@ -18,7 +18,6 @@ using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.Objects.GalaxyObject.Module.RelicIntroduction;
 using LpClient.GameEvents;
-using LpClient.GameEvents.ClientCache;
 using LpClient.Tutorial.PopupSystem;
 using LpClient.UIRevamped.AllianceInfo;
 using LpClient.Utility.Generic;
