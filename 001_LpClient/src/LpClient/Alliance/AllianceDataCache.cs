@@ -17,6 +17,8 @@ using LpClient.RequestAggregator;
 
 namespace LpClient.Alliance
 {
+    using LpClient.RequestAggregator;
+
     public class AllianceDataCache
     {
         protected readonly CachedObject<List<AllianceMemberCommon>> CachedMembers;

@@ -7,7 +7,6 @@ using LpClient.ChatSystem.ChatChannelDisplayers;
 using LpClient.ChatSystem.ChatChannels;
 using LpClient.ChatSystem.FriendList;
 using LpClient.GameEvents;
-using LpClient.Gui.Main;
 using LpClient.Logging;
 using LpClient.PusherChannelWrapper;
 using LpClient.PusherChannelWrapper.PushChannel;

@@ -1,5 +1,4 @@
 using CommonData.TypeEnums;
-using LPCSGameCommon.Talents;
 
 namespace LpClient.DailyTasks
 {

@@ -5,7 +5,6 @@ using CommonData.EntityCommons;
 using CommonData.TypeEnums.DailyTasks;
 using LpClient.ChestReward;
 using LpClient.GameEvents;
-using LpClient.GameEvents.Events.Authentication;
 using LpClient.Network;
 using LpClient.Utility.Generic;
 using UnityEngine;

@@ -11,7 +11,6 @@ using LpClient.Localization;
 using LpClient.Metrics;
 using LpClient.UIRevamped._Generic;
 using LpClient.Utility;
-using LpClient.Utility.Extensions;
 using LpClient.Utility.Generic;
 using UnityEngine;
 

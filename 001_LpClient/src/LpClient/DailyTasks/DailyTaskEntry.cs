@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Common.Constants;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.Utility;
-using LpClient.Utility.Extensions;
 using UnityEngine;
 
 namespace LpClient.DailyTasks

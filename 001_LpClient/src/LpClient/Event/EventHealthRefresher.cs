@@ -2,10 +2,8 @@ using CommonData.EntityCommons;
 using LpClient.GameEvents;
 using LpClient.Utility;
 using LpClient.Utility.UnityDataClasses;
-using LpClient.Ws.Pusher;
 using System;
 using System.Collections;
-using LpClient.GameEvents.NewGalaxyObjectHandler;
 using Common.Constants;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using CommonData.EntityCommons;
 using CommonData.TypeEnums.Events;
 using Common.ClientRequests.Events;
-using LpClient.Event.Data;
-using LpClient.GUI.Canvas;
 using LpClient.Localization;
 using LpClient.Network.PhotonEngine;
 using System;

@@ -1,4 +1,3 @@
-using Common.LogicEntities;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using LpClient.Combat.Data;

@@ -7,7 +7,6 @@ using Common.Enum;
 using Common.Logic;
 using CommonData.TypeEnums;
 using LpClient.Drone;
-using LpClient.Notification.Logic.Drone;
 using LpClient.UIRevamped;
 
 namespace LpClient.GameEvents

@@ -22,5 +22,6 @@ namespace LpClient.IAP
     {
         Ok,
         Error,
+        OK = Ok,
     }
 }

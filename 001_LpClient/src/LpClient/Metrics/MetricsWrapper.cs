@@ -1,8 +1,6 @@
 using CommonData.TypeEnums;
-using Combat.Logic;
 using Common.Enum;
 using Common.Logic;
-using Common.Loot;
 using GameAnalyticsSDK;
 using LpClient.GameEvents;
 using LpClient.GameState;

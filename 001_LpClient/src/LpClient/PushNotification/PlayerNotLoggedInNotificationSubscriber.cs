@@ -1,6 +1,5 @@
 using CommonData;
 using LpClient.GameState;
-using LpClient.Utility.UnityExtensions;
 using System;
 using UnityEngine;
 

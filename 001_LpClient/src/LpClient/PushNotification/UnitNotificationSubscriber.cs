@@ -1,13 +1,11 @@
 using CommonData;
 using CommonData.EntityCommons;
 using LpClient.Audio;
-using LpClient.Cache;
 using LpClient.Event;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents.UnitEvents;
 using LpClient.Localization;
 using LpClient.Network;
-using LpClient.System.Draggable2D;
 using LpClient.Utility.Generic;
 using System.Collections.Generic;
 using System.Linq;

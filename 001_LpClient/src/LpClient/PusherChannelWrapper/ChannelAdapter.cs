@@ -1,4 +1,3 @@
-using Common.Pusher;
 using CommonData;
 using PusherClient;
 using System;

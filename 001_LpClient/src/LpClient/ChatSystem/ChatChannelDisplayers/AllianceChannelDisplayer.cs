@@ -1,23 +1,12 @@
 using LpClient.ChatSystem.ChatChannels;
 using LpClient.GameEvents;
-using LpClient.Guild;
-using LpClient.Logic.Player.Views;
 using Common.Logic;
-using Common.Logic.Notification;
 using LpClient.Localization;
 using UnityEngine;
 using Common.NetworkCodes;
 using LpClient.GUI.StationRepairUI;
-using LpClient.Logic.Station.StationUpgradeDonation;
-using LpClient.Logic.Tile;
-using LpClient.Logic.Planet.RepairingView;
-using LpClient.Logic.Planet;
-using LpClient.Station.Handler.StationUpgradeDonation;
-using LpClient.Station.Handler.StationUpgradeDonation.Impl;
-using LpClient.Station.Handler.StationUpgradeDonation.Factory;
 using LpClient.Utility;
 using LpClient.UIRevamped.StationUpgrade;
-using Common.NetworkResponses;
 
 namespace LpClient.ChatSystem.ChatChannelDisplayers
 {

@@ -8,7 +8,6 @@ using Common.Logic;
 using Common.NetworkCodes;
 using Common.TextFilters;
 using LpClient.ChatSystem.ChatEvents;
-using LpClient.ChatSystem.ChatMessages;
 using LpClient.GameEvents;
 using LpClient.GUI;
 using LpClient.GUI.Generic.CollectionEntries;
@@ -16,7 +15,6 @@ using LpClient.Localization;
 using LpClient.Network;
 using LpClient.PusherChannelWrapper.PushMessageModels;
 using LpClient.Utility;
-using LpClient.Logic.Player.Views;
 using UnityEngine;
 
 namespace LpClient.ChatSystem.ChatChannelDisplayers

@@ -3,7 +3,6 @@ using System.Linq;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using LpClient.ChatSystem.ChatChannels;
-using LpClient.GUI.MessageBoxSystem;
 using LpClient.Network.PhotonEngine;
 using LpClient.PusherChannelWrapper.PushMessageModels;
 using LpClient.Utility;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Combat.Network.Requests.Friend;
 using CommonData.EntityCommons;
-using CommonData.Interfaces;
 using CommonData.TypeEnums;
 using Common.NetworkCodes;
 using LpClient.ChatSystem.ChatChannels;

@@ -3,7 +3,6 @@ using System.Linq;
 using Common.Constants;
 using Combat.Network.Requests.Friend;
 using CommonData.EntityCommons;
-using CommonData.Interfaces;
 using CommonData.TypeEnums;
 using LpClient.GameEvents;
 using LpClient.GUI.Generic;

@@ -1,14 +1,11 @@
 using Common.Enum;
 using CommonData.EntityCommons;
-using CommonData.Extensions;
 using CommonData.TypeEnums;
 using LpClient;
 using LpClient.Alliance;
-using LpClient.Chat;
 using LpClient.Effects;
 using LpClient.Event;
 using LpClient.GalaxyMap.UI;
-using LpClient.GalaxyMap.Utilities;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.GUI;

@@ -1,4 +1,3 @@
-using LpClient.Chat;
 using LpClient.ChatSystem.FriendList;
 using CommonData.EntityCommons;
 using LpClient.GUI;

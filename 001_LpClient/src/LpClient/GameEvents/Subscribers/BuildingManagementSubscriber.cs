@@ -1,5 +1,4 @@
 using System;
-using Common.EntityCommons.Cache;
 using Common.Logic;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;

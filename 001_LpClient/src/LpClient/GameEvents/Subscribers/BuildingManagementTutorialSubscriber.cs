@@ -1,4 +1,3 @@
-using Common.EntityCommons.Cache;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using LpClient.GameEvents.InheritedGameEvents.BuildingEvents;

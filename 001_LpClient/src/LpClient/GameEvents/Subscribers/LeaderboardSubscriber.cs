@@ -1,8 +1,6 @@
 using Common.Constants;
-using Common.Utility;
 using CommonData.EntityCommons;
 using Combat.Network.Requests.Leaderboards;
-using CommonData.TypeEnums.Leaderboards;
 using LpClient.GameEvents.InheritedGameEvents.LeaderboardEvents;
 using LpClient.Network.PhotonEngine;
 using UnityEngine;

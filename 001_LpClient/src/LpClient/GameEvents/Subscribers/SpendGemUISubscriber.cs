@@ -1,36 +1,21 @@
 namespace LpClient.GameEvents.Subscribers
 {
     using CommonData;
-    using CommonData.DataInterchangeSerialized;
     using CommonData.EntityCommons;
-    using CommonData.EntityCommons.AllianceCommons;
-    using CommonData.EntityCommons.AssetCommons;
-    using CommonData.EntityCommons.ChestCommons;
-    using CommonData.EventObjects;
     using CommonData.SharedDataInterfaces;
     using CommonData.TypeEnums;
-    using CommonData.TypeEnums.Artifacts;
-    using CommonData.Utility;
     using Common.Constants;
-    using Common.Constants.Ships;
-    using Common.Interface;
     using Common.Logic;
     using GameEvents;
-    using Communication;
     using GameEvents.InheritedGameEvents;
     using GUI;
     using LpClient.Alliance;
-    using LpClient.ArmorySystem;
-    using LpClient.ArmorySystem.WorkshopSystem;
     using LpClient.GameState;
     using LpClient.GameSystems;
     using LpClient.Localization;
-    using LpClient.Notification;
     using LpClient.Utility;
     using LpClient.Utility.Generic;
     using RequestAggregator;
-    using ShipData.Assembler;
-    using SpaceShooter;
     using UIRevamped;
     using UIRevamped.UiSpawner;
     using UnityEngine;

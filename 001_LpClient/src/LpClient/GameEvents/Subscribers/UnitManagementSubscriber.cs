@@ -1,4 +1,3 @@
-using LpClient.Tutorial.SubTutorials;
 using System;
 using System.Linq;
 using CommonData;
@@ -8,7 +7,6 @@ using Combat.Network.Requests.Unit;
 using LpClient.GameEvents.InheritedGameEvents.UnitEvents;
 using LpClient.Metrics;
 using LpClient.Network.PhotonEngine;
-using LpClient.Tutorial.TutorialSegmentCompleter;
 using LpClient.Utility;
 using UnityEngine;
 

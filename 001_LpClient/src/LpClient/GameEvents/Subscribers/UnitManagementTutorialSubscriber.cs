@@ -1,7 +1,5 @@
 using CommonData.TypeEnums;
 using LpClient.GameEvents.InheritedGameEvents.UnitEvents;
-using LpClient.Tutorial.SubTutorials;
-using LpClient.Tutorial.TutorialSegmentCompleter;
 using UnityEngine;
 
 namespace LpClient.GameEvents.Subscribers

@@ -1,7 +1,6 @@
 using System;
 using Common.Constants;
 using Common.NetworkCodes;
-using CommonSerializer.Logging;
 using Combat.Network.Requests.InAppPurchase;
 using GameAnalyticsSDK;
 using LpClient.GameEvents;
@@ -11,7 +10,6 @@ using LpClient.Utility.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
-using General;
 
 namespace LpClient.IAP.UnityPurchasingWrapper
 {

@@ -2,7 +2,6 @@ using Combat.Network.Requests;
 using CommonData;
 using ExitGames.Client.Photon;
 using LpClient.Network.PhotonEngine;
-using LpClient.Network.Security;
 using Pathfinding;
 
 // ReSharper disable once CheckNamespace

@@ -1,5 +1,3 @@
-using Combat.Network.ErrorHandlers;
-using Combat.Network.Responses;
 using Common.NetworkCodes;
 using LpClient.Network.ErrorHandlers;
 using System;

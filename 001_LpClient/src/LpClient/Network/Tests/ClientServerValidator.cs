@@ -1,5 +1,4 @@
 using Common.NetworkCodes;
-using LearningCSharp.FunctionalProgramming;
 using LpClient.Network.PhotonEngine;
 using LpClient.UIRevamped;
 using LpClient.Utility.Generic;

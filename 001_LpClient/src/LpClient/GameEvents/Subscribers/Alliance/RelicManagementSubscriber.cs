@@ -1,5 +1,4 @@
 using Combat.Network.Requests.Relic;
-using Common.EntityCommons.Cache;
 using CommonData.EntityCommons;
 using CommonData.PushMessageModels;
 using CommonData.TypeEnums;

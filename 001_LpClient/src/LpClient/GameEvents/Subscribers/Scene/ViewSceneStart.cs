@@ -2,28 +2,17 @@ namespace LpClient.GameEvents.Subscribers.Scene
 {
     using System;
     using CommonData;
-    using CommonData.DataInterchangeSerialized;
     using CommonData.EntityCommons;
-    using CommonData.EntityCommons.AssetCommons;
-    using CommonData.EntityCommons.ChestCommons;
     using CommonData.SharedDataInterfaces;
     using CommonData.TypeEnums;
     using CommonData.TypeEnums.Events;
-    using CommonData.Utility;
     using Common.Constants;
-    using Common.Constants.Ships;
-    using Common.Logging;
     using Common.Logic;
     using Common.Tutorial;
-    using LpClient.ArmorySystem;
     using LpClient.Audio;
     using LpClient.BuildingSystem;
     using LpClient.BuildingSystem.UI;
-    using LpClient.Combat.Backend;
     using LpClient.Combat.UI;
-    using LpClient.Combat.Unity;
-    using LpClient.Communication;
-    using LpClient.EnemyProfile;
     using LpClient.GameEvents.InheritedGameEvents;
     using LpClient.GameState;
     using LpClient.GameSystems;
@@ -32,11 +21,9 @@ namespace LpClient.GameEvents.Subscribers.Scene
     using LpClient.Localization;
     using LpClient.NewInputSystem.SceneHandlers;
     using LpClient.RequestAggregator;
-    using LpClient.SceneLoaders;
     using LpClient.Utility;
     using LpClient.Utility.Generic;
     using LpClient.ViewState;
-    using ShipData.Assembler;
     using UnityEngine;
     using EventType = CommonData.TypeEnums.Events.EventType;
 
