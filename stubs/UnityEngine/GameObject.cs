@@ -65,11 +65,6 @@ namespace UnityEngine
             get { return this; }
         }
 
-        public SceneManagement.Scene scene
-        {
-            get { return SceneManagement.SceneManager.GetActiveScene(); }
-        }
-
         public bool activeSelf
         {
             get { return m_ActiveSelf; }
@@ -147,7 +142,6 @@ namespace UnityEngine
                 rt.TakeOver(m_Transform);
                 m_Components[m_Components.IndexOf(m_Transform)] = rt;
                 m_Transform.m_Destroyed = true;
-                Object.s_Live.Remove(m_Transform);
                 m_Transform = rt;
                 return rt;
             }
@@ -354,6 +348,8 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
+            if (!activeInHierarchy)
+                return;
             foreach (var c in m_Components.ToArray())
             {
                 var mb = c as MonoBehaviour;
@@ -461,12 +457,8 @@ namespace UnityEngine
             foreach (var child in m_Transform.ChildrenSnapshot())
                 child.gameObject.DestroyTree();
             foreach (var c in m_Components)
-            {
                 c.m_Destroyed = true;
-                Object.s_Live.Remove(c);
-            }
             m_Destroyed = true;
-            Object.s_Live.Remove(this);
             s_All.Remove(this);
         }
     }
