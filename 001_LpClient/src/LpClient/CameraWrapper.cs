@@ -327,8 +327,8 @@ namespace LpClient
 
         #region Lerp behaviour
 
-        public void LerpToTargetWithSpeed(Vector2? targetCoordinate, float speed, float? zoom, bool forceZoomOut,
-            Action callBack, bool allowLerpCanceling = false)
+        public void LerpToTargetWithSpeed(Vector2? targetCoordinate, float speed, float? zoom = null, bool forceZoomOut = false,
+            Action callBack = null, bool allowLerpCanceling = false)
         {
             CheckIfLerping(() =>
             {

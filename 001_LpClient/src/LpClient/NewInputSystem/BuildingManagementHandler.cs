@@ -10,9 +10,9 @@ using UnityEngine;
 
 using System.Collections.Generic;
 
-using AppGestures;
 
 using CommonData;
+using TypeEnums = CommonData.TypeEnums;
 
 using JetBrains.Annotations;
 

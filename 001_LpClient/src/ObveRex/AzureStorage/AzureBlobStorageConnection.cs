@@ -6,14 +6,14 @@ using System.Xml;
 using BestHTTP;
 using Common.Utils;
 using ICSharpCode.SharpZipLib.Zip;
-using ObveRex.AzureStorage.Login;
+using LpClient.AzureStorage.Login;
 using UnityEngine;
 using System.Text;
 using System.Security.Cryptography;
 using System.Security.Authentication;
 using System.Runtime.InteropServices;
 
-namespace ObveRex.AzureStorage
+namespace LpClient.AzureStorage
 {
     public class AzureBlobStorageConnection
     {

@@ -153,7 +153,7 @@ namespace LpClient.GalaxyMap.GameController
                 delegate (short s)
                 {
                     // The move request's result is ignored in both cases.
-                    if (s == (int)MessageReturnCode.Success)
+                    if (s == (int)ErrorCode.Ok)
                     {
                     }
                 }));

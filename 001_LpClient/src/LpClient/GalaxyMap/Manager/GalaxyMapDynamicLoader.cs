@@ -318,8 +318,8 @@ namespace LpClient.GalaxyMap.Manager
 				MapManager.Instance.AreaHandler.InstantiateAreas(
 					inboundArea.Key,
 					inboundArea.Value,
-					isAsynchronous: true, 
-					iterationCount: activeLoopCount);
+					isProgressive: true, 
+					generationLimitModifier: activeLoopCount);
 			}
 		}
 

@@ -1,6 +1,6 @@
-using ObveRex.ClientLogic;
+using LpClient.ClientLogic;
 
-namespace ObveRex.AzureStorage.Login
+namespace LpClient.AzureStorage.Login
 {
     public class AzureAssetsPublicLogin : AzureStorageLogin
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace ObveRex.AzureStorage.Login
+namespace LpClient.AzureStorage.Login
 {
     public abstract class AzureStorageLogin
     {

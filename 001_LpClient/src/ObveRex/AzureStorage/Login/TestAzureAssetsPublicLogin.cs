@@ -1,4 +1,4 @@
-namespace ObveRex.AzureStorage.Login
+namespace LpClient.AzureStorage.Login
 {
     public class TestAzureAssetsPublicLogin : AzureStorageLogin
     {

@@ -8,19 +8,19 @@ using Common.Logic;
 using Common.Logic.MapCache;
 using Common.MathUtils;
 using CommonData;
-using ObveRex.GalaxyMap.Manager.MapSystem;
-using ObveRex.GalaxyMap.Objects.GalaxyObject;
-using ObveRex.GalaxyMap.UI;
-using ObveRex.GameEvents;
-using ObveRex.GameEvents.InheritedGameEvents;
-using ObveRex.GameEvents.InheritedGameEvents.PlayerEvents;
-using ObveRex.GameState;
-using ObveRex.Utility;
-using ObveRex.Utility.Generic;
-using ObveRex.Utility.Pooling;
+using LpClient.GalaxyMap.Manager.MapSystem;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GalaxyMap.UI;
+using LpClient.GameEvents;
+using LpClient.GameEvents.InheritedGameEvents;
+using LpClient.GameEvents.InheritedGameEvents.PlayerEvents;
+using LpClient.GameState;
+using LpClient.Utility;
+using LpClient.Utility.Generic;
+using LpClient.Utility.Pooling;
 using UnityEngine;
 
-namespace ObveRex.GalaxyMap.Manager {
+namespace LpClient.GalaxyMap.Manager {
     public class GalaxyBookmarkManager : SingletonMonoBehaviourSimple<GalaxyBookmarkManager>, IGalaxyBookmarkManager {
         public float ColorLerpSpeed;
         public float AngleLerpSpeed;

@@ -1,22 +1,22 @@
-using ObveRex.GalaxyMap.Manager;
-using ObveRex.GalaxyMap.Manager.MapCameraHandler;
-using ObveRex.GalaxyMap.Manager.MapSystem;
-using ObveRex.GalaxyMap.Objects.Alliance;
-using ObveRex.GalaxyMap.Objects.GalaxyObject;
-using ObveRex.GameEvents;
-using ObveRex.GameSystems;
-using ObveRex.GUI;
-using ObveRex.NewInputSystem;
-using ObveRex.NewInputSystem.InputProcessingWrapper;
-using ObveRex.UIRevamped;
-using ObveRex.UIRevamped.AllianceInfo;
-using ObveRex.UIRevamped.UiSpawner;
-using ObveRex.Utility.Generic;
+using LpClient.GalaxyMap.Manager;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
+using LpClient.GalaxyMap.Manager.MapSystem;
+using LpClient.GalaxyMap.Objects.Alliance;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GameEvents;
+using LpClient.GameSystems;
+using LpClient.GUI;
+using LpClient.NewInputSystem;
+using LpClient.NewInputSystem.InputProcessingWrapper;
+using LpClient.UIRevamped;
+using LpClient.UIRevamped.AllianceInfo;
+using LpClient.UIRevamped.UiSpawner;
+using LpClient.Utility.Generic;
 using System;
 using System.Collections;
 using UnityEngine;
 
-namespace ObveRex.GalaxyMap.Manager
+namespace LpClient.GalaxyMap.Manager
 {
     /// <summary>
     /// Drives the timed alliance build mode: entering and leaving it through server-confirmed

@@ -1,12 +1,12 @@
 using System;
 using Common.Logic;
-using ObveRex.ChatSystem;
-using ObveRex.PusherChannelWrapper.PushMessageModels;
-using ObveRex.PusherChannelWrapper.PushMessageModels.Alliance;
-using ObveRex.PusherChannelWrapper.PushMessageModels.Alliance.Base;
-using ObveRex.PusherChannelWrapper.PushMessageModels.Alliance.Raid;
+using LpClient.ChatSystem;
+using LpClient.PusherChannelWrapper.PushMessageModels;
+using LpClient.PusherChannelWrapper.PushMessageModels.Alliance;
+using LpClient.PusherChannelWrapper.PushMessageModels.Alliance.Base;
+using LpClient.PusherChannelWrapper.PushMessageModels.Alliance.Raid;
 
-namespace ObveRex.PusherChannelWrapper.PushChannel
+namespace LpClient.PusherChannelWrapper.PushChannel
 {
     /// <summary>
     /// Alliance chat channel that turns each "alliance:*" push event into an adapter, usually posts

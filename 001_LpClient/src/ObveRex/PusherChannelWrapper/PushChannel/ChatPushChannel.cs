@@ -1,7 +1,7 @@
-using ObveRex.ChatSystem;
-using ObveRex.PusherChannelWrapper.PushMessageModels;
+using LpClient.ChatSystem;
+using LpClient.PusherChannelWrapper.PushMessageModels;
 
-namespace ObveRex.PusherChannelWrapper.PushChannel
+namespace LpClient.PusherChannelWrapper.PushChannel
 {
     /// <summary>
     /// Base for channels that carry chat: every "chat:message" push and every local message reach

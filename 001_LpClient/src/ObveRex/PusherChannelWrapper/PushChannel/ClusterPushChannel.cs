@@ -1,7 +1,7 @@
 using System;
 using Common.Logic;
 
-namespace ObveRex.PusherChannelWrapper.PushChannel
+namespace LpClient.PusherChannelWrapper.PushChannel
 {
     public class ClusterPushChannel : ChatPushChannel
     {

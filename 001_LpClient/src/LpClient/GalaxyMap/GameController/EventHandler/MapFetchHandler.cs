@@ -363,8 +363,8 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                 {
                     // The alliance bookmark is removed before it is added, so that repeated
                     // first-time setup keeps a single bookmark keyed by the alliance id.
-                    SingletonMonoBehaviourSimple<GalaxyBookmarkManager>.Instance.RemoveGalaxyBookmark(OwnPlayer.AllianceId);
-                    SingletonMonoBehaviourSimple<GalaxyBookmarkManager>.Instance.AddGalaxyBookmark(GalaxyBookmarkType.None, OwnPlayer.ClusterId, (byte)OwnPlayer.AreaId, OwnPlayer.AllianceId, false,
+                    SingletonMonoBehaviourSimple<GalaxyBookmarkManager>.Instance.RemoveGalaxyBookmark(ClientCache.OwnPlayer.AllianceId);
+                    SingletonMonoBehaviourSimple<GalaxyBookmarkManager>.Instance.AddGalaxyBookmark(GalaxyBookmarkType.None, ClientCache.OwnPlayer.ClusterId, (byte)ClientCache.OwnPlayer.AreaId, ClientCache.OwnPlayer.AllianceId, false,
                                                                                                (targetId, targetPosition) =>
                                                                                                {
                                                                                                    // Reaching the bookmark target removes the bookmark
@@ -388,13 +388,13 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
             PendingNetworkRequestHandler.SendRequiredDataRequest(new GetScoutRequest((status, common) =>
                                                                                      {
-                                                                                         OwnScoutedObjects.AddScoutDataCommon(common);
+                                                                                         ClientCache.OwnScoutedObjects.AddScoutDataCommon(common);
                                                                                          PendingNetworkRequestHandler.SignalDataReceived(MessageSubCode.GetScouts);
                                                                                      }));
 
             // Players with an alliance skip the wait for the data fetch to complete. Both paths
             // still wait for the own player object.
-            if(OwnPlayer.AllianceId != Guid.Empty)
+            if(ClientCache.OwnPlayer.AllianceId != Guid.Empty)
                 UnityObject.StartCoroutine(HandleMapStartEventFetchAlliance(e.CallBack));
             else
                 UnityObject.StartCoroutine(HandleMapStartFetchHomeCompleted(e.CallBack));
@@ -442,9 +442,9 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
             var cacheRepository = MapManager.Instance.CacheRepository;
             // This collects the areas within InitialInboundAreaRadius of the player's area,
             // grouped by cluster id.
-            var areasToFetch = ClusterLogic.GetIdsForInboundAreas(cacheRepository, OwnPlayer.ClusterId, (byte)OwnPlayer.AreaId, InitialInboundAreaRadius);
+            var areasToFetch = ClusterLogic.GetIdsForInboundAreas(cacheRepository, ClientCache.OwnPlayer.ClusterId, (byte)ClientCache.OwnPlayer.AreaId, InitialInboundAreaRadius);
 
-            NebulaManager.Instance.InstantiateNebulaObjects(MapManager.Instance.CacheRepository.GetClusterCachesById(OwnPlayer.ClusterId));
+            NebulaManager.Instance.InstantiateNebulaObjects(MapManager.Instance.CacheRepository.GetClusterCachesById(ClientCache.OwnPlayer.ClusterId));
 
             // Area shells are created for the whole radius, but only the areas the loader still
             // reports as needed are requested.

@@ -45,7 +45,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
         {
             // Any result code other than Success is reported as failure with null data.
             var getAllianceStationRequest = new GetAllianceStationRequest(e.AllianceId, e.TargetId, delegate(short result, CommonData.EntityCommons.AllianceStationCommon stationCommon) {
-                if (result == (short)MessageReturnCode.Success)
+                if (result == (short)ErrorCode.Ok)
                 {
                     e.CallBack.Invoke(true, stationCommon);
                 }
@@ -71,7 +71,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
         {
             // Contribution requests always go through the normal, non-synchronous path.
             MessageHandler.Instance.SendOperation(new GetContributionRequest(e.TargetId, delegate (short result, CommonData.EntityCommons.ContributionCommon contributionCommon) {
-                if (result == (short)MessageReturnCode.Success)
+                if (result == (short)ErrorCode.Ok)
                 {
                     e.CallBack(true, contributionCommon);
                 }
@@ -88,7 +88,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
             // check the flag.
             MessageHandler.Instance.SendOperation(new GetPlayerStationRepairsRequest(delegate(short result, System.Guid[] repairIds)
             {
-                if (result == (short)MessageReturnCode.Success)
+                if (result == (short)ErrorCode.Ok)
                 {
                     e.CallBack.Invoke(true, repairIds);
                 }
@@ -105,7 +105,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
             // regardless of any event flag.
             SingletonMonoBehaviourSimple<SynchronousMessageHandler>.Instance.SendSynchronousOperation(new global::Combat.Network.Requests.AllianceStation.GetWarpGateChargeRequest(e.TargetStationId, delegate (short result, CommonData.EntityCommons.WarpGateChargeCommon common)
             {
-                if (result == (short)MessageReturnCode.Success)
+                if (result == (short)ErrorCode.Ok)
                 {
                     e.CallBack.Invoke(true, common);
                 }

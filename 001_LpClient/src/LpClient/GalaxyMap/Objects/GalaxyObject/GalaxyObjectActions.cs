@@ -135,7 +135,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject
 			if (_currentSelected != null)
 			{
 				CameraWrapper.Instance.LerpToTargetWithSpeed(_currentSelected.transform.position, 
-					Conf.Instance.ZoomConstant.GalaxyMapFocuserSpeed, Conf.Instance.ZoomConstant.DefaultMapSceneZoom, skipIfInCameraRadius:false);
+					Conf.Instance.ZoomConstant.GalaxyMapFocuserSpeed, Conf.Instance.ZoomConstant.DefaultMapSceneZoom);
 
 				var current = MapTouchHandler.Instance.CurrentSelectedObject;
 				// The object's numeric Data.Type is cast to GalaxyObjectType to pick the handler

@@ -1,4 +1,5 @@
 using System;
+using Common.Enum;
 using Common.Logic;
 using Common.Utils;
 using CommonData.EntityCommons;
@@ -15,7 +16,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject
     /// </summary>
     public class GalaxyObjectModel : IGalaxyObjectModel
     {
-        private static readonly NewGalaxyObjectCommon BotsData = new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.Bots, SubType = (byte)BotsObjectType.Bots };
+        public static readonly NewGalaxyObjectCommon BotsData = new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.Bots, SubType = (byte)BotsObjectType.Bots };
         public static readonly NewGalaxyObjectCommon OverseerData = new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.Bots, SubType = (byte)BotsObjectType.Overseer };
         public static readonly NewGalaxyObjectCommon LoadingData = new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.None };
         public static readonly NewGalaxyObjectCommon AllianceSeedData = new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.AllianceFreeSlot };

@@ -36,7 +36,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                         targetPosition,
                         Common.Constants.Conf.Instance.ZoomConstant.MapObjectSearchFocuserSpeed,
                         Common.Constants.Conf.Instance.ZoomConstant.MapObjectSearchFocuserTargetZoom,
-                        onArrivalCallback: () =>
+                        callBack: () =>
                         {
                             // The hint is shown and the alliance joining checkpoint is marked only
                             // after the camera arrives.

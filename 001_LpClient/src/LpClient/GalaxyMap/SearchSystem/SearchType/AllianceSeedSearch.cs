@@ -4,6 +4,7 @@ using Common.Enum;
 using Common.Logic;
 using LpClient.GalaxyMap.Manager;
 using LpClient.Tutorial.PopupSystem;
+using LpClient.GameEvents;
 using LpClient.Utility.Generic;
 using UnityEngine;
 
@@ -31,7 +32,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                             targetPosition,
                             Common.Constants.Conf.Instance.ZoomConstant.MapObjectSearchFocuserSpeed,
                             Common.Constants.Conf.Instance.ZoomConstant.MapObjectSearchFocuserTargetZoom,
-                            onArrivalCallback: () =>
+                            callBack: () =>
                             {
                                 Sini.Instance.ShowFirstTimeMessage(SiniHelp.TapAllianceSeed);
                             });

@@ -59,7 +59,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                             targetPosition,
                             Common.Constants.Conf.Instance.ZoomConstant.MapObjectSearchFocuserSpeed,
                             Common.Constants.Conf.Instance.ZoomConstant.MapObjectSearchFocuserTargetZoom,
-                            onArrivalCallback: () =>
+                            callBack: () =>
                             {
                                 if (isOnEventTutorial)
                                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using LpClient.GameEvents;
 using LpClient.Utility.Generic;
 using UnityEngine;
 
@@ -36,7 +37,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                         targetPosition,
                         Common.Constants.Conf.Instance.ZoomConstant.MapObjectSearchFocuserSpeed,
                         Common.Constants.Conf.Instance.ZoomConstant.MapObjectSearchFocuserTargetZoom,
-                        onArrivalCallback: () => {});
+                        callBack: () => {});
                 },
                 IncludeSearchedAreas = true,
                 IncludeOriginArea = true,

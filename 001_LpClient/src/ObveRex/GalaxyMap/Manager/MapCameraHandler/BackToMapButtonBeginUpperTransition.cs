@@ -1,10 +1,10 @@
 using System.Collections;
-using ObveRex.UIRevamped.UiSpawner;
-using ObveRex.Utility.Generic;
+using LpClient.UIRevamped.UiSpawner;
+using LpClient.Utility.Generic;
 using UnityEngine;
 
 
-namespace ObveRex.GalaxyMap.Manager.MapCameraHandler
+namespace LpClient.GalaxyMap.Manager.MapCameraHandler
 {
     /// <summary>
     /// Runs when zooming out past the upper point: enables overview camera handling and shows the

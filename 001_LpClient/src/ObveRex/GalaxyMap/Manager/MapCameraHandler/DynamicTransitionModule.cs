@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-namespace ObveRex.GalaxyMap.Manager.MapCameraHandler
+namespace LpClient.GalaxyMap.Manager.MapCameraHandler
 {
     /// <summary>
     /// Watches the camera's orthographic size and fires the upper or lower transition on crossing

@@ -64,7 +64,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler
         /// have actually been built, e.g. 10 areas with modifier 2 stop after the sixth successful
         /// build; the rest are left for a later pass. A modifier of zero throws on the division.
         /// </summary>
-        public void InstantiateAreas(Guid clusterId, byte[] areas, bool isProgressive, int generationLimitModifier = 2)
+        public void InstantiateAreas(Guid clusterId, byte[] areas, bool isProgressive = false, int generationLimitModifier = 2)
         {
             int areaCounter = 0;
             var clusterCache = _mapRepositoryAccess.CacheRepository.GetClusterCacheById(clusterId);
@@ -139,7 +139,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler
         /// The cache is cleared before objects are recycled; with clearCache false the cached area
         /// data survives and can rebuild the area later.
         /// </summary>
-        public void RecycleArea(Guid clusterId, int areaIndex, bool clearCache)
+        public void RecycleArea(Guid clusterId, int areaIndex, bool clearCache = true)
         {
             if (clearCache)
             {
@@ -226,7 +226,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler
                         continue;
                     }
 
-                    var areaUniversalCoordinate = _mapRepositoryAccess.CacheRepository.GetUniversalCoordinateForArea(cluster.Key, area.Key);
+                    var areaUniversalCoordinate = ClusterLogic.GetUniversalCoordinateForArea(_mapRepositoryAccess.CacheRepository, cluster.Key, area.Key);
 
                     if (Point2.Distance(areaUniversalCoordinate, currentArea) > radius || IsNotImportantFromAfar(cluster.Key, area.Key, maxZoomLevel))
                     {

@@ -57,7 +57,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler
             Vector2 bottomLeft = GetBottomLeftUnityCoordinate(clusterId, areaIndex);
 
             //If the cluster does not exist yet, we have to create it
-            Dictionary<byte, Dictionary<byte, GalaxyObject>> clusterObject;
+            Dictionary<byte, GalaxyObject> clusterObject;
 
             //Check if we already have an object at this position: If so, return false to indicate that no further instantiation has to take place
             var clusterObjectCache = MapRepositoryAccess.ObjectRepository.GetCluster(clusterId);

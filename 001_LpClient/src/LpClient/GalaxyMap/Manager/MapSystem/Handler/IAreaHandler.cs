@@ -17,7 +17,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler
         void InstantiateAreas(
             Guid clusterId,
             byte[] areas,
-            bool isProgressive,
+            bool isProgressive = false,
             int generationLimitModifier = 2);
 
         void CleanUpGalaxyObjects(int radius, int maxZoomLevel);
@@ -35,9 +35,9 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler
         /// <summary>
         /// clearCache also removes the area's cached data.
         /// </summary>
-        void RecycleArea(Guid clusterId, int areaIndex, bool clearCache);
+        void RecycleArea(Guid clusterId, int areaIndex, bool clearCache = true);
         void ForceAreaUpdate(Guid clusterId, int areaIndex);
-        AreaTypeHandler GetAreaTypeHandler(AreaType areaType);
+        AreaTypeHandler GetAreaTypeHandler(CommonData.TypeEnums.AreaType areaType);
 
 		void InitAccess(
             IMapRepositoryAccess mapRepositoryAccess,

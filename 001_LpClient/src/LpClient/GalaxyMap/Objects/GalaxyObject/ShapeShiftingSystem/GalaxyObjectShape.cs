@@ -353,6 +353,8 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem
             }
         }
 
+        public abstract GalaxyObjectGraphics GetGraphicsParams(int subType, int level);
+
         /// <summary>
         /// Looks up graphics by the view's subtype and level through GetGraphicsParams.
         /// </summary>
