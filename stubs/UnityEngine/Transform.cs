@@ -230,8 +230,11 @@ namespace UnityEngine
 
         public int hierarchyCapacity
         {
-            get { return root.hierarchyCount; }
+            get { return System.Math.Max(m_HierarchyCapacity, hierarchyCount); }
+            set { m_HierarchyCapacity = value; }
         }
+
+        int m_HierarchyCapacity;
 
         public Transform root
         {
