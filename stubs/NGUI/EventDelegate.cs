@@ -1,5 +1,7 @@
 // Stand-in for NGUI's EventDelegate: a callback in a list; Execute runs every valid delegate of a list.
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
 public class EventDelegate
 {
@@ -13,6 +15,18 @@ public class EventDelegate
     public EventDelegate(Callback call)
     {
         mCachedCallback = call;
+    }
+
+    // Points the delegate at a parameterless method of target, found by name as NGUI does.
+    public void Set(MonoBehaviour target, string methodName)
+    {
+        mCachedCallback = null;
+        if (target == null || string.IsNullOrEmpty(methodName))
+            return;
+        MethodInfo method = target.GetType().GetMethod(methodName,
+            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+        if (method != null)
+            mCachedCallback = (Callback)method.CreateDelegate(typeof(Callback), target);
     }
 
     public bool isValid
