@@ -3,6 +3,7 @@ using CommonData.EntityCommons;
 using Common.Constants;
 using Common.Constants.Event;
 using Common.MathUtils;
+using Common.Logic;
 using System.Linq;
 using Common.MathUtils.FixedPointMath;
 using CommonData.TypeEnums;

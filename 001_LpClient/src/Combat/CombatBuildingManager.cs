@@ -402,7 +402,7 @@ namespace Combat
             }
         }
 
-        public UnitShootTarget GetClosestTarget(FVector position, CombatBuilding[] exclusionList)
+        public UnitShootTarget GetClosestTarget(FVector position, CombatBuilding[] exclusionList = null)
         {
             return FindClosestBuildingPositionToAttack(position, exclusionList);
         }

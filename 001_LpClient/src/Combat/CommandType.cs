@@ -6,6 +6,7 @@ namespace Combat
 		/// Success is 0, so an unset value reads Success.
 		/// </summary>
 		Success = 0,
-		Fail = 1
+		Fail = 1,
+		NotInRange = 2
 	}
 }

@@ -1,6 +1,5 @@
 using SubServerCommon.Utilities;
 using Common.Constants;
-using UnityEngine.Purchasing;
 using System.Xml.Serialization;
 using CommonData.TypeEnums;
 using Common.Logic;

@@ -25,7 +25,7 @@ namespace Common.Localization
             string subErrorKey = subErrorCode.ToString();
             if (subErrorType != null && subErrorType.IsEnum)
             {
-                var name = Enum.GetName(subErrorType, Enum.ToObject(subErrorType, subErrorCode));
+                var name = System.Enum.GetName(subErrorType, System.Enum.ToObject(subErrorType, subErrorCode));
                 if (name != null)
                 {
                     subErrorKey = name;

@@ -1,6 +1,7 @@
 using System;
 using CommonData.EntityCommons;
 using SubServerCommon.Utilities;
+using TimeProvider = SubServerCommon.Utilities.TimeProvider;
 using CommonData.TypeEnums;
 
 namespace Common.Logic

@@ -65,7 +65,7 @@ namespace Common.Logic
             {
                 if (step.StepId == stepId)
                     break;
-                if (step.TargetType == CampaignStepTargetType.Overseer)
+                if (step.TargetType == Common.Constants.Campaign.Enum.CampaignTargetType.Overseer)
                     overseersDefeated++;
             }
             return overseersDefeated;

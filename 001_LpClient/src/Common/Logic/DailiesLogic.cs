@@ -8,6 +8,7 @@ using CommonData.SharedDataInterfaces;
 using CommonData.TypeEnums;
 using DailyTasks = CommonData.TypeEnums.DailyTasks;
 using SubServerCommon.Utilities;
+using TimeProvider = SubServerCommon.Utilities.TimeProvider;
 
 namespace Common.Logic
 {

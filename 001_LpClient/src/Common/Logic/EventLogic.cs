@@ -9,6 +9,7 @@ using CommonData.SharedDataInterfaces;
 using CommonData.TypeEnums;
 using CommonData.TypeEnums.Events;
 using SubServerCommon.Utilities;
+using TimeProvider = SubServerCommon.Utilities.TimeProvider;
 
 namespace Common.Logic
 {

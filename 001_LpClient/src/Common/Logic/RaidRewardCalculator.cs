@@ -4,6 +4,7 @@ using CommonData.TypeEnums;
 using CommonData.SharedDataInterfaces;
 using System;
 using System.Linq;
+using Random = System.Random;
 
 namespace Common.Logic
 {

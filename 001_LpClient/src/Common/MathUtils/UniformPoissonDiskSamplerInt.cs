@@ -10,13 +10,11 @@ namespace Common.MathUtils
     /// </summary>
     public static class UniformPoissonDiskSamplerInt
     {
-        private const int DefaultPointsPerIteration = 30;
-
-        private static Random _random = new Random(0);
+        private static readonly UniformPoissonDiskSamplerInstance Sampler = new UniformPoissonDiskSamplerInstance();
 
         public static void SetSeed(int seed)
         {
-            _random = new Random(seed);
+            Sampler.SetSeed(seed);
         }
 
         /// <summary>
@@ -24,10 +22,33 @@ namespace Common.MathUtils
         /// </summary>
         public static List<CommonVector2> SampleRectangle(CommonVector2 topLeft, CommonVector2 lowerRight, float minimumDistance)
         {
+            return Sampler.SampleRectangle(topLeft, lowerRight, minimumDistance);
+        }
+    }
+
+    /// <summary>
+    /// The sampler with its own seeded random sequence, for callers that must not share one.
+    /// </summary>
+    public class UniformPoissonDiskSamplerInstance
+    {
+        private const int DefaultPointsPerIteration = 30;
+
+        private Random _random = new Random(0);
+
+        public void SetSeed(int seed)
+        {
+            _random = new Random(seed);
+        }
+
+        /// <summary>
+        /// Points with whole-number coordinates from topLeft (included) to lowerRight (excluded).
+        /// </summary>
+        public List<CommonVector2> SampleRectangle(CommonVector2 topLeft, CommonVector2 lowerRight, float minimumDistance)
+        {
             return SampleRectangle(topLeft, lowerRight, minimumDistance, DefaultPointsPerIteration);
         }
 
-        public static List<CommonVector2> SampleRectangle(CommonVector2 topLeft, CommonVector2 lowerRight, float minimumDistance, int pointsPerIteration)
+        public List<CommonVector2> SampleRectangle(CommonVector2 topLeft, CommonVector2 lowerRight, float minimumDistance, int pointsPerIteration)
         {
             int minX = (int)Math.Ceiling(Math.Min(topLeft.x, lowerRight.x));
             int minY = (int)Math.Ceiling(Math.Min(topLeft.y, lowerRight.y));

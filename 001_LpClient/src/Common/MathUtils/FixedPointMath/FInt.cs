@@ -144,6 +144,11 @@ namespace Common.MathUtils.FixedPointMath
             return new FInt(value);
         }
 
+        public static implicit operator FInt(double value)
+        {
+            return new FInt(value);
+        }
+
         public static explicit operator int(FInt value)
         {
             return value.IntValue;
