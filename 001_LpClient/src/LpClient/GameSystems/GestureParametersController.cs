@@ -1,8 +1,6 @@
 using System.Linq;
 using LpClient.GameEvents;
 using LpClient.GalaxyMap.Manager.MapSystem;
-using Combat.NewInputSystem;
-using Combat.Objects;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using Common.Constants;
 using CommonData.EntityCommons;

@@ -1,6 +1,5 @@
 using Common.Enum;
 using Common.Tutorial;
-using Common.Utils;
 using LpClient.Audio;
 using LpClient.GameEvents;
 using LpClient.GameSystems.Campaign;

@@ -1,5 +1,4 @@
 using System;
-using Assets.UnityPackages.Common.ClientRequests.AiAttack;
 using Combat;
 using Combat.Network.Requests.AllianceRaid;
 using CommonData.EntityCommons;
@@ -7,7 +6,6 @@ using CommonData.TypeEnums;
 using LpClient.Alliance;
 using LpClient.AllianceStation.Access;
 using LpClient.BuildingSystem;
-using LpClient.Galaxy;
 using LpClient.GalaxyMap.Objects;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GameEvents;

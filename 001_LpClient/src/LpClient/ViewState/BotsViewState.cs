@@ -8,7 +8,6 @@ using LpClient.BuildingSystem;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.GameState;
-using LpClient.Galaxy;
 using LpClient.Metrics;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;

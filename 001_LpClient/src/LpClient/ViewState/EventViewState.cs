@@ -12,7 +12,6 @@ using LpClient.GameState;
 using LpClient.Metrics;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;
-using LpClient.NetworkRequests.Alert;
 using LpClient.Player;
 using LpClient.Combat.UI;
 using LpClient.RequestAggregator;

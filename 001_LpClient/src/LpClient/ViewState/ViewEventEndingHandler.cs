@@ -1,15 +1,12 @@
 using System;
 using LpClient.Event;
-using LpClient.Extensions;
 using LpClient.GameEvents;
 using LpClient.Localization;
 using LpClient.PusherChannelWrapper;
 using LpClient.PusherChannelWrapper.PushChannel;
 using LpClient.Utility.Generic;
-using LpClient.Utility.Logging;
 using LpClient.UIRevamped;
 using LpClient.BuildingSystem.Building;
-using Common.Events.Response;
 using Common.Enum;
 using LpClient.GameState;
 

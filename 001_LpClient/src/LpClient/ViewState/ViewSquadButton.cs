@@ -9,7 +9,6 @@ using LpClient.NewInputSystem.InputProcessingWrapper.UI;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
 using LpClient.UIRevamped._Generic;
-using LpClient.Extensions;
 using LpClient.GUI;
 using LpClient.UIRevamped.UnitTrain;
 using Common.Enum;

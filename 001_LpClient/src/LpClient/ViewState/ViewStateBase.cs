@@ -1,13 +1,9 @@
 using System;
 using Common;
 using Common.Constants;
-using Common.Entity;
 using Common.Enum;
-using Common.EpriseStructs;
 using CommonData.EntityCommons;
 using LpClient.BuildingSystem;
-using LpClient.BuildingSystem.UnitTrain;
-using LpClient.Emitter;
 using LpClient.GameEvents;
 using LpClient.GUI.Toast;
 using LpClient.Localization;
@@ -16,9 +12,6 @@ using LpClient.NewInputSystem;
 using LpClient.Player;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
-using LpClient.Utility.Logging;
-using LpClient.UIRevamped._BaseWindow;
-using CommonData.ComplexEntities;
 using CommonData.TypeEnums;
 
 namespace LpClient.ViewState

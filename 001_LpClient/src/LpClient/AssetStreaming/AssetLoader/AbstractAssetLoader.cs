@@ -10,7 +10,6 @@ using LpClient.BinaryPatcher;
 using LpClient.GameSystems;
 using LpClient.Localization;
 using Common.Localization;
-using Common.Utils;
 using Common.Enum;
 using LpClient.Utility.Generic;
 using UnityEngine;

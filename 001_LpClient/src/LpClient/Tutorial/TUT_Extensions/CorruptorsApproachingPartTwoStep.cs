@@ -1,5 +1,4 @@
 using System.Collections;
-using LpClient.ClientLogic.Logic.Managers;
 using LpClient.GameState;
 using LpClient.GUI.GalaxyMap;
 using LpClient.GUI;

@@ -1,5 +1,4 @@
 using Common.Constants;
-using LpClient.GameObjectModel.Components.MapObjectFocusedComponents;
 using LpClient.GUI.GalaxyMap;
 using LpClient.Utility;
 using LpClient.Utility.Generic;

@@ -4,7 +4,6 @@ using LpClient.GalaxyMap.Manager;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GameEvents;
-using LpClient.SpaceCamera;
 using LpClient.Utility.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using LpClient.BuildingSystem.InjectableModules;
 using LpClient.NewInputSystem;
 using UnityEngine;
 

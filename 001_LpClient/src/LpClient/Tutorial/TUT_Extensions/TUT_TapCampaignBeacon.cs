@@ -6,7 +6,6 @@ using LpClient.GalaxyMap.Objects.GalaxyObject.Module;
 using LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
-using LpClient.UIRevamped.GalaxyObjectDisplayer.Science.BeaconPanel;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,13 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
-using LpClient.BaseGameVars;
 using LpClient.ClientLogic;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.NewInputSystem;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
 using LpClient.Utility.Generic;
-using ShopCommon;
 using UnityEngine;
 
 namespace LpClient.Tutorial.TUT_Extensions

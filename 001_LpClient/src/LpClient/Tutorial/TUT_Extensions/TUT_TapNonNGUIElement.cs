@@ -6,7 +6,6 @@ using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.IAP;
 using LpClient.NewInputSystem;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
-using Priss.Common;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;

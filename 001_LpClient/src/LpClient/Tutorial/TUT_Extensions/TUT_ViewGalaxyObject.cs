@@ -7,7 +7,6 @@ using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
-using LpClient.Properties;
 using LpClient.Tutorial.TutorialModules;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Common.Utils;
 using CommonData;
 using CommonData.TypeEnums;
 using LpClient.GalaxyMap.Manager.MapCameraHandler;
