@@ -10,6 +10,7 @@ using LpClient.BinaryPatcher;
 using LpClient.GameSystems;
 using LpClient.Localization;
 using Common.Localization;
+using Common.Utils;
 using Common.Enum;
 using LpClient.Utility.Generic;
 using UnityEngine;

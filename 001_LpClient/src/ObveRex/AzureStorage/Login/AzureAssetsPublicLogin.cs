@@ -1,4 +1,4 @@
-using ObveRex.ClientLogic;
+using LpClient.ClientLogic;
 
 namespace ObveRex.AzureStorage.Login
 {
