@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop. The start (example/) calls EngineLoop.Tick() once per
-// frame; each call advances Time and runs, in Unity's order: FixedUpdate steps, Start of new scripts,
-// Update, Invoke/InvokeRepeating timers, coroutines, LateUpdate, WaitForEndOfFrame coroutines and the
-// destructions queued by Object.Destroy.
+// frame. Each call runs the scene loads asked for in the frame before, advances Time, then runs in
+// Unity's order: FixedUpdate steps, Start of new scripts, Update, Invoke/InvokeRepeating timers,
+// coroutines, LateUpdate, WaitForEndOfFrame coroutines and the destructions queued by Object.Destroy.
 using System;
 using System.Collections.Generic;
 
@@ -32,6 +32,7 @@ namespace UnityEngine
         // Runs one frame. deltaTime < 0 takes the real time since the previous call.
         public static void Tick(float deltaTime = -1f)
         {
+            SceneManagement.SceneManager.RunPendingLoads();
             Time.BeginFrame(deltaTime);
 
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)

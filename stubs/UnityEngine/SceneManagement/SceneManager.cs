@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: UnityEngine.SceneManagement. Scenes exist by name only; loading one
-// destroys the objects not kept by DontDestroyOnLoad (single mode), makes it active and fires the events.
+// Stand-in for the Unity engine: UnityEngine.SceneManagement. Scenes exist by name only. As in Unity a
+// load happens at the start of the next frame (EngineLoop.Tick): single mode destroys the objects not kept
+// by DontDestroyOnLoad, the scene becomes active and sceneLoaded fires (the start builds a scene's objects there).
 using System;
 using System.Collections.Generic;
 
@@ -103,7 +104,32 @@ namespace UnityEngine.SceneManagement
             return s_Active;
         }
 
+        static readonly List<KeyValuePair<AsyncOperation, Action>> s_Pending = new List<KeyValuePair<AsyncOperation, Action>>();
+
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            LoadSceneAsync(sceneName, mode);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            var op = new AsyncOperation { m_Done = false };
+            s_Pending.Add(new KeyValuePair<AsyncOperation, Action>(op, () => Load(sceneName, mode)));
+            return op;
+        }
+
+        internal static void RunPendingLoads()
+        {
+            var pending = s_Pending.ToArray();
+            s_Pending.Clear();
+            foreach (var p in pending)
+            {
+                p.Value();
+                p.Key.m_Done = true;
+            }
+        }
+
+        static void Load(string sceneName, LoadSceneMode mode)
         {
             var old = s_Active;
             if (mode == LoadSceneMode.Single)
@@ -134,16 +160,9 @@ namespace UnityEngine.SceneManagement
             LoadScene("Scene" + sceneBuildIndex, mode);
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            LoadScene(sceneName, mode);
-            return new AsyncOperation();
-        }
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            LoadScene(sceneBuildIndex, mode);
-            return new AsyncOperation();
+            return LoadSceneAsync("Scene" + sceneBuildIndex, mode);
         }
 
         public static Scene GetSceneByName(string name)
