@@ -51,21 +51,6 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return false; }
-        }
-
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
         public static string productName
         {
             get { return "LpClient"; }
@@ -74,11 +59,6 @@ namespace UnityEngine
         public static string bundleIdentifier
         {
             get { return "com.example.lpclient"; }
-        }
-
-        public static string identifier
-        {
-            get { return bundleIdentifier; }
         }
 
         public static string dataPath

@@ -51,16 +51,6 @@ namespace UnityEngine
             return m_GameObject.GetComponent(type);
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return m_GameObject.TryGetComponent(out component);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_GameObject.GetComponents<T>();
@@ -124,16 +114,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             m_GameObject.SendMessage(methodName, value, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.BroadcastMessage(methodName, parameter, options);
         }
 
         internal override void DestroyNow()

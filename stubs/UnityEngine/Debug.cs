@@ -5,11 +5,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild
-        {
-            get { return true; }
-        }
-
         static void Write(LogType type, object message)
         {
             var text = message?.ToString() ?? "Null";
@@ -27,11 +22,6 @@ namespace UnityEngine
             Write(LogType.Log, message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(LogType.Log, string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Write(LogType.Warning, message);
@@ -40,11 +30,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context)
         {
             Write(LogType.Warning, message);
-        }
-
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            Write(LogType.Warning, string.Format(format, args));
         }
 
         public static void LogError(object message)
@@ -57,11 +42,6 @@ namespace UnityEngine
             Write(LogType.Error, message);
         }
 
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write(LogType.Error, string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
         {
             Write(LogType.Exception, exception);
@@ -72,16 +52,5 @@ namespace UnityEngine
             Write(LogType.Exception, exception);
         }
 
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-                Write(LogType.Assert, "");
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-                Write(LogType.Assert, message);
-        }
     }
 }

@@ -72,8 +72,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public bool isStatic { get; set; }
-
         public Transform transform
         {
             get { return m_Transform; }
@@ -221,22 +219,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_Components)
-            {
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-                    return c;
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -377,18 +359,6 @@ namespace UnityEngine
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (var child in m_Transform.ChildrenSnapshot())
-                child.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)

@@ -120,7 +120,7 @@ namespace UnityEngine
                 result = list;
                 return true;
             }
-            if ((type.Attributes & TypeAttributes.Serializable) != 0 && !typeof(IEnumerable).IsAssignableFrom(type))
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(IEnumerable).IsAssignableFrom(type))
             {
                 object copy;
                 try
@@ -136,6 +136,8 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(Fields))
                     {
                         object v;
+                        if (f.IsInitOnly && !f.FieldType.IsValueType)
+                            continue;
                         if (TryCopyValue(f.GetValue(value), f.FieldType, map, depth + 1, out v))
                             f.SetValue(copy, v);
                     }

@@ -44,14 +44,5 @@ namespace UnityEngine
             get { return "PC"; }
         }
 
-        public static string deviceUniqueIdentifier
-        {
-            get { return "00000000000000000000000000000000"; }
-        }
-
-        public static string operatingSystem
-        {
-            get { return System.Environment.OSVersion.ToString(); }
-        }
     }
 }

@@ -18,21 +18,7 @@ namespace UnityEngine
 
         public static float unscaledDeltaTime { get; private set; }
 
-        public static float smoothDeltaTime
-        {
-            get { return s_DeltaTime; }
-        }
-
         public static float time { get; private set; }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return time - s_LevelLoadTime; }
-        }
-
-        static float s_LevelLoadTime;
-
-        public static float unscaledTime { get; private set; }
 
         public static float realtimeSinceStartup
         {
@@ -43,7 +29,7 @@ namespace UnityEngine
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        const float maximumDeltaTime = 0.3333333f;
 
         public static int frameCount { get; private set; }
 
@@ -60,7 +46,6 @@ namespace UnityEngine
                 dt = s_LastTick < 0 ? 1f / 60f : (float)(now - s_LastTick);
             s_LastTick = now;
             unscaledDeltaTime = dt;
-            unscaledTime += dt;
             s_DeltaTime = (dt > maximumDeltaTime ? maximumDeltaTime : dt) * s_TimeScale;
             time += s_DeltaTime;
             frameCount++;
@@ -77,9 +62,5 @@ namespace UnityEngine
             s_InFixed = false;
         }
 
-        internal static void LevelLoaded()
-        {
-            s_LevelLoadTime = time;
-        }
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
             {
@@ -39,8 +38,6 @@ namespace UnityEngine
             }
             m_Task = s_Client.GetByteArrayAsync(uri);
         }
-
-        public string url { get; }
 
         public bool isDone
         {

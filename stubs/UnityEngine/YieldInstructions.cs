@@ -115,14 +115,5 @@ namespace UnityEngine
             get { return m_Done ? 1f : 0f; }
         }
 
-        public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed
-        {
-            add { value(this); }
-            remove { }
-        }
     }
 }

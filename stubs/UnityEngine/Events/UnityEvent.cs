@@ -7,10 +7,6 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-
     [System.Serializable]
     public abstract class UnityEventBase
     {
@@ -19,11 +15,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners()
         {
             m_Listeners.Clear();
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
         }
 
         internal System.Delegate[] Snapshot()
@@ -69,26 +60,6 @@ namespace UnityEngine.Events
         {
             foreach (UnityAction<T0> a in Snapshot())
                 a(arg0);
-        }
-    }
-
-    [System.Serializable]
-    public abstract class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            m_Listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            m_Listeners.Remove(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (UnityAction<T0, T1> a in Snapshot())
-                a(arg0, arg1);
         }
     }
 }

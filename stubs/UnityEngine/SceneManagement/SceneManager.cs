@@ -22,30 +22,9 @@ namespace UnityEngine.SceneManagement
             get { return m_Name; }
         }
 
-        public int buildIndex
-        {
-            get { return -1; }
-        }
-
-        public bool isLoaded
-        {
-            get { return m_Handle != 0; }
-        }
-
         public bool IsValid()
         {
             return m_Handle != 0;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            var list = new List<GameObject>();
-            foreach (var go in GameObject.s_All)
-            {
-                if (go.transform != null && go.transform.parent == null)
-                    list.Add(go);
-            }
-            return list.ToArray();
         }
 
         public static bool operator ==(Scene a, Scene b)
@@ -76,13 +55,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<Scene> s_Loaded = new List<Scene> { s_Active };
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
-
-        public static int sceneCount
-        {
-            get { return 1; }
-        }
 
         public static int sceneCountInBuildSettings
         {
@@ -93,9 +65,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!scene.IsValid())
                 return false;
-            var old = s_Active;
             s_Active = scene;
-            activeSceneChanged?.Invoke(old, scene);
             return true;
         }
 
@@ -139,20 +109,14 @@ namespace UnityEngine.SceneManagement
                     if (go && go.transform.parent == null && !go.m_DontDestroyOnLoad)
                         go.DestroyNow();
                 }
-                sceneUnloaded?.Invoke(old);
             }
             var scene = new Scene { m_Handle = ++s_NextHandle, m_Name = sceneName };
             if (mode == LoadSceneMode.Single)
                 s_Loaded.Clear();
             s_Loaded.Add(scene);
             if (mode == LoadSceneMode.Single)
-            {
                 s_Active = scene;
-                Time.LevelLoaded();
-            }
             sceneLoaded?.Invoke(scene, mode);
-            if (mode == LoadSceneMode.Single)
-                activeSceneChanged?.Invoke(old, scene);
         }
 
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
