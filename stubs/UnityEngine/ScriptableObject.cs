@@ -8,27 +8,23 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            MonoBehaviour.FindMethod(type, "Awake")?.Invoke(so, null);
-            MonoBehaviour.FindMethod(type, "OnEnable")?.Invoke(so, null);
+            foreach (var message in new[] { "Awake", "OnEnable" })
+            {
+                try
+                {
+                    MonoBehaviour.FindMethod(type, message)?.Invoke(so, null);
+                }
+                catch (System.Reflection.TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException ?? e, so);
+                }
+            }
             return so;
         }
 
         public static T CreateInstance<T>() where T : ScriptableObject
         {
             return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                foreach (var t in asm.GetTypes())
-                {
-                    if (t.Name == className && typeof(ScriptableObject).IsAssignableFrom(t))
-                        return CreateInstance(t);
-                }
-            }
-            return null;
         }
     }
 }
