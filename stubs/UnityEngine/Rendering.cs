@@ -65,6 +65,8 @@ namespace UnityEngine
     {
         private readonly PropertyStore m_Properties = new PropertyStore();
 
+        private Material() { }
+
         public Material(Shader shader) { this.shader = shader; }
 
         public Material(Material source)
@@ -88,6 +90,18 @@ namespace UnityEngine
         {
             get { return GetTexture("_MainTex"); }
             set { SetTexture("_MainTex", value); }
+        }
+
+        public Vector2 mainTextureScale
+        {
+            get { return m_Properties.Get("_MainTex_ST_Scale", Vector2.one); }
+            set { m_Properties.Set("_MainTex_ST_Scale", value); }
+        }
+
+        public Vector2 mainTextureOffset
+        {
+            get { return m_Properties.Get("_MainTex_ST_Offset", Vector2.zero); }
+            set { m_Properties.Set("_MainTex_ST_Offset", value); }
         }
 
         public bool HasProperty(string name) { return m_Properties.Has(name); }
@@ -130,7 +144,7 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        private Color[] m_Pixels;
+        private Texture2D() { }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
 
@@ -139,66 +153,21 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
             format = textureFormat;
-            m_Pixels = new Color[width * height];
         }
 
         public TextureFormat format { get; private set; }
 
-        public Color GetPixel(int x, int y)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height) return Color.clear;
-            return m_Pixels[y * width + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height) return;
-            m_Pixels[y * width + x] = color;
-        }
-
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-
-        public void SetPixels(Color[] colors)
-        {
-            Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
-        }
-
-        public void ReadPixels(Rect source, int destX, int destY)
-        {
-            for (int y = 0; y < (int)source.height; y++)
-            {
-                for (int x = 0; x < (int)source.width; x++)
-                {
-                    SetPixel(destX + x, destY + y, Color.black);
-                }
-            }
-        }
+        public void ReadPixels(Rect source, int destX, int destY) { }
 
         public void Apply() { }
 
-        public byte[] EncodeToJPG() { return EncodeToPNG(); }
-
-        public byte[] EncodeToJPG(int quality) { return EncodeToPNG(); }
-
-        public byte[] EncodeToPNG()
-        {
-            byte[] bytes = new byte[m_Pixels.Length * 4];
-            for (int i = 0; i < m_Pixels.Length; i++)
-            {
-                Color32 c = m_Pixels[i];
-                bytes[i * 4] = c.r;
-                bytes[i * 4 + 1] = c.g;
-                bytes[i * 4 + 2] = c.b;
-                bytes[i * 4 + 3] = c.a;
-            }
-            return bytes;
-        }
-
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+        public byte[] EncodeToJPG() { return new byte[0]; }
     }
 
     public sealed class Texture2DArray : Texture
     {
+        private Texture2DArray() { }
+
         public Texture2DArray(int width, int height, int depth, TextureFormat textureFormat, bool mipChain)
         {
             this.width = width;
@@ -211,6 +180,8 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
+        private RenderTexture() { }
+
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
