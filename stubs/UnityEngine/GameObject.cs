@@ -5,6 +5,16 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    public enum PrimitiveType
+    {
+        Sphere = 0,
+        Capsule = 1,
+        Cylinder = 2,
+        Cube = 3,
+        Plane = 4,
+        Quad = 5
+    }
+
     public sealed class GameObject : Object
     {
         internal static readonly List<GameObject> s_All = new List<GameObject>();
@@ -49,11 +59,18 @@ namespace UnityEngine
             return go;
         }
 
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString());
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshRenderer>();
+            go.AddComponent(type == PrimitiveType.Sphere ? typeof(SphereCollider) : typeof(BoxCollider));
+            return go;
+        }
+
         public string tag { get; set; }
 
         public int layer { get; set; }
-
-        public bool isStatic { get; set; }
 
         public Transform transform
         {
@@ -202,22 +219,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_Components)
-            {
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-                    return c;
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -358,18 +359,6 @@ namespace UnityEngine
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (var child in m_Transform.ChildrenSnapshot())
-                child.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
