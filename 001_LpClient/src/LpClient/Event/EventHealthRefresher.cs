@@ -1,11 +1,9 @@
 using CommonData.EntityCommons;
-using LpClient.GameEvents.ClientCache;
+using LpClient.GameEvents;
 using LpClient.Utility;
 using LpClient.Utility.UnityDataClasses;
-using LpClient.Ws.Pusher;
 using System;
 using System.Collections;
-using LpClient.GameEvents.NewGalaxyObjectHandler;
 using Common.Constants;
 using UnityEngine;
 
