@@ -219,14 +219,14 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
         protected virtual void HandleMapFetchEventAreaEvent(MapFetchEventAreaEvent e)
         {
-            EventCache.StoreEventCoordinate(e.EventId, e.ClusterId, e.AreaIndex);
-            var eventDataCache = EventCache.GetEventDataCache(e.EventId);
+            ClientCache.EventCache.StoreEventCoordinate(e.EventId, e.ClusterId, e.AreaIndex);
+            var eventDataCache = ClientCache.EventCache.GetEventDataCache(e.EventId);
             eventDataCache.GetEventCommon(eventCommon => e.CallBack(true, eventCommon));
         }
 
         protected virtual void HandleMapFetchEventParticipantsEvent(MapFetchEventParticipantsEvent e)
         {
-            var eventDataCache = EventCache.GetEventDataCache(e.EventId);
+            var eventDataCache = ClientCache.EventCache.GetEventDataCache(e.EventId);
 
             // When details are not needed, the callback reports false with an empty instance id.
             if(eventDataCache.ShouldGetDetails)
@@ -257,7 +257,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                                               .Select(galaxyObject => galaxyObject.Value.Data.TargetId)
                                               .ToArray();
 
-            var ownAllianceData = AllianceCache.OwnAllianceData;
+            var ownAllianceData = ClientCache.AllianceCache.OwnAllianceData;
             ownAllianceData.GetAlliance(delegate(AllianceCommon alliance) { });
             ownAllianceData.GetMembers(memberIds, delegate(AllianceMemberCommon[] members)
                                                   {
@@ -325,7 +325,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
         {
             // The message is shown only for stations with subtype 6 that have reached at least
             // level 1, and only when the own member is known and has manager permission.
-            if(stationCommon.SubType == 6 && stationCommon.Level > 0 && AllianceCache.OwnAllianceData.OwnAllianceMember != null && AlliancePermission.IsAllianceManager())
+            if(stationCommon.SubType == 6 && stationCommon.Level > 0 && ClientCache.AllianceCache.OwnAllianceData.OwnAllianceMember != null && AlliancePermission.IsAllianceManager())
             {
                 Sini.Instance.ShowFirstTimeMessage(SiniHelp.WarpGateBuilt);
             }

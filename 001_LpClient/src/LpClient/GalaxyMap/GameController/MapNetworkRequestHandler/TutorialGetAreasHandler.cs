@@ -65,7 +65,7 @@ namespace LpClient.GalaxyMap.GameController.MapNetworkRequestHandler
             }
             // The callback always reports Ok, since nothing here can fail the way a server call
             // can.
-            dataRequest.CallTheCallBack(Common.NetworkCodes.ErrorCode.Ok, areasData);
+            dataRequest.CallTheCallBack((short)Common.NetworkCodes.ErrorCode.Ok, areasData);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Overview.Manager;
 using LpClient.GalaxyMap.UI;
 using LpClient.GameEvents;
+using InheritedGameEvents = LpClient.GameEvents.InheritedGameEvents;
 using LpClient.InheritedClasses.CSharp;
 using LpClient.NewInputSystem;
 using LpClient.NewInputSystem.InputProcessingWrapper;

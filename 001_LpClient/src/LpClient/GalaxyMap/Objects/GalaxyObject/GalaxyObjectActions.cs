@@ -1,5 +1,6 @@
 using CommonData.TypeEnums;
 using LpClient.GalaxyMap.GameEvent;
+using LpClient.GalaxyMap.Manager;
 using LpClient.GalaxyMap.Manager.MapCameraHandler;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Objects.Alliance;

@@ -1,3 +1,4 @@
+using LpClient.GalaxyMap.Manager;
 using LpClient.GalaxyMap.Objects.Alliance;
 using LpClient.GalaxyMap.UI;
 using LpClient.WorldSpaceUI;

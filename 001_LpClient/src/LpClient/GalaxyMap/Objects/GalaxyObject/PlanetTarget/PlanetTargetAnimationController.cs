@@ -96,7 +96,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.PlanetTarget
 
             // Relics and stations refresh through the parent, which is expected to call back into
             // ToggleLevelDiffHighlightActive with the current state.
-            switch (ParentObject.Data.Type)
+            switch ((GalaxyObjectType)ParentObject.Data.Type)
             {
                 case GalaxyObjectType.Relic:
                     ParentObject.UpdateLevel();

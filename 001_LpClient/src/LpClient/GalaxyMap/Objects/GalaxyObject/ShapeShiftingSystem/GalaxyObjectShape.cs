@@ -7,7 +7,6 @@ using CommonData.EntityCommons;
 using CommonData.SettingCommons;
 using CommonData.TypeEnums;
 using CommonSerializer.ExtensionMethod;
-using LpClient.Assets.AnimatedSignal2dEngine;
 using LpClient.DevelopmentTools.Console;
 using LpClient.GalaxyMap.Factory;
 using LpClient.GalaxyMap.Manager;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Common.Constants;
 using Common.Constants.Campaign;
+using Common.Constants.Campaign.Enum;
 using Common.MathUtils;
 using Common.Utility;
 using CommonData;
