@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: UnityEngine.SceneManagement. Scenes exist by name only; loading one
-// destroys the objects not kept by DontDestroyOnLoad (single mode), makes it active and fires the events.
+// Stand-in for the Unity engine: UnityEngine.SceneManagement. Scenes exist by name only. As in Unity a
+// load happens at the start of the next frame (EngineLoop.Tick): single mode destroys the objects not kept
+// by DontDestroyOnLoad, the scene becomes active and sceneLoaded fires (the start builds a scene's objects there).
 using System;
 using System.Collections.Generic;
 
@@ -21,30 +22,9 @@ namespace UnityEngine.SceneManagement
             get { return m_Name; }
         }
 
-        public int buildIndex
-        {
-            get { return -1; }
-        }
-
-        public bool isLoaded
-        {
-            get { return m_Handle != 0; }
-        }
-
         public bool IsValid()
         {
             return m_Handle != 0;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            var list = new List<GameObject>();
-            foreach (var go in GameObject.s_All)
-            {
-                if (go.transform != null && go.transform.parent == null)
-                    list.Add(go);
-            }
-            return list.ToArray();
         }
 
         public static bool operator ==(Scene a, Scene b)
@@ -75,13 +55,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<Scene> s_Loaded = new List<Scene> { s_Active };
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
-
-        public static int sceneCount
-        {
-            get { return 1; }
-        }
 
         public static int sceneCountInBuildSettings
         {
@@ -92,9 +65,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!scene.IsValid())
                 return false;
-            var old = s_Active;
             s_Active = scene;
-            activeSceneChanged?.Invoke(old, scene);
             return true;
         }
 
@@ -103,7 +74,32 @@ namespace UnityEngine.SceneManagement
             return s_Active;
         }
 
+        static readonly List<KeyValuePair<AsyncOperation, Action>> s_Pending = new List<KeyValuePair<AsyncOperation, Action>>();
+
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            LoadSceneAsync(sceneName, mode);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            var op = new AsyncOperation { m_Done = false };
+            s_Pending.Add(new KeyValuePair<AsyncOperation, Action>(op, () => Load(sceneName, mode)));
+            return op;
+        }
+
+        internal static void RunPendingLoads()
+        {
+            var pending = s_Pending.ToArray();
+            s_Pending.Clear();
+            foreach (var p in pending)
+            {
+                p.Value();
+                p.Key.m_Done = true;
+            }
+        }
+
+        static void Load(string sceneName, LoadSceneMode mode)
         {
             var old = s_Active;
             if (mode == LoadSceneMode.Single)
@@ -113,20 +109,14 @@ namespace UnityEngine.SceneManagement
                     if (go && go.transform.parent == null && !go.m_DontDestroyOnLoad)
                         go.DestroyNow();
                 }
-                sceneUnloaded?.Invoke(old);
             }
             var scene = new Scene { m_Handle = ++s_NextHandle, m_Name = sceneName };
             if (mode == LoadSceneMode.Single)
                 s_Loaded.Clear();
             s_Loaded.Add(scene);
             if (mode == LoadSceneMode.Single)
-            {
                 s_Active = scene;
-                Time.LevelLoaded();
-            }
             sceneLoaded?.Invoke(scene, mode);
-            if (mode == LoadSceneMode.Single)
-                activeSceneChanged?.Invoke(old, scene);
         }
 
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
@@ -134,16 +124,9 @@ namespace UnityEngine.SceneManagement
             LoadScene("Scene" + sceneBuildIndex, mode);
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            LoadScene(sceneName, mode);
-            return new AsyncOperation();
-        }
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            LoadScene(sceneBuildIndex, mode);
-            return new AsyncOperation();
+            return LoadSceneAsync("Scene" + sceneBuildIndex, mode);
         }
 
         public static Scene GetSceneByName(string name)
