@@ -6,6 +6,7 @@ namespace CommonData.EntityCommons
     public enum PlayerActivityType
     {
         PlayerAllianceInvite,
-        Attack
+        Attack,
+        Alliance,
     }
 }

@@ -8,7 +8,22 @@ namespace CommonData.TypeEnums {
         Alliance = 0x1,
         Event = 0x2,
         Empty = 0x3,
-        Relay = 0x4
+        Relay = 0x4,
+        NeutralArea,
+        EventArea,
+        EmptyArea,
+        RelayArea,
+        Planet,
+        Sector,
+        Player,
+        Darkness,
+        DIVISION_PLANET,
+        BATTLE_CENTER,
+        Regular,
+        Tutorial_FFA,
+        TutorialSingleArea,
+        TutorialGalaxyArea,
+        ReservedRelay,
     }
 
 }

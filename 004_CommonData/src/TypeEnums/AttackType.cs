@@ -7,5 +7,17 @@ namespace CommonData.TypeEnums {
         Bots,
         Alliance,
         Event,
+        Ai,
+        Annihilation,
+        AllianceBattle,
+        RegularLoot,
+        NPCAttack,
+        SocialAttack,
+        SimpleAttack,
+        EventAttack,
+        AiAttack,
+        AllianceAttack,
+        ActiveRaid,
+        Base,
     }
 }

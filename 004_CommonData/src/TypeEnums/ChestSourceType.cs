@@ -7,6 +7,12 @@ namespace CommonData.TypeEnums {
         DailyTask = 1,
         Event = 2,
         Raid = 3,
-        Campaign = 4
+        Campaign = 4,
+        EVENT,
+        RAID,
+        AchievementTask,
+        DailyChest,
+        LootShip,
+        PurchasedChest,
     }
 }

@@ -9,5 +9,11 @@ namespace CommonData.TypeEnums {
         RepairBlast,
         OverCharge,
         BattleRadar,
+        Emp,
+        Overcharge,
+        BATTLE_RADAR,
+        EXPLOSIVE_ROUNDS,
+        OVERCHARGE_BLAST,
+        REPAIR_BLAST,
     }
 }

@@ -6,5 +6,10 @@ namespace CommonData.TypeEnums {
     {
         HealDrone,
         ScoutDrone,
+        Repair,
+        Combat,
+        Harvest,
+        Healer,
+        Scout,
     }
 }

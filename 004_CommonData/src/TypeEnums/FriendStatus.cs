@@ -10,6 +10,16 @@ namespace CommonData.TypeEnums {
         PlayerRejected,
         TargetRejected,
         PlayerBlocked,
-        TargetBlocked
+        TargetBlocked,
+        Confirmed,
+        Pending,
+        IncomingInvite,
+        BlockedByFriend,
+        BlockedFriend,
+        Friends,
+        RejectedByFriend,
+        RejectedFriend,
+        OutgoingInvite,
+        Accepted,
     }
 }

@@ -16,5 +16,9 @@ namespace CommonData.TypeEnums {
         Failed,
         InvalidTicket,
         ProfileInconsistent,
+        Connected,
+        AlreadyOfSameType,
+        NotLoadIfLocalAccountLevelHigh,
+        ExistingAccountFound,
     }
 }

@@ -8,5 +8,7 @@ namespace CommonData.TypeEnums {
         AllianceRoleChanged = 2,
         AllianceInvitation = 3,
         EventInvited = 6,
+        PlayEvent,
+        FriendsUpdate,
     }
 }

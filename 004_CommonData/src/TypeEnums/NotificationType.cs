@@ -34,5 +34,15 @@ namespace CommonData.TypeEnums {
         PrivateChatMessage,
         Custom,
         InviteToAlliance,
+        BuildComplete,
+        UpgradeComplete,
+        ResourcesCollected,
+        DailyRewardResource,
+        DailyChestFirst,
+        DailyChestSecond,
+        DailyChestThird,
+        DailyChestFourth,
+        DailyChestFifth,
+        DailyChestSixth,
     }
 }

@@ -10,6 +10,12 @@ namespace CommonData.TypeEnums {
         EventInstance,
         PlayerPersonal,
         EventInstancePresence,
-        Global
+        Global,
+        PlayerChat,
+        AllianceChat,
+        ClusterChat,
+        EventInstanceChat,
+        StartBattleEventInstancePresence,
+        GlobalChat,
     }
 }

@@ -7,6 +7,9 @@ namespace CommonData.TypeEnums
     {
         Normal,
         Rare,
-        Unique
+        Unique,
+        Order,
+        Chaos,
+        Neutral,
     }
 }

@@ -7,6 +7,22 @@ namespace CommonData.TypeEnums {
         Active,
         BecomingInactive,
         Inactive,
-        UnderAttack
+        UnderAttack,
+        AlienOwned,
+        NeverSecured,
+        Defended,
+        Secured,
+        Absent,
+        Undefended,
+        Constructing,
+        Paused,
+        Open,
+        Closed,
+        Raided,
+        InRaid,
+        Deactivated,
+        Idle,
+        Deactivating,
+        Activating,
     }
 }

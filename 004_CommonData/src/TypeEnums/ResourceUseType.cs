@@ -6,6 +6,12 @@ namespace CommonData.TypeEnums {
     {
         BuyWithResources,
         BuyWithGems,
-        BuyMissingResourcesWithGems
+        BuyMissingResourcesWithGems,
+        Reset,
+        Working,
+        Building,
+        NONE,
+        INSTANT,
+        COMPENSATE,
     }
 }

@@ -7,6 +7,7 @@ namespace Common.NetworkCodes
     {
         Ok,
         ClientUpdateNeeded,
-        ServerUnderMaintenance
+        ServerUnderMaintenance,
+        Success,
     }
 }

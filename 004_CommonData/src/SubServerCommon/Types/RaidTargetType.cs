@@ -5,5 +5,6 @@ namespace SubServerCommon.Types {
     public enum RaidTargetType {
         Station = 0,
         Relic = 1,
+        AllianceBuilding,
     }
 }

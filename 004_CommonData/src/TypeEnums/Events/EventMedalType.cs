@@ -7,6 +7,8 @@ namespace CommonData.TypeEnums.Events {
         None = 0,
         Bronze = 1,
         Silver = 2,
-        Gold = 3
+        Gold = 3,
+        GLOWING,
+        NONE,
     }
 }

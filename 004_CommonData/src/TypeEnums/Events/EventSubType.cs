@@ -24,5 +24,13 @@ namespace CommonData.TypeEnums.Events {
         GodEvent,
         PlayerEvent,
         RaceEvent,
+        EventFast,
+        Cluster,
+        Invasion,
+        Warzone,
+        ExposedShipment,
+        DeepSpace,
+        LootGoblin,
+        Tutorial,
     }
 }
