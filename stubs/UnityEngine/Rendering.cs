@@ -13,19 +13,6 @@ namespace UnityEngine
         ARGB32 = 5
     }
 
-    public enum FilterMode
-    {
-        Point,
-        Bilinear,
-        Trilinear
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat,
-        Clamp
-    }
-
     public class Shader : Object
     {
         private static readonly Dictionary<string, Vector4[]> s_GlobalVectorArrays = new Dictionary<string, Vector4[]>();
@@ -138,8 +125,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     public class Texture2D : Texture
@@ -456,13 +441,6 @@ namespace UnityEngine
         LowerRight
     }
 
-    public enum TextAlignment
-    {
-        Left,
-        Center,
-        Right
-    }
-
     public enum FontStyle
     {
         Normal,
@@ -485,7 +463,6 @@ namespace UnityEngine
         public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
         public TextAnchor anchor { get; set; }
-        public TextAlignment alignment { get; set; }
         public bool richText { get; set; } = true;
     }
 
