@@ -1,10 +1,6 @@
 using CommonData;
 using LpClient.GameState;
-<<<<<<< HEAD
 using GameStateType = LpClient.GameState.GameState;
-using LpClient.Utility.UnityExtensions;
-=======
->>>>>>> events-network
 using System;
 using UnityEngine;
 
