@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Common.Logic;
 using CommonData.EntityCommons;
+using CommonData.TypeEnums;
 using CommonData.TypeEnums.DailyTasks;
 using LpClient.ChestReward;
 using LpClient.GameEvents;

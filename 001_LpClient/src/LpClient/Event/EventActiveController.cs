@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CommonData;
+using TypeEnums = CommonData.TypeEnums;
 using CommonData.EntityCommons;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CommonData;
+using TypeEnums = CommonData.TypeEnums;
 using CommonData.EntityCommons;
 using Common;
 using Common.Constants.Event;

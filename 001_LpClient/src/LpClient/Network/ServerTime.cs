@@ -1,4 +1,5 @@
 using SubServerCommon.Utilities;
+using TimeProvider = SubServerCommon.Utilities.TimeProvider;
 using System;
 
 namespace LpClient.Network

@@ -1,4 +1,5 @@
 using CommonData;
+using TypeEnums = CommonData.TypeEnums;
 using LpClient.GameState;
 using GameStateType = LpClient.GameState.GameState;
 using System;

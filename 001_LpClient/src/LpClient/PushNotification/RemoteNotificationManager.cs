@@ -1,5 +1,6 @@
 using BestHTTP;
 using CommonData;
+using TypeEnums = CommonData.TypeEnums;
 using LpClient.ClientLogic;
 using LpClient.Event;
 using LpClient.GameEvents;

@@ -1,4 +1,5 @@
 using CommonData;
+using TypeEnums = CommonData.TypeEnums;
 using CommonData.EntityCommons;
 using LpClient.Audio;
 using LpClient.Event;

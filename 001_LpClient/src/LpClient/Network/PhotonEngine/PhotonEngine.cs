@@ -10,6 +10,7 @@ using LpClient.LoadScene;
 using LpClient.UIRevamped;
 using LpClient.Utility.Generic;
 using SubServerCommon.Utilities;
+using TimeProvider = SubServerCommon.Utilities.TimeProvider;
 using UnityEngine;
 
 namespace LpClient.Network.PhotonEngine

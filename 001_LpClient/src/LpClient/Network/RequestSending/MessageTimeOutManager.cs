@@ -8,7 +8,7 @@ using LpClient.Metrics;
 using LpClient.UIRevamped;
 using LpClient.Utility.Generic;
 using UnityEngine;
-using ILogger = SubServerCommon.Testing.ILogger;
+using ILogger = IxneBex.Logging.Common.ILogger;
 
 namespace LpClient.Network.RequestSending
 {

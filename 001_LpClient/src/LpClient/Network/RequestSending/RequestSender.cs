@@ -2,7 +2,6 @@ using Combat.Network.Requests;
 using CommonData;
 using ExitGames.Client.Photon;
 using LpClient.Network.PhotonEngine;
-using Pathfinding;
 
 // ReSharper disable once CheckNamespace
 
