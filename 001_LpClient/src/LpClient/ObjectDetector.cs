@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common.Constants;
 using Common.Enum;
-using CommonData.StaticData;
 using LpClient.Audio;
 using LpClient.Tutorial.PopupSystem;
 using LpClient.Utility;

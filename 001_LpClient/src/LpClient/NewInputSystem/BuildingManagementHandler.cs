@@ -1,6 +1,5 @@
 using LpClient.Audio;
 using LpClient.BuildingSystem.Building;
-using LpClient.BuildingSystem.Building.BuildingActions;
 using LpClient.BuildingSystem.Building.BuildingComponents;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;

@@ -1,5 +1,4 @@
 using CommonData.TypeEnums;
-using LpClient.CameraNavigation;
 using LpClient.GalaxyMap.GameEvent;
 using LpClient.GalaxyMap.GameController.EventHandler;
 using LpClient.GalaxyMap.Manager;
@@ -8,14 +7,12 @@ using LpClient.Utility.Generic;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.GameEvents.InheritedGameEvents.PlayerEvents;
-using LpClient.Network.Firebase;
 using LpClient.Network.PhotonEngine;
 using Lp.Utility;
 using Lp.Utility.Debug;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
-using LpClient.GalaxyMap.Manager.MapSystem.StructureSystem;
 
 namespace LpClient.GalaxyMap.GameController
 {

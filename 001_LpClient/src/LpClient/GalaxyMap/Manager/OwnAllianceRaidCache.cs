@@ -5,7 +5,6 @@ using Combat.Network.Requests.AllianceRaid;
 using Common.Configurations;
 using Common.Constants;
 using Common.Enum;
-using Common.Logic.Formations;
 using CommonData;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;

@@ -1,7 +1,6 @@
 using CommonData.TypeEnums;
 using LpClient.GalaxyMap.Manager.MapCameraHandler;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
-using LpClient.GUI.Popups;
 using LpClient.LoadScene;
 using LpClient.Metrics;
 using LpClient.UIRevamped;

@@ -1,5 +1,4 @@
 using Common.Constants;
-using CommonData.TypeEnums.Map;
 using CommonData.TypeEnums;
 using DG.Tweening;
 using LpClient.GameEvents;

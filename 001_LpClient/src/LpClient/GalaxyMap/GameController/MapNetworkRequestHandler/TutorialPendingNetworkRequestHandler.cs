@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Combat.Network.Requests;
-using Common.Extensions;
 using Common.NetworkCodes;
 using LpClient.GalaxyMap.GameController.MapNetworkRequestHandler;
 

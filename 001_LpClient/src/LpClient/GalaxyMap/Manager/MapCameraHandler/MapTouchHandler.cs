@@ -1,17 +1,13 @@
 using CommonData;
-using Common.Enums.Map;
 using LpClient.Audio;
 using LpClient.GalaxyMap.GameEvent;
 using LpClient.GalaxyMap.Manager.MapSystem;
-using LpClient.GalaxyMap.Overview.Manager;
 using LpClient.GalaxyMap.UI;
 using LpClient.GameEvents;
 using InheritedGameEvents = LpClient.GameEvents.InheritedGameEvents;
-using LpClient.InheritedClasses.CSharp;
 using LpClient.NewInputSystem;
 using LpClient.NewInputSystem.InputProcessingWrapper;
 using LpClient.Utility.Generic;
-using LpClient.Utility.LpUnityClasses;
 using LpClient.Utility.UnityDataClasses;
 using LpServer.Logging;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using LpClient.GalaxyMap.Manager;
 using LpClient.GalaxyMap.Manager.MapCameraHandler;
-using LpClient.GalaxyMap.Overview.Manager;
 using UnityEngine;
 using System.Collections;
 

@@ -1,5 +1,4 @@
 using LpClient.GalaxyMap.Manager;
-using LpClient.GalaxyMap.Overview.Manager;
 using LpClient.UIRevamped.UiSpawner;
 using LpClient.Utility.Generic;
 using UnityEngine;

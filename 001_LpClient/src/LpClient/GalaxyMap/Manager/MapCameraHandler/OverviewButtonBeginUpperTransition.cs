@@ -1,4 +1,3 @@
-using LpClient.GalaxyMap.Overview.Manager;
 using LpClient.UIRevamped.UiSpawner;
 using LpClient.Utility.Generic;
 using LpServer.Logging;

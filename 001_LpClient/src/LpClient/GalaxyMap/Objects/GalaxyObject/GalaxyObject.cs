@@ -7,19 +7,16 @@ using LpClient.GalaxyMap.Objects.Alliance;
 using LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem;
 using LpClient.GameEvents;
 using LpClient.Localization;
-using LpClient.Service;
 using LpClient.UIRevamped;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
 using LpClient.Utility.Pooling;
 using System;
-using CommonData.SideEffects;
 using LpClient.GalaxyMap.Manager;
 using LpClient.GalaxyMap.Objects.GalaxyObject.EventObject;
 using LpClient.GalaxyMap.Objects.GalaxyObject.Module.BuildingProperties;
 using LpClient.GalaxyMap.Objects.GalaxyObject.PlanetTarget;
 using LpClient.GalaxyMap.Objects.Event;
-using LpClient.Names;
 using UnityEngine;
 
 namespace LpClient.GalaxyMap.Objects.GalaxyObject

@@ -3,15 +3,9 @@ using Common.Constants;
 using Common.Logic;
 using LpClient.GalaxyMap.Manager.MapSystem.Access;
 using LpClient.GalaxyMap.Manager.MapSystem.Handler;
-using LpClient.GalaxyMap.Manager.MapSystem.Handler.Impl;
 using LpClient.GalaxyMap.Manager.MapSystem.MapCamera;
 using LpClient.GalaxyMap.Manager.MapSystem.Repository;
 using LpClient.GalaxyMap.Manager.MapSystem.Repository.Extension;
-using LpClient.GalaxyMap.Manager.MapSystem.Repository.Impl;
-using LpClient.Network.Components;
-using LpClient.Network.Data;
-using LpClient.Network.Events.NetworkConnection;
-using LpClient.Utility.Singleton;
 using LpServer.Logging;
 using UnityEngine;
 

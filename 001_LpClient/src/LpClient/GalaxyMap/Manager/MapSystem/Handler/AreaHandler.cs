@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CommonData.Int32FlagEnums;
 using CommonData.TypeEnums;
-using LpClient.Extensions;
 using LpClient.GalaxyMap.Manager.MapCameraHandler;
-using LpClient.GalaxyMap.Manager.MapSystem.Access.Access;
 using LpClient.GalaxyMap.Manager.MapSystem.Access.Component;
 using LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType;
 using LpClient.GalaxyMap.Objects.Alliance;

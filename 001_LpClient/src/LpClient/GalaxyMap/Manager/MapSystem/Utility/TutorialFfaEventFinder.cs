@@ -8,7 +8,6 @@ using Common.MathUtils;
 using Common.Utilities;
 using Common.Logic.MapCache;
 using CommonData;
-using CommonData.Entities.Building;
 using CommonData.TypeEnums;
 
 namespace LpClient.GalaxyMap.Manager.MapSystem.Utility

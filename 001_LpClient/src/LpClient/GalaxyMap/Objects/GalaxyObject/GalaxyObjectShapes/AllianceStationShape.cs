@@ -1,6 +1,7 @@
 using System;
 using Common.Constants;
 using Common.Enum;
+using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using LpClient.Audio;
 using LpClient.GalaxyMap.Manager;

@@ -5,7 +5,6 @@ using Common.Enum;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using LpClient.GalaxyMap.Manager;
-using LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectCanvas;
 using LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem;
 using LpClient.GalaxyMap.UI;
 using LpClient.Localization;

@@ -4,7 +4,6 @@ using Common.Constants;
 using Common.Constants.Campaign;
 using Common.Constants.Campaign.Enum;
 using Common.MathUtils;
-using Common.Utility;
 using CommonData;
 using CommonData.EntityCommons;
 using LpClient.GalaxyMap.GameEvent;

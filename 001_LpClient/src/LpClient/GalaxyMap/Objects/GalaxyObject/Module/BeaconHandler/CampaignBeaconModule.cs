@@ -10,7 +10,6 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler
 
   using Common.Constants;
   using Common.Constants.Campaign.Enum;
-  using Common.Structures;
   using Common.Tutorial;
 
   using GalaxyMap.Manager;
