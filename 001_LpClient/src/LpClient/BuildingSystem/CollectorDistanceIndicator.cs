@@ -1,4 +1,3 @@
-using Assets.UnityPackages.Common.Core.Logger;
 using Assets.UnityPackages.Common.Logic;
 using CommonData.SharedDataInterfaces;
 using CommonData.TypeEnums;

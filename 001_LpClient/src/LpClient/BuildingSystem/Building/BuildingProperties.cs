@@ -1,5 +1,4 @@
 using System;
-using Combat.Constants;
 using Common;
 using Common.Constants;
 using UnityEngine;
@@ -10,7 +9,6 @@ using LpClient.Combat.DeploymentCircle;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.Utility;
-using Ui.DynamicColors;
 using Common.MathUtils.FixedPointMath;
 using LpClient.Utility.UnityDataClasses;
 using CommonData.EntityCommons;

@@ -1,5 +1,4 @@
 using CommonData.EntityCommons;
-using CommonData.Web.Request;
 using LpClient.Alliance;
 using LpClient.BuildingSystem.Building;
 using LpClient.GameEvents;

@@ -1,6 +1,5 @@
 using System;
 using LpClient.Network.PhotonEngine;
-using IxneBex.PhotonWrapper.Common;
 using UnityEngine;
 
 namespace LpClient.Combat.DebugAndTest

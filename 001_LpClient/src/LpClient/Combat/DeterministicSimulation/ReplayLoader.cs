@@ -1,6 +1,5 @@
 using CommonData;
 using CommonData.EntityCommons;
-using CommonSerializer.Serializer;
 using LpClient.GameEvents;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Lunapark.Scenes;
 using Combat;
 using CommonData;
 using CommonData.EntityCommons;
@@ -8,10 +7,7 @@ using CommonData.TypeEnums;
 using LpClient.BuildingSystem;
 using LpClient.BuildingSystem.Building;
 using LpClient.Combat.UI;
-using LpClient.Engine;
 using LpClient.GameEvents;
-using LpClient.GameEvents.EventArgs;
-using LpClient.GameEvents.InheritedGameEvents.RequestResult;
 using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.GameState;
 using LpClient.GameSystems;
@@ -25,7 +21,6 @@ using Common.Constants;
 using Common.Constants.Campaign;
 using Common.ExtensionMethods;
 using LpClient.Metrics;
-using LpClient.Stopwatches;
 
 namespace LpClient.Combat.GameModes
 {

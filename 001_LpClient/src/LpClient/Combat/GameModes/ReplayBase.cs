@@ -6,13 +6,11 @@ using CommonData.TypeEnums;
 using LpClient.BuildingSystem.Building;
 using LpClient.Combat.DebugAndTest;
 using LpClient.Combat.DeterministicSimulation;
-using LpClient.Combat.GameModes.Factories;
 using LpClient.Combat.UI;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.Network;
 using LpClient.Network.Tests;
-using LpClient.Stopwatches;
 using LpClient.Utility.Generic;
 
 namespace LpClient.Combat.GameModes

@@ -2,7 +2,6 @@ using System;
 using Common.MathUtils.FixedPointMath;
 using Combat;
 using UnityEngine;
-using Extensions = LpClient.Utility.Extensions;
 
 namespace LpClient.Combat.Projectile
 {

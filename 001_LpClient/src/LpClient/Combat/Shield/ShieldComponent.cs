@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Client.Models;
 using Combat;
 using Common.MathUtils.FixedPointMath;
 using CommonData.TypeEnums;

@@ -1,5 +1,4 @@
 using LpClient.Combat.Health;
-using LpClient.Models;
 using UnityEngine;
 
 namespace LpClient.Combat.Shield

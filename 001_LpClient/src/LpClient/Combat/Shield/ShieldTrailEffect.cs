@@ -1,12 +1,9 @@
-using LpClient.Combat.Rotation;
 using LpClient.Utility;
-using LpClient.Utility.Textures;
 using UnityEngine;
 
 namespace LpClient.Combat.Shield
 {
     using Common.MathUtils.FixedPointMath;
-    using Utility.Cleanup.Loggers.Combat;
 
     public class ShieldTrailEffect : MonoBehaviour
 {

@@ -5,7 +5,6 @@ using CommonData.TypeEnums;
 using LpClient.Combat.Projectile;
 using LpClient.Effects.Lighting;
 using LpClient.Utility;
-using Service;
 using UnityEngine;
 
 namespace LpClient.Combat.Shoot

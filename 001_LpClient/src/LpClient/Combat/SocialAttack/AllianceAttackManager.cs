@@ -1,12 +1,8 @@
 using System;
-using Client.Models;
-using Client.Network.ServerRequest.Requests.DefenseRequests;
 using Combat;
-using Combat.Contracts.DataTransfer;
 using Combat.Network.Requests;
 using Combat.Network.Requests.StationBuilding;
 using CommonData.EntityCommons;
-using CommonData.InputCommons.MoveInputs;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.Network;

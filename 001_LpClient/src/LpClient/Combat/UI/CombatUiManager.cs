@@ -1,20 +1,14 @@
 using System;
-using LpClient.Analytics;
 using LpClient.Audio;
 using LpClient.Combat;
 using LpClient.Combat.DebugAndTest;
-using LpClient.Combat.Ui;
-using LpClient.Combat.UI.CombatReport;
 using LpClient.BuildingSystem.Building;
 using LpClient.ChestReward;
-using LpClient.Common.Logic;
-using LpClient.Gacha;
 using LpClient.GameEvents;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
 using LpClient.Network;
 using LpClient.Tutorial;
 using LpClient.UIRevamped.UiSpawner;
-using LpClient.UserInterface;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
 using Combat;
@@ -25,12 +19,7 @@ using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.GameSystems.Campaign;
-using LpClient.GameSystems.Data;
-using LpClient.GameSystems.Inventory;
-using LpClient.ResourceManagement;
-using LpCommonIntl;
 using UnityEngine;
-using LPSConstants = Common.Constants.LPSConstants;
 using Object = UnityEngine.Object;
 
 namespace LpClient.Combat.UI

@@ -14,15 +14,12 @@ using LpClient.GameState;
 using LpClient.GUI;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.Localization;
-using LpClient.Overseer.Overview;
 using LpClient.UIRevamped;
 using LpClient.UIRevamped.Currency;
 using LpClient.UIRevamped.UiSpawner;
-using LpClient.UIRevamped.WarCabinet;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
 using UnityEngine;
-using Services;
 
 namespace LpClient.Combat.UI
 {

@@ -6,7 +6,6 @@ using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.GUI;
 using LpClient.Localization;
-using LpClient.UIRevamped.WarCabinet;
 using LpClient.Utility.Generic;
 
 namespace LpClient.Combat.UI

@@ -1,6 +1,5 @@
 using Common.MathUtils.FixedPointMath;
 using Combat;
-using LpClient.Combat.InstanceHandling;
 using UnityEngine;
 
 namespace LpClient.Combat.Waypoint

@@ -1,6 +1,5 @@
 using Combat;
 using Common.Enum;
-using Common.Logic.Social;
 using Common.NetworkCodes;
 using LpClient.GameEvents;
 using LpClient.Network;

@@ -13,9 +13,7 @@ using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.GameState;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;
-using LpClient.Persistence;
 using System;
-using LpClient.Scenes.Combat.CombatRewards;
 using LpClient.UIRevamped;
 using LpClient.Utility.Generic;
 

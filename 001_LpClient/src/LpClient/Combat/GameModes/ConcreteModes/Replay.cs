@@ -1,12 +1,10 @@
 using Combat;
 using LpClient.Combat.DebugAndTest;
 using LpClient.Combat.DeterministicSimulation;
-using LpClient.Combat.GameModes.Factories;
 using LpClient.Combat.UI;
 using LpClient.GameState;
 using LpClient.Metrics;
 using LpClient.Network.Tests;
-using LpClient.Stopwatches;
 using LpClient.Utility.Generic;
 
 namespace LpClient.Combat.GameModes.ConcreteModes

@@ -9,7 +9,6 @@ using LpClient.Combat.DeterministicSimulation;
 using LpClient.GameSystems;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;
-using LpClient.Network.PhotonEngine.DebugOperation;
 using LpClient.Utility.Generic;
 
 namespace LpClient.Combat.GameModes.ConcreteModes

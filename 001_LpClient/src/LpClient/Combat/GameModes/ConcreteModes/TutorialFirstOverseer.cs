@@ -1,7 +1,6 @@
 #pragma warning disable 414
 using System;
 using System.Linq;
-using Assets.Scripts.Lunapark.Tutorial;
 using Combat;
 using Common;
 using Common.Constants;
@@ -12,11 +11,7 @@ using CommonData.TypeEnums;
 using LpClient.BuildingSystem.Building;
 using LpClient.Combat.DeterministicSimulation;
 using LpClient.Combat.UI;
-using LpClient.Engine;
 using LpClient.GameEvents;
-using LpClient.GameEvents.EventArgs;
-using LpClient.GameEvents.InheritedGameEvents.IntelligenceChatter;
-using LpClient.GameEvents.InheritedGameEvents.RequestResult;
 using LpClient.GameState;
 using LpClient.GameSystems;
 using LpClient.LootDelivery;

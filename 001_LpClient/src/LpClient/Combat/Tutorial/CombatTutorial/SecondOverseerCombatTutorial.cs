@@ -14,7 +14,6 @@ using LpClient.Initialization;
 using LpClient.Localization;
 using LpClient.Mvc;
 using LpClient.UIRevamped;
-using LpClient.UIRevamped.AttackEnding;
 using LpClient.UIRevamped.UiSpawner;
 using LpClient.UIRevamped.RedeemChest;
 using LpClient.GameState;

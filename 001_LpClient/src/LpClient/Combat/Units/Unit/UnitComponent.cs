@@ -1,8 +1,5 @@
-using Common.GameSimulation;
 using Common.MathUtils.FixedPointMath;
-using Cooldown;
 using LpClient.Combat.Health;
-using LpClient.Combat.InstanceHandling;
 using LpClient.Combat.Shoot;
 using LpClient.Combat.Units.Unit;
 using LpClient.Combat.Units.ColorEffects;
