@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_All = new List<GameObject>();
 
         internal readonly List<Component> m_Components = new List<Component>();
-        bool m_ActiveSelf = true;
+        internal bool m_ActiveSelf = true;
         bool m_IsAsset;
         Transform m_Transform;
 

@@ -33,8 +33,7 @@ namespace UnityEngine
             go.name = src.name;
             go.tag = src.tag;
             go.layer = src.layer;
-            if (!src.activeSelf)
-                go.SetActive(false);
+            go.m_ActiveSelf = src.activeSelf;
             map[src] = go;
             foreach (var c in src.m_Components)
             {
