@@ -61,28 +61,6 @@ namespace UnityEngine
         }
     }
 
-    public class TooltipAttribute : PropertyAttribute
-    {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip)
-        {
-            this.tooltip = tooltip;
-        }
-    }
-
-    public class RangeAttribute : PropertyAttribute
-    {
-        public readonly float min;
-        public readonly float max;
-
-        public RangeAttribute(float min, float max)
-        {
-            this.min = min;
-            this.max = max;
-        }
-    }
-
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
