@@ -115,6 +115,8 @@ namespace UnityEngine
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb.m_Destroyed)
                     continue;
+                if (nowActive && !activeInHierarchy)
+                    return;
                 if (nowActive)
                     mb.OnActivated();
                 else
@@ -122,7 +124,9 @@ namespace UnityEngine
             }
             foreach (Transform child in m_Transform.ChildrenSnapshot())
             {
-                if (child.gameObject.m_ActiveSelf)
+                if (nowActive && !activeInHierarchy)
+                    return;
+                if (child.gameObject.m_ActiveSelf && child.parent == m_Transform)
                     child.gameObject.HierarchyActiveChanged(nowActive);
             }
         }
