@@ -1,10 +1,7 @@
 using CommonData;
+using TypeEnums = CommonData.TypeEnums;
 using LpClient.GameState;
-<<<<<<< HEAD
 using GameStateType = LpClient.GameState.GameState;
-using LpClient.Utility.UnityExtensions;
-=======
->>>>>>> events-network
 using System;
 using UnityEngine;
 
