@@ -187,7 +187,7 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100f;
         public Vector4 border { get; private set; }
 
         public Bounds bounds
