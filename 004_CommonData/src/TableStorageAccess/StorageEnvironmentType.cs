@@ -8,6 +8,7 @@ namespace TableStorageAccess
         Development = 1, //dev
         Production = 2, //prod
         Test = 3, //test
-        Local = 4 // sajat local
+        Local = 4, // sajat local
+        Dev = Development
     }
 }

@@ -2,6 +2,8 @@ using UnityEngine;
 
 namespace LpClient.Utility.DebugUtils
 {
+    using GUI = UnityEngine.GUI;
+
     /// <summary>
     /// Tool for display the debuging stuff
     /// on screen.
