@@ -14,5 +14,6 @@ namespace TableStorageAccess
         DEV,
         PROD,
         TEST,
+        Dev = Development
     }
 }
