@@ -219,14 +219,14 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
         protected virtual void HandleMapFetchEventAreaEvent(MapFetchEventAreaEvent e)
         {
-            EventCache.StoreEventCoordinate(e.EventId, e.ClusterId, e.AreaIndex);
-            var eventDataCache = EventCache.GetEventDataCache(e.EventId);
+            ClientCache.EventCache.StoreEventCoordinate(e.EventId, e.ClusterId, e.AreaIndex);
+            var eventDataCache = ClientCache.EventCache.GetEventDataCache(e.EventId);
             eventDataCache.GetEventCommon(eventCommon => e.CallBack(true, eventCommon));
         }
 
         protected virtual void HandleMapFetchEventParticipantsEvent(MapFetchEventParticipantsEvent e)
         {
-            var eventDataCache = EventCache.GetEventDataCache(e.EventId);
+            var eventDataCache = ClientCache.EventCache.GetEventDataCache(e.EventId);
 
             // When details are not needed, the callback reports false with an empty instance id.
             if(eventDataCache.ShouldGetDetails)
@@ -257,7 +257,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                                               .Select(galaxyObject => galaxyObject.Value.Data.TargetId)
                                               .ToArray();
 
-            var ownAllianceData = AllianceCache.OwnAllianceData;
+            var ownAllianceData = ClientCache.AllianceCache.OwnAllianceData;
             ownAllianceData.GetAlliance(delegate(AllianceCommon alliance) { });
             ownAllianceData.GetMembers(memberIds, delegate(AllianceMemberCommon[] members)
                                                   {
@@ -325,7 +325,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
         {
             // The message is shown only for stations with subtype 6 that have reached at least
             // level 1, and only when the own member is known and has manager permission.
-            if(stationCommon.SubType == 6 && stationCommon.Level > 0 && AllianceCache.OwnAllianceData.OwnAllianceMember != null && AlliancePermission.IsAllianceManager())
+            if(stationCommon.SubType == 6 && stationCommon.Level > 0 && ClientCache.AllianceCache.OwnAllianceData.OwnAllianceMember != null && AlliancePermission.IsAllianceManager())
             {
                 Sini.Instance.ShowFirstTimeMessage(SiniHelp.WarpGateBuilt);
             }
@@ -363,8 +363,8 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                 {
                     // The alliance bookmark is removed before it is added, so that repeated
                     // first-time setup keeps a single bookmark keyed by the alliance id.
-                    SingletonMonoBehaviourSimple<GalaxyBookmarkManager>.Instance.RemoveGalaxyBookmark(OwnPlayer.AllianceId);
-                    SingletonMonoBehaviourSimple<GalaxyBookmarkManager>.Instance.AddGalaxyBookmark(GalaxyBookmarkType.None, OwnPlayer.ClusterId, (byte)OwnPlayer.AreaId, OwnPlayer.AllianceId, false,
+                    SingletonMonoBehaviourSimple<GalaxyBookmarkManager>.Instance.RemoveGalaxyBookmark(ClientCache.OwnPlayer.AllianceId);
+                    SingletonMonoBehaviourSimple<GalaxyBookmarkManager>.Instance.AddGalaxyBookmark(GalaxyBookmarkType.None, ClientCache.OwnPlayer.ClusterId, (byte)ClientCache.OwnPlayer.AreaId, ClientCache.OwnPlayer.AllianceId, false,
                                                                                                (targetId, targetPosition) =>
                                                                                                {
                                                                                                    // Reaching the bookmark target removes the bookmark
@@ -388,13 +388,13 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
             PendingNetworkRequestHandler.SendRequiredDataRequest(new GetScoutRequest((status, common) =>
                                                                                      {
-                                                                                         OwnScoutedObjects.AddScoutDataCommon(common);
+                                                                                         ClientCache.OwnScoutedObjects.AddScoutDataCommon(common);
                                                                                          PendingNetworkRequestHandler.SignalDataReceived(MessageSubCode.GetScouts);
                                                                                      }));
 
             // Players with an alliance skip the wait for the data fetch to complete. Both paths
             // still wait for the own player object.
-            if(OwnPlayer.AllianceId != Guid.Empty)
+            if(ClientCache.OwnPlayer.AllianceId != Guid.Empty)
                 UnityObject.StartCoroutine(HandleMapStartEventFetchAlliance(e.CallBack));
             else
                 UnityObject.StartCoroutine(HandleMapStartFetchHomeCompleted(e.CallBack));
@@ -442,9 +442,9 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
             var cacheRepository = MapManager.Instance.CacheRepository;
             // This collects the areas within InitialInboundAreaRadius of the player's area,
             // grouped by cluster id.
-            var areasToFetch = ClusterLogic.GetIdsForInboundAreas(cacheRepository, OwnPlayer.ClusterId, (byte)OwnPlayer.AreaId, InitialInboundAreaRadius);
+            var areasToFetch = ClusterLogic.GetIdsForInboundAreas(cacheRepository, ClientCache.OwnPlayer.ClusterId, (byte)ClientCache.OwnPlayer.AreaId, InitialInboundAreaRadius);
 
-            NebulaManager.Instance.InstantiateNebulaObjects(MapManager.Instance.CacheRepository.GetClusterCachesById(OwnPlayer.ClusterId));
+            NebulaManager.Instance.InstantiateNebulaObjects(MapManager.Instance.CacheRepository.GetClusterCachesById(ClientCache.OwnPlayer.ClusterId));
 
             // Area shells are created for the whole radius, but only the areas the loader still
             // reports as needed are requested.

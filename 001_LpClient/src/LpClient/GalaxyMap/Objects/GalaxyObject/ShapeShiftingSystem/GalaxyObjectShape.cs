@@ -7,7 +7,6 @@ using CommonData.EntityCommons;
 using CommonData.SettingCommons;
 using CommonData.TypeEnums;
 using CommonSerializer.ExtensionMethod;
-using LpClient.Assets.AnimatedSignal2dEngine;
 using LpClient.DevelopmentTools.Console;
 using LpClient.GalaxyMap.Factory;
 using LpClient.GalaxyMap.Manager;
@@ -352,6 +351,8 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem
                 view.SpriteRenderer.transform.GetChild(0).GetComponent<SpriteRenderer>().color = color;
             }
         }
+
+        public abstract GalaxyObjectGraphics GetGraphicsParams(int subType, int level);
 
         /// <summary>
         /// Looks up graphics by the view's subtype and level through GetGraphicsParams.
