@@ -99,7 +99,7 @@ namespace LpClient.Achievement
         {
             // Only finished Hydroponics buildings count; the building type is stored as a byte,
             // hence the cast.
-            if (e.Building.Type == (byte)Building.BuildingType.Hydroponics) {
+            if (e.Building.Type == (byte)BuildingType.Hydroponics) {
                 _achievementController.UpdateProgress(AchievementType.BottaniumCrops, 1);
             }
         }

@@ -84,7 +84,7 @@ namespace LpClient.Alliance
         {
             get
             {
-                return Stations != null ? Stations.FirstOrDefault(s => s.SubType == (byte) StationType.Warpgate) : null;
+                return Stations != null ? Stations.FirstOrDefault(s => s.SubType == (byte) AllianceStationType.Warpgate) : null;
             }
         }
 

@@ -6,6 +6,7 @@ using CommonData.TypeEnums;
 using LpClient.GalaxyMap.Manager;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
+using AllianceStationEvents = LpClient.GameEvents.InheritedGameEvents.AllianceStationEvents;
 using LpClient.GameSystems;
 using LpClient.Network.PhotonEngine;
 using LpClient.PusherChannelWrapper;

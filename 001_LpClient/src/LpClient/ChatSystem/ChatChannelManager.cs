@@ -58,7 +58,7 @@ namespace LpClient.ChatSystem
             }
         }
 
-        public void InitializeDisplayers(IChatChannelDisplayer[] channelDisplayers)
+        public void InitializeDisplayers(params IChatChannelDisplayer[] channelDisplayers)
         {
             _channelDisplayers = channelDisplayers;
 

@@ -24,7 +24,7 @@ namespace LpClient.DailyReward
 
         readonly DailyRewardLogic _dailyRewardLogic;
         bool _scheduledForTomorrow;
-        readonly RandomGenerator _random;
+        readonly IRandomGenerator _random;
 
         public DailyRewardNotificationSubscriber(DailyRewardLogic dailyRewardLogic)
         {
@@ -47,7 +47,7 @@ namespace LpClient.DailyReward
 
             string message = LocalizationManager.Instance.GetNotification(NotificationType.DailyRewardResource).Message;
 
-            SingletonMonoBehaviourSimple<LocalNotificationManager>.Instance.SendNotification((int)NotificationType.DailyRewardResource, scheduled, message: message);
+            SingletonMonoBehaviourSimple<LocalNotificationManager>.Instance.SendNotification((int)NotificationType.DailyRewardResource, scheduled, null, message);
         }
 
         DateTime SolveNotificationTimeForToday()
@@ -117,7 +117,7 @@ namespace LpClient.DailyReward
                         scheduled = scheduled.AddDays(daysOffset);
 
                         string message = LocalizationManager.Instance.GetNotification(chestType).Message;
-                        SingletonMonoBehaviourSimple<LocalNotificationManager>.Instance.SendNotification((int)chestType, scheduled, message: message);
+                        SingletonMonoBehaviourSimple<LocalNotificationManager>.Instance.SendNotification((int)chestType, scheduled, null, message);
                         ++notificationsAddedAmount;
                         if (notificationsAddedAmount >= ChestNotifications)
                         {

@@ -7,6 +7,7 @@ using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using CommonData.TypeEnums.DailyTasks;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.Logging;
 using LpClient.Metrics;
 using LpClient.Network;
@@ -120,7 +121,7 @@ namespace LpClient.DailyTasks
                 taskReward = (int)(taskReward * dailyTaskConstant.FirstThreeTasksScoreMultiplier);
             }
             
-            OwnPlayer.AddAchievementPoints(taskReward);
+            ClientCache.OwnPlayer.AddAchievementPoints(taskReward);
         }
 
         public int GetCompletedCount()
@@ -132,7 +133,7 @@ namespace LpClient.DailyTasks
         {
         }
         
-        public virtual void TaskCompleteAddProgress(DailyTaskType type, int progress)
+        public virtual void TaskCompleteAddProgress(DailyTaskType type, int progress = 1)
         {
             DailyTaskData taskData = GetTaskDataOfType(type);
             if (taskData != null && !taskData.IsCompleted)

@@ -7,6 +7,6 @@ namespace LpClient.DailyTasks
     /// </summary>
     public interface IDailyTaskHandler
     {
-        void TaskCompleteAddProgress(DailyTaskType type, int progress);
+        void TaskCompleteAddProgress(DailyTaskType type, int progress = 1);
     }
 }

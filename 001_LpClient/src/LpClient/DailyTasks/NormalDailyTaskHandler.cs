@@ -8,6 +8,7 @@ using Common.Constants;
 using Common.Logic;
 using Common.Utilities;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.Metrics;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;

@@ -7,6 +7,7 @@ using Common.Logic;
 using Combat.Network.Responses;
 using Combat.Network.Requests.DailyTasks;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GameState.LocalState;
 using LpClient.Management;
 using LpClient.Metrics;

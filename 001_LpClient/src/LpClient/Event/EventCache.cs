@@ -368,7 +368,7 @@ namespace LpClient.Event
 				return;
 			}
 			//Imeediatly Mark as Done since client localy has won
-			if ( commonData.EventType != EventType.Random )
+			if ( commonData.EventType != (int)EventType.Random )
 			{
 				commonData.IsDone = true;
 				commonData.EndTime = endTime;

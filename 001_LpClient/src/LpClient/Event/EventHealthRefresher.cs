@@ -1,5 +1,6 @@
 using CommonData.EntityCommons;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.Utility;
 using LpClient.Utility.UnityDataClasses;
 using System;
@@ -33,7 +34,7 @@ namespace LpClient.Event
 
         public void StartRefresh()
         {
-            _currentRefreshingTargetId = AttackCache.TargetId;
+            _currentRefreshingTargetId = ClientCache.AttackCache.TargetId;
             _monoBehaviour.StartCoroutine(RefreshHealthStateCoroutine());
         }
 
@@ -49,7 +50,7 @@ namespace LpClient.Event
             {
                 // Once the selected target differs from the one captured at start, no further
                 // refresh is made; the loop keeps waiting and checking.
-                if (_currentRefreshingTargetId != CurrentSelectedNewGalaxyObjectCommon.TargetId)
+                if (_currentRefreshingTargetId != ClientCache.CurrentSelectedNewGalaxyObjectCommon.TargetId)
                 {
                     _monoBehaviour.StopCoroutine(RefreshHealthStateCoroutine());
                 }
@@ -65,8 +66,8 @@ namespace LpClient.Event
         private void RefreshHealthState()
         {
             // Reads the selected target again instead of the stored one.
-            var targetId = CurrentSelectedNewGalaxyObjectCommon.TargetId;
-            var dataCache = EventCache.GetEventDataCache(targetId);
+            var targetId = ClientCache.CurrentSelectedNewGalaxyObjectCommon.TargetId;
+            var dataCache = ClientCache.EventCache.GetEventDataCache(targetId);
 
             dataCache.GetBuildingDamageStates(eventDamageStates =>
             {

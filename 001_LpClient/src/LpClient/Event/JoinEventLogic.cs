@@ -12,6 +12,7 @@ using Common.Logic;
 using LpClient.GalaxyMap.GameEvent;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.GameState;
 using LpClient.Localization;
@@ -25,6 +26,8 @@ using Metrics = LpClient.Metrics.MetricsWrapper;
 
 namespace LpClient.Event
 {
+    using Metrics = LpClient.Metrics.MetricsWrapper;
+
     /// <summary>
     /// Joins or scouts an event reached from an invitation, and shows the event-ended popup when it
     /// can no longer be joined.
@@ -35,7 +38,7 @@ namespace LpClient.Event
         {
             // Stored before the area request so later lookups by event id can find the cluster and
             // area; areaId is cast to byte, so values above 255 wrap.
-            EventCache.StoreEventCoordinate(eventId, clusterId, (byte)areaId);
+            ClientCache.EventCache.StoreEventCoordinate(eventId, clusterId, (byte)areaId);
             SynchronousMessageHandler.Instance.SendSynchronousOperation(
                 new GetAreasRequest(clusterId, new[] { (byte)areaId }, (_, areaContainers) =>
                 {
@@ -53,7 +56,7 @@ namespace LpClient.Event
                             NewGalaxyObjectContainerCommon eventObjectContainer = newGalaxyObjectContainerCommons.FirstOrDefault(g => g.Slot == 0);
                             if (eventObjectContainer != null)
                             {
-                                EventDataCache eventDataCache = EventCache.GetEventDataCache(eventId);
+                                EventDataCache eventDataCache = ClientCache.EventCache.GetEventDataCache(eventId);
                                 eventDataCache.GetEventCommon(eventCommon =>
                                 {
                                     NewGalaxyObjectCommon eventObject = eventObjectContainer.GalaxyObjectCommon;
@@ -64,7 +67,7 @@ namespace LpClient.Event
                                     if (!eventCommon.IsDone)
                                     {
                                         bool eventRunning =
-                                            EventCache.IsEventActiveAndPlayerParticipated(eventId);
+                                            ClientCache.EventCache.IsEventActiveAndPlayerParticipated(eventId);
 
                                         Metrics.LogMetrics("event:invitation:scout:friendInvite");
                                         if (eventRunning)
@@ -122,7 +125,7 @@ namespace LpClient.Event
             Guid clusterId, int areaId)
         {
             Metrics.LogMetrics("event:invitation:scout:allianceInvite");
-            EventCache.StoreEventCoordinate(eventId, clusterId, (byte)areaId);
+            ClientCache.EventCache.StoreEventCoordinate(eventId, clusterId, (byte)areaId);
             RefreshAndScoutEvent(eventObject, eventId);
         }
 
@@ -137,7 +140,7 @@ namespace LpClient.Event
             ClientCache.CurrentSelectedGalaxyObjectAllianceId = Guid.Empty;
             ClientCache.EventCache.GetParticipatingEvents(eventDatas =>
             {
-                EventDataCache eventDataCache = EventCache.GetEventDataCache(eventId);
+                EventDataCache eventDataCache = ClientCache.EventCache.GetEventDataCache(eventId);
                 if (eventDataCache.IsParticipating)
                 {
                     EventDataCommon eventData = eventDataCache.EventDataCommon;

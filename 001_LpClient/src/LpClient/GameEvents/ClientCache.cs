@@ -5,6 +5,7 @@ using System.Linq;
 using System.Collections.Generic;
 using CommonData;
 using CommonData.EntityCommons;
+using CommonData.TypeEnums;
 using Combat;
 using Common.Constants;
 using Common.NetworkCodes;
@@ -168,7 +169,7 @@ namespace LpClient.GameEvents
         /// </summary>
         public static BuildingCommon OwnBuildingCommonPlanet
         {
-            get { return _ownBuildings != null ? _ownBuildings.FirstOrDefault(b => b.Type == BuildingType.Planet) : null; }
+            get { return _ownBuildings != null ? _ownBuildings.FirstOrDefault(b => b.Type == (byte)BuildingType.Planet) : null; }
         }
 
         private static List<BuildingCommon> _ownBuildings;

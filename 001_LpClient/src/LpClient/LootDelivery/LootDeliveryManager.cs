@@ -9,6 +9,7 @@ using LpClient.ChestReward;
 using LpClient.Effects;
 using LpClient.ImageLoader;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents.ObjectSelectionEvents;
 using LpClient.LootDelivery.LootDeliveryEvents;
 using LpClient.Network;

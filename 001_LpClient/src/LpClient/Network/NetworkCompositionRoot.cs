@@ -22,6 +22,8 @@ using Raid = LpClient.Network.ErrorHandlers.Raid;
 
 namespace LpClient.Network
 {
+    using Event = LpClient.Network.ErrorHandlers.Event;
+
     /// <summary>
     /// Builds the request and response pipeline once and registers Photon custom types.
     /// </summary>

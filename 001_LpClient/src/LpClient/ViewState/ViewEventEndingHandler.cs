@@ -1,6 +1,7 @@
 using System;
 using LpClient.Event;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.Localization;
 using LpClient.PusherChannelWrapper;
 using LpClient.PusherChannelWrapper.PushChannel;
@@ -29,7 +30,7 @@ namespace LpClient.ViewState {
             _eventId = eventId;
             _eventHealthRefresher = eventHealthRefresher;
             _pushChannel = PushChannelContainer.Instance.GetEventInstancePrivateChannel(instanceId);
-            EventCache.OnEventDone += Handle;
+            ClientCache.EventCache.OnEventDone += Handle;
             _isOn = true;
         }
 
@@ -57,7 +58,7 @@ namespace LpClient.ViewState {
             // Clearing the flag first makes a completion already being dispatched to this handler
             // a no-op once Unsubscribe has run.
             _isOn = false;
-            EventCache.OnEventDone -= Handle;
+            ClientCache.EventCache.OnEventDone -= Handle;
         }
 
         private void HandleEventWon()

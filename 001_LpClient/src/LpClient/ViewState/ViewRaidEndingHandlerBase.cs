@@ -1,4 +1,5 @@
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.AllianceStation;
 
 namespace LpClient.ViewState {

@@ -5,6 +5,7 @@ using Common.Enum;
 using CommonData.EntityCommons;
 using LpClient.BuildingSystem;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GUI.Toast;
 using LpClient.Localization;
 using LpClient.Metrics;

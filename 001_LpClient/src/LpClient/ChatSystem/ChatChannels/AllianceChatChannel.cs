@@ -5,6 +5,7 @@ using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using LpClient.GameEvents;
 using LpClient.PusherChannelWrapper.PushChannel;
+using PushMessageModels = LpClient.PusherChannelWrapper.PushMessageModels;
 
 namespace LpClient.ChatSystem.ChatChannels
 {

@@ -261,7 +261,7 @@ namespace LpClient.ChatSystem.UiEntries
 						ClientCache.CurrentSelectedNewGalaxyObjectCommon = new NewGalaxyObjectCommon
 						{
 							TargetId = stationMsg.StationId,
-							Type = (byte)GalaxyObjects.SpaceStation,
+							Type = (byte)GalaxyObjectType.AllianceStation,
 							SubType = (byte)station.SubType,
 							Level = (byte)station.Level
 						};
@@ -274,7 +274,7 @@ namespace LpClient.ChatSystem.UiEntries
 						ClientCache.CurrentSelectedNewGalaxyObjectCommon = new NewGalaxyObjectCommon
 						{
 							TargetId = relicMsg.RelicId,
-							Type = (byte)GalaxyObjects.Relic,
+							Type = (byte)GalaxyObjectType.Relic,
 							SubType = (byte)relic.RelicType,
 							Level = (byte)relic.Level
 						};
@@ -312,7 +312,7 @@ namespace LpClient.ChatSystem.UiEntries
 					{
 						TargetId = donateMsg.StationId,
 						Level = (byte)foundStation.Level,
-						Type = (byte)GalaxyObjects.SpaceStation,
+						Type = (byte)GalaxyObjectType.AllianceStation,
 						SubType = (byte)foundStation.SubType
 					});
 					break;
@@ -326,7 +326,7 @@ namespace LpClient.ChatSystem.UiEntries
 							NewGalaxyObjectCommon galaxyObject = new NewGalaxyObjectCommon()
 							{
 								TargetId = msgAdapter2.EventId,
-								Type = (byte)GalaxyObjects.FreeForAll,
+								Type = (byte)GalaxyObjectType.FfaEvent,
 								SubType = (byte)msgAdapter2.EventInvite.EventSubType
 							};
 							JoinEventLogic.ScoutThroughAllianceEventInvite(galaxyObject, msgAdapter2.EventId, msgAdapter2.ClusterId, msgAdapter2.AreaId);

@@ -4,6 +4,7 @@ using Common.Localization;
 using CommonData.TypeEnums.Events;
 using LpClient.ChatSystem.FriendList;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GUI;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.Localization;
@@ -37,8 +38,8 @@ namespace LpClient.Event.EventFriendInvitation
         {
             IFriendList friendList = FriendList.Instance;
 
-            _eventId = AttackCache.TargetId;
-            _eventSubType =(EventSubType) AttackCache.GalaxyObjectSubType;
+            _eventId = ClientCache.AttackCache.TargetId;
+            _eventSubType =(EventSubType) ClientCache.AttackCache.GalaxyObjectSubType;
             _eventType = EventLogic.ConvertToEventType(_eventSubType);
             // Runs before the inviter is built so that friends who already invited the player to
             // this event start out marked as invited.
@@ -82,7 +83,7 @@ namespace LpClient.Event.EventFriendInvitation
         /// </summary>
         private EventInviteCache GetOrCreateEventCache(Guid eventId)
         {
-            var dataCache = EventCache.GetEventDataCache(eventId);
+            var dataCache = ClientCache.EventCache.GetEventDataCache(eventId);
 
             return dataCache.EventInviteCache;
         }

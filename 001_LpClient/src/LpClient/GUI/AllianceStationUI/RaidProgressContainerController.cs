@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CommonData.EntityCommons;
 using LpClient.Alliance;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents.AllianceStationEvents;
 using LpClient.GUI.RaidProgressUI;
 using LpClient.LoadScene;

@@ -1,5 +1,5 @@
 using System.Collections;
-using LpClient.GameSystems.Social;
+using Assets.LpClient.GameSystems.Social;
 using CommonData.EntityCommons;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.GameSystems;

@@ -64,7 +64,7 @@ namespace LpClient.GameEvents.Subscribers
                 };
                 MessageHandler.Instance.SendOperation( new CreatePlayerRequest(e.Name, createPlayerResult =>
                 {
-                    if (createPlayerResult == (short)CreatePlayerRequest.Result.Success)
+                    if (createPlayerResult == (short)RequestResult.Success)
                     {
                         OnPlayerCreated(e);
                     }

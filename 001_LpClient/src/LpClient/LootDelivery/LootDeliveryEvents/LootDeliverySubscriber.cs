@@ -5,6 +5,7 @@ using Common.Tutorial;
 using CommonData.TypeEnums;
 using LpClient.Network;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.Utility;
 
@@ -60,7 +61,7 @@ namespace LpClient.LootDelivery.LootDeliveryEvents
             }
             // Runs even without a manager: a simple attack won against a bot marks the tutorial
             // checkpoint.
-            if (e.AttackType == AttackType.SimpleAttack && e.DidAttackerWin && AttackCache.GalaxyObjectSubType == SubTypePlayer.Bot)
+            if (e.AttackType == AttackType.SimpleAttack && e.DidAttackerWin && ClientCache.AttackCache.GalaxyObjectSubType == SubTypePlayer.Bot)
             {
                 CheckpointManager.MarkCheckpointAsReached(TutorialCheckpoint.WinAttackingBotsPlanet, null);
             } 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using CommonData.TypeEnums;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.GameState;
 using Common.Constants;

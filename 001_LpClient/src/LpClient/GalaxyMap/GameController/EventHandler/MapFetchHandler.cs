@@ -18,6 +18,7 @@ using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.Objects.GalaxyObject.Module.RelicIntroduction;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.Tutorial.PopupSystem;
 using LpClient.UIRevamped.AllianceInfo;
 using LpClient.Utility.Generic;

@@ -15,7 +15,7 @@ namespace LpClient.GameEvents.InheritedGameEvents.BuildingEvents
         /// </summary>
         public float ResourceAmount;
 
-        public BuildingResourceCollectEvent(float amount, BuildingCommon common, Action<bool, BuildingCommon> callBack, Action<GatherResourcesResultCommon> bonusCallBack)
+        public BuildingResourceCollectEvent(float amount, BuildingCommon common, Action<bool, BuildingCommon> callBack = null, Action<GatherResourcesResultCommon> bonusCallBack = null)
             : base(common, callBack)
         {
             ResourceAmount = amount;

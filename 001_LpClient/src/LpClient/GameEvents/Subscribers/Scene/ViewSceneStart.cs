@@ -100,9 +100,9 @@ namespace LpClient.GameEvents.Subscribers.Scene
 
             // All three target-specific panel groups start hidden; HandleLoadPlayerInfoComplete
             // turns on only the group matching the target type.
-            PlayerSystems.SetStateAll(false);
-            StationSystems.SetStateAll(false);
-            EventSystems.SetStateAll(false);
+            PlayerSystems.SetState(false);
+            StationSystems.SetState(false);
+            EventSystems.SetState(false);
 
             var galaxyObject = ClientCache.AttackCache.TargetId;
             // Friendly needs a non-empty alliance id that equals the own one; two players both
@@ -257,7 +257,7 @@ namespace LpClient.GameEvents.Subscribers.Scene
                 {
                     AttackButton.gameObject.SetActive(false);
                 }
-                PlayerSystems.SetStateAll(true);
+                PlayerSystems.SetState(true);
 
                 var boonBarManager = BoonBarManager.Instance;
                 if (boonBarManager != null)
@@ -274,14 +274,14 @@ namespace LpClient.GameEvents.Subscribers.Scene
                 // The type is overwritten so bot stations are handled the same as player stations
                 // from here on.
                 ClientCache.CurrentSelectedPlayer.Type = GalaxyObjectType.AllianceMonument;
-                StationSystems.SetStateAll(true);
+                StationSystems.SetState(true);
                 ToggleEventInviteFriendButton(false);
             }
             else if (type == GalaxyObjectType.Event)
             {
                 ClientCache.CurrentSelectedPlayer = (PlayerInfo)playerCommon;
                 ClientCache.CurrentSelectedPlayer.Type = GalaxyObjectType.Event;
-                EventSystems.SetStateAll(true);
+                EventSystems.SetState(true);
 
                 var eventType = EventLogic.ConvertToEventType((EventSubType)subtype);
                 // Only challenge events allow inviting friends; every other event type hides the

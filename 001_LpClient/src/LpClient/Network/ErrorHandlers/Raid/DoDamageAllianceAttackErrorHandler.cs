@@ -51,7 +51,7 @@ namespace LpClient.Network.ErrorHandlers.Raid
                             ClientCache.CurrentSelectedNewGalaxyObjectCommon = new CommonData.EntityCommons.NewGalaxyObjectCommon
                             {
                                 TargetId = ClientCache.OwnPlayer.Id,
-                                Type = (byte)CommonData.CommonEnum.GalaxyObject.Player
+                                Type = (byte)CommonData.TypeEnums.GalaxyObjectType.Player
                             };
                             GameStateManager.Instance.SwitchState(GameState.GameState.Build, false);
                         });
