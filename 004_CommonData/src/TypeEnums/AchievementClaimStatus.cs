@@ -17,5 +17,6 @@ namespace CommonData.TypeEnums
         VIEWED,
         CLAIMED,
         UNLOCKED,
+        None = NoneClaimed,
     }
 }

@@ -19,5 +19,7 @@ namespace CommonData.TypeEnums {
         AllianceAttack,
         ActiveRaid,
         Base,
+        ResourceStationAttack,
+        BaseAttack = Base,
     }
 }

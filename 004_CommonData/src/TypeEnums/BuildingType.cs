@@ -276,5 +276,6 @@ namespace CommonData.TypeEnums
         VolcanicHardener,
         Squad,
         MilitaryCenter,
+        Hydroponics = 39,
     }
 }

@@ -14,5 +14,6 @@ namespace CommonData.TypeEnums {
         DailyChest,
         LootShip,
         PurchasedChest,
+        Player,
     }
 }

@@ -44,5 +44,8 @@ namespace CommonData.TypeEnums {
         DailyChestFourth,
         DailyChestFifth,
         DailyChestSixth,
+        ReminderLogout3Days = PlayerNotPlayedForThreeDays,
+        ReminderLogout14Days = PlayerNotPlayedForForteenDays,
+        UnitTrainingComplete = UnitCreated,
     }
 }

@@ -219,8 +219,8 @@ namespace LpClient.Event
 															   TargetId = participantData.PlayerId,
 															   Name = participantData.PlayerName,
 															   Level = (byte)participantData.Level,
-															   SubType = (byte)TypeEnums.ObjectTypeCommon.Player,
-															   Type = (byte)TypeEnums.ObjectTypeCommon.Player,
+															   SubType = (byte)TypeEnums.GalaxyObjectType.Player,
+															   Type = (byte)TypeEnums.GalaxyObjectType.Player,
 														   };
 
 												 var eventHandler = ( EventAreaHandler ) MapManager.Instance.AreaHandler.GetAreaTypeHandler( TypeEnums.AreaType.Event );

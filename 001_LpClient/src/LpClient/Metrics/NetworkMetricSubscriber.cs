@@ -61,7 +61,7 @@ namespace LpClient.Metrics
         {
             var responeErrorCode = (ErrorCode) response.ReturnCode;
 
-            if (responeErrorCode != ErrorCode.NoError)
+            if (responeErrorCode != ErrorCode.Ok)
             {
                 MetricsWrapper.LogMetrics("networking" + ":" + "error" + ":" +
                                           messageSubCode + ":" + responeErrorCode);

@@ -31,5 +31,7 @@ namespace CommonData.TypeEnums.Events {
         QuestContainer,
         Random,
         Royal,
+        DisasterAlliance,
+        TournamentEvent,
     }
 }

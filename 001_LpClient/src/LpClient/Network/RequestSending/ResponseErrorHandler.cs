@@ -47,7 +47,7 @@ namespace LpClient.Network.RequestSending
 
 
         /// <summary>
-        /// Requires a handler registered for MessageSubCode.Generic whenever a sub code has no
+        /// Requires a handler registered for MessageSubCode.NoSubCode whenever a sub code has no
         /// handler of its own, or the dictionary lookup throws.
         /// </summary>
         private ErrorCode TriggerErrorHandler(MessageSubCode subCode, ErrorCode errorCode, int subErrorCode)
@@ -58,8 +58,8 @@ namespace LpClient.Network.RequestSending
             }
 
             // generic response handling
-            _errorHandlers[MessageSubCode.Generic].SetMessageSubCode(subCode);
-            return _errorHandlers[MessageSubCode.Generic].Handle(errorCode, subErrorCode, String.Empty);          
+            _errorHandlers[MessageSubCode.NoSubCode].SetMessageSubCode(subCode);
+            return _errorHandlers[MessageSubCode.NoSubCode].Handle(errorCode, subErrorCode, String.Empty);          
         }
     }
 }
