@@ -22,5 +22,9 @@ namespace CommonData.TypeEnums {
         CustomFfaEvent = 103,
         AllianceEvent = 104,
         CustomAllianceEvent = 105,
+        /// <summary>
+        /// The bots' (AI) planets, named Bots by the client.
+        /// </summary>
+        Bots = Ai,
     }
 }

@@ -125,7 +125,7 @@ namespace LpClient.BuildingSystem.Building
 		{
 			instance = this;
 			if (ClientCache.CurrentSelectedNewGalaxyObjectCommon != null
-				&& GameStateManager.Instance.CurrentState() == LpClientGameState.InSolarSystem)
+				&& GameStateManager.Instance.CurrentState() == GameState.GameState.Build)
 			{
 				switch ((GalaxyObjectType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type)
 				{
@@ -142,7 +142,7 @@ namespace LpClient.BuildingSystem.Building
 		private void OnDisable()
 		{
 			if (ClientCache.CurrentSelectedNewGalaxyObjectCommon != null
-				&& GameStateManager.Instance.CurrentState() == LpClientGameState.InSolarSystem)
+				&& GameStateManager.Instance.CurrentState() == GameState.GameState.Build)
 			{
 				// Only stations count moves and time spent. OnEnable resets the counter for the
 				// same object type, so one enable and disable cycle logs one move total.

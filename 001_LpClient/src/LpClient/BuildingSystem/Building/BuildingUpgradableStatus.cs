@@ -51,7 +51,7 @@ namespace LpClient.BuildingSystem.Building
 
             // Listeners are only added while the game runs. An object enabled in another state
             // gets no updates until it is re-enabled.
-            if (gameState == GameManager.GameState.GameRunning) {
+            if (gameState == GameState.GameState.Build) {
                 Events.AddListener<PlayerInfoChangeEvent>(HandleEvent);
                 Events.AddListener<PlayerBuildingFinishedConstructionEvent>(HandleEvent);
                 
@@ -110,7 +110,7 @@ namespace LpClient.BuildingSystem.Building
         {
             // Buildings at level 0 never show the marker, and all of the caches must already be
             // filled.
-            if (BuildingManager.instance != null && BuildingManager.instance.Buildings != null && _properties != null && ClientCache.OwnBuildingCommonPlanet != null && GameStateManager.Instance.CurrentState() == GameManager.GameState.GameRunning && _properties.BuildingCommon.Level > 0) {
+            if (BuildingManager.instance != null && BuildingManager.instance.Buildings != null && _properties != null && ClientCache.OwnBuildingCommonPlanet != null && GameStateManager.Instance.CurrentState() == GameState.GameState.Build && _properties.BuildingCommon.Level > 0) {
                 // Only shown when the selected object is the player's own target.
                 if (ClientCache.CurrentSelectedNewGalaxyObjectCommon != null && ClientCache.CurrentSelectedNewGalaxyObjectCommon.TargetId == ClientCache.OwnPlayer.Id) {
                     if (ClientCache.IsPlayerCreated) {

@@ -56,7 +56,7 @@ namespace LpClient.BuildingSystem.Building
 
         void Update()
         {
-            if (GameStateManager.Instance.CurrentState() == GameManager.GameState.GameRunning) {
+            if (GameStateManager.Instance.CurrentState() == GameState.GameState.Build) {
                 // Construction changes take priority. A change in the current upgrade is only
                 // checked in a frame without one.
                 if (_constructor.IsConstructing != _constructorLastState) {

@@ -87,7 +87,7 @@ namespace LpClient.BuildingSystem.Building
         public bool IsEnabled
         {
             get {
-                return _constructor != null && !_constructor.IsConstructing && GameStateManager.Instance != null && GameStateManager.Instance.CurrentState() == GameManager.GameState.GameRunning && ClientCache.IsPlayerCreated && _buildingProperties != null && _buildingProperties.BuildingCommon != null && _buildingProperties.BuildingCommon.Level > 0;
+                return _constructor != null && !_constructor.IsConstructing && GameStateManager.Instance != null && GameStateManager.Instance.CurrentState() == GameState.GameState.Build && ClientCache.IsPlayerCreated && _buildingProperties != null && _buildingProperties.BuildingCommon != null && _buildingProperties.BuildingCommon.Level > 0;
             }
         }
 

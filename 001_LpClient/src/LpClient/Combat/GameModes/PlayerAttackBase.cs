@@ -256,7 +256,7 @@ namespace LpClient.Combat.GameModes
             if (ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots)
             {
                 // the commander doesn't have an asset, so for him the battle is finished here
-                bool isCommander = ClientCache.AttackCache.GalaxyObjectSubType == (int) BotsLayoutType.Commander;
+                bool isCommander = ClientCache.AttackCache.GalaxyObjectSubType == (int) Common.Enum.BotsObjectType.Overseer;
                 if (isCommander == false)
                 {
                     // Bot loot depends on the layout and on the attacker's own planet level.

@@ -60,7 +60,7 @@ namespace LpClient.LootDelivery.LootDeliveryEvents
             }
             // Runs even without a manager: a simple attack won against a bot marks the tutorial
             // checkpoint.
-            if (e.AttackType == AttackType.SimpleAttack && e.DidAttackerWin && AttackCache.GalaxyObjectSubType == SubTypePlayer.Bot)
+            if (e.AttackType == AttackType.SimpleAttack && e.DidAttackerWin && AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots)
             {
                 CheckpointManager.MarkCheckpointAsReached(TutorialCheckpoint.WinAttackingBotsPlanet, null);
             } 

@@ -58,7 +58,7 @@ namespace LpClient.Combat.GameModes.ConcreteModes
             ClientCache.OwnBuildings = new System.Collections.Generic.List<BuildingCommon>();
             ClientCache.CurrentSelectedNewGalaxyObjectCommon = new NewGalaxyObjectCommon()
             {
-                Type = (byte)NewGalaxyObject.Event,
+                Type = (byte)CommonData.TypeEnums.GalaxyObjectType.EventObject,
             };
 
             // The handler is attached before the load starts, so a quick load cannot complete
