@@ -17,7 +17,6 @@ using LpClient.GalaxyMap.SearchSystem;
 using LpClient.GameEvents;
 using LpClient.GUI;
 using LpClient.GUI.Generic;
-using LpClient.GUI.UITween;
 using LpClient.Localization;
 using LpClient.Tutorial.PopupSystem;
 using LpClient.Utility;

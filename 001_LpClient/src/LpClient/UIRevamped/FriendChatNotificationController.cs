@@ -4,7 +4,6 @@ using Common.Logic;
 using Common.Utils;
 using CommonData.TypeEnums;
 using LpClient.ChatSystem.FriendList;
-using LpClient.Drawing;
 using LpClient.GameEvents;
 using LpClient.Network;
 using LpClient.Utility.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common.Localization;
-using LpClient.Drawing;
 using UnityEngine;
 
 

@@ -1,11 +1,9 @@
 using System;
 using Common.Constants;
-using CommonData.Entities.Event;
 using CommonData.EntityCommons;
 using CommonData.SharedDataInterfaces;
 using CommonData.TypeEnums;
 using CommonData.TypeEnums.Events;
-using LpClient.Drawing;
 using LpClient.GameEvents;
 using LpClient.GameSystems.Campaign;
 using LpClient.UIRevamped.Currency;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CommonData.TypeEnums.Events;
-using LpClient.Drawing;
 using UnityEngine;
 
 

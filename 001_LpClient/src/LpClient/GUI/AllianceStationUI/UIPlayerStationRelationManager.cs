@@ -7,19 +7,15 @@ using CommonData.TypeEnums;
 using LpClient.Alliance;
 using LpClient.AllianceStation.Access;
 using LpClient.Audio;
-using LpClient.CameraMovement.ZoomState;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.Localization;
 using LpClient.Network;
 using LpClient.NewInputSystem;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
-using LpClient.Player.Access;
 using LpClient.Tutorial.PopupSystem;
-using LpClient.UIRevamped.AllianceInformation;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
-using LpClient.WorldSpaceUI.SelectionMarker;
 using UnityEngine;
 
 namespace LpClient.GUI.AllianceStationUI

@@ -10,7 +10,6 @@ using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.NewInputSystem;
 using LpClient.Network;
-using LpClient.Player.Access;
 using LpClient.Tutorial;
 using LpClient.UIRevamped;
 using LpClient.Utility;

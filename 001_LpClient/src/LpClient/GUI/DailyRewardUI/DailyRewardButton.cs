@@ -5,7 +5,6 @@ using CommonData.TypeEnums;
 using LpClient.DailyReward;
 using LpClient.GameEvents;
 using LpClient.Network;
-using LpClient.Purchase;
 using LpClient.UIRevamped;
 using LpClient.UIRevamped.Currency;
 using LpClient.Utility;

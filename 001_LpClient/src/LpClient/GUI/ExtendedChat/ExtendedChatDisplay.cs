@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Combat.Network.Requests.Planet;
 using CommonData.EntityCommons;
 using Combat.Network.Requests.SocialFeed;
 using LpClient.Network.PhotonEngine;

@@ -4,7 +4,6 @@ using CommonData.EntityCommons;
 using LpClient.GameEvents;
 using LpClient.GUI.AllianceStationUI;
 using LpClient.GUI.Generic.CollectionEntries;
-using LpClient.InputSystem.Proxies.UI;
 using LpClient.Localization;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
 using LpClient.Utility;

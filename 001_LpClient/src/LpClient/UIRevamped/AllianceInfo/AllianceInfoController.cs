@@ -1,13 +1,9 @@
 using System;
-using CommonData.Arguments;
 using CommonData.EntityCommons;
 using Common;
-using LpClient.Communication.Receiving.Own.AllianceCommunicationManager;
 using LpClient.GameEvents;
 using LpClient.GalaxyMap.Manager.MapSystem;
-using LpClient.GUI.Controller.DataModel.Alliance;
 using LpClient.GUI.Generic;
-using LpClient.Log;
 using UnityEngine;
 
 namespace LpClient.UIRevamped.AllianceInfo

@@ -3,7 +3,6 @@ using LpClient.GalaxyMap.SearchSystem.SearchType;
 using LpClient.GameEvents;
 using LpClient.GUI.Toast;
 using LpClient.Localization;
-using LpClient.UIRevamped.Chat;
 using Common.Enum;
 using UnityEngine;
 

@@ -1,12 +1,9 @@
 using Common.Localization;
-using CommonData.DataCommons.AbstractObject;
-using CommonData.EntityCommons.Enums;
 using LpClient.GalaxyMap;
 using LpClient.GalaxyMap.SearchSystem;
 using LpClient.GameEvents;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.Localization;
-using LpClient.NetworkingSystem;
 using UnityEngine;
 
 namespace LpClient.UIRevamped.Attack

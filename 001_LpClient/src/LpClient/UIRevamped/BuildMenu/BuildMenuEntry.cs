@@ -7,12 +7,10 @@ using LpClient.GUI;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.GUI.Toast;
 using LpClient.Localization;
-using LpClient.NetworkingSystem;
 using LpClient.NewInputSystem.SceneHandlers;
 using LpClient.UIRevamped.Currency;
 using LpClient.Utility;
 using UnityEngine;
-using LpClient.Dispose;
 using System;
 using LpClient.BuildingSystem.Building;
 

@@ -3,7 +3,6 @@ using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.IAP;
 using LpClient.Localization;
 using LpClient.Network.PhotonEngine;
-using LpClient.UIRevamped.Archive;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CommonData.TypeEnums;
-using LpClient.AllianceMemberDonation;
 using LpClient.Combat.UI;
 using LpClient.Effects;
 using LpClient.GameEvents;

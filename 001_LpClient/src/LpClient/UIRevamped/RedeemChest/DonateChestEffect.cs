@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CommonData;
 using CommonData.TypeEnums;
-using LpClient.AllianceMemberDonation;
 using LpClient.ChatSystem;
 using LpClient.ChestReward;
 using LpClient.Combat.UI;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CommonData;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
-using LpClient.AllianceMemberDonation;
 using LpClient.Audio;
 using LpClient.ChestReward;
 using LpClient.Combat.UI;

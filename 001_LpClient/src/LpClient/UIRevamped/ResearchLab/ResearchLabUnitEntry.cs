@@ -3,7 +3,6 @@ using CommonData.SharedDataInterfaces;
 using CommonData.TypeEnums;
 using Common.Constants;
 using LpClient.GUI.Generic.CollectionEntries;
-using LpClient.GUI.Generic.Highlighting;
 using LpClient.Localization;
 using LpClient.UIRevamped.Currency;
 using LpClient.UIRevamped.UiSpawner;

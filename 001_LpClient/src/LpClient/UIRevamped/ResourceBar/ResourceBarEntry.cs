@@ -1,6 +1,4 @@
 using LpClient.GUI.Generic.CollectionEntries;
-using LpClient.GUI.Generic.Highlighting;
-using LpClient.GUI.Overlay.FloatingText.Enum;
 using LpClient.Localization;
 using LpClient.UIRevamped.Currency;
 using LpClient.UIRevamped._Generic;
@@ -8,8 +6,6 @@ using LpClient.Utility.Generic;
 using System.Xml.Schema;
 using CommonData.TypeEnums;
 using UnityEngine;
-using LpClient.Animation;
-using LpClient.Constants;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
 

@@ -1,11 +1,8 @@
-using Common.ApplicationConstants;
 using Common.Constants;
 using Common.Enum;
 using Common.Logic;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
-using LpClient.Battle;
-using LpClient.GalaxyMap.Manager.ClickMessageBroadcasting;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GameEvents;

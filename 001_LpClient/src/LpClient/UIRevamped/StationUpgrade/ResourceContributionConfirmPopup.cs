@@ -5,7 +5,6 @@ using CommonData.TypeEnums;
 using LpClient.GameEvents;
 using LpClient.IAP;
 using LpClient.UIRevamped.Currency;
-using LpClient.UIRevamped.Shop;
 using LpClient.Utility;
 using UnityEngine;
 using LocalizationManager = LpClient.Localization.LocalizationManager;

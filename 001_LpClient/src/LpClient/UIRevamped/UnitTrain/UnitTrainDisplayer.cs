@@ -21,7 +21,6 @@ using LpClient.Utility.Generic;
 using SubServerCommon.Data.ProcessData;
 using UnityEngine;
 using LpClient.GUI.Generic;
-using LpClient.GUI.Generic.Switches;
 using LpClient.Localization;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
 

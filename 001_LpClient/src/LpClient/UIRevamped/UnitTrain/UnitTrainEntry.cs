@@ -5,7 +5,6 @@ using CommonData.TypeEnums;
 using LpClient.GUI;
 using LpClient.GUI.Generic;
 using LpClient.GUI.Generic.CollectionEntries;
-using LpClient.GUI.Generic.Switches;
 using LpClient.Utility;
 using UnityEngine;
 

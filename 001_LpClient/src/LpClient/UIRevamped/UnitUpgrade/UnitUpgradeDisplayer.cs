@@ -3,7 +3,6 @@ using UnityEngine;
 
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.Localization;
-using LpClient.ResourceCenter;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
 using Common.Localization;
@@ -20,10 +19,7 @@ using SubServerCommon.Data.ProcessData;
 using Common.MathUtils;
 using LpClient.Logging;
 using LpClient.UIRevamped.Currency;
-using Common.Data;
 using Common.ExtensionMethods;
-using LpClient.UIRevamped.DragonSpin;
-using LpClient.UIRevamped.MapLogic;
 
 using LpClient.UIRevamped.ResearchLab;
 
