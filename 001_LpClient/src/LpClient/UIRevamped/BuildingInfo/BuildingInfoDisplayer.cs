@@ -25,11 +25,7 @@ namespace LpClient.UIRevamped.BuildingInfo
 
 
 
-    using GameManagers;
-    using Helpers;
-    using GUI.FormerTutorial;
 
-    using global::Connection;
     // ReSharper disable InconsistentNaming
     public class BuildingInfoDisplayer : MonoBehaviour
     {

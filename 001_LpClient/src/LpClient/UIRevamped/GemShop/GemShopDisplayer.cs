@@ -10,7 +10,6 @@ using UnityEngine.Purchasing;
 using System.Collections.Generic;
 using Common.Enum;
 using LpClient.GameEvents;
-using Extensions = LpClient.Extensions;
 
 
 namespace LpClient.UIRevamped.GemShop
