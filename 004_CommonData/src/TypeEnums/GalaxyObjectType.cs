@@ -22,6 +22,7 @@ namespace CommonData.TypeEnums {
         CustomFfaEvent = 103,
         AllianceEvent = 104,
         CustomAllianceEvent = 105,
+<<<<<<< HEAD
         BasicPlanet,
         BossPlanet,
         AllianceArtifact,
@@ -67,5 +68,11 @@ namespace CommonData.TypeEnums {
         AllianceRelic,
         AllianceStationCommon,
         RelicCommon,
+=======
+        /// <summary>
+        /// The bots' (AI) planets, named Bots by the client.
+        /// </summary>
+        Bots = Ai,
+>>>>>>> battle-station
     }
 }
