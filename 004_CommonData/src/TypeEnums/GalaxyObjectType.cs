@@ -22,7 +22,6 @@ namespace CommonData.TypeEnums {
         CustomFfaEvent = 103,
         AllianceEvent = 104,
         CustomAllianceEvent = 105,
-<<<<<<< HEAD
         BasicPlanet,
         BossPlanet,
         AllianceArtifact,
@@ -68,11 +67,5 @@ namespace CommonData.TypeEnums {
         AllianceRelic,
         AllianceStationCommon,
         RelicCommon,
-=======
-        /// <summary>
-        /// The bots' (AI) planets, named Bots by the client.
-        /// </summary>
-        Bots = Ai,
->>>>>>> battle-station
     }
 }
