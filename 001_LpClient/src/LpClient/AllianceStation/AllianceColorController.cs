@@ -1,4 +1,3 @@
-using AllianceStation;
 using Combat;
 using UnityEngine;
 

@@ -9,7 +9,6 @@ namespace LpClient.AllianceStation.Access
 
     using Common.Constants;
 
-    using global::AllianceStation;
 
     using LpClient.GUI.AllianceStationUI;
 

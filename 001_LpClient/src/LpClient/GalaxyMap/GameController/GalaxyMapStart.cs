@@ -8,8 +8,6 @@ using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.GameEvents.InheritedGameEvents.PlayerEvents;
 using LpClient.Network.PhotonEngine;
-using Lp.Utility;
-using Lp.Utility.Debug;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;

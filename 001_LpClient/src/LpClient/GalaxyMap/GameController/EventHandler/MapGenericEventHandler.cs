@@ -10,7 +10,6 @@ using LpClient.GalaxyMap.SearchSystem.SearchType;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents.PlayerEvents;
 using LpClient.Utility.Generic;
-using Lp.Utility.Debug;
 using UnityEngine;
 
 namespace LpClient.GalaxyMap.GameController.EventHandler

@@ -9,7 +9,6 @@ using LpClient.NewInputSystem;
 using LpClient.NewInputSystem.InputProcessingWrapper;
 using LpClient.Utility.Generic;
 using LpClient.Utility.UnityDataClasses;
-using LpServer.Logging;
 using UnityEngine;
 using GalaxyObject = LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject;
 

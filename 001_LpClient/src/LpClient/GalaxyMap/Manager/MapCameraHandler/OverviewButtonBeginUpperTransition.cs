@@ -1,6 +1,5 @@
 using LpClient.UIRevamped.UiSpawner;
 using LpClient.Utility.Generic;
-using LpServer.Logging;
 using UnityEngine;
 using System.Collections;
 

@@ -1,4 +1,3 @@
-using LpServer.Logging;
 using UnityEngine;
 using System.Collections;
 

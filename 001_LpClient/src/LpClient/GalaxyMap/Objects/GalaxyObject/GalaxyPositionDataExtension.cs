@@ -10,7 +10,6 @@ using LpClient.GalaxyMap.UI;
 using LpClient.GameEvents;
 using LpClient.Localization;
 using LpClient.UIRevamped.Relic;
-using LpCommonWrapper;
 using UnityEngine;
 using Assets.UnityPackages.Common.Logic;
 using Common.Logic;

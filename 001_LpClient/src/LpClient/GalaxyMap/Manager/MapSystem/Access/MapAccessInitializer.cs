@@ -6,7 +6,6 @@ using LpClient.GalaxyMap.Manager.MapSystem.Handler;
 using LpClient.GalaxyMap.Manager.MapSystem.MapCamera;
 using LpClient.GalaxyMap.Manager.MapSystem.Repository;
 using LpClient.GalaxyMap.Manager.MapSystem.Repository.Extension;
-using LpServer.Logging;
 using UnityEngine;
 
 namespace LpClient.GalaxyMap.Manager.MapSystem.Access

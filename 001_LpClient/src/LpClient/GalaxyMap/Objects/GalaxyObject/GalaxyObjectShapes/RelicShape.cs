@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.External_Libraries.AnimationCurves.Scripts;
 using Common.Enum;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;

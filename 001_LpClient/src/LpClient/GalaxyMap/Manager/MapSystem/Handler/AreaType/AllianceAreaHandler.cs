@@ -10,7 +10,7 @@ using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.Objects.GalaxyObject.Module.RelicIntroduction;
 using LpClient.GameEvents;
 using UnityEngine;
-using GalaxyObjectType = CommonData.Int32FlagEnums.GalaxyObjectType;
+using GalaxyObjectType = CommonData.TypeEnums.GalaxyObjectType;
 using Random = Common.MathUtils.Random;
 
 namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
