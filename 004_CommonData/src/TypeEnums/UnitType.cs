@@ -44,5 +44,6 @@ namespace CommonData.TypeEnums {
         Cleric,
         Mobster,
         Boar,
+        Transport,
     }
 }

@@ -19,6 +19,9 @@ namespace Common.NetworkCodes
         /// </summary>
         OkOutOfSync = 3,
         Full = 4,
+        // Other names of Ok that callers use.
+        Success = Ok,
+        NoError = Ok,
     }
 
     /// <summary>
