@@ -1,5 +1,6 @@
 using CommonData;
 using CommonData.EntityCommons;
+using TypeEnums = CommonData.TypeEnums;
 using UnityEngine;
 
 namespace LpClient.BuildingSystem.Building
