@@ -133,11 +133,11 @@ namespace LpClient.GUI.AllianceStationUI
 
 			BecomingInactiveTimer.SetState(true);
 
-			if(ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) SelectionObjectType.Station)
+			if(ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) GalaxyObjectType.AllianceStation)
 			{
 				BecomingInactiveText.text = LocalizationManager.Instance.UITexts.StationBecomingInactive;
 			}
-			else if(ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) SelectionObjectType.Relic)
+			else if(ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) GalaxyObjectType.Relic)
 			{
 				BecomingInactiveText.text = LocalizationManager.Instance.UITexts.RelicBecomingInactive;
 			}

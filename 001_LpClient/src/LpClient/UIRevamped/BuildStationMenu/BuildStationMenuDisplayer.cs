@@ -89,13 +89,13 @@ namespace LpClient.UIRevamped.BuildStationMenu {
             // Counts only own-alliance children that are stations of this subtype.
             return MapManager.Instance.ObjectRepositoryExtensionOwn.GetChildrenOfOwnAllianceObject().Values.Count(
                 galaxyObject =>
-                    galaxyObject.Data.Type == (byte) UniverseObjectType.AllianceStation && galaxyObject.Data.SubType == (byte) allianceStationType);
+                    galaxyObject.Data.Type == (byte) GalaxyObjectType.AllianceStation && galaxyObject.Data.SubType == (byte) allianceStationType);
         }
 
         private int GetTotalBuiltStations() {
             return MapManager.Instance.ObjectRepositoryExtensionOwn.GetChildrenOfOwnAllianceObject().Values.Count(
                 galaxyObject =>
-                    galaxyObject.Data.Type == (byte) UniverseObjectType.AllianceStation && galaxyObject.Data.SubType != (byte) AllianceStationType.Headquarters);
+                    galaxyObject.Data.Type == (byte) GalaxyObjectType.AllianceStation && galaxyObject.Data.SubType != (byte) AllianceStationType.Headquarters);
         }
     }
 }
