@@ -9,10 +9,14 @@ namespace TableStorageAccess
         Production = 2, //prod
         Test = 3, //test
         Local = 4, // sajat local
+<<<<<<< HEAD
         PRODUCTION,
         TestRemote,
         DEV,
         PROD,
         TEST,
+=======
+        Dev = Development
+>>>>>>> states-systems
     }
 }
