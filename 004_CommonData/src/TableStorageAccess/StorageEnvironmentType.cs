@@ -10,13 +10,20 @@ namespace TableStorageAccess
         Test = 3, //test
         Local = 4, // sajat local
 <<<<<<< HEAD
+<<<<<<< HEAD
+=======
+>>>>>>> galaxy-map
         PRODUCTION,
         TestRemote,
         DEV,
         PROD,
         TEST,
+<<<<<<< HEAD
 =======
         Dev = Development
 >>>>>>> states-systems
+=======
+        Dev = Development
+>>>>>>> galaxy-map
     }
 }
