@@ -9,21 +9,11 @@ namespace TableStorageAccess
         Production = 2, //prod
         Test = 3, //test
         Local = 4, // sajat local
-<<<<<<< HEAD
-<<<<<<< HEAD
-=======
->>>>>>> galaxy-map
         PRODUCTION,
         TestRemote,
         DEV,
         PROD,
         TEST,
-<<<<<<< HEAD
-=======
         Dev = Development
->>>>>>> states-systems
-=======
-        Dev = Development
->>>>>>> galaxy-map
     }
 }

@@ -6,12 +6,7 @@ using Common.Constants;
 using Common.Logic;
 using Combat.Network.Requests.DailyTasks;
 using LpClient.GameEvents;
-<<<<<<< HEAD
-=======
 using static LpClient.GameEvents.ClientCache;
-using LpClient.GameState.LocalState;
-using LpClient.Management;
->>>>>>> events-network
 using LpClient.Metrics;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;

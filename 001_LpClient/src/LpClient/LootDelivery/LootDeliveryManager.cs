@@ -8,11 +8,7 @@ using Common.Constants;
 using LpClient.ChestReward;
 using LpClient.Effects;
 using LpClient.GameEvents;
-<<<<<<< HEAD
-=======
 using static LpClient.GameEvents.ClientCache;
-using LpClient.GameEvents.InheritedGameEvents.ObjectSelectionEvents;
->>>>>>> events-network
 using LpClient.LootDelivery.LootDeliveryEvents;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;

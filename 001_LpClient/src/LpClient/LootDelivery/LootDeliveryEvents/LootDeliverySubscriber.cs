@@ -61,11 +61,7 @@ namespace LpClient.LootDelivery.LootDeliveryEvents
             }
             // Runs even without a manager: a simple attack won against a bot marks the tutorial
             // checkpoint.
-<<<<<<< HEAD
-            if (e.AttackType == AttackType.SimpleAttack && e.DidAttackerWin && AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots)
-=======
-            if (e.AttackType == AttackType.SimpleAttack && e.DidAttackerWin && ClientCache.AttackCache.GalaxyObjectSubType == SubTypePlayer.Bot)
->>>>>>> events-network
+            if (e.AttackType == AttackType.SimpleAttack && e.DidAttackerWin && ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots)
             {
                 CheckpointManager.MarkCheckpointAsReached(TutorialCheckpoint.WinAttackingBotsPlanet, null);
             } 
