@@ -7,6 +7,6 @@ namespace CommonData.EntityCommons
     {
         PlayerAllianceInvite,
         Attack,
-        Alliance,
+        Alliance = PlayerAllianceInvite,
     }
 }
