@@ -74,7 +74,7 @@ namespace LpClient.Player
         ClientCache.CurrentSelectedNewGalaxyObjectCommon = new NewGalaxyObjectCommon
         {
           TargetId = player.Id,
-          Type = (byte)NewGalaxyObjectCommonType.Player,
+          Type = (byte)GalaxyObjectType.Player,
         };
 
         MapManager.Initialize();
@@ -123,7 +123,7 @@ namespace LpClient.Player
       {
         // Only confirmed friends get a private channel; a null friend list yields no player
         // channels.
-        foreach (FriendCommon friend in initialData.Friends.Where(f => f.Status == FriendCommon.FriendStatus.Confirmed))
+        foreach (FriendCommon friend in initialData.Friends.Where(f => f.Status == (byte)FriendStatus.Confirmed))
         {
           string channelName = PusherChannelResolver.GetPlayerChatChannelName(initialData.Player.Id, friend.FriendPlayerId);
           channelNames.Add(channelName);
