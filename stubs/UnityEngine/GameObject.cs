@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_All = new List<GameObject>();
 
         internal readonly List<Component> m_Components = new List<Component>();
-        bool m_ActiveSelf = true;
+        internal bool m_ActiveSelf = true;
         bool m_IsAsset;
         Transform m_Transform;
 
@@ -115,6 +115,8 @@ namespace UnityEngine
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb.m_Destroyed)
                     continue;
+                if (nowActive && !activeInHierarchy)
+                    return;
                 if (nowActive)
                     mb.OnActivated();
                 else
@@ -122,7 +124,9 @@ namespace UnityEngine
             }
             foreach (Transform child in m_Transform.ChildrenSnapshot())
             {
-                if (child.gameObject.m_ActiveSelf)
+                if (nowActive && !activeInHierarchy)
+                    return;
+                if (child.gameObject.m_ActiveSelf && child.parent == m_Transform)
                     child.gameObject.HierarchyActiveChanged(nowActive);
             }
         }
