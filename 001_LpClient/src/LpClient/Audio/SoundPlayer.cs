@@ -56,7 +56,7 @@ namespace LpClient.Audio
         }
 
         int _playingCount = 0;
-        public float Play(float offset)
+        public float Play(float offset = 0)
         {
             var finalVolume = _actualVolume;
             var timeToStop = 0f;

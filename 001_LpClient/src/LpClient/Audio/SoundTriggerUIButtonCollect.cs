@@ -28,18 +28,18 @@ namespace LpClient.Audio
 
                 switch (buildingPropertys.Type)
                 {
-                    case CommonData.TypeEnums.BuildingType.Credit:
+                    case CommonData.TypeEnums.BuildingType.CreditCollector:
                         SingletonMonoBehaviourSimple<AudioManager>.Instance.PlaySound(SoundName.CollectCredit);
                         break;
 
-                    case CommonData.TypeEnums.BuildingType.Plastic:
+                    case CommonData.TypeEnums.BuildingType.PlasticCollector:
                         SingletonMonoBehaviourSimple<AudioManager>.Instance.PlaySound(SoundName.CollectPlastic);
                         break;
 
-                    case CommonData.TypeEnums.BuildingType.Alloy:
+                    case CommonData.TypeEnums.BuildingType.AlloyCollector:
                         SingletonMonoBehaviourSimple<AudioManager>.Instance.PlaySound(SoundName.CollectAlloy);
                         break;
-                    case CommonData.TypeEnums.BuildingType.Exo:
+                    case CommonData.TypeEnums.BuildingType.ExoCollector:
                         SingletonMonoBehaviourSimple<AudioManager>.Instance.PlaySound(SoundName.CollectExo);
                         break;
                 }
