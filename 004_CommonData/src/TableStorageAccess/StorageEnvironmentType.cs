@@ -9,10 +9,11 @@ namespace TableStorageAccess
         Production = 2, //prod
         Test = 3, //test
         Local = 4, // sajat local
-        PRODUCTION,
         TestRemote,
-        DEV,
-        PROD,
-        TEST,
+        PRODUCTION = Production,
+        DEV = Development,
+        PROD = Production,
+        TEST = Test,
+        Dev = Development
     }
 }
