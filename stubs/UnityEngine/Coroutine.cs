@@ -74,15 +74,15 @@ namespace UnityEngine
                 return phase == EngineLoop.Phase.Fixed;
             if (phase != EngineLoop.Phase.Update)
                 return false;
-            if (w is WaitForSeconds)
-                return Time.time >= m_ResumeAt;
             var other = w as Coroutine;
             if (other != null)
                 return other.m_Done;
+            if (Time.frameCount <= m_YieldFrame)
+                return false;
+            if (w is WaitForSeconds)
+                return Time.time >= m_ResumeAt;
             var op = w as AsyncOperation;
-            if (op != null)
-                return op.isDone;
-            return Time.frameCount > m_YieldFrame;
+            return op == null || op.isDone;
         }
     }
 }
