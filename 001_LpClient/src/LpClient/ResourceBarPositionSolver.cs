@@ -3,6 +3,7 @@ using System.Linq;
 using CommonData.TypeEnums;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.UIRevamped;
+using ResourceBar = LpClient.UIRevamped.ResourceBar;
 using UnityEngine;
 
 namespace LpClient

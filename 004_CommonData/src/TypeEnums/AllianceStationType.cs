@@ -50,5 +50,6 @@ namespace CommonData.TypeEnums {
         WarpGate,
         Monument,
         AoE,
+        BankStation = AllianceBank,
     }
 }

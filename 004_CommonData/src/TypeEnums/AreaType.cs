@@ -24,6 +24,9 @@ namespace CommonData.TypeEnums {
         TutorialSingleArea,
         TutorialGalaxyArea,
         ReservedRelay,
+        SpaceTemple,
+        GasCloud,
+        OverseerTrain,
     }
 
 }

@@ -11,5 +11,6 @@ namespace CommonData.TypeEnums {
         Harvest,
         Healer,
         Scout,
+        Normal,
     }
 }

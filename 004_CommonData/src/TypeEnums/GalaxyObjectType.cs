@@ -67,5 +67,7 @@ namespace CommonData.TypeEnums {
         AllianceRelic,
         AllianceStationCommon,
         RelicCommon,
+        PlayerShape = Player,
+        Null,
     }
 }

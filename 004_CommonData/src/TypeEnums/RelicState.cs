@@ -24,5 +24,8 @@ namespace CommonData.TypeEnums {
         Idle,
         Deactivating,
         Activating,
+        UnderRaid,
+        OnCooldown,
+        Captured,
     }
 }

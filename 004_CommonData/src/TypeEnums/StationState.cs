@@ -40,5 +40,7 @@ namespace CommonData.TypeEnums {
         BeingUpgraded,
         AllianceOwned,
         Defended,
+        OutOfEnergy,
+        DeactivateCharging,
     }
 }

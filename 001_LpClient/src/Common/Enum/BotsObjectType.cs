@@ -4,6 +4,8 @@ namespace Common.Enum
     {
         Normal,
         Overseer,
-        CompletedBotsLab
+        CompletedBotsLab,
+        Hidden,
+        Bots = Normal,
     }
 }

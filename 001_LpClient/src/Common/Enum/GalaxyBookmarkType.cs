@@ -12,6 +12,9 @@ namespace Common.Enum
         /// <summary>
         /// None sits far from the real values so that new bookmark types can be added in between.
         /// </summary>
-        None = 999
+        None = 999,
+        Enemy = 7,
+        OwnAllianceRelicRaid = 8,
+        OtherRelic = 9,
     }
 }

@@ -93,6 +93,8 @@ namespace Common.Enum
         LetsNotGoHomeYet,
         StationActivateConfirm,
         StationDeactivateConfirm,
-        ClearUnit
+        ClearUnit,
+        DeactivationPopup,
+        StationDeactivationPopup,
     }
 }

@@ -7,6 +7,9 @@ namespace LpClient.AllianceStation
     {
         Internal,
         External,
-        NonAlliance
+        NonAlliance,
+        InYourAlliance = Internal,
+        InOtherAlliance = External,
+        Own = Internal,
     }
 }

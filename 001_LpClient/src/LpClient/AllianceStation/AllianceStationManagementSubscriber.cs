@@ -226,9 +226,9 @@ namespace LpClient.AllianceStation
 				AlliancePushChannel alliancePushChannel = PushChannelContainer.Instance.GetAlliancePushChannel(ClientCache.OwnPlayer.AllianceId);
 				alliancePushChannel.AddChatMessageLocally(new ActivateStationPushMessageAdapter(new AllianceStationPushMessage
                 (
-					playerName: ClientCache.OwnPlayer.Name, 
-					type: stationType, 
-					targetId: e.StationCommon.Id)));
+					name: ClientCache.OwnPlayer.Name, 
+					stationType: stationType, 
+					stationId: e.StationCommon.Id)));
 
 				// The local state and map repository are set to Active even when the status is
 				// non-zero, so on failure the client copy can differ from the server until it is
@@ -253,9 +253,9 @@ namespace LpClient.AllianceStation
                 AlliancePushChannel alliancePushChannel = PushChannelContainer.Instance.GetAlliancePushChannel(ClientCache.OwnPlayer.AllianceId);
 				alliancePushChannel.AddChatMessageLocally(new DeactivateStationPushMessageAdapter(new AllianceStationPushMessage
 				(
-					playerName: ClientCache.OwnPlayer.Name, 
-					type: stationType, 
-					targetId: e.StationCommon.Id)));
+					name: ClientCache.OwnPlayer.Name, 
+					stationType: stationType, 
+					stationId: e.StationCommon.Id)));
 
                 // As with activation, the state is set to Inactive whatever the status, before the
                 // caller learns whether the request succeeded.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using LpClient.Utility.Generic;
 using UnityEngine;
 using System.Collections;
-using Pathfinding.Member;
 
 namespace LpClient.Audio
 {

@@ -140,7 +140,7 @@ namespace LpClient.ChatSystem
             }
         }
 
-	    public void ClearAllianceChannel(bool isInAlliance)
+	    public void ClearAllianceChannel(bool isInAlliance = false)
 	    {
             if (isInAlliance == false)
             {

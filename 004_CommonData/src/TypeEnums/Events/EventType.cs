@@ -31,5 +31,6 @@ namespace CommonData.TypeEnums.Events {
         QuestContainer,
         Random,
         Royal,
+        Personal,
     }
 }

@@ -194,9 +194,9 @@ namespace LpClient.AllianceStation.Access
             foreach (var ownStation in Data.OwnStations)
             {
                 // If several stations share a type, the last one in the list wins.
-                if (ownStation.SubType == (byte)Common.Enum.AllianceStationType.WarpGateStation)
+                if (ownStation.SubType == (byte)CommonData.TypeEnums.AllianceStationType.WarpGateStation)
                     warpgate = ownStation;
-                if (ownStation.SubType == (byte)Common.Enum.AllianceStationType.BankStation)
+                if (ownStation.SubType == (byte)CommonData.TypeEnums.AllianceStationType.BankStation)
                 {
                     bank = ownStation;
                 }
@@ -266,9 +266,9 @@ namespace LpClient.AllianceStation.Access
             AllianceStationCommon warpgate = null, bank = null;
             foreach (var ownStation in Data.OwnStations)
             {
-                if (ownStation.SubType == (byte)Common.Enum.AllianceStationType.WarpGateStation)
+                if (ownStation.SubType == (byte)CommonData.TypeEnums.AllianceStationType.WarpGateStation)
                     warpgate = ownStation;
-                if (ownStation.SubType == (byte)Common.Enum.AllianceStationType.BankStation)
+                if (ownStation.SubType == (byte)CommonData.TypeEnums.AllianceStationType.BankStation)
                 {
                     bank = ownStation;
                 }
@@ -368,7 +368,7 @@ namespace LpClient.AllianceStation.Access
             AllianceStationCommon bank = null;
             foreach (var ownStation in Data.OwnStations)
             {
-                if (ownStation.SubType == (byte)Common.Enum.AllianceStationType.BankStation)
+                if (ownStation.SubType == (byte)CommonData.TypeEnums.AllianceStationType.BankStation)
                 {
                     bank = ownStation;
                 }

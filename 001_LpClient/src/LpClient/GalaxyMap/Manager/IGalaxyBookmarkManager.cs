@@ -21,7 +21,8 @@ namespace LpClient.GalaxyMap.Manager
             Guid targetId,
             bool showNavigationHelper = true,
             Action<Guid, UnityEngine.Vector2> onTargetSpotted = null,
-            Action<Guid> onTargetMoved = null);
+            Action<Guid> onTargetMoved = null,
+            bool startRepeatableNotification = false);
 
         void ClearBookmarks();
         UnityEngine.Vector2 GetDirection(Guid endCluster, byte endArea, Guid targetId);

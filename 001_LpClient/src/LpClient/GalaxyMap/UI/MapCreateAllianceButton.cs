@@ -56,7 +56,7 @@ namespace LpClient.GalaxyMap.UI
         {
             // Picks the toast text by alliance membership: already a member, or a referring friend
             // is still needed.
-            SingletonMonoBehaviourSimple<Toaster>.Instance.CreateNotificationToast(ClientCache.IsInAlliance ? ToastType.YouAre : ToastType.PlayerNeedFriendToCreateAlliance);
+            SingletonMonoBehaviourSimple<Toaster>.Instance.CreateNotificationToast(ClientCache.IsInAlliance ? ToastType.YouAreAlreadyInAlliance : ToastType.PlayerNeedFriendToCreateAlliance);
         }
     }
 }

@@ -6,6 +6,7 @@ using LpClient.Metrics;
 using LpClient.UIRevamped;
 using LpClient.UIRevamped.UiSpawner;
 using LpClient.Utility.Generic;
+using StatusCodes = Common.NetworkCodes.ErrorCode;
 
 namespace LpClient.GalaxyMap.UI
 {

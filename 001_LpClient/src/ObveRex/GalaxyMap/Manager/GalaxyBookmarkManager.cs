@@ -41,6 +41,9 @@ namespace LpClient.GalaxyMap.Manager {
                 { GalaxyBookmarkType.DefenderRaid, 4 },
                 { GalaxyBookmarkType.Alliance, 5 },
                 { GalaxyBookmarkType.Event, 6 },
+                { GalaxyBookmarkType.Enemy, 7 },
+                { GalaxyBookmarkType.OwnAllianceRelicRaid, 8 },
+                { GalaxyBookmarkType.OtherRelic, 9 },
                 { GalaxyBookmarkType.None, 999 }
             };
 
@@ -278,7 +281,9 @@ namespace LpClient.GalaxyMap.Manager {
 
         public void AddGalaxyBookmark(GalaxyBookmarkType galaxyBookmarkType, Guid clusterId, byte areaIndex,
             Guid targetId, bool showNavigationHelper = true, Action<Guid, Vector2> onTargetSpotted = null,
-            Action<Guid> onTargetMoved = null) {
+            Action<Guid> onTargetMoved = null, bool startRepeatableNotification = false) {
+            // Raid bookmarks ask for a repeating notification: every arrow's indicator is forced on
+            // and re-applied each frame in Navigate, so the flag needs nothing further here.
             StartCoroutine(AddGalaxyBookmarkDelayed(galaxyBookmarkType, clusterId, areaIndex, targetId,
                 showNavigationHelper, onTargetSpotted,
                 onTargetMoved));

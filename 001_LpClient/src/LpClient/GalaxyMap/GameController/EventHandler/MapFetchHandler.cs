@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Combat.Network.Requests;
 using CommonData.EntityCommons;
+using GalaxyObjectType = CommonData.TypeEnums.GalaxyObjectType;
 using Common.ClientRequests.Player;
 using Common.Enum;
 using Common.Logic;
@@ -245,15 +246,15 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
             var childrenOfAlliance = MapManager.Instance.ObjectRepositoryExtensionOwn.GetChildrenOfOwnAllianceObject();
 
-            var relicIds = childrenOfAlliance.Where(galaxyObject => galaxyObject.Value.Data.Type == GalaxyObjectType.RelicCommon)
+            var relicIds = childrenOfAlliance.Where(galaxyObject => galaxyObject.Value.Data.Type == (byte)GalaxyObjectType.Relic)
                                              .Select(galaxyObject => galaxyObject.Value.Data.TargetId)
                                              .ToArray();
 
-            var stationIds = childrenOfAlliance.Where(galaxyObject => galaxyObject.Value.Data.Type == GalaxyObjectType.AllianceStationCommon)
+            var stationIds = childrenOfAlliance.Where(galaxyObject => galaxyObject.Value.Data.Type == (byte)GalaxyObjectType.AllianceStation)
                                                .Select(galaxyObject => galaxyObject.Value.Data.TargetId)
                                                .ToArray();
 
-            var memberIds = childrenOfAlliance.Where(galaxyObject => galaxyObject.Value.Data.Type == GalaxyObjectType.AllianceMemberCommon)
+            var memberIds = childrenOfAlliance.Where(galaxyObject => galaxyObject.Value.Data.Type == (byte)GalaxyObjectType.Player)
                                               .Select(galaxyObject => galaxyObject.Value.Data.TargetId)
                                               .ToArray();
 

@@ -80,7 +80,7 @@ namespace LpClient.GalaxyMap.Objects.Alliance
         {
             if (movingObject != null)
             {
-                CachedTransform.SetStateAllChild(false);
+                GameObjectUtils.SetStateAllChild(CachedTransform, false);
                 displaySlotGraphic(movingObject);
                 FreeSlotIndicator.gameObject.SetActive(true);
             }
@@ -106,7 +106,7 @@ namespace LpClient.GalaxyMap.Objects.Alliance
         /// </summary>
         private void displaySlotState(GalaxyObject.GalaxyObject occupier)
         {
-            CachedTransform.SetStateAllChild(false);
+            GameObjectUtils.SetStateAllChild(CachedTransform, false);
             if (occupier != null)
             {
                 displaySlotGraphic(occupier);

@@ -98,7 +98,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject
 		private void SpawnPopupMessageOnSlot(Transform target, string message)
 		{
 			GameObject extraInfoPopup =
-				UiSpawner.Instance.SpawnUiPrefabWithoutRoot(ExtraInfoPopupPrefab, setToSiblingIndexZero: false);
+				UiSpawner.Instance.SpawnUiPrefabWithoutRoot(ExtraInfoPopupPrefab, spawnAsActive: false);
 			UiSpawner.Instance.AttachUiToCurrentUiRoot(extraInfoPopup, true);
 			
 			extraInfoPopup.GetComponent<TouchClose>().DestroyInstead = true;

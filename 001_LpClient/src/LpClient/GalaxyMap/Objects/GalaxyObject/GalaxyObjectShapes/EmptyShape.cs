@@ -1,4 +1,5 @@
 using CommonData.TypeEnums;
+using UnityEngine;
 using LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem;
 
 namespace LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes

@@ -147,7 +147,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
 
                 if (isHomeAlliance && childObject != null)
                 {
-                    if (childObject.Data.Type == (int)GalaxyObjectType.AllianceRelic)
+                    if (childObject.Data.Type == (int)GalaxyObjectType.Relic)
                     {
                        var relicId = childObject.Data.TargetId;
                        // Relics of the player's own alliance stay hidden until the player has seen
@@ -197,7 +197,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
 
         private bool IsUnfinishedStation(byte level, byte type)
         {
-            return level == 0 && type == (byte)GalaxyObjectType.Station;
+            return level == 0 && type == (byte)GalaxyObjectType.AllianceStation;
         }
 
         private bool IsRelicOverflow(byte galaxyObjectSlot)
