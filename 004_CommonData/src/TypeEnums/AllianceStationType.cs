@@ -50,6 +50,10 @@ namespace CommonData.TypeEnums {
         WarpGate,
         Monument,
         AoE,
+<<<<<<< HEAD
         Warpgate = WarpGateStation,
+=======
+        BankStation = AllianceBank,
+>>>>>>> galaxy-map
     }
 }

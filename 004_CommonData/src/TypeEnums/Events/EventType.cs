@@ -31,7 +31,11 @@ namespace CommonData.TypeEnums.Events {
         QuestContainer,
         Random,
         Royal,
+<<<<<<< HEAD
         DisasterAlliance,
         TournamentEvent,
+=======
+        Personal,
+>>>>>>> galaxy-map
     }
 }
