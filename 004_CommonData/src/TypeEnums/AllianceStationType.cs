@@ -50,10 +50,7 @@ namespace CommonData.TypeEnums {
         WarpGate,
         Monument,
         AoE,
-<<<<<<< HEAD
         Warpgate = WarpGateStation,
-=======
         BankStation = AllianceBank,
->>>>>>> galaxy-map
     }
 }

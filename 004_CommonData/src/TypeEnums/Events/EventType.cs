@@ -31,11 +31,8 @@ namespace CommonData.TypeEnums.Events {
         QuestContainer,
         Random,
         Royal,
-<<<<<<< HEAD
         DisasterAlliance,
         TournamentEvent,
-=======
         Personal,
->>>>>>> galaxy-map
     }
 }
