@@ -6,6 +6,7 @@ using Common.Constants;
 using Common.Logic;
 using Combat.Network.Requests.DailyTasks;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.Metrics;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;

@@ -31,6 +31,8 @@ namespace CommonData.TypeEnums.Events {
         QuestContainer,
         Random,
         Royal,
+        DisasterAlliance,
+        TournamentEvent,
         Personal,
     }
 }
