@@ -14,4 +14,12 @@ public class CreatePlayerRequest : GameNetworkRequest
 	}
 
 	public override MessageSubCode MessageSubCode => MessageSubCode.CreatePlayer;
+
+	/// <summary>
+	/// The return code handed to the callback.
+	/// </summary>
+	public enum Result : short
+	{
+		Success = (short)ErrorCode.Ok
+	}
 }

@@ -4,5 +4,6 @@
 public enum ExternalHealthModificationType
 {
     Damaged,
-    Healed
+    Healed,
+    Damage = Damaged
 }

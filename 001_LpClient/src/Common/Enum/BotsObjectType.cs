@@ -4,6 +4,11 @@ namespace Common.Enum
     {
         Normal,
         Overseer,
-        CompletedBotsLab
+        CompletedBotsLab,
+        /// <summary>
+        /// Bots whose name and level are not shown.
+        /// </summary>
+        Hidden,
+        Bots = Normal
     }
 }

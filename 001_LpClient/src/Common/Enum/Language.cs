@@ -13,6 +13,7 @@ namespace Common.Enum
         German = 5,
         Italian = 6,
         Whisker = 250,
-        DEBUG = 251
+        DEBUG = 251,
+        WhiskerLanguage = Whisker
     }
 }

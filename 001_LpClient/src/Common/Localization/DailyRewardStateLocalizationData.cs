@@ -1,3 +1,5 @@
+using Common.Enum;
+
 namespace Common.Localization
 {
     /// <summary>
@@ -5,6 +7,7 @@ namespace Common.Localization
     /// </summary>
     public class DailyRewardStateLocalizationData
     {
-
+        public DailyRewardStatus Type { get; set; }
+        public string Message { get; set; }
     }
 }

@@ -225,6 +225,9 @@ namespace Common.NetworkCodes
         ActivateRelic = 240,
         DeactivateRelic = 241,
         SellRelic = 242,
-        GetRelics = 243
+        GetRelics = 243,
+
+        // The fallback handler's key: DefaultErrorHandler answers for NoSubCode.
+        Generic = NoSubCode,
     }
 }

@@ -22,6 +22,10 @@ namespace Common.NetworkCodes
         // Other names of Ok that callers use.
         Success = Ok,
         NoError = Ok,
+        /// <summary>
+        /// The attack's damage was already reported; the report is not applied again.
+        /// </summary>
+        AttackDamageAlreadySent = 5,
     }
 
     /// <summary>

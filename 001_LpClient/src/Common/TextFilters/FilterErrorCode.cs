@@ -10,7 +10,8 @@ namespace Common.TextFilters
 		TooLong,
 		Profanity,
 		InvalidCharacter,
-		Empty
+		Empty,
+		None = Ok
 	}
 
 }

@@ -35,6 +35,9 @@ namespace Common.Tutorial
         SettledOnNewPlanet = 207,
         TaughtBaseBuilding = 208,
         BrowsedMapForSecondOverseer = 209,
-        FinishedSecondOverseerAttack = 210
+        FinishedSecondOverseerAttack = 210,
+
+        // A step that records no checkpoint.
+        Invalid = None
     }
 }
