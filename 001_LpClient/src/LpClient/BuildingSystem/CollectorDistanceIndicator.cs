@@ -50,7 +50,7 @@ namespace LpClient.BuildingSystem
         private void Update()
         {
             //Only draw when we own the planet
-            if (BuildingManagementHandler.Instance != null && GameStateManager.Instance.CurrentState() == GameState.Enum.PLAY_UI &&
+            if (BuildingManagementHandler.Instance != null && GameStateManager.Instance.CurrentState() == GameState.GameState.Build &&
                 ClientCache.OwnPlayer.Id == ClientCache.CurrentSelectedNewGalaxyObjectCommon.TargetId)
             {
                 // A building being placed takes priority over the selected one, so the indicator

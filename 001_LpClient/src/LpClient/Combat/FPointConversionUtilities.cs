@@ -45,10 +45,10 @@ namespace LpClient.Combat
         }
 
         /// <summary>
-        /// The Convert overloads do the same as ToVector2 and ToFPoint, for call sites that want a
-        /// non-extension form.
+        /// The Convert overloads do the same as ToVector2 and ToFPoint; callers use them both as
+        /// extensions and in the static form.
         /// </summary>
-        public static Vector2 Convert(FVector p)
+        public static Vector2 Convert(this FVector p)
         {
             Vector2 result = new Vector2
             {
@@ -58,7 +58,7 @@ namespace LpClient.Combat
             return result;
         }
 
-        public static FVector Convert(Vector2 p)
+        public static FVector Convert(this Vector2 p)
         {
             FVector result = new FVector
             {

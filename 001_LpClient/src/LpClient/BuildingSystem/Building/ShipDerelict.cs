@@ -13,7 +13,7 @@ namespace LpClient.BuildingSystem.Building
 
         void Start()
         {
-            var data = Conf.Instance.GetBuildingConstant(CommonData.TypeEnums.BuildingType.ShipDerelict);
+            var data = Conf.Instance.GetBuildingConstant(CommonData.TypeEnums.BuildingType.ShipDerelic);
 
             // SizeX is reused for z, keeping depth equal to width.
             var scale = new Vector3(data.SizeX, data.SizeY, data.SizeX);

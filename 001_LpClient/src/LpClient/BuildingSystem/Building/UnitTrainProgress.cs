@@ -84,7 +84,7 @@ namespace LpClient.BuildingSystem.Building
         {
             // The timer is only shown in the play UI state and never while the building itself is
             // under construction.
-            if (GameStateManager.Instance.CurrentState() == GameState.Enum.PLAY_UI &&
+            if (GameStateManager.Instance.CurrentState() == GameState.GameState.Build &&
                 !_constructor.IsConstructing)
             {
                 Guid commonId = _properties.BuildingCommon.Id;

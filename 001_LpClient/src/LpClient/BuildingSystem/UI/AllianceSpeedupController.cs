@@ -60,7 +60,7 @@ namespace LpClient.BuildingSystem.UI
         private void Handle(BuildingUpgradeConfirmEvent e)
         {
             // Only headquarters upgrades bring up the boost button.
-            if (e.BuildingCommon.Type == (int)CommonData.TypeEnums.BuildingType.HeadQuarters)
+            if (e.BuildingCommon.Type == (int)CommonData.TypeEnums.BuildingType.Headquarters)
             {
                 TryShowBoost();
             }

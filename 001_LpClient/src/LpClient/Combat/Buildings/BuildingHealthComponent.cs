@@ -117,7 +117,7 @@ namespace LpClient.Combat.Buildings
                 var size = Common.Constants.Conf.Instance.GetBuildingConstant(building.Type).SizeX;
                 scale = size;
 
-                if (building.Type == CommonData.TypeEnums.BuildingType.Walls)
+                if (building.Type == CommonData.TypeEnums.BuildingType.Wall)
                 {
                     // Walls never get ruins.
                     return;

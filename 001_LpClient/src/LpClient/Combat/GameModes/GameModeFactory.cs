@@ -32,7 +32,7 @@ namespace LpClient.Combat.GameModes
                 case GameMode.TutorialSecondOverseer:
                     return new TutorialSecondOverseer();
                 case GameMode.Event:
-                    return new Event();
+                    return new ConcreteModes.Event();
                 case GameMode.EventTutorial:
                     return new EventTutorial();
                 default:

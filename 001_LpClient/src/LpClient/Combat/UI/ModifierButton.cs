@@ -33,13 +33,13 @@ namespace LpClient.Combat.UI
 								
 		public void Activate()
         {
-			_uiButtonScale.OnPressed(isActive: true);
+			_uiButtonScale.OnPressed(isPressed: true);
 			SingletonMonoBehaviourSimple<AudioManager>.Instance.PlaySound(SoundName.GeneraButton);
         }
 		
 		public void Deactivate()
 		{
-			_uiButtonScale.OnPressed(isActive: false);
+			_uiButtonScale.OnPressed(isPressed: false);
 		}
 
 		public void Disable()

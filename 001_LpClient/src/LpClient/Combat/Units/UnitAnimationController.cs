@@ -3,6 +3,7 @@ using LpClient.Combat.Health;
 using LpClient.Combat.Shoot;
 using LpClient.Combat.Units.Unit;
 using LpClient.GameState;
+using BuildingSpriteAnimation = LpClient.BuildingSystem.Building.BuildingSpriteAnimation;
 using UnityEngine;
 
 namespace LpClient.Combat.Units
