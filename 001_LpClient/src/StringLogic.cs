@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 public static class StringLogic
 {
-	public static string ProcessConstantString(string str, Dictionary<string, string> parameters) {
+	public static string ProcessConstantString(this string str, Dictionary<string, string> parameters) {
 		var result = string.Empty;
 
 		if (str != null) {

@@ -13,7 +13,7 @@ namespace LpClient.GUI
             label.text = text;
         }
 
-        public static void SetInnerText(Transform t, string text)
+        public static void SetInnerText(this Transform t, string text)
         {
             var label = t.GetComponentInChildren<UILabel>();
             label.text = text;

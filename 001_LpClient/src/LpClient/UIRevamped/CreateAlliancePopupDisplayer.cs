@@ -73,7 +73,7 @@ namespace LpClient.UIRevamped
         public void CreateAllianceConfirm()
         {
             FilterErrorCode validity = Validate(AllianceNameInput.value);
-            if (validity == FilterErrorCode.None)
+            if (validity == FilterErrorCode.Ok)
             {
                 // The popup hides before payment, including on the compensation path.
                 base.gameObject.SetState(false);
@@ -161,7 +161,7 @@ namespace LpClient.UIRevamped
         }
 
         /// <summary>
-        /// A fresh alliance name filter is made on every check; FilterErrorCode.None means the name
+        /// A fresh alliance name filter is made on every check; FilterErrorCode.Ok means the name
         /// is accepted.
         /// </summary>
         private FilterErrorCode Validate(string allianceName)

@@ -22,7 +22,7 @@ namespace LpClient.UIRevamped
 		{
 			// Subscribes only when the selected map object is an event; OnDisable still
 			// unsubscribes either way.
-			if (Controller != null && ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == GalaxyObjectType.Event)
+			if (Controller != null && ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) GalaxyObjectType.Event)
 			{
 				Controller.OnEventActiveChannelChange += OnEventInfoChannelUpdate;
 

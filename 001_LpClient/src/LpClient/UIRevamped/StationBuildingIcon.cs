@@ -1,4 +1,5 @@
 using CommonData.TypeEnums;
+using LpClient.Utility;
 using UnityEngine;
 
 namespace LpClient.UIRevamped

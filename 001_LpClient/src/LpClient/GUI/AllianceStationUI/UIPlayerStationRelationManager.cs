@@ -64,7 +64,7 @@ namespace LpClient.GUI.AllianceStationUI
 			stationBuildingActions.ApplyPermissions(_collection);
 
 			// The countdown is shown only to non-members of a deactivating station.
-			if (_collection.PermissionData.StationStateStatus == StationState.Deactivating && _collection.PermissionData.AllianceStatus == EntityCommons.MemberOrNot.Nonmember)
+			if (_collection.PermissionData.StationStateStatus == StationState.Deactivating && _collection.PermissionData.AllianceStatus == AllianceStation.AllianceState.NonAlliance)
 			{
 				DisplayBecomingInactive();
 			}

@@ -22,10 +22,10 @@ namespace LpClient.GUI.Generic
 
         void Update()
         {
-            if (Input.touchCount > 0)
+            if (UnityEngine.Input.touchCount > 0)
             {
                 // Only the first touch is checked, and any release anywhere on the screen closes.
-                if (Input.GetTouch(0).phase == TouchPhase.Ended)
+                if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Ended)
                 {
                     Close();
                 }

@@ -93,7 +93,7 @@ namespace LpClient.GUI.RaidProgressUI
                 PlayerAllianceRaidProgressBar.SetState(true);
                 PlayerAllianceRaidTimeleft.SetState(true);
 
-				AllianceStationUI.RaidProgressEntry.SolveTimeremaining(PlayerAllianceRaidTimeleft, ownAllianceRaid, () => { });
+				RaidProgressEntry.SolveTimeremaining(PlayerAllianceRaidTimeleft, ownAllianceRaid, () => { });
                 // Progress is a percentage and the bar takes a 0 to 1 rate, so 40 fills 0.4.
                 PlayerAllianceRaidProgressBar.FillRate = ownAllianceRaid.Progress/100f;
             }

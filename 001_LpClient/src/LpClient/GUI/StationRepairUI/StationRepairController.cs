@@ -88,7 +88,7 @@ namespace LpClient.GUI.StationRepairUI
         {
             var isDone = false;
 
-            Events.Fire(new GalaxyMap.GameEvent.GetPlayerStationRepairsEvent
+            Events.Fire(new LpClient.GalaxyMap.GameEvent.GetPlayerStationRepairsEvent
             {
                 CallBack = (success, repairIds) =>
                 {
@@ -111,7 +111,7 @@ namespace LpClient.GUI.StationRepairUI
         /// </summary>
         public void Send(AllianceStationCommon allianceStation, int creditContributionAmount, int creditSpent, int gems, Action action)
         {
-            GameEvents.Events.Fire(new GalaxyMap.GameEvent.AllianceContributeToStationRepairEvent
+            GameEvents.Events.Fire(new LpClient.GalaxyMap.GameEvent.AllianceContributeToStationRepairEvent
             {
                 TargetId = allianceStation.Id,
                 CreditContributionAmount = creditContributionAmount,

@@ -163,7 +163,7 @@ namespace LpClient.GUI.StationRepairUI
             {
                 // Once the server accepts, the station is fetched again so the map shows its new
                 // state.
-                GameEvents.Events.Fire(new GalaxyMap.GameEvent.GetAllianceStationEvent
+                GameEvents.Events.Fire(new LpClient.GalaxyMap.GameEvent.GetAllianceStationEvent
                 {
                     IsSynchronous = true,
                     AllianceId = ClientCache.OwnPlayer.AllianceId,

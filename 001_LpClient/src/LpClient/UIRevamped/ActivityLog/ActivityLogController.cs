@@ -19,6 +19,7 @@ using PusherClient;
 using Zenject;
 using Common.Constants;
 using CommonData;
+using CommonData.TypeEnums;
 using Combat;
 using LpClient.Metrics;
 using LpClient.Network;
@@ -93,7 +94,7 @@ namespace LpClient.UIRevamped.ActivityLog
         {
             // Fires only at the exact level that unlocks joining alliances, so invite join buttons
             // are reevaluated once at that point.
-            if (e.Building.Type == (byte) BuildingType.MilitaryCenter && e.Building.Level == Conf.Instance.AllianceConstant.MinRadarLevelToJoinAlliance)
+            if (e.Building.Type == (byte) BuildingType.Radar && e.Building.Level == Conf.Instance.AllianceConstant.MinRadarLevelToJoinAlliance)
             {
                 RecreateActivityLogEntries();
                 Display();
@@ -104,7 +105,7 @@ namespace LpClient.UIRevamped.ActivityLog
         {
             switch (statusAction)
             {
-                case AllianceStatusAction.Joined:
+                case AllianceStatusAction.Join:
                     // Only a join removes invites, those for the joined alliance; any status
                     // action still rebuilds and shows the list.
                     UpdateActivityLogAfterJoiningAlliance(allianceId);
@@ -178,7 +179,7 @@ namespace LpClient.UIRevamped.ActivityLog
                     {
                         if (playerActivity.Type == (byte)PlayerActivityType.Alliance)
                         {
-                            PlayerAllianceInvite invite = playerActivity.Content.Deserialize<PlayerAllianceInvite>();
+                            PlayerAllianceInvite invite = SerializationMethods.Deserialize<PlayerAllianceInvite>(playerActivity.Content);
                             if (invite.AllianceId == allianceId)
                             {
                                 return false;
@@ -204,7 +205,7 @@ namespace LpClient.UIRevamped.ActivityLog
             playerActivities.Add(new PlayerActivityEntry
             {
                 Type = (byte) PlayerActivityType.Alliance,
-                Content = invite.Serialize()
+                Content = SerializationMethods.Serialize(invite)
             });
 
             _activity.Activities = playerActivities.ToArray();
@@ -304,7 +305,7 @@ namespace LpClient.UIRevamped.ActivityLog
 
         private void HandleAllianceInvites(PlayerActivityEntry playerActivityEntry)
         {
-            PlayerAllianceInvite allianceInvite = playerActivityEntry.Content.Deserialize<PlayerAllianceInvite>();
+            PlayerAllianceInvite allianceInvite = SerializationMethods.Deserialize<PlayerAllianceInvite>(playerActivityEntry.Content);
             CreateAllianceInviteEntryData(allianceInvite);
         }
 

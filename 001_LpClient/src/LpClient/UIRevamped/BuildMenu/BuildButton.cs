@@ -6,6 +6,7 @@ using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.GameEvents.InheritedGameEvents.BuildingEvents;
 using LpClient.GameEvents.InheritedGameEvents.PlayerEvents;
 using System.Collections;
+using LpClient.Utility;
 using UnityEngine;
 
 namespace LpClient.UIRevamped.BuildMenu
@@ -50,7 +51,7 @@ namespace LpClient.UIRevamped.BuildMenu
 
     private void HandleEvent(GameStatePostSwitchEvent e)
     {
-      if (e.ToState == GameState.Build)
+      if (e.ToState == GameState.GameState.Build)
       {
         StartCoroutine(UpdateNotBuiltCount());
       }

@@ -5,6 +5,7 @@ using Common.Localization;
 using CommonData.EntityCommons;
 using CommonData.SharedDataInterfaces;
 using Common.Logic;
+using Combat;
 
 using CommonData.TypeEnums;
 using LpClient.UIRevamped.BuildingInfo;
@@ -364,7 +365,7 @@ namespace LpClient.UIRevamped.BuildingInfo
                     // If several matching stations share the player's orbit, the last one in the
                     // array decides the level, not the highest. With no match, or a null array,
                     // the result is 0, so all boost tables are read at index 0.
-                    if (station.SubType == type && AllianceOrbitCalculator.CheckThatPlayerAndStationOnSameOrbit(station, player))
+                    if (station.SubType == (int) type && AllianceOrbitCalculator.CheckThatPlayerAndStationOnSameOrbit(station, player))
                     {
                         level = station.Level;
                     }

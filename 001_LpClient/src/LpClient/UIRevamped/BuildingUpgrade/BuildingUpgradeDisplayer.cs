@@ -192,11 +192,11 @@ namespace LpClient.UIRevamped.BuildingUpgrade
                     UpgradeTitleLabel.text = title;
 
                     //Common Stats (eg Max HP, Level etc)
-                    if (buildingCommon.Type != BuildingType.CannonMk2)
+                    if ((BuildingType) buildingCommon.Type != BuildingType.CannonMk2)
                         DisplayProperty(LocalizationManager.Instance.GenericBuilding.Health, LineIconType.Health, buildingConstant.MaxHealth[nextLevel], buildingConstant.MaxHealth[upgradeLevel]);
 
                     //Fixed display sequence
-                    switch (buildingCommon.Type)
+                    switch ((BuildingType) buildingCommon.Type)
                     {
                         case BuildingType.CannonMk1:
                             // Damage is shown per unit of fire rate, e.g. damage 10 at fire rate 2
@@ -320,9 +320,9 @@ namespace LpClient.UIRevamped.BuildingUpgrade
 
                     UpgradeTimeLabel.text = TimeFormatter.ConvertTimeSpan(System.TimeSpan.FromSeconds(buildingConstant.UpgradeTime[nextLevel]));
 
-                    IconSprite.SetIcon(buildingCommon.Type, upgradeLevel);
+                    IconSprite.SetIcon((BuildingType) buildingCommon.Type, upgradeLevel);
 
-                    if (buildingCommon.Type == BuildingType.HqBase)
+                    if ((BuildingType) buildingCommon.Type == BuildingType.HqBase)
                     {
                         PlanetConstant planetConstant = Conf.Instance.PlanetConstant;
                         if (nextLevel != upgradeLevel)

@@ -7,6 +7,7 @@ using LpClient.GameEvents.InheritedGameEvents;
 using LpClient.Localization;
 using LpClient.Network;
 using LpClient.NewInputSystem;
+using LpClient.NewInputSystem.SceneHandlers;
 using UnityEngine;
 
 namespace LpClient.UIRevamped.BuildingUpgrade

@@ -15,6 +15,7 @@ using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes;
 using LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem;
 using LpClient.GameEvents;
+using LpClient.GUI;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.LoadScene;
 using LpClient.Localization;

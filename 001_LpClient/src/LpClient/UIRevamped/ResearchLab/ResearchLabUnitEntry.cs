@@ -8,6 +8,8 @@ using LpClient.UIRevamped.Currency;
 using LpClient.UIRevamped.UiSpawner;
 using LpClient.UIRevamped.UnitInfo;
 using LpClient.UIRevamped.UnitUpgrade;
+using LpClient.GUI;
+using LpClient.Utility;
 using LpClient.Utility.Generic;
 using UnityEngine;
 

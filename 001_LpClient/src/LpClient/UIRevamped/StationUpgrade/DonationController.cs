@@ -201,7 +201,7 @@ namespace LpClient.UIRevamped.StationUpgrade
 
                             if (station.SubType == (int)AllianceStationType.Headquarter && ownData.Alliance != null)
                             {
-                                ownData.Alliance.Level = ownData.Alliance.Level + 1;
+                                ownData.Alliance.Level = (byte) (ownData.Alliance.Level + 1);
                             }
                         }
                     }

@@ -244,7 +244,7 @@ namespace LpClient.UIRevamped.StationUpgrade
             var popup = SingletonMonoBehaviourSimple<PopupSpawner>.Instance.SpawnTwoButtonPopup(PopupType.InitiateStationUpgrade);
             popup.AcceptButton.onClick.Add(new EventDelegate(() =>
             {
-                var ownAlliance = AllianceCache.OwnAllianceData;
+                var ownAlliance = ClientCache.AllianceCache.OwnAllianceData;
                 var station = ownAlliance.GetStationById(_galaxyObjectCommon.TargetId);
 
                 GameEvents.Events.Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationStartUpgradeEvent(station, () =>
@@ -292,7 +292,7 @@ namespace LpClient.UIRevamped.StationUpgrade
                 var buildingConstant = Conf.Instance.GetBuildingConstant(buildingType);
                 DisplayProperty(LocalizationManager.Instance.GenericStation.Health, LineIconType.Health, buildingConstant.MaxHealth[level], buildingConstant.MaxHealth[nextLevel]);
 
-                var ownAlliance = AllianceCache.OwnAllianceData;
+                var ownAlliance = ClientCache.AllianceCache.OwnAllianceData;
                 
                 // UpgradeLevelLimit is indexed by alliance level and holds the highest station
                 // level allowed. For example, with a limit of 3 and a station at level 3, the
@@ -413,7 +413,7 @@ namespace LpClient.UIRevamped.StationUpgrade
             _isAnotherConstructionOnGoin = false; //ugly ass sync, watch out
 
             AllianceStationCommon ownStation = null;
-            var ownAlliance = AllianceCache.OwnAllianceData;
+            var ownAlliance = ClientCache.AllianceCache.OwnAllianceData;
             if (ownAlliance.Stations != null)
             {
                 foreach (var station in ownAlliance.Stations)

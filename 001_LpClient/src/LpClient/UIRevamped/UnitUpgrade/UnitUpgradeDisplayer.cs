@@ -279,7 +279,7 @@ namespace LpClient.UIRevamped.UnitUpgrade
 				displayProperty(_panelLocalization.Range, LineIconType.Range, _panelLocalization.GetRangeValue(rangeStat));
 				displayProperty(_panelLocalization.UnitSize, LineIconType.UnitSize, (float)unitConstant.SlotFillAmount);
 				
-				UpgradeTimeLabel.text = TimeSpan.FromSeconds(unitConstant.UpgradeTime[topLevel]).ConvertTimeSpan();
+				UpgradeTimeLabel.text = TimeFormatter.ConvertTimeSpan(TimeSpan.FromSeconds(unitConstant.UpgradeTime[topLevel]));
 
 				var resourceGroup = unitConstant.UpgradeCost[topLevel];
 				var time = unitConstant.UpgradeTime[topLevel];
