@@ -10,6 +10,7 @@ using CommonData.EntityCommons;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.Alliance;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.GUI;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.GUI.Toast;

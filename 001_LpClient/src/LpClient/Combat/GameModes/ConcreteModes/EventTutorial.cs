@@ -13,9 +13,7 @@ using LpClient.GameEvents.InheritedGameEvents.SceneEvents;
 using LpClient.GameState;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;
-using LpClient.Persistence;
 using System;
-using LpClient.Scenes.Combat.CombatRewards;
 using LpClient.UIRevamped;
 using LpClient.Utility.Generic;
 
@@ -60,7 +58,7 @@ namespace LpClient.Combat.GameModes.ConcreteModes
             ClientCache.OwnBuildings = new System.Collections.Generic.List<BuildingCommon>();
             ClientCache.CurrentSelectedNewGalaxyObjectCommon = new NewGalaxyObjectCommon()
             {
-                Type = (byte)NewGalaxyObject.Event,
+                Type = (byte)CommonData.TypeEnums.GalaxyObjectType.EventObject,
             };
 
             // The handler is attached before the load starts, so a quick load cannot complete

@@ -1,7 +1,5 @@
-using LpClient.GalaxyMap.Overview.Manager;
 using LpClient.UIRevamped.UiSpawner;
 using LpClient.Utility.Generic;
-using LpServer.Logging;
 using UnityEngine;
 using System.Collections;
 
