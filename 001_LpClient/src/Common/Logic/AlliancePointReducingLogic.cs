@@ -3,7 +3,6 @@ using CommonData.EntityCommons;
 using SubServerCommon.Utilities;
 using TimeProvider = SubServerCommon.Utilities.TimeProvider;
 using CommonData.TypeEnums;
-using AllianceStationState = CommonData.TypeEnums.StationState;
 
 namespace Common.Logic
 {
