@@ -124,7 +124,7 @@ namespace LpClient.GameSystems
             {
                 var rewards = new RewardData []
                 {
-                    new RewardData (RewardType.Diamond, gift.Gems)
+                    new RewardData (RewardType.Gem, gift.Gems)
                 };
                 // Before the marker is saved, the next gift is shown from inside the close
                 // callback. Each gift therefore waits for the previous popup to close.

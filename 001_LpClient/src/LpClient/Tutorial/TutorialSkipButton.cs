@@ -54,7 +54,7 @@ namespace LpClient.Tutorial
                     case TutorialCheckpoint.IntroducedBotsAlliance:
                         // The view step needs an attack target, so a level 1 AI object is placed
                         // in the attack cache.
-                        ClientCache.AttackCache.GalaxyObject = new NewGalaxyObjectCommon {Type = (byte) GalaxyObjectType.AI, SubType = (byte) 1, Level = 1};
+                        ClientCache.AttackCache.GalaxyObject = new NewGalaxyObjectCommon {Type = (byte) GalaxyObjectType.Ai, SubType = (byte) 1, Level = 1};
                         nextGameState = GameState.GameState.View;
                         break;
                     case TutorialCheckpoint.AttackedBotsLab:

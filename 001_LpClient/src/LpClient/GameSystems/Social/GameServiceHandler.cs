@@ -35,16 +35,16 @@ namespace LpClient.GameSystems.Social
         {
             switch (gameServiceResult.GameCenterResult)
             {
-                case GameCenterResult.Connected:
+                case GameCenterResult.ConnectedNow:
                     OnServiceInitializeEnd(false, "Game center is connected");
                     break;
-                case GameCenterResult.AlreadyOfSameType:
+                case GameCenterResult.AlreadyConnected:
                     OnServiceInitializeEnd(false, "This game service account is already connected");
                     break;
-                case GameCenterResult.NotLoadIfLocalAccountLevelHigh:
+                case GameCenterResult.TooHighPlayerLevel:
                     OnServiceInitializeEnd(false, "Account level is already too high, not touching anything. Keep playing current account");
                     break;
-                case GameCenterResult.ExistingAccountFound:
+                case GameCenterResult.OtherAccountConnected:
                     var isTest = EnvironmentLogic.IsTestEnviroment;
                     // Outside the test environment, an existing account is loaded without asking
                     // the player.

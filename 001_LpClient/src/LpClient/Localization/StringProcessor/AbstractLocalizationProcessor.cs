@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using Common.Enum;
 using Common.Localization;
 using Common.Localization.KeyValue;
+using IxneBex.Logging.Common;
 
 namespace LpClient.Localization.StringProcessor
 {
@@ -14,6 +15,7 @@ namespace LpClient.Localization.StringProcessor
     /// </summary>
     public abstract class AbstractLocalizationProcessor
     {
+        protected static readonly ILogger Log = LogManager.GetCurrentClassLogger();
         private static readonly XmlSerializer PackageSerializer = new XmlSerializer(typeof(LocalizationPackage));
 
         public virtual LocalizationPackage LoadLanguage(Language lang)

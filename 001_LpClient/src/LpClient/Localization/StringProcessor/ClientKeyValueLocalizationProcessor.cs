@@ -29,7 +29,7 @@ namespace LpClient.Localization.StringProcessor
 			{Language.German,           "LocalizationPackage/de.xliff"},
             {Language.Italian,          "LocalizationPackage/it.xliff"},
             {Language.Spanish,          "LocalizationPackage/es.xliff"},
-            {Language.WhiskerLanguage,  "LocalizationPackage/DefaultKeyValueWhisker.xliff"}
+            {Language.Whisker,  "LocalizationPackage/DefaultKeyValueWhisker.xliff"}
 		};
 
 		public override LocalizationPackage LoadLanguage(Language lang)
