@@ -9,6 +9,11 @@ namespace TableStorageAccess
         Production = 2, //prod
         Test = 3, //test
         Local = 4, // sajat local
+        PRODUCTION,
+        TestRemote,
+        DEV,
+        PROD,
+        TEST,
         Dev = Development
     }
 }

@@ -34,5 +34,18 @@ namespace CommonData.TypeEnums {
         PrivateChatMessage,
         Custom,
         InviteToAlliance,
+        BuildComplete,
+        UpgradeComplete,
+        ResourcesCollected,
+        DailyRewardResource,
+        DailyChestFirst,
+        DailyChestSecond,
+        DailyChestThird,
+        DailyChestFourth,
+        DailyChestFifth,
+        DailyChestSixth,
+        ReminderLogout3Days = PlayerNotPlayedForThreeDays,
+        ReminderLogout14Days = PlayerNotPlayedForForteenDays,
+        UnitTrainingComplete = UnitCreated,
     }
 }

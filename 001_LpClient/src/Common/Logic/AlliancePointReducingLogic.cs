@@ -1,7 +1,9 @@
 using System;
 using CommonData.EntityCommons;
 using SubServerCommon.Utilities;
+using TimeProvider = SubServerCommon.Utilities.TimeProvider;
 using CommonData.TypeEnums;
+using AllianceStationState = CommonData.TypeEnums.StationState;
 
 namespace Common.Logic
 {

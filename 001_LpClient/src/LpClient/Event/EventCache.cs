@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CommonData;
+using TypeEnums = CommonData.TypeEnums;
 using CommonData.EntityCommons;
 using Common;
 using Common.Constants.Event;
@@ -218,8 +219,8 @@ namespace LpClient.Event
 															   TargetId = participantData.PlayerId,
 															   Name = participantData.PlayerName,
 															   Level = (byte)participantData.Level,
-															   SubType = (byte)TypeEnums.ObjectTypeCommon.Player,
-															   Type = (byte)TypeEnums.ObjectTypeCommon.Player,
+															   SubType = (byte)TypeEnums.GalaxyObjectType.Player,
+															   Type = (byte)TypeEnums.GalaxyObjectType.Player,
 														   };
 
 												 var eventHandler = ( EventAreaHandler ) MapManager.Instance.AreaHandler.GetAreaTypeHandler( TypeEnums.AreaType.Event );
@@ -367,7 +368,7 @@ namespace LpClient.Event
 				return;
 			}
 			//Imeediatly Mark as Done since client localy has won
-			if ( commonData.EventType != EventType.Random )
+			if ( commonData.EventType != (int)EventType.Random )
 			{
 				commonData.IsDone = true;
 				commonData.EndTime = endTime;

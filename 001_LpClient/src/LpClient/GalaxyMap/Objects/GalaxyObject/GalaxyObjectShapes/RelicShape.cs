@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Assets.External_Libraries.AnimationCurves.Scripts;
 using Common.Enum;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using LpClient.GalaxyMap.Manager;
-using LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectCanvas;
 using LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem;
 using LpClient.GalaxyMap.UI;
 using LpClient.Localization;
