@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         static int s_NextId;
 
-        int m_InstanceId;
+        readonly int m_InstanceId;
         string m_Name = "";
         internal bool m_Destroyed;
         internal bool m_DestroyQueued;
@@ -37,10 +37,9 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            var o = other as Object;
-            if (o == null && other != null && !(other is Object))
+            if (other != null && !(other is Object))
                 return false;
-            return CompareBaseObjects(this, o);
+            return CompareBaseObjects(this, (Object)other);
         }
 
         public override int GetHashCode()
