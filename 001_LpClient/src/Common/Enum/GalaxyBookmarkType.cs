@@ -9,12 +9,12 @@ namespace Common.Enum
         Alliance = 4,
         Overseer = 5,
         Rogue = 6,
+        Enemy = 7,
+        OtherRelic = 8,
+        OwnAllianceRelicRaid = 9,
         /// <summary>
         /// None sits far from the real values so that new bookmark types can be added in between.
         /// </summary>
-        None = 999,
-        Enemy = 7,
-        OwnAllianceRelicRaid = 8,
-        OtherRelic = 9,
+        None = 999
     }
 }
