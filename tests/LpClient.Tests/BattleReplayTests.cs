@@ -33,6 +33,7 @@ namespace LpClient.Tests
         }
     }
 
+    [Collection("Conf")]
     public class BattleReplayTests
     {
         static readonly Guid Dropship = Guid.NewGuid();

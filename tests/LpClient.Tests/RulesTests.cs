@@ -1,0 +1,159 @@
+using System;
+using Common.Constants;
+using Common.Constants.Event;
+using Common.Enum;
+using Common.Logic;
+using Common.TextFilters;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using CommonData.TypeEnums.DailyTasks;
+using CommonData.TypeEnums.Events;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // Conf is one static for the whole program, so every test that sets it runs in this collection.
+    [Collection("Conf")]
+    public class RulesTests
+    {
+        static readonly DateTime Now = new DateTime(2026, 3, 1, 12, 0, 0, DateTimeKind.Utc);
+
+        public RulesTests()
+        {
+            Conf.SetConfiguration(new Configuration
+            {
+                // 0..3600 s cost 0..60 gems; 100 credits or 10 material cost a gem
+                GemConversionConstant = new GemConversionConstant
+                {
+                    TimeCostMarks = new[] { 0, 60 }, TimeValueMarks = new[] { 0, 3600 },
+                    CreditCostMarks = new[] { 0, 10 }, CreditValueMarks = new[] { 0, 1000 },
+                    MaterialCostMarks = new[] { 0, 10 }, MaterialValueMarks = new[] { 0, 100 },
+                    BuildingInstantSpeedupTimeSeconds = 300,
+                },
+                Buildings = new[] { new BuildingConstant { Type = BuildingType.Gun, UpgradeTime = new[] { 0, 1800, 3600 }, XPReward = new[] { 0, 10, 25 } } },
+                Units = new[] { new UnitConstant { Type = UnitType.BasicSoldierBot, BuildTime = new[] { 0, 120, 600 } } },
+                StringLengthConstant = new StringLengthConstant { ChatMessageMaxLength = 20 },
+                EventConstant = new EventConstant { EventSubTypes = new[] { new EventSubTypeConstant { EventSubType = EventSubType.Cluster, EventLengthSeconds = 3600, EventHealth = 1000 } } },
+                DailyTasksConstant = new DailyTasksConstant
+                {
+                    DailyTasks = new[]
+                    {
+                        new DailyTaskConstant { DailyTaskType = DailyTaskType.WinAttack, RewardCategory = DailyTaskRewardCategory.Reward10, CompletionsNeeded = 3 },
+                        new DailyTaskConstant { DailyTaskType = DailyTaskType.AttackUniquePlayer, RewardCategory = DailyTaskRewardCategory.Reward25, CompletionsNeeded = 1, TaskDeactivationDate = new DateTime(2000, 1, 1) },
+                    },
+                },
+            });
+        }
+
+        [Fact]
+        public void AnUpgradeFinishesOnTimeRaisesTheLevelAndGivesItsXp()
+        {
+            var player = new PlayerCommon { TotalXP = 100 };
+            var gun = new BuildingCommon { Type = (byte) BuildingType.Gun, Level = 1, IsUpgrading = true, UpdateTimeStamp = Now };
+            var finished = 0;
+
+            BuildingConstructionLogic.CheckBuildings(new[] { gun }, Now.AddSeconds(1799), b => finished++);
+            Assert.Equal(0, finished);
+            Assert.Equal(TimeSpan.FromSeconds(1), BuildingConstructionLogic.GetTimeLeft(gun, Now.AddSeconds(1799)));
+
+            BuildingConstructionLogic.CheckBuildings(new[] { gun }, Now.AddSeconds(1800), b => BuildingConstructionLogic.FinalizeConstruction(player, b, Now.AddSeconds(1800)));
+            Assert.Equal(2, gun.Level);
+            Assert.False(gun.IsUpgrading);
+            Assert.Equal(125, player.TotalXP);
+        }
+
+        [Fact]
+        public void SpeedingUpABuildingIsFreeUpToTheThresholdThenPricedByTimeLeft()
+        {
+            var gun = new BuildingCommon { Type = (byte) BuildingType.Gun, Level = 1, UpdateTimeStamp = Now };
+
+            Assert.Equal(0, BuildingConstructionLogic.GetSpeedUpCost(gun, Now.AddSeconds(1500)));
+            Assert.Equal(30, BuildingConstructionLogic.GetSpeedUpCost(gun, Now));
+            // past the last mark the curve goes on along its last segment
+            Assert.Equal(90, new Common.Logic.GemConversion.GemConversionLogic().TimeSecondsToGem(5400));
+        }
+
+        [Fact]
+        public void ResourcesThePlayerLacksAreChargedInGemsAndASurplusDoesNotOffsetThem()
+        {
+            var player = new PlayerCommon { Credit = 600, Plastic = 500, Alloy = 0 };
+            var cost = new ResourceGroupCommon { Credit = 1000, Plastic = 100, Alloy = 50 };
+
+            var expendables = ExpendablesLogic.SolveExpendables(cost, player);
+
+            Assert.Equal(600, expendables.ResourceGroupCommon.Credit);
+            Assert.Equal(100, expendables.ResourceGroupCommon.Plastic);
+            Assert.Equal(0, expendables.ResourceGroupCommon.Alloy);
+            Assert.Equal(4 + 5, expendables.Gems);
+        }
+
+        [Fact]
+        public void TrainingAUnitTakesItsBuildTimeAndAnInstantFinishPaysForTheRest()
+        {
+            var unit = new UnitCommon { Type = (byte) UnitType.BasicSoldierBot, Level = 2, IsBuilding = true, BuildTimeStamp = Now };
+
+            Assert.Equal(Now.AddMinutes(10), UnitTrainingCalculator.GetTrainingCompletionTimeStamp(unit));
+            Assert.Equal(5, UnitTrainingCalculator.GetGemCostForSpeedUp(new[] { unit }, Now.AddSeconds(300)));
+            // each unit's own charge counts its training from no earlier than the instant finish
+            Assert.Equal(10, UnitTrainingCalculator.GetInstantCompleteCost(unit, Now.AddSeconds(300)));
+            Assert.Equal(11, UnitTrainingCalculator.GetInstantCompleteCost(unit, Now.AddSeconds(-60)));
+            unit.IsBuilding = false;
+            Assert.Equal(0, UnitTrainingCalculator.GetInstantCompleteCost(unit, Now));
+        }
+
+        [Fact]
+        public void TheLevelRequiredIsTheFirstLimitAboveTheCount()
+        {
+            var limits = new[] { 1, 3, 5 };
+            Assert.Equal(0, LevelLimitLogic.GetLevelRequired(0, limits));
+            Assert.Equal(2, LevelLimitLogic.GetLevelRequired(3, limits));
+            Assert.Equal(3, LevelLimitLogic.GetLevelRequired(9, limits));
+        }
+
+        [Fact]
+        public void AChatMessageIsCheckedForLengthAndItsProfanitiesOfTheLanguageMasked()
+        {
+            FilterFactory.Instance.Initialize(new StringFilterConstant
+            {
+                GlobalProfanities = new[] { "darn" },
+                LanguageFilterConstants = new[]
+                {
+                    new LanguageFilterConstant { Language = Language.English, Profanities = new[] { "heck" } },
+                    new LanguageFilterConstant { Language = Language.Finnish, Profanities = new[] { "hups" } },
+                },
+            });
+            var filter = FilterFactory.Instance.CreateChatFilter(Language.English);
+
+            Assert.False(filter.CheckIfValid("   "));
+            Assert.False(filter.CheckIfValid(new string('a', 21)));
+            Assert.True(filter.CheckIfValid("hi"));
+            Assert.Equal("**** you, ****! hups darning", filter.CleanMessage("darn you, HECK! hups darning"));
+        }
+
+        [Fact]
+        public void ABigEventIsWonOnlyWhenDoneWithEnoughDamageOthersByTheirInstance()
+        {
+            Assert.True(EventLogic.CheckIfEventWon(new EventDataCommon { EventType = EventType.Big, IsDone = true, Damage = 1000 }, EventSubType.Cluster));
+            Assert.False(EventLogic.CheckIfEventWon(new EventDataCommon { EventType = EventType.Big, IsDone = true, Damage = 999 }, EventSubType.Cluster));
+            Assert.False(EventLogic.CheckIfEventWon(new EventDataCommon { EventType = EventType.Big, IsDone = false, Damage = 5000 }, EventSubType.Cluster));
+            Assert.True(EventLogic.CheckIfEventWon(new EventDataCommon { EventType = EventType.Ffa, IsInstanceWon = true }, EventSubType.Cluster));
+        }
+
+        [Fact]
+        public void ADailyTaskCountsAndScoresOnceCompletedEnoughTimesWhileItIsActive()
+        {
+            var tasks = new[]
+            {
+                new PlayerDailyTaskCommon { TaskType = (int) DailyTaskType.WinAttack, RewardCategory = 10, CompletionCount = 3 },
+                new PlayerDailyTaskCommon { TaskType = (int) DailyTaskType.AttackUniquePlayer, RewardCategory = 25, CompletionCount = 1 },
+            };
+
+            var completion = DailiesLogic.SolveTaskCompletionData(tasks);
+            Assert.Equal(1, completion.CompletedCount);
+            Assert.Equal(10, completion.Score);
+
+            tasks[0].CompletionCount = 2;
+            Assert.Equal(0, DailiesLogic.SolveTaskCompletionData(tasks).CompletedCount);
+        }
+    }
+}
