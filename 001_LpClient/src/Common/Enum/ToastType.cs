@@ -58,6 +58,7 @@ namespace Common.Enum
         // 1.4.2
         CannotJoinEventOver = 41,
         // 1.4.3
-        AlreadyClaimedDonationReward = 42
+        AlreadyClaimedDonationReward = 42,
+        PlayerNeedFriendToCreateAlliance = 43
     }
 }

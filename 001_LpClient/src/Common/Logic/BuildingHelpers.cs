@@ -103,7 +103,7 @@ namespace Common.Logic
             return buildingType;
         }
 
-        public static bool IsCollector(BuildingType type)
+        public static bool IsCollector(this BuildingType type)
         {
             return ResourceCollectorTypes.Contains(type);
         }

@@ -33,7 +33,7 @@ namespace Common.Logic.MapCache
         /// </summary>
         Dictionary<byte, NewGalaxyObjectCommon> GetAreaCache(Guid clusterId, int areaIndex);
         ClusterCache GetClusterCacheAt(Point2 coordinate);
-        ClusterCache GetClusterCacheAt(int x, int y);
+        ClusterCache GetClusterCacheAt(int x, int y = 0);
         ClusterCache GetClusterCacheById(Guid clusterId);
         ClusterCache[] GetAllClusterCaches();
         /// <summary>

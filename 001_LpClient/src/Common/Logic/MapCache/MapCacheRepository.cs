@@ -173,7 +173,7 @@ namespace Common.Logic.MapCache {
             return GetClusterCacheAt(coordinate.x, coordinate.y);
         }
 
-        public ClusterCache GetClusterCacheAt(int x, int y) {
+        public ClusterCache GetClusterCacheAt(int x, int y = 0) {
             if (!IsInitialized) {
                 return null;
             }
