@@ -50,6 +50,7 @@ namespace CommonData.TypeEnums {
         WarpGate,
         Monument,
         AoE,
+        MilitaryStation,
         Warpgate = WarpGateStation,
         BankStation = AllianceBank,
     }

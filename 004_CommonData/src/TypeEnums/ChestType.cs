@@ -41,5 +41,6 @@ namespace CommonData.TypeEnums
         Event,
         WON_RAID_CHEST,
         LOST_RAID_CHEST,
+        Chest1,
     }
 }

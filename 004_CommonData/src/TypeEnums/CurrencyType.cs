@@ -30,5 +30,8 @@ namespace CommonData.TypeEnums {
         Workers,
         Food,
         Diamonds,
+        Ore,
+        Propane,
+        Token,
     }
 }

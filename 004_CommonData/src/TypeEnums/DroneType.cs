@@ -9,8 +9,9 @@ namespace CommonData.TypeEnums {
         Repair,
         Combat,
         Harvest,
-        Healer,
-        Scout,
         Normal,
+        Healer = HealDrone,
+        Scout = ScoutDrone,
+        Heal = HealDrone,
     }
 }

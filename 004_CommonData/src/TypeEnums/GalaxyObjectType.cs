@@ -58,6 +58,7 @@ namespace CommonData.TypeEnums {
         ScienceLab,
         Mouth,
         Null,
+        TreasureMap,
         Station = AllianceStation,
         Event = EventObject,
         Bots = Ai,
