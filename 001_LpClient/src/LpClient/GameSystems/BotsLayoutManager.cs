@@ -78,7 +78,7 @@ namespace LpClient.GameSystems
         {
             var info = CampaignStepLogic.GetCampaignStepConstant(campaignStep);
             // Only overseer steps have a target; others return null.
-            if (info.TargetType != TargetType.OverseerPlanet)
+            if (info.TargetType != Common.Constants.Campaign.Enum.CampaignTargetType.Overseer)
             {
                 return null;
             }

@@ -6,6 +6,8 @@ using System.Diagnostics;
 
 namespace LpClient.GameSystems
 {
+    using GUI = UnityEngine.GUI;
+
     /// <summary>
     /// Shows client and common repository commit counts in the bottom-right corner as a build
     /// number.
