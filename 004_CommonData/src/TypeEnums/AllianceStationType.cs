@@ -52,5 +52,6 @@ namespace CommonData.TypeEnums {
         AoE,
         Warpgate = WarpGateStation,
         BankStation = AllianceBank,
+        MilitaryStation = DefenceBoostStation,
     }
 }

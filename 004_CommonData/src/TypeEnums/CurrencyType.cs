@@ -30,5 +30,9 @@ namespace CommonData.TypeEnums {
         Workers,
         Food,
         Diamonds,
+        // Ore is refined into alloy and propane into plastic: the same resource fields.
+        Ore = Alloy,
+        Propane = Plastic,
+        Token,
     }
 }

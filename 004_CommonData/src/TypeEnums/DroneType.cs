@@ -12,5 +12,6 @@ namespace CommonData.TypeEnums {
         Healer,
         Scout,
         Normal,
+        Heal = HealDrone,
     }
 }

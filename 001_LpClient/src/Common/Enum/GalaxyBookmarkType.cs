@@ -15,9 +15,6 @@ namespace Common.Enum
         /// <summary>
         /// None sits far from the real values so that new bookmark types can be added in between.
         /// </summary>
-        None = 999,
-        Enemy = 7,
-        OwnAllianceRelicRaid = 8,
-        OtherRelic = 9,
+        None = 999
     }
 }

@@ -96,8 +96,6 @@ namespace Common.Enum
         LetsNotGoHomeYet,
         StationActivateConfirm,
         StationDeactivateConfirm,
-        ClearUnit,
-        DeactivationPopup,
-        StationDeactivationPopup,
+        ClearUnit
     }
 }

@@ -47,7 +47,7 @@ namespace LpClient.GameSystems
             var margin = 200;
 
             pos = new Vector2(Screen.width - size, Screen.height - margin);
-            GUI.Label(new Rect(pos.x, pos.y, size, margin), "Client:" + _clientVersion + ", Common:" + _commonVersion, style);
+            UnityEngine.GUI.Label(new Rect(pos.x, pos.y, size, margin), "Client:" + _clientVersion + ", Common:" + _commonVersion, style);
         }
 
         /// <summary>

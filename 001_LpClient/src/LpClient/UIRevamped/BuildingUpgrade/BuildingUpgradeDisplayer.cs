@@ -112,7 +112,7 @@ namespace LpClient.UIRevamped.BuildingUpgrade
             else
             {
                 BuildingCommon constructingBuilding = PlayerOwnManagementHandler.instance.GetConstructingBuilding();
-                BuildingLocalizationData buildingLocalizationData = LocalizationManager.Instance.GetBuildingLocalizationData(constructingBuilding.Type);
+                BuildingLocalizationData buildingLocalizationData = LocalizationManager.Instance.GetBuildingLocalizationData((BuildingType)constructingBuilding.Type);
                 // The timestamp is taken once and used for both the shown cost and the confirm
                 // call, so the player is charged against the same moment they were quoted.
                 System.DateTime timestamp = ServerTime.UtcNow;
@@ -139,7 +139,7 @@ namespace LpClient.UIRevamped.BuildingUpgrade
         public void InstantUpgrade()
         {
             BuildingCommon buildingCommon = BuildingManager.instance.GetBuildingCommonFromVisual(BuildingManagementHandler.Instance.CurrentSelectedBuilding); //get old level settings
-            BuildingLocalizationData buildingLocalizationData = LocalizationManager.Instance.GetBuildingLocalizationData(buildingCommon.Type);
+            BuildingLocalizationData buildingLocalizationData = LocalizationManager.Instance.GetBuildingLocalizationData((BuildingType)buildingCommon.Type);
 
             // Gem cost is captured when the popup opens and the same value is sent on confirm.
             int gemCost = GemCalculator.Instance.GetGemInstantUpgrade(buildingCommon);
@@ -175,7 +175,7 @@ namespace LpClient.UIRevamped.BuildingUpgrade
             {
                 BuildingCommon buildingCommon = BuildingManager.instance.GetBuildingCommonFromVisual(BuildingManagementHandler.Instance.CurrentSelectedBuilding); //get old level settings
                 BuildingConstant buildingConstant = Conf.Instance.GetBuildingConstant(buildingCommon.Type);
-                BuildingLocalizationData buildingLocalizationData = LocalizationManager.Instance.GetBuildingLocalizationData(buildingCommon.Type);
+                BuildingLocalizationData buildingLocalizationData = LocalizationManager.Instance.GetBuildingLocalizationData((BuildingType)buildingCommon.Type);
                 int nextLevel = buildingCommon.Level;
                 // Upgrade level is clamped to the max level; at max level it equals the current
                 // level and the whole block is skipped, leaving the panel without new values.

@@ -146,7 +146,7 @@ namespace LpClient.UIRevamped.ResourceBar
     {
         public CurrencyInfoEntryData CurrencyInfoData;
 
-        public int Max;
+        public long Max;
 
         public int Protected;
     }

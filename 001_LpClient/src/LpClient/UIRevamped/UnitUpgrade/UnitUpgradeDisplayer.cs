@@ -22,6 +22,7 @@ using LpClient.UIRevamped.Currency;
 using Common.ExtensionMethods;
 
 using LpClient.UIRevamped.ResearchLab;
+using LpClient.Network;
 
 namespace LpClient.UIRevamped.UnitUpgrade
 {
