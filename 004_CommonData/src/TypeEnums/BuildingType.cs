@@ -277,5 +277,8 @@ namespace CommonData.TypeEnums
         VolcanicHardener,
         Squad,
         Hydroponics = 39,
+        AsteroidRing,
+        LootShip,
+        OilCollector,
     }
 }

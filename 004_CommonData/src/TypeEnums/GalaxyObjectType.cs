@@ -67,5 +67,6 @@ namespace CommonData.TypeEnums {
         AllianceRelic,
         AllianceStationCommon,
         RelicCommon,
+        TreasureMap,
     }
 }

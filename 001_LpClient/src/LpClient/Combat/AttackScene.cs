@@ -77,11 +77,11 @@ namespace LpClient.Combat
                 switch (targetType)
                 {
                     case GalaxyObjectType.AsteroidField:
-                    case GalaxyObjectType.Planet:
+                    case GalaxyObjectType.Player:
                         playerBound = Conf.Instance.PlanetConstant.AsteroidRingRadius;
                         break;
 
-                    case GalaxyObjectType.Event:
+                    case GalaxyObjectType.EventObject:
                         var eventSubConstant = Conf.Instance.GetEventSubTypeConstant((CommonData.TypeEnums.Events.EventSubType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.SubType);
                         var eventCache = ClientCache.EventCache.GetEventDataCache(targetId);
                         var eventCommon = eventCache.GetPotentiallyStale();
@@ -92,7 +92,7 @@ namespace LpClient.Combat
                         playerBound = eventLayoutConstant.Radius;
                         break;
 
-                    case GalaxyObjectType.Station:
+                    case GalaxyObjectType.AllianceStation:
                         var allianceId = ClientCache.CurrentSelectedGalaxyObjectAllianceId;
                         var alliance = ClientCache.AllianceCache.GetAllianceData(allianceId);
                         var station = alliance.GetStationById(targetId);

@@ -29,7 +29,7 @@ namespace LpClient.Effects
             Reset();
             switch (currencyType)
             {
-                case CurrencyType.Credits:
+                case CurrencyType.Credit:
                     CreditAnimation.SetActive(true);
                     break;
 

@@ -105,7 +105,7 @@ namespace LpClient.LootDelivery
 		{
 			if (_activeCaptureLootShip.Count == 0)
 			{
-				_activeCaptureLootShip.Add(LootShipType.Credits, null);
+				_activeCaptureLootShip.Add(LootShipType.Credit, null);
 				_activeCaptureLootShip.Add(LootShipType.Alloy, null);
 				_activeCaptureLootShip.Add(LootShipType.Exo, null);
 				_activeCaptureLootShip.Add(LootShipType.Plastic, null);
@@ -226,7 +226,7 @@ namespace LpClient.LootDelivery
             if (socialAttackLootShip != null) {
                 // The list is replaced with a new array instead of being edited, and the event
                 // ship is removed once no unredeemed chest remains on any ship.
-                var collectEventLootEvent = new StartRedeemingChestEvent(socialAttackLootShip.LootShipId, data.ChestCommon, ChestSourceType.EVENT, ServerTime.UtcNow, () => {
+                var collectEventLootEvent = new StartRedeemingChestEvent(socialAttackLootShip.LootShipId, data.ChestCommon, ChestSourceType.Event, ServerTime.UtcNow, () => {
                     var eventLootDataNew = new List<EventRewardCommon>(eventLootData[socialAttackLootShip]);
                     eventLootDataNew.Remove(data);
                     eventLootData[socialAttackLootShip] = eventLootDataNew.ToArray();
@@ -250,7 +250,7 @@ namespace LpClient.LootDelivery
 			// The chest type follows the raid result: won or lost.
 			ChestCommon chestData = new ChestCommon {
 				ChestId = data.ChestId,
-				ChestType = data.Won ? ChestType.WON_RAID_CHEST : ChestType.LOST_RAID_CHEST,
+				ChestType = data.Won ? ChestType.RaidWinner : ChestType.RaidLoser,
 				IsRedeemed = data.IsRedeemed
 			};
 
@@ -264,7 +264,7 @@ namespace LpClient.LootDelivery
 
 			// This expects the reward to belong to some raid ship; otherwise the ship reference
 			// stays null when it is read here.
-			var startRedeemingChestEvent = new StartRedeemingChestEvent(socialAttackLootShip.LootShipId, data.AlliancePoints, data.AllianceCredit, chestData, ChestSourceType.RAID, ServerTime.UtcNow, () =>
+			var startRedeemingChestEvent = new StartRedeemingChestEvent(socialAttackLootShip.LootShipId, data.AlliancePoints, data.AllianceCredit, chestData, ChestSourceType.Raid, ServerTime.UtcNow, () =>
 			{
 				var raidLootDataNew = new List<RaidRewardCommon>(raidLootData[socialAttackLootShip].RaidRewards);
 				raidLootDataNew.Remove(data);
@@ -375,7 +375,7 @@ namespace LpClient.LootDelivery
 		/// </summary>
 		void SpawnShip(LootDeliveryShipType shipType)
 		{
-            SpawnShip(shipType, LootShipType.Credits, new Guid());
+            SpawnShip(shipType, LootShipType.Credit, new Guid());
 		}
 
         void SpawnShip(LootDeliveryShipType shipType, LootShipType resourceType, Guid id)

@@ -129,7 +129,7 @@ namespace LpClient.BuildingSystem.Building
 			{
 				switch ((GalaxyObjectType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type)
 				{
-					case GalaxyObjectType.Station:
+					case GalaxyObjectType.AllianceStation:
 					{
 						_stationMoveCount = 0;
 						TimeSpentMetric.SetAccessDate("buildingEditMode");
@@ -148,7 +148,7 @@ namespace LpClient.BuildingSystem.Building
 				// same object type, so one enable and disable cycle logs one move total.
 				switch ((GalaxyObjectType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type)
 				{
-					case GalaxyObjectType.Station:
+					case GalaxyObjectType.AllianceStation:
 					{
 						MetricsWrapper.LogMetricsWithPlanetLevel("alliance:action:moveBuilding", _stationMoveCount);
 						MetricsWrapper.LogMetricsWithAllianceRole("alliance:action:moveBuilding", _stationMoveCount);
@@ -494,7 +494,7 @@ namespace LpClient.BuildingSystem.Building
 				Action<bool> fireMoveStationBuilding =
 				(isAlmostOver) =>
 				{
-					var isStation = ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte)GalaxyObjectType.Station;
+					var isStation = ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte)GalaxyObjectType.AllianceStation;
 					var sm = new StationBuildingMoveEvent(building, isStation, isAlmostOver, (success, b0) =>
 						{}
 					);

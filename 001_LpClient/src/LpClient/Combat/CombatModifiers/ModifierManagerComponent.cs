@@ -77,7 +77,7 @@ namespace LpClient.Combat.CombatModifiers
             // lines below dereference it.
             switch (type)
             {
-                case CombatModifierType.Emp:
+                case CombatModifierType.EMP:
                     effect = Instantiate(this.PickupEffectEMP) as GameObject;
                     break;
                 case CombatModifierType.ExplosiveRounds:
@@ -86,7 +86,7 @@ namespace LpClient.Combat.CombatModifiers
                 case CombatModifierType.RepairBlast:
                     effect = Instantiate(this.PickupEffectRepairBlast) as GameObject;
                     break;
-                case CombatModifierType.Overcharge:
+                case CombatModifierType.OverCharge:
                     effect = Instantiate(this.PickupEffectOvercharge) as GameObject;
                     break;
                 case CombatModifierType.BattleRadar:
@@ -126,13 +126,13 @@ namespace LpClient.Combat.CombatModifiers
                 case CombatModifierType.BattleRadar:
                     combatModifierObject = Instantiate(this.BattleRadarPrefab) as GameObject;
                     break;
-                case CombatModifierType.Emp:
+                case CombatModifierType.EMP:
                     combatModifierObject = Instantiate(this.EmpPrefab) as GameObject;
                     break;
                 case CombatModifierType.ExplosiveRounds:
                     combatModifierObject = Instantiate(this.ExplosiveRoundsPrefab) as GameObject;
                     break;
-                case CombatModifierType.Overcharge:
+                case CombatModifierType.OverCharge:
                     combatModifierObject = Instantiate(this.OverchargePrefab) as GameObject;
                     break;
                 case CombatModifierType.RepairBlast:

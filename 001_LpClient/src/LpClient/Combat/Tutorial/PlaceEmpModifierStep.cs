@@ -45,7 +45,7 @@ namespace LpClient.Combat.Tutorial
             {
                 var buildings = CombatBuildingManager.GetBuildingsOfType(BuildingType.Power);
                 var modifierConst = Conf.Instance.CombatModifierConstants
-                    .First(c => c.Type == CombatModifierType.Emp);
+                    .First(c => c.Type == CombatModifierType.EMP);
 
                 if (buildings.Any(t => FVector.Distance(t.BuildingModel.CenterPosition, pos) <=
                                      new FInt(modifierConst.Radius[1])))

@@ -52,7 +52,7 @@ namespace LpClient.Combat.Tutorial
 			BuildingModel buildingModel = target.BuildingModel;
 			Vector2 buildingPosition = buildingModel.CenterPosition.Convert();
 			_targetPosition = buildingPosition + buildingModel.Size.Convert() / 2;
-			Health health = target.Health;
+			global::Combat.Health health = target.Health;
 			// Halving the original health makes the tutorial attack end sooner.
 			health.SetOriginalHealth(health.OriginalHealth / 2);
 		}

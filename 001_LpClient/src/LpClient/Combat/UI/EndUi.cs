@@ -130,7 +130,7 @@ namespace LpClient.Combat.UI
 
 			if (resourceRewards.Credit > 0)
             {
-				rewards.Add (new RewardData (RewardType.Credits, resourceRewards.Credit));
+				rewards.Add (new RewardData (RewardType.Credit, resourceRewards.Credit));
 			}
 
 			if (resourceRewards.Plastic > 0)
@@ -155,11 +155,11 @@ namespace LpClient.Combat.UI
 				{
 					// The alliance credit amount is looked up by the player's current level, so
 					// the table needs an entry for every reachable level.
-					rewards.Add (new RewardData (RewardType.AllianceCredits, Conf.Instance.AllianceConstant.AllianceCreditFromAttack[ClientCache.OwnPlayer.Level]));
+					rewards.Add (new RewardData (RewardType.AllianceCredit, Conf.Instance.AllianceConstant.AllianceCreditFromAttack[ClientCache.OwnPlayer.Level]));
 				}
 				if (ClientCache.EndAttackResponse.AchivementPointsWon)
 				{
-					rewards.Add (new RewardData (RewardType.AchievementPoints, Conf.Instance.PlayerConstant.AchievementPointsFromAttack));
+					rewards.Add (new RewardData (RewardType.AchievementPoint, Conf.Instance.PlayerConstant.AchievementPointsFromAttack));
 				}
 			}
 			

@@ -51,8 +51,8 @@ namespace LpClient.Combat.UI
 		        ClaimLabel.text = LocalizationManager.Instance.UITexts.Ok;
 	        }
 
-			Medal.SetState(eventMedalRewardData.MedalType != EventMedalType.NONE);
-			NoMedalContainer.SetState(eventMedalRewardData.MedalType == EventMedalType.NONE);
+			Medal.SetState(eventMedalRewardData.MedalType != EventMedalType.None);
+			NoMedalContainer.SetState(eventMedalRewardData.MedalType == EventMedalType.None);
 
 			Medal.SetIcon(eventMedalRewardData.MedalType);
 			// Rewards are passed through as given, including null.

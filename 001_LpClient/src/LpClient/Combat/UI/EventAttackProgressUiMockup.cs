@@ -38,7 +38,7 @@ namespace LpClient.Combat.UI
 
 			var eventMedaltRewardData = new EventMedaltRewardData(EventMedalType.GLOWING, new[]
 			{
-				new RewardData(RewardType.Credits, 100),
+				new RewardData(RewardType.Credit, 100),
 			});
 
 			eventAttackProgressUi.SetInfo(true, casualties, eventMedaltRewardData, () => {});

@@ -175,19 +175,19 @@ namespace LpClient.Combat.UI
             GameObject button;
             switch (modifierType)
             {
-	            case CombatModifierType.BATTLE_RADAR:
+	            case CombatModifierType.BattleRadar:
 		            button = Instantiate(BattleRadarButtonPrefab);
 		            break;
 				case CombatModifierType.EMP:
 		            button = Instantiate(EmpButtonPrefab);
 		            break;
-	            case CombatModifierType.EXPLOSIVE_ROUNDS:
+	            case CombatModifierType.ExplosiveRounds:
 					button = Instantiate(ExplosiveRoundsButtonPrefab);
 		            break;
-	            case CombatModifierType.OVERCHARGE_BLAST:
+	            case CombatModifierType.OverCharge:
 					button = Instantiate(OverchargeButtonPrefab);
 		            break;
-	            case CombatModifierType.REPAIR_BLAST:
+	            case CombatModifierType.RepairBlast:
 					button = Instantiate(RepairBlastButtonPrefab);
 		            break;
 	            default:

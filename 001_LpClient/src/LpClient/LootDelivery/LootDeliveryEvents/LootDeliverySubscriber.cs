@@ -51,7 +51,7 @@ namespace LpClient.LootDelivery.LootDeliveryEvents
             if (LootDeliveryManager.Instance != null)
             {
                 switch (e.AttackType) {
-                    case AttackType.SocialAttack:
+                    case AttackType.Event:
                         if (e.DidAttackerWin)
                         {
                             LootDeliveryManager.Instance.FetchEventLoot();
@@ -61,7 +61,7 @@ namespace LpClient.LootDelivery.LootDeliveryEvents
             }
             // Runs even without a manager: a simple attack won against a bot marks the tutorial
             // checkpoint.
-            if (e.AttackType == AttackType.SimpleAttack && e.DidAttackerWin && ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots)
+            if (e.AttackType == AttackType.Bots && e.DidAttackerWin && ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots)
             {
                 CheckpointManager.MarkCheckpointAsReached(TutorialCheckpoint.WinAttackingBotsPlanet, null);
             } 

@@ -68,7 +68,7 @@ namespace LpClient.Combat.Tutorial.CombatTutorial
             {
                 OverseerChest = new CommonData.EntityCommons.ChestCommon()
                 {
-                    ChestType = CommonData.TypeEnums.ChestType.Chest1,
+                    ChestType = CommonData.TypeEnums.ChestType.Overseer,
                     ChestId = Guid.NewGuid(),
                     IsRedeemed = false,
                     PlanetLevel = 1

@@ -79,19 +79,19 @@ namespace LpClient.Combat.Units.Army
                     unit = Instantiate(Fighter);
                     break;
                 // Infantry units use the Tank prefab.
-                case (int)UnitType.Infantry:
+                case (int)UnitType.Tank:
                     unit = Instantiate(Tank);
                     break;
                 case (int)UnitType.Sniper:
                     unit = Instantiate(Sniper);
                     break;
-                case (int)UnitType.Tesla:
+                case (int)UnitType.TeslaGuy:
                     unit = Instantiate(TeslaGuy);
                     break;
                 case (int)UnitType.AntiShield:
                     unit = Instantiate(AntiShield);
                     break;
-                case (int)UnitType.Fixer:
+                case (int)UnitType.FixBot:
                     unit = Instantiate(FixBot);
                     break;
 
@@ -99,7 +99,7 @@ namespace LpClient.Combat.Units.Army
                     global::Combat.CombatLog.Warning(((UnitType)unitCommon.Type) + " not supported in the game!");
                     unit = Instantiate(Stealth);
                     break;
-                case (int)UnitType.Rocket:
+                case (int)UnitType.Rocketeer:
                     global::Combat.CombatLog.Warning(((UnitType)unitCommon.Type) + " not supported in the game!");
                     unit = Instantiate(Rocketeer);
                     break;
