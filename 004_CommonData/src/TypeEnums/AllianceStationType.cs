@@ -50,5 +50,7 @@ namespace CommonData.TypeEnums {
         WarpGate,
         Monument,
         AoE,
+        Warpgate = WarpGateStation,
+        BankStation = AllianceBank,
     }
 }

@@ -58,7 +58,7 @@ namespace LpClient.ChatSystem
             }
         }
 
-        public void InitializeDisplayers(IChatChannelDisplayer[] channelDisplayers)
+        public void InitializeDisplayers(params IChatChannelDisplayer[] channelDisplayers)
         {
             _channelDisplayers = channelDisplayers;
 
@@ -140,7 +140,7 @@ namespace LpClient.ChatSystem
             }
         }
 
-	    public void ClearAllianceChannel(bool isInAlliance)
+	    public void ClearAllianceChannel(bool isInAlliance = false)
 	    {
             if (isInAlliance == false)
             {

@@ -8,6 +8,7 @@ using Common.Constants;
 using LpClient.ChestReward;
 using LpClient.Effects;
 using LpClient.GameEvents;
+using static LpClient.GameEvents.ClientCache;
 using LpClient.LootDelivery.LootDeliveryEvents;
 using LpClient.Network;
 using LpClient.Network.PhotonEngine;

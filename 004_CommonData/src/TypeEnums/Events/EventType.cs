@@ -31,5 +31,8 @@ namespace CommonData.TypeEnums.Events {
         QuestContainer,
         Random,
         Royal,
+        DisasterAlliance,
+        TournamentEvent,
+        Personal,
     }
 }

@@ -7,19 +7,15 @@ using CommonData.TypeEnums;
 using LpClient.Alliance;
 using LpClient.AllianceStation.Access;
 using LpClient.Audio;
-using LpClient.CameraMovement.ZoomState;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.Localization;
 using LpClient.Network;
 using LpClient.NewInputSystem;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
-using LpClient.Player.Access;
 using LpClient.Tutorial.PopupSystem;
-using LpClient.UIRevamped.AllianceInformation;
 using LpClient.Utility;
 using LpClient.Utility.Generic;
-using LpClient.WorldSpaceUI.SelectionMarker;
 using UnityEngine;
 
 namespace LpClient.GUI.AllianceStationUI
@@ -137,11 +133,11 @@ namespace LpClient.GUI.AllianceStationUI
 
 			BecomingInactiveTimer.SetState(true);
 
-			if(ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) SelectionObjectType.Station)
+			if(ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) GalaxyObjectType.AllianceStation)
 			{
 				BecomingInactiveText.text = LocalizationManager.Instance.UITexts.StationBecomingInactive;
 			}
-			else if(ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) SelectionObjectType.Relic)
+			else if(ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type == (byte) GalaxyObjectType.Relic)
 			{
 				BecomingInactiveText.text = LocalizationManager.Instance.UITexts.RelicBecomingInactive;
 			}

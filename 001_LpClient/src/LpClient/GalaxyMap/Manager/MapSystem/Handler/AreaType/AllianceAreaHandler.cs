@@ -10,7 +10,7 @@ using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.Objects.GalaxyObject.Module.RelicIntroduction;
 using LpClient.GameEvents;
 using UnityEngine;
-using GalaxyObjectType = CommonData.Int32FlagEnums.GalaxyObjectType;
+using GalaxyObjectType = CommonData.TypeEnums.GalaxyObjectType;
 using Random = Common.MathUtils.Random;
 
 namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
@@ -147,7 +147,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
 
                 if (isHomeAlliance && childObject != null)
                 {
-                    if (childObject.Data.Type == (int)GalaxyObjectType.AllianceRelic)
+                    if (childObject.Data.Type == (int)GalaxyObjectType.Relic)
                     {
                        var relicId = childObject.Data.TargetId;
                        // Relics of the player's own alliance stay hidden until the player has seen
@@ -197,7 +197,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
 
         private bool IsUnfinishedStation(byte level, byte type)
         {
-            return level == 0 && type == (byte)GalaxyObjectType.Station;
+            return level == 0 && type == (byte)GalaxyObjectType.AllianceStation;
         }
 
         private bool IsRelicOverflow(byte galaxyObjectSlot)
