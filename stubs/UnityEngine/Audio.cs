@@ -1,18 +1,10 @@
-// Stand-in for the Unity engine: audio (AudioSource, AudioClip, AudioListener). Silent; playback state follows the stand-in Time and the clip's length.
+// Stand-in for the Unity engine: audio (AudioSource, AudioClip). Silent; playback state follows the stand-in Time and the clip's length.
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
         public float length { get; set; }
-        public int samples { get; set; }
         public int frequency { get; set; } = 44100;
-        public int channels { get; set; } = 1;
-    }
-
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public sealed class AudioSource : Behaviour
@@ -27,10 +19,7 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
-        public int priority { get; set; } = 128;
 
         private float Elapsed { get { return (m_Paused ? m_PausedAt : Time.time) - m_StartTime; } }
         private float ClipLength { get { return clip != null ? clip.length : 0f; } }
@@ -93,13 +82,6 @@ namespace UnityEngine
             if (!m_Playing || m_Paused) return;
             m_PausedAt = Time.time;
             m_Paused = true;
-        }
-
-        public void UnPause()
-        {
-            if (!m_Paused) return;
-            m_StartTime += Time.time - m_PausedAt;
-            m_Paused = false;
         }
     }
 }

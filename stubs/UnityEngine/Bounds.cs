@@ -53,18 +53,6 @@ namespace UnityEngine
             return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
         }
 
-        public bool Intersects(Bounds bounds)
-        {
-            return min.x <= bounds.max.x && max.x >= bounds.min.x && min.y <= bounds.max.y && max.y >= bounds.min.y && min.z <= bounds.max.z && max.z >= bounds.min.z;
-        }
-
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            return Vector3.Max(min, Vector3.Min(max, point));
-        }
-
-        public float SqrDistance(Vector3 point) { return (ClosestPoint(point) - point).sqrMagnitude; }
-
         public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
         public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 

@@ -3,15 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
-
     public class Camera : Behaviour
     {
         private static readonly List<Camera> s_Cameras = new List<Camera>();
@@ -34,28 +25,12 @@ namespace UnityEngine
             }
         }
 
-        public static Camera current { get { return main; } }
-
-        public static Camera[] allCameras
-        {
-            get
-            {
-                s_Cameras.RemoveAll(c => c == null);
-                return s_Cameras.FindAll(c => c.isActiveAndEnabled).ToArray();
-            }
-        }
-
-        public static int allCamerasCount { get { return allCameras.Length; } }
-
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
@@ -79,8 +54,6 @@ namespace UnityEngine
             get { return m_Aspect > 0f ? m_Aspect : (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); }
             set { m_Aspect = value; }
         }
-
-        public void ResetAspect() { m_Aspect = -1f; }
 
         public void Render() { }
 

@@ -52,7 +52,5 @@ namespace UnityEngine
         public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
 
         public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
-
-        public static Color ColorHSV() { return Color.HSVToRGB(value, value, value); }
     }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public static void SetGlobalVectorArray(string name, List<Vector4> values) { s_GlobalVectorArrays[name] = values.ToArray(); }
 
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
     }
 
     internal class PropertyStore
@@ -91,15 +90,12 @@ namespace UnityEngine
             set { m_Properties.Set("_MainTex_ST_Offset", value); }
         }
 
-        public bool HasProperty(string name) { return m_Properties.Has(name); }
         public void SetColor(string name, Color value) { m_Properties.Set(name, value); }
         public Color GetColor(string name) { return m_Properties.Get(name, name == "_Color" ? Color.white : Color.clear); }
         public void SetFloat(string name, float value) { m_Properties.Set(name, value); }
         public float GetFloat(string name) { return m_Properties.Get(name, 0f); }
         public void SetInt(string name, int value) { m_Properties.Set(name, value); }
         public int GetInt(string name) { return m_Properties.Get(name, 0); }
-        public void SetVector(string name, Vector4 value) { m_Properties.Set(name, value); }
-        public Vector4 GetVector(string name) { return m_Properties.Get(name, Vector4.zero); }
         public void SetTexture(string name, Texture value) { m_Properties.Set(name, value); }
         public Texture GetTexture(string name) { return m_Properties.Get<Texture>(name, null); }
     }
@@ -117,7 +113,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_Properties.Set(name, value); }
         public float GetFloat(string name) { return m_Properties.Get(name, 0f); }
         public void SetInt(string name, int value) { m_Properties.Set(name, value); }
-        public void SetVector(string name, Vector4 value) { m_Properties.Set(name, value); }
         public void SetTexture(string name, Texture value) { m_Properties.Set(name, value); }
     }
 
@@ -144,7 +139,6 @@ namespace UnityEngine
 
         public void ReadPixels(Rect source, int destX, int destY) { }
 
-        public void Apply() { }
 
         public byte[] EncodeToJPG() { return new byte[0]; }
     }
@@ -178,14 +172,12 @@ namespace UnityEngine
 
         public static RenderTexture active { get; set; }
 
-        public void Release() { }
     }
 
     public sealed class Sprite : Object
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
         public Vector4 border { get; private set; }
@@ -220,37 +212,11 @@ namespace UnityEngine
 
     public sealed class Mesh : Object
     {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int[] triangles { get; set; } = new int[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public Color[] colors { get; set; } = new Color[0];
-        public Bounds bounds { get; set; }
-
-        public void Clear()
-        {
-            vertices = new Vector3[0];
-            triangles = new int[0];
-            uv = new Vector2[0];
-            colors = new Color[0];
-        }
-
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0)
-            {
-                bounds = new Bounds();
-                return;
-            }
-            Bounds b = new Bounds(vertices[0], Vector3.zero);
-            for (int i = 1; i < vertices.Length; i++) b.Encapsulate(vertices[i]);
-            bounds = b;
-        }
     }
 
     public sealed class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Renderer : Component
@@ -263,7 +229,6 @@ namespace UnityEngine
         public bool isVisible { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
 
         public virtual Bounds bounds
         {
@@ -347,7 +312,6 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public Vector2 size { get; set; }
 
         public override Bounds bounds
@@ -398,13 +362,6 @@ namespace UnityEngine
             Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));
         }
 
-        public int GetPositions(Vector3[] positions)
-        {
-            int count = Math.Min(positions.Length, m_Positions.Length);
-            Array.Copy(m_Positions, positions, count);
-            return count;
-        }
-
         public void SetWidth(float start, float end)
         {
             startWidth = start;
@@ -420,12 +377,6 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public float time { get; set; } = 5f;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public bool emitting { get; set; } = true;
-
-        public void Clear() { }
     }
 
     public enum TextAnchor
@@ -460,8 +411,6 @@ namespace UnityEngine
         public Font font { get; set; }
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
-        public float characterSize { get; set; } = 1f;
-        public float lineSpacing { get; set; } = 1f;
         public TextAnchor anchor { get; set; }
         public bool richText { get; set; } = true;
     }
