@@ -6,8 +6,6 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 60f;
-        public bool legacy { get; set; }
     }
 
     public class RuntimeAnimatorController : Object
@@ -26,8 +24,6 @@ namespace UnityEngine
         private readonly Dictionary<AnimationClip, AnimationClip> m_Overrides = new Dictionary<AnimationClip, AnimationClip>();
 
         public AnimatorOverrideController() { }
-
-        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
@@ -94,20 +90,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         private readonly int m_Name;
-        private readonly float m_NormalizedTime;
-        private readonly float m_Length;
 
-        internal AnimatorStateInfo(int nameHash, float normalizedTime, float length)
-        {
-            m_Name = nameHash;
-            m_NormalizedTime = normalizedTime;
-            m_Length = length;
-        }
-
-        public int shortNameHash { get { return m_Name; } }
-        public int fullPathHash { get { return m_Name; } }
-        public float normalizedTime { get { return m_NormalizedTime; } }
-        public float length { get { return m_Length; } }
+        internal AnimatorStateInfo(int nameHash) { m_Name = nameHash; }
 
         public bool IsName(string name) { return Animator.StringToHash(name) == m_Name; }
     }
@@ -117,12 +101,9 @@ namespace UnityEngine
         private readonly Dictionary<int, object> m_Parameters = new Dictionary<int, object>();
         private readonly HashSet<int> m_Triggers = new HashSet<int>();
         private readonly Dictionary<int, int> m_LayerStates = new Dictionary<int, int>();
-        private readonly Dictionary<int, float> m_LayerStateStart = new Dictionary<int, float>();
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public int layerCount { get { return 1; } }
 
         public static int StringToHash(string name)
         {
@@ -135,62 +116,24 @@ namespace UnityEngine
             }
         }
 
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-        public void SetTrigger(int id) { m_Triggers.Add(id); }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-        public void ResetTrigger(int id) { m_Triggers.Remove(id); }
+        public void SetTrigger(string name) { m_Triggers.Add(StringToHash(name)); }
+        public void ResetTrigger(string name) { m_Triggers.Remove(StringToHash(name)); }
         public void SetFloat(string name, float value) { m_Parameters[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { m_Parameters[id] = value; }
-        public float GetFloat(string name) { return GetParameter(StringToHash(name), 0f); }
-        public void SetBool(string name, bool value) { m_Parameters[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { m_Parameters[id] = value; }
-        public bool GetBool(string name) { return GetParameter(StringToHash(name), false); }
-        public void SetInteger(string name, int value) { m_Parameters[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { m_Parameters[id] = value; }
-        public int GetInteger(string name) { return GetParameter(StringToHash(name), 0); }
-
-        private T GetParameter<T>(int id, T fallback)
-        {
-            object value;
-            return m_Parameters.TryGetValue(id, out value) && value is T ? (T)value : fallback;
-        }
-
         public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
-        public void Play(string stateName, int layer) { Play(StringToHash(stateName), layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
-        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
 
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
-            int l = layer < 0 ? 0 : layer;
-            if (stateNameHash != 0) m_LayerStates[l] = stateNameHash;
-            m_LayerStateStart[l] = Time.time;
+            if (stateNameHash != 0) m_LayerStates[layer < 0 ? 0 : layer] = stateNameHash;
         }
 
-        public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName); }
-
-        public void Rebind()
-        {
-            m_Parameters.Clear();
-            m_Triggers.Clear();
-            m_LayerStates.Clear();
-            m_LayerStateStart.Clear();
-        }
-
-        public void Update(float deltaTime) { }
+        public void Stop() { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             int state;
             m_LayerStates.TryGetValue(layerIndex, out state);
-            float start;
-            float normalized = m_LayerStateStart.TryGetValue(layerIndex, out start) ? (Time.time - start) * speed : 0f;
-            return new AnimatorStateInfo(state, normalized, 0f);
+            return new AnimatorStateInfo(state);
         }
-
-        public bool IsInTransition(int layerIndex) { return false; }
-
-        public void Stop() { m_LayerStateStart.Clear(); }
     }
 }

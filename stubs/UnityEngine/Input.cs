@@ -14,11 +14,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -37,12 +33,7 @@ namespace UnityEngine
     public static class Input
     {
         public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static bool touchSupported { get { return false; } }
-        public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool anyKey { get { return false; } }
-        public static bool anyKeyDown { get { return false; } }
 
         public static Touch GetTouch(int index)
         {
@@ -51,16 +42,13 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
     }
 
     public class TouchScreenKeyboard
     {
         public static bool hideInput { get; set; }
-        public static bool visible { get { return false; } }
     }
 }
