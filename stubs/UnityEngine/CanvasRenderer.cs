@@ -8,6 +8,5 @@ namespace UnityEngine
         public void SetColor(Color color) { m_Color = color; }
         public Color GetColor() { return m_Color; }
         public void SetAlpha(float alpha) { m_Color.a = alpha; }
-        public float GetAlpha() { return m_Color.a; }
     }
 }

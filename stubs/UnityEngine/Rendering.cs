@@ -400,19 +400,11 @@ namespace UnityEngine
         BoldAndItalic
     }
 
-    public class Font : Object
-    {
-    }
-
     public class TextMesh : Component
     {
         public string text { get; set; } = string.Empty;
         public Color color { get; set; } = Color.white;
-        public Font font { get; set; }
-        public int fontSize { get; set; }
-        public FontStyle fontStyle { get; set; }
         public TextAnchor anchor { get; set; }
-        public bool richText { get; set; } = true;
     }
 
     public enum CursorMode
