@@ -51,5 +51,6 @@ namespace CommonData.TypeEnums {
         Monument,
         AoE,
         Warpgate = WarpGateStation,
+        BankStation = AllianceBank,
     }
 }

@@ -33,5 +33,6 @@ namespace CommonData.TypeEnums.Events {
         Royal,
         DisasterAlliance,
         TournamentEvent,
+        Personal,
     }
 }
