@@ -89,9 +89,6 @@ namespace Common.Enum
         CompensateMovingCost,
         // LPACW-6498 - used when a player tries to start a raid on the Guest Event station
         LetsNotGoAfterThatOneYet,
-        // The selected relic or station was deactivated; accepting reloads the view.
-        DeactivationPopup = RelicStateChanged,
-        StationDeactivationPopup = StationStateChanged,
         // LPACW-7069 - used when a player tries to start a story mode defense instead of return home
         LetsNotGoHomeYet,
         StationActivateConfirm,
