@@ -27,6 +27,7 @@ using IxneBex.Logging.Common;
 using LpClient.IAP;
 using LpClient.Tutorial; 
 using LpClient.Threading;
+using NewGalaxyObjectType = CommonData.TypeEnums.GalaxyObjectType;
 
 namespace LpClient.GameSystems
 {
