@@ -1,0 +1,143 @@
+// Stand-in for the game server: in-process, behind the Photon peer stand-in (PhotonServerStandIn). It
+// answers the operations the client sends on the way in from one player's state (PlayerState.bin, an
+// InitialDataCommon encoded with the project's CommonSerializer) and serves the status server, the
+// configuration and the localization download over HTTP on this machine (StatusServerStandIn). An
+// operation it does not know is printed and answered with ErrorCode.OperationInvalid.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Common;
+using Common.NetworkCodes;
+using CommonData.EntityCommons;
+using ExitGames.Client.Photon;
+using IxneBex.Logging.Common;
+
+namespace GameServer
+{
+    public class GameServerStandIn : IPhotonServerStandIn, IDisposable
+    {
+        readonly InitialDataCommon _state;
+        readonly Dictionary<string, Guid> _devices = new Dictionary<string, Guid>();
+        readonly Dictionary<MessageSubCode, Func<OperationRequest, object>> _operations;
+        StatusServerStandIn _http;
+
+        public GameServerStandIn(string playerStateFile)
+        {
+            _state = SerializationMethods.Deserialize<InitialDataCommon>(File.ReadAllBytes(playerStateFile));
+            _operations = new Dictionary<MessageSubCode, Func<OperationRequest, object>>
+            {
+                { MessageSubCode.GetServerTime, r => new ServerTimeCommon { ServerTime = DateTime.UtcNow } },
+                { MessageSubCode.CreateLogin, r => CreateDeviceLogin() },
+                { MessageSubCode.LoginWithDeviceId, r => Login((string)r.Parameters[(byte)ParameterCode.DeviceId]) },
+                { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrl, Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
+                { MessageSubCode.GetInitialData, r => _state },
+                { MessageSubCode.GetChatData, r => new ChatDataCommon { ChatChannelDatas = new ChatChannelDataCommon[0] } },
+                { MessageSubCode.GetPlayer, r => _state.Player },
+                { MessageSubCode.GetAllClusters, r => _state.Clusters },
+                { MessageSubCode.GetBuildings, r => _state.Buildings },
+            };
+        }
+
+        public InitialDataCommon State
+        {
+            get { return _state; }
+        }
+
+        // The status address the client's NetworkComponent.ServerAddressProvider is pointed at.
+        public string StatusUrl
+        {
+            get { return _http.StatusUrl; }
+        }
+
+        // Serves HTTP on host (loopback only; port 0 takes a free port) and plugs into the Photon seam.
+        public void Start(string host, int port)
+        {
+            _http = new StatusServerStandIn(host, port, "127.0.0.1:5055");
+            _http.Start();
+            PhotonServerStandIn.Handler = this;
+        }
+
+        public OperationResponse Handle(OperationRequest request)
+        {
+            var subCode = (MessageSubCode)(byte)request.Parameters[(byte)ClientParameterCode.SubOperationCode];
+            object requestId;
+            request.Parameters.TryGetValue((byte)ClientParameterCode.RequestId, out requestId);
+            var response = new OperationResponse
+            {
+                OperationCode = request.OperationCode,
+                Parameters = new Dictionary<byte, object>
+                {
+                    { (byte)ClientParameterCode.SubOperationCode, (byte)subCode },
+                    { (byte)ParameterCode.OperationId, requestId is int ? (int)requestId : 0 }
+                }
+            };
+
+            Func<OperationRequest, object> operation;
+            if (!_operations.TryGetValue(subCode, out operation))
+            {
+                LogManager.GetCurrentClassLogger().Warn("GameServer: unknown operation " + subCode + " (" + (byte)subCode + "), answered " + ErrorCode.OperationInvalid);
+                response.ReturnCode = (short)ErrorCode.OperationInvalid;
+                response.Parameters.Add((byte)ParameterCode.Error, 0);
+                return response;
+            }
+
+            object result;
+            try
+            {
+                result = operation(request);
+            }
+            catch (KeyNotFoundException)
+            {
+                result = null;
+            }
+            if (result == null)
+            {
+                LogManager.GetCurrentClassLogger().Warn("GameServer: " + subCode + " with missing parameters, answered " + ErrorCode.InvalidParameters);
+                response.ReturnCode = (short)ErrorCode.InvalidParameters;
+                response.Parameters.Add((byte)ParameterCode.Error, 0);
+                return response;
+            }
+            LogManager.GetCurrentClassLogger().Info("GameServer: " + subCode + " answered " + result.GetType().Name);
+            response.ReturnCode = (short)ErrorCode.Ok;
+            response.Parameters.Add((byte)ParameterCode.Parameters, result);
+            return response;
+        }
+
+        // A new device gets its own login id, bound to the one player this server holds.
+        string CreateDeviceLogin()
+        {
+            var deviceId = Guid.NewGuid().ToString();
+            _devices[deviceId] = _state.Player.Id;
+            return deviceId;
+        }
+
+        // Any device id logs in as the one player; the answer is that player's id.
+        string Login(string deviceId)
+        {
+            if (string.IsNullOrEmpty(deviceId))
+            {
+                return null;
+            }
+            Guid playerId;
+            if (!_devices.TryGetValue(deviceId, out playerId))
+            {
+                playerId = _state.Player.Id;
+                _devices.Add(deviceId, playerId);
+            }
+            return playerId.ToString();
+        }
+
+        public void Dispose()
+        {
+            if (PhotonServerStandIn.Handler == this)
+            {
+                PhotonServerStandIn.Handler = null;
+            }
+            if (_http != null)
+            {
+                _http.Dispose();
+            }
+        }
+    }
+}
