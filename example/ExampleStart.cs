@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GameServer;
+using IxneBex.Logging.Common;
+using LpClient.GameEvents.Subscribers;
+using LpClient.GameState;
+using LpClient.GameState.LoadingTransition;
+using LpClient.GameSystems;
+using LpClient.HelpShift;
+using LpClient.Network;
+using LpClient.PushNotification;
+using MiniJSON;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Example
+{
+    /// <summary>
+    /// What Unity does for the client: builds the objects of the first scene and of "_MergeScene"
+    /// when the client loads it, sets the fields the inspector sets, points the status server
+    /// setting at the game-server stand-in on this machine and runs the frame loop.
+    /// </summary>
+    public static class ExampleStart
+    {
+        public const int DefaultFrames = 3000;
+        const float FrameTime = 1f / 30f;
+
+        public static bool Run(int frames)
+        {
+            var baseDir = AppContext.BaseDirectory;
+            var settings = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(Path.Combine(baseDir, "ServerSettings.json")));
+
+            using (var server = new GameServerStandIn(Path.Combine(baseDir, "PlayerState.bin")))
+            {
+                server.Start((string)settings["StatusServerHost"], Convert.ToInt32(settings["StatusServerPort"]));
+                Log("status server stand-in at " + server.StatusUrl);
+
+                // A returning device: its login id and finished tutorial are in its saved data.
+                PlayerPrefs.SetInt(LpClient.GameEvents.ClientCache.TutorialCompletionDataKey, 1);
+                LpClient.GameSystems.Device.UID = Guid.NewGuid().ToString();
+
+                SceneManager.sceneLoaded += (scene, mode) =>
+                {
+                    if (scene.name == "_MergeScene")
+                    {
+                        BuildMergeScene();
+                    }
+                };
+                BuildFirstScene(server.StatusUrl);
+
+                var lastState = GameState.None;
+                for (int frame = 0; frame < frames; frame++)
+                {
+                    EngineLoop.Tick(FrameTime);
+                    var state = GameStateManager.Instance.CurrentState();
+                    if (state != lastState)
+                    {
+                        Log("frame " + frame + ": state " + lastState + " -> " + state);
+                        lastState = state;
+                    }
+                    if (state == GameState.GalaxyMap)
+                    {
+                        Log("reached the galaxy map");
+                        return true;
+                    }
+                }
+                Log("stopped after " + frames + " frames in state " + lastState);
+                return false;
+            }
+        }
+
+        // The first scene: the network root, the start flow and the managers it reaches for.
+        static void BuildFirstScene(string statusUrl)
+        {
+            var network = new GameObject("NetworkComponent");
+            network.tag = "Photon";
+            network.AddComponent<MessageTimeOutManager>();
+            network.AddComponent<RequestBatcher>();
+            network.AddComponent<LpClient.Metrics.NetworkMetricSubscriber>();
+            network.AddComponent<NetworkCompositionRoot>();
+            var reconnector = network.AddComponent<PusherReconnector>();
+            network.SetActive(false);
+            var networkComponent = network.AddComponent<NetworkComponent>();
+            networkComponent.ServerAddressProvider = statusUrl;
+            networkComponent.PusherReconnector = reconnector;
+            network.SetActive(true);
+
+            var start = new GameObject("GameStart");
+            start.AddComponent<GameInitializer>();
+            start.AddComponent<ConfigurationLoader>();
+            start.AddComponent<GameStartSubscriber>();
+            start.AddComponent<HelpShiftManager>();
+            start.AddComponent<RemoteNotificationManager>();
+            start.AddComponent<GameStart>();
+        }
+
+        // "_MergeScene": the state machine with its controllers, started in its initial state.
+        static void BuildMergeScene()
+        {
+            var managerObject = new GameObject("GameStateManager");
+            managerObject.SetActive(false);
+            var manager = managerObject.AddComponent<GameStateManager>();
+            manager.BuildStateController = Controller<BuildStateController>("BuildStateController", managerObject);
+            manager.ViewStateController = Controller<ViewStateController>("ViewStateController", managerObject);
+            manager.GalaxyMapStateController = Controller<GalaxyMapStateController>("GalaxyMapStateController", managerObject);
+            manager.AttackStateController = Controller<AttackStateController>("AttackStateController", managerObject);
+            manager.LoadingManager = new GameObject("LoadingManager").AddComponent<LoadingManager>();
+            manager.LoadingUIBlocker = new GameObject("LoadingUIBlocker").transform;
+            managerObject.SetActive(true);
+
+            var starting = new GameObject("StartingState");
+            starting.SetActive(false);
+            starting.AddComponent<StartingState>().InitialState = GameState.GalaxyMap;
+            starting.SetActive(true);
+        }
+
+        static Transform Controller<T>(string name, GameObject parent) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            go.AddComponent<T>();
+            return go.transform;
+        }
+
+        static void Log(string message)
+        {
+            LogManager.GetCurrentClassLogger().Info("Example: " + message);
+        }
+    }
+}

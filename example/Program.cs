@@ -1,0 +1,13 @@
+// The start: does the engine's part (see ExampleStart) and exits 0 only when the game reached the
+// galaxy map state.
+namespace Example
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int frames = args.Length > 0 ? int.Parse(args[0]) : ExampleStart.DefaultFrames;
+            return ExampleStart.Run(frames) ? 0 : 1;
+        }
+    }
+}
