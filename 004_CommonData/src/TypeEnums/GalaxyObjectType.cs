@@ -67,6 +67,7 @@ namespace CommonData.TypeEnums {
         AllianceRelic,
         AllianceStationCommon,
         RelicCommon,
+        TreasureMap,
         PlayerShape = Player,
         Null,
     }
