@@ -67,6 +67,8 @@ namespace CommonData.TypeEnums {
         AllianceRelic,
         AllianceStationCommon,
         RelicCommon,
+        PlayerShape = Player,
+        Null,
         TreasureMap,
     }
 }

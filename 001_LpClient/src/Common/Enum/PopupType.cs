@@ -96,6 +96,8 @@ namespace Common.Enum
         LetsNotGoHomeYet,
         StationActivateConfirm,
         StationDeactivateConfirm,
-        ClearUnit
+        ClearUnit,
+        DeactivationPopup,
+        StationDeactivationPopup,
     }
 }
