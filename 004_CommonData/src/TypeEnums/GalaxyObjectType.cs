@@ -67,8 +67,8 @@ namespace CommonData.TypeEnums {
         AllianceRelic,
         AllianceStationCommon,
         RelicCommon,
+        TreasureMap,
         PlayerShape = Player,
         Null,
-        TreasureMap,
     }
 }
