@@ -5,7 +5,10 @@ namespace Common.Enum
         Normal,
         Overseer,
         CompletedBotsLab,
+        /// <summary>
+        /// Bots whose name and level are not shown.
+        /// </summary>
         Hidden,
-        Bots = Normal,
+        Bots = Normal
     }
 }
