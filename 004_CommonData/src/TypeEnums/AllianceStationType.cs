@@ -53,5 +53,6 @@ namespace CommonData.TypeEnums {
         MilitaryStation,
         Warpgate = WarpGateStation,
         BankStation = AllianceBank,
+        MilitaryStation = DefenceBoostStation,
     }
 }
