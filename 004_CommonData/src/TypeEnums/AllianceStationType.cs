@@ -50,7 +50,6 @@ namespace CommonData.TypeEnums {
         WarpGate,
         Monument,
         AoE,
-        MilitaryStation,
         Warpgate = WarpGateStation,
         BankStation = AllianceBank,
         MilitaryStation = DefenceBoostStation,
