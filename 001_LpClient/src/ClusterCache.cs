@@ -18,7 +18,7 @@ public class AreaCacheState
         {AreaType.Empty, TimeSpan.FromSeconds(Common.Constants.Conf.Instance.NetworkConstant.EmptyAreaCacheExpiration)},
         {AreaType.Event, TimeSpan.FromSeconds(Common.Constants.Conf.Instance.NetworkConstant.EventAreaCacheExpiration)},
         {AreaType.Normal, TimeSpan.FromSeconds(Common.Constants.Conf.Instance.NetworkConstant.NormalAreaCacheExpiration)},
-        {AreaType.ReservedRelay, TimeSpan.FromSeconds(Common.Constants.Conf.Instance.NetworkConstant.RelayAreaCacheExpiration)}
+        {AreaType.Relay, TimeSpan.FromSeconds(Common.Constants.Conf.Instance.NetworkConstant.RelayAreaCacheExpiration)}
     };
 
     public AreaType AreaType;
@@ -93,7 +93,7 @@ public class ClusterCache
             EmptyAreaIndices = specialTypes[AreaType.Empty];
             AllianceAreaIndices = specialTypes[AreaType.Alliance];
             EventAreaIndices = specialTypes[AreaType.Event];
-            RelayAreaIndices = specialTypes[AreaType.ReservedRelay];
+            RelayAreaIndices = specialTypes[AreaType.Relay];
 
             // Reserved indices must lie below NumberOfAreasInCluster, or the overwrite below
             // throws.
