@@ -17,6 +17,7 @@ public class UIInput : MonoBehaviour
     public int characterLimit;
     public OnReturnKey onReturnKey = OnReturnKey.Default;
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
     [SerializeField] protected string mValue = "";
 
     public string value
@@ -37,5 +38,14 @@ public class UIInput : MonoBehaviour
             EventDelegate.Execute(onChange);
             current = previous;
         }
+    }
+
+    // Submits the current value: fires onSubmit with this input as current.
+    public void Submit()
+    {
+        UIInput previous = current;
+        current = this;
+        EventDelegate.Execute(onSubmit);
+        current = previous;
     }
 }

@@ -419,4 +419,10 @@ namespace UnityEngine
 
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
+
+    public static class GL
+    {
+        // Native rendering plugins do not run here: the event is dropped.
+        public static void IssuePluginEvent(IntPtr callback, int eventID) { }
+    }
 }

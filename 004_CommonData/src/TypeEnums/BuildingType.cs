@@ -280,5 +280,6 @@ namespace CommonData.TypeEnums
         AsteroidRing,
         LootShip,
         OilCollector,
+        CreditsCollector = CreditCollector,
     }
 }

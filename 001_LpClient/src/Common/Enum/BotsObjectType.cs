@@ -5,7 +5,12 @@ namespace Common.Enum
         Normal,
         Overseer,
         CompletedBotsLab,
+        /// <summary>
+        /// Bots whose name and level are not shown.
+        /// </summary>
         Hidden,
         Bots = Normal,
+        // Overseers are the bots that carry a campaign beacon.
+        Beacon = Overseer,
     }
 }

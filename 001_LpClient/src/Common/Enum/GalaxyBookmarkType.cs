@@ -9,6 +9,9 @@ namespace Common.Enum
         Alliance = 4,
         Overseer = 5,
         Rogue = 6,
+        Enemy = 7,
+        OtherRelic = 8,
+        OwnAllianceRelicRaid = 9,
         /// <summary>
         /// None sits far from the real values so that new bookmark types can be added in between.
         /// </summary>

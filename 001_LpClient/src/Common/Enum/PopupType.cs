@@ -93,6 +93,9 @@ namespace Common.Enum
         LetsNotGoHomeYet,
         StationActivateConfirm,
         StationDeactivateConfirm,
-        ClearUnit
+        ClearUnit,
+        // The selected relic or station was deactivated; accepting reloads the view.
+        DeactivationPopup = RelicStateChanged,
+        StationDeactivationPopup = StationStateChanged,
     }
 }

@@ -59,6 +59,6 @@ namespace Common.Enum
         CannotJoinEventOver = 41,
         // 1.4.3
         AlreadyClaimedDonationReward = 42,
-        PlayerNeedFriendToCreateAlliance,
+        PlayerNeedFriendToCreateAlliance = 43
     }
 }

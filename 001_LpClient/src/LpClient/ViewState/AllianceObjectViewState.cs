@@ -212,7 +212,7 @@ namespace LpClient.ViewState
                         StartTime = ServerTime.UtcNow,
                     };
 
-                    MetricsWrapper.LogMetrics("resourceUsage:startAttack:allianceCredit", associatedFloat: startAttackCost);
+                    MetricsWrapper.LogMetrics("resourceUsage:startAttack:allianceCredit", value: startAttackCost);
                     MetricsWrapper.LogMetricsWithPlanetLevel("alliance:action:startRaidAttack");
                     MetricsWrapper.LogMetricsWithAllianceRole("alliance:action:startRaidAttack");
                 }));

@@ -4,6 +4,7 @@ using Combat.Network.Requests.Battle;
 using CommonData;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
+using CampaignObjectType = Common.Enum.BotsObjectType;
 using LpClient.BuildingSystem;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;

@@ -85,7 +85,7 @@ namespace LpClient.ViewState
 
                 // Offence events show squads that are not attacker-only. Every other event type
                 // shows attacker-only squads.
-                bool isOnlyAttacker = eventCommon.EventType != EventType.Offence;
+                bool isOnlyAttacker = eventCommon.EventType != (int)EventType.Offence;
                 List<Guid> distinctDropships = new List<Guid>();
                 foreach (UnitCommon tempVar in units)
                 {

@@ -24,6 +24,7 @@ using Common.ClientRequests.Player;
 using Common.Tutorial;
 using LpClient.Tutorial;
 using LpClient.GameSystems.Campaign;
+using GalaxyNpcType = Common.Enum.BotsObjectType;
 
 namespace LpClient.ViewState
 {

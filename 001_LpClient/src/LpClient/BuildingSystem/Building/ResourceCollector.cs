@@ -4,6 +4,7 @@ using Common.Constants;
 using CommonData;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
+using TypeEnums = CommonData.TypeEnums;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents.BuildingEvents;
 using LpClient.GameState;

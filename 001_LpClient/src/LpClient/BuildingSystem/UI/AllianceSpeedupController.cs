@@ -1,3 +1,4 @@
+using Common.Enum;
 using CommonData.EntityCommons;
 using LpClient.Alliance;
 using LpClient.BuildingSystem.Building;
@@ -100,7 +101,7 @@ namespace LpClient.BuildingSystem.UI
                                                                             PersonalAllianceBoostCommon boostCommon = null;
                                                                             foreach (var b in boosts)
                                                                             {
-                                                                                if (b.Type == (int)CommandType.BoostSpeedupConstructionTime)
+                                                                                if (b.Type == BoostType.PlanetCultivator)
                                                                                 {
                                                                                     boostCommon = b;
                                                                                 }

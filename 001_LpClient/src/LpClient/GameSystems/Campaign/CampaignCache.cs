@@ -180,8 +180,8 @@ namespace LpClient.GameSystems.Campaign
 
         public static bool IsOverseer(CommonData.EntityCommons.NewGalaxyObjectCommon target)
         {
-            return target.Type == (int)CommonData.TypeEnums.NewGalaxyObjectType.Planet
-                   && target.SubType == (int)CommonData.TypeEnums.PlanetSubTypes.Overseer;
+            return target.Type == (int)CommonData.TypeEnums.GalaxyObjectType.Bots
+                   && target.SubType == (int)Common.Enum.BotsObjectType.Overseer;
         }
 
         public static bool IsCampaignTarget(CommonData.EntityCommons.NewGalaxyObjectCommon target)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using CommonData.TypeEnums;
 using LpClient.Audio;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
@@ -41,7 +42,7 @@ namespace LpClient.Tutorial.TUT_Extensions
             foreach (var key in sortedKeys)
             {
                 // Only objects of type None with a nonzero subtype are blown up.
-                if (objMap[key].Data.Type == GalaxyObjectType.None && objMap[key].Data.SubType != 0)
+                if (objMap[key].Data.Type == (byte)GalaxyObjectType.None && objMap[key].Data.SubType != 0)
                 {
                     var explosion = Instantiate(ExplosionPrefab, objMap[key].transform.position, Quaternion.identity) as GameObject;
                     AlignWithCamera.AlignGlobalRotation(explosion.transform);

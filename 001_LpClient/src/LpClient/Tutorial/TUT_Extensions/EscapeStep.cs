@@ -23,7 +23,7 @@ namespace LpClient.Tutorial.TUT_Extensions
             {
                 // Centers the camera on the origin, then hides the button and advances.
                 SingletonMonoBehaviourSimple<CameraWrapper>.Instance.LerpToTargetWithSpeed(
-                    Vector2.zero, Conf.Instance.ZoomConstant.ObjectFocuserSpeed, useSmoothDecelation: false);
+                    Vector2.zero, Conf.Instance.ZoomConstant.ObjectFocuserSpeed);
 
                 GalaxyMapButton.gameObject.SetState(false);
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using LpClient.GalaxyMap.SearchSystem;
+using SearchType = LpClient.GalaxyMap.SearchSystem.SearchType;
 using LpClient.GameState;
 using LpClient.Tutorial.TUT_Extensions;
 using LpClient.Utility;

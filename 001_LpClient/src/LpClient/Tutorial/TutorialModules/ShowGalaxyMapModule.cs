@@ -1,4 +1,5 @@
 using LpClient.GalaxyMap.Manager;
+using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.Utility.Generic;
 
 namespace LpClient.Tutorial.TutorialModules
