@@ -280,6 +280,7 @@ namespace CommonData.TypeEnums
         AsteroidRing,
         LootShip,
         OilCollector,
-        CreditsCollector = CreditCollector,
+        Den,
+        EventChest,
     }
 }

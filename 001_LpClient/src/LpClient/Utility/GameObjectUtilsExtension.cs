@@ -43,16 +43,6 @@ namespace LpClient.Utility
             GameObjectUtils.SetState(t, state);
         }
 
-        public static void SetStateAllChild(this Transform t, bool state)
-        {
-            GameObjectUtils.SetStateAllChild(t, state);
-        }
-
-        public static void UpdateOffset(this Transform follower, Transform target)
-        {
-            LpClient.WorldSpaceUI.TransformFollowingOffsetter.UpdateOffset(follower, target);
-        }
-
         public static void SetState(this GameObject go, bool state)
         {
             GameObjectUtils.SetState(go, state);
