@@ -280,5 +280,7 @@ namespace CommonData.TypeEnums
         OilCollector,
         AsteroidRing,
         LootShip,
+        Den,
+        EventChest,
     }
 }
