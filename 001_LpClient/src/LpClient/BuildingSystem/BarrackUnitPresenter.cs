@@ -147,7 +147,7 @@ namespace LpClient.BuildingSystem
                 float xPos = UnitContainer.position.x + xOffset;
                 float yPos = UnitContainer.position.y + yOffset;
                 float zPos = UnitContainer.position.z;
-                Spawn(units[index].Type, new Vector3(xPos, yPos, zPos));
+                Spawn((UnitType)units[index].Type, new Vector3(xPos, yPos, zPos));
             }
         }
 

@@ -26,7 +26,7 @@ namespace LpClient.LootDelivery
 					// are used.
 					switch (_lootDeliveryButton.Ship.ShipType)
 					{
-						case CommonData.EntityCommons.LootDeliveryShipType.Capture:
+						case LootDeliveryShipType.Capture:
 							switch (_lootDeliveryButton.Ship.ShipResourceType)
 							{
 								// Each capture resource has its own sound. Any other resource type
@@ -46,10 +46,10 @@ namespace LpClient.LootDelivery
 							}
 							break;
 						// Event and raid ships share the generic button sound.
-						case CommonData.EntityCommons.LootDeliveryShipType.Event:
+						case LootDeliveryShipType.Event:
 							SingletonMonoBehaviourSimple<AudioManager>.Instance.PlaySound(SoundName.GeneraButton);
 							break;
-						case CommonData.EntityCommons.LootDeliveryShipType.Raid:
+						case LootDeliveryShipType.Raid:
 							SingletonMonoBehaviourSimple<AudioManager>.Instance.PlaySound(SoundName.GeneraButton);
 							break;
 					}

@@ -46,7 +46,7 @@ namespace LpClient.BuildingSystem.Building
                     // The cache and the player colour are set before LoadBuildings, which then
                     // receives the same list as an array.
                     ClientCache.OwnBuildings = buildings;
-                    ClientCache.OwnPlayer.Color = (int)CommonData.Color.Red;
+                    ClientCache.OwnPlayer.Color = (int)CommonData.TypeEnums.ColorSet.Red;
 
                     BuildingManager.instance.LoadBuildings(buildings.ToArray(), () => { }, false);
                 };

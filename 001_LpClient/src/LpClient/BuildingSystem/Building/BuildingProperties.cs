@@ -310,7 +310,7 @@ namespace LpClient.BuildingSystem.Building
             // Starts at level 1 until server data sets the real level.
             UpdateRangeGraphic(1);
             UpdateShieldRangeGraphic(1);
-            UpdateColorSet(ClientCache.OwnPlayer.Color);
+            UpdateColorSet((ColorSet)ClientCache.OwnPlayer.Color);
         }
 
         private void UpdateRangeGraphic(int level)

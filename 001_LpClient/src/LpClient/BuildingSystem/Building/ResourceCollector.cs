@@ -4,6 +4,7 @@ using Common.Constants;
 using CommonData;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
+using TypeEnums = CommonData.TypeEnums;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents.BuildingEvents;
 using LpClient.GameState;
@@ -130,7 +131,7 @@ namespace LpClient.BuildingSystem.Building
 
                 if (BuildingManager.instance != null && _buildingProperties != null) {
                     switch (_buildingProperties.Type) {
-                        case TypeEnums.BuildingType.CreditsCollector:
+                        case TypeEnums.BuildingType.CreditCollector:
                             return maxStorage.Credit;
                         case TypeEnums.BuildingType.PlasticCollector:
                             return maxStorage.Plastic;
@@ -166,7 +167,7 @@ namespace LpClient.BuildingSystem.Building
             GameEvents.Events.Fire(new BuildingResourceCollectEvent(amountCollected, _buildingProperties.BuildingCommon, delegate(bool success, BuildingCommon common) {
                 if (success) {
                     switch (_buildingProperties.Type) {
-                        case TypeEnums.BuildingType.CreditsCollector:
+                        case TypeEnums.BuildingType.CreditCollector:
                             // Fractions are dropped when crediting, so 12.9 adds 12.
                             ClientCache.OwnPlayer.Credit += (int)amountCollected;
                             break;
@@ -251,7 +252,7 @@ namespace LpClient.BuildingSystem.Building
 
                     if (Popup.Icon != null) {
                         switch (_buildingProperties.BuildingCommon.Type) {
-                            case (int)TypeEnums.BuildingType.CreditsCollector:
+                            case (int)TypeEnums.BuildingType.CreditCollector:
                                 Popup.Icon.SetIcon(CurrencyType.Credit);
                                 break;
                             case (int)TypeEnums.BuildingType.PlasticCollector:

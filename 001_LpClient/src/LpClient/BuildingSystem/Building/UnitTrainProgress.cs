@@ -95,7 +95,7 @@ namespace LpClient.BuildingSystem.Building
                 // gives 15.
                 double currentTime = total - timeLeft;
                 TimerDisplay.SetTimer(currentTime, total);
-                TimerDisplay.transform.UpdateOffset(transform);
+                TransformFollowingOffsetter.UpdateOffset(TimerDisplay.transform, transform);
             }
             else
             {

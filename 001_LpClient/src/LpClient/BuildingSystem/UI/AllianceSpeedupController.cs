@@ -100,7 +100,7 @@ namespace LpClient.BuildingSystem.UI
                                                                             PersonalAllianceBoostCommon boostCommon = null;
                                                                             foreach (var b in boosts)
                                                                             {
-                                                                                if (b.Type == (int)CommandType.BoostSpeedupConstructionTime)
+                                                                                if (b.Type == (int)CommonData.TypeEnums.AllianceStationType.AllianceBoost)
                                                                                 {
                                                                                     boostCommon = b;
                                                                                 }

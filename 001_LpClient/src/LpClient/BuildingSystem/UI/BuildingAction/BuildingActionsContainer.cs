@@ -112,7 +112,7 @@ namespace LpClient.BuildingSystem.UI.BuildingAction
 				offseter.properties = null;
 				// With nothing selected, every child button is hidden and the following is
 				// released.
-				transform.SetStateAllChild(false);
+				GameObjectUtils.SetStateAllChild(transform, false);
 			}
 		}
 			
