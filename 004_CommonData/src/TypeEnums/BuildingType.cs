@@ -280,5 +280,6 @@ namespace CommonData.TypeEnums
         OilCollector,
         AsteroidRing,
         LootShip,
+        CreditsCollector = CreditCollector,
     }
 }

@@ -9,6 +9,8 @@ namespace Common.Enum
         /// Bots whose name and level are not shown.
         /// </summary>
         Hidden,
-        Bots = Normal
+        Bots = Normal,
+        // Overseers are the bots that carry a campaign beacon.
+        Beacon = Overseer,
     }
 }
