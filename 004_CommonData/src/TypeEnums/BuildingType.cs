@@ -277,9 +277,9 @@ namespace CommonData.TypeEnums
         VolcanicHardener,
         Squad,
         Hydroponics = 39,
+        OilCollector,
         AsteroidRing,
         LootShip,
-        OilCollector,
         CreditsCollector = CreditCollector,
     }
 }

@@ -30,9 +30,8 @@ namespace CommonData.TypeEnums {
         Workers,
         Food,
         Diamonds,
-        // Ore is refined into alloy and propane into plastic: the same resource fields.
-        Ore = Alloy,
-        Propane = Plastic,
+        Ore,
+        Propane,
         Token,
     }
 }
