@@ -282,5 +282,6 @@ namespace CommonData.TypeEnums
         LootShip,
         Den,
         EventChest,
+        CreditsCollector = CreditCollector,
     }
 }
