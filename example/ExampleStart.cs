@@ -5,10 +5,15 @@ using GameServer;
 using IxneBex.Logging.Common;
 using LpClient.GameEvents.Subscribers;
 using LpClient.GameState;
+using LpClient.GameState.AttackState;
+using LpClient.GameState.BuildState;
+using LpClient.GameState.GalaxyMapState;
+using LpClient.GameState.ViewState;
 using LpClient.GameState.LoadingTransition;
 using LpClient.GameSystems;
 using LpClient.HelpShift;
 using LpClient.Network;
+using LpClient.Network.RequestSending;
 using LpClient.PushNotification;
 using MiniJSON;
 using UnityEngine;
@@ -73,6 +78,8 @@ namespace Example
         // The first scene: the network root, the start flow and the managers it reaches for.
         static void BuildFirstScene(string statusUrl)
         {
+            new GameObject("PhotonEngine").AddComponent<LpClient.Network.PhotonEngine.PhotonEngine>();
+
             var network = new GameObject("NetworkComponent");
             network.tag = "Photon";
             network.AddComponent<MessageTimeOutManager>();
@@ -93,6 +100,9 @@ namespace Example
             start.AddComponent<HelpShiftManager>();
             start.AddComponent<RemoteNotificationManager>();
             start.AddComponent<GameStart>();
+
+            var tips = new GameObject("LoadingTipDisplayer");
+            tips.AddComponent<LoadingTipDisplayer>().TipLabel = new GameObject("TipLabel").AddComponent<UILabel>();
         }
 
         // "_MergeScene": the state machine with its controllers, started in its initial state.
