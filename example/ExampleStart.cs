@@ -38,11 +38,13 @@ namespace Example
 
             using (var server = new GameServerStandIn(Path.Combine(baseDir, "PlayerState.bin")))
             {
-                server.Start((string)settings["StatusServerHost"], Convert.ToInt32(settings["StatusServerPort"]));
+                server.Start((string)settings["StatusServerHost"], Convert.ToInt32(settings["StatusServerPort"]),
+                    Path.Combine(baseDir, "Config", "Configuration.xml"),
+                    Path.Combine(baseDir, "Resources", "LocalizationPackage", "DefaultKeyValue.xliff.xml"));
                 Log("status server stand-in at " + server.StatusUrl);
 
                 // A returning device: its login id and finished tutorial are in its saved data.
-                PlayerPrefs.SetInt(LpClient.GameEvents.ClientCache.TutorialCompletionDataKey, 1);
+                LpClient.Utility.Generic.PersistentData.SaveData(LpClient.GameEvents.ClientCache.TutorialCompletionDataKey, true);
                 LpClient.GameSystems.Device.UID = Guid.NewGuid().ToString();
 
                 SceneManager.sceneLoaded += (scene, mode) =>
@@ -99,7 +101,12 @@ namespace Example
             start.AddComponent<GameStartSubscriber>();
             start.AddComponent<HelpShiftManager>();
             start.AddComponent<RemoteNotificationManager>();
-            start.AddComponent<GameStart>();
+            start.AddComponent<LpClient.GameSystems.Social.GameServiceController>();
+            var gameStart = start.AddComponent<GameStart>();
+            gameStart.LoadingContainer = new GameObject("LoadingContainer").transform;
+            var loadingBar = new GameObject("LoadingBar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();
+            loadingBar.BarGraphic = new GameObject("LoadingBarGraphic").AddComponent<UI2DSprite>();
+            gameStart.LoadingBar = loadingBar;
 
             var tips = new GameObject("LoadingTipDisplayer");
             tips.AddComponent<LoadingTipDisplayer>().TipLabel = new GameObject("TipLabel").AddComponent<UILabel>();

@@ -51,9 +51,9 @@ namespace GameServer
         }
 
         // Serves HTTP on host (loopback only; port 0 takes a free port) and plugs into the Photon seam.
-        public void Start(string host, int port)
+        public void Start(string host, int port, string configFile, string localizationFile)
         {
-            _http = new StatusServerStandIn(host, port, "127.0.0.1:5055");
+            _http = new StatusServerStandIn(host, port, "127.0.0.1:5055", configFile, localizationFile);
             _http.Start();
             PhotonServerStandIn.Handler = this;
         }

@@ -1,15 +1,13 @@
 // Stand-in for the status server and the download host (configuration, localization) of the game
 // server: HTTP on this machine only (HttpListener on a loopback address). /status answers as the status
-// server does ({"Code","Message","Environment"}), /config the gzipped XML configuration, /localization
-// the gzipped localization text.
+// server does ({"Code","Message","Environment"}), /config the gzipped XML configuration file, /localization
+// the gzipped key/value localization file (both files ship with the client).
 using System;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Xml.Serialization;
-using Common.Constants;
 using IxneBex.Logging.Common;
 
 namespace GameServer
@@ -19,10 +17,13 @@ namespace GameServer
         readonly HttpListener _listener = new HttpListener();
         readonly string _photonAddress;
         readonly string _prefix;
-        byte[] _config;
+        readonly string _configFile;
+        readonly string _localizationFile;
 
-        public StatusServerStandIn(string host, int port, string photonAddress)
+        public StatusServerStandIn(string host, int port, string photonAddress, string configFile, string localizationFile)
         {
+            _configFile = configFile;
+            _localizationFile = localizationFile;
             IPAddress address;
             if (!IPAddress.TryParse(host, out address) || !IPAddress.IsLoopback(address))
             {
@@ -86,17 +87,16 @@ namespace GameServer
             byte[] body;
             if (path == "/status")
             {
-                body = Encoding.UTF8.GetBytes("{\"Code\":\"Success\",\"Message\":\"" + _photonAddress + "\",\"Environment\":\"Development\"}");
+                body = Encoding.UTF8.GetBytes("{\"Code\":\"Success\",\"Message\":\"" + _photonAddress + "\",\"Environment\":\"Production\"}");
                 context.Response.ContentType = "application/json";
             }
             else if (path == "/config")
             {
-                body = Config();
+                body = Gzip(File.ReadAllBytes(_configFile));
             }
             else if (path.StartsWith("/localization"))
             {
-                // No translated texts: an empty text after the byte order mark.
-                body = Gzip(new UTF8Encoding(true).GetPreamble());
+                body = Gzip(File.ReadAllBytes(_localizationFile));
             }
             else
             {
@@ -105,21 +105,6 @@ namespace GameServer
             }
             LogManager.GetCurrentClassLogger().Info("GameServer: HTTP " + path + " answered " + context.Response.StatusCode);
             return body;
-        }
-
-        // The configuration as gzipped XML: a new Configuration, the values it starts with.
-        byte[] Config()
-        {
-            if (_config == null)
-            {
-                var configuration = new Configuration();
-                using (var xml = new MemoryStream())
-                {
-                    new XmlSerializer(typeof(Configuration)).Serialize(xml, configuration);
-                    _config = Gzip(xml.ToArray());
-                }
-            }
-            return _config;
         }
 
         static byte[] Gzip(byte[] bytes)
