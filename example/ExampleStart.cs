@@ -108,6 +108,10 @@ namespace Example
             loadingBar.BarGraphic = new GameObject("LoadingBarGraphic").AddComponent<UI2DSprite>();
             gameStart.LoadingBar = loadingBar;
 
+            var bookmarks = new GameObject("GalaxyBookmarkManager").AddComponent<LpClient.GalaxyMap.Manager.GalaxyBookmarkManager>();
+            bookmarks.BookmarksContainer = new GameObject("BookmarksContainer").transform;
+            bookmarks.NavigationArrowPrefab = ((GameObject)Resources.Load("Prefabs/MapNavigationArrow")).transform;
+
             var tips = new GameObject("LoadingTipDisplayer");
             tips.AddComponent<LoadingTipDisplayer>().TipLabel = new GameObject("TipLabel").AddComponent<UILabel>();
         }

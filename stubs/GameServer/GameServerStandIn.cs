@@ -36,6 +36,9 @@ namespace GameServer
                 { MessageSubCode.GetPlayer, r => _state.Player },
                 { MessageSubCode.GetAllClusters, r => _state.Clusters },
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
+                // The one player has no news.
+                { MessageSubCode.GetGlobalNewsBox, r => new byte[0][] },
+                { MessageSubCode.GetPersonalNewsBox, r => new byte[0][] },
             };
         }
 

@@ -271,16 +271,15 @@ namespace SubServerCommon.Utilities
 
         private void ReadEnumerable(XmlReader reader, PropertyInfo property)
         {
-            // Steps inside the array element, so the check below looks at the first child.
-            reader.ReadStartElement();
-
             Array array;
             if (reader.IsEmptyElement)
             {
+                // An empty array element (<A />, as WriteXml writes it) has no end tag.
                 array = Array.CreateInstance(property.PropertyType.GetElementType(), 0);
-                reader.ReadEndElement();
+                reader.ReadStartElement();
             }else
             {
+                reader.ReadStartElement();
                 // This list type is used only to test for a constructor, which List<T> always has,
                 // so the null branch is never taken.
                 var listType = typeof(List<>).MakeGenericType(property.PropertyType.GetElementType());
