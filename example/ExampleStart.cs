@@ -101,6 +101,7 @@ namespace Example
             start.AddComponent<GameStartSubscriber>();
             start.AddComponent<HelpShiftManager>();
             start.AddComponent<RemoteNotificationManager>();
+            start.AddComponent<LocalNotificationManager>();
             start.AddComponent<LpClient.GameSystems.Social.GameServiceController>();
             var gameStart = start.AddComponent<GameStart>();
             gameStart.LoadingContainer = new GameObject("LoadingContainer").transform;

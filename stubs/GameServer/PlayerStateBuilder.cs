@@ -45,7 +45,7 @@ namespace GameServer
                 Units = new UnitCommon[0],
                 UnitUpgrades = new UnitUpgradeCommon[0],
                 DroneBuildProcesses = new DroneBuildProcessCommon[0],
-                DailyReward = new DailyRewardCommon { LastReceivedTime = now, CurrentDay = 0, CurrentBatchPlanetLevel = 1, RewardsClaimed = new bool[7], ChestsClaimed = new bool[7] },
+                DailyReward = new DailyRewardCommon { LastReceivedTime = now, CurrentDay = 0, CurrentBatchPlanetLevel = 1, RewardsClaimed = new bool[30], ChestsClaimed = new bool[6] },
                 Friends = new FriendCommon[0],
                 TutorialCheckpoints = new byte[0],
                 SessionNumber = 2,
