@@ -32,7 +32,7 @@ namespace GameServer
                 { MessageSubCode.LoginWithDeviceId, r => Login((string)r.Parameters[(byte)ParameterCode.DeviceId]) },
                 { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrl, Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
                 { MessageSubCode.GetInitialData, r => _state },
-                { MessageSubCode.GetChatData, r => new ChatDataCommon { ChatChannelDatas = new ChatChannelDataCommon[0] } },
+                { MessageSubCode.GetChatData, r => new ChatDataCommon { ChatChannelDatas = new ChatChannelDataCommon[0], GlobalChatChannelData = new GlobalChatChannelDataCommon { ChannelName = "global", SerializedMessages = new byte[0][] } } },
                 { MessageSubCode.GetPlayer, r => _state.Player },
                 { MessageSubCode.GetAllClusters, r => _state.Clusters },
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
