@@ -28,7 +28,7 @@ namespace Example
     /// </summary>
     public static class ExampleStart
     {
-        public const int DefaultFrames = 3000;
+        public const int DefaultFrames = 1800;
         const float FrameTime = 1f / 30f;
 
         public static bool Run(int frames)
@@ -57,9 +57,17 @@ namespace Example
                 BuildFirstScene(server.StatusUrl);
 
                 var lastState = GameState.None;
+                var clock = System.Diagnostics.Stopwatch.StartNew();
                 for (int frame = 0; frame < frames; frame++)
                 {
                     EngineLoop.Tick(FrameTime);
+                    // Frames come at the display rate, as on a device: waits on the network and on
+                    // worker threads take real time, not a run of empty frames.
+                    var ahead = TimeSpan.FromSeconds((frame + 1) * FrameTime) - clock.Elapsed;
+                    if (ahead > TimeSpan.Zero)
+                    {
+                        System.Threading.Thread.Sleep(ahead);
+                    }
                     var state = GameStateManager.Instance.CurrentState();
                     if (state != lastState)
                     {
