@@ -30,6 +30,7 @@ namespace Example
     {
         public const int DefaultFrames = 1800;
         const float FrameTime = 1f / 30f;
+        const int SettleFrames = 30;
 
         public static bool Run(int frames)
         {
@@ -57,6 +58,7 @@ namespace Example
                 BuildFirstScene(server.StatusUrl);
 
                 var lastState = GameState.None;
+                var reachedAt = -1;
                 var clock = System.Diagnostics.Stopwatch.StartNew();
                 for (int frame = 0; frame < frames; frame++)
                 {
@@ -74,14 +76,19 @@ namespace Example
                         Log("frame " + frame + ": state " + lastState + " -> " + state);
                         lastState = state;
                     }
-                    if (state == GameState.GalaxyMap)
+                    if (state == GameState.GalaxyMap && reachedAt < 0)
                     {
                         Log("reached the galaxy map");
-                        return true;
+                        reachedAt = frame;
+                    }
+                    // A second more, so the galaxy map's own loading shows in the log.
+                    if (reachedAt >= 0 && frame - reachedAt >= SettleFrames)
+                    {
+                        return state == GameState.GalaxyMap;
                     }
                 }
                 Log("stopped after " + frames + " frames in state " + lastState);
-                return false;
+                return reachedAt >= 0 && lastState == GameState.GalaxyMap;
             }
         }
 
@@ -134,6 +141,17 @@ namespace Example
             manager.BuildStateController = Controller<BuildStateController>("BuildStateController", managerObject);
             manager.ViewStateController = Controller<ViewStateController>("ViewStateController", managerObject);
             manager.GalaxyMapStateController = Controller<GalaxyMapStateController>("GalaxyMapStateController", managerObject);
+            var galaxyMap = manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>();
+            new GameObject("GestureProcessingWrapper").AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.GestureProcessingWrapper>();
+            var camera = new GameObject("MainCamera").AddComponent<Camera>();
+            camera.tag = "MainCamera";
+            galaxyMap.MainCamera = camera;
+            galaxyMap.CameraGestureInputHandler = camera.gameObject.AddComponent<LpClient.NewInputSystem.CameraGestureInputHandler>();
+            galaxyMap.SceneContainers = new[] { new GameObject("GalaxyMapContainer").transform };
+            galaxyMap.SceneStarter = new GameObject("GalaxyMapStart").AddComponent<LpClient.GalaxyMap.GameController.GalaxyMapStart>();
+            galaxyMap.MainUiRoot = new GameObject("GalaxyMapUiRoot").transform;
+            galaxyMap.UiContainer = new GameObject("GalaxyMapUi");
+            new GameObject("CameraWrapper").AddComponent<LpClient.CameraWrapper>();
             manager.AttackStateController = Controller<AttackStateController>("AttackStateController", managerObject);
             manager.LoadingManager = new GameObject("LoadingManager").AddComponent<LoadingManager>();
             manager.LoadingUIBlocker = new GameObject("LoadingUIBlocker").transform;

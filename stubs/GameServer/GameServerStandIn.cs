@@ -76,6 +76,7 @@ namespace GameServer
                 }
             };
 
+            LogManager.GetCurrentClassLogger().Info("GameServer: request " + subCode);
             Func<OperationRequest, object> operation;
             if (!_operations.TryGetValue(subCode, out operation))
             {
