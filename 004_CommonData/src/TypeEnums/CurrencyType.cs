@@ -30,8 +30,9 @@ namespace CommonData.TypeEnums {
         Workers,
         Food,
         Diamonds,
-        Ore,
-        Propane,
         Token,
+        // Ore is refined into alloy and propane into plastic: the same resource fields.
+        Ore = Alloy,
+        Propane = Plastic,
     }
 }
