@@ -280,6 +280,8 @@ namespace CommonData.TypeEnums
         OilCollector,
         AsteroidRing,
         LootShip,
+        Den,
+        EventChest,
         CreditsCollector = CreditCollector,
     }
 }
