@@ -15,8 +15,8 @@ namespace CommonData.TypeEnums
         ClaimFailed_NotEnoughStorage,
         NEW,
         VIEWED,
-        CLAIMED,
         UNLOCKED,
         None = NoneClaimed,
+        CLAIMED = Claimed,
     }
 }

@@ -10,9 +10,6 @@ namespace CommonData.TypeEnums {
         Empty = 0x3,
         Relay = 0x4,
         NeutralArea,
-        EventArea,
-        EmptyArea,
-        RelayArea,
         Planet,
         Sector,
         Player,
@@ -27,6 +24,9 @@ namespace CommonData.TypeEnums {
         SpaceTemple,
         GasCloud,
         OverseerTrain,
+        EventArea = Event,
+        EmptyArea = Empty,
+        RelayArea = Relay,
     }
 
 }

@@ -8,12 +8,12 @@ namespace CommonData.TypeEnums {
         Event = 2,
         Raid = 3,
         Campaign = 4,
-        EVENT,
-        RAID,
         AchievementTask,
         DailyChest,
         LootShip,
         PurchasedChest,
         Player,
+        EVENT = Event,
+        RAID = Raid,
     }
 }

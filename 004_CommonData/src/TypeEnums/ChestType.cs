@@ -32,15 +32,15 @@ namespace CommonData.TypeEnums
         Bronze,
         Silver,
         Gold,
-        OverseerChest,
         AllianceBuildingWin,
         AllianceBuildingLose,
         Small,
         CombatVictory,
         AllianceBuildingVictory,
         Event,
-        WON_RAID_CHEST,
-        LOST_RAID_CHEST,
         Chest1,
+        WON_RAID_CHEST = RaidWinner,
+        LOST_RAID_CHEST = RaidLoser,
+        OverseerChest = Overseer,
     }
 }

@@ -9,11 +9,11 @@ namespace CommonData.TypeEnums {
         RepairBlast,
         OverCharge,
         BattleRadar,
-        Emp,
-        Overcharge,
-        BATTLE_RADAR,
-        EXPLOSIVE_ROUNDS,
         OVERCHARGE_BLAST,
-        REPAIR_BLAST,
+        Emp = EMP,
+        Overcharge = OverCharge,
+        BATTLE_RADAR = BattleRadar,
+        EXPLOSIVE_ROUNDS = ExplosiveRounds,
+        REPAIR_BLAST = RepairBlast,
     }
 }

@@ -9,11 +9,11 @@ namespace CommonData.TypeEnums {
         Block = 3,
         Cancel = 4,
         Remove = 5,
-        NewInvite,
-        AcceptInvite,
-        RejectInvite,
-        BlockPlayer,
-        AbortInvite,
-        RemoveFriend,
+        NewInvite = Invite,
+        AcceptInvite = Accept,
+        RejectInvite = Reject,
+        BlockPlayer = Block,
+        AbortInvite = Cancel,
+        RemoveFriend = Remove,
     }
 }

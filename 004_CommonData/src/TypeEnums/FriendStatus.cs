@@ -16,10 +16,10 @@ namespace CommonData.TypeEnums {
         IncomingInvite,
         BlockedByFriend,
         BlockedFriend,
-        Friends,
         RejectedByFriend,
         RejectedFriend,
         OutgoingInvite,
         Accepted,
+        Friends = Friend,
     }
 }

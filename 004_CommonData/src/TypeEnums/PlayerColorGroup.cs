@@ -6,8 +6,8 @@ namespace CommonData.TypeEnums {
         Default = 0,
         Premium = 1,
         Relic = 2,
-        Color_Group_Premium,
-        Color_Group_Relic,
-        Color_Group_Default,
+        Color_Group_Premium = Premium,
+        Color_Group_Relic = Relic,
+        Color_Group_Default = Default,
     }
 }

@@ -11,11 +11,11 @@ namespace CommonData.TypeEnums {
         PlayerPersonal,
         EventInstancePresence,
         Global,
-        PlayerChat,
-        AllianceChat,
-        ClusterChat,
-        EventInstanceChat,
-        StartBattleEventInstancePresence,
-        GlobalChat,
+        PlayerChat = PlayerToPlayer,
+        AllianceChat = Alliance,
+        ClusterChat = Cluster,
+        EventInstanceChat = EventInstance,
+        StartBattleEventInstancePresence = EventInstancePresence,
+        GlobalChat = Global,
     }
 }

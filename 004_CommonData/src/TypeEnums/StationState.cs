@@ -36,11 +36,11 @@ namespace CommonData.TypeEnums {
         Destroyed,
         Normal,
         AlienOwned,
-        BeingRepaired,
         BeingUpgraded,
         AllianceOwned,
         Defended,
         OutOfEnergy,
         DeactivateCharging,
+        BeingRepaired = Repairing,
     }
 }

@@ -10,7 +10,7 @@ namespace LpClient.GameState
         /// None is -1, so the default value 0 is Build, not None.
         /// </summary>
         None = -1,
-        Outside,
+        Outside = 4,
         Prepare,
         Merge,
         Base,

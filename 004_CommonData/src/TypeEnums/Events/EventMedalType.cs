@@ -9,6 +9,6 @@ namespace CommonData.TypeEnums.Events {
         Silver = 2,
         Gold = 3,
         GLOWING,
-        NONE,
+        NONE = None,
     }
 }

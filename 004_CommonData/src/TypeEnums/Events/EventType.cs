@@ -15,10 +15,7 @@ namespace CommonData.TypeEnums.Events {
         GLOBAL,
         RANDOM,
         ERROR,
-        Big,
-        Ffa,
         Instance,
-        None,
         Offence,
         AllianceChallenge,
         Boss,
@@ -34,5 +31,8 @@ namespace CommonData.TypeEnums.Events {
         DisasterAlliance,
         TournamentEvent,
         Personal,
+        Big = BigEvent,
+        Ffa = FreeForAll,
+        None = NonEvent,
     }
 }

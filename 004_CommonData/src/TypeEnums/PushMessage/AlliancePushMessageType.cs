@@ -39,12 +39,12 @@ namespace CommonData.TypeEnums.PushMessage {
         DefenderRelicRaidLost = 56,
         AttackerRelicRaidWon = 57,
         AttackerRelicRaidLost = 58,
-        DeactivateRelic,
-        ActivateRelic,
-        DeactivateStation,
-        ActivateStation,
-        AllianceRaidStarted,
-        AllianceGemDonation,
         AllianceEventInvite,
+        DeactivateRelic = RelicDeactivated,
+        ActivateRelic = RelicActivated,
+        DeactivateStation = StationDeactivated,
+        ActivateStation = StationActivated,
+        AllianceRaidStarted = RaidStarted,
+        AllianceGemDonation = GemsDonated,
     }
 }
