@@ -11,13 +11,17 @@ using LpClient.GameState.GalaxyMapState;
 using LpClient.GameState.ViewState;
 using LpClient.GameState.LoadingTransition;
 using LpClient.GameSystems;
+using LpClient.GalaxyMap.GameController;
 using LpClient.HelpShift;
+using LpClient.Initialization;
 using LpClient.Network;
 using LpClient.Network.RequestSending;
 using LpClient.PushNotification;
+using LpClient.UIRevamped.ActivityLog;
 using MiniJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Zenject;
 
 namespace Example
 {
@@ -135,6 +139,9 @@ namespace Example
         // "_MergeScene": the state machine with its controllers, started in its initial state.
         static void BuildMergeScene()
         {
+            new GameObject("AlarmService").AddComponent<AlarmService>();
+            BuildSceneContext();
+
             var managerObject = new GameObject("GameStateManager");
             managerObject.SetActive(false);
             var manager = managerObject.AddComponent<GameStateManager>();
@@ -147,7 +154,11 @@ namespace Example
             camera.tag = "MainCamera";
             galaxyMap.MainCamera = camera;
             galaxyMap.CameraGestureInputHandler = camera.gameObject.AddComponent<LpClient.NewInputSystem.CameraGestureInputHandler>();
-            galaxyMap.SceneContainers = new[] { new GameObject("GalaxyMapContainer").transform };
+            var galaxyMapContainer = new GameObject("GalaxyMapContainer");
+            galaxyMap.SceneContainers = new[] { galaxyMapContainer.transform };
+            DynamicLoader(galaxyMapContainer.transform);
+            PrefabPools();
+            new GameObject("NebulaManager").AddComponent<LpClient.GalaxyMap.Manager.NebulaManager>().transform.SetParent(galaxyMapContainer.transform);
             galaxyMap.SceneStarter = new GameObject("GalaxyMapStart").AddComponent<LpClient.GalaxyMap.GameController.GalaxyMapStart>();
             galaxyMap.MainUiRoot = new GameObject("GalaxyMapUiRoot").transform;
             galaxyMap.UiContainer = new GameObject("GalaxyMapUi");
@@ -161,6 +172,99 @@ namespace Example
             starting.SetActive(false);
             starting.AddComponent<StartingState>().InitialState = GameState.GalaxyMap;
             starting.SetActive(true);
+        }
+
+        // The scene's Zenject context with its MergeSceneInstaller: the installer's inspector fields
+        // are the activity log view and the two map start subscribers, whose objects are enabled
+        // only after the install has injected them (Zenject's context runs first in the scene).
+        static void BuildSceneContext()
+        {
+            var installerObject = new GameObject("MergeSceneInstaller");
+            installerObject.SetActive(false);
+            var installer = installerObject.AddComponent<MergeSceneInstaller>();
+            installer.ActivityLogDisplayer = ActivityLog();
+            var normal = new GameObject("NormalSubscriber");
+            normal.SetActive(false);
+            installer.NormalSubscriber = normal.AddComponent<NormalSubscriber>();
+            var tutorial = new GameObject("TutorialSubscriber");
+            tutorial.SetActive(false);
+            installer.TutorialSubscriber = tutorial.AddComponent<TutorialSubscriber>();
+            installerObject.SetActive(true);
+
+            var contextObject = new GameObject("SceneContext");
+            contextObject.SetActive(false);
+            contextObject.AddComponent<SceneContext>().Installers.Add(installer);
+            contextObject.SetActive(true);
+
+            // A returning player's map runs the normal subscriber; the tutorial one stays off.
+            normal.SetActive(true);
+        }
+
+        // The galaxy map's loader of clusters and areas around the camera, with its inspector values.
+        static void DynamicLoader(Transform container)
+        {
+            var loaderObject = new GameObject("GalaxyMapDynamicLoader");
+            loaderObject.SetActive(false);
+            loaderObject.transform.SetParent(container);
+            var loader = loaderObject.AddComponent<LpClient.GalaxyMap.Manager.GalaxyMapDynamicLoader>();
+            loader.MinimumFetchFrequency = 2f;
+            loader.UpdateFrequency = 0.25f;
+            loader.ZoomResolutionSpectrumWidth = 20f;
+            loader.ZoomResolutionStartingPoint = 60f;
+            loader.BigObjZoomResolutionStartingPoint = 120f;
+            loader.ZoomResolutionForSmallObjectsStoppingPoint = 150f;
+            loader.GalaxyFetchBaseRadius = 1;
+            loader.GalaxyGenerateBaseRadius = 1;
+            loader.GalaxyCleanUpBaseRadius = 3;
+            loader.InitialInboundAreaRadius = 1;
+            loader.InfoContainerFontMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+            loader.InfoContainerBackgroundMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+            loader.BigInfoContainerFontMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+            loader.BigInfoContainerBackgroundMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+            loaderObject.SetActive(true);
+        }
+
+        // The scene's object pools, one per pooled prefab, under the pool manager.
+        static void PrefabPools()
+        {
+            var managerObject = new GameObject("PrefabPoolManager");
+            managerObject.SetActive(false);
+            var nebula = (GameObject)Resources.Load("Prefabs/GalaxyMap/NebulaObject");
+            var layers = new Transform[3];
+            for (int i = 0; i < layers.Length; i++)
+            {
+                var layer = new GameObject("Nebula" + i);
+                layer.AddComponent<SpriteRenderer>();
+                layer.transform.SetParent(nebula.transform);
+                layers[i] = layer.transform;
+            }
+            nebula.AddComponent<LpClient.GalaxyMap.Objects.NebulaObject>().Nebulas = layers;
+            var pool = new GameObject("NebulaPool").AddComponent<LpClient.Utility.Pooling.PrefabPool>();
+            pool.InitializeType = true;
+            pool.ObjectPrefab = nebula;
+            pool.PoolSizeLimit = 50;
+            pool.transform.SetParent(managerObject.transform);
+            managerObject.AddComponent<LpClient.Utility.Pooling.PrefabPoolManager>();
+            managerObject.SetActive(true);
+        }
+
+        static ActivityLogDisplayer ActivityLog()
+        {
+            var logObject = new GameObject("ActivityLog");
+            logObject.SetActive(false);
+            var log = logObject.AddComponent<ActivityLogDisplayer>();
+            log.NotificationCount = new GameObject("NotificationCount").AddComponent<UILabel>();
+            log.ActivityLogButton = new GameObject("ActivityLogButton").AddComponent<UIButton>();
+            log.Entries = new GameObject("Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            var extraObject = new GameObject("ExtraDisplayer");
+            extraObject.SetActive(false);
+            log.ExtraDisplayer = extraObject.AddComponent<ActivityLogExtraDisplayer>();
+            log.Header = new GameObject("Header").AddComponent<UILabel>();
+            var toggle = new GameObject("ActivityLogSlider").AddComponent<LpClient.GUI.Generic.ToggleSlidingButton>();
+            toggle.SlidingTarget = logObject;
+            log.ToggleSlidingButton = toggle;
+            logObject.SetActive(true);
+            return log;
         }
 
         static Transform Controller<T>(string name, GameObject parent) where T : Component

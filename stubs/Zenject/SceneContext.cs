@@ -1,6 +1,7 @@
 // Stand-in for Zenject's SceneContext: the scene component that gives its installers one container
-// and runs their InstallBindings. Zenject does this at Awake with an early execution order; here it
-// runs at Start, before the first Update, once the installer list set on the component is in place.
+// and runs their InstallBindings at Awake, as Zenject does with its early execution order: the scene
+// sets the installer list while the object is inactive, and the install runs before the scene's
+// other objects are enabled.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,7 +13,7 @@ namespace Zenject
 
         public DiContainer Container { get; private set; }
 
-        private void Start()
+        private void Awake()
         {
             Container = new DiContainer();
             foreach (var installer in Installers)
