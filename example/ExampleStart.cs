@@ -156,6 +156,14 @@ namespace Example
             galaxyMap.CameraGestureInputHandler = camera.gameObject.AddComponent<LpClient.NewInputSystem.CameraGestureInputHandler>();
             var galaxyMapContainer = new GameObject("GalaxyMapContainer");
             galaxyMap.SceneContainers = new[] { galaxyMapContainer.transform };
+            var mapObjects = new GameObject("GalaxyObjects");
+            mapObjects.transform.SetParent(galaxyMapContainer.transform);
+            var mapAccess = new GameObject("MapAccessInitializer");
+            mapAccess.SetActive(false);
+            var mapAccessInitializer = mapAccess.AddComponent<LpClient.GalaxyMap.Manager.MapSystem.Access.MapAccessInitializer>();
+            mapAccessInitializer.MapCamera = camera;
+            mapAccessInitializer.ObjectContainer = mapObjects.transform;
+            mapAccess.SetActive(true);
             DynamicLoader(galaxyMapContainer.transform);
             PrefabPools();
             new GameObject("NebulaManager").AddComponent<LpClient.GalaxyMap.Manager.NebulaManager>().transform.SetParent(galaxyMapContainer.transform);
