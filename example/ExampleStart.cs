@@ -166,6 +166,7 @@ namespace Example
             mapAccess.SetActive(true);
             DynamicLoader(galaxyMapContainer.transform);
             PrefabPools();
+            ShapeShifter(galaxyMapContainer.transform);
             new GameObject("NebulaManager").AddComponent<LpClient.GalaxyMap.Manager.NebulaManager>().transform.SetParent(galaxyMapContainer.transform);
             galaxyMap.SceneStarter = new GameObject("GalaxyMapStart").AddComponent<LpClient.GalaxyMap.GameController.GalaxyMapStart>();
             galaxyMap.MainUiRoot = new GameObject("GalaxyMapUiRoot").transform;
@@ -247,13 +248,115 @@ namespace Example
                 layers[i] = layer.transform;
             }
             nebula.AddComponent<LpClient.GalaxyMap.Objects.NebulaObject>().Nebulas = layers;
-            var pool = new GameObject("NebulaPool").AddComponent<LpClient.Utility.Pooling.PrefabPool>();
-            pool.InitializeType = true;
-            pool.ObjectPrefab = nebula;
-            pool.PoolSizeLimit = 50;
-            pool.transform.SetParent(managerObject.transform);
+            Pool(managerObject, nebula, 50);
+            Pool(managerObject, GalaxyObjectPrefab(), 200);
             managerObject.AddComponent<LpClient.Utility.Pooling.PrefabPoolManager>();
             managerObject.SetActive(true);
+        }
+
+        // The map object shapes, one child per object type, each with its graphics by level.
+        static void ShapeShifter(Transform container)
+        {
+            var shifterObject = new GameObject("GalaxyObjectShapeShifter");
+            shifterObject.SetActive(false);
+            shifterObject.transform.SetParent(container);
+            Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.LoadingShape>(shifterObject).Graphics = new[] { Graphics(0) };
+            Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EmptyShape>(shifterObject).Graphics = new[] { Graphics(0) };
+            var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
+            shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
+            shifterObject.SetActive(true);
+        }
+
+        static T Shape<T>(GameObject shifter) where T : LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape
+        {
+            var shape = Child(shifter, typeof(T).Name).AddComponent<T>();
+            shape.DisabledPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/Disabled" + typeof(T).Name);
+            shape.IndicatorGraphicsPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/" + typeof(T).Name + "Indicator");
+            shape.TintColor = Color.white;
+            shape.DisabledColor = Color.gray;
+            shape.ColliderSize = new Vector2(8f, 8f);
+            return shape;
+        }
+
+        static LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.GalaxyObjectGraphics Graphics(int level)
+        {
+            return new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.GalaxyObjectGraphics
+            {
+                Level = level,
+                SizeScale = 1f,
+                StaticSprite = Resources.Load<Sprite>("Sprites/GalaxyMap/Object" + level),
+            };
+        }
+
+        static void Pool(GameObject manager, GameObject prefab, int limit)
+        {
+            var pool = new GameObject(prefab.name + "Pool").AddComponent<LpClient.Utility.Pooling.PrefabPool>();
+            pool.InitializeType = true;
+            pool.ObjectPrefab = prefab;
+            pool.PoolSizeLimit = limit;
+            pool.transform.SetParent(manager.transform);
+        }
+
+        // The map object prefab: its graphics, labels, slot managers and target highlight.
+        static GameObject GalaxyObjectPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/GalaxyObject");
+            var galaxyObject = prefab.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject>();
+            galaxyObject.Graphics = Child(prefab, "Graphics");
+            galaxyObject.Collider = prefab.AddComponent<BoxCollider2D>();
+            galaxyObject.SpriteRenderer = galaxyObject.Graphics.AddComponent<SpriteRenderer>();
+            galaxyObject.SpriteColorMasks3 = galaxyObject.Graphics.AddComponent<SpriteColorFX.SpriteColorMasks3>();
+            galaxyObject.Animator = galaxyObject.Graphics.AddComponent<Animator>();
+            galaxyObject.HighlightGraphics = Child(prefab, "HighlightGraphics");
+            galaxyObject.HighlightGraphics.AddComponent<SpriteRenderer>();
+            galaxyObject.IndicatorGraphics = Child(prefab, "IndicatorGraphics");
+            galaxyObject.IndicatorGraphics.AddComponent<SpriteRenderer>();
+            galaxyObject.IndicatorGraphics.AddComponent<LpClient.LerpColorWithCamera>();
+            galaxyObject.IndicatorGraphics.AddComponent<LpClient.ScaleWithCamera>();
+            galaxyObject.InfoContainer = Child(prefab, "InfoContainer");
+            galaxyObject.InfoContainer.AddComponent<LpClient.ScaleWithCamera>();
+            galaxyObject.InfoContainer.AddComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterMeshes>();
+            galaxyObject.InfoContainer.AddComponent<LpClient.FadeWithCamera>();
+            galaxyObject.NameText = Text(galaxyObject.InfoContainer, "NameText");
+            galaxyObject.NameTextShadow = Text(galaxyObject.InfoContainer, "NameTextShadow");
+            galaxyObject.LevelText = Text(galaxyObject.InfoContainer, "LevelText");
+            galaxyObject.InfoContainer.GetComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterMeshes>().renderers = new Renderer[]
+            {
+                galaxyObject.NameText.GetComponent<MeshRenderer>(), galaxyObject.LevelText.GetComponent<MeshRenderer>()
+            };
+            galaxyObject.BuildingProperties = prefab.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BuildingProperties.MapBuildingProperties>();
+            galaxyObject.LeaderSign = Child(galaxyObject.InfoContainer, "LeaderSign");
+            galaxyObject.RoleBadge = Child(galaxyObject.InfoContainer, "RoleBadge").AddComponent<SpriteRenderer>();
+            galaxyObject.UnderContruction = Child(prefab, "UnderConstruction");
+            var alliance = Child(prefab, "AllianceSlots").AddComponent<LpClient.GalaxyMap.Objects.Alliance.AllianceSlotManager>();
+            alliance.AllianceSlotPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceSlot");
+            alliance.AllianceRingPrefabs = new GameObject[0];
+            alliance.RingContainer = Child(alliance.gameObject, "Rings").transform;
+            galaxyObject.AllianceSlotManager = alliance;
+            galaxyObject.EventSlotManager = Child(prefab, "EventSlots").AddComponent<LpClient.GalaxyMap.Objects.Event.EventSlotManager>();
+            galaxyObject.EventTimerPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventTimer");
+            galaxyObject.EventHealthBarPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventHealthBar");
+            var target = Child(prefab, "PlanetTarget").AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.PlanetTarget.PlanetTargetAnimationController>();
+            target.ParentObject = galaxyObject;
+            target.StaticGraphics = Child(target.gameObject, "StaticGraphics");
+            target.StaticGraphicsSpriteRenderer = target.StaticGraphics.AddComponent<SpriteRenderer>();
+            target.AnimatedGraphicsPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/PlanetTargetAnimation");
+            galaxyObject.PlanetTargetController = target;
+            return prefab;
+        }
+
+        static TextMesh Text(GameObject parent, string name)
+        {
+            var text = Child(parent, name);
+            text.AddComponent<MeshRenderer>();
+            return text.AddComponent<TextMesh>();
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child;
         }
 
         static ActivityLogDisplayer ActivityLog()

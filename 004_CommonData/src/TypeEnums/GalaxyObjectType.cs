@@ -47,7 +47,6 @@ namespace CommonData.TypeEnums {
         Warp_Gate,
         NPC_InitialBase,
         Television,
-        None,
         Rune,
         Area,
         Portal,
@@ -70,5 +69,7 @@ namespace CommonData.TypeEnums {
         AllianceStationCommon = AllianceStation,
         RelicCommon = Relic,
         PlayerShape = Player,
+        // A map slot whose object is still loading (the model's LoadingData, the loading shape).
+        None = Loading,
     }
 }
