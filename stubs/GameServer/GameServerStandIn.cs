@@ -10,6 +10,7 @@ using System.Linq;
 using Common;
 using Common.NetworkCodes;
 using CommonData.EntityCommons;
+using CommonData.TypeEnums;
 using ExitGames.Client.Photon;
 using IxneBex.Logging.Common;
 
@@ -21,6 +22,9 @@ namespace GameServer
         readonly Dictionary<string, Guid> _devices = new Dictionary<string, Guid>();
         readonly Dictionary<MessageSubCode, Func<OperationRequest, object>> _operations;
         StatusServerStandIn _http;
+
+        // Operations the client sends batched: their answer arrays are spread over consecutive keys.
+        static readonly HashSet<MessageSubCode> BatchedAnswers = new HashSet<MessageSubCode> { MessageSubCode.GetAreas };
 
         public GameServerStandIn(string playerStateFile)
         {
@@ -36,6 +40,9 @@ namespace GameServer
                 { MessageSubCode.GetPlayer, r => _state.Player },
                 { MessageSubCode.GetAllClusters, r => _state.Clusters },
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
+                { MessageSubCode.GetAreas, r => GetAreas((Guid)r.Parameters[(byte)ParameterCode.ClusterId], (byte[])r.Parameters[(byte)ParameterCode.AreaIds]) },
+                // The one player has scouted nothing.
+                { MessageSubCode.GetScouts, r => new ScoutDataCommon { IdTargetScouts = new IdTargetScoutCommon[0], BotsScouts = new BotsScoutCommon[0] } },
                 // The one player has no news.
                 { MessageSubCode.GetGlobalNewsBox, r => new byte[0][] },
                 { MessageSubCode.GetPersonalNewsBox, r => new byte[0][] },
@@ -104,8 +111,39 @@ namespace GameServer
             }
             LogManager.GetCurrentClassLogger().Info("GameServer: " + subCode + " answered " + result.GetType().Name);
             response.ReturnCode = (short)ErrorCode.Ok;
+            var items = result as Array;
+            if (BatchedAnswers.Contains(subCode) && items != null)
+            {
+                // A batched answer stands one item a key, from Parameters on.
+                for (int i = 0; i < items.Length; i++)
+                {
+                    response.Parameters.Add((byte)((byte)ParameterCode.Parameters + i), items.GetValue(i));
+                }
+                return response;
+            }
             response.Parameters.Add((byte)ParameterCode.Parameters, result);
             return response;
+        }
+
+        // The asked areas of one cluster with the objects that stand in them: the one player's planet
+        // in its own area and slot; other slots hold nothing.
+        AreaContainerCommon[] GetAreas(Guid clusterId, byte[] areaIds)
+        {
+            var player = _state.Player;
+            var areas = areaIds.Select(areaId =>
+            {
+                var objects = new List<NewGalaxyObjectContainerCommon>();
+                if (player.ClusterId == clusterId && player.AreaId == areaId)
+                {
+                    objects.Add(new NewGalaxyObjectContainerCommon
+                    {
+                        Slot = (byte)player.GalaxySlotNumber,
+                        GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = player.Id, Name = player.Name, Type = (byte)GalaxyObjectType.Player, Level = (byte)player.Level }
+                    });
+                }
+                return new AreaCommon { AreaId = areaId, GalaxyObjectBytes = SerializationMethods.Serialize(objects.ToArray()) };
+            }).ToArray();
+            return new[] { new AreaContainerCommon { ClusterHash = Common.MathUtils.CommonMathUtils.GetHashInt(clusterId), AreaCommons = areas } };
         }
 
         // A new device gets its own login id, bound to the one player this server holds.
