@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GameServer;
 using IxneBex.Logging.Common;
 using LpClient.GameEvents.Subscribers;
@@ -262,6 +263,28 @@ namespace Example
             shifterObject.transform.SetParent(container);
             Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.LoadingShape>(shifterObject).Graphics = new[] { Graphics(0) };
             Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EmptyShape>(shifterObject).Graphics = new[] { Graphics(0) };
+            var player = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape>(shifterObject);
+            player.ShowName = true;
+            player.ShowLevel = true;
+            player.IsSelectable = true;
+            player.ShowHighlightRing = true;
+            player.Graphics = new[] { new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape.PlayerGraphics { SubType = 0, Graphics = new[] { Graphics(0) } } };
+            player.RoleGraphics = new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape.MemberRoleGraphicOnMap[0];
+            player.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
+            player.CampaignPlayerTargetIndicatorPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/CampaignPlayerTargetIndicator");
+            var beacon = player.gameObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.CampaignBeaconModule>();
+            beacon.BeaconPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/CampaignBeacon");
+            beacon.BeaconRippleAnimation = (GameObject)Resources.Load("Prefabs/GalaxyMap/CampaignBeaconRipple");
+            var bots = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape>(shifterObject);
+            bots.ShowName = true;
+            bots.ShowLevel = true;
+            bots.IsSelectable = true;
+            bots.ShowHighlightRing = true;
+            bots.OverseerTint = Color.red;
+            bots.Graphics = ((Common.Enum.BotsObjectType[])Enum.GetValues(typeof(Common.Enum.BotsObjectType))).Distinct()
+                .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape.BotsGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
+                .ToArray();
+            bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);
