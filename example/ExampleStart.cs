@@ -62,6 +62,16 @@ namespace Example
                 };
                 BuildFirstScene(server.StatusUrl);
 
+                // The client's own signal that a state switch has finished loading its scene.
+                var mapLoaded = false;
+                LpClient.GameEvents.Events.AddListener<LpClient.GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent>(e =>
+                {
+                    if (e.ToState == GameState.GalaxyMap)
+                    {
+                        mapLoaded = true;
+                    }
+                });
+
                 var lastState = GameState.None;
                 var reachedAt = -1;
                 var clock = System.Diagnostics.Stopwatch.StartNew();
@@ -81,18 +91,18 @@ namespace Example
                         Log("frame " + frame + ": state " + lastState + " -> " + state);
                         lastState = state;
                     }
-                    if (state == GameState.GalaxyMap && reachedAt < 0)
+                    if (state == GameState.GalaxyMap && mapLoaded && reachedAt < 0)
                     {
-                        Log("reached the galaxy map");
+                        Log("reached the galaxy map and it finished loading");
                         reachedAt = frame;
                     }
-                    // A second more, so the galaxy map's own loading shows in the log.
+                    // A second more, so what follows the map's loading shows in the log.
                     if (reachedAt >= 0 && frame - reachedAt >= SettleFrames)
                     {
                         return state == GameState.GalaxyMap;
                     }
                 }
-                Log("stopped after " + frames + " frames in state " + lastState);
+                Log("stopped after " + frames + " frames in state " + lastState + (mapLoaded ? "" : ", the map not finished loading"));
                 return reachedAt >= 0 && lastState == GameState.GalaxyMap;
             }
         }

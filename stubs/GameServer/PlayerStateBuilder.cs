@@ -20,8 +20,10 @@ namespace GameServer
             {
                 Id = playerId,
                 ClusterId = clusterId,
+                // A normal area of the cluster and one of its planet slots (the slots the client
+                // draws from the area's hash under the shipped galaxy map constants).
                 AreaId = 0,
-                GalaxySlotNumber = 0,
+                GalaxySlotNumber = 4,
                 Name = "Commander",
                 NameSuffix = 1,
                 Credit = 1000,
