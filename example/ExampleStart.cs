@@ -167,6 +167,14 @@ namespace Example
             galaxyMap.CameraGestureInputHandler = camera.gameObject.AddComponent<LpClient.NewInputSystem.CameraGestureInputHandler>();
             var galaxyMapContainer = new GameObject("GalaxyMapContainer");
             galaxyMap.SceneContainers = new[] { galaxyMapContainer.transform };
+            var touch = new GameObject("MapTouchHandler");
+            touch.SetActive(false);
+            touch.transform.SetParent(galaxyMapContainer.transform);
+            var touchHandler = touch.AddComponent<LpClient.GalaxyMap.Manager.MapCameraHandler.MapTouchHandler>();
+            touchHandler.MapGestureInputHandler = galaxyMap.CameraGestureInputHandler;
+            touchHandler.OverviewGestureInputHandler = new GameObject("OverviewGestureInput").AddComponent<LpClient.NewInputSystem.CameraGestureInputHandler>();
+            touchHandler.OverviewGestureInputHandler.gameObject.SetActive(false);
+            touch.SetActive(true);
             var mapObjects = new GameObject("GalaxyObjects");
             mapObjects.transform.SetParent(galaxyMapContainer.transform);
             var mapAccess = new GameObject("MapAccessInitializer");
@@ -185,6 +193,13 @@ namespace Example
             new GameObject("CameraWrapper").AddComponent<LpClient.CameraWrapper>();
             manager.AttackStateController = Controller<AttackStateController>("AttackStateController", managerObject);
             manager.LoadingManager = new GameObject("LoadingManager").AddComponent<LoadingManager>();
+            // The loading cover: hidden, its animator in the controller's idle state.
+            var loadingWrapper = new GameObject("LoadingWrapper");
+            loadingWrapper.transform.SetParent(manager.LoadingManager.transform);
+            loadingWrapper.SetActive(false);
+            manager.LoadingManager.LoadingWrapper = loadingWrapper;
+            manager.LoadingManager.LoadingAnimator = loadingWrapper.AddComponent<Animator>();
+            manager.LoadingManager.LoadingAnimator.Play("None");
             manager.LoadingUIBlocker = new GameObject("LoadingUIBlocker").transform;
             managerObject.SetActive(true);
 
