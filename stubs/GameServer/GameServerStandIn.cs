@@ -18,6 +18,9 @@ namespace GameServer
 {
     public class GameServerStandIn : IPhotonServerStandIn, IDisposable
     {
+        const string PusherKey = "gameserver-standin";
+        static readonly byte[] PusherSecret = Guid.NewGuid().ToByteArray();
+
         readonly InitialDataCommon _state;
         readonly Dictionary<string, Guid> _devices = new Dictionary<string, Guid>();
         readonly Dictionary<MessageSubCode, Func<OperationRequest, object>> _operations;
@@ -41,6 +44,9 @@ namespace GameServer
                 { MessageSubCode.GetAllClusters, r => _state.Clusters },
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
                 { MessageSubCode.GetAreas, r => GetAreas((Guid)r.Parameters[(byte)ParameterCode.ClusterId], (byte[])r.Parameters[(byte)ParameterCode.AreaIds]) },
+                { MessageSubCode.AuthenticateForChannel, r => AuthenticateForChannel((string)r.Parameters[(byte)ParameterCode.ChannelName], (string)r.Parameters[(byte)ParameterCode.SocketId]) },
+                // The one player has no event loot ship rewards waiting.
+                { MessageSubCode.GetEventLootShipRewards, r => new EventLootShipRewardsCommon[0] },
                 // The one player has scouted nothing.
                 { MessageSubCode.GetScouts, r => new ScoutDataCommon { IdTargetScouts = new IdTargetScoutCommon[0], BotsScouts = new BotsScoutCommon[0] } },
                 // The one player has no news.
@@ -123,6 +129,35 @@ namespace GameServer
             }
             response.Parameters.Add((byte)ParameterCode.Parameters, result);
             return response;
+        }
+
+        // Pusher's channel authorization for the one player: {"auth": "<key>:<signature>"}, the
+        // signature an HMAC-SHA256 of "socket_id:channel_name" (with ":channel_data" for presence
+        // channels, whose channel_data names the player) under this server's secret.
+        string AuthenticateForChannel(string channelName, string socketId)
+        {
+            if (string.IsNullOrEmpty(channelName) || string.IsNullOrEmpty(socketId))
+            {
+                return null;
+            }
+            var reply = new Dictionary<string, object>();
+            var toSign = socketId + ":" + channelName;
+            if (channelName.StartsWith("presence-", StringComparison.Ordinal))
+            {
+                var channelData = MiniJSON.Json.Serialize(new Dictionary<string, object>
+                {
+                    { "user_id", _state.Player.Id.ToString() },
+                    { "user_info", new Dictionary<string, object> { { "name", _state.Player.Name } } }
+                });
+                toSign += ":" + channelData;
+                reply["channel_data"] = channelData;
+            }
+            using (var hmac = new System.Security.Cryptography.HMACSHA256(PusherSecret))
+            {
+                var signature = BitConverter.ToString(hmac.ComputeHash(System.Text.Encoding.UTF8.GetBytes(toSign))).Replace("-", string.Empty).ToLowerInvariant();
+                reply["auth"] = PusherKey + ":" + signature;
+            }
+            return MiniJSON.Json.Serialize(reply);
         }
 
         // The asked areas of one cluster with the objects that stand in them: the one player's planet
