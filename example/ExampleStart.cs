@@ -29,368 +29,143 @@ namespace Example
     /// <summary>
     /// What Unity does for the client: builds the objects of the first scene and of "_MergeScene"
     /// when the client loads it, sets the fields the inspector sets, points the status server
-    /// setting at the game-server stand-in on this machine and runs the frame loop.
+    /// setting at the game-server stand-in on this machine and runs the frame loop. One file a
+    /// scene or area (ExampleStart.*.cs).
     /// </summary>
-    public static class ExampleStart
+    public static partial class ExampleStart
     {
         public const int DefaultFrames = 1800;
         const float FrameTime = 1f / 30f;
         const int SettleFrames = 30;
 
+        static readonly System.Diagnostics.Stopwatch Clock = new System.Diagnostics.Stopwatch();
+        static int s_Frames;
+        static GameState s_LastState = GameState.None;
+
+        // The game-server stand-in while the game runs (between Start and Stop).
+        public static GameServerStandIn Server { get; private set; }
+
+        // Starts the game, ticks until it reached the galaxy map, then ends it.
         public static bool Run(int frames)
+        {
+            try
+            {
+                return Start(frames);
+            }
+            finally
+            {
+                Stop();
+            }
+        }
+
+        // Starts the game and ticks frames until the galaxy map finished loading (and a second more),
+        // at most the given frames. The server stays up: a caller goes on with Tick.
+        public static bool Start(int frames)
         {
             var baseDir = AppContext.BaseDirectory;
             var settings = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(Path.Combine(baseDir, "ServerSettings.json")));
 
-            using (var server = new GameServerStandIn(Path.Combine(baseDir, "PlayerState.bin")))
+            Server = new GameServerStandIn(Path.Combine(baseDir, "PlayerState.bin"));
+            Server.Start((string)settings["StatusServerHost"], Convert.ToInt32(settings["StatusServerPort"]),
+                Path.Combine(baseDir, "Config", "Configuration.xml"),
+                Path.Combine(baseDir, "Resources", "LocalizationPackage", "DefaultKeyValue.xliff.xml"));
+            Log("status server stand-in at " + Server.StatusUrl);
+
+            // A returning device: its login id and finished tutorial are in its saved data.
+            LpClient.Utility.Generic.PersistentData.SaveData(LpClient.GameEvents.ClientCache.TutorialCompletionDataKey, true);
+            LpClient.GameSystems.Device.UID = Guid.NewGuid().ToString();
+
+            SceneManager.sceneLoaded += (scene, mode) =>
             {
-                server.Start((string)settings["StatusServerHost"], Convert.ToInt32(settings["StatusServerPort"]),
-                    Path.Combine(baseDir, "Config", "Configuration.xml"),
-                    Path.Combine(baseDir, "Resources", "LocalizationPackage", "DefaultKeyValue.xliff.xml"));
-                Log("status server stand-in at " + server.StatusUrl);
-
-                // A returning device: its login id and finished tutorial are in its saved data.
-                LpClient.Utility.Generic.PersistentData.SaveData(LpClient.GameEvents.ClientCache.TutorialCompletionDataKey, true);
-                LpClient.GameSystems.Device.UID = Guid.NewGuid().ToString();
-
-                SceneManager.sceneLoaded += (scene, mode) =>
+                if (scene.name == "_MergeScene")
                 {
-                    if (scene.name == "_MergeScene")
-                    {
-                        BuildMergeScene();
-                    }
-                };
-                BuildFirstScene(server.StatusUrl);
-
-                // The client's own signal that a state switch has finished loading its scene.
-                var mapLoaded = false;
-                LpClient.GameEvents.Events.AddListener<LpClient.GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent>(e =>
-                {
-                    if (e.ToState == GameState.GalaxyMap)
-                    {
-                        mapLoaded = true;
-                    }
-                });
-
-                var lastState = GameState.None;
-                var reachedAt = -1;
-                var clock = System.Diagnostics.Stopwatch.StartNew();
-                for (int frame = 0; frame < frames; frame++)
-                {
-                    EngineLoop.Tick(FrameTime);
-                    // Frames come at the display rate, as on a device: waits on the network and on
-                    // worker threads take real time, not a run of empty frames.
-                    var ahead = TimeSpan.FromSeconds((frame + 1) * FrameTime) - clock.Elapsed;
-                    if (ahead > TimeSpan.Zero)
-                    {
-                        System.Threading.Thread.Sleep(ahead);
-                    }
-                    var state = GameStateManager.Instance.CurrentState();
-                    if (state != lastState)
-                    {
-                        Log("frame " + frame + ": state " + lastState + " -> " + state);
-                        lastState = state;
-                    }
-                    if (state == GameState.GalaxyMap && mapLoaded && reachedAt < 0)
-                    {
-                        Log("reached the galaxy map and it finished loading");
-                        reachedAt = frame;
-                    }
-                    // A second more, so what follows the map's loading shows in the log.
-                    if (reachedAt >= 0 && frame - reachedAt >= SettleFrames)
-                    {
-                        return state == GameState.GalaxyMap;
-                    }
+                    BuildMergeScene();
                 }
-                Log("stopped after " + frames + " frames in state " + lastState + (mapLoaded ? "" : ", the map not finished loading"));
-                return reachedAt >= 0 && lastState == GameState.GalaxyMap;
+            };
+            BuildFirstScene(Server.StatusUrl);
+
+            if (!TickUntilLoaded(GameState.GalaxyMap, frames))
+            {
+                Log("stopped after " + frames + " frames in state " + s_LastState + ", the map not finished loading");
+                return false;
+            }
+            Log("reached the galaxy map and it finished loading");
+            // A second more, so what follows the map's loading shows in the log.
+            Tick(SettleFrames);
+            return GameStateManager.Instance.CurrentState() == GameState.GalaxyMap;
+        }
+
+        // Ticks until the client reports that a switch to the state finished loading its scene (its
+        // GameStatePostSwitchFinishedLoadingEvent), at most the given frames.
+        public static bool TickUntilLoaded(GameState state, int frames)
+        {
+            var loaded = false;
+            LpClient.GameEvents.Events.EventDelegate<LpClient.GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e =>
+            {
+                if (e.ToState == state)
+                {
+                    loaded = true;
+                }
+            };
+            LpClient.GameEvents.Events.AddListener(listener);
+            try
+            {
+                return TickUntil(() => loaded && GameStateManager.Instance.CurrentState() == state, frames);
+            }
+            finally
+            {
+                LpClient.GameEvents.Events.RemoveListener(listener);
             }
         }
 
-        // The first scene: the network root, the start flow and the managers it reaches for.
-        static void BuildFirstScene(string statusUrl)
+        // Ticks until the condition holds, at most the given frames.
+        public static bool TickUntil(Func<bool> condition, int frames)
         {
-            new GameObject("PhotonEngine").AddComponent<LpClient.Network.PhotonEngine.PhotonEngine>();
-
-            var network = new GameObject("NetworkComponent");
-            network.tag = "Photon";
-            network.AddComponent<MessageTimeOutManager>();
-            network.AddComponent<RequestBatcher>();
-            network.AddComponent<LpClient.Metrics.NetworkMetricSubscriber>();
-            network.AddComponent<NetworkCompositionRoot>();
-            var reconnector = network.AddComponent<PusherReconnector>();
-            network.SetActive(false);
-            var networkComponent = network.AddComponent<NetworkComponent>();
-            networkComponent.ServerAddressProvider = statusUrl;
-            networkComponent.PusherReconnector = reconnector;
-            network.SetActive(true);
-
-            var start = new GameObject("GameStart");
-            start.AddComponent<GameInitializer>();
-            start.AddComponent<ConfigurationLoader>();
-            start.AddComponent<GameStartSubscriber>();
-            start.AddComponent<HelpShiftManager>();
-            start.AddComponent<RemoteNotificationManager>();
-            start.AddComponent<LocalNotificationManager>();
-            start.AddComponent<LpClient.GameSystems.Social.GameServiceController>();
-            var gameStart = start.AddComponent<GameStart>();
-            gameStart.LoadingContainer = new GameObject("LoadingContainer").transform;
-            var loadingBar = new GameObject("LoadingBar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();
-            loadingBar.BarGraphic = new GameObject("LoadingBarGraphic").AddComponent<UI2DSprite>();
-            gameStart.LoadingBar = loadingBar;
-
-            var bookmarks = new GameObject("GalaxyBookmarkManager").AddComponent<LpClient.GalaxyMap.Manager.GalaxyBookmarkManager>();
-            bookmarks.BookmarksContainer = new GameObject("BookmarksContainer").transform;
-            bookmarks.NavigationArrowPrefab = ((GameObject)Resources.Load("Prefabs/MapNavigationArrow")).transform;
-
-            var tips = new GameObject("LoadingTipDisplayer");
-            tips.AddComponent<LoadingTipDisplayer>().TipLabel = new GameObject("TipLabel").AddComponent<UILabel>();
-        }
-
-        // "_MergeScene": the state machine with its controllers, started in its initial state.
-        static void BuildMergeScene()
-        {
-            new GameObject("AlarmService").AddComponent<AlarmService>();
-            BuildSceneContext();
-
-            var managerObject = new GameObject("GameStateManager");
-            managerObject.SetActive(false);
-            var manager = managerObject.AddComponent<GameStateManager>();
-            manager.BuildStateController = Controller<BuildStateController>("BuildStateController", managerObject);
-            manager.ViewStateController = Controller<ViewStateController>("ViewStateController", managerObject);
-            manager.GalaxyMapStateController = Controller<GalaxyMapStateController>("GalaxyMapStateController", managerObject);
-            var galaxyMap = manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>();
-            new GameObject("GestureProcessingWrapper").AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.GestureProcessingWrapper>();
-            var camera = new GameObject("MainCamera").AddComponent<Camera>();
-            camera.tag = "MainCamera";
-            galaxyMap.MainCamera = camera;
-            galaxyMap.CameraGestureInputHandler = camera.gameObject.AddComponent<LpClient.NewInputSystem.CameraGestureInputHandler>();
-            var galaxyMapContainer = new GameObject("GalaxyMapContainer");
-            galaxyMap.SceneContainers = new[] { galaxyMapContainer.transform };
-            var touch = new GameObject("MapTouchHandler");
-            touch.SetActive(false);
-            touch.transform.SetParent(galaxyMapContainer.transform);
-            var touchHandler = touch.AddComponent<LpClient.GalaxyMap.Manager.MapCameraHandler.MapTouchHandler>();
-            touchHandler.MapGestureInputHandler = galaxyMap.CameraGestureInputHandler;
-            touchHandler.OverviewGestureInputHandler = new GameObject("OverviewGestureInput").AddComponent<LpClient.NewInputSystem.CameraGestureInputHandler>();
-            touchHandler.OverviewGestureInputHandler.gameObject.SetActive(false);
-            touch.SetActive(true);
-            var mapObjects = new GameObject("GalaxyObjects");
-            mapObjects.transform.SetParent(galaxyMapContainer.transform);
-            var mapAccess = new GameObject("MapAccessInitializer");
-            mapAccess.SetActive(false);
-            var mapAccessInitializer = mapAccess.AddComponent<LpClient.GalaxyMap.Manager.MapSystem.Access.MapAccessInitializer>();
-            mapAccessInitializer.MapCamera = camera;
-            mapAccessInitializer.ObjectContainer = mapObjects.transform;
-            mapAccess.SetActive(true);
-            DynamicLoader(galaxyMapContainer.transform);
-            PrefabPools();
-            ShapeShifter(galaxyMapContainer.transform);
-            new GameObject("NebulaManager").AddComponent<LpClient.GalaxyMap.Manager.NebulaManager>().transform.SetParent(galaxyMapContainer.transform);
-            galaxyMap.SceneStarter = new GameObject("GalaxyMapStart").AddComponent<LpClient.GalaxyMap.GameController.GalaxyMapStart>();
-            galaxyMap.MainUiRoot = new GameObject("GalaxyMapUiRoot").transform;
-            galaxyMap.UiContainer = new GameObject("GalaxyMapUi");
-            new GameObject("CameraWrapper").AddComponent<LpClient.CameraWrapper>();
-            manager.AttackStateController = Controller<AttackStateController>("AttackStateController", managerObject);
-            manager.LoadingManager = new GameObject("LoadingManager").AddComponent<LoadingManager>();
-            // The loading cover: hidden, its animator in the controller's idle state.
-            var loadingWrapper = new GameObject("LoadingWrapper");
-            loadingWrapper.transform.SetParent(manager.LoadingManager.transform);
-            loadingWrapper.SetActive(false);
-            manager.LoadingManager.LoadingWrapper = loadingWrapper;
-            manager.LoadingManager.LoadingAnimator = loadingWrapper.AddComponent<Animator>();
-            manager.LoadingManager.LoadingAnimator.Play("None");
-            manager.LoadingUIBlocker = new GameObject("LoadingUIBlocker").transform;
-            managerObject.SetActive(true);
-
-            var starting = new GameObject("StartingState");
-            starting.SetActive(false);
-            starting.AddComponent<StartingState>().InitialState = GameState.GalaxyMap;
-            starting.SetActive(true);
-        }
-
-        // The scene's Zenject context with its MergeSceneInstaller: the installer's inspector fields
-        // are the activity log view and the two map start subscribers, whose objects are enabled
-        // only after the install has injected them (Zenject's context runs first in the scene).
-        static void BuildSceneContext()
-        {
-            var installerObject = new GameObject("MergeSceneInstaller");
-            installerObject.SetActive(false);
-            var installer = installerObject.AddComponent<MergeSceneInstaller>();
-            installer.ActivityLogDisplayer = ActivityLog();
-            var normal = new GameObject("NormalSubscriber");
-            normal.SetActive(false);
-            installer.NormalSubscriber = normal.AddComponent<NormalSubscriber>();
-            var tutorial = new GameObject("TutorialSubscriber");
-            tutorial.SetActive(false);
-            installer.TutorialSubscriber = tutorial.AddComponent<TutorialSubscriber>();
-            installerObject.SetActive(true);
-
-            var contextObject = new GameObject("SceneContext");
-            contextObject.SetActive(false);
-            contextObject.AddComponent<SceneContext>().Installers.Add(installer);
-            contextObject.SetActive(true);
-
-            // A returning player's map runs the normal subscriber; the tutorial one stays off.
-            normal.SetActive(true);
-        }
-
-        // The galaxy map's loader of clusters and areas around the camera, with its inspector values.
-        static void DynamicLoader(Transform container)
-        {
-            var loaderObject = new GameObject("GalaxyMapDynamicLoader");
-            loaderObject.SetActive(false);
-            loaderObject.transform.SetParent(container);
-            var loader = loaderObject.AddComponent<LpClient.GalaxyMap.Manager.GalaxyMapDynamicLoader>();
-            loader.MinimumFetchFrequency = 2f;
-            loader.UpdateFrequency = 0.25f;
-            loader.ZoomResolutionSpectrumWidth = 20f;
-            loader.ZoomResolutionStartingPoint = 60f;
-            loader.BigObjZoomResolutionStartingPoint = 120f;
-            loader.ZoomResolutionForSmallObjectsStoppingPoint = 150f;
-            loader.GalaxyFetchBaseRadius = 1;
-            loader.GalaxyGenerateBaseRadius = 1;
-            loader.GalaxyCleanUpBaseRadius = 3;
-            loader.InitialInboundAreaRadius = 1;
-            loader.InfoContainerFontMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
-            loader.InfoContainerBackgroundMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
-            loader.BigInfoContainerFontMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
-            loader.BigInfoContainerBackgroundMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
-            loaderObject.SetActive(true);
-        }
-
-        // The scene's object pools, one per pooled prefab, under the pool manager.
-        static void PrefabPools()
-        {
-            var managerObject = new GameObject("PrefabPoolManager");
-            managerObject.SetActive(false);
-            var nebula = (GameObject)Resources.Load("Prefabs/GalaxyMap/NebulaObject");
-            var layers = new Transform[3];
-            for (int i = 0; i < layers.Length; i++)
+            for (int frame = 0; frame < frames; frame++)
             {
-                var layer = new GameObject("Nebula" + i);
-                layer.AddComponent<SpriteRenderer>();
-                layer.transform.SetParent(nebula.transform);
-                layers[i] = layer.transform;
+                if (condition())
+                {
+                    return true;
+                }
+                Tick(1);
             }
-            nebula.AddComponent<LpClient.GalaxyMap.Objects.NebulaObject>().Nebulas = layers;
-            Pool(managerObject, nebula, 50);
-            Pool(managerObject, GalaxyObjectPrefab(), 200);
-            managerObject.AddComponent<LpClient.Utility.Pooling.PrefabPoolManager>();
-            managerObject.SetActive(true);
+            return condition();
         }
 
-        // The map object shapes, one child per object type, each with its graphics by level.
-        static void ShapeShifter(Transform container)
+        // Ticks frames at the display rate, as on a device: waits on the network and on worker
+        // threads take real time, not a run of empty frames.
+        public static void Tick(int frames)
         {
-            var shifterObject = new GameObject("GalaxyObjectShapeShifter");
-            shifterObject.SetActive(false);
-            shifterObject.transform.SetParent(container);
-            Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.LoadingShape>(shifterObject).Graphics = new[] { Graphics(0) };
-            Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EmptyShape>(shifterObject).Graphics = new[] { Graphics(0) };
-            var player = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape>(shifterObject);
-            player.ShowName = true;
-            player.ShowLevel = true;
-            player.IsSelectable = true;
-            player.ShowHighlightRing = true;
-            player.Graphics = new[] { new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape.PlayerGraphics { SubType = 0, Graphics = new[] { Graphics(0) } } };
-            player.RoleGraphics = new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape.MemberRoleGraphicOnMap[0];
-            player.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
-            player.CampaignPlayerTargetIndicatorPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/CampaignPlayerTargetIndicator");
-            var beacon = player.gameObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.CampaignBeaconModule>();
-            beacon.BeaconPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/CampaignBeacon");
-            beacon.BeaconRippleAnimation = (GameObject)Resources.Load("Prefabs/GalaxyMap/CampaignBeaconRipple");
-            var bots = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape>(shifterObject);
-            bots.ShowName = true;
-            bots.ShowLevel = true;
-            bots.IsSelectable = true;
-            bots.ShowHighlightRing = true;
-            bots.OverseerTint = Color.red;
-            bots.Graphics = ((Common.Enum.BotsObjectType[])Enum.GetValues(typeof(Common.Enum.BotsObjectType))).Distinct()
-                .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape.BotsGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
-                .ToArray();
-            bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
-            var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
-            shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
-            shifterObject.SetActive(true);
-        }
-
-        static T Shape<T>(GameObject shifter) where T : LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape
-        {
-            var shape = Child(shifter, typeof(T).Name).AddComponent<T>();
-            shape.DisabledPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/Disabled" + typeof(T).Name);
-            shape.IndicatorGraphicsPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/" + typeof(T).Name + "Indicator");
-            shape.TintColor = Color.white;
-            shape.DisabledColor = Color.gray;
-            shape.ColliderSize = new Vector2(8f, 8f);
-            return shape;
-        }
-
-        static LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.GalaxyObjectGraphics Graphics(int level)
-        {
-            return new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.GalaxyObjectGraphics
+            if (!Clock.IsRunning)
             {
-                Level = level,
-                SizeScale = 1f,
-                StaticSprite = Resources.Load<Sprite>("Sprites/GalaxyMap/Object" + level),
-            };
-        }
-
-        static void Pool(GameObject manager, GameObject prefab, int limit)
-        {
-            var pool = new GameObject(prefab.name + "Pool").AddComponent<LpClient.Utility.Pooling.PrefabPool>();
-            pool.InitializeType = true;
-            pool.ObjectPrefab = prefab;
-            pool.PoolSizeLimit = limit;
-            pool.transform.SetParent(manager.transform);
-        }
-
-        // The map object prefab: its graphics, labels, slot managers and target highlight.
-        static GameObject GalaxyObjectPrefab()
-        {
-            var prefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/GalaxyObject");
-            var galaxyObject = prefab.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject>();
-            galaxyObject.Graphics = Child(prefab, "Graphics");
-            galaxyObject.Collider = prefab.AddComponent<BoxCollider2D>();
-            galaxyObject.SpriteRenderer = galaxyObject.Graphics.AddComponent<SpriteRenderer>();
-            galaxyObject.SpriteColorMasks3 = galaxyObject.Graphics.AddComponent<SpriteColorFX.SpriteColorMasks3>();
-            galaxyObject.Animator = galaxyObject.Graphics.AddComponent<Animator>();
-            galaxyObject.HighlightGraphics = Child(prefab, "HighlightGraphics");
-            galaxyObject.HighlightGraphics.AddComponent<SpriteRenderer>();
-            galaxyObject.IndicatorGraphics = Child(prefab, "IndicatorGraphics");
-            galaxyObject.IndicatorGraphics.AddComponent<SpriteRenderer>();
-            galaxyObject.IndicatorGraphics.AddComponent<LpClient.LerpColorWithCamera>();
-            galaxyObject.IndicatorGraphics.AddComponent<LpClient.ScaleWithCamera>();
-            galaxyObject.InfoContainer = Child(prefab, "InfoContainer");
-            galaxyObject.InfoContainer.AddComponent<LpClient.ScaleWithCamera>();
-            galaxyObject.InfoContainer.AddComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterMeshes>();
-            galaxyObject.InfoContainer.AddComponent<LpClient.FadeWithCamera>();
-            galaxyObject.NameText = Text(galaxyObject.InfoContainer, "NameText");
-            galaxyObject.NameTextShadow = Text(galaxyObject.InfoContainer, "NameTextShadow");
-            galaxyObject.LevelText = Text(galaxyObject.InfoContainer, "LevelText");
-            galaxyObject.InfoContainer.GetComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterMeshes>().renderers = new Renderer[]
+                Clock.Start();
+            }
+            for (int frame = 0; frame < frames; frame++)
             {
-                galaxyObject.NameText.GetComponent<MeshRenderer>(), galaxyObject.LevelText.GetComponent<MeshRenderer>()
-            };
-            galaxyObject.BuildingProperties = prefab.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BuildingProperties.MapBuildingProperties>();
-            galaxyObject.LeaderSign = Child(galaxyObject.InfoContainer, "LeaderSign");
-            galaxyObject.RoleBadge = Child(galaxyObject.InfoContainer, "RoleBadge").AddComponent<SpriteRenderer>();
-            galaxyObject.UnderContruction = Child(prefab, "UnderConstruction");
-            var alliance = Child(prefab, "AllianceSlots").AddComponent<LpClient.GalaxyMap.Objects.Alliance.AllianceSlotManager>();
-            alliance.AllianceSlotPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceSlot");
-            alliance.AllianceRingPrefabs = new GameObject[0];
-            alliance.RingContainer = Child(alliance.gameObject, "Rings").transform;
-            galaxyObject.AllianceSlotManager = alliance;
-            galaxyObject.EventSlotManager = Child(prefab, "EventSlots").AddComponent<LpClient.GalaxyMap.Objects.Event.EventSlotManager>();
-            galaxyObject.EventTimerPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventTimer");
-            galaxyObject.EventHealthBarPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventHealthBar");
-            var target = Child(prefab, "PlanetTarget").AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.PlanetTarget.PlanetTargetAnimationController>();
-            target.ParentObject = galaxyObject;
-            target.StaticGraphics = Child(target.gameObject, "StaticGraphics");
-            target.StaticGraphicsSpriteRenderer = target.StaticGraphics.AddComponent<SpriteRenderer>();
-            target.AnimatedGraphicsPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/PlanetTargetAnimation");
-            galaxyObject.PlanetTargetController = target;
-            return prefab;
+                EngineLoop.Tick(FrameTime);
+                s_Frames++;
+                var ahead = TimeSpan.FromSeconds(s_Frames * FrameTime) - Clock.Elapsed;
+                if (ahead > TimeSpan.Zero)
+                {
+                    System.Threading.Thread.Sleep(ahead);
+                }
+                var state = GameStateManager.Instance == null ? GameState.None : GameStateManager.Instance.CurrentState();
+                if (state != s_LastState)
+                {
+                    Log("frame " + s_Frames + ": state " + s_LastState + " -> " + state);
+                    s_LastState = state;
+                }
+            }
+        }
+
+        // Ends the game server stand-in.
+        public static void Stop()
+        {
+            if (Server != null)
+            {
+                Server.Dispose();
+                Server = null;
+            }
         }
 
         static TextMesh Text(GameObject parent, string name)
@@ -405,25 +180,6 @@ namespace Example
             var child = new GameObject(name);
             child.transform.SetParent(parent.transform);
             return child;
-        }
-
-        static ActivityLogDisplayer ActivityLog()
-        {
-            var logObject = new GameObject("ActivityLog");
-            logObject.SetActive(false);
-            var log = logObject.AddComponent<ActivityLogDisplayer>();
-            log.NotificationCount = new GameObject("NotificationCount").AddComponent<UILabel>();
-            log.ActivityLogButton = new GameObject("ActivityLogButton").AddComponent<UIButton>();
-            log.Entries = new GameObject("Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
-            var extraObject = new GameObject("ExtraDisplayer");
-            extraObject.SetActive(false);
-            log.ExtraDisplayer = extraObject.AddComponent<ActivityLogExtraDisplayer>();
-            log.Header = new GameObject("Header").AddComponent<UILabel>();
-            var toggle = new GameObject("ActivityLogSlider").AddComponent<LpClient.GUI.Generic.ToggleSlidingButton>();
-            toggle.SlidingTarget = logObject;
-            log.ToggleSlidingButton = toggle;
-            logObject.SetActive(true);
-            return log;
         }
 
         static Transform Controller<T>(string name, GameObject parent) where T : Component

@@ -1,5 +1,5 @@
 // The start: does the engine's part (see ExampleStart) and exits 0 only when the game reached the
-// galaxy map state.
+// galaxy map state. "--write-player-state FILE" writes the game-server stand-in's player state instead.
 using System;
 
 namespace Example
@@ -8,6 +8,11 @@ namespace Example
     {
         public static int Main(string[] args)
         {
+            if (args.Length == 2 && args[0] == "--write-player-state")
+            {
+                GameServer.PlayerStateBuilder.Write(args[1]);
+                return 0;
+            }
             int frames = args.Length > 0 ? int.Parse(args[0]) : ExampleStart.DefaultFrames;
             // The player process ends on quit with its threads (the map cache worker never returns).
             Environment.Exit(ExampleStart.Run(frames) ? 0 : 1);

@@ -16,7 +16,7 @@ using IxneBex.Logging.Common;
 
 namespace GameServer
 {
-    public class GameServerStandIn : IPhotonServerStandIn, IDisposable
+    public partial class GameServerStandIn : IPhotonServerStandIn, IDisposable
     {
         const string PusherKey = "gameserver-standin";
         static readonly byte[] PusherSecret = Guid.NewGuid().ToByteArray();
@@ -27,7 +27,7 @@ namespace GameServer
         StatusServerStandIn _http;
 
         // Operations the client sends batched: their answer arrays are spread over consecutive keys.
-        static readonly HashSet<MessageSubCode> BatchedAnswers = new HashSet<MessageSubCode> { MessageSubCode.GetAreas };
+        readonly HashSet<MessageSubCode> BatchedAnswers = new HashSet<MessageSubCode> { MessageSubCode.GetAreas };
 
         public GameServerStandIn(string playerStateFile)
         {
@@ -53,7 +53,23 @@ namespace GameServer
                 { MessageSubCode.GetGlobalNewsBox, r => new byte[0][] },
                 { MessageSubCode.GetPersonalNewsBox, r => new byte[0][] },
             };
+            // Each area's operations, one file an area (GameServerStandIn.<Area>.cs).
+            RegisterStationOperations();
+            RegisterBattleOperations();
+            RegisterAllianceOperations();
+            RegisterSocialOperations();
+            RegisterMapOperations();
+            RegisterRewardOperations();
+            RegisterTutorialOperations();
         }
+
+        partial void RegisterStationOperations();
+        partial void RegisterBattleOperations();
+        partial void RegisterAllianceOperations();
+        partial void RegisterSocialOperations();
+        partial void RegisterMapOperations();
+        partial void RegisterRewardOperations();
+        partial void RegisterTutorialOperations();
 
         public InitialDataCommon State
         {
@@ -107,6 +123,13 @@ namespace GameServer
             catch (KeyNotFoundException)
             {
                 result = null;
+            }
+            catch (RefusedException refused)
+            {
+                LogManager.GetCurrentClassLogger().Info("GameServer: " + subCode + " refused with " + refused.Code);
+                response.ReturnCode = (short)refused.Code;
+                response.Parameters.Add((byte)ParameterCode.Error, 0);
+                return response;
             }
             if (result == null)
             {
@@ -203,6 +226,17 @@ namespace GameServer
                 _devices.Add(deviceId, playerId);
             }
             return playerId.ToString();
+        }
+
+        // Thrown by an operation that the server refuses: answered with the client's error code.
+        public class RefusedException : Exception
+        {
+            public RefusedException(ErrorCode code) : base(code.ToString())
+            {
+                Code = code;
+            }
+
+            public ErrorCode Code { get; private set; }
         }
 
         public void Dispose()

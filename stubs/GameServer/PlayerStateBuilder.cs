@@ -9,7 +9,7 @@ using CommonData.TypeEnums;
 
 namespace GameServer
 {
-    public static class PlayerStateBuilder
+    public static partial class PlayerStateBuilder
     {
         public static InitialDataCommon Build()
         {
@@ -36,7 +36,7 @@ namespace GameServer
                 LastCapturedTime = now,
                 LastRingChangedTime = now,
             };
-            return new InitialDataCommon
+            var state = new InitialDataCommon
             {
                 Player = player,
                 Buildings = new[]
@@ -58,7 +58,24 @@ namespace GameServer
                 GemGifts = new GemGiftCommon[0],
                 Relics = new RelicCommon[0],
             };
+            // What each area's jobs need in the state, one file an area (PlayerStateBuilder.<Area>.cs).
+            AddStation(state, now);
+            AddBattle(state, now);
+            AddAlliance(state, now);
+            AddSocial(state, now);
+            AddMap(state, now);
+            AddRewards(state, now);
+            AddTutorial(state, now);
+            return state;
         }
+
+        static partial void AddStation(InitialDataCommon state, DateTime now);
+        static partial void AddBattle(InitialDataCommon state, DateTime now);
+        static partial void AddAlliance(InitialDataCommon state, DateTime now);
+        static partial void AddSocial(InitialDataCommon state, DateTime now);
+        static partial void AddMap(InitialDataCommon state, DateTime now);
+        static partial void AddRewards(InitialDataCommon state, DateTime now);
+        static partial void AddTutorial(InitialDataCommon state, DateTime now);
 
         public static void Write(string path)
         {

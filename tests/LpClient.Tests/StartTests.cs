@@ -1,23 +1,72 @@
+using System;
+using System.Collections.Generic;
 using Example;
 using LpClient.GameState;
+using UnityEngine;
 using Xunit;
 
 namespace LpClient.Tests
 {
     // The start changes the engine's and the client's static state (scenes, PlayerPrefs, Conf, the
-    // logger factory): it runs alone, after the parallel tests.
+    // logger factory), which allows one start a process: the job tests share it, run alone, after the
+    // parallel tests, each going on from the galaxy map that the start reached.
     [CollectionDefinition("Start", DisableParallelization = true)]
-    public class StartCollection
+    public class StartCollection : ICollectionFixture<GalaxyMapStart>
     {
+    }
+
+    // The one start, left running at the galaxy map with the game-server stand-in up.
+    public class GalaxyMapStart : IDisposable
+    {
+        public GalaxyMapStart()
+        {
+            Application.logMessageReceived += (message, stackTrace, type) =>
+            {
+                if (type == LogType.Exception)
+                {
+                    Exceptions.Add(message);
+                }
+            };
+            Reached = ExampleStart.Start(ExampleStart.DefaultFrames);
+        }
+
+        public bool Reached { get; private set; }
+
+        // Every exception the client logged since the start.
+        public List<string> Exceptions { get; } = new List<string>();
+
+        // Back on the galaxy map for the next job: reloads it through the loading cover unless the
+        // game stands there already.
+        public void AtGalaxyMap()
+        {
+            Assert.True(Reached, "the start did not reach the galaxy map");
+            if (GameStateManager.Instance.CurrentState() != GameState.GameState.GalaxyMap)
+            {
+                GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 900), "the galaxy map did not load again");
+            }
+        }
+
+        public void Dispose()
+        {
+            ExampleStart.Stop();
+        }
     }
 
     [Collection("Start")]
     public class StartTests
     {
+        readonly GalaxyMapStart _start;
+
+        public StartTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
         [Fact]
         public void StartReachesTheGalaxyMap()
         {
-            Assert.True(ExampleStart.Run(ExampleStart.DefaultFrames));
+            _start.AtGalaxyMap();
             Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
         }
     }

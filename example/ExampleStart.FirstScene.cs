@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameServer;
+using IxneBex.Logging.Common;
+using LpClient.GameEvents.Subscribers;
+using LpClient.GameState;
+using LpClient.GameState.AttackState;
+using LpClient.GameState.BuildState;
+using LpClient.GameState.GalaxyMapState;
+using LpClient.GameState.ViewState;
+using LpClient.GameState.LoadingTransition;
+using LpClient.GameSystems;
+using LpClient.GalaxyMap.GameController;
+using LpClient.HelpShift;
+using LpClient.Initialization;
+using LpClient.Network;
+using LpClient.Network.RequestSending;
+using LpClient.PushNotification;
+using LpClient.UIRevamped.ActivityLog;
+using MiniJSON;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Zenject;
+
+namespace Example
+{
+    // The first scene that Unity loads.
+    public static partial class ExampleStart
+    {
+        // The first scene: the network root, the start flow and the managers it reaches for.
+        static void BuildFirstScene(string statusUrl)
+        {
+            new GameObject("PhotonEngine").AddComponent<LpClient.Network.PhotonEngine.PhotonEngine>();
+
+            var network = new GameObject("NetworkComponent");
+            network.tag = "Photon";
+            network.AddComponent<MessageTimeOutManager>();
+            network.AddComponent<RequestBatcher>();
+            network.AddComponent<LpClient.Metrics.NetworkMetricSubscriber>();
+            network.AddComponent<NetworkCompositionRoot>();
+            var reconnector = network.AddComponent<PusherReconnector>();
+            network.SetActive(false);
+            var networkComponent = network.AddComponent<NetworkComponent>();
+            networkComponent.ServerAddressProvider = statusUrl;
+            networkComponent.PusherReconnector = reconnector;
+            network.SetActive(true);
+
+            var start = new GameObject("GameStart");
+            start.AddComponent<GameInitializer>();
+            start.AddComponent<ConfigurationLoader>();
+            start.AddComponent<GameStartSubscriber>();
+            start.AddComponent<HelpShiftManager>();
+            start.AddComponent<RemoteNotificationManager>();
+            start.AddComponent<LocalNotificationManager>();
+            start.AddComponent<LpClient.GameSystems.Social.GameServiceController>();
+            var gameStart = start.AddComponent<GameStart>();
+            gameStart.LoadingContainer = new GameObject("LoadingContainer").transform;
+            var loadingBar = new GameObject("LoadingBar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();
+            loadingBar.BarGraphic = new GameObject("LoadingBarGraphic").AddComponent<UI2DSprite>();
+            gameStart.LoadingBar = loadingBar;
+
+            var bookmarks = new GameObject("GalaxyBookmarkManager").AddComponent<LpClient.GalaxyMap.Manager.GalaxyBookmarkManager>();
+            bookmarks.BookmarksContainer = new GameObject("BookmarksContainer").transform;
+            bookmarks.NavigationArrowPrefab = ((GameObject)Resources.Load("Prefabs/MapNavigationArrow")).transform;
+
+            var tips = new GameObject("LoadingTipDisplayer");
+            tips.AddComponent<LoadingTipDisplayer>().TipLabel = new GameObject("TipLabel").AddComponent<UILabel>();
+        }
+    }
+}
