@@ -40,6 +40,7 @@ namespace GameServer
 
         public string StatusUrl { get { return _prefix + "status"; } }
         public string ConfigUrl { get { return _prefix + "config"; } }
+        public string ConfigFile { get { return _configFile; } }
         public string LocalizationUrl { get { return _prefix + "localization/1"; } }
 
         public void Start()

@@ -20,9 +20,9 @@ namespace Common.Logic
         public DroneLogic(IDroneBuildProcess[] buildProcesses, IBuildingData[] buildings, Func<DateTime> getCurrentTime)
         {
             _droneBuildProcesses = buildProcesses;
-            // Only drone factory buildings are kept; a build process whose building is not among
+            // Only drone buildings are kept; a build process whose building is not among
             // them makes First throw.
-            _droneBuildings = buildings.Where(b => b.Type == (int) BuildingType.DroneFactory).ToArray();
+            _droneBuildings = buildings.Where(b => b.Type == (int) BuildingType.Drone).ToArray();
             _getCurrentTime = getCurrentTime;
 
             UpdateDroneBuildProcessesByAdding();

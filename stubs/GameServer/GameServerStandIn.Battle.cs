@@ -1,0 +1,231 @@
+// Part of the game-server stand-in: scouting, attacks and their replays. Another player (a rival in a
+// planet slot of the one player's home area) stands on the map to be scouted and attacked; scouts,
+// the drones they use, attack costs, lost units and the recorded battles are kept so that a later
+// read shows them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Serialization;
+using Common.Constants;
+using Common.NetworkCodes;
+using CommonData;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using ExitGames.Client.Photon;
+
+namespace GameServer
+{
+    public partial class GameServerStandIn
+    {
+        // The rival's planet slot in the one player's home area: a planet slot that the client draws
+        // from that area's hash under the shipped galaxy map constants (its others are 1, 4 and 13).
+        public const byte RivalSlot = 9;
+
+        PlayerCommon _rival;
+        BuildingCommon[] _rivalBuildings;
+        Configuration _configuration;
+        readonly List<IdTargetScoutCommon> _targetScouts = new List<IdTargetScoutCommon>();
+        readonly List<BotsScoutCommon> _botsScouts = new List<BotsScoutCommon>();
+        // Started attacks by id: the start the client got, its type and, once ended, its inputs.
+        readonly Dictionary<Guid, ReplayCommon> _battles = new Dictionary<Guid, ReplayCommon>();
+
+        public PlayerCommon Rival
+        {
+            get { return _rival; }
+        }
+
+        partial void RegisterBattleOperations()
+        {
+            var player = _state.Player;
+            _rival = new PlayerCommon
+            {
+                Id = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b01"),
+                ClusterId = player.ClusterId,
+                AreaId = player.AreaId,
+                GalaxySlotNumber = RivalSlot,
+                Name = "Rival",
+                NameSuffix = 2,
+                Credit = 2000,
+                Plastic = 2000,
+                Alloy = 1000,
+                Level = player.Level,
+                TotalXP = player.TotalXP,
+                LastBoonUpdateTime = player.LastBoonUpdateTime,
+                LastCapturedTime = player.LastCapturedTime,
+                LastRingChangedTime = player.LastRingChangedTime,
+            };
+            // The rival's station: its planet and town hall, as a new player's.
+            _rivalBuildings = _state.Buildings
+                .Where(b => b.Type == (byte)BuildingType.Planet || b.Type == (byte)BuildingType.BuildingTownHall)
+                .Select(b => new BuildingCommon { Id = Guid.NewGuid(), PlayerId = _rival.Id, Type = b.Type, Level = b.Level, PositionX = b.PositionX, PositionY = b.PositionY, UpdateTimeStamp = b.UpdateTimeStamp, LastGatheredTimeStamp = b.LastGatheredTimeStamp })
+                .ToArray();
+
+            _operations[MessageSubCode.ScoutBots] = r => ScoutBots((GalaxyPositionData)r.Parameters[(byte)ParameterCode.GalaxyPositionData], (bool)r.Parameters[(byte)ParameterCode.UseDrone]);
+            _operations[MessageSubCode.ScoutPlayer] = r => ScoutPlayer((Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId], (bool)r.Parameters[(byte)ParameterCode.UseDrone]);
+            _operations[MessageSubCode.GetScouts] = r => new ScoutDataCommon { IdTargetScouts = _targetScouts.ToArray(), BotsScouts = _botsScouts.ToArray() };
+            _operations[MessageSubCode.StartBotsAttack] = r => StartBotsAttack((string)r.Parameters[(byte)ParameterCode.LayoutId], (int)r.Parameters[(byte)ParameterCode.Gems]);
+            _operations[MessageSubCode.StartPlayerAttack] = r => StartPlayerAttack((Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId], (int)r.Parameters[(byte)ParameterCode.Gems]);
+            _operations[MessageSubCode.EndAiBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.AttackId], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAiAttackResultCommon();
+            _operations[MessageSubCode.EndBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.BattleId], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAttackResponseCommon();
+            _operations[MessageSubCode.GetReplay] = r => GetReplay((Guid)r.Parameters[(byte)ParameterCode.BattleId]);
+        }
+
+        // The rival in its planet slot of the home area.
+        partial void AddBattleObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects)
+        {
+            if (_rival.ClusterId == clusterId && _rival.AreaId == areaId)
+            {
+                objects.Add(new NewGalaxyObjectContainerCommon
+                {
+                    Slot = RivalSlot,
+                    GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = _rival.Id, Name = _rival.Name, Type = (byte)GalaxyObjectType.Player, Level = (byte)_rival.Level }
+                });
+            }
+        }
+
+        // The configuration this server hands out, read once.
+        Configuration Configuration
+        {
+            get
+            {
+                if (_configuration == null)
+                {
+                    using (var reader = XmlReader.Create(_http.ConfigFile, new XmlReaderSettings { XmlResolver = null }))
+                    {
+                        _configuration = (Configuration)new XmlSerializer(typeof(Configuration)).Deserialize(reader);
+                    }
+                }
+                return _configuration;
+            }
+        }
+
+        // A scout with a drone uses one of the player's scout drones.
+        void UseScoutDrone(bool useDrone)
+        {
+            if (!useDrone)
+            {
+                return;
+            }
+            var process = (_state.DroneBuildProcesses ?? new DroneBuildProcessCommon[0])
+                .Where(p => p.Type == (int)DroneType.Scout && p.Count > 0)
+                .OrderByDescending(p => p.Count)
+                .FirstOrDefault();
+            if (process == null)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            process.Count--;
+        }
+
+        object ScoutBots(GalaxyPositionData position, bool useDrone)
+        {
+            if (!_botsScouts.Any(s => s.GalaxyPositionData.ClusterId == position.ClusterId && s.GalaxyPositionData.AreaId == position.AreaId && s.GalaxyPositionData.Slot == position.Slot))
+            {
+                UseScoutDrone(useDrone);
+                _botsScouts.Add(new BotsScoutCommon { GalaxyPositionData = position, ScoutTime = DateTime.UtcNow });
+            }
+            return true;
+        }
+
+        ScoutPlayerResultCommon ScoutPlayer(Guid targetId, bool useDrone)
+        {
+            if (targetId != _rival.Id)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            if (!_targetScouts.Any(s => s.TargetId == targetId))
+            {
+                UseScoutDrone(useDrone);
+                _targetScouts.Add(new IdTargetScoutCommon { TargetId = targetId, ScoutTime = DateTime.UtcNow });
+            }
+            return new ScoutPlayerResultCommon { Player = _rival, Buildings = _rivalBuildings };
+        }
+
+        // The attack's cost in credits for the player's level, or its gems when the client paid so.
+        void PayAttack(int gems)
+        {
+            var player = _state.Player;
+            if (gems > 0)
+            {
+                if (player.Gems < gems)
+                {
+                    throw new RefusedException(ErrorCode.OperationDenied);
+                }
+                player.Gems -= gems;
+                return;
+            }
+            var cost = Configuration.CombatConstant.AttackCostForPlayerLevel[player.Level];
+            if (player.Credit < cost)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            player.Credit -= cost;
+        }
+
+        // The player's trained units go into the attack.
+        UnitCommon[] AttackingUnits()
+        {
+            var units = (_state.Units ?? new UnitCommon[0]).Where(u => !u.IsBuilding).ToArray();
+            if (units.Length == 0)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return units;
+        }
+
+        AiAttackStartCommon StartBotsAttack(string layoutId, int gems)
+        {
+            var units = AttackingUnits();
+            PayAttack(gems);
+            var start = new AiAttackStartCommon { AttackId = Guid.NewGuid(), Units = units, PlanetLevel = PlanetLevel(), LayoutId = layoutId, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0] };
+            _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Bots, InitialState = CommonData.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
+            return start;
+        }
+
+        PlayerAttackStartCommon StartPlayerAttack(Guid targetId, int gems)
+        {
+            if (targetId != _rival.Id)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            var units = AttackingUnits();
+            PayAttack(gems);
+            var start = new PlayerAttackStartCommon { AttackId = Guid.NewGuid(), Units = units, PlanetLevel = PlanetLevel(), BuildingCommons = _rivalBuildings, BoonLevel = (byte)_rival.CurrentBoonLevel, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0] };
+            _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Player, InitialState = CommonData.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
+            return start;
+        }
+
+        int PlanetLevel()
+        {
+            var planet = _state.Buildings.FirstOrDefault(b => b.Type == (byte)BuildingType.Planet);
+            return planet == null ? 1 : planet.Level;
+        }
+
+        // Ends a started attack: the units that died leave the player's stock, the inputs are kept
+        // for its replay.
+        ReplayCommon EndBattle(Guid attackId, byte[][] killedUnitIds, byte[] inputs)
+        {
+            ReplayCommon battle;
+            if (!_battles.TryGetValue(attackId, out battle) || battle.Inputs != null)
+            {
+                throw new RefusedException(ErrorCode.InvalidParameters);
+            }
+            var killed = new HashSet<Guid>((killedUnitIds ?? new byte[0][]).Select(id => new Guid(id)));
+            _state.Units = _state.Units.Where(u => !killed.Contains(u.Id)).ToArray();
+            battle.Inputs = inputs ?? new byte[0];
+            return battle;
+        }
+
+        ReplayCommon GetReplay(Guid battleId)
+        {
+            ReplayCommon battle;
+            if (!_battles.TryGetValue(battleId, out battle) || battle.Inputs == null)
+            {
+                throw new RefusedException(ErrorCode.InvalidParameters);
+            }
+            return battle;
+        }
+    }
+}
