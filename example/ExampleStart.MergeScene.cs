@@ -90,7 +90,7 @@ namespace Example
             loadingWrapper.SetActive(false);
             manager.LoadingManager.LoadingWrapper = loadingWrapper;
             manager.LoadingManager.LoadingAnimator = loadingWrapper.AddComponent<Animator>();
-            manager.LoadingManager.LoadingAnimator.Play("None");
+            manager.LoadingManager.LoadingAnimator.runtimeAnimatorController = LoadingCoverAnimation();
             manager.LoadingUIBlocker = new GameObject("LoadingUIBlocker").transform;
             // The objects of each area, one file an area (ExampleStart.<Area>.cs).
             BuildSharedManagers(manager);
@@ -101,12 +101,25 @@ namespace Example
             BuildMapObjects(manager);
             BuildRewardObjects(manager);
             BuildTutorialObjects(manager);
+            FinishSharedManagers();
             managerObject.SetActive(true);
 
             var starting = new GameObject("StartingState");
             starting.SetActive(false);
             starting.AddComponent<StartingState>().InitialState = GameState.GalaxyMap;
             starting.SetActive(true);
+        }
+
+        // The loading cover's animator controller: idle in "None", StartAnimation covers the screen
+        // ("transition_Middle" after the cover has slid in), StopAnimation uncovers it back to "None".
+        static RuntimeAnimatorController LoadingCoverAnimation()
+        {
+            var controller = new RuntimeAnimatorController { name = "LoadingCover", defaultState = "None" };
+            controller.AddTransition("None", "transition_In", "StartAnimation");
+            controller.AddTransition("transition_In", "transition_Middle", null, 0.5f);
+            controller.AddTransition("transition_Middle", "transition_Out", "StopAnimation");
+            controller.AddTransition("transition_Out", "None", null, 0.5f);
+            return controller;
         }
 
         // The scene's Zenject context with its MergeSceneInstaller: the installer's inspector fields

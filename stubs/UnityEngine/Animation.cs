@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine: animation (Animator, clips, controllers). Plays nothing; keeps parameters, triggers and the state last played.
+// Stand-in for the Unity engine: animation (Animator, clips, controllers). Plays nothing; keeps parameters,
+// triggers and the state last played, and runs a controller's state machine: a state is left on a trigger
+// or once its length has passed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +12,26 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
+        internal struct Transition
+        {
+            public int From;
+            public int To;
+            public int Trigger;
+            public float ExitTime;
+        }
+
+        internal readonly List<Transition> transitions = new List<Transition>();
+
         public virtual AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+
+        // The state the animator starts in.
+        public string defaultState { get; set; }
+
+        // A transition taken when the trigger is set (trigger null: once exitTime has passed in the state).
+        public void AddTransition(string from, string to, string trigger, float exitTime = 0f)
+        {
+            transitions.Add(new Transition { From = Animator.StringToHash(from), To = Animator.StringToHash(to), Trigger = Animator.StringToHash(trigger), ExitTime = exitTime });
+        }
     }
 
     public struct AnimationClipPair
@@ -125,15 +146,41 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
             if (stateNameHash != 0) m_LayerStates[layer < 0 ? 0 : layer] = stateNameHash;
+            m_EnteredAt = Time.time;
         }
 
         public void Stop() { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
+            if (layerIndex == 0) Advance();
             int state;
             m_LayerStates.TryGetValue(layerIndex, out state);
             return new AnimatorStateInfo(state);
+        }
+
+        private float m_EnteredAt;
+
+        // Runs the controller's state machine up to now on the base layer, while the animator is active.
+        private void Advance()
+        {
+            var controller = runtimeAnimatorController;
+            if (controller == null || !isActiveAndEnabled) return;
+            int state;
+            if (!m_LayerStates.TryGetValue(0, out state) && controller.defaultState != null)
+            {
+                Play(controller.defaultState);
+                state = m_LayerStates[0];
+            }
+            for (int step = 0; step < 16; step++)
+            {
+                int index = controller.transitions.FindIndex(t => t.From == state && (t.Trigger != 0 ? m_Triggers.Contains(t.Trigger) : Time.time - m_EnteredAt >= t.ExitTime));
+                if (index < 0) return;
+                var transition = controller.transitions[index];
+                m_Triggers.Remove(transition.Trigger);
+                state = transition.To;
+                Play(state, 0, 0f);
+            }
         }
     }
 }

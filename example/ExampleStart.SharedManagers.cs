@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using LpClient.GameState;
+using LpClient.UIRevamped;
+using LpClient.UIRevamped.UiSpawner;
+using UnityEngine;
+
+namespace Example
+{
+    // "_MergeScene"'s managers shared by every state: the UI root and its spawner with the UI prefabs,
+    // popups, toasts, the begin-loading splash.
+    public static partial class ExampleStart
+    {
+        // The UI prefabs that the scene's UiSpawner holds (its inspector array): each area adds the
+        // windows its jobs spawn (UiSpawner.Spawn<T> finds them by their displayer's type); the spawner
+        // reads them at its Start, after every area's objects are built.
+        public static readonly List<GameObject> UiPrefabs = new List<GameObject>();
+
+        static partial void BuildSharedManagers(GameStateManager manager)
+        {
+            var spawner = new GameObject("UiSpawner").AddComponent<UiSpawner>();
+            spawner.UiCleanUpIntervalSeconds = 60f;
+            spawner.UiMaxLifeSpanSeconds = 60f;
+            spawner.UiPrefabs = new GameObject[0];
+            var uiRoot = new GameObject("UIRoot");
+            uiRoot.AddComponent<UIRoot>();
+            uiRoot.AddComponent<RegisterRootWithUiSpawner>();
+
+            var popups = new GameObject("PopupSpawner").AddComponent<PopupSpawner>();
+            popups.GenericPopupOneButton = Popup<GenericPopupOneButton>("GenericPopupOneButton").gameObject;
+            var twoButtons = Popup<GenericPopupTwoButton>("GenericPopupTwoButton");
+            twoButtons.CancelButton = Child(twoButtons.gameObject, "CancelButton").AddComponent<UIButton>();
+            twoButtons.CancelButtonLabel = Child(twoButtons.CancelButton.gameObject, "Label").AddComponent<UILabel>();
+            popups.GenericPopupTwoButton = twoButtons.gameObject;
+            popups.ConnectionRetryPopup = Popup<GenericPopupOneButton>("ConnectionRetryPopup").gameObject;
+
+            var toasterObject = new GameObject("Toaster");
+            var toastMessages = toasterObject.AddComponent<LpClient.GUI.ErrorMessage.ToastMessageUi>();
+            toastMessages.OffsetRatioToUiRootHeight = 10f;
+            toastMessages.ErrorMessage = (GameObject)Resources.Load("Prefabs/UI/ErrorMessage");
+            toastMessages.ErrorMessage.AddComponent<UILabel>();
+            toastMessages.ErrorMessage.AddComponent<LpClient.GUI.ErrorMessage.ErrorMessage>();
+            var toaster = toasterObject.AddComponent<LpClient.GUI.Toast.Toaster>();
+            toaster.ToastPrefab = (GameObject)Resources.Load("Prefabs/UI/ToastNotification");
+            toaster.ToastWorldSpacePrefab = (GameObject)Resources.Load("Prefabs/UI/ToastWorldSpace");
+
+            // The startup splash, removed by the loading manager when the first loading ends.
+            var splash = new GameObject("BeginLoadingContainer");
+            splash.tag = "LoadingContainer";
+            Child(splash, "Splash").AddComponent<UI2DSprite>();
+        }
+
+        // A one-button popup prefab: title, message, accept button with its label, closing overlay.
+        static T Popup<T>(string name) where T : GenericPopupOneButton
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/" + name);
+            var popup = prefab.AddComponent<T>();
+            popup.TitleLabel = Child(prefab, "Title").AddComponent<UILabel>();
+            popup.MessageLabel = Child(prefab, "Message").AddComponent<UILabel>();
+            popup.AcceptButton = Child(prefab, "AcceptButton").AddComponent<UIButton>();
+            popup.AcceptButtonLabel = Child(popup.AcceptButton.gameObject, "Label").AddComponent<UILabel>();
+            popup.ClosingOverlay = Child(prefab, "ClosingOverlay").transform;
+            return popup;
+        }
+
+        // After every area's objects: the spawner takes the UI prefabs they added.
+        static void FinishSharedManagers()
+        {
+            Object.FindObjectOfType<UiSpawner>().UiPrefabs = UiPrefabs.ToArray();
+        }
+    }
+}
