@@ -53,20 +53,28 @@ namespace Example
             start.AddComponent<GameStartSubscriber>();
             start.AddComponent<HelpShiftManager>();
             start.AddComponent<RemoteNotificationManager>();
-            start.AddComponent<LocalNotificationManager>();
-            start.AddComponent<LpClient.GameSystems.Social.GameServiceController>();
+            // Managers that outlive the first scene (the client's DonotDestroyOnLoad).
+            Immortal("LocalNotificationManager").AddComponent<LocalNotificationManager>();
+            Immortal("GameServiceController").AddComponent<LpClient.GameSystems.Social.GameServiceController>();
             var gameStart = start.AddComponent<GameStart>();
             gameStart.LoadingContainer = new GameObject("LoadingContainer").transform;
             var loadingBar = new GameObject("LoadingBar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();
             loadingBar.BarGraphic = new GameObject("LoadingBarGraphic").AddComponent<UI2DSprite>();
             gameStart.LoadingBar = loadingBar;
 
-            var bookmarks = new GameObject("GalaxyBookmarkManager").AddComponent<LpClient.GalaxyMap.Manager.GalaxyBookmarkManager>();
-            bookmarks.BookmarksContainer = new GameObject("BookmarksContainer").transform;
+            var bookmarks = Immortal("GalaxyBookmarkManager").AddComponent<LpClient.GalaxyMap.Manager.GalaxyBookmarkManager>();
+            bookmarks.BookmarksContainer = Child(bookmarks.gameObject, "BookmarksContainer").transform;
             bookmarks.NavigationArrowPrefab = ((GameObject)Resources.Load("Prefabs/MapNavigationArrow")).transform;
 
             var tips = new GameObject("LoadingTipDisplayer");
             tips.AddComponent<LoadingTipDisplayer>().TipLabel = new GameObject("TipLabel").AddComponent<UILabel>();
+        }
+
+        static GameObject Immortal(string name)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<LpClient.Utility.Generic.DonotDestroyOnLoad>();
+            return go;
         }
     }
 }

@@ -144,8 +144,13 @@ namespace Example
             contextObject.AddComponent<SceneContext>().Installers.Add(installer);
             contextObject.SetActive(true);
 
-            // A returning player's map runs the normal subscriber; the tutorial one stays off.
-            normal.SetActive(true);
+            // The normal subscriber for a created player, else the tutorial one.
+            var subscribers = new GameObject("SubscribersManager");
+            subscribers.SetActive(false);
+            var subscribersManager = subscribers.AddComponent<SubscribersManager>();
+            subscribersManager.Normal = normal;
+            subscribersManager.Tutorial = tutorial;
+            subscribers.SetActive(true);
         }
 
         // The galaxy map's loader of clusters and areas around the camera, with its inspector values.
@@ -189,8 +194,25 @@ namespace Example
             nebula.AddComponent<LpClient.GalaxyMap.Objects.NebulaObject>().Nebulas = layers;
             Pool(managerObject, nebula, 50);
             Pool(managerObject, GalaxyObjectPrefab(), 200);
+            Pool(managerObject, NavigationArrowPrefab(), 20);
             managerObject.AddComponent<LpClient.Utility.Pooling.PrefabPoolManager>();
             managerObject.SetActive(true);
+        }
+
+        // The bookmarks' navigation arrow: its graphics, arrow mesh and an indicator for each bookmark type.
+        static GameObject NavigationArrowPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/MapNavigationArrow");
+            var arrow = prefab.AddComponent<LpClient.GalaxyMap.UI.MapNavigationArrow>();
+            arrow.GraphicsContainer = Child(prefab, "GraphicsContainer").transform;
+            arrow.ArrowRenderer = Mesh(Child(arrow.GraphicsContainer.gameObject, "Arrow"));
+            arrow.BookmarkIndicators = ((Common.Enum.GalaxyBookmarkType[])Enum.GetValues(typeof(Common.Enum.GalaxyBookmarkType))).Select(type =>
+            {
+                var indicator = (GameObject)Resources.Load("Prefabs/GalaxyMap/BookmarkIndicator" + type);
+                Mesh(Child(indicator, "Mesh"));
+                return new LpClient.GalaxyMap.UI.BookmarkIndicator { Type = type, IndicatorPrefab = indicator, Tint = Color.white, IsIndicatorTinted = true };
+            }).ToArray();
+            return prefab;
         }
 
         // The map object shapes, one child per object type, each with its graphics by level.
@@ -233,6 +255,7 @@ namespace Example
             var shape = Child(shifter, typeof(T).Name).AddComponent<T>();
             shape.DisabledPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/Disabled" + typeof(T).Name);
             shape.IndicatorGraphicsPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/" + typeof(T).Name + "Indicator");
+            Mesh(Child(shape.IndicatorGraphicsPrefab, "Mesh"));
             shape.TintColor = Color.white;
             shape.DisabledColor = Color.gray;
             shape.ColliderSize = new Vector2(8f, 8f);

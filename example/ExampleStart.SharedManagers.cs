@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using LpClient.GameState;
 using LpClient.UIRevamped;
 using LpClient.UIRevamped.UiSpawner;
@@ -7,7 +8,8 @@ using UnityEngine;
 namespace Example
 {
     // "_MergeScene"'s managers shared by every state: the UI root and its spawner with the UI prefabs,
-    // popups, toasts, the begin-loading splash.
+    // popups, toasts, synchronous requests' overlay, audio, the map's build mode, touch input, the
+    // begin-loading splash.
     public static partial class ExampleStart
     {
         // The UI prefabs that the scene's UiSpawner holds (its inspector array): each area adds the
@@ -42,6 +44,41 @@ namespace Example
             var toaster = toasterObject.AddComponent<LpClient.GUI.Toast.Toaster>();
             toaster.ToastPrefab = (GameObject)Resources.Load("Prefabs/UI/ToastNotification");
             toaster.ToastWorldSpacePrefab = (GameObject)Resources.Load("Prefabs/UI/ToastWorldSpace");
+
+            // The overlay that a synchronous request shows until its answer arrives.
+            var synchronousLoading = (GameObject)Resources.Load("Prefabs/UI/SynchronousLoadingContainer");
+            synchronousLoading.AddComponent<LpClient.LoadScene.SynchronousLoadingDisplayer>().LoadingIconContainer = Child(synchronousLoading, "LoadingIcon");
+            UiPrefabs.Add(synchronousLoading);
+            new GameObject("SynchronousMessageHandler").AddComponent<LpClient.LoadScene.SynchronousMessageHandler>().LoadingContainerPrefab = synchronousLoading;
+
+            // Music and sounds: a blank clip for each sound and each music, the music's source.
+            var audioObject = new GameObject("AudioManager");
+            audioObject.SetActive(false);
+            var audio = audioObject.AddComponent<LpClient.Audio.AudioManager>();
+            audio.Sounds = ((LpClient.Audio.SoundName[])System.Enum.GetValues(typeof(LpClient.Audio.SoundName)))
+                .Select(sound => new LpClient.Audio.SoundPlayer { Type = sound, Audio = new AudioClip { name = sound.ToString() } }).ToArray();
+            audio.Musics = ((LpClient.Audio.MusicName[])System.Enum.GetValues(typeof(LpClient.Audio.MusicName)))
+                .Select(music => new LpClient.Audio.MusicPlayer { Type = music, Audio = new AudioClip { name = music.ToString() } }).ToArray();
+            audio.MusicAudioSource = Child(audioObject, "MusicAudioSource").AddComponent<AudioSource>();
+            audioObject.SetActive(true);
+
+            // The galaxy map's alliance station build mode with its buttons.
+            var buildModeObject = new GameObject("MapAllianceBuildModeManager");
+            buildModeObject.SetActive(false);
+            var buildMode = buildModeObject.AddComponent<LpClient.GalaxyMap.Manager.MapAllianceBuildModeManager>();
+            buildMode.BuildModeDisplay = Child(buildModeObject, "BuildModeDisplay").transform;
+            buildMode.BuildStationButton = Child(buildModeObject, "BuildStationButton").AddComponent<UIButton>();
+            buildMode.StationBuildConfirmButton = Child(buildModeObject, "StationBuildConfirmButton").AddComponent<UIButton>();
+            buildMode.StationBuildCancelButton = Child(buildModeObject, "StationBuildCancelButton").AddComponent<UIButton>();
+            buildMode.StartBuildModeButton = Child(buildModeObject, "StartBuildModeButton").AddComponent<UIButton>();
+            buildMode.ExitBuildModeButton = Child(buildModeObject, "ExitBuildModeButton").AddComponent<UIButton>();
+            buildMode.InvalidStationPlacementColor = Color.red;
+            buildModeObject.SetActive(true);
+
+            // Touch input, handed to the scene's gesture wrapper; world positions on the default layer.
+            var input = new GameObject("NewInputController").AddComponent<LpClient.NewInputSystem.NewInputController>();
+            input.wrappers = Object.FindObjectsOfType<LpClient.NewInputSystem.InputProcessingWrapper.BaseInputProcessingWrapper>();
+            input.worldCoordLayer = new LpClient.Utility.UnityDataClasses.UnityLayer();
 
             // The startup splash, removed by the loading manager when the first loading ends.
             var splash = new GameObject("BeginLoadingContainer");

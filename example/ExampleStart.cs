@@ -175,6 +175,14 @@ namespace Example
             return text.AddComponent<TextMesh>();
         }
 
+        // A mesh renderer with its (blank) material.
+        static MeshRenderer Mesh(GameObject go)
+        {
+            var renderer = go.AddComponent<MeshRenderer>();
+            renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+            return renderer;
+        }
+
         static GameObject Child(GameObject parent, string name)
         {
             var child = new GameObject(name);

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using Example;
+using LpClient.GameState;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    [Collection("Start")]
+    public class StateSwitchJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public StateSwitchJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void ReloadingTheMapPassesThroughTheLoadingCover()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var loading = GameStateManager.Instance.LoadingManager;
+            var seen = new List<string>();
+            var loaded = false;
+            GameEvents.Events.EventDelegate<GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e => loaded |= e.ToState == GameState.GameState.GalaxyMap;
+            GameEvents.Events.AddListener(listener);
+
+            GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true);
+            ExampleStart.TickUntil(() =>
+            {
+                var state = loading.IsShowingMiddleLoading() ? "middle" : loading.LoadingAnimator.GetCurrentAnimatorStateInfo(0).IsName("None") ? "none" : null;
+                if (state != null && (seen.Count == 0 || seen[seen.Count - 1] != state))
+                {
+                    seen.Add(state);
+                }
+                return loaded && !loading.IsShowingLoading();
+            }, 600);
+            GameEvents.Events.RemoveListener(listener);
+
+            Assert.True(loaded);
+            Assert.Equal(new[] { "middle", "none" }, seen);
+            Assert.False(loading.LoadingWrapper.activeSelf);
+            Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+}
