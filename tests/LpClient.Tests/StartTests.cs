@@ -68,6 +68,10 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
+            // The first scene's managers outlive it.
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<GalaxyMap.Manager.GalaxyBookmarkManager>());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<PushNotification.LocalNotificationManager>());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<GameSystems.Social.GameServiceController>());
         }
     }
 }

@@ -44,5 +44,21 @@ namespace LpClient.Tests
             Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
+
+        // Redeeming a chest that the player does not hold: the server refuses, the request's error
+        // handler shows the client's error popup.
+        [Fact]
+        public void ARefusedRequestShowsItsErrorPopup()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new global::Combat.Network.Requests.DailyTasks.RedeemChestRequest(System.Guid.NewGuid(), CommonData.TypeEnums.ChestSourceType.DailyChest, false, code => { }));
+
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>() != null, 300));
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+            Assert.Equal("The server could not do that.", popup.MessageLabel.text);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            popup.DestroyPopup();
+        }
     }
 }
