@@ -180,7 +180,7 @@ namespace GameServer
             var units = AttackingUnits();
             PayAttack(gems);
             var start = new AiAttackStartCommon { AttackId = Guid.NewGuid(), Units = units, PlanetLevel = PlanetLevel(), LayoutId = layoutId, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0] };
-            _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Bots, InitialState = CommonData.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
+            _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Bots, InitialState = Common.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
             return start;
         }
 
@@ -193,7 +193,7 @@ namespace GameServer
             var units = AttackingUnits();
             PayAttack(gems);
             var start = new PlayerAttackStartCommon { AttackId = Guid.NewGuid(), Units = units, PlanetLevel = PlanetLevel(), BuildingCommons = _rivalBuildings, BoonLevel = (byte)_rival.CurrentBoonLevel, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0] };
-            _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Player, InitialState = CommonData.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
+            _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Player, InitialState = Common.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
             return start;
         }
 

@@ -22,8 +22,8 @@ namespace GameServer
             }).ToArray();
             state.DroneBuildProcesses = new[]
             {
-                new DroneBuildProcessCommon { BuildingId = droneBuildingId, Type = (int)DroneType.Scout, Count = 0, BuildStarted = now },
-                new DroneBuildProcessCommon { BuildingId = droneBuildingId, Type = (int)DroneType.Normal, Count = 0, BuildStarted = now },
+                new DroneBuildProcessCommon { BuildingId = droneBuildingId, Type = (int)DroneType.Scout, Count = 3, BuildStarted = now },
+                new DroneBuildProcessCommon { BuildingId = droneBuildingId, Type = (int)DroneType.Normal, Count = 3, BuildStarted = now },
             };
             // A trained squad in the portal: three of each of two unit types.
             var units = (state.Units ?? new UnitCommon[0]).ToList();

@@ -1,10 +1,14 @@
 using System;
 using System.Linq;
 using Example;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
 using LpClient.GalaxyMap.Manager.MapSystem;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GalaxyMap.UI;
+using LpClient.GameEvents;
 using LpClient.GameState;
+using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace LpClient.Tests
 {
@@ -12,22 +16,88 @@ namespace LpClient.Tests
     public class BattleJobTests
     {
         readonly GalaxyMapStart _start;
-        readonly ITestOutputHelper _out;
 
-        public BattleJobTests(GalaxyMapStart start, ITestOutputHelper output)
+        public BattleJobTests(GalaxyMapStart start)
         {
             _start = start;
-            _out = output;
+        }
+
+        // The object that the map draws in a slot of the player's home area.
+        static GalaxyObject InHomeArea(int slot)
+        {
+            var player = ClientCache.OwnPlayer;
+            return MapManager.Instance.ObjectRepository.GetAllClusters()[player.ClusterId][(byte)player.AreaId][(byte)slot];
+        }
+
+        // Selects the object on the map and presses the map's view button.
+        static void PressView(GalaxyObject target)
+        {
+            MapTouchHandler.Instance.Select(target.transform);
+            UnityEngine.Object.FindObjectOfType<MapViewButton>().OnClick();
         }
 
         [Fact]
-        public void Explore()
+        public void ViewingABotsTargetScoutsItAndShowsItsStation()
         {
             _start.AtGalaxyMap();
-            foreach (var cluster in MapManager.Instance.ObjectRepository.GetAllClusters())
-                foreach (var area in cluster.Value)
-                    foreach (var slot in area.Value)
-                        _out.WriteLine(cluster.Key + " area " + area.Key + " slot " + slot.Key + " type " + slot.Value.Data.Type + " sub " + slot.Value.Data.SubType + " lvl " + slot.Value.Data.Level + " id " + slot.Value.Data.TargetId);
+            var exceptions = _start.Exceptions.Count;
+            var bots = InHomeArea(1);
+            Assert.Equal((byte)CommonData.TypeEnums.GalaxyObjectType.Bots, bots.Data.Type);
+
+            PressView(bots);
+
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
+            Assert.True(ClientCache.OwnScoutedObjects.IsScouted(bots));
+            Assert.Equal(bots.Data.TargetId, ClientCache.AttackCache.TargetId);
+            Assert.Equal(bots.Data.Name, ClientCache.CurrentSelectedPlayer.Name);
+            Assert.True(GameObject.Find("AttackButton").activeInHierarchy);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    
+        [Fact]
+        public void ViewingAnotherPlayerScoutsHimAndShowsHisStation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var rival = InHomeArea(GameServer.GameServerStandIn.RivalSlot);
+            Assert.Equal(ExampleStart.Server.Rival.Id, rival.Data.TargetId);
+
+            PressView(rival);
+
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
+            Assert.True(ClientCache.OwnScoutedObjects.IsScouted(rival));
+            Assert.Equal("Rival", ClientCache.CurrentSelectedPlayer.Name);
+            Assert.True(ClientCache.CurrentVictoryLoot.Credit > 0);
+            Assert.True(GameObject.Find("AttackButton").activeInHierarchy);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // With no drone left, an unscouted target can't be viewed: the map says so and stays.
+        [Fact]
+        public void ViewingAnUnscoutedTargetWithNoDroneLeftShowsThePopup()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var bots = InHomeArea(13);
+            Assert.False(ClientCache.OwnScoutedObjects.IsScouted(bots));
+            var drones = Drone.DroneController.Instance;
+            while (drones.GetCount(CommonData.TypeEnums.DroneType.Normal) > 0)
+            {
+                drones.TryExpend(CommonData.TypeEnums.DroneType.Normal);
+            }
+
+            PressView(bots);
+
+            ExampleStart.Tick(5);
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+            Assert.NotNull(popup);
+            Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
+            Assert.False(ClientCache.OwnScoutedObjects.IsScouted(bots));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            popup.DestroyPopup();
+            MapTouchHandler.Instance.CancelSelecting();
+            // Normal drones come back after their build time.
+            Assert.True(ExampleStart.TickUntil(() => drones.GetCount(CommonData.TypeEnums.DroneType.Normal) > 0, 300));
         }
     }
 }
