@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using CommonData.TypeEnums;
+using LpClient.BuildingSystem.Building;
+using LpClient.BuildingSystem.Building.BuildingComponents;
+using LpClient.GameEvents.Subscribers;
+using LpClient.GameEvents.Subscribers.Scene;
+using LpClient.GameState;
+using LpClient.GameState.BuildState;
+using LpClient.GUI.SceneFlow;
+using LpClient.NewInputSystem;
+using LpClient.NewInputSystem.SceneHandlers;
+using LpClient.Utility.UnityDataClasses;
+using UnityEngine;
+
+namespace Example
+{
+    // The build state ("SpaceBodyBuild"): the own station with its building manager, the
+    // building handlers and the station's subscribers, and the map's home button that enters it.
+    public static partial class ExampleStart
+    {
+        // The layer the building visuals and their overlap detectors stand on.
+        public const int BuildingLayer = 9;
+
+        // The building types the station shows with a prefab of their own (the town hall is the planet).
+        static readonly BuildingType[] StationBuildingTypes =
+        {
+            BuildingType.Planet, BuildingType.CreditCollector, BuildingType.CreditStorage, BuildingType.Turret, BuildingType.Barracks,
+        };
+
+        // The map's home button (a test presses it as a player does).
+        public static GameObject StationHomeButton { get; private set; }
+
+        static partial void BuildStationObjects(GameStateManager manager)
+        {
+            var build = manager.BuildStateController.GetComponent<BuildStateController>();
+            build.MainCamera = Camera.main;
+            build.CameraGestureInputHandler = Camera.main.GetComponent<CameraGestureInputHandler>();
+            build.MainUiRoot = new GameObject("BuildUiRoot").transform;
+            build.UiContainer = new GameObject("BuildUi");
+            build.UiContainer.SetActive(false);
+
+            // The build scene's container, shown only in the build state.
+            var container = new GameObject("BuildContainer");
+            container.SetActive(false);
+            build.SceneContainers = new[] { container.transform };
+            StationBuildingManager(container.transform);
+            var handlerObject = Child(container, "BuildingManagementHandler");
+            var handler = handlerObject.AddComponent<BuildingManagementHandler>();
+            handler.BuildingVisualLayer = new UnityLayer { isEnabled = true, layer = BuildingLayer };
+            handler.GestureHandler = build.CameraGestureInputHandler;
+            var ownObject = Child(container, "PlayerOwnManagementHandler");
+            var own = ownObject.AddComponent<PlayerOwnManagementHandler>();
+            own.PlacementConfirmUI = Child(build.UiContainer, "PlacementConfirmUI").transform;
+            own.PlacementConfirmUI.gameObject.SetActive(false);
+            Child(container, "PlayerOwnManageWorldSpaceUI");
+
+            var start = Child(container, "BuildSceneStart");
+            start.SetActive(false);
+            var sceneStart = start.AddComponent<BuildSceneStart>();
+            var dailyReward = Child(build.UiContainer, "DailyRewardButton").AddComponent<LpClient.GUI.DailyRewardUI.DailyRewardButton>();
+            dailyReward.NewRewardContainer = Child(dailyReward.gameObject, "NewReward").transform;
+            sceneStart.DailyRewardButton = dailyReward;
+            var speedup = Child(build.UiContainer, "AllianceSpeedup");
+            speedup.SetActive(false);
+            sceneStart.AllianceSpeedupController = speedup.AddComponent<LpClient.BuildingSystem.UI.AllianceSpeedupController>();
+            sceneStart.AllianceSpeedupController.speedUpButtonContainer = Child(speedup, "SpeedUpButton").transform;
+            speedup.SetActive(true);
+            sceneStart.PlayerSystems = new[] { Child(build.UiContainer, "PlayerSystems").transform };
+            sceneStart.StationSystems = new[] { Child(build.UiContainer, "StationSystems").transform };
+            build.SceneStarter = sceneStart;
+            start.SetActive(true);
+
+            // The station's request senders, always listening as the scene's subscribers do.
+            var subscribers = new GameObject("StationSubscribers");
+            subscribers.AddComponent<BuildingManagementSubscriber>();
+            subscribers.AddComponent<UnitManagementSubscriber>();
+
+            // The map's home button: selects the own planet, then loads the build scene.
+            var map = manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>();
+            var home = Child(map.UiContainer, "HomeButton");
+            StationHomeButton = home;
+            home.AddComponent<HomeButton>();
+            home.AddComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().scene = new UnityScene { sceneName = "SpaceBodyBuild" };
+        }
+
+        // The station's building manager with its planet and building prefabs, under the given
+        // container (active with it). The build and view states each hold one.
+        public static BuildingManager StationBuildingManager(Transform container)
+        {
+            var managerObject = new GameObject("BuildingManager");
+            managerObject.SetActive(false);
+            managerObject.transform.SetParent(container);
+            var manager = managerObject.AddComponent<BuildingManager>();
+            manager.BuildingVisualContainer = Child(managerObject, "BuildingVisuals").transform;
+            manager.PlanetPrefab = BuildingPrefab(BuildingType.BuildingTownHall).transform;
+            manager.BotsPlanetPrefab = BuildingPrefab(BuildingType.BuildingBotsMiniHomeworld).transform;
+            manager.OverseerPlanetPrefab = BuildingPrefab(BuildingType.BuildingGladiatorUpgradeMachine).transform;
+            manager.CompletedBotsLabPrefab = manager.OverseerPlanetPrefab;
+            manager.BuildingVisualPrefabArray = StationBuildingTypes.Select(type => BuildingPrefab(type).transform).ToArray();
+            managerObject.SetActive(true);
+            return manager;
+        }
+
+        // A building's prefab: its properties and construction, graphic, border, construction
+        // graphic, overlap detector, upgrade marker and timer; collectors also collect.
+        static GameObject BuildingPrefab(BuildingType type)
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/" + type);
+            prefab.layer = BuildingLayer;
+            prefab.AddComponent<BoxCollider2D>();
+            var graphic = Child(prefab, "Graphic");
+            var border = Child(prefab, "Border").AddComponent<BuildingBorder>();
+            border.borderSprite = Child(border.gameObject, "BorderSprite").transform;
+            border.borderMask = Child(border.gameObject, "BorderMask").transform;
+            var construction = Child(prefab, "UnderContructionGraphic");
+            construction.SetActive(false);
+            var detectorObject = Child(prefab, "OverlapDetector");
+            detectorObject.layer = BuildingLayer;
+            var detector = detectorObject.AddComponent<BuildingOverlapDetector>();
+            detector.DetectionLayer = new UnityLayer { isEnabled = true, layer = BuildingLayer };
+            detector.DetectionBorderLayer = new UnityLayer { isEnabled = true, layer = BuildingLayer };
+            var properties = prefab.AddComponent<BuildingProperties>();
+            properties.Type = type;
+            properties.BuildingGraphic = graphic.transform;
+            properties.LevelGraphics = new[] { Child(graphic, "Level").transform };
+            properties.OverlapDetectCollider = detectorObject.AddComponent<BoxCollider2D>();
+            prefab.AddComponent<BuildingUpgradableStatus>().UpgradablePrefab = (GameObject)Resources.Load("Prefabs/Buildings/UpgradableStatus");
+            var buildingConstruction = prefab.AddComponent<BuildingConstruction>();
+            buildingConstruction.buildingGraphic = graphic.transform;
+            buildingConstruction.constructingGraphic = construction.transform;
+            buildingConstruction.TimerDisplayPrefab = TimerPrefab().transform;
+            if (type == BuildingType.CreditCollector)
+            {
+                var collector = prefab.AddComponent<ResourceCollector>();
+                collector.CollectionPopupPrefab = CollectionPopupPrefab();
+                collector.AmountCollectedPrefab = AmountCollectedPrefab("AmountCollected");
+                collector.BonusAmountCollectedPrefab = AmountCollectedPrefab("BonusAmountCollected");
+                collector.CollectingParticlePrefab = (GameObject)Resources.Load("Prefabs/Buildings/CollectingParticle");
+            }
+            return prefab;
+        }
+
+        static GameObject TimerPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/TimerDisplay");
+            prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            var timer = prefab.AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay>();
+            timer.TextMesh = Text(prefab, "Time");
+            return prefab;
+        }
+
+        static GameObject CollectionPopupPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/ResourceCollectionPopup");
+            prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            prefab.AddComponent<LpClient.BuildingSystem.UI.ResourceCollectionPopup>();
+            return prefab;
+        }
+
+        static GameObject AmountCollectedPrefab(string name)
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/" + name);
+            prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            prefab.AddComponent<LpClient.Effects.AmountCollected>();
+            return prefab;
+        }
+    }
+}

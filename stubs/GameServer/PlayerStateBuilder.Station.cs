@@ -1,0 +1,23 @@
+// Part of the game-server stand-in: the own station's buildings beyond the planet and the town hall
+// (a credit collector full since the start, a credit storage to take its credits, a portal for units).
+using System;
+using System.Linq;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+
+namespace GameServer
+{
+    public static partial class PlayerStateBuilder
+    {
+        static partial void AddStation(InitialDataCommon state, DateTime now)
+        {
+            var playerId = state.Player.Id;
+            state.Buildings = state.Buildings.Concat(new[]
+            {
+                new BuildingCommon { Id = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"), PlayerId = playerId, Type = (byte)BuildingType.CreditCollector, Level = 1, PositionX = 6f, PositionY = 0f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
+                new BuildingCommon { Id = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21"), PlayerId = playerId, Type = (byte)BuildingType.CreditStorage, Level = 1, PositionX = -6f, PositionY = 0f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
+                new BuildingCommon { Id = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a22"), PlayerId = playerId, Type = (byte)BuildingType.Barracks, Level = 1, PositionX = 0.5f, PositionY = 7.5f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
+            }).ToArray();
+        }
+    }
+}
