@@ -29,6 +29,8 @@ namespace Example
             view.SceneContainers = new[] { container.transform, persistent.transform };
             view.MainUiRoot = new GameObject("ViewUiRoot").transform;
             view.UiContainer = Child(container, "ViewUi");
+            // The target's station, kept while attacking it.
+            StationBuildingManager(persistent.transform);
 
             var startObject = Child(container, "ViewSceneStart");
             startObject.SetActive(false);
@@ -61,7 +63,9 @@ namespace Example
             var button = prefab.AddComponent(typeof(LpClient.ViewState.ViewSquadButtonManager).Assembly.GetType("LpClient.ViewState.ViewSquadButton"));
             Set(button, "SquadNumberLabel", Child(prefab, "SquadNumber").AddComponent<UILabel>());
             Set(button, "Timer", Child(prefab, "Timer").AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay>());
-            Set(button, "SquadBar", Child(prefab, "SquadBar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>());
+            var bar = Child(prefab, "SquadBar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();
+            bar.BarGraphic = Child(bar.gameObject, "Graphic").AddComponent<UI2DSprite>();
+            Set(button, "SquadBar", bar);
             Set(button, "BlinkEffect", Child(prefab, "BlinkEffect").transform);
             Set(button, "TimerConstruction", Child(prefab, "TimerConstruction").AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay>());
             Set(button, "BigTrainButton", Child(prefab, "BigTrainButton").AddComponent<UIButton>());

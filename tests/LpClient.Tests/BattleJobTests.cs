@@ -36,17 +36,31 @@ namespace LpClient.Tests
             UnityEngine.Object.FindObjectOfType<MapViewButton>().OnClick();
         }
 
+        // At the galaxy map, its loading cover gone (as a player sees it before pressing anything).
+        void AtGalaxyMap()
+        {
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+        }
+
+        // Ticks until the state finished loading and the loading cover is gone again.
+        static bool Loaded(GameState.GameState state)
+        {
+            return ExampleStart.TickUntilLoaded(state, 600)
+                && ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
+        }
+
         [Fact]
         public void ViewingABotsTargetScoutsItAndShowsItsStation()
         {
-            _start.AtGalaxyMap();
+            AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var bots = InHomeArea(1);
             Assert.Equal((byte)CommonData.TypeEnums.GalaxyObjectType.Bots, bots.Data.Type);
 
             PressView(bots);
 
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
             Assert.True(ClientCache.OwnScoutedObjects.IsScouted(bots));
             Assert.Equal(bots.Data.TargetId, ClientCache.AttackCache.TargetId);
             Assert.Equal(bots.Data.Name, ClientCache.CurrentSelectedPlayer.Name);
@@ -57,17 +71,19 @@ namespace LpClient.Tests
         [Fact]
         public void ViewingAnotherPlayerScoutsHimAndShowsHisStation()
         {
-            _start.AtGalaxyMap();
+            AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var rival = InHomeArea(GameServer.GameServerStandIn.RivalSlot);
             Assert.Equal(ExampleStart.Server.Rival.Id, rival.Data.TargetId);
 
             PressView(rival);
 
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
             Assert.True(ClientCache.OwnScoutedObjects.IsScouted(rival));
             Assert.Equal("Rival", ClientCache.CurrentSelectedPlayer.Name);
             Assert.True(ClientCache.CurrentVictoryLoot.Credit > 0);
+            Assert.Equal(ExampleStart.Server.State.Buildings.Count(b => b.Type == (byte)CommonData.TypeEnums.BuildingType.Planet || b.Type == (byte)CommonData.TypeEnums.BuildingType.BuildingTownHall),
+                BuildingSystem.Building.BuildingManager.instance.Buildings.Count(b => b.PlayerId == ExampleStart.Server.Rival.Id));
             Assert.True(GameObject.Find("AttackButton").activeInHierarchy);
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
@@ -76,7 +92,7 @@ namespace LpClient.Tests
         [Fact]
         public void ViewingAnUnscoutedTargetWithNoDroneLeftShowsThePopup()
         {
-            _start.AtGalaxyMap();
+            AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var bots = InHomeArea(13);
             Assert.False(ClientCache.OwnScoutedObjects.IsScouted(bots));
@@ -91,6 +107,7 @@ namespace LpClient.Tests
             ExampleStart.Tick(5);
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
             Assert.NotNull(popup);
+            Assert.Equal(Localization.LocalizationManager.Instance.GetPopupLocalizationData(Common.Enum.PopupType.NoDroneLeft).Content, popup.MessageLabel.text);
             Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
             Assert.False(ClientCache.OwnScoutedObjects.IsScouted(bots));
             Assert.Equal(exceptions, _start.Exceptions.Count);
