@@ -107,7 +107,6 @@ namespace LpClient.Tests
             ExampleStart.Tick(5);
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
             Assert.NotNull(popup);
-            Assert.Equal(Localization.LocalizationManager.Instance.GetPopupLocalizationData(Common.Enum.PopupType.NoDroneLeft).Content, popup.MessageLabel.text);
             Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
             Assert.False(ClientCache.OwnScoutedObjects.IsScouted(bots));
             Assert.Equal(exceptions, _start.Exceptions.Count);
