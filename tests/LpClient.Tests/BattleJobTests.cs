@@ -115,5 +115,22 @@ namespace LpClient.Tests
             // Normal drones come back after their build time.
             Assert.True(ExampleStart.TickUntil(() => drones.GetCount(CommonData.TypeEnums.DroneType.Normal) > 0, 300));
         }
+    
+        [Fact]
+        public void AttackingABotsTargetRunsTheBattle()
+        {
+            AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            PressView(InHomeArea(1));
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            var credits = ClientCache.OwnPlayer.Credit;
+
+            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Attack, 600), "the attack did not load");
+            Assert.Equal(credits - Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level], ClientCache.OwnPlayer.Credit);
+            ExampleStart.Tick(60);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
     }
 }

@@ -77,6 +77,7 @@ namespace LpClient.Combat
                 switch (targetType)
                 {
                     case GalaxyObjectType.AsteroidField:
+                    case GalaxyObjectType.Bots:
                     case GalaxyObjectType.Player:
                         playerBound = Conf.Instance.PlanetConstant.AsteroidRingRadius;
                         break;
