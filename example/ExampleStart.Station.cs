@@ -33,6 +33,13 @@ namespace Example
 
         static partial void BuildStationObjects(GameStateManager manager)
         {
+            // A returning device holds its player's creation date in its saved data (the daily tasks
+            // that the station's loading starts read it).
+            var creationDateKey = LpClient.GameEvents.Subscribers.UserCreateConfirmSubscriber.PLAYER_CREATION_DATE_KEY;
+            if (string.IsNullOrEmpty(LpClient.Utility.Generic.PersistentData.LoadData<string>(creationDateKey)))
+            {
+                LpClient.Utility.Generic.PersistentData.SaveData(creationDateKey, Common.Logic.DateTimeToStringConverter.GetString(DateTime.UtcNow.AddDays(-30)));
+            }
             var build = manager.BuildStateController.GetComponent<BuildStateController>();
             build.MainCamera = Camera.main;
             build.CameraGestureInputHandler = Camera.main.GetComponent<CameraGestureInputHandler>();
@@ -60,9 +67,14 @@ namespace Example
             var sceneStart = start.AddComponent<BuildSceneStart>();
             var dailyReward = Child(build.UiContainer, "DailyRewardButton").AddComponent<LpClient.GUI.DailyRewardUI.DailyRewardButton>();
             dailyReward.NewRewardContainer = Child(dailyReward.gameObject, "NewReward").transform;
+            dailyReward.CurrencyIcon = Child(dailyReward.gameObject, "CurrencyIcon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            dailyReward.CurrencyIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            dailyReward.ChestIcon = Child(dailyReward.gameObject, "ChestIcon").AddComponent<LpClient.UIRevamped.ChestTypeIcons>();
+            dailyReward.ChestIcon.ChestIcons = new LpClient.UIRevamped.ChestTypeIcons.EventChestRewardIcon[0];
             sceneStart.DailyRewardButton = dailyReward;
             var speedup = Child(build.UiContainer, "AllianceSpeedup");
             speedup.SetActive(false);
+            speedup.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
             sceneStart.AllianceSpeedupController = speedup.AddComponent<LpClient.BuildingSystem.UI.AllianceSpeedupController>();
             sceneStart.AllianceSpeedupController.speedUpButtonContainer = Child(speedup, "SpeedUpButton").transform;
             speedup.SetActive(true);
@@ -71,8 +83,8 @@ namespace Example
             build.SceneStarter = sceneStart;
             start.SetActive(true);
 
-            // The station's request senders, always listening as the scene's subscribers do.
-            var subscribers = new GameObject("StationSubscribers");
+            // The station's request senders, in the normal subscribers' group.
+            var subscribers = Child(UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.GameController.NormalSubscriber>().gameObject, "StationSubscribers");
             subscribers.AddComponent<BuildingManagementSubscriber>();
             subscribers.AddComponent<UnitManagementSubscriber>();
 
@@ -154,7 +166,13 @@ namespace Example
         {
             var prefab = (GameObject)Resources.Load("Prefabs/Buildings/ResourceCollectionPopup");
             prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
-            prefab.AddComponent<LpClient.BuildingSystem.UI.ResourceCollectionPopup>();
+            var popup = prefab.AddComponent<LpClient.BuildingSystem.UI.ResourceCollectionPopup>();
+            popup.button = Child(prefab, "Button").AddComponent<UnityEngine.UI.Button>();
+            popup.ButtonDiagonal = Child(prefab, "ButtonDiagonal").AddComponent<UnityEngine.UI.Button>();
+            popup.Icon = Child(prefab, "Icon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            popup.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            popup.Icon.SpriteImage = popup.Icon.gameObject.AddComponent<UnityEngine.UI.Image>();
+            popup.Background = Child(prefab, "Background").AddComponent<UnityEngine.UI.Image>();
             return prefab;
         }
 

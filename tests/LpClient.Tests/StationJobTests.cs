@@ -29,31 +29,11 @@ namespace LpClient.Tests
         // Presses the map's home button and waits until the station finished loading.
         void EnterStation()
         {
-            BackToMap();
+            _start.AtGalaxyMap();
             ExampleStart.StationHomeButton.GetComponent<HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<LoadSceneOnClickGUI>().OnClick();
-            Cover(LpClient.GameState.GameState.Build);
-        }
-
-        // TEMPORARY until the loading cover runs (issue 14): the cover's middle and idle states by hand.
-        static void Cover(LpClient.GameState.GameState state)
-        {
-            var loading = GameStateManager.Instance.LoadingManager;
-            ExampleStart.TickUntil(() => loading.LoadingWrapper.activeSelf, 30);
-            loading.LoadingAnimator.Play("transition_Middle");
-            Assert.True(ExampleStart.TickUntilLoaded(state, 600), "did not load " + state);
-            loading.LoadingAnimator.Play("None");
-            ExampleStart.Tick(5);
-        }
-
-        void BackToMap()
-        {
-            if (GameStateManager.Instance.CurrentState() != LpClient.GameState.GameState.GalaxyMap)
-            {
-                GameStateManager.Instance.SwitchState(LpClient.GameState.GameState.GalaxyMap, true);
-                Cover(LpClient.GameState.GameState.GalaxyMap);
-            }
-            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntilLoaded(LpClient.GameState.GameState.Build, 600), "the station did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
         }
 
         [Fact]
@@ -67,7 +47,7 @@ namespace LpClient.Tests
                 Assert.Contains(building.Id, shown);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            BackToMap();
+            _start.AtGalaxyMap();
         }
     }
 }
