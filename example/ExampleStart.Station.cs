@@ -19,8 +19,9 @@ namespace Example
     // building handlers and the station's subscribers, and the map's home button that enters it.
     public static partial class ExampleStart
     {
-        // The layer the building visuals and their overlap detectors stand on.
+        // The layers of the building visuals (touched to select) and of their overlap detectors.
         public const int BuildingLayer = 9;
+        public const int BuildingOverlapLayer = 10;
 
         // The building types the station shows with a prefab of their own (the town hall is the planet).
         static readonly BuildingType[] StationBuildingTypes =
@@ -128,10 +129,10 @@ namespace Example
             var construction = Child(prefab, "UnderContructionGraphic");
             construction.SetActive(false);
             var detectorObject = Child(prefab, "OverlapDetector");
-            detectorObject.layer = BuildingLayer;
+            detectorObject.layer = BuildingOverlapLayer;
             var detector = detectorObject.AddComponent<BuildingOverlapDetector>();
-            detector.DetectionLayer = new UnityLayer { isEnabled = true, layer = BuildingLayer };
-            detector.DetectionBorderLayer = new UnityLayer { isEnabled = true, layer = BuildingLayer };
+            detector.DetectionLayer = new UnityLayer { isEnabled = true, layer = BuildingOverlapLayer };
+            detector.DetectionBorderLayer = new UnityLayer { isEnabled = true, layer = BuildingOverlapLayer };
             var properties = prefab.AddComponent<BuildingProperties>();
             properties.Type = type;
             properties.BuildingGraphic = graphic.transform;

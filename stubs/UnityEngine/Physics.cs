@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: physics (Physics, Physics2D, colliders, Rigidbody2D, hits). Inert: keeps what is set; raycasts and overlap queries hit nothing.
+// Stand-in for the Unity engine: physics (Physics, Physics2D, colliders, Rigidbody2D, hits). Inert: keeps what is set; raycasts and point and circle queries hit nothing; an area query finds the scene's box colliders that overlap it.
 namespace UnityEngine
 {
     public struct RaycastHit
@@ -25,7 +25,26 @@ namespace UnityEngine
     {
         public static Collider2D[] OverlapPointAll(Vector2 point) { return new Collider2D[0]; }
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) { return new Collider2D[0]; }
-        public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB) { return new Collider2D[0]; }
+
+        // The active, enabled box colliders whose box (at the transform's position plus offset,
+        // unscaled, axis-aligned) overlaps the area; boxes that only touch it are not hit.
+        public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB)
+        {
+            var hits = new System.Collections.Generic.List<Collider2D>();
+            foreach (var go in GameObject.s_All.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (var box in go.GetComponents<BoxCollider2D>())
+                {
+                    var center = new Vector2(go.transform.position.x, go.transform.position.y) + box.offset;
+                    if (box.enabled
+                        && center.x - box.size.x / 2f < Mathf.Max(pointA.x, pointB.x) && center.x + box.size.x / 2f > Mathf.Min(pointA.x, pointB.x)
+                        && center.y - box.size.y / 2f < Mathf.Max(pointA.y, pointB.y) && center.y + box.size.y / 2f > Mathf.Min(pointA.y, pointB.y))
+                        hits.Add(box);
+                }
+            }
+            return hits.ToArray();
+        }
     }
 
     public class Collider : Component

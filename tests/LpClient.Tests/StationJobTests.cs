@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
+using Common.Logic;
 using Example;
 using LpClient.BuildingSystem.Building;
 using LpClient.GameState;
@@ -46,6 +47,56 @@ namespace LpClient.Tests
             {
                 Assert.Contains(building.Id, shown);
             }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        static BuildingCommon ServerBuilding(Guid id)
+        {
+            return ExampleStart.Server.State.Buildings.FirstOrDefault(b => b.Id == id);
+        }
+
+        // Places a building of the type at the spot the handler offers and confirms it; the server
+        // then holds it under construction. Returns its visual.
+        static Transform Place(BuildingType type)
+        {
+            var before = BuildingManager.instance.Buildings.Count;
+            PlayerOwnManagementHandler.instance.SpawnBuildingPlacement(type);
+            ExampleStart.Tick(2);
+            PlayerOwnManagementHandler.instance.ConfirmPlacingBuilding();
+            Assert.Equal(before + 1, BuildingManager.instance.Buildings.Count);
+            var building = BuildingManager.instance.Buildings.Last();
+            Assert.True(ExampleStart.TickUntil(() => ServerBuilding(building.Id) != null, 60), "the server did not create the " + type);
+            return BuildingManager.instance.BuildingVisualMap[building];
+        }
+
+        // Selects the building under construction and completes it at once for its gems.
+        static void CompleteAtOnce(Transform visual)
+        {
+            var building = visual.GetComponent<BuildingProperties>().BuildingCommon;
+            var level = building.Level;
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = visual;
+            PlayerOwnManagementHandler.instance.ConfirmInstantUpgradeBuilding(BuildingConstructionLogic.GetSpeedUpCost(building, LpClient.Network.ServerTime.UtcNow));
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            Assert.True(ExampleStart.TickUntil(() => !ServerBuilding(building.Id).IsUpgrading, 60), "the server did not complete the building");
+            Assert.Equal(level + 1, ServerBuilding(building.Id).Level);
+            Assert.Equal(level + 1, building.Level);
+            Assert.False(building.IsUpgrading);
+        }
+
+        [Fact]
+        public void PlacesTwoBuildingsAndCompletesThemAtOnce()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var gems = ExampleStart.Server.State.Player.Gems;
+            var credit = ExampleStart.Server.State.Player.Credit;
+            var collector = Place(BuildingType.CreditCollector);
+            Assert.Equal(credit - 100, ExampleStart.Server.State.Player.Credit);
+            CompleteAtOnce(collector);
+            var turret = Place(BuildingType.Turret);
+            CompleteAtOnce(turret);
+            Assert.True(ExampleStart.Server.State.Player.Gems < gems);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
         }

@@ -131,6 +131,7 @@ namespace Common.Logic
             if (galaxyObject != null)
                 switch ((GalaxyObjectType) galaxyObject.Type)
                 {
+                    case GalaxyObjectType.Player:
                     case GalaxyObjectType.BasicPlanet:
                     case GalaxyObjectType.BossPlanet:
                         return Conf.Instance.PlanetConstant.BuildAreaRadius;
