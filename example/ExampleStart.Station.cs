@@ -19,8 +19,9 @@ namespace Example
     // building handlers and the station's subscribers, and the map's home button that enters it.
     public static partial class ExampleStart
     {
-        // The layer the building visuals and their overlap detectors stand on.
+        // The layers of the building visuals (touched to select) and of their overlap detectors.
         public const int BuildingLayer = 9;
+        public const int BuildingOverlapLayer = 10;
 
         // The building types the station shows with a prefab of their own (the town hall is the planet).
         static readonly BuildingType[] StationBuildingTypes =
@@ -33,6 +34,13 @@ namespace Example
 
         static partial void BuildStationObjects(GameStateManager manager)
         {
+            // A returning device holds its player's creation date in its saved data (the daily tasks
+            // that the station's loading starts read it).
+            var creationDateKey = LpClient.GameEvents.Subscribers.UserCreateConfirmSubscriber.PLAYER_CREATION_DATE_KEY;
+            if (string.IsNullOrEmpty(LpClient.Utility.Generic.PersistentData.LoadData<string>(creationDateKey)))
+            {
+                LpClient.Utility.Generic.PersistentData.SaveData(creationDateKey, Common.Logic.DateTimeToStringConverter.GetString(DateTime.UtcNow.AddDays(-30)));
+            }
             var build = manager.BuildStateController.GetComponent<BuildStateController>();
             build.MainCamera = Camera.main;
             build.CameraGestureInputHandler = Camera.main.GetComponent<CameraGestureInputHandler>();
@@ -60,9 +68,14 @@ namespace Example
             var sceneStart = start.AddComponent<BuildSceneStart>();
             var dailyReward = Child(build.UiContainer, "DailyRewardButton").AddComponent<LpClient.GUI.DailyRewardUI.DailyRewardButton>();
             dailyReward.NewRewardContainer = Child(dailyReward.gameObject, "NewReward").transform;
+            dailyReward.CurrencyIcon = Child(dailyReward.gameObject, "CurrencyIcon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            dailyReward.CurrencyIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            dailyReward.ChestIcon = Child(dailyReward.gameObject, "ChestIcon").AddComponent<LpClient.UIRevamped.ChestTypeIcons>();
+            dailyReward.ChestIcon.ChestIcons = new LpClient.UIRevamped.ChestTypeIcons.EventChestRewardIcon[0];
             sceneStart.DailyRewardButton = dailyReward;
             var speedup = Child(build.UiContainer, "AllianceSpeedup");
             speedup.SetActive(false);
+            speedup.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
             sceneStart.AllianceSpeedupController = speedup.AddComponent<LpClient.BuildingSystem.UI.AllianceSpeedupController>();
             sceneStart.AllianceSpeedupController.speedUpButtonContainer = Child(speedup, "SpeedUpButton").transform;
             speedup.SetActive(true);
@@ -71,8 +84,8 @@ namespace Example
             build.SceneStarter = sceneStart;
             start.SetActive(true);
 
-            // The station's request senders, always listening as the scene's subscribers do.
-            var subscribers = new GameObject("StationSubscribers");
+            // The station's request senders, in the normal subscribers' group.
+            var subscribers = Child(UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.GameController.NormalSubscriber>().gameObject, "StationSubscribers");
             subscribers.AddComponent<BuildingManagementSubscriber>();
             subscribers.AddComponent<UnitManagementSubscriber>();
 
@@ -116,10 +129,10 @@ namespace Example
             var construction = Child(prefab, "UnderContructionGraphic");
             construction.SetActive(false);
             var detectorObject = Child(prefab, "OverlapDetector");
-            detectorObject.layer = BuildingLayer;
+            detectorObject.layer = BuildingOverlapLayer;
             var detector = detectorObject.AddComponent<BuildingOverlapDetector>();
-            detector.DetectionLayer = new UnityLayer { isEnabled = true, layer = BuildingLayer };
-            detector.DetectionBorderLayer = new UnityLayer { isEnabled = true, layer = BuildingLayer };
+            detector.DetectionLayer = new UnityLayer { isEnabled = true, layer = BuildingOverlapLayer };
+            detector.DetectionBorderLayer = new UnityLayer { isEnabled = true, layer = BuildingOverlapLayer };
             var properties = prefab.AddComponent<BuildingProperties>();
             properties.Type = type;
             properties.BuildingGraphic = graphic.transform;
@@ -154,7 +167,13 @@ namespace Example
         {
             var prefab = (GameObject)Resources.Load("Prefabs/Buildings/ResourceCollectionPopup");
             prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
-            prefab.AddComponent<LpClient.BuildingSystem.UI.ResourceCollectionPopup>();
+            var popup = prefab.AddComponent<LpClient.BuildingSystem.UI.ResourceCollectionPopup>();
+            popup.button = Child(prefab, "Button").AddComponent<UnityEngine.UI.Button>();
+            popup.ButtonDiagonal = Child(prefab, "ButtonDiagonal").AddComponent<UnityEngine.UI.Button>();
+            popup.Icon = Child(prefab, "Icon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            popup.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            popup.Icon.SpriteImage = popup.Icon.gameObject.AddComponent<UnityEngine.UI.Image>();
+            popup.Background = Child(prefab, "Background").AddComponent<UnityEngine.UI.Image>();
             return prefab;
         }
 
