@@ -1,3 +1,4 @@
+using System.Linq;
 using LpClient.GameState;
 using LpClient.GameState.AttackState;
 using LpClient.GameState.ViewState;
@@ -12,6 +13,12 @@ namespace Example
         {
             BuildView(manager);
             BuildAttack(manager);
+            // The own station shows its drone building and portal too.
+            var station = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0]
+                .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
+            station.BuildingVisualPrefabArray = station.BuildingVisualPrefabArray
+                .Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.Drone).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.Portal).transform })
+                .ToArray();
             BuildMapViewButton(manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>().UiContainer);
         }
 
@@ -30,8 +37,9 @@ namespace Example
             view.SceneContainers = new[] { container.transform, persistent.transform };
             view.MainUiRoot = new GameObject("ViewUiRoot").transform;
             view.UiContainer = Child(container, "ViewUi");
-            // The target's station, kept while attacking it.
-            StationBuildingManager(persistent.transform);
+            // The target's station, kept while attacking it; bots have their headquarters.
+            var target = StationBuildingManager(persistent.transform);
+            target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.BotHQ).transform }).ToArray();
 
             var startObject = Child(container, "ViewSceneStart");
             startObject.SetActive(false);
@@ -188,7 +196,10 @@ namespace Example
             components.ArmySpawnerComponent = army;
 
             var circle = Child(prefab, "DeploymentCircle").AddComponent<LpClient.Combat.DeploymentCircle.DeploymentCircleComponent>();
-            circle.DeploymentCircleBlink = Child(circle.gameObject, "Blink").AddComponent<LpClient.Combat.DeploymentCircle.DeploymentCircleBlink>();
+            var blink = Child(circle.gameObject, "Blink");
+            blink.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit/Transparent Colored"));
+            circle.DeploymentCircleBlink = blink.AddComponent<LpClient.Combat.DeploymentCircle.DeploymentCircleBlink>();
+            circle.DeploymentCircleBlink.FadeoutCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 0f));
             components.DeploymentCircleComponent = circle;
             var waypoints = Child(prefab, "Waypoints").AddComponent<LpClient.Combat.Waypoint.WaypointManagerComponent>();
             waypoints.Waypoint = BlankPrefab("Prefabs/Attack/Waypoint");

@@ -116,10 +116,21 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => drones.GetCount(CommonData.TypeEnums.DroneType.Normal) > 0, 300));
         }
     
+        // The player's squads, known to the client once the station was entered (its scene start
+        // hands the units on), then back at the map.
+        void WithSquadsAtGalaxyMap()
+        {
+            AtGalaxyMap();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(Loaded(GameState.GameState.Build), "the station did not load");
+            AtGalaxyMap();
+        }
+
         [Fact]
         public void AttackingABotsTargetRunsTheBattle()
         {
-            AtGalaxyMap();
+            WithSquadsAtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             PressView(InHomeArea(1));
             Assert.True(Loaded(GameState.GameState.View), "the view did not load");
