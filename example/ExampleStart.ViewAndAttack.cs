@@ -13,6 +13,9 @@ namespace Example
         {
             BuildView(manager);
             BuildAttack(manager);
+            // The debug check of the player's resources against the server's after a battle, off.
+            var validator = new GameObject("ClientServerValidator").AddComponent<LpClient.Network.Tests.ClientServerValidator>();
+            validator.SubCodesToHandle = new Common.NetworkCodes.MessageSubCode[0];
             // The own station shows its drone building and portal too.
             var station = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0]
                 .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
@@ -40,6 +43,10 @@ namespace Example
             // The target's station, kept while attacking it; bots have their headquarters.
             var target = StationBuildingManager(persistent.transform);
             target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.BotHQ).transform }).ToArray();
+            foreach (var building in target.BuildingVisualPrefabArray)
+            {
+                CombatBuilding(building.gameObject);
+            }
 
             var startObject = Child(container, "ViewSceneStart");
             startObject.SetActive(false);
@@ -61,6 +68,16 @@ namespace Example
             start.EventSystems = new[] { Child(view.UiContainer, "EventSystems").transform };
             view.SceneStarter = start;
             startObject.SetActive(true);
+        }
+
+        // A building's combat parts: its view in the battle, its health with shake and impacts.
+        static void CombatBuilding(GameObject prefab)
+        {
+            prefab.AddComponent<LpClient.Combat.Buildings.BuildingComponent>();
+            var health = prefab.AddComponent<LpClient.Combat.Buildings.BuildingHealthComponent>();
+            health.BuildingShake = prefab.AddComponent<LpClient.Combat.Buildings.BuildingShake>();
+            health.AllianceAttackIcon = prefab.AddComponent<LpClient.Combat.SocialAttack.AllianceAttackIconManager>();
+            health.ProjectileImpact = prefab.AddComponent<LpClient.Combat.Projectile.ProjectileImpact>();
         }
 
         // A squad's button in the view: its portal's squad number, training timer and bar (the
@@ -156,12 +173,13 @@ namespace Example
             components.SquadButtonManager = squadButtons;
 
             var modifierUi = Child(scene.UiContainer, "ModifierUi").AddComponent<LpClient.Combat.UI.ModifierUi>();
-            modifierUi.BattleRadarButtonPrefab = BlankPrefab("Prefabs/Attack/BattleRadarButton");
-            modifierUi.EmpButtonPrefab = BlankPrefab("Prefabs/Attack/EmpButton");
-            modifierUi.ExplosiveRoundsButtonPrefab = BlankPrefab("Prefabs/Attack/ExplosiveRoundsButton");
-            modifierUi.OverchargeButtonPrefab = BlankPrefab("Prefabs/Attack/OverchargeButton");
-            modifierUi.RepairBlastButtonPrefab = BlankPrefab("Prefabs/Attack/RepairBlastButton");
+            modifierUi.BattleRadarButtonPrefab = ModifierButtonPrefab("BattleRadarButton");
+            modifierUi.EmpButtonPrefab = ModifierButtonPrefab("EmpButton");
+            modifierUi.ExplosiveRoundsButtonPrefab = ModifierButtonPrefab("ExplosiveRoundsButton");
+            modifierUi.OverchargeButtonPrefab = ModifierButtonPrefab("OverchargeButton");
+            modifierUi.RepairBlastButtonPrefab = ModifierButtonPrefab("RepairBlastButton");
             modifierUi.EmptyButtonPrefab = BlankPrefab("Prefabs/Attack/EmptyModifierButton");
+            modifierUi.EmptyButtonPrefab.AddComponent<LpClient.Combat.UI.GenericButton>();
             var modifiers = Child(prefab, "ModifierManager").AddComponent<LpClient.Combat.CombatModifiers.ModifierManagerComponent>();
             modifiers.ModifierUi = modifierUi;
             modifiers.BattleRadarPrefab = BlankPrefab("Prefabs/Attack/BattleRadar");
@@ -196,7 +214,9 @@ namespace Example
             components.ArmySpawnerComponent = army;
 
             var circle = Child(prefab, "DeploymentCircle").AddComponent<LpClient.Combat.DeploymentCircle.DeploymentCircleComponent>();
+            // The ring's mesh: its outer edge a tenth beyond its inner one (the circle's scale).
             var blink = Child(circle.gameObject, "Blink");
+            blink.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(2.2f, 2.2f, 0f)) };
             blink.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit/Transparent Colored"));
             circle.DeploymentCircleBlink = blink.AddComponent<LpClient.Combat.DeploymentCircle.DeploymentCircleBlink>();
             circle.DeploymentCircleBlink.FadeoutCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 0f));
@@ -215,15 +235,121 @@ namespace Example
             power.ExplainLabel = Child(power.gameObject, "Explain").AddComponent<UILabel>();
             components.PowerSystemComponent = power;
 
+            var ui = CombatUi(scene.UiContainer, squadButtons, components.UpdatePumpComponent);
             var listener = Child(prefab, "CombatActionListener").AddComponent<LpClient.Combat.DeterministicSimulation.CombatActionListener>();
             listener.ButtonManager = squadButtons;
-            listener.RetreatButton = Child(scene.UiContainer, "RetreatButton").AddComponent<LpClient.Combat.UI.GenericButton>();
-            listener.FastForwardButton = Child(scene.UiContainer, "FastForwardButton").AddComponent<LpClient.Combat.UI.GenericButton>();
+            listener.RetreatButton = ui.RetreatButton.GetComponent<LpClient.Combat.UI.GenericButton>();
+            listener.FastForwardButton = ui.FastForwardButton.GetComponent<LpClient.Combat.UI.GenericButton>();
             listener.ModifierUi = modifierUi;
             listener.BuildingVisualLayer = new LpClient.Utility.UnityDataClasses.UnityLayer();
             components.CombatActionListener = listener;
             components.ModifierDebug = Child(prefab, "ModifierDebug").AddComponent<LpClient.Combat.DebugAndTest.ModifierDebug>();
             components.AttackTutorial = Child(prefab, "AttackTutorial").AddComponent<LpClient.Tutorial.TutorialChecker.AttackStateTutorialChecker>();
+            Child(prefab, "AttackSoundListener").AddComponent<LpClient.Audio.AttackSoundListener>();
+            var effects = Child(prefab, "CombatPrefabs").AddComponent<LpClient.Combat.CombatPrefabContainer>();
+            effects.BeingDamagedEffect = BlankPrefab("Prefabs/Attack/BeingDamaged");
+            effects.BeingHealedEffect = BlankPrefab("Prefabs/Attack/BeingHealed");
+            effects.ShieldHealthBar = BlankPrefab("Prefabs/Attack/ShieldHealthBar");
+            effects.ShieldTrail = BlankPrefab("Prefabs/Attack/ShieldTrail");
+            effects.ShieldObject = BlankPrefab("Prefabs/Attack/ShieldObject");
+            effects.ProjectileImpact = BlankPrefab("Prefabs/Attack/ProjectileImpact");
+            effects.BlinkMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
+            effects.PlanetBlinkMaterial = effects.BlinkMaterial;
+            effects.BuildingHealthBar = HealthBarPrefab("BuildingHealthBar");
+            effects.UnitHealthBar = HealthBarPrefab("UnitHealthBar");
+            effects.EmpPrefab = BlankPrefab("Prefabs/Attack/EmpEffect");
+            effects.BuildingRuins = BlankPrefab("Prefabs/Attack/BuildingRuins");
+            effects.BuildingRuinsSmall = BlankPrefab("Prefabs/Attack/BuildingRuinsSmall");
+            effects.BuildingRuinsLarge = BlankPrefab("Prefabs/Attack/BuildingRuinsLarge");
+            effects.BuildingExplosion = BlankPrefab("Prefabs/Attack/BuildingExplosion");
+            effects.PowerParticle = BlankPrefab("Prefabs/Attack/PowerParticle");
+            Child(prefab, "HealDroneManager").AddComponent<LpClient.Combat.SocialAttack.HealDroneManager>().HealDroneGroup = BlankPrefab("Prefabs/Attack/HealDroneGroup");
+            return prefab;
+        }
+
+        // The attack's UI: the combat and normal UI, retreat and fast forward buttons, the end result
+        // with its rewards and casualties, the replay's UI.
+        static LpClient.Combat.UI.CombatUiManager CombatUi(GameObject parent, LpClient.Combat.UI.SquadButtonManager squadButtons, LpClient.Combat.UpdatePumpComponent pump)
+        {
+            var uiObject = Child(parent, "CombatUi");
+            var ui = uiObject.AddComponent<LpClient.Combat.UI.CombatUiManager>();
+            ui.SquadButtonManager = squadButtons;
+            ui.NormalUi = Child(uiObject, "NormalUi");
+            ui.CombatUi = Child(uiObject, "CombatUi");
+            ui.ChatButtonDummy = Child(uiObject, "ChatButtonDummy");
+            ui.RestartUi = Child(uiObject, "RestartUi");
+            ui.DebugRestartUi = Child(uiObject, "DebugRestartUi");
+            ui.PlayerResources = Child(uiObject, "PlayerResources");
+            ui.LootInfo = Child(uiObject, "LootInfo");
+            ui.MoveHereButton = Child(uiObject, "MoveHereButton");
+            ui.RetreatButton = Child(ui.CombatUi, "RetreatButton");
+            ui.RetreatButton.AddComponent<LpClient.Combat.UI.GenericButton>();
+            ui.RetreatButton.AddComponent<LpClient.Combat.UI.RetreatButton>().RetreatLabel = Child(ui.RetreatButton, "Label").AddComponent<UILabel>();
+            ui.FastForwardButton = Child(ui.CombatUi, "FastForwardButton");
+            ui.FastForwardButton.AddComponent<LpClient.Combat.UI.GenericButton>();
+            ui.FastForwardButton.AddComponent<LpClient.Combat.Timers.FastForwardTimerComponent>().button = ui.FastForwardButton;
+
+            // The end result's panel (its buttons' labels are set before it shows).
+            var endObject = Child(uiObject, "EndResultUi");
+            var end = endObject.AddComponent<LpClient.Combat.UI.EndUi>();
+            end.RewardEntries = Entries(endObject, "RewardEntries", RewardEntryPrefab());
+            end.UnitCasualtyEntries = Entries(endObject, "UnitCasualtyEntries", UnitCasualtyEntryPrefab());
+            end.NoCasualtiesLabel = Child(endObject, "NoCasualties").AddComponent<UILabel>();
+            end.ButtonsTable = Child(endObject, "Buttons").AddComponent<UITable>();
+            end.HomeButton = Child(end.ButtonsTable.gameObject, "HomeButton").AddComponent<UIButton>();
+            Child(end.HomeButton.gameObject, "Label").AddComponent<UILabel>();
+            end.AttackAgainButton = Child(end.ButtonsTable.gameObject, "AttackAgainButton").AddComponent<UIButton>();
+            Child(end.AttackAgainButton.gameObject, "Label").AddComponent<UILabel>();
+            end.ResultLabel = Child(endObject, "Result").AddComponent<UILabel>();
+            end.RewardLabel = Child(endObject, "RewardLabel").AddComponent<UILabel>();
+            end.CasualtyLabel = Child(endObject, "CasualtyLabel").AddComponent<UILabel>();
+            end.NoCasualtyLabel = Child(endObject, "NoCasualtyLabel").AddComponent<UILabel>();
+            end.WinEffect = Child(endObject, "WinEffect").transform;
+            end.WinEffect.gameObject.SetActive(false);
+            ui.EndResultUi = end;
+
+            var replayObject = Child(uiObject, "ReplayUi");
+            replayObject.SetActive(false);
+            var replay = replayObject.AddComponent<LpClient.Combat.UI.ReplayUiManager>();
+            // The speed button stands beside the replay UI, which hides itself when it wakes.
+            replay.SpeedButton = Child(uiObject, "ReplaySpeedButton").AddComponent<LpClient.Combat.UI.GenericButton>();
+            Child(replay.SpeedButton.gameObject, "Label").AddComponent<UILabel>();
+            replay.UpdatePumpComponent = pump;
+            replay.ReplayNormalUi = Child(replayObject, "ReplayNormalUi");
+            replay.PlayReplayAgainLabel = Child(replayObject, "PlayAgainLabel").AddComponent<UILabel>();
+            ui.ReplayUiManager = replay;
+            replayObject.SetActive(true);
+            return ui;
+        }
+
+        static LpClient.GUI.Generic.CollectionEntries.ListEntries Entries(GameObject parent, string name, GameObject entry)
+        {
+            var entries = Child(parent, name).AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            entries.EntryPrefab = entry;
+            return entries;
+        }
+
+        static GameObject RewardEntryPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Attack/RewardEntry");
+            var entry = prefab.AddComponent<LpClient.Combat.UI.RewardEntry>();
+            entry.RewardIcon = Child(prefab, "Icon").AddComponent<LpClient.UIRevamped.RewardIcon>();
+            entry.RewardIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.RewardIcon.RewardIconSprite>();
+            entry.RewardIcon.Sprite = entry.RewardIcon.gameObject.AddComponent<UI2DSprite>();
+            entry.TextLabel = Child(prefab, "Text").AddComponent<UILabel>();
+            entry.ExplainationBubbleContainer = Child(prefab, "Bubble").transform;
+            entry.ExplainationMessage = Child(entry.ExplainationBubbleContainer.gameObject, "Message").AddComponent<UILabel>();
+            return prefab;
+        }
+
+        static GameObject UnitCasualtyEntryPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Attack/UnitCasualtyEntry");
+            var entry = prefab.AddComponent<LpClient.Combat.UI.UnitCasualtyEntry>();
+            entry.AmountLabel = Child(prefab, "Amount").AddComponent<UILabel>();
+            entry.Icon = Child(prefab, "Icon").AddComponent<LpClient.UIRevamped.UnitIcon>();
+            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.UnitIcon.UnitIconSprite>();
+            entry.Icon.Sprite = entry.Icon.gameObject.AddComponent<UI2DSprite>();
             return prefab;
         }
 
@@ -239,6 +365,7 @@ namespace Example
         {
             var prefab = (GameObject)Resources.Load("Prefabs/Attack/SquadButton");
             prefab.AddComponent<LpClient.Combat.UI.CombatButtonScale>().TweenTarget = prefab.transform;
+            prefab.AddComponent<UIButton>();
             var button = prefab.AddComponent<LpClient.Combat.UI.SquadButton>();
             button.SquadLabel = Child(prefab, "SquadLabel").AddComponent<UILabel>();
             button.SquadNumberLabel = Child(prefab, "SquadNumber").AddComponent<UILabel>();
@@ -254,16 +381,59 @@ namespace Example
             return prefab;
         }
 
-        // A unit of a type: its health, its weapon with a blank projectile, its state recorder.
+        // A unit of a type: its health, its weapon with a blank projectile, its graphic with its
+        // animation, its sprite for the colour effects, its state recorder.
         static GameObject UnitPrefab(string type)
         {
             var prefab = (GameObject)Resources.Load("Prefabs/Attack/Units/" + type);
+            Child(prefab, "Sprite").AddComponent<SpriteRenderer>();
+            var graphic = Child(prefab, "Graphic");
+            graphic.AddComponent<SpriteRenderer>();
+            graphic.AddComponent<Animator>();
+            graphic.AddComponent<LpClient.Combat.Units.UnitAnimationController>().deathAnimPrefab = BlankPrefab("Prefabs/Attack/UnitDeath").transform;
             var unit = prefab.AddComponent<LpClient.Combat.Units.Unit.UnitComponent>();
             unit.HealthComponent = prefab.AddComponent<LpClient.Combat.Health.HealthComponent>();
             unit.ShootComponent = prefab.AddComponent<LpClient.Combat.Shoot.ShootComponent>();
-            unit.ShootComponent.ProjectilePrefab = BlankPrefab("Prefabs/Attack/Projectile");
+            unit.ShootComponent.ProjectilePrefab = ProjectilePrefab();
+            unit.UnitBlink = prefab.AddComponent<LpClient.Combat.Units.UnitBlink>();
+            unit.OverchargeBlink = prefab.AddComponent<LpClient.Combat.Units.ColorEffects.OverchargeBlink>();
+            unit.CorrosionComponent = prefab.AddComponent<LpClient.Combat.Units.ExternalBehaviors.CorrosionComponent>();
+            unit.BlackHolePullComponent = prefab.AddComponent<LpClient.Combat.Units.ExternalBehaviors.BlackHolePullComponent>();
+            unit.ExplosiveRoundsBoosterComponent = prefab.AddComponent<LpClient.Combat.Units.ExternalBehaviors.ExplosiveRoundsBoosterComponent>();
             var recorder = prefab.AddComponent<LpClient.Combat.DeterministicSimulation.StateRecorder>();
             recorder.HasHealth = true;
+            return prefab;
+        }
+
+        // A health bar: its container, its bar and the bar's zero point, its colour.
+        static GameObject HealthBarPrefab(string name)
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Attack/" + name);
+            prefab.SetActive(false);
+            var bar = prefab.AddComponent<LpClient.Combat.Health.HealthBar>();
+            bar.BarContainer = Child(prefab, "BarContainer");
+            bar.BarObject = Child(bar.BarContainer, "Bar");
+            bar.ZeroTransform = Child(bar.BarContainer, "Zero").transform;
+            bar.ZeroTransform.localPosition = new Vector3(-1f, 0f, 0f);
+            prefab.AddComponent<LpClient.Combat.Health.HealthBarColor>().BarSprite = bar.BarObject.AddComponent<SpriteRenderer>();
+            prefab.SetActive(true);
+            return prefab;
+        }
+
+        // A modifier's button, scaled when pressed.
+        static GameObject ModifierButtonPrefab(string name)
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Attack/" + name);
+            prefab.AddComponent<LpClient.Combat.UI.CombatButtonScale>().TweenTarget = prefab.transform;
+            prefab.AddComponent<LpClient.Combat.UI.ModifierButton>();
+            return prefab;
+        }
+
+        // A unit's shot, flying to its target.
+        static GameObject ProjectilePrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Attack/Projectile");
+            prefab.AddComponent<LpClient.Combat.Projectile.ProjectileComponent>();
             return prefab;
         }
 

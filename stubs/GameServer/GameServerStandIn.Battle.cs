@@ -30,6 +30,8 @@ namespace GameServer
         readonly List<BotsScoutCommon> _botsScouts = new List<BotsScoutCommon>();
         // Started attacks by id: the start the client got, its type and, once ended, its inputs.
         readonly Dictionary<Guid, ReplayCommon> _battles = new Dictionary<Guid, ReplayCommon>();
+        // What each started attack loots when the attacker wins.
+        readonly Dictionary<Guid, ResourceGroupConstant> _loots = new Dictionary<Guid, ResourceGroupConstant>();
 
         public PlayerCommon Rival
         {
@@ -67,8 +69,8 @@ namespace GameServer
             _operations[MessageSubCode.GetScouts] = r => new ScoutDataCommon { IdTargetScouts = _targetScouts.ToArray(), BotsScouts = _botsScouts.ToArray() };
             _operations[MessageSubCode.StartBotsAttack] = r => StartBotsAttack((string)r.Parameters[(byte)ParameterCode.LayoutId], (int)r.Parameters[(byte)ParameterCode.Gems]);
             _operations[MessageSubCode.StartPlayerAttack] = r => StartPlayerAttack((Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId], (int)r.Parameters[(byte)ParameterCode.Gems]);
-            _operations[MessageSubCode.EndAiBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.AttackId], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAiAttackResultCommon();
-            _operations[MessageSubCode.EndBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.BattleId], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAttackResponseCommon();
+            _operations[MessageSubCode.EndAiBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.AttackId], (bool)r.Parameters[(byte)ParameterCode.AttackerWon], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAiAttackResultCommon();
+            _operations[MessageSubCode.EndBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.BattleId], (bool)r.Parameters[(byte)ParameterCode.AttackerWon], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAttackResponseCommon();
             _operations[MessageSubCode.GetReplay] = r => GetReplay((Guid)r.Parameters[(byte)ParameterCode.BattleId]);
         }
 
@@ -156,7 +158,8 @@ namespace GameServer
                 player.Gems -= gems;
                 return;
             }
-            var cost = Configuration.CombatConstant.AttackCostForPlayerLevel[player.Level];
+            // The player's level by its experience, as the client reckons it.
+            var cost = Configuration.CombatConstant.AttackCostForPlayerLevel[new Common.Logic.PlayerLevelLogic().ResolveLevel(player.TotalXP)];
             if (player.Credit < cost)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
@@ -181,6 +184,10 @@ namespace GameServer
             PayAttack(gems);
             var start = new AiAttackStartCommon { AttackId = Guid.NewGuid(), Units = units, PlanetLevel = PlanetLevel(), LayoutId = layoutId, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0] };
             _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Bots, InitialState = Common.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
+            // The bots' loot by their layout and the player's planet level (the game's own loot rules
+            // under the configuration this server hands out, which the client holds too).
+            var layout = Conf.Instance.BotsConstant.BotsLayouts.FirstOrDefault(l => l.Layout.Id == layoutId || l.Layout.HumanId == layoutId);
+            _loots[start.AttackId] = layout == null ? new ResourceGroupConstant() : LootCalculator.GetTotalLootFromBots(layout, start.PlanetLevel);
             return start;
         }
 
@@ -194,6 +201,7 @@ namespace GameServer
             PayAttack(gems);
             var start = new PlayerAttackStartCommon { AttackId = Guid.NewGuid(), Units = units, PlanetLevel = PlanetLevel(), BuildingCommons = _rivalBuildings, BoonLevel = (byte)_rival.CurrentBoonLevel, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0] };
             _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Player, InitialState = Common.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
+            _loots[start.AttackId] = LootCalculator.GetTotalLoot(_state.Player, _rival, _rivalBuildings, start.PlanetLevel);
             return start;
         }
 
@@ -203,9 +211,10 @@ namespace GameServer
             return planet == null ? 1 : planet.Level;
         }
 
-        // Ends a started attack: the units that died leave the player's stock, the inputs are kept
-        // for its replay.
-        ReplayCommon EndBattle(Guid attackId, byte[][] killedUnitIds, byte[] inputs)
+        // Ends a started attack: the units that died leave the player's stock, a won attack's loot
+        // goes to the player (up to the station's storage) and from a player it attacked, the inputs
+        // are kept for its replay.
+        ReplayCommon EndBattle(Guid attackId, bool won, byte[][] killedUnitIds, byte[] inputs)
         {
             ReplayCommon battle;
             if (!_battles.TryGetValue(attackId, out battle) || battle.Inputs != null)
@@ -214,6 +223,23 @@ namespace GameServer
             }
             var killed = new HashSet<Guid>((killedUnitIds ?? new byte[0][]).Select(id => new Guid(id)));
             _state.Units = _state.Units.Where(u => !killed.Contains(u.Id)).ToArray();
+            if (won)
+            {
+                var loot = _loots[attackId];
+                var player = _state.Player;
+                var storage = CollectorCalculator.GetMaxPlayerStorage(_state.Buildings);
+                player.Credit = Math.Max(0, Math.Min(player.Credit + loot.Credit, storage.Credit));
+                player.Plastic = Math.Max(0, Math.Min(player.Plastic + loot.Plastic, storage.Plastic));
+                player.Alloy = Math.Max(0, Math.Min(player.Alloy + loot.Alloy, storage.Alloy));
+                player.Exo = Math.Max(0, Math.Min(player.Exo + loot.Exo, storage.Exo));
+                if (battle.AttackType == (int)CommonData.TypeEnums.AttackType.Player)
+                {
+                    _rival.Credit -= Math.Min(loot.Credit, _rival.Credit);
+                    _rival.Plastic -= Math.Min(loot.Plastic, _rival.Plastic);
+                    _rival.Alloy -= Math.Min(loot.Alloy, _rival.Alloy);
+                    _rival.Exo -= Math.Min(loot.Exo, _rival.Exo);
+                }
+            }
             battle.Inputs = inputs ?? new byte[0];
             return battle;
         }

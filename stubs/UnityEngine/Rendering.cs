@@ -212,6 +212,7 @@ namespace UnityEngine
 
     public sealed class Mesh : Object
     {
+        public Bounds bounds { get; set; }
     }
 
     public sealed class MeshFilter : Component
@@ -305,6 +306,18 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer
     {
+        // Its mesh filter's mesh bounds, placed and scaled by the transform.
+        public override Bounds bounds
+        {
+            get
+            {
+                var filter = GetComponent<MeshFilter>();
+                if (filter == null || filter.mesh == null || transform == null) return base.bounds;
+                Bounds local = filter.mesh.bounds;
+                Vector3 scale = transform.lossyScale;
+                return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(local.size, new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z))));
+            }
+        }
     }
 
     public class SpriteRenderer : Renderer

@@ -116,6 +116,14 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => drones.GetCount(CommonData.TypeEnums.DroneType.Normal) > 0, 300));
         }
     
+        // A tap on the battlefield at a world position, as the attack's gesture handler gets it.
+        static void Tap(Vector3 world)
+        {
+            var listener = UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>();
+            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = Camera.main.WorldToScreenPoint(world) };
+            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(listener, new object[] { tap });
+        }
+
         // The player's squads, known to the client once the station was entered (its scene start
         // hands the units on), then back at the map.
         void WithSquadsAtGalaxyMap()
@@ -135,12 +143,35 @@ namespace LpClient.Tests
             PressView(InHomeArea(1));
             Assert.True(Loaded(GameState.GameState.View), "the view did not load");
             var credits = ClientCache.OwnPlayer.Credit;
+            var serverCredits = ExampleStart.Server.State.Player.Credit;
+            var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
 
             GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
 
             Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Attack, 600), "the attack did not load");
-            Assert.Equal(credits - Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level], ClientCache.OwnPlayer.Credit);
-            ExampleStart.Tick(60);
+            Assert.Equal(credits - cost, ClientCache.OwnPlayer.Credit);
+            // The portal's squad (fighters and tanks) stands chosen first; a tap on the deployment
+            // ring deploys it.
+            var squads = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>().AttackComponentInitializerComponent.SquadButtonManager;
+            ExampleStart.TickUntil(() => squads.SquadButtons.Count > 0, 300);
+            Assert.True(squads.SquadButtons.Count > 0, "no squad buttons");
+            ExampleStart.Tick(5);
+            Tap(new Vector3(26f, 0f, 0f));
+            ClientCache.EndAiAttackResult = null;
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAiAttackResult != null, 1800), "the battle did not end");
+
+            // Won: the result shows the bots' loot, which the player has on the server too (the
+            // client's credits may hold a daily task's reward as well).
+            var loot = LootCalculator.GetTotalLootFromBots(Common.Constants.Conf.Instance.BotsConstant.BotsLayouts[0], ClientCache.OwnBuildingCommonPlanet.Level);
+            Assert.True(loot.Credit > 0);
+            var end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>();
+            Assert.True(end.WinEffect.gameObject.activeSelf);
+            Assert.Contains(end.RewardEntries.GetComponentsInChildren<Combat.UI.RewardEntry>(), e => e.Type == CommonData.TypeEnums.RewardType.Credit && e.Amount == loot.Credit);
+            Assert.True(ClientCache.OwnPlayer.Credit >= credits - cost + loot.Credit);
+            Assert.Equal(serverCredits - cost + loot.Credit, ExampleStart.Server.State.Player.Credit);
+            // Home goes to the station.
+            EventDelegate.Execute(end.HomeButton.onClick);
+            Assert.True(Loaded(GameState.GameState.Build), "the station did not load");
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     }

@@ -14,12 +14,6 @@ namespace CommonData.TypeEnums {
         TeslaGuy,
         Tesla,
         Shield,
-        BasicSoldierBot,
-        EnforcerBot,
-        SweeperBot,
-        TeslaRunner,
-        AntiAir,
-        RepairBot,
         MarketPlace,
         AlloySpitter,
         EliteAlloySpitter,
@@ -45,5 +39,12 @@ namespace CommonData.TypeEnums {
         Mobster,
         Boar,
         Transport,
+        // The combat's names of the first units (its unit, projectile and shoot factories).
+        BasicSoldierBot = Fighter,
+        EnforcerBot = Tank,
+        SweeperBot = Sniper,
+        AntiAir = AntiShield,
+        TeslaRunner = TeslaGuy,
+        RepairBot = FixBot,
     }
 }

@@ -29,7 +29,9 @@ namespace Common.Logic
                    buildingType == BuildingType.ResearchFacility ||
                    buildingType == BuildingType.Armory ||
                    buildingType == BuildingType.Spaceport ||
-                   buildingType == BuildingType.INSCommunicationHut;
+                   buildingType == BuildingType.INSCommunicationHut ||
+                   buildingType == BuildingType.BotHQ ||
+                   buildingType == BuildingType.OverseerHQ;
         }
 
         public static IBuildingData GetMainBuilding(IBuildingData[] buildings)
