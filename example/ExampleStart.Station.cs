@@ -84,6 +84,8 @@ namespace Example
             build.SceneStarter = sceneStart;
             start.SetActive(true);
 
+            UserInfo();
+
             // The station's request senders, in the normal subscribers' group.
             var subscribers = Child(UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.GameController.NormalSubscriber>().gameObject, "StationSubscribers");
             subscribers.AddComponent<BuildingManagementSubscriber>();
@@ -149,9 +151,54 @@ namespace Example
                 collector.CollectionPopupPrefab = CollectionPopupPrefab();
                 collector.AmountCollectedPrefab = AmountCollectedPrefab("AmountCollected");
                 collector.BonusAmountCollectedPrefab = AmountCollectedPrefab("BonusAmountCollected");
-                collector.CollectingParticlePrefab = (GameObject)Resources.Load("Prefabs/Buildings/CollectingParticle");
+                collector.CollectingParticlePrefab = CollectingParticlePrefab();
             }
             return prefab;
+        }
+
+        // The player's info bar: level, name, alliance, gems and the resource bars (where gathered
+        // resources fly to).
+        static void UserInfo()
+        {
+            var info = new GameObject("UserInfo");
+            info.SetActive(false);
+            var user = info.AddComponent<LpClient.UIRevamped.UserInfoDisplayer>();
+            user.UserLevelLabel = Child(info, "Level").AddComponent<UILabel>();
+            user.UserXPFilledSprite = Child(info, "XP").AddComponent<UISprite>();
+            user.UserNameLabel = Child(info, "Name").AddComponent<UILabel>();
+            user.UserAllianceLabel = Child(info, "Alliance").AddComponent<UILabel>();
+            user.AllianceCreditAmountLabel = Child(info, "AllianceCredit").AddComponent<UILabel>();
+            user.AllianceCreditBarEntry = ResourceBarEntry(Child(info, "AllianceCreditBar"));
+            user.AchievementPointContainer = Child(info, "AchievementPoints").transform;
+            user.AchivementPointLabel = user.AchievementPointContainer.gameObject.AddComponent<UILabel>();
+            user.ExplainBadge = Child(info, "ExplainBadge").AddComponent<UILabel>();
+            user.ExplainAchievementPoint = Child(info, "ExplainAchievementPoint").AddComponent<UILabel>();
+            var bars = Child(info, "ResourceBar");
+            var resources = bars.AddComponent<LpClient.UIRevamped.ResourceInfoDisplayer>();
+            resources.ResourceBarsEntries = Child(bars, "ResourceBars").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            var entry = (GameObject)Resources.Load("Prefabs/UI/ResourceBarEntry");
+            ResourceBarEntry(entry);
+            resources.ResourceBarsEntries.EntryPrefab = entry;
+            resources.GemAmountContainer = Child(bars, "GemAmount").transform;
+            resources.GemAmountLabel = resources.GemAmountContainer.gameObject.AddComponent<UILabel>();
+            resources.AllianceCreditAmountContainer = Child(bars, "AllianceCreditAmount").transform;
+            bars.AddComponent<LpClient.ResourceBarPositionSolver>();
+            user.ResourceInfoDisplayer = resources;
+            info.SetActive(true);
+        }
+
+        static LpClient.UIRevamped.ResourceBar.ResourceBarEntry ResourceBarEntry(GameObject entryObject)
+        {
+            var entry = entryObject.AddComponent<LpClient.UIRevamped.ResourceBar.ResourceBarEntry>();
+            entry.Icon = Child(entryObject, "Icon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            entry.AmountLabel = Child(entryObject, "Amount").AddComponent<UILabel>();
+            entry.MaxLabel = Child(entryObject, "Max").AddComponent<UILabel>();
+            entry.ProtetedLabel = Child(entryObject, "Protected").AddComponent<UILabel>();
+            var bar = Child(entryObject, "Bar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();
+            bar.BarGraphic = Child(bar.gameObject, "Fill").AddComponent<UI2DSprite>();
+            entry.Bar = bar;
+            return entry;
         }
 
         static GameObject TimerPrefab()
@@ -181,7 +228,28 @@ namespace Example
         {
             var prefab = (GameObject)Resources.Load("Prefabs/Buildings/" + name);
             prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
-            prefab.AddComponent<LpClient.Effects.AmountCollected>();
+            var amount = prefab.AddComponent<LpClient.Effects.AmountCollected>();
+            amount.TextMesh = Text(prefab, "Amount");
+            amount.Renderer = amount.TextMesh.GetComponent<MeshRenderer>();
+            return prefab;
+        }
+
+        // A collected currency's icon flying to its resource bar.
+        static GameObject CollectingParticlePrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/CollectingParticle");
+            var bezier = prefab.AddComponent<LpClient.Effects.Bezier>();
+            bezier.VelocityCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            bezier.AlphaCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+            bezier.SizeCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+            bezier.BezierPointDistance = 0.5f;
+            var animation = Child(prefab, "CurrencyIcon").AddComponent<LpClient.Effects.CurrencyAnimation>();
+            animation.CreditAnimation = Child(animation.gameObject, "Credit");
+            animation.PlasticAnimation = Child(animation.gameObject, "Plastic");
+            animation.AlloyAnimation = Child(animation.gameObject, "Alloy");
+            animation.ExoAnimation = Child(animation.gameObject, "Exo");
+            animation.GemAnimation = Child(animation.gameObject, "Gem");
+            prefab.AddComponent<LpClient.Effects.CollectionEffect>().CurrencyIcon = animation;
             return prefab;
         }
     }

@@ -1,5 +1,6 @@
 // Part of the game-server stand-in: the own station's buildings beyond the planet and the town hall
-// (a credit collector full since the start, a credit storage to take its credits, a portal for units).
+// (a credit collector full since the start, a credit storage to take its credits, a portal for units)
+// and gems to complete constructions at once.
 using System;
 using System.Linq;
 using CommonData.EntityCommons;
@@ -12,6 +13,8 @@ namespace GameServer
         static partial void AddStation(InitialDataCommon state, DateTime now)
         {
             var playerId = state.Player.Id;
+            // Gems enough to complete a few constructions at once.
+            state.Player.Gems += 200;
             state.Buildings = state.Buildings.Concat(new[]
             {
                 new BuildingCommon { Id = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"), PlayerId = playerId, Type = (byte)BuildingType.CreditCollector, Level = 1, PositionX = 6f, PositionY = 0f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },

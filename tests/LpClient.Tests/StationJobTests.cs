@@ -6,6 +6,7 @@ using Common.Logic;
 using Example;
 using LpClient.BuildingSystem.Building;
 using LpClient.GameState;
+using LpClient.GameEvents;
 using LpClient.GUI.SceneFlow;
 using LpClient.NewInputSystem;
 using LpClient.NewInputSystem.SceneHandlers;
@@ -33,7 +34,9 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             ExampleStart.StationHomeButton.GetComponent<HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<LoadSceneOnClickGUI>().OnClick();
-            Assert.True(ExampleStart.TickUntilLoaded(LpClient.GameState.GameState.Build, 600), "the station did not load");
+            // The station loads the first time; later it is shown again at once, without loading.
+            Assert.True(GameStateManager.Instance.CurrentState() == LpClient.GameState.GameState.Build
+                || ExampleStart.TickUntilLoaded(LpClient.GameState.GameState.Build, 600), "the station did not load");
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
         }
 
@@ -97,6 +100,109 @@ namespace LpClient.Tests
             var turret = Place(BuildingType.Turret);
             CompleteAtOnce(turret);
             Assert.True(ExampleStart.Server.State.Player.Gems < gems);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        // The state's credit collector, credit storage and portal.
+        static readonly Guid Collector = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20");
+        static readonly Guid Storage = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21");
+        static readonly Guid Portal = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a22");
+
+        static Transform Visual(Guid id)
+        {
+            return BuildingManager.instance.GetBuildingWithId(id);
+        }
+
+        [Fact]
+        public void UpgradesThePortal()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var portal = Visual(Portal);
+            var level = ServerBuilding(Portal).Level;
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = portal;
+            var credit = ClientCache.OwnPlayer.Credit;
+            PlayerOwnManagementHandler.instance.StartUpgradeBuilding();
+            Assert.True(portal.GetComponent<BuildingConstruction>().IsConstructing);
+            Assert.True(ClientCache.OwnPlayer.Credit < credit + 1);
+            Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Portal).IsUpgrading, 60), "the server did not start the upgrade");
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            CompleteAtOnce(portal);
+            Assert.Equal(level + 1, ServerBuilding(Portal).Level);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        [Fact]
+        public void MovesThePortalInEditMode()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var portal = Visual(Portal);
+            var others = BuildingManager.instance.Buildings.Where(b => b.Id != Portal).ToArray();
+            var spot = BuildingPlacementLogic.GetBestPlacementPosition(others, BuildingType.Barracks, 0f, -12f);
+            portal.position = new Vector3(spot.PositionX, spot.PositionY, 0f);
+            BuildingManager.instance.MoveBuilding(portal, () => { });
+            Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Portal).PositionX == spot.PositionX && ServerBuilding(Portal).PositionY == spot.PositionY, 60), "the server did not move the portal");
+            Assert.Equal(spot.PositionY, portal.GetComponent<BuildingProperties>().BuildingCommon.PositionY);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        [Fact]
+        public void GathersFromTheCollector()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var credit = ExampleStart.Server.State.Player.Credit;
+            var clientCredit = ClientCache.OwnPlayer.Credit;
+            Visual(Collector).GetComponent<ResourceCollector>().Collect();
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.Credit > credit, 60), "the server gave no credits");
+            ExampleStart.Tick(2);
+            Assert.Equal(ExampleStart.Server.State.Player.Credit - credit, ClientCache.OwnPlayer.Credit - clientCredit);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        [Fact]
+        public void PlacingOnAnOccupiedSpotIsNotConfirmed()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var count = ExampleStart.Server.State.Buildings.Length;
+            PlayerOwnManagementHandler.instance.SpawnBuildingPlacement(BuildingType.CreditCollector);
+            var placing = BuildingManagementHandler.Instance.CurrentPlacingBuilding;
+            placing.position = Visual(Storage).position;
+            ExampleStart.Tick(2);
+            PlayerOwnManagementHandler.instance.ConfirmPlacingBuilding();
+            ExampleStart.Tick(10);
+            Assert.Same(placing, BuildingManagementHandler.Instance.CurrentPlacingBuilding);
+            Assert.Equal(count, ExampleStart.Server.State.Buildings.Length);
+            PlayerOwnManagementHandler.instance.CancelPlacingBuilding();
+            Assert.Null(BuildingManagementHandler.Instance.CurrentPlacingBuilding);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        [Fact]
+        public void UpgradingWithoutTheResourcesDoesNothing()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            // A turret's next level costs more alloy than the player holds.
+            var turret = Place(BuildingType.Turret);
+            CompleteAtOnce(turret);
+            var building = turret.GetComponent<BuildingProperties>().BuildingCommon;
+            var alloy = ClientCache.OwnPlayer.Alloy;
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = turret;
+            PlayerOwnManagementHandler.instance.StartUpgradeBuilding();
+            ExampleStart.Tick(10);
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            Assert.False(building.IsUpgrading);
+            Assert.False(ServerBuilding(building.Id).IsUpgrading);
+            Assert.Equal(1, ServerBuilding(building.Id).Level);
+            Assert.Equal(alloy, ClientCache.OwnPlayer.Alloy);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
         }

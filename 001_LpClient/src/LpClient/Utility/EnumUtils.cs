@@ -70,18 +70,22 @@ namespace LpClient.Utility
             {
                 case BuildingType.CreditProducer1:
                 case BuildingType.CreditProducer2:
+                case BuildingType.CreditCollector:
                     return CurrencyType.Credits;
 
                 case BuildingType.AlloyDrill1:
                 case BuildingType.AlloyDrill2:
+                case BuildingType.AlloyCollector:
                     return CurrencyType.Alloy;
 
                 case BuildingType.PlasticRefinery1:
                 case BuildingType.PlasticRefinery2:
+                case BuildingType.PlasticCollector:
                     return CurrencyType.Plastic;
 
                 case BuildingType.ExoChamber1:
                 case BuildingType.ExoChamber2:
+                case BuildingType.ExoCollector:
                     return CurrencyType.Exo;
 
                 default:
