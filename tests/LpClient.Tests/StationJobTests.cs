@@ -51,7 +51,14 @@ namespace LpClient.Tests
                 Assert.Contains(building.Id, shown);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        // Back at the galaxy map, its loading cover gone, for the next job.
+        void BackToMap()
+        {
             _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
         }
 
         static BuildingCommon ServerBuilding(Guid id)
@@ -101,7 +108,7 @@ namespace LpClient.Tests
             CompleteAtOnce(turret);
             Assert.True(ExampleStart.Server.State.Player.Gems < gems);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
+            BackToMap();
         }
 
         // The state's credit collector, credit storage and portal.
@@ -131,7 +138,7 @@ namespace LpClient.Tests
             CompleteAtOnce(portal);
             Assert.Equal(level + 1, ServerBuilding(Portal).Level);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
+            BackToMap();
         }
 
         [Fact]
@@ -147,7 +154,7 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Portal).PositionX == spot.PositionX && ServerBuilding(Portal).PositionY == spot.PositionY, 60), "the server did not move the portal");
             Assert.Equal(spot.PositionY, portal.GetComponent<BuildingProperties>().BuildingCommon.PositionY);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
+            BackToMap();
         }
 
         [Fact]
@@ -162,7 +169,7 @@ namespace LpClient.Tests
             ExampleStart.Tick(2);
             Assert.Equal(ExampleStart.Server.State.Player.Credit - credit, ClientCache.OwnPlayer.Credit - clientCredit);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
+            BackToMap();
         }
 
         [Fact]
@@ -182,7 +189,7 @@ namespace LpClient.Tests
             PlayerOwnManagementHandler.instance.CancelPlacingBuilding();
             Assert.Null(BuildingManagementHandler.Instance.CurrentPlacingBuilding);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
+            BackToMap();
         }
 
         [Fact]
@@ -204,7 +211,7 @@ namespace LpClient.Tests
             Assert.Equal(1, ServerBuilding(building.Id).Level);
             Assert.Equal(alloy, ClientCache.OwnPlayer.Alloy);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
+            BackToMap();
         }
     }
 }
