@@ -26,8 +26,11 @@ namespace Example
         // The building types the station shows with a prefab of their own (the town hall is the planet).
         static readonly BuildingType[] StationBuildingTypes =
         {
-            BuildingType.Planet, BuildingType.CreditCollector, BuildingType.CreditStorage, BuildingType.Turret, BuildingType.Barracks,
+            BuildingType.Planet, BuildingType.CreditCollector, BuildingType.CreditStorage, BuildingType.Turret, BuildingType.Barracks, BuildingType.Headquarters,
         };
+
+        // The portal's button that opens the unit-training window.
+        public static LpClient.UIRevamped.UnitTrain.UnitManageButton StationUnitButton { get; private set; }
 
         // The map's home button (a test presses it as a player does).
         public static GameObject StationHomeButton { get; private set; }
@@ -86,10 +89,28 @@ namespace Example
 
             UserInfo();
 
+            // The portal's unit button: opens its unit-training window.
+            var unitButton = Child(build.UiContainer, "UnitManageButton").AddComponent<LpClient.UIRevamped.UnitTrain.UnitManageButton>();
+            unitButton.UnitTrainDisplayerPrefab = UnitTrainPrefab();
+            StationUnitButton = unitButton;
+
             // The station's request senders, in the normal subscribers' group.
             var subscribers = Child(UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.GameController.NormalSubscriber>().gameObject, "StationSubscribers");
             subscribers.AddComponent<BuildingManagementSubscriber>();
             subscribers.AddComponent<UnitManagementSubscriber>();
+            subscribers.AddComponent<SpendGemUISubscriber>();
+
+            // The spend-gems confirmation that speed-ups ask for.
+            var spendGem = (GameObject)Resources.Load("Prefabs/UI/SpendGemContainer");
+            var spendGemDisplayer = spendGem.AddComponent<LpClient.UIRevamped.SpendGemDisplayer>();
+            spendGemDisplayer.MessageLabel = Child(spendGem, "Message").AddComponent<UILabel>();
+            spendGemDisplayer.CostContainer = Child(spendGem, "Cost").transform;
+            spendGemDisplayer.CostLabel = spendGemDisplayer.CostContainer.gameObject.AddComponent<UILabel>();
+            spendGemDisplayer.FreeContainer = Child(spendGem, "Free").transform;
+            spendGemDisplayer.FreeLabel = spendGemDisplayer.FreeContainer.gameObject.AddComponent<UILabel>();
+            spendGemDisplayer.AutoCenter = spendGem.AddComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterUIRects>();
+            spendGemDisplayer.AutoCenter.Rects = new UIRect[0];
+            UiPrefabs.Add(spendGem);
 
             // The map's home button: selects the own planet, then loads the build scene.
             var map = manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>();
@@ -199,6 +220,46 @@ namespace Example
             bar.BarGraphic = Child(bar.gameObject, "Fill").AddComponent<UI2DSprite>();
             entry.Bar = bar;
             return entry;
+        }
+
+        // The unit-training window: a row a trainable type, the queue's count, limit and timer,
+        // the speed-up button and the clear-units confirmation texts.
+        static GameObject UnitTrainPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/UnitTrainContainer");
+            var window = prefab.AddComponent<LpClient.UIRevamped.UnitTrain.UnitTrainDisplayer>();
+            window.UnitTrainEntries = new System.Collections.Generic.List<LpClient.UIRevamped.UnitTrain.UnitTrainEntry>();
+            foreach (var type in LpClient.UIRevamped.UnitTrain.UnitTrainDisplayer.UnitTypes)
+            {
+                var row = Child(prefab, type.ToString()).AddComponent<LpClient.UIRevamped.UnitTrain.UnitTrainEntry>();
+                row.Icon = Child(row.gameObject, "Icon").AddComponent<LpClient.UIRevamped.UnitIcon>();
+                row.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.UnitIcon.UnitIconSprite>();
+                row.Icon.Sprite = row.Icon.gameObject.AddComponent<UI2DSprite>();
+                row.ShadowIcon = Child(row.gameObject, "ShadowIcon").AddComponent<LpClient.UIRevamped.UnitIcon>();
+                row.ShadowIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.UnitIcon.UnitIconSprite>();
+                row.ShadowIcon.Sprite = row.ShadowIcon.gameObject.AddComponent<UI2DSprite>();
+                row.Count = Child(row.gameObject, "Count").AddComponent<UILabel>();
+                row.Total = Child(row.gameObject, "Total").AddComponent<UILabel>();
+                row.TrainButton = Child(row.gameObject, "TrainButton").AddComponent<UIButton>();
+                row.TrainButtonIcon = Child(row.gameObject, "TrainButtonIcon").AddComponent<UIButton>();
+                row.Cost = Child(row.gameObject, "Cost").AddComponent<UILabel>();
+                row.Time = Child(row.gameObject, "Time").AddComponent<UILabel>();
+                row.LevelRequiredContainer = Child(row.gameObject, "LevelRequired").transform;
+                row.LevelRequired = row.LevelRequiredContainer.gameObject.AddComponent<UILabel>();
+                row.UnlockedContainer = Child(row.gameObject, "Unlocked").transform;
+                row.UnitName = Child(row.gameObject, "Name").AddComponent<UILabel>();
+                window.UnitTrainEntries.Add(row);
+            }
+            window.HeaderLabel = Child(prefab, "Header").AddComponent<UILabel>();
+            window.ClearUnitMessage = Child(prefab, "ClearUnitMessage").AddComponent<UILabel>();
+            window.ClearUnitOk = Child(prefab, "ClearUnitOk").AddComponent<UILabel>();
+            window.ClearUnitCancel = Child(prefab, "ClearUnitCancel").AddComponent<UILabel>();
+            window.CountLabel = Child(prefab, "Count").AddComponent<UILabel>();
+            window.LimitLabel = Child(prefab, "Limit").AddComponent<UILabel>();
+            window.TimerDisplay = Child(prefab, "Timer").AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay>();
+            window.TimerDisplay.TextMesh = Text(window.TimerDisplay.gameObject, "Time");
+            window.SpeedupButton = Child(prefab, "SpeedupButton").AddComponent<UIButton>();
+            return prefab;
         }
 
         static GameObject TimerPrefab()

@@ -1,5 +1,6 @@
 // Part of the game-server stand-in: the own station's operations (create, instantly complete, upgrade
-// and move a building, gather from a collector) on the one player's buildings and resources, by the
+// and move a building, gather from a collector; train, complete and clear units, upgrade a unit type
+// and complete its upgrade) on the one player's buildings, units and resources, by the
 // game's own rules in Common.Logic under the configuration the server hands out.
 using System;
 using System.Linq;
@@ -17,11 +18,18 @@ namespace GameServer
     {
         partial void RegisterStationOperations()
         {
+            // The data file holds an empty unit list as none.
+            _state.Units = _state.Units ?? new UnitCommon[0];
             _operations.Add(MessageSubCode.CreateBuilding, CreateBuilding);
             _operations.Add(MessageSubCode.InstantCompleteBuilding, InstantCompleteBuilding);
             _operations.Add(MessageSubCode.UpgradeBuilding, UpgradeBuilding);
             _operations.Add(MessageSubCode.MoveBuilding, MoveBuilding);
             _operations.Add(MessageSubCode.GatherResources, GatherResources);
+            _operations.Add(MessageSubCode.BuildUnit, BuildUnit);
+            _operations.Add(MessageSubCode.CancelBuildUnit, CancelBuildUnit);
+            _operations.Add(MessageSubCode.InstantCompleteUnits, InstantCompleteUnits);
+            _operations.Add(MessageSubCode.UpgradeUnitType, UpgradeUnitType);
+            _operations.Add(MessageSubCode.InstantCompleteUnitUpgrade, InstantCompleteUnitUpgrade);
         }
 
         BuildingCommon Building(OperationRequest request, ParameterCode code)
@@ -169,6 +177,105 @@ namespace GameServer
             }
             CollectorCalculator.Collect(building, amount, now);
             return new GatherResourcesResultCommon { BonusAmount = 0 };
+        }
+
+        // Starts training the units in their portal, each paid by its build cost (the missing part in gems).
+        object BuildUnit(OperationRequest request)
+        {
+            var creations = (UnitCreationCommon[])request.Parameters[(byte)MessageParameterCode.UnitCreationCommons];
+            foreach (var creation in creations)
+            {
+                var unit = creation.UnitCommon;
+                if (!_state.Buildings.Any(b => b.Id == unit.DropshipId) || _state.Units.Any(u => u.Id == unit.Id))
+                {
+                    throw new RefusedException(ErrorCode.OperationDenied);
+                }
+                Pay(Conf.Instance.GetUnitConstant(unit.Type).BuildCost[unit.Level], creation.Gems);
+                unit.PlayerId = _state.Player.Id;
+                unit.IsBuilding = true;
+                _state.Units = _state.Units.Concat(new[] { unit }).ToArray();
+            }
+            return true;
+        }
+
+        // Clears a portal's units, trained and in training, refunding their build costs.
+        object CancelBuildUnit(OperationRequest request)
+        {
+            var portalId = (Guid)request.Parameters[(byte)MessageParameterCode.OtherEntityId];
+            foreach (var unit in _state.Units.Where(u => u.DropshipId == portalId))
+            {
+                var refund = Conf.Instance.GetUnitConstant(unit.Type).BuildCost[unit.BuildTimeLevel];
+                _state.Player.Credit += refund.Credit;
+                _state.Player.Plastic += refund.Plastic;
+                _state.Player.Alloy += refund.Alloy;
+                _state.Player.Exo += refund.Exo;
+            }
+            _state.Units = _state.Units.Where(u => u.DropshipId != portalId).ToArray();
+            return true;
+        }
+
+        // Completes the named units in training at the given time for the gems their remaining time costs.
+        object InstantCompleteUnits(OperationRequest request)
+        {
+            var ids = (Guid[])request.Parameters[(byte)MessageParameterCode.EntityIds];
+            var time = DateTimeToStringConverter.GetDateTime((string)request.Parameters[(byte)MessageParameterCode.Date]);
+            var units = _state.Units.Where(u => ids.Contains(u.Id) && u.IsBuilding).ToArray();
+            var gems = UnitTrainingCalculator.GetGemCostForSpeedUp(units, time);
+            if (units.Length == 0 || gems > _state.Player.Gems)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            _state.Player.Gems -= gems;
+            foreach (var unit in units)
+            {
+                unit.IsBuilding = false;
+            }
+            return true;
+        }
+
+        UnitUpgradeCommon UnitUpgrade(OperationRequest request)
+        {
+            var type = (byte)request.Parameters[(byte)MessageParameterCode.Type];
+            var upgrade = _state.UnitUpgrades.FirstOrDefault(u => u.UnitType == type);
+            if (upgrade == null)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            return upgrade;
+        }
+
+        // Starts a unit type's upgrade to its next level, paid by its upgrade cost; one at a time.
+        object UpgradeUnitType(OperationRequest request)
+        {
+            var upgrade = UnitUpgrade(request);
+            var constant = Conf.Instance.GetUnitConstant(upgrade.UnitType);
+            if (_state.UnitUpgrades.Any(u => u.IsUpgrading) || upgrade.Level >= constant.MaxLevel)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            Pay(constant.UpgradeCost[upgrade.Level], (int)request.Parameters[(byte)MessageParameterCode.UnitXpCost]);
+            upgrade.IsUpgrading = true;
+            upgrade.StartTime = DateTime.UtcNow;
+            return upgrade;
+        }
+
+        // Finishes a unit type's upgrade at the given time for the gems its remaining time costs.
+        object InstantCompleteUnitUpgrade(OperationRequest request)
+        {
+            var upgrade = UnitUpgrade(request);
+            var time = DateTimeToStringConverter.GetDateTime((string)request.Parameters[(byte)MessageParameterCode.Date]);
+            var constant = Conf.Instance.GetUnitConstant(upgrade.UnitType);
+            var secondsLeft = (int)(upgrade.StartTime.AddSeconds(constant.UpgradeTime[upgrade.Level]) - time).TotalSeconds;
+            var gems = new Common.Logic.GemConversion.GemConversionLogic().TimeSecondsToGem(secondsLeft);
+            if (!upgrade.IsUpgrading || gems > _state.Player.Gems)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            _state.Player.Gems -= gems;
+            upgrade.IsUpgrading = false;
+            upgrade.Level++;
+            _state.Player.TotalXP += constant.UpgradeXPReward[upgrade.Level];
+            return upgrade;
         }
     }
 }

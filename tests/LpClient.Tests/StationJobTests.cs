@@ -9,6 +9,10 @@ using LpClient.GameState;
 using LpClient.GameEvents;
 using LpClient.GUI.SceneFlow;
 using LpClient.NewInputSystem;
+using LpClient.BuildingSystem;
+using LpClient.UIRevamped.UnitTrain;
+using LpClient.UIRevamped.UnitUpgrade;
+using LpClient.Utility.Generic;
 using LpClient.NewInputSystem.SceneHandlers;
 using UnityEngine;
 using Xunit;
@@ -212,6 +216,76 @@ namespace LpClient.Tests
             Assert.Equal(alloy, ClientCache.OwnPlayer.Alloy);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             BackToMap();
+        }
+
+        // Opens the portal's unit-training window as its button does for the selected portal.
+        static UnitTrainDisplayer OpenUnitTraining()
+        {
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = Visual(Portal);
+            ExampleStart.StationUnitButton.ShowTrainUi();
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            var window = UnityEngine.Object.FindObjectOfType<UnitTrainDisplayer>();
+            Assert.NotNull(window);
+            return window;
+        }
+
+        static UnitCommon[] ServerUnits()
+        {
+            return ExampleStart.Server.State.Units.Where(u => u.DropshipId == Portal).ToArray();
+        }
+
+        [Fact]
+        public void TrainsTwoUnitTypesCompletesThemAndClearsThem()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var window = OpenUnitTraining();
+            var units = ServerUnits().Length;
+            var gems = ExampleStart.Server.State.Player.Gems;
+            window.EnqueueTroop(UnitType.DamageDealer1);
+            window.EnqueueTroop(UnitType.Healer);
+            Assert.Equal(2, UnitTrainedManager.Instance.GetTrainingUnits(Portal).Count());
+            // The trainings go out batched, at the latest with the speed-up that follows.
+            window.SpeedupTrainings();
+            AcceptPopup();
+            Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == units + 2 && ServerUnits().All(u => !u.IsBuilding), 60), "the server did not train and complete the units");
+            Assert.True(ExampleStart.Server.State.Player.Gems < gems);
+            Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
+            var credit = ExampleStart.Server.State.Player.Credit;
+            window.ClearUnits();
+            Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == 0, 60), "the server did not clear the units");
+            Assert.True(ExampleStart.Server.State.Player.Credit > credit);
+            Assert.Equal(0, UnitTrainedManager.Instance.GetTrainedUnitsCount(Portal, UnitType.Healer));
+            window.gameObject.SetActive(false);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        [Fact]
+        public void UpgradesAUnitTypeAndCompletesItAtOnce()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var upgrades = Singleton<UnitUpgradeController>.Instance;
+            var type = UnitType.DamageDealer2;
+            var level = upgrades.GetUpgradeStatus(type).Level;
+            upgrades.UpgradeUnit(type, level, new ResourceGroupCommon());
+            var server = ExampleStart.Server.State.UnitUpgrades.First(u => u.UnitType == (int)type);
+            Assert.True(ExampleStart.TickUntil(() => server.IsUpgrading, 60), "the server did not start the upgrade");
+            Assert.True(upgrades.GetUpgradeStatus(type).IsUpgrading);
+            upgrades.InstantUpgradeUnit(type, level, 0);
+            Assert.True(ExampleStart.TickUntil(() => server.Level == level + 1, 60), "the server did not complete the upgrade");
+            Assert.False(server.IsUpgrading);
+            Assert.Equal(level + 1, upgrades.GetUpgradeStatus(type).Level);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        // Confirms the spend-gems popup that is showing.
+        static void AcceptPopup()
+        {
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>() != null, 60), "no spend-gems popup");
+            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>().Confirm();
         }
     }
 }
