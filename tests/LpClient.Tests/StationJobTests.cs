@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
+using Common.ExtensionMethods;
 using Common.Logic;
 using Example;
 using LpClient.BuildingSystem.Building;
@@ -262,6 +263,23 @@ namespace LpClient.Tests
         }
 
         [Fact]
+        public void SpeedingUpWithNothingInTrainingDoesNothing()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var window = OpenUnitTraining();
+            Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
+            var gems = ClientCache.OwnPlayer.Gems;
+            window.SpeedupTrainings();
+            ExampleStart.Tick(10);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>());
+            Assert.Equal(gems, ClientCache.OwnPlayer.Gems);
+            window.gameObject.SetActive(false);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        [Fact]
         public void UpgradesAUnitTypeAndCompletesItAtOnce()
         {
             var exceptions = _start.Exceptions.Count;
@@ -269,7 +287,7 @@ namespace LpClient.Tests
             var upgrades = Singleton<UnitUpgradeController>.Instance;
             var type = UnitType.DamageDealer2;
             var level = upgrades.GetUpgradeStatus(type).Level;
-            upgrades.UpgradeUnit(type, level, new ResourceGroupCommon());
+            upgrades.UpgradeUnit(type, level, Common.Constants.Conf.Instance.GetUnitConstant(type).UpgradeCost[level].ToResourceGroupCommon());
             var server = ExampleStart.Server.State.UnitUpgrades.First(u => u.UnitType == (int)type);
             Assert.True(ExampleStart.TickUntil(() => server.IsUpgrading, 60), "the server did not start the upgrade");
             Assert.True(upgrades.GetUpgradeStatus(type).IsUpgrading);
