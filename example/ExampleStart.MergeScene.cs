@@ -223,6 +223,7 @@ namespace Example
                 .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape.BotsGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
                 .ToArray();
             bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
+            TutorialShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);

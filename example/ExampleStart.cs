@@ -46,11 +46,11 @@ namespace Example
         public static GameServerStandIn Server { get; private set; }
 
         // Starts the game, ticks until it reached the galaxy map, then ends it.
-        public static bool Run(int frames)
+        public static bool Run(int frames, bool newDevice = false)
         {
             try
             {
-                return Start(frames);
+                return Start(frames, newDevice);
             }
             finally
             {
@@ -59,8 +59,9 @@ namespace Example
         }
 
         // Starts the game and ticks frames until the galaxy map finished loading (and a second more),
-        // at most the given frames. The server stays up: a caller goes on with Tick.
-        public static bool Start(int frames)
+        // at most the given frames. The server stays up: a caller goes on with Tick. A new device
+        // starts with empty saved data (no login id, tutorial not completed).
+        public static bool Start(int frames, bool newDevice = false)
         {
             var baseDir = AppContext.BaseDirectory;
             var settings = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(Path.Combine(baseDir, "ServerSettings.json")));
@@ -72,8 +73,11 @@ namespace Example
             Log("status server stand-in at " + Server.StatusUrl);
 
             // A returning device: its login id and finished tutorial are in its saved data.
-            LpClient.Utility.Generic.PersistentData.SaveData(LpClient.GameEvents.ClientCache.TutorialCompletionDataKey, true);
-            LpClient.GameSystems.Device.UID = Guid.NewGuid().ToString();
+            if (!newDevice)
+            {
+                LpClient.Utility.Generic.PersistentData.SaveData(LpClient.GameEvents.ClientCache.TutorialCompletionDataKey, true);
+                LpClient.GameSystems.Device.UID = Guid.NewGuid().ToString();
+            }
 
             SceneManager.sceneLoaded += (scene, mode) =>
             {

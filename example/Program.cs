@@ -1,5 +1,6 @@
 // The start: does the engine's part (see ExampleStart) and exits 0 only when the game reached the
-// galaxy map state. "--write-player-state FILE" writes the game-server stand-in's player state instead.
+// galaxy map state ("--new-device": as a new device, into the tutorial). "--write-player-state FILE" writes
+// the game-server stand-in's player state instead.
 using System;
 
 namespace Example
@@ -13,9 +14,12 @@ namespace Example
                 GameServer.PlayerStateBuilder.Write(args[1]);
                 return 0;
             }
-            int frames = args.Length > 0 ? int.Parse(args[0]) : ExampleStart.DefaultFrames;
+            // "--new-device" starts with empty saved data: the new player's tutorial.
+            bool newDevice = Array.IndexOf(args, "--new-device") >= 0;
+            var numbers = Array.FindAll(args, a => a != "--new-device");
+            int frames = numbers.Length > 0 ? int.Parse(numbers[0]) : ExampleStart.DefaultFrames;
             // The player process ends on quit with its threads (the map cache worker never returns).
-            Environment.Exit(ExampleStart.Run(frames) ? 0 : 1);
+            Environment.Exit(ExampleStart.Run(frames, newDevice) ? 0 : 1);
             return 1;
         }
     }

@@ -50,8 +50,6 @@ namespace CommonData.TypeEnums {
         Rune,
         Area,
         Portal,
-        Person,
-        SecondClusterStation,
         Constructor,
         Industry,
         ScienceLab,
@@ -59,6 +57,9 @@ namespace CommonData.TypeEnums {
         Null,
         TreasureMap,
         Station = AllianceStation,
+        // The tutorial's player in its alliance, and a station of another cluster's alliance.
+        Person = Player,
+        SecondClusterStation = AllianceStation,
         Event = EventObject,
         Bots = Ai,
         AI = Ai,

@@ -66,9 +66,9 @@ namespace LpClient.Tutorial
 
 			ClusterLogicInstance clusterLogic = new ClusterLogicInstance();
 			byte[] availablePlanetAreaIds =
-				clusterLogic.GetReservedAreaIds(InitialClusterId, AreaType.Planet);
-			// The second reserved planet area is used, so the cluster must reserve at least two
-			// planet areas.
+				clusterLogic.GetReservedAreaIds(InitialClusterId, AreaType.Alliance);
+			// The second reserved alliance area is used (the bots alliance's home), so the cluster
+			// must reserve at least two alliance areas.
 			InitialAreaId = availablePlanetAreaIds[1];
 
 			var ownPlayer = new PlayerCommon

@@ -25,7 +25,7 @@ namespace LpClient.GalaxyMap.GameController.MapNetworkRequestHandler
         /// mismatch makes the lookups below throw.
         /// </summary>
         private const byte ClusterIdKey = 146;
-        private const byte AreaIndecesKey = 130;
+        private const byte AreaIndecesKey = (byte) Common.NetworkCodes.ParameterCode.AreaIds;
         /// <summary>
         /// Reserved slots: the alliance itself and its station sit above the normal layout slots,
         /// so layout entries rarely collide with them.
