@@ -1,6 +1,7 @@
 using System.Linq;
 using LpClient.GalaxyMap.GameController;
 using LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes;
+using Common.Tutorial;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.GameState.GalaxyMapState;
@@ -39,11 +40,52 @@ namespace Example
         {
             // A new player's map runs the tutorial subscriber (until the shared SubscribersManager
             // switches it).
+            TutorialChecker(manager);
             if (!ClientCache.IsPlayerCreated)
             {
                 LpClient.Initialization.MergeSceneInstaller.Instance.NormalSubscriber.gameObject.SetActive(false);
                 LpClient.Initialization.MergeSceneInstaller.Instance.TutorialSubscriber.gameObject.SetActive(true);
             }
+        }
+
+        // The guide characters that the steps show or clear, the arrow the steps point with, the
+        // galaxy map state's tutorial checker with its tutorials and the skip button.
+        static void TutorialChecker(GameStateManager manager)
+        {
+            new GameObject("Sini").AddComponent<LpClient.Tutorial.PopupSystem.Sini>().CharacterPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/SiniPopup");
+            new GameObject("Overseer").AddComponent<LpClient.Tutorial.PopupSystem.Overseer>().CharacterPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/OverseerPopup");
+            var arrow = new GameObject("TutorialArrow");
+            arrow.SetActive(false);
+            Child(arrow, "Panel").AddComponent<UIPanel>();
+            var arrowComponent = arrow.AddComponent<TutorialArrow>();
+
+            var checkerObject = Child(manager.GalaxyMapStateController.gameObject, "MapStateTutorialChecker");
+            var checker = checkerObject.AddComponent<MapStateTutorialChecker>();
+            // A new player's prologue on the map: the bots alliance is introduced, then the player
+            // goes on.
+            checker.Prologue = Tutorial(checkerObject, "Prologue", arrowComponent, TutorialCheckpoint.IntroducedBotsAlliance);
+            // A returning player's soft tutorial: a bots planet to scout.
+            checker.SoftBotsAttack = Tutorial(checkerObject, "SoftBotsAttack", arrowComponent, TutorialCheckpoint.ScoutedBotsPlanet);
+            manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>().Tutorial = checker;
+
+            new GameObject("TutorialSkipButton").AddComponent<TutorialSkipButton>();
+        }
+
+        // A tutorial of one step that waits for the player and, done, marks its checkpoint.
+        static GenericTutorialManager Tutorial(GameObject parent, string name, TutorialArrow arrow, TutorialCheckpoint checkpoint)
+        {
+            var tutorialObject = Child(parent, name);
+            tutorialObject.SetActive(false);
+            var tutorial = tutorialObject.AddComponent<GenericTutorialManager>();
+            tutorial.MetricCategoryName = name;
+            tutorial.TutorialArrowPrefab = arrow;
+            var stepObject = Child(tutorialObject, name + "Step");
+            stepObject.SetActive(false);
+            var step = stepObject.AddComponent<TutorialConstraintStep>();
+            step.MetricName = name + "Step";
+            step.TutorialMessage = Common.Enum.SiniHelp.None;
+            step.CheckpointOnSuccess = checkpoint;
+            return tutorial;
         }
     }
 }

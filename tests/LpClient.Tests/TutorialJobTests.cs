@@ -1,14 +1,75 @@
 using System;
 using System.Linq;
 using Common.Enum;
+using Common.Tutorial;
 using Example;
+using LpClient.GameEvents;
+using LpClient.GameState;
+using LpClient.GameState.GalaxyMapState;
 using LpClient.Localization;
+using LpClient.Tutorial;
+using LpClient.Tutorial.TutorialChecker;
 using LpClient.UIRevamped.ActivityLog;
 using UnityEngine;
 using Xunit;
 
 namespace LpClient.Tests
 {
+    // The tutorial's jobs from the galaxy map of the shared start (a returning player, its tutorial
+    // played up to the soft steps).
+    [Collection("Start")]
+    public class TutorialJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public TutorialJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static MapStateTutorialChecker Checker
+        {
+            get { return (MapStateTutorialChecker)GameStateManager.Instance.GalaxyMapStateController.GetComponent<GalaxyMapStateController>().Tutorial; }
+        }
+
+        [Fact]
+        public void TheMapsTutorialWaitsForThePlayerAndItsCheckpointReachesTheServer()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var tutorial = Checker.SoftBotsAttack;
+            Assert.True(ExampleStart.TickUntil(() => tutorial.IsRunning, 30), "the map's tutorial did not start");
+            var step = tutorial.GetComponentInChildren<TutorialConstraintStep>();
+            Assert.NotNull(step);
+            ExampleStart.Tick(10);
+            Assert.True(step.gameObject.activeSelf, "the step stopped waiting for the player");
+
+            step.GoToNextStep();
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
+            Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
+            Assert.False(step.gameObject.activeSelf);
+            Assert.NotEqual(TutorialCheckpoint.ScoutedBotsPlanet, ClientCache.CheckpointManager.GetNextCheckPoint());
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        [Fact]
+        public void TheSkipButtonLeavesATutorialWithNoSkipAsItIs()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var checkpoints = ExampleStart.Server.State.TutorialCheckpoints.ToArray();
+            var next = ClientCache.CheckpointManager.GetNextCheckPoint();
+
+            UnityEngine.Object.FindObjectOfType<TutorialSkipButton>().SkipMapTutorial();
+            ExampleStart.Tick(15);
+
+            Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
+            Assert.Equal(next, ClientCache.CheckpointManager.GetNextCheckPoint());
+            Assert.Equal(checkpoints, ExampleStart.Server.State.TutorialCheckpoints);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+
     // The jobs of the language switch and the audio, from the galaxy map of the shared start.
     [Collection("Start")]
     public class LocalizationJobTests

@@ -128,16 +128,18 @@ namespace LpClient.Tutorial
 
 		protected void SetTutorialAboveAllUiElements()
 		{
-			TutorialArrow.GetComponentInChildren<UIPanel>().sortingLayerName = "UI";
+			// The arrow is hidden while no step points with it, so its panel is looked up inactive
+			// too.
+			TutorialArrow.GetComponentInChildren<UIPanel>(true).sortingLayerName = "UI";
 			// Depth 500 is meant to draw the arrow panel above the other UI panels on the UI
 			// sorting layer.
-			TutorialArrow.GetComponentInChildren<UIPanel>().depth = 500;
+			TutorialArrow.GetComponentInChildren<UIPanel>(true).depth = 500;
 		}
 
 		protected void SetTutorialBelowAllUiElements()
 		{
-			TutorialArrow.GetComponentInChildren<UIPanel>().sortingLayerName = "Default";
-			TutorialArrow.GetComponentInChildren<UIPanel>().depth = 0;
+			TutorialArrow.GetComponentInChildren<UIPanel>(true).sortingLayerName = "Default";
+			TutorialArrow.GetComponentInChildren<UIPanel>(true).depth = 0;
 		}
 
 		/// <summary>

@@ -1,0 +1,34 @@
+// Part of the game-server stand-in: the tutorial's operations. The player's creation at the end of
+// a new device's tutorial names the one player; completed tutorial checkpoints are kept in the
+// player's state, so a later GetInitialData shows them.
+using System.Linq;
+using Common.NetworkCodes;
+
+namespace GameServer
+{
+    public partial class GameServerStandIn
+    {
+        partial void RegisterTutorialOperations()
+        {
+            _operations.Add(MessageSubCode.CreatePlayer, r => CreatePlayer((string)r.Parameters[(byte)ParameterCode.Nickname]));
+            // The request names its checkpoint ids under key 6.
+            _operations.Add(MessageSubCode.CompleteTutorialCheckpoint, r => CompleteTutorialCheckpoints((byte[])r.Parameters[6]));
+        }
+
+        object CreatePlayer(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return null;
+            }
+            _state.Player.Name = name;
+            return _state.Player;
+        }
+
+        byte[] CompleteTutorialCheckpoints(byte[] checkpointIds)
+        {
+            _state.TutorialCheckpoints = (_state.TutorialCheckpoints ?? new byte[0]).Union(checkpointIds).ToArray();
+            return _state.TutorialCheckpoints;
+        }
+    }
+}
