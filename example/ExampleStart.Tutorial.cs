@@ -38,14 +38,7 @@ namespace Example
 
         static partial void BuildTutorialObjects(GameStateManager manager)
         {
-            // A new player's map runs the tutorial subscriber (until the shared SubscribersManager
-            // switches it).
             TutorialChecker(manager);
-            if (!ClientCache.IsPlayerCreated)
-            {
-                LpClient.Initialization.MergeSceneInstaller.Instance.NormalSubscriber.gameObject.SetActive(false);
-                LpClient.Initialization.MergeSceneInstaller.Instance.TutorialSubscriber.gameObject.SetActive(true);
-            }
         }
 
         // The guide characters that the steps show or clear, the arrow the steps point with, the
