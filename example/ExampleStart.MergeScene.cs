@@ -194,6 +194,7 @@ namespace Example
             nebula.AddComponent<LpClient.GalaxyMap.Objects.NebulaObject>().Nebulas = layers;
             Pool(managerObject, nebula, 50);
             Pool(managerObject, GalaxyObjectPrefab(), 200);
+            Pool(managerObject, OrbitSlotPrefab(), 200);
             Pool(managerObject, NavigationArrowPrefab(), 20);
             managerObject.AddComponent<LpClient.Utility.Pooling.PrefabPoolManager>();
             managerObject.SetActive(true);
@@ -315,7 +316,7 @@ namespace Example
             galaxyObject.UnderContruction = Child(prefab, "UnderConstruction");
             var alliance = Child(prefab, "AllianceSlots").AddComponent<LpClient.GalaxyMap.Objects.Alliance.AllianceSlotManager>();
             alliance.AllianceSlotPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceSlot");
-            alliance.AllianceRingPrefabs = new GameObject[0];
+            alliance.AllianceRingPrefabs = AllianceRingPrefabs();
             alliance.RingContainer = Child(alliance.gameObject, "Rings").transform;
             galaxyObject.AllianceSlotManager = alliance;
             galaxyObject.EventSlotManager = Child(prefab, "EventSlots").AddComponent<LpClient.GalaxyMap.Objects.Event.EventSlotManager>();

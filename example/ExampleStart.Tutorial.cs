@@ -34,6 +34,40 @@ namespace Example
                     .ToArray();
                 station.BrokenGraphics = Graphics(0);
             }
+            // An alliance's relic orbit shows its free relic slots in the relic's graphics.
+            if (shifter.GetComponentInChildren<RelicShape>() == null)
+            {
+                var relic = Shape<RelicShape>(shifter);
+                relic.Graphics = ((CommonData.TypeEnums.RelicType[])System.Enum.GetValues(typeof(CommonData.TypeEnums.RelicType))).Distinct()
+                    .Select(type => new RelicShape.RelicGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
+                    .ToArray();
+                relic.RelicRarityGraphics = new RelicShape.RelicRarityGraphic[0];
+            }
+        }
+
+        // An alliance's orbit rings on the map (the tutorial's bots alliance is the first the player
+        // sees), one prefab an orbit, each with its ring graphic.
+        static GameObject[] AllianceRingPrefabs()
+        {
+            return Enumerable.Range(0, 7).Select(orbit =>
+            {
+                var prefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceRing" + orbit);
+                prefab.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>().RingGraphic = Child(prefab, "RingGraphic").transform;
+                return prefab;
+            }).ToArray();
+        }
+
+        // A slot on an alliance's orbit: its graphics, mask, free-slot mark and locked icon.
+        static GameObject OrbitSlotPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/OrbitSlot");
+            prefab.AddComponent<BoxCollider2D>();
+            var slot = prefab.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitSlot>();
+            slot.GraphicContainer = Child(prefab, "GraphicContainer").transform;
+            slot.MaskObject = Child(prefab, "Mask").transform;
+            slot.FreeSlotIndicator = Child(prefab, "FreeSlotIndicator").transform;
+            slot.LockedSlotIconPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/LockedSlotIcon");
+            return prefab;
         }
 
         static partial void BuildTutorialObjects(GameStateManager manager)
@@ -79,6 +113,49 @@ namespace Example
             step.TutorialMessage = Common.Enum.SiniHelp.None;
             step.CheckpointOnSuccess = checkpoint;
             return tutorial;
+        }
+
+        // A new device on its tutorial's map: the first step there (the original planet) is not
+        // the map's, so the player skips it; the map's prologue then runs up to its step that
+        // waits for the player, and the skip button goes on from there towards the view of the
+        // bots' lab (the run ends as that switch begins). True when each came as the tutorial's
+        // code has it, with no exception logged on the way.
+        static bool FollowTutorial()
+        {
+            var exceptions = 0;
+            Application.logMessageReceived += (message, stackTrace, type) => exceptions += type == LogType.Exception ? 1 : 0;
+            var checker = (MapStateTutorialChecker)GameStateManager.Instance.GalaxyMapStateController.GetComponent<GalaxyMapStateController>().Tutorial;
+            var skip = Object.FindObjectOfType<TutorialSkipButton>();
+            Log("tutorial: next checkpoint " + checker.NextCheckpoint);
+            if (checker.NextCheckpoint != TutorialCheckpoint.ShowedOriginalPlanet)
+            {
+                return false;
+            }
+
+            skip.SkipMapTutorial();
+            if (!TickUntil(() => checker.Prologue.IsRunning, 300))
+            {
+                Log("tutorial: the map's prologue did not start");
+                return false;
+            }
+            Tick(SettleFrames);
+            var step = checker.Prologue.GetComponentsInChildren<TutorialConstraintStep>().FirstOrDefault();
+            Log("tutorial: " + checker.Prologue.name + " waits at " + (step != null ? step.name : "no step") + ", next checkpoint " + checker.NextCheckpoint);
+            if (step == null || checker.NextCheckpoint != TutorialCheckpoint.IntroducedBotsAlliance)
+            {
+                return false;
+            }
+
+            var toView = false;
+            LpClient.GameEvents.Events.AddListener<LpClient.GameEvents.InheritedGameEvents.GameStatePreSwitchEvent>(e => toView |= e.ToState == GameState.View);
+            skip.SkipMapTutorial();
+            if (!TickUntil(() => toView, 60))
+            {
+                Log("tutorial: the skip did not go on to the view");
+                return false;
+            }
+            Log("tutorial: skipped on to the view, next checkpoint " + checker.NextCheckpoint + ", exceptions " + exceptions);
+            return checker.NextCheckpoint == TutorialCheckpoint.AttackedBotsLab && exceptions == 0;
         }
     }
 }

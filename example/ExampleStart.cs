@@ -45,12 +45,13 @@ namespace Example
         // The game-server stand-in while the game runs (between Start and Stop).
         public static GameServerStandIn Server { get; private set; }
 
-        // Starts the game, ticks until it reached the galaxy map, then ends it.
+        // Starts the game, ticks until it reached the galaxy map (a new device goes on into its
+        // tutorial), then ends it.
         public static bool Run(int frames, bool newDevice = false)
         {
             try
             {
-                return Start(frames, newDevice);
+                return Start(frames, newDevice) && (!newDevice || FollowTutorial());
             }
             finally
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using Common.Enum;
 using Common.Tutorial;
@@ -15,6 +16,36 @@ using Xunit;
 
 namespace LpClient.Tests
 {
+    // A new device's start, in its own process (one start a process): the example program run
+    // with --new-device logs in anew, builds its tutorial map and follows the tutorial (see
+    // ExampleStart.FollowTutorial).
+    public class NewDeviceTutorialTests
+    {
+        [Fact]
+        public void ANewDevicePlaysTheMapsPrologueUpToItsWaitingStepAndSkipsOn()
+        {
+            var start = new ProcessStartInfo("dotnet", "Example.dll 900 --new-device")
+            {
+                WorkingDirectory = AppContext.BaseDirectory,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            using (var run = Process.Start(start))
+            {
+                var errors = run.StandardError.ReadToEndAsync();
+                var output = run.StandardOutput.ReadToEnd();
+                Assert.True(run.WaitForExit(120000), "the new device's run did not end");
+                output += errors.Result;
+
+                Assert.True(run.ExitCode == 0, output);
+                Assert.Contains("GameServer: request CreateLogin", output);
+                Assert.Contains("tutorial: Prologue waits at PrologueStep, next checkpoint IntroducedBotsAlliance", output);
+                Assert.Contains("tutorial: skipped on to the view, next checkpoint AttackedBotsLab", output);
+                Assert.DoesNotContain("Exception:", output);
+            }
+        }
+    }
+
     // The tutorial's jobs from the galaxy map of the shared start (a returning player, its tutorial
     // played up to the soft steps).
     [Collection("Start")]
