@@ -73,6 +73,25 @@ namespace Example
         static partial void BuildTutorialObjects(GameStateManager manager)
         {
             TutorialChecker(manager);
+            Music();
+        }
+
+        // The scene's music: the music source loops, the blank clips are silent (a sound a
+        // second, a music a minute), and the scene's music starter plays the theme unless the
+        // player muted the music.
+        static void Music()
+        {
+            var audio = LpClient.Audio.AudioManager.Instance;
+            audio.MusicAudioSource.loop = true;
+            foreach (var sound in audio.Sounds)
+            {
+                sound.Audio.length = 1f;
+            }
+            foreach (var music in audio.Musics)
+            {
+                music.Audio.length = 60f;
+            }
+            new GameObject("GameStartMusic").AddComponent<LpClient.Audio.GameStartMusic>();
         }
 
         // The guide characters that the steps show or clear, the arrow the steps point with, the

@@ -7,6 +7,7 @@ using Example;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.GameState.GalaxyMapState;
+using LpClient.Audio;
 using LpClient.Localization;
 using LpClient.Tutorial;
 using LpClient.Tutorial.TutorialChecker;
@@ -157,6 +158,86 @@ namespace LpClient.Tests
                 SwitchLanguageAndShowLogHeader(Language.English);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+
+    // Music and effect sounds on the galaxy map, and the player's sound settings.
+    [Collection("Start")]
+    public class AudioJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public AudioJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // The effect sounds playing now, as the sound players' audio sources.
+        static AudioSource[] Playing(string clip)
+        {
+            return UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(source => source.clip != null && source.clip.name == clip && source.isPlaying && source != AudioManager.Instance.MusicAudioSource).ToArray();
+        }
+
+        // A request the server refuses (redeeming a chest the player does not hold): the client's
+        // error popup comes with the error sound.
+        static AudioSource RefusedRequestSound()
+        {
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new global::Combat.Network.Requests.DailyTasks.RedeemChestRequest(Guid.NewGuid(), CommonData.TypeEnums.ChestSourceType.DailyChest, false, code => { }));
+            Assert.True(ExampleStart.TickUntil(() => Playing("Error").Length > 0, 300), "no error sound");
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+            if (popup != null)
+            {
+                popup.DestroyPopup();
+            }
+            return Playing("Error")[0];
+        }
+
+        [Fact]
+        public void TheMapPlaysItsMusicAndEffectSoundsAndTheMutedSoundsStayMuted()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var audio = AudioManager.Instance;
+            Assert.Equal(MusicName.Theme, audio.CurrentPlayingMusic);
+            Assert.Equal("Theme", audio.MusicAudioSource.clip.name);
+            Assert.True(audio.MusicAudioSource.isPlaying);
+            Assert.True(audio.MusicAudioSource.volume > 0f);
+
+            Assert.True(RefusedRequestSound().volume > 0f);
+            ExampleStart.Tick(45);
+            Assert.Empty(Playing("Error"));
+
+            try
+            {
+                audio.IsSoundMuted = true;
+                audio.IsMusicMuted = true;
+                Assert.True(LpClient.Utility.Generic.PersistentData.LoadData<bool>(AudioManager.SoundIsMutedKey));
+                Assert.True(LpClient.Utility.Generic.PersistentData.LoadData<bool>(AudioManager.MusicIsMutedKey));
+                Assert.Equal(0f, RefusedRequestSound().volume);
+                Assert.Equal(0f, audio.MusicMasterVolume);
+            }
+            finally
+            {
+                audio.IsSoundMuted = false;
+                audio.IsMusicMuted = false;
+            }
+            Assert.True(audio.SoundMasterVolume > 0f);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        [Fact]
+        public void AskingForTheMusicThatPlaysKeepsItGoing()
+        {
+            _start.AtGalaxyMap();
+            var audio = AudioManager.Instance;
+            Assert.True(ExampleStart.TickUntil(() => audio.MusicAudioSource.time > 0.1f, 60));
+            var time = audio.MusicAudioSource.time;
+
+            audio.PlayMusic(MusicName.Theme);
+            ExampleStart.Tick(1);
+
+            Assert.True(audio.MusicAudioSource.isPlaying);
+            Assert.True(audio.MusicAudioSource.time >= time, "the music started again");
         }
     }
 }
