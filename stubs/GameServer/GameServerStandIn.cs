@@ -70,6 +70,8 @@ namespace GameServer
         partial void RegisterMapOperations();
         partial void RegisterRewardOperations();
         partial void RegisterTutorialOperations();
+        // What else stands in an area: an alliance's objects (GameServerStandIn.Alliance.cs).
+        partial void AddAllianceAreaObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
 
         public InitialDataCommon State
         {
@@ -199,6 +201,7 @@ namespace GameServer
                         GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = player.Id, Name = player.Name, Type = (byte)GalaxyObjectType.Player, Level = (byte)player.Level }
                     });
                 }
+                AddAllianceAreaObjects(clusterId, areaId, objects);
                 return new AreaCommon { AreaId = areaId, GalaxyObjectBytes = SerializationMethods.Serialize(objects.ToArray()) };
             }).ToArray();
             return new[] { new AreaContainerCommon { ClusterHash = Common.MathUtils.CommonMathUtils.GetHashInt(clusterId), AreaCommons = areas } };

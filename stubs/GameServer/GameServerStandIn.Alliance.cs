@@ -1,0 +1,411 @@
+// Part of the game-server stand-in: the alliance operations. The server's world beside the one
+// player: one alliance that stands in an alliance area of the player's cluster (its leader and a
+// member, and a gem donation that its leader made) and one player in no alliance. What the
+// operations change (alliances, members and their slots, stations, raids, donations and the one
+// player's alliance, area and slot) stays here and in the player's state, so later reads, GetAreas
+// included, show it. The other players are not online: one invited while in no alliance joins at
+// once.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Constants;
+using Common.Logic;
+using Common.NetworkCodes;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using ExitGames.Client.Photon;
+
+namespace GameServer
+{
+    public partial class GameServerStandIn
+    {
+        public static readonly Guid NovaAllianceId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b01");
+        public static readonly Guid NovaLeaderId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b02");
+        public static readonly Guid NovaMemberId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b03");
+        public static readonly Guid NovaDonationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b04");
+        public static readonly Guid LonePlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b05");
+
+        // A player of this server other than the one that plays.
+        class OtherPlayer
+        {
+            public string Name;
+            public byte Level;
+            public Guid AllianceId;
+            public int Slot;
+        }
+
+        class AllianceRecord
+        {
+            public AllianceCommon Alliance;
+            public readonly List<AllianceMemberCommon> Members = new List<AllianceMemberCommon>();
+            public readonly List<AllianceStationCommon> Stations = new List<AllianceStationCommon>();
+            public readonly Dictionary<Guid, List<BuildingCommon>> StationBuildings = new Dictionary<Guid, List<BuildingCommon>>();
+            public readonly Dictionary<Guid, int> GemDonations = new Dictionary<Guid, int>();
+            public Guid Editor;
+        }
+
+        readonly Dictionary<Guid, AllianceRecord> _alliances = new Dictionary<Guid, AllianceRecord>();
+        readonly Dictionary<Guid, OtherPlayer> _otherPlayers = new Dictionary<Guid, OtherPlayer>();
+        readonly List<AllianceGemDonationRedeemCommon> _redeemedDonations = new List<AllianceGemDonationRedeemCommon>();
+        readonly List<Guid> _invites = new List<Guid>();
+        bool _allianceWorldMade;
+        // Where the player's planet stood before it first moved into an alliance area; it goes
+        // back there on leaving.
+        int? _homeAreaId;
+        int _homeSlot;
+
+        partial void RegisterAllianceOperations()
+        {
+            _operations.Add(MessageSubCode.CreateAlliance, r => CreateAlliance((string)r.Parameters[100], (byte)r.Parameters[130], (Guid)r.Parameters[141], (int)r.Parameters[221]));
+            _operations.Add(MessageSubCode.GetAlliance, r => AllianceOf(r).Alliance);
+            _operations.Add(MessageSubCode.GetAllianceMembers, r => AllianceOf(r).Members.ToArray());
+            _operations.Add(MessageSubCode.GetAllianceStations, r => AllianceOf(r).Stations.ToArray());
+            _operations.Add(MessageSubCode.GetRelics, r => AllianceRelics((Guid)r.Parameters[(byte)ParameterCode.TargetAllianceId]));
+            _operations.Add(MessageSubCode.JoinAlliance, r => JoinAlliance((Guid)r.Parameters[131]));
+            _operations.Add(MessageSubCode.LeaveAlliance, r => LeaveAlliance());
+            _operations.Add(MessageSubCode.AssignLeader, r => SetRole((Guid)r.Parameters[142], AllianceRoleType.Leader));
+            _operations.Add(MessageSubCode.PromoteToOfficer, r => SetRole((Guid)r.Parameters[142], AllianceRoleType.Officer));
+            _operations.Add(MessageSubCode.PromoteToConstructor, r => SetRole((Guid)r.Parameters[142], AllianceRoleType.Constructor));
+            _operations.Add(MessageSubCode.DemoteToConstructor, r => SetRole((Guid)r.Parameters[142], AllianceRoleType.Constructor));
+            _operations.Add(MessageSubCode.DemoteToMember, r => SetRole((Guid)r.Parameters[142], AllianceRoleType.Member));
+            _operations.Add(MessageSubCode.KickFromAlliance, r => Kick((Guid)r.Parameters[142]));
+            _operations.Add(MessageSubCode.InviteToAlliance, r => Invite((Guid)r.Parameters[142]));
+            _operations.Add(MessageSubCode.MoveInAlliance, r => MoveInAlliance((Guid)r.Parameters[134], (short)r.Parameters[40]));
+            _operations.Add(MessageSubCode.RedeemAllianceGemDonation, r => RedeemGemDonation((Guid)r.Parameters[6]));
+            _operations.Add(MessageSubCode.GetRedeemedAllianceGemDonations, r => _redeemedDonations.ToArray());
+            _operations.Add(MessageSubCode.GetPersonalAllianceBoosts, r => PersonalBoosts());
+            _operations.Add(MessageSubCode.GetEditor, r => new StationBuildingEditorCommon { PlayerId = OwnAlliance().Editor });
+            _operations.Add(MessageSubCode.StartEditMode, r => SetEditor(_state.Player.Id));
+            _operations.Add(MessageSubCode.StopEditMode, r => SetEditor(Guid.Empty));
+        }
+
+        // The alliance a request names under AllianceId, else the player's own.
+        AllianceRecord AllianceOf(OperationRequest request)
+        {
+            MakeAllianceWorld();
+            object id;
+            var allianceId = request.Parameters.TryGetValue((byte)ParameterCode.AllianceId, out id) ? (Guid)id : _state.Player.AllianceId;
+            AllianceRecord alliance;
+            if (!_alliances.TryGetValue(allianceId, out alliance))
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            return alliance;
+        }
+
+        AllianceRecord OwnAlliance()
+        {
+            MakeAllianceWorld();
+            AllianceRecord alliance;
+            if (!_alliances.TryGetValue(_state.Player.AllianceId, out alliance))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return alliance;
+        }
+
+        AllianceMemberCommon OwnMember(AllianceRecord alliance)
+        {
+            return alliance.Members.First(m => m.PlayerId == _state.Player.Id);
+        }
+
+        // The world beside the player, made on first use (the alliance areas of a cluster follow
+        // from the galaxy map configuration).
+        void MakeAllianceWorld()
+        {
+            if (_allianceWorldMade)
+            {
+                return;
+            }
+            _allianceWorldMade = true;
+            var clusterId = _state.Player.ClusterId;
+            var areaId = ClusterLogic.GetReservedAreaIds(clusterId, AreaType.Alliance).Last();
+            var nova = NewAlliance(NovaAllianceId, "nova", clusterId, areaId, NovaLeaderId);
+            nova.Members.Add(new AllianceMemberCommon { PlayerId = NovaMemberId, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
+            nova.GemDonations.Add(NovaDonationId, 5);
+            _otherPlayers.Add(NovaLeaderId, new OtherPlayer { Name = "vega", Level = 5, AllianceId = NovaAllianceId });
+            _otherPlayers.Add(NovaMemberId, new OtherPlayer { Name = "rigel", Level = 3, AllianceId = NovaAllianceId });
+            _otherPlayers.Add(LonePlayerId, new OtherPlayer { Name = "wanderer", Level = 2 });
+            _otherPlayers[NovaLeaderId].Slot = FreeSlot(nova);
+            _otherPlayers[NovaMemberId].Slot = FreeSlot(nova);
+        }
+
+        AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)
+        {
+            var alliance = new AllianceRecord
+            {
+                Alliance = new AllianceCommon { Id = id, Name = name, ClusterId = clusterId, AreaId = areaId, Level = 1, AllianceCredit = Conf.Instance.AllianceConstant.DefaultCredit }
+            };
+            alliance.Members.Add(new AllianceMemberCommon { PlayerId = leaderId, RoleType = (byte)AllianceRoleType.Leader, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
+            _alliances.Add(id, alliance);
+            return alliance;
+        }
+
+        // A new alliance in a free alliance area of a cluster, its founder the player as leader.
+        object CreateAlliance(string name, byte areaId, Guid clusterId, int gems)
+        {
+            MakeAllianceWorld();
+            if (string.IsNullOrEmpty(name) || _state.Player.AllianceId != Guid.Empty || gems < 0 || gems > _state.Player.Gems
+                || !ClusterLogic.IsAreaOfType(clusterId, areaId, AreaType.Alliance)
+                || _alliances.Values.Any(a => a.Alliance.Name == name || (a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId)))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var cost = Conf.Instance.AllianceConstant.ResourceCost;
+            // Gems cover what the resources lack.
+            _state.Player.Credit = Math.Max(0, _state.Player.Credit - cost.Credit);
+            _state.Player.Plastic = Math.Max(0, _state.Player.Plastic - cost.Plastic);
+            _state.Player.Alloy = Math.Max(0, _state.Player.Alloy - cost.Alloy);
+            _state.Player.Exo = Math.Max(0, _state.Player.Exo - cost.Exo);
+            _state.Player.Gems -= gems;
+            var alliance = NewAlliance(Guid.NewGuid(), name, clusterId, areaId, _state.Player.Id);
+            MoveIntoAlliance(alliance);
+            return true;
+        }
+
+        object JoinAlliance(Guid allianceId)
+        {
+            MakeAllianceWorld();
+            AllianceRecord alliance;
+            if (!_alliances.TryGetValue(allianceId, out alliance))
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            if (_state.Player.AllianceId != Guid.Empty)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            if (alliance.Members.Count >= Conf.Instance.AllianceConstant.PlayerSlots[alliance.Alliance.Level])
+            {
+                throw new RefusedException(ErrorCode.Full);
+            }
+            alliance.Members.Add(new AllianceMemberCommon { PlayerId = _state.Player.Id, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
+            MoveIntoAlliance(alliance);
+            return true;
+        }
+
+        // The player's planet moves into the alliance's area, to its first free slot.
+        void MoveIntoAlliance(AllianceRecord alliance)
+        {
+            var player = _state.Player;
+            if (_homeAreaId == null)
+            {
+                _homeAreaId = player.AreaId;
+                _homeSlot = player.GalaxySlotNumber;
+            }
+            player.GalaxySlotNumber = FreeSlot(alliance);
+            player.AllianceId = alliance.Alliance.Id;
+            player.ClusterId = alliance.Alliance.ClusterId;
+            player.AreaId = alliance.Alliance.AreaId;
+            player.LastRingChangedTime = DateTime.UtcNow;
+        }
+
+        // The player leaves; a leader hands the lead to the longest member, and an alliance left
+        // empty is gone. The planet goes back to its home slot.
+        object LeaveAlliance()
+        {
+            var alliance = OwnAlliance();
+            var own = OwnMember(alliance);
+            alliance.Members.Remove(own);
+            if (alliance.Members.Count == 0)
+            {
+                _alliances.Remove(alliance.Alliance.Id);
+            }
+            else if (own.RoleType == (byte)AllianceRoleType.Leader)
+            {
+                alliance.Members.OrderBy(m => m.MemberJoinedTime).First().RoleType = (byte)AllianceRoleType.Leader;
+            }
+            _state.Player.AllianceId = Guid.Empty;
+            _state.Player.AreaId = _homeAreaId.Value;
+            _state.Player.GalaxySlotNumber = _homeSlot;
+            _state.Player.LastRingChangedTime = DateTime.UtcNow;
+            return true;
+        }
+
+        // Role changes are the leader's and officers'; handing the lead on makes the leader an
+        // officer.
+        object SetRole(Guid playerId, AllianceRoleType role)
+        {
+            var alliance = OwnAlliance();
+            var own = OwnMember(alliance);
+            var target = alliance.Members.FirstOrDefault(m => m.PlayerId == playerId);
+            if (target == null)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            if (target == own || own.RoleType != (byte)AllianceRoleType.Leader && (own.RoleType != (byte)AllianceRoleType.Officer || role == AllianceRoleType.Leader || target.RoleType == (byte)AllianceRoleType.Leader))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            if (role == AllianceRoleType.Leader)
+            {
+                own.RoleType = (byte)AllianceRoleType.Officer;
+            }
+            target.RoleType = (byte)role;
+            return true;
+        }
+
+        object Kick(Guid playerId)
+        {
+            var alliance = OwnAlliance();
+            var own = OwnMember(alliance);
+            var target = alliance.Members.FirstOrDefault(m => m.PlayerId == playerId);
+            if (target == null)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            if (target == own || target.RoleType == (byte)AllianceRoleType.Leader
+                || own.RoleType != (byte)AllianceRoleType.Leader && own.RoleType != (byte)AllianceRoleType.Officer)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            alliance.Members.Remove(target);
+            _otherPlayers[playerId].AllianceId = Guid.Empty;
+            _otherPlayers[playerId].Slot = 0;
+            return true;
+        }
+
+        // An invite to a player in no alliance; that player is not online and accepts at once.
+        object Invite(Guid playerId)
+        {
+            var alliance = OwnAlliance();
+            OtherPlayer target;
+            if (!_otherPlayers.TryGetValue(playerId, out target))
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            if (target.AllianceId != Guid.Empty)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            if (alliance.Members.Count >= Conf.Instance.AllianceConstant.PlayerSlots[alliance.Alliance.Level])
+            {
+                throw new RefusedException(ErrorCode.Full);
+            }
+            _invites.Add(playerId);
+            alliance.Members.Add(new AllianceMemberCommon { PlayerId = playerId, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
+            target.AllianceId = alliance.Alliance.Id;
+            target.Slot = FreeSlot(alliance);
+            return true;
+        }
+
+        // Moves the player's planet or a station of the alliance to a free slot of a normal orbit
+        // that the alliance's level opens.
+        object MoveInAlliance(Guid objectId, short slot)
+        {
+            var alliance = OwnAlliance();
+            var constant = Conf.Instance.AllianceConstant;
+            var orbit = AllianceOrbitCalculator.GetOrbitIndex(slot);
+            if (orbit == 0 || orbit >= constant.Orbits[alliance.Alliance.Level] || SlotsTaken(alliance).Contains(slot))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            if (objectId == _state.Player.Id)
+            {
+                _state.Player.GalaxySlotNumber = slot;
+                _state.Player.LastRingChangedTime = DateTime.UtcNow;
+                return true;
+            }
+            var station = alliance.Stations.FirstOrDefault(s => s.Id == objectId);
+            if (station == null)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            station.GalaxySlotNumber = slot;
+            station.LastRingChangedTime = DateTime.UtcNow;
+            return true;
+        }
+
+        // A gem donation of the player's alliance, once a player: its gems go to the player.
+        object RedeemGemDonation(Guid donationId)
+        {
+            var alliance = OwnAlliance();
+            int gems;
+            if (!alliance.GemDonations.TryGetValue(donationId, out gems) || _redeemedDonations.Any(d => d.DonationId == donationId))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            _state.Player.Gems += gems;
+            _redeemedDonations.Add(new AllianceGemDonationRedeemCommon { DonationId = donationId });
+            return true;
+        }
+
+        // The boosts of the alliance's boost stations that stand active, each ready now.
+        PersonalAllianceBoostCommon[] PersonalBoosts()
+        {
+            return OwnAlliance().Stations
+                .Where(s => s.SubType == (int)AllianceStationType.AllianceBoost && s.State == (int)StationState.Active && s.Level > 0)
+                .Select(s => new PersonalAllianceBoostCommon { StationId = s.Id, StationLevel = s.Level, Type = (byte)s.SubType, LastUsedTime = DateTime.MinValue, NextBoostReady = DateTime.UtcNow })
+                .ToArray();
+        }
+
+        object SetEditor(Guid playerId)
+        {
+            OwnAlliance().Editor = playerId;
+            return true;
+        }
+
+        RelicCommon[] AllianceRelics(Guid allianceId)
+        {
+            return allianceId == _state.Player.AllianceId && _state.Relics != null ? _state.Relics : new RelicCommon[0];
+        }
+
+        HashSet<int> SlotsTaken(AllianceRecord alliance)
+        {
+            var taken = new HashSet<int>(alliance.Stations.Select(s => s.GalaxySlotNumber));
+            foreach (var member in alliance.Members)
+            {
+                OtherPlayer other;
+                if (member.PlayerId == _state.Player.Id)
+                {
+                    taken.Add(_state.Player.GalaxySlotNumber);
+                }
+                else if (_otherPlayers.TryGetValue(member.PlayerId, out other) && other.Slot > 0)
+                {
+                    taken.Add(other.Slot);
+                }
+            }
+            return taken;
+        }
+
+        // The first free slot of the normal orbits that the alliance's level opens.
+        int FreeSlot(AllianceRecord alliance)
+        {
+            var constant = Conf.Instance.AllianceConstant;
+            var taken = SlotsTaken(alliance);
+            var end = constant.MaxRelic + (constant.Orbits[alliance.Alliance.Level] - 1) * AllianceOrbitCalculator.MaxSlotsInNormalOrbit;
+            for (var slot = constant.MaxRelic; slot < end; slot++)
+            {
+                if (!taken.Contains(slot))
+                {
+                    return slot;
+                }
+            }
+            throw new RefusedException(ErrorCode.Full);
+        }
+
+        // GetAreas: an alliance's area holds the alliance (slot 255), its relic station (253), its
+        // stations and its members' planets but the player's own (GetAreas adds that one).
+        partial void AddAllianceAreaObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects)
+        {
+            MakeAllianceWorld();
+            var alliance = _alliances.Values.FirstOrDefault(a => a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId);
+            if (alliance == null)
+            {
+                return;
+            }
+            var level = alliance.Alliance.Level;
+            objects.Add(new NewGalaxyObjectContainerCommon { Slot = 255, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = alliance.Alliance.Id, Name = alliance.Alliance.Name, Type = (byte)GalaxyObjectType.Alliance, Level = level } });
+            objects.Add(new NewGalaxyObjectContainerCommon { Slot = 253, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = alliance.Alliance.Id, Name = alliance.Alliance.Name, Type = (byte)GalaxyObjectType.Station, SubType = (byte)AllianceStationType.Relic, Level = level } });
+            foreach (var station in alliance.Stations)
+            {
+                objects.Add(new NewGalaxyObjectContainerCommon { Slot = (byte)station.GalaxySlotNumber, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = station.Id, Type = (byte)GalaxyObjectType.Station, SubType = (byte)station.SubType, Level = (byte)station.Level } });
+            }
+            foreach (var member in alliance.Members.Where(m => m.PlayerId != _state.Player.Id))
+            {
+                var other = _otherPlayers[member.PlayerId];
+                objects.Add(new NewGalaxyObjectContainerCommon { Slot = (byte)other.Slot, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = member.PlayerId, Name = other.Name, Type = (byte)GalaxyObjectType.Player, Level = other.Level } });
+            }
+        }
+    }
+}
