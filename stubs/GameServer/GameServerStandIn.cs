@@ -37,7 +37,7 @@ namespace GameServer
                 { MessageSubCode.GetServerTime, r => new ServerTimeCommon { ServerTime = DateTime.UtcNow } },
                 { MessageSubCode.CreateLogin, r => CreateDeviceLogin() },
                 { MessageSubCode.LoginWithDeviceId, r => Login((string)r.Parameters[(byte)ParameterCode.DeviceId]) },
-                { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrl, Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
+                { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrlFor(new Common.Localization.LanguageCode.OneSignalLanguageConverter().GetCode(r.Parameters.ContainsKey(185) ? (Common.Enum.Language)(byte)r.Parameters[185] : Common.Enum.Language.English)), Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
                 { MessageSubCode.GetInitialData, r => _state },
                 { MessageSubCode.GetChatData, r => new ChatDataCommon { ChatChannelDatas = new ChatChannelDataCommon[0], GlobalChatChannelData = new GlobalChatChannelDataCommon { ChannelName = "global", SerializedMessages = new byte[0][] } } },
                 { MessageSubCode.GetPlayer, r => _state.Player },

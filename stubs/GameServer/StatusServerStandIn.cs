@@ -1,7 +1,8 @@
 // Stand-in for the status server and the download host (configuration, localization) of the game
 // server: HTTP on this machine only (HttpListener on a loopback address). /status answers as the status
 // server does ({"Code","Message","Environment"}), /config the gzipped XML configuration file, /localization
-// the gzipped key/value localization file (both files ship with the client).
+// the gzipped key/value localization file of the asked language or the default one (the files ship with
+// the client).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -41,6 +42,10 @@ namespace GameServer
         public string StatusUrl { get { return _prefix + "status"; } }
         public string ConfigUrl { get { return _prefix + "config"; } }
         public string LocalizationUrl { get { return _prefix + "localization/1"; } }
+
+        // One language's key/value localization (its code, e.g. "de"); a language without a file
+        // beside the default one gets the default.
+        public string LocalizationUrlFor(string languageCode) { return _prefix + "localization/" + languageCode + "/1"; }
 
         public void Start()
         {
@@ -96,7 +101,7 @@ namespace GameServer
             }
             else if (path.StartsWith("/localization"))
             {
-                body = Gzip(File.ReadAllBytes(_localizationFile));
+                body = Gzip(File.ReadAllBytes(LocalizationFile(path)));
             }
             else
             {
@@ -105,6 +110,20 @@ namespace GameServer
             }
             LogManager.GetCurrentClassLogger().Info("GameServer: HTTP " + path + " answered " + context.Response.StatusCode);
             return body;
+        }
+
+        string LocalizationFile(string path)
+        {
+            var parts = path.Split('/');
+            if (parts.Length == 4)
+            {
+                var file = Path.Combine(Path.GetDirectoryName(_localizationFile), Path.GetFileName(parts[2]) + ".xliff.xml");
+                if (File.Exists(file))
+                {
+                    return file;
+                }
+            }
+            return _localizationFile;
         }
 
         static byte[] Gzip(byte[] bytes)

@@ -144,6 +144,30 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // At a start the client asks the server for the selected language's download and loads it
+        // (GameStartSubscriber's LoadConfig): a German player gets the German package.
+        [Fact]
+        public void AGermanPlayersStartDownloadsTheGermanPackage()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var before = LocalizationManager.Instance;
+            try
+            {
+                LocalizationManager.SaveLanguage(Language.German);
+                Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetConfigVersionRequest(LocalizationManager.GetSelectedLanguage(), (code, response) =>
+                    LocalizationManager.DownloadLanguage(LocalizationManager.GetSelectedLanguage(), response.LocalizationUrl)));
+                Assert.True(ExampleStart.TickUntil(() => LocalizationManager.Instance != before, 150), "no package was downloaded");
+                Assert.Equal("Aktivitätsprotokoll", LocalizationManager.Instance.UITexts.ActivityLogHeader);
+                Assert.Equal("Etwas ist schiefgelaufen", LocalizationManager.Instance.Server.DefaultResponse.PopupContent.Title);
+            }
+            finally
+            {
+                SwitchLanguageAndShowLogHeader(Language.English);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
         [Fact]
         public void ALanguageWithNoPackageFallsBackToTheDefaultTexts()
         {
