@@ -98,8 +98,8 @@ namespace Example
         // galaxy map state's tutorial checker with its tutorials and the skip button.
         static void TutorialChecker(GameStateManager manager)
         {
-            new GameObject("Sini").AddComponent<LpClient.Tutorial.PopupSystem.Sini>().CharacterPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/SiniPopup");
-            new GameObject("Overseer").AddComponent<LpClient.Tutorial.PopupSystem.Overseer>().CharacterPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/OverseerPopup");
+            new GameObject("Sini").AddComponent<LpClient.Tutorial.PopupSystem.Sini>().CharacterPrefab = CharacterPopup("SiniPopup");
+            new GameObject("Overseer").AddComponent<LpClient.Tutorial.PopupSystem.Overseer>().CharacterPrefab = CharacterPopup("OverseerPopup");
             var arrow = new GameObject("TutorialArrow");
             arrow.SetActive(false);
             Child(arrow, "Panel").AddComponent<UIPanel>();
@@ -109,16 +109,32 @@ namespace Example
             var checker = checkerObject.AddComponent<MapStateTutorialChecker>();
             // A new player's prologue on the map: the bots alliance is introduced, then the player
             // goes on.
-            checker.Prologue = Tutorial(checkerObject, "Prologue", arrowComponent, TutorialCheckpoint.IntroducedBotsAlliance);
+            checker.Prologue = Tutorial(checkerObject, "Prologue", arrowComponent, Common.Enum.SiniHelp.TutorialIntroduceMap, TutorialCheckpoint.IntroducedBotsAlliance);
             // A returning player's soft tutorial: a bots planet to scout.
-            checker.SoftBotsAttack = Tutorial(checkerObject, "SoftBotsAttack", arrowComponent, TutorialCheckpoint.ScoutedBotsPlanet);
+            checker.SoftBotsAttack = Tutorial(checkerObject, "SoftBotsAttack", arrowComponent, Common.Enum.SiniHelp.TutorialIntroduceBotsPlanet, TutorialCheckpoint.ScoutedBotsPlanet);
             manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>().Tutorial = checker;
 
             new GameObject("TutorialSkipButton").AddComponent<TutorialSkipButton>();
         }
 
-        // A tutorial of one step that waits for the player and, done, marks its checkpoint.
-        static GenericTutorialManager Tutorial(GameObject parent, string name, TutorialArrow arrow, TutorialCheckpoint checkpoint)
+        // A guide character's message popup: the character rises from below the screen (its widget
+        // anchored to the UI root), the message, the player's next button and the background.
+        static GameObject CharacterPopup(string name)
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Tutorial/" + name);
+            prefab.AddComponent<UIWidget>();
+            var popup = prefab.AddComponent<LpClient.Tutorial.PopupSystem.CharacterPopup>();
+            popup.VelocityCurve = AnimationCurve.Linear(0f, 0f, 0.5f, 1f);
+            popup.Next = Child(prefab, "Next").AddComponent<UIButton>();
+            popup.Message = Child(prefab, "Message").AddComponent<UILabel>();
+            popup.BackgroundOverlay = Child(prefab, "BackgroundOverlay").transform;
+            popup.Renderer = Child(prefab, "Character").AddComponent<MeshRenderer>();
+            return prefab;
+        }
+
+        // A tutorial of one step: the guide's message, which waits for the player's tap and then
+        // marks the step's checkpoint.
+        static GenericTutorialManager Tutorial(GameObject parent, string name, TutorialArrow arrow, Common.Enum.SiniHelp message, TutorialCheckpoint checkpoint)
         {
             var tutorialObject = Child(parent, name);
             tutorialObject.SetActive(false);
@@ -127,9 +143,10 @@ namespace Example
             tutorial.TutorialArrowPrefab = arrow;
             var stepObject = Child(tutorialObject, name + "Step");
             stepObject.SetActive(false);
-            var step = stepObject.AddComponent<TutorialConstraintStep>();
+            var step = stepObject.AddComponent<LpClient.Tutorial.TUT_Extensions.MessageStep>();
             step.MetricName = name + "Step";
-            step.TutorialMessage = Common.Enum.SiniHelp.None;
+            step.TutorialMessage = message;
+            step.SiniVoice = LpClient.Audio.SoundName.CharacterVoice_Random;
             step.CheckpointOnSuccess = checkpoint;
             return tutorial;
         }
@@ -157,10 +174,12 @@ namespace Example
                 Log("tutorial: the map's prologue did not start");
                 return false;
             }
+            TickUntil(() => Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>() != null, 300);
             Tick(SettleFrames);
             var step = checker.Prologue.GetComponentsInChildren<TutorialConstraintStep>().FirstOrDefault();
-            Log("tutorial: " + checker.Prologue.name + " waits at " + (step != null ? step.name : "no step") + ", next checkpoint " + checker.NextCheckpoint);
-            if (step == null || checker.NextCheckpoint != TutorialCheckpoint.IntroducedBotsAlliance)
+            var popup = Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>();
+            Log("tutorial: " + checker.Prologue.name + " waits at " + (step != null ? step.name : "no step") + " with Sini's message \"" + (popup != null ? popup.Message.text : "") + "\", next checkpoint " + checker.NextCheckpoint);
+            if (step == null || popup == null || checker.NextCheckpoint != TutorialCheckpoint.IntroducedBotsAlliance)
             {
                 return false;
             }

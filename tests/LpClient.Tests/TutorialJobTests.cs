@@ -40,7 +40,7 @@ namespace LpClient.Tests
 
                 Assert.True(run.ExitCode == 0, output);
                 Assert.Contains("GameServer: request CreateLogin", output);
-                Assert.Contains("tutorial: Prologue waits at PrologueStep, next checkpoint IntroducedBotsAlliance", output);
+                Assert.Contains("tutorial: Prologue waits at PrologueStep with Sini's message \"This is the galaxy. The Bots alliance holds our home.\", next checkpoint IntroducedBotsAlliance", output);
                 Assert.Contains("tutorial: skipped on to the view, next checkpoint AttackedBotsLab", output);
                 Assert.DoesNotContain("Exception:", output);
             }
@@ -73,13 +73,17 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => tutorial.IsRunning, 30), "the map's tutorial did not start");
             var step = tutorial.GetComponentInChildren<TutorialConstraintStep>();
             Assert.NotNull(step);
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<Tutorial.PopupSystem.CharacterPopup>() != null, 90), "Sini did not come");
+            var popup = UnityEngine.Object.FindObjectOfType<Tutorial.PopupSystem.CharacterPopup>();
+            Assert.Equal("A Bots planet is near. Scout it before you attack.", popup.Message.text);
             ExampleStart.Tick(10);
             Assert.True(step.gameObject.activeSelf, "the step stopped waiting for the player");
 
-            step.GoToNextStep();
+            global::EventDelegate.Execute(popup.Next.onClick);
             Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
             Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
             Assert.False(step.gameObject.activeSelf);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<Tutorial.PopupSystem.CharacterPopup>());
             Assert.NotEqual(TutorialCheckpoint.ScoutedBotsPlanet, ClientCache.CheckpointManager.GetNextCheckPoint());
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
