@@ -39,7 +39,6 @@ namespace GameServer
                 { MessageSubCode.LoginWithDeviceId, r => Login((string)r.Parameters[(byte)ParameterCode.DeviceId]) },
                 { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrl, Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
                 { MessageSubCode.GetInitialData, r => _state },
-                { MessageSubCode.GetChatData, r => new ChatDataCommon { ChatChannelDatas = new ChatChannelDataCommon[0], GlobalChatChannelData = new GlobalChatChannelDataCommon { ChannelName = "global", SerializedMessages = new byte[0][] } } },
                 { MessageSubCode.GetPlayer, r => _state.Player },
                 { MessageSubCode.GetAllClusters, r => _state.Clusters },
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
@@ -49,9 +48,6 @@ namespace GameServer
                 { MessageSubCode.GetEventLootShipRewards, r => new EventLootShipRewardsCommon[0] },
                 // The one player has scouted nothing.
                 { MessageSubCode.GetScouts, r => new ScoutDataCommon { IdTargetScouts = new IdTargetScoutCommon[0], BotsScouts = new BotsScoutCommon[0] } },
-                // The one player has no news.
-                { MessageSubCode.GetGlobalNewsBox, r => new byte[0][] },
-                { MessageSubCode.GetPersonalNewsBox, r => new byte[0][] },
             };
             // Each area's operations, one file an area (GameServerStandIn.<Area>.cs).
             RegisterStationOperations();

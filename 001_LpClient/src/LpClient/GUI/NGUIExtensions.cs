@@ -9,7 +9,7 @@ namespace LpClient.GUI
         public static void SetText(this UIButton button, string text)
         {
 
-            var label = button.GetComponentInChildren<UILabel>();
+            var label = button.GetComponentInChildren<UILabel>(true);
             label.text = text;
         }
 

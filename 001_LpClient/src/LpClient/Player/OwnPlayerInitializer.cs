@@ -123,7 +123,7 @@ namespace LpClient.Player
       {
         // Only confirmed friends get a private channel; a null friend list yields no player
         // channels.
-        foreach (FriendCommon friend in initialData.Friends.Where(f => f.Status == (byte)FriendStatus.Confirmed))
+        foreach (FriendCommon friend in initialData.Friends.Where(f => f.Status == (byte)FriendStatus.Friends))
         {
           string channelName = PusherChannelResolver.GetPlayerChatChannelName(initialData.Player.Id, friend.FriendPlayerId);
           channelNames.Add(channelName);

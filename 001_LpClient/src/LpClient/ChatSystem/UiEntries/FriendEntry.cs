@@ -53,7 +53,7 @@ namespace LpClient.ChatSystem.UiEntries
 					JoinEventButton.gameObject.SetActive(false);
 					break;
 
-				case FriendStatus.Confirmed:
+				case FriendStatus.Friends:
 					CancelContainer.SetState(false);
 					TimeAgoLabel.gameObject.SetActive(true);
 					NameLabel.gameObject.SetActive(true);
@@ -183,7 +183,7 @@ namespace LpClient.ChatSystem.UiEntries
 			// Only confirmed friends open a private chat; tapping a pending row does nothing.
 			switch (_friend.Status)
 			{
-				case FriendStatus.Confirmed:
+				case FriendStatus.Friends:
 					ChatUiController.Instance.ShowPrivateChat(_friend);
 					break;
 			}

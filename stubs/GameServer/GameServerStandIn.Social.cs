@@ -1,0 +1,209 @@
+// Part of the game-server stand-in: chat, friends, the player's activity and the news boxes. Chat
+// messages are kept per channel and published on the channel through the in-process Pusher broker,
+// as the game server triggers Pusher; friends and activity live in the player's state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using Common.Logic;
+using Common.NetworkCodes;
+using CommonData;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using ExitGames.Client.Photon;
+using PusherClient;
+
+namespace GameServer
+{
+    public partial class GameServerStandIn
+    {
+        const string ChatMessageEvent = "chat:message";
+        const int ChatMessagesToGet = 50;
+
+        // Other players the one player meets in chat and friend search (the friend in the state among them).
+        public static readonly PlayerNameCommon[] OtherPlayers =
+        {
+            new PlayerNameCommon { PlayerId = PlayerStateBuilder.FriendId, Name = "Nova", NameSuffix = 1 },
+            new PlayerNameCommon { PlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a31"), Name = "Orion", NameSuffix = 1 },
+            new PlayerNameCommon { PlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a32"), Name = "Vega", NameSuffix = 1 },
+        };
+
+        // Each channel's messages, newest first.
+        readonly Dictionary<string, List<ChatMessageCommon>> _chatMessages = new Dictionary<string, List<ChatMessageCommon>>();
+
+        partial void RegisterSocialOperations()
+        {
+            _operations[MessageSubCode.GetChatData] = r => GetChatData((string[])r.Parameters[(byte)ParameterCode.ChannelName], (string)r.Parameters[(byte)ParameterCode.SocketId]);
+            _operations[MessageSubCode.GetChatHistory] = r => ChatHistory((string)r.Parameters[(byte)ParameterCode.ChannelName]);
+            _operations[MessageSubCode.PublishMessage] = r => PublishMessage((string)r.Parameters[(byte)ParameterCode.ChannelName], (string)r.Parameters[(byte)ParameterCode.Message], (string)r.Parameters[(byte)ParameterCode.SocketId]);
+            _operations[MessageSubCode.GetFriends] = r => GetFriends(r.Parameters.ContainsKey((byte)ParameterCode.JustInvited) && (bool)r.Parameters[(byte)ParameterCode.JustInvited]);
+            _operations[MessageSubCode.GetFriendByName] = r => OtherPlayers.Where(p => p.Name.IndexOf((string)r.Parameters[(byte)ParameterCode.Name], StringComparison.OrdinalIgnoreCase) >= 0).ToArray();
+            _operations[MessageSubCode.FriendOperation] = r => FriendOperation((Guid)r.Parameters[(byte)ParameterCode.PlayerId], (FriendOperationType)(byte)r.Parameters[101]);
+            _operations[MessageSubCode.GetPlayerActivity] = r => (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId] == _state.Player.Id ? _state.PlayerActivity : new PlayerActivityCommon();
+            _operations[MessageSubCode.GetGlobalNewsBox] = r => GlobalNews.Select(SerializationMethods.Serialize).ToArray();
+            _operations[MessageSubCode.GetPersonalNewsBox] = r => PersonalNews.Select(SerializationMethods.Serialize).ToArray();
+            foreach (var message in PlayerStateBuilder.GlobalChat(_state.Player.Id))
+            {
+                ChannelMessages(PusherChannelResolver.GetGlobalChannelName()).Add(message);
+            }
+        }
+
+        // The news of the whole game and of this player.
+        public readonly List<GlobalNewsItemCommon> GlobalNews = new List<GlobalNewsItemCommon>
+        {
+            new GlobalNewsItemCommon { PostTime = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc), Title = "Welcome, Commander", Message = "The galaxy awaits.", ElementOneType = TransmissionElementType.NONE, PostTimeEnabled = true, ButtonText = "OK" },
+            new GlobalNewsItemCommon { PostTime = new DateTime(2020, 1, 2, 0, 0, 0, DateTimeKind.Utc), Title = "Alliances", Message = "Join an alliance to build stations together.", ElementOneType = TransmissionElementType.NONE, PostTimeEnabled = true, ButtonText = "OK" },
+        };
+
+        // The player's own news: none, as the client's serializer holds no contract for its items.
+        public readonly List<PersonalNewsItemCommon> PersonalNews = new List<PersonalNewsItemCommon>();
+
+        // The global channel with its newest messages, and each asked alliance or friend channel with
+        // its messages and (once the player's socket is known) its Pusher authorization.
+        ChatDataCommon GetChatData(string[] channelNames, string socketId)
+        {
+            var globalName = PusherChannelResolver.GetGlobalChannelName();
+            var channels = (channelNames ?? new string[0]).Select(name => new ChatChannelDataCommon
+            {
+                TargetId = PusherChannelResolver.GetChannelType(name) == PusherChannelType.PlayerChat
+                    ? PusherChannelResolver.SolveOtherPlayerIdFromChannel(_state.Player.Id, name)
+                    : PusherChannelResolver.SolveIdFromChannel(name),
+                Auth = string.IsNullOrEmpty(socketId) ? string.Empty : AuthenticateForChannel(name, socketId),
+                Messages = ChatHistory(name),
+            }).ToArray();
+            return new ChatDataCommon
+            {
+                GlobalChatChannelData = new GlobalChatChannelDataCommon
+                {
+                    ChannelName = globalName,
+                    SerializedMessages = ChatHistory(globalName).Select(SerializationMethods.Serialize).ToArray()
+                },
+                ChatChannelDatas = channels
+            };
+        }
+
+        ChatMessageCommon[] ChatHistory(string channelName)
+        {
+            return string.IsNullOrEmpty(channelName) ? null : ChannelMessages(channelName).Take(ChatMessagesToGet).ToArray();
+        }
+
+        List<ChatMessageCommon> ChannelMessages(string channelName)
+        {
+            List<ChatMessageCommon> messages;
+            if (!_chatMessages.TryGetValue(channelName, out messages))
+            {
+                messages = new List<ChatMessageCommon>();
+                _chatMessages.Add(channelName, messages);
+            }
+            return messages;
+        }
+
+        // The player's message: kept on its channel and pushed to everyone on it but the sender's own
+        // socket (the client shows its own message at once).
+        object PublishMessage(string channelName, string message, string socketId)
+        {
+            if (string.IsNullOrEmpty(channelName) || message == null)
+            {
+                return null;
+            }
+            Publish(channelName, _state.Player.Id, _state.Player.Name, message, socketId);
+            return true;
+        }
+
+        // Another player's chat message on a channel, as the game server passes it on.
+        public void PublishChat(string channelName, Guid playerId, string playerName, string message)
+        {
+            Publish(channelName, playerId, playerName, message, null);
+        }
+
+        void Publish(string channelName, Guid playerId, string playerName, string message, string excludedSocketId)
+        {
+            var chatMessage = PlayerStateBuilder.ChatMessage(playerId, playerName, message, DateTime.UtcNow);
+            ChannelMessages(channelName).Insert(0, chatMessage);
+            PusherBroker.Publish(channelName, ChatMessageEvent, chatMessage.Message, excludedSocketId);
+        }
+
+        // The messages of one channel, as its subscribers hold them.
+        public ChatMessageCommon[] ChatMessages(string channelName)
+        {
+            return ChannelMessages(channelName).ToArray();
+        }
+
+        FriendCommon[] GetFriends(bool justInvited)
+        {
+            var friends = _state.Friends ?? new FriendCommon[0];
+            return justInvited ? friends.Where(f => f.Status == (byte)FriendStatus.IncomingInvite).ToArray() : friends;
+        }
+
+        // A friend operation of the player on another player: an invite adds the player as an
+        // outgoing invite, an answer or block changes the status, a cancel or remove drops him.
+        object FriendOperation(Guid playerId, FriendOperationType operation)
+        {
+            var other = OtherPlayers.FirstOrDefault(p => p.PlayerId == playerId);
+            if (other == null)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            var friends = (_state.Friends ?? new FriendCommon[0]).ToList();
+            var friend = friends.FirstOrDefault(f => f.FriendPlayerId == playerId);
+            switch (operation)
+            {
+                case FriendOperationType.NewInvite:
+                    if (friend == null)
+                    {
+                        friend = new FriendCommon { FriendPlayerId = playerId, FriendName = other.Name };
+                        friends.Add(friend);
+                    }
+                    friend.Status = (byte)FriendStatus.OutgoingInvite;
+                    break;
+                case FriendOperationType.AcceptInvite:
+                case FriendOperationType.RejectInvite:
+                case FriendOperationType.BlockPlayer:
+                    if (friend == null)
+                    {
+                        throw new RefusedException(ErrorCode.NotFound);
+                    }
+                    friend.Status = (byte)(operation == FriendOperationType.AcceptInvite ? FriendStatus.Friends
+                        : operation == FriendOperationType.RejectInvite ? FriendStatus.RejectedFriend : FriendStatus.BlockedFriend);
+                    break;
+                default:
+                    friends.Remove(friend);
+                    break;
+            }
+            _state.Friends = friends.ToArray();
+            return true;
+        }
+
+        // Another player invites the one player into his alliance: the invite joins the player's
+        // activity and is pushed on the player's own channel.
+        public void InviteToAlliance(Guid allianceId, string allianceName, Guid inviterId, string inviterName)
+        {
+            var invite = new PlayerAllianceInvite
+            {
+                AllianceId = allianceId, AllianceName = allianceName, InviterId = inviterId, InviterName = inviterName,
+                TargetPlayerId = _state.Player.Id, TargetName = _state.Player.Name, SentTime = DateTime.UtcNow
+            };
+            var activities = (_state.PlayerActivity.Activities ?? new PlayerActivityEntry[0]).ToList();
+            activities.Add(new PlayerActivityEntry { Type = (byte)PlayerActivityType.Alliance, Content = SerializationMethods.Serialize(invite) });
+            _state.PlayerActivity.Activities = activities.ToArray();
+            PusherBroker.Publish(PusherChannelResolver.GetPlayerPersonalChannelName(_state.Player.Id),
+                PusherChannelResolver.GetEventName(NetworkEventType.AllianceInvitation),
+                MiniJSON.Json.Serialize(new Dictionary<string, object>
+                {
+                    { "AllianceId", allianceId.ToString() }, { "AllianceName", allianceName },
+                    { "InviterId", inviterId.ToString() }, { "InviterName", inviterName },
+                    { "TargetPlayerId", _state.Player.Id.ToString() }, { "TargetName", _state.Player.Name },
+                }));
+        }
+
+        // Another player attacks the one player's station and wins: the loot leaves the player's
+        // credits and the attack joins his activity (the client sees it on its next refresh).
+        public void AttackStation(Guid attackerId, string attackerName, int creditLoot)
+        {
+            _state.Player.Credit -= creditLoot;
+            var attacks = (_state.PlayerActivity.Attacks ?? new AttackCommon[0]).ToList();
+            attacks.Add(PlayerStateBuilder.Attack(_state.Player.Id, attackerId, attackerName, true, creditLoot, DateTime.UtcNow));
+            _state.PlayerActivity.Attacks = attacks.ToArray();
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Part of the game-server stand-in's player state: a friend, the player's activity (an attack on
+// the station he defended, an alliance invite) and the global chat's first messages.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using Common.Logic;
+using CommonData;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+
+namespace GameServer
+{
+    public static partial class PlayerStateBuilder
+    {
+        public static readonly Guid FriendId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a30");
+
+        static partial void AddSocial(InitialDataCommon state, DateTime now)
+        {
+            state.Friends = new[] { new FriendCommon { FriendPlayerId = FriendId, FriendName = "Nova", Status = (byte)FriendStatus.Friends } };
+            var invite = new PlayerAllianceInvite
+            {
+                AllianceId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a40"), AllianceName = "Star Wardens",
+                InviterId = FriendId, InviterName = "Nova", TargetPlayerId = state.Player.Id, TargetName = state.Player.Name, SentTime = now
+            };
+            state.PlayerActivity = new PlayerActivityCommon
+            {
+                Attacks = new[] { Attack(state.Player.Id, new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a31"), "Orion", false, 0, now) },
+                Activities = new[] { new PlayerActivityEntry { Type = (byte)PlayerActivityType.Alliance, Content = SerializationMethods.Serialize(invite) } },
+            };
+        }
+
+        // The global chat's messages when the server starts, newest first.
+        public static ChatMessageCommon[] GlobalChat(Guid playerId)
+        {
+            var now = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            return new[]
+            {
+                ChatMessage(FriendId, "Nova", "Welcome to the galaxy!", now.AddMinutes(1)),
+                ChatMessage(new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a31"), "Orion", "Hello, commanders.", now),
+            };
+        }
+
+        // A chat message as the server keeps and pushes it: the name, text and time as JSON, the
+        // ticks counted down from DateTime.MaxValue.
+        public static ChatMessageCommon ChatMessage(Guid playerId, string playerName, string message, DateTime time)
+        {
+            return new ChatMessageCommon
+            {
+                PlayerId = playerId,
+                MessageType = (int)ChatMessageType.Chat,
+                Ticks = DateTimeHelpers.GetTicksFromMaxValue(time),
+                Message = MiniJSON.Json.Serialize(new Dictionary<string, object>
+                {
+                    { "Name", playerName }, { "Message", message }, { "Timestamp", DateTimeToStringConverter.GetString(time) }, { "PlayerId", playerId.ToString() }
+                }),
+            };
+        }
+
+        public static AttackCommon Attack(Guid playerId, Guid attackerId, string attackerName, bool attackerWon, int creditLoot, DateTime time)
+        {
+            return new AttackCommon
+            {
+                PlayerId = playerId, AttackerId = attackerId, AttackerName = attackerName, AttackerWon = attackerWon,
+                BattleId = new Guid(BitConverter.GetBytes(time.Ticks).Concat(attackerId.ToByteArray().Take(8)).ToArray()), AttackEntityUpdatedTime = time, CreditLoot = creditLoot, AttackerXp = 100,
+            };
+        }
+    }
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Logic;
+using Example;
+using GameServer;
+using LpClient.ChatSystem;
+using LpClient.ChatSystem.ChatChannelDisplayers;
+using LpClient.ChatSystem.UiEntries;
+using LpClient.GUI.Generic.CollectionEntries;
+using UnityEngine;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // Chat and friends from the galaxy map: the chat window's channels, the friend list and its panels.
+    [Collection("Start")]
+    public class ChatJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public ChatJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static ChatSystemCompositionRoot Chat
+        {
+            get { return UnityEngine.Object.FindObjectOfType<ChatSystemCompositionRoot>(); }
+        }
+
+        // The messages that a channel's list shows, as "name: text".
+        static List<string> Rows(ChatChannelDisplayer channel)
+        {
+            return ((ListEntries)channel.EntriesDisplayer).GetAllEntries().OfType<ChatMessageEntry>()
+                .Select(e => e.NameLabel.text + ": " + e.MessageLabel.text).ToList();
+        }
+
+        static void Send(ChatChannelDisplayer channel, string text)
+        {
+            channel.InputText = text;
+            channel.SendChat();
+        }
+
+        // Two messages on the global channel go out to the server and show at once; a message that
+        // another player publishes comes in over Pusher.
+        [Fact]
+        public void GlobalChatSendsAndReceives()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var global = Chat.GlobalChannelDisplayer;
+            var channelName = PusherChannelResolver.GetGlobalChannelName();
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+
+            Send(global, "Hello from the map");
+            Send(global, "Anyone near cluster one?");
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 2, 150));
+            ExampleStart.Tick(5);
+            Assert.Contains("Commander: Hello from the map", Rows(global));
+            Assert.Contains("Commander: Anyone near cluster one?", Rows(global));
+            Assert.Equal(1, Rows(global).Count(r => r == "Commander: Anyone near cluster one?"));
+
+            ExampleStart.Server.PublishChat(channelName, GameServerStandIn.OtherPlayers[2].PlayerId, "Vega", "Welcome, Commander");
+            Assert.True(ExampleStart.TickUntil(() => Rows(global).Contains("Vega: Welcome, Commander"), 150));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A blank message is refused by the chat filter: nothing is shown or sent, the input clears.
+        [Fact]
+        public void ABlankMessageIsNotSent()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var global = Chat.GlobalChannelDisplayer;
+            var channelName = PusherChannelResolver.GetGlobalChannelName();
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+            var rows = Rows(global).Count;
+
+            Send(global, "   ");
+            ExampleStart.Tick(30);
+
+            Assert.Equal(sent, ExampleStart.Server.ChatMessages(channelName).Length);
+            Assert.Equal(rows, Rows(global).Count);
+            Assert.Equal(string.Empty, global.InputText);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The friend from the player's state is listed; his private chat opens from the chat window,
+        // sends to the server and receives his answer.
+        [Fact]
+        public void PrivateChatWithAFriend()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var chat = Chat;
+            var friendRow = chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.NameLabel.text == "Nova");
+            Assert.NotNull(friendRow);
+            Assert.True(friendRow.NameLabel.gameObject.activeSelf);
+            var friend = ChatSystem.FriendList.FriendList.Instance.CurrentFriends.Single(f => f.Id == PlayerStateBuilder.FriendId);
+            var channelName = PusherChannelResolver.GetPlayerChatChannelName(ExampleStart.Server.State.Player.Id, friend.Id);
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+
+            chat.ChatToggler.ToggleChat();
+            friendRow.DisplayChatChannel();
+            try
+            {
+                Assert.True(chat.FriendChannelDisplayer.gameObject.activeSelf);
+                Assert.Equal("Nova", chat.FriendChannelDisplayer.HeaderLabel.text);
+                Send(chat.FriendChannelDisplayer, "Hi Nova");
+                Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 1, 150));
+                Assert.Contains("Commander: Hi Nova", Rows(chat.FriendChannelDisplayer));
+
+                ExampleStart.Server.PublishChat(channelName, friend.Id, "Nova", "Hi Commander");
+                Assert.True(ExampleStart.TickUntil(() => Rows(chat.FriendChannelDisplayer).Contains("Nova: Hi Commander"), 150));
+                Assert.Equal("Nova: Hi Commander", friend.LastMessage().Name + ": " + friend.LastMessage().Message);
+            }
+            finally
+            {
+                chat.ChatToggler.ToggleChat();
+                ExampleStart.Tick(30);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Inviting a player: the invite waits in the friend list and the server holds it.
+        [Fact]
+        public void AFriendInviteWaitsForConfirmation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var orion = GameServerStandIn.OtherPlayers[1];
+            bool? answer = null;
+
+            ChatSystem.FriendList.FriendList.Instance.InviteFriendRequest(orion.PlayerId, orion.Name, ok => answer = ok);
+            Assert.True(ExampleStart.TickUntil(() => answer.HasValue, 150));
+
+            Assert.True(answer.Value);
+            Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == orion.PlayerId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.OutgoingInvite);
+            var row = Chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.CancelNameLabel.text == orion.Name);
+            Assert.NotNull(row);
+            Assert.True(row.CancelContainer.gameObject.activeSelf);
+
+            // Withdrawn again, so the list stands as it was.
+            row.CancelRequest();
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.All(f => f.FriendPlayerId != orion.PlayerId), 150));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A friend search shorter than the configured minimum is not sent: the panel says so.
+        [Fact]
+        public void ATooShortFriendSearchIsNotSent()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var panel = Chat.NewFriendManagement;
+            panel.gameObject.SetActive(true);
+            try
+            {
+                panel.SearchInputLabel.text = "ab";
+                panel.SearchByName();
+                ExampleStart.Tick(10);
+                Assert.True(panel.QueryStringTooShort.gameObject.activeSelf);
+                Assert.False(panel.NoneFoundContainer.activeSelf);
+            }
+            finally
+            {
+                panel.gameObject.SetActive(false);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+}
