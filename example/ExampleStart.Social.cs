@@ -200,7 +200,7 @@ namespace Example
             panel.NoneFoundContainer = Child(panelObject, "NoneFound");
             panel.NoneFoundLabel = Label(panel.NoneFoundContainer, "NoneFoundLabel");
             panel.RequestEntries = Child(panelObject, "RequestEntries").AddComponent<ListEntries>();
-            panel.RequestEntries.EntryPrefab = (GameObject)Resources.Load("Prefabs/Chat/FriendRequestEntry");
+            panel.RequestEntries.EntryPrefab = FriendRequestPrefab();
             panel.SearchEntries = Child(panelObject, "SearchEntries").AddComponent<ListEntries>();
             panel.SearchEntries.EntryPrefab = (GameObject)Resources.Load("Prefabs/Chat/FriendSearchEntry");
             panel.SearchInputLabel = Label(panelObject, "SearchInput");
@@ -220,6 +220,23 @@ namespace Example
             var fit = target.AddComponent<AutoFit>();
             fit.Target = target.AddComponent<UIWidget>();
             return fit;
+        }
+
+        // A friend request row: the player's name with accept, reject and block buttons.
+        static GameObject FriendRequestPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Chat/FriendRequestEntry");
+            var row = prefab.AddComponent<FriendRequestEntry>();
+            row.NameLabel = Label(prefab, "Name");
+            row.AcceptButtonLabel = Label(prefab, "AcceptButton");
+            row.AcceptButton = row.AcceptButtonLabel.transform;
+            row.RejectButtonLabel = Label(prefab, "RejectButton");
+            row.RejectButton = row.RejectButtonLabel.transform;
+            row.BlockButtonLabel = Label(prefab, "BlockButton");
+            row.BlockButton = row.BlockButtonLabel.transform;
+            row.AcceptedContainer = Child(prefab, "Accepted").transform;
+            row.BlockedContainer = Child(prefab, "Blocked").transform;
+            return prefab;
         }
 
         static TabController Tab(GameObject parent, string name)

@@ -24,8 +24,8 @@ namespace GameServer
         public static readonly PlayerNameCommon[] OtherPlayers =
         {
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.FriendId, Name = "Nova", NameSuffix = 1 },
-            new PlayerNameCommon { PlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a31"), Name = "Orion", NameSuffix = 1 },
-            new PlayerNameCommon { PlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a32"), Name = "Vega", NameSuffix = 1 },
+            new PlayerNameCommon { PlayerId = PlayerStateBuilder.OrionId, Name = "Orion", NameSuffix = 1 },
+            new PlayerNameCommon { PlayerId = PlayerStateBuilder.VegaId, Name = "Vega", NameSuffix = 1 },
         };
 
         // Each channel's messages, newest first.
@@ -42,9 +42,9 @@ namespace GameServer
             _operations[MessageSubCode.GetPlayerActivity] = r => (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId] == _state.Player.Id ? _state.PlayerActivity : new PlayerActivityCommon();
             _operations[MessageSubCode.GetGlobalNewsBox] = r => GlobalNews.Select(SerializationMethods.Serialize).ToArray();
             _operations[MessageSubCode.GetPersonalNewsBox] = r => PersonalNews.Select(SerializationMethods.Serialize).ToArray();
-            foreach (var message in PlayerStateBuilder.GlobalChat(_state.Player.Id))
+            foreach (var channel in PlayerStateBuilder.ChatHistory(_state.Player.Id))
             {
-                ChannelMessages(PusherChannelResolver.GetGlobalChannelName()).Add(message);
+                ChannelMessages(channel.Key).AddRange(channel.Value);
             }
         }
 

@@ -1,4 +1,4 @@
-// Part of the game-server stand-in's player state: a friend, the player's activity (an attack on
+// Part of the game-server stand-in's player state: a friend and a friend request, the player's activity (an attack on
 // the station he defended, an alliance invite) and the global chat's first messages.
 using System;
 using System.Collections.Generic;
@@ -14,10 +14,16 @@ namespace GameServer
     public static partial class PlayerStateBuilder
     {
         public static readonly Guid FriendId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a30");
+        public static readonly Guid OrionId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a31");
+        public static readonly Guid VegaId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a32");
 
         static partial void AddSocial(InitialDataCommon state, DateTime now)
         {
-            state.Friends = new[] { new FriendCommon { FriendPlayerId = FriendId, FriendName = "Nova", Status = (byte)FriendStatus.Friends } };
+            state.Friends = new[]
+            {
+                new FriendCommon { FriendPlayerId = FriendId, FriendName = "Nova", Status = (byte)FriendStatus.Friends },
+                new FriendCommon { FriendPlayerId = VegaId, FriendName = "Vega", Status = (byte)FriendStatus.IncomingInvite },
+            };
             var invite = new PlayerAllianceInvite
             {
                 AllianceId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a40"), AllianceName = "Star Wardens",
@@ -25,19 +31,26 @@ namespace GameServer
             };
             state.PlayerActivity = new PlayerActivityCommon
             {
-                Attacks = new[] { Attack(state.Player.Id, new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a31"), "Orion", false, 0, now) },
+                Attacks = new[] { Attack(state.Player.Id, OrionId, "Orion", false, 0, now) },
                 Activities = new[] { new PlayerActivityEntry { Type = (byte)PlayerActivityType.Alliance, Content = SerializationMethods.Serialize(invite) } },
             };
         }
 
-        // The global chat's messages when the server starts, newest first.
-        public static ChatMessageCommon[] GlobalChat(Guid playerId)
+        // The chat's messages when the server starts, newest first: the global channel's, and a
+        // message from Vega, who asks the player to be friends, on their private channel.
+        public static Dictionary<string, ChatMessageCommon[]> ChatHistory(Guid playerId)
         {
             var now = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            return new[]
+            return new Dictionary<string, ChatMessageCommon[]>
             {
-                ChatMessage(FriendId, "Nova", "Welcome to the galaxy!", now.AddMinutes(1)),
-                ChatMessage(new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a31"), "Orion", "Hello, commanders.", now),
+                {
+                    PusherChannelResolver.GetGlobalChannelName(), new[]
+                    {
+                        ChatMessage(FriendId, "Nova", "Welcome to the galaxy!", now.AddMinutes(1)),
+                        ChatMessage(OrionId, "Orion", "Hello, commanders.", now),
+                    }
+                },
+                { PusherChannelResolver.GetPlayerChatChannelName(playerId, VegaId), new[] { ChatMessage(VegaId, "Vega", "Shall we be friends?", now) } },
             };
         }
 

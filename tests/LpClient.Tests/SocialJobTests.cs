@@ -147,6 +147,26 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // Accepting Vega's friend request from the friend panel: he joins the friend list, and his
+        // private channel opens with the message he left (fetched as the channel's history).
+        [Fact]
+        public void AcceptingAFriendRequestOpensHisChannel()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var chat = Chat;
+            chat.NewFriendManagement.gameObject.SetActive(true);
+            var request = chat.NewFriendManagement.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Vega");
+            Assert.NotNull(request);
+
+            request.Accept();
+            chat.NewFriendManagement.gameObject.SetActive(false);
+            Assert.True(ExampleStart.TickUntil(() => chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>()
+                .Any(e => e.NameLabel.text == "Vega" && e.MessageLabel.text == "Vega: Shall we be friends?"), 150));
+            Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == PlayerStateBuilder.VegaId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.Friends);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
         // A friend search shorter than the configured minimum is not sent: the panel says so.
         [Fact]
         public void ATooShortFriendSearchIsNotSent()
