@@ -337,7 +337,7 @@ namespace Example
             log.NotificationCount = new GameObject("NotificationCount").AddComponent<UILabel>();
             log.ActivityLogButton = new GameObject("ActivityLogButton").AddComponent<UIButton>();
             log.Entries = new GameObject("Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
-            log.Entries.EntryPrefab = (GameObject)Resources.Load("Prefabs/UI/ActivityLogEntry");
+            log.Entries.EntryPrefab = ActivityLogEntryPrefab();
             var extraObject = new GameObject("ExtraDisplayer");
             extraObject.SetActive(false);
             log.ExtraDisplayer = extraObject.AddComponent<ActivityLogExtraDisplayer>();

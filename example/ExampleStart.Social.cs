@@ -222,6 +222,19 @@ namespace Example
             return fit;
         }
 
+        // An activity log row: its text and time, its action and show-more buttons.
+        static GameObject ActivityLogEntryPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/ActivityLogEntry");
+            var row = prefab.AddComponent<LpClient.UIRevamped.ActivityLog.ActivityLogEntry>();
+            row.TextLabel = Label(prefab, "Text");
+            row.TimeLabel = Label(prefab, "Time");
+            row.ActionButton = Child(prefab, "ActionButton").AddComponent<UIButton>();
+            row.ActionButtonLabel = Label(row.ActionButton.gameObject, "Label");
+            row.ShowMoreButton = Child(prefab, "ShowMoreButton").transform;
+            return prefab;
+        }
+
         // A friend request row: the player's name with accept, reject and block buttons.
         static GameObject FriendRequestPrefab()
         {

@@ -191,3 +191,92 @@ namespace LpClient.Tests
         }
     }
 }
+
+namespace LpClient.Tests
+{
+    // The player's activity log and the news box, from the galaxy map.
+    [Collection("Start")]
+    public class SocialFeedJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public SocialFeedJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static List<UIRevamped.ActivityLog.ActivityLogEntry> Rows
+        {
+            get { return Initialization.MergeSceneInstaller.Instance.ActivityLogDisplayer.Entries.GetAllEntries().OfType<UIRevamped.ActivityLog.ActivityLogEntry>().ToList(); }
+        }
+
+        // The log shows the player's activity; an alliance invite pushed on the player's channel adds
+        // its row at once, and an attack on the station its row on the refresh that notices the loot.
+        [Fact]
+        public void ActivityLogShowsPushedInviteAndAttack()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var rows = Rows.Count;
+            Assert.True(rows >= 2);
+
+            ExampleStart.Server.InviteToAlliance(Guid.NewGuid(), "Iron Comets", PlayerStateBuilder.OrionId, "Orion");
+            Assert.True(ExampleStart.TickUntil(() => Rows.Count == rows + 1, 150));
+            Assert.True(Rows[0].ActionButton.gameObject.activeSelf);
+
+            ExampleStart.Server.AttackStation(PlayerStateBuilder.OrionId, "Orion", 100);
+            var controller = Initialization.MergeSceneInstaller.Instance.Container.Resolve<UIRevamped.ActivityLog.ActivityLogController>();
+            GameEvents.ClientCacheRefresher.RefreshOwnPlayerCommon(activity =>
+            {
+                controller.Initialize(activity);
+                controller.Display();
+            });
+            Assert.True(ExampleStart.TickUntil(() => Rows.Count == rows + 2, 150));
+            Assert.False(Rows[0].ActionButton.gameObject.activeSelf);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Joining from an alliance invite while the player may not join: the button is disabled and
+        // pressing it only explains why with a toast.
+        [Fact]
+        public void JoiningFromAnInviteThePlayerCannotAcceptShowsAToast()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var invite = Rows.First(r => r.ActionButton.gameObject.activeSelf);
+            Assert.False(invite.ActionButton.isEnabled);
+            var toasts = UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;
+            var alliance = GameEvents.ClientCache.OwnPlayer.AllianceId;
+
+            invite.ActionClick();
+            ExampleStart.Tick(5);
+
+            Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+            Assert.Equal(alliance, GameEvents.ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The news fetch brings the news boxes that the server holds.
+        [Fact]
+        public void NewsFetchBringsTheServersNews()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var news = Utility.Generic.Singleton<Transmission.TransmissionController>.Instance;
+            Assert.Equal(ExampleStart.Server.GlobalNews.Select(n => n.Title), news.GlobalNews.Select(n => n.Title));
+            ExampleStart.Server.GlobalNews.Add(new CommonData.EntityCommons.GlobalNewsItemCommon { Title = "Relics", Message = "Relics are out.", ElementOneType = CommonData.TypeEnums.TransmissionElementType.NONE });
+            try
+            {
+                news.FetchNews();
+                Assert.True(ExampleStart.TickUntil(() => news.GlobalNews.Length == 3, 150));
+                Assert.Equal(new[] { "Welcome, Commander", "Alliances", "Relics" }, news.GlobalNews.Select(n => n.Title));
+                Assert.Equal(ExampleStart.Server.PersonalNews.Count, news.PersonalNews.Length);
+            }
+            finally
+            {
+                ExampleStart.Server.GlobalNews.RemoveAt(2);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+}
