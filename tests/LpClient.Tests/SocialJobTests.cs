@@ -66,6 +66,39 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // In an alliance (joining the server's alliance "nova" unless the player is in one), the
+        // alliance channel shows; the player's message goes out on it and a member's comes in.
+        [Fact]
+        public void AllianceChatOnceInAnAlliance()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            if (GameEvents.ClientCache.OwnPlayer.AllianceId == Guid.Empty)
+            {
+                // The join that an invite's join button fires (the player's station has no radar
+                // yet, so the button itself stays disabled).
+                GameEvents.Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServerStandIn.NovaAllianceId, true, joined => { }));
+                Assert.True(ExampleStart.TickUntil(() => GameEvents.ClientCache.OwnPlayer.AllianceId != Guid.Empty, 300));
+                _start.AtGalaxyMap();
+            }
+            var allianceId = GameEvents.ClientCache.OwnPlayer.AllianceId;
+            var alliance = Chat.AllianceChannelDisplayer;
+            var channelName = PusherChannelResolver.GetAllianceChatChannelName(allianceId);
+            Assert.True(ExampleStart.TickUntil(() => PusherChannelWrapper.PushChannelContainer.Instance.GetAlliancePushChannel(allianceId).IsSubscribed, 150));
+            ExampleStart.Tick(10);
+            Assert.True(alliance.ChatChannelContainer.gameObject.activeSelf);
+            Assert.False(alliance.DisplayNoAlliance.gameObject.activeSelf);
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+
+            Send(alliance, "Hello, alliance");
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 1, 150));
+            Assert.Contains("Commander: Hello, alliance", Rows(alliance));
+
+            ExampleStart.Server.PublishChat(channelName, GameServerStandIn.NovaMemberId, "rigel", "Welcome aboard");
+            Assert.True(ExampleStart.TickUntil(() => Rows(alliance).Contains("rigel: Welcome aboard"), 150));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
         // A blank message is refused by the chat filter: nothing is shown or sent, the input clears.
         [Fact]
         public void ABlankMessageIsNotSent()
