@@ -202,7 +202,12 @@ namespace Example
             panel.RequestEntries = Child(panelObject, "RequestEntries").AddComponent<ListEntries>();
             panel.RequestEntries.EntryPrefab = FriendRequestPrefab();
             panel.SearchEntries = Child(panelObject, "SearchEntries").AddComponent<ListEntries>();
-            panel.SearchEntries.EntryPrefab = (GameObject)Resources.Load("Prefabs/Chat/FriendSearchEntry");
+            var searchRow = (GameObject)Resources.Load("Prefabs/Chat/FriendSearchEntry");
+            var search = searchRow.AddComponent<FriendSearchEntry>();
+            search.NameLabel = Label(searchRow, "Name");
+            search.RequestButton = Child(searchRow, "RequestButton").AddComponent<UIButton>();
+            Label(search.RequestButton.gameObject, "Label");
+            panel.SearchEntries.EntryPrefab = searchRow;
             panel.SearchInputLabel = Label(panelObject, "SearchInput");
             panel.SearchLoadingContainer = Child(panelObject, "SearchLoading").transform;
             panel.SearchScrollView = panel.SearchEntries.gameObject.AddComponent<UIScrollView>();

@@ -20,8 +20,8 @@ namespace GameServer
         const string ChatMessageEvent = "chat:message";
         const int ChatMessagesToGet = 50;
 
-        // Other players the one player meets in chat and friend search (the friend in the state among them).
-        public static readonly PlayerNameCommon[] OtherPlayers =
+        // Players the one player meets in chat and friend search (the friend in the state among them).
+        public static readonly PlayerNameCommon[] ChatPlayers =
         {
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.FriendId, Name = "Nova", NameSuffix = 1 },
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.OrionId, Name = "Orion", NameSuffix = 1 },
@@ -37,7 +37,7 @@ namespace GameServer
             _operations[MessageSubCode.GetChatHistory] = r => ChatHistory((string)r.Parameters[(byte)ParameterCode.ChannelName]);
             _operations[MessageSubCode.PublishMessage] = r => PublishMessage((string)r.Parameters[(byte)ParameterCode.ChannelName], (string)r.Parameters[(byte)ParameterCode.Message], (string)r.Parameters[(byte)ParameterCode.SocketId]);
             _operations[MessageSubCode.GetFriends] = r => GetFriends(r.Parameters.ContainsKey((byte)ParameterCode.JustInvited) && (bool)r.Parameters[(byte)ParameterCode.JustInvited]);
-            _operations[MessageSubCode.GetFriendByName] = r => OtherPlayers.Where(p => p.Name.IndexOf((string)r.Parameters[(byte)ParameterCode.Name], StringComparison.OrdinalIgnoreCase) >= 0).ToArray();
+            _operations[MessageSubCode.GetFriendByName] = r => ChatPlayers.Where(p => p.Name.IndexOf((string)r.Parameters[(byte)ParameterCode.Name], StringComparison.OrdinalIgnoreCase) >= 0).ToArray();
             _operations[MessageSubCode.FriendOperation] = r => FriendOperation((Guid)r.Parameters[(byte)ParameterCode.PlayerId], (FriendOperationType)(byte)r.Parameters[101]);
             _operations[MessageSubCode.GetPlayerActivity] = r => (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId] == _state.Player.Id ? _state.PlayerActivity : new PlayerActivityCommon();
             _operations[MessageSubCode.GetGlobalNewsBox] = r => GlobalNews.Select(SerializationMethods.Serialize).ToArray();
@@ -139,7 +139,7 @@ namespace GameServer
         // outgoing invite, an answer or block changes the status, a cancel or remove drops him.
         object FriendOperation(Guid playerId, FriendOperationType operation)
         {
-            var other = OtherPlayers.FirstOrDefault(p => p.PlayerId == playerId);
+            var other = ChatPlayers.FirstOrDefault(p => p.PlayerId == playerId);
             if (other == null)
             {
                 throw new RefusedException(ErrorCode.NotFound);

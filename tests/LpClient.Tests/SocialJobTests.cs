@@ -61,7 +61,7 @@ namespace LpClient.Tests
             Assert.Contains("Commander: Anyone near cluster one?", Rows(global));
             Assert.Equal(1, Rows(global).Count(r => r == "Commander: Anyone near cluster one?"));
 
-            ExampleStart.Server.PublishChat(channelName, GameServerStandIn.OtherPlayers[2].PlayerId, "Vega", "Welcome, Commander");
+            ExampleStart.Server.PublishChat(channelName, GameServerStandIn.ChatPlayers[2].PlayerId, "Vega", "Welcome, Commander");
             Assert.True(ExampleStart.TickUntil(() => Rows(global).Contains("Vega: Welcome, Commander"), 150));
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
@@ -156,19 +156,31 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // Inviting a player: the invite waits in the friend list and the server holds it.
+        // Inviting a player found by the friend search: the invite waits in the friend list and the
+        // server holds it.
         [Fact]
-        public void AFriendInviteWaitsForConfirmation()
+        public void AFriendInviteFromTheSearchWaitsForConfirmation()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var orion = GameServerStandIn.OtherPlayers[1];
-            bool? answer = null;
+            var orion = GameServerStandIn.ChatPlayers[1];
+            var panel = Chat.NewFriendManagement;
+            panel.gameObject.SetActive(true);
+            try
+            {
+                panel.SearchInputLabel.text = "ori";
+                panel.SearchByName();
+                Assert.True(ExampleStart.TickUntil(() => panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Any(), 150));
+                var found = panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Single();
+                Assert.Equal("Orion.1", found.NameLabel.text);
+                found.Request();
+            }
+            finally
+            {
+                panel.gameObject.SetActive(false);
+            }
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.Any(f => f.FriendPlayerId == orion.PlayerId), 150));
 
-            ChatSystem.FriendList.FriendList.Instance.InviteFriendRequest(orion.PlayerId, orion.Name, ok => answer = ok);
-            Assert.True(ExampleStart.TickUntil(() => answer.HasValue, 150));
-
-            Assert.True(answer.Value);
             Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == orion.PlayerId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.OutgoingInvite);
             var row = Chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.CancelNameLabel.text == orion.Name);
             Assert.NotNull(row);
