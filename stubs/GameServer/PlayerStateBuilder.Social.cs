@@ -65,7 +65,7 @@ namespace GameServer
                 Ticks = DateTimeHelpers.GetTicksFromMaxValue(time),
                 Message = MiniJSON.Json.Serialize(new Dictionary<string, object>
                 {
-                    { "Name", playerName }, { "Message", message }, { "Timestamp", DateTimeToStringConverter.GetString(time) }, { "PlayerId", playerId.ToString() }
+                    { "Name", playerName }, { "Message", message }, { "Timestamp", DateTimeToStringConverter.GetString(time) }
                 }),
             };
         }
