@@ -147,7 +147,6 @@ namespace Example
             Label(list.FriendManageButton.gameObject, "Label");
             list.NotificationCount = Label(listObject, "NotificationCount");
             var entries = Child(listObject, "Entries").AddComponent<FriendListEntries>();
-            entries.PendingRequestsLabel = Label(listObject, "PendingRequests");
             entries.Interval = new Vector3(0, -60, 0);
 
             var prefab = (GameObject)Resources.Load("Prefabs/Chat/FriendEntry");
