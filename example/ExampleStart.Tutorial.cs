@@ -12,11 +12,13 @@ using UnityEngine;
 namespace Example
 {
     // The tutorial's objects in "_MergeScene": the map state's tutorial checker with its tutorials
-    // (each a GenericTutorialManager with its chain of steps) and the skip button.
+    // (each a GenericTutorialManager with its chain of steps), the guide characters, the skip
+    // button, the alliance shapes, rings and slots of the tutorial's map; the scene's music; and
+    // a new device's way through the tutorial (FollowTutorial).
     public static partial class ExampleStart
     {
-        // The shapes of the tutorial's alliance area (its alliance and station), unless another area
-        // built them: the shifter takes its shapes at its Awake, one a type.
+        // The shapes of the tutorial's alliance area (its alliance, station and relic slots), unless
+        // another area built them: the shifter takes its shapes at its Awake, one a type.
         static void TutorialShapes(GameObject shifter)
         {
             if (shifter.GetComponentInChildren<AllianceShape>() == null)

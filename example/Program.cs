@@ -1,6 +1,6 @@
 // The start: does the engine's part (see ExampleStart) and exits 0 only when the game reached the
-// galaxy map state ("--new-device": as a new device, into the tutorial). "--write-player-state FILE" writes
-// the game-server stand-in's player state instead.
+// galaxy map state ("--new-device": as a new device, and on into its tutorial).
+// "--write-player-state FILE" writes the game-server stand-in's player state instead.
 using System;
 
 namespace Example
