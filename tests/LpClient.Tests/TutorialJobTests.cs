@@ -172,6 +172,30 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // The chat takes its length from the configuration's StringLengthConstant: the player's
+        // input stops at that length, and the message goes out cut to it.
+        [Fact]
+        public void AChatMessageIsCutToTheConfiguredLength()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var global = UnityEngine.Object.FindObjectOfType<ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
+            var channelName = Common.Logic.PusherChannelResolver.GetGlobalChannelName();
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+            var length = Common.Constants.Conf.Instance.StringLengthConstant.ChatMessageMaxLength;
+
+            global.InputText = new string('a', length) + "b";
+            Assert.Equal(new string('a', length), global.InputText);
+            global.SendChat();
+
+            Func<string[]> texts = () => ExampleStart.Server.ChatMessages(channelName)
+                .Select(m => (string)((System.Collections.Generic.Dictionary<string, object>)MiniJSON.Json.Deserialize(m.Message))["Message"]).ToArray();
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 1, 150), "the message did not go out");
+            Assert.Contains(new string('a', length), texts());
+            Assert.DoesNotContain(new string('a', length) + "b", texts());
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
         [Fact]
         public void ALanguageWithNoPackageFallsBackToTheDefaultTexts()
         {
