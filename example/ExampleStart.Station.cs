@@ -95,7 +95,7 @@ namespace Example
             StationUnitButton = unitButton;
 
             // The station's request senders, in the normal subscribers' group.
-            var subscribers = Child(UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.GameController.NormalSubscriber>().gameObject, "StationSubscribers");
+            var subscribers = Child(SubscribersManager.Instance.Normal, "StationSubscribers");
             subscribers.AddComponent<BuildingManagementSubscriber>();
             subscribers.AddComponent<UnitManagementSubscriber>();
             subscribers.AddComponent<SpendGemUISubscriber>();

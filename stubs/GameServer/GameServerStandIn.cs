@@ -37,9 +37,8 @@ namespace GameServer
                 { MessageSubCode.GetServerTime, r => new ServerTimeCommon { ServerTime = DateTime.UtcNow } },
                 { MessageSubCode.CreateLogin, r => CreateDeviceLogin() },
                 { MessageSubCode.LoginWithDeviceId, r => Login((string)r.Parameters[(byte)ParameterCode.DeviceId]) },
-                { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrl, Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
+                { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrlFor(new Common.Localization.LanguageCode.OneSignalLanguageConverter().GetCode(r.Parameters.ContainsKey(185) ? (Common.Enum.Language)(byte)r.Parameters[185] : Common.Enum.Language.English)), Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
                 { MessageSubCode.GetInitialData, r => _state },
-                { MessageSubCode.GetChatData, r => new ChatDataCommon { ChatChannelDatas = new ChatChannelDataCommon[0], GlobalChatChannelData = new GlobalChatChannelDataCommon { ChannelName = "global", SerializedMessages = new byte[0][] } } },
                 { MessageSubCode.GetPlayer, r => _state.Player },
                 { MessageSubCode.GetAllClusters, r => _state.Clusters },
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
@@ -49,9 +48,6 @@ namespace GameServer
                 { MessageSubCode.GetEventLootShipRewards, r => new EventLootShipRewardsCommon[0] },
                 // The one player has scouted nothing.
                 { MessageSubCode.GetScouts, r => new ScoutDataCommon { IdTargetScouts = new IdTargetScoutCommon[0], BotsScouts = new BotsScoutCommon[0] } },
-                // The one player has no news.
-                { MessageSubCode.GetGlobalNewsBox, r => new byte[0][] },
-                { MessageSubCode.GetPersonalNewsBox, r => new byte[0][] },
             };
             // Each area's operations, one file an area (GameServerStandIn.<Area>.cs).
             RegisterStationOperations();
@@ -70,6 +66,8 @@ namespace GameServer
         partial void RegisterMapOperations();
         partial void RegisterRewardOperations();
         partial void RegisterTutorialOperations();
+        // What else stands in an area: an alliance's objects (GameServerStandIn.Alliance.cs).
+        partial void AddAllianceAreaObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
 
         public InitialDataCommon State
         {
@@ -199,6 +197,7 @@ namespace GameServer
                         GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = player.Id, Name = player.Name, Type = (byte)GalaxyObjectType.Player, Level = (byte)player.Level }
                     });
                 }
+                AddAllianceAreaObjects(clusterId, areaId, objects);
                 return new AreaCommon { AreaId = areaId, GalaxyObjectBytes = SerializationMethods.Serialize(objects.ToArray()) };
             }).ToArray();
             return new[] { new AreaContainerCommon { ClusterHash = Common.MathUtils.CommonMathUtils.GetHashInt(clusterId), AreaCommons = areas } };

@@ -1,0 +1,295 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using Common.Enum;
+using Common.Tutorial;
+using Example;
+using LpClient.GameEvents;
+using LpClient.GameState;
+using LpClient.GameState.GalaxyMapState;
+using LpClient.Audio;
+using LpClient.Localization;
+using LpClient.Tutorial;
+using LpClient.Tutorial.TutorialChecker;
+using LpClient.UIRevamped.ActivityLog;
+using UnityEngine;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // A new device's start, in its own process (one start a process): the example program run
+    // with --new-device logs in anew, builds its tutorial map and follows the tutorial (see
+    // ExampleStart.FollowTutorial).
+    public class NewDeviceTutorialTests
+    {
+        [Fact]
+        public void ANewDevicePlaysTheMapsPrologueUpToItsWaitingStepAndSkipsOn()
+        {
+            var start = new ProcessStartInfo("dotnet", "Example.dll 900 --new-device")
+            {
+                WorkingDirectory = AppContext.BaseDirectory,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            using (var run = Process.Start(start))
+            {
+                var errors = run.StandardError.ReadToEndAsync();
+                var output = run.StandardOutput.ReadToEnd();
+                Assert.True(run.WaitForExit(120000), "the new device's run did not end");
+                output += errors.Result;
+
+                Assert.True(run.ExitCode == 0, output);
+                Assert.Contains("GameServer: request CreateLogin", output);
+                Assert.Contains("tutorial: Prologue waits at PrologueStep with Sini's message \"This is the galaxy. The Bots alliance holds our home.\", next checkpoint IntroducedBotsAlliance", output);
+                Assert.Contains("tutorial: skipped on to the view, next checkpoint AttackedBotsLab", output);
+                Assert.DoesNotContain("Exception:", output);
+            }
+        }
+    }
+
+    // The tutorial's jobs from the galaxy map of the shared start (a returning player, its tutorial
+    // played up to the soft steps).
+    [Collection("Start")]
+    public class TutorialJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public TutorialJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static MapStateTutorialChecker Checker
+        {
+            get { return (MapStateTutorialChecker)GameStateManager.Instance.GalaxyMapStateController.GetComponent<GalaxyMapStateController>().Tutorial; }
+        }
+
+        [Fact]
+        public void TheMapsTutorialWaitsForThePlayerAndItsCheckpointReachesTheServer()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var tutorial = Checker.SoftBotsAttack;
+            Assert.True(ExampleStart.TickUntil(() => tutorial.IsRunning, 30), "the map's tutorial did not start");
+            var step = tutorial.GetComponentInChildren<TutorialConstraintStep>();
+            Assert.NotNull(step);
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<Tutorial.PopupSystem.CharacterPopup>() != null, 90), "Sini did not come");
+            var popup = UnityEngine.Object.FindObjectOfType<Tutorial.PopupSystem.CharacterPopup>();
+            Assert.Equal("A Bots planet is near. Scout it before you attack.", popup.Message.text);
+            ExampleStart.Tick(10);
+            Assert.True(step.gameObject.activeSelf, "the step stopped waiting for the player");
+
+            global::EventDelegate.Execute(popup.Next.onClick);
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
+            Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
+            Assert.False(step.gameObject.activeSelf);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<Tutorial.PopupSystem.CharacterPopup>());
+            Assert.NotEqual(TutorialCheckpoint.ScoutedBotsPlanet, ClientCache.CheckpointManager.GetNextCheckPoint());
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        [Fact]
+        public void TheSkipButtonLeavesATutorialWithNoSkipAsItIs()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var checkpoints = ExampleStart.Server.State.TutorialCheckpoints.ToArray();
+            var next = ClientCache.CheckpointManager.GetNextCheckPoint();
+
+            UnityEngine.Object.FindObjectOfType<TutorialSkipButton>().SkipMapTutorial();
+            ExampleStart.Tick(15);
+
+            Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
+            Assert.Equal(next, ClientCache.CheckpointManager.GetNextCheckPoint());
+            Assert.Equal(checkpoints, ExampleStart.Server.State.TutorialCheckpoints);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+
+    // The jobs of the language switch and the audio, from the galaxy map of the shared start.
+    [Collection("Start")]
+    public class LocalizationJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public LocalizationJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // Switches the language as the settings do (saved, then loaded), and shows the map's
+        // activity log again so that its header takes the package's text.
+        static string SwitchLanguageAndShowLogHeader(Language language)
+        {
+            LocalizationManager.SaveLanguage(language);
+            var loaded = false;
+            LocalizationManager.LoadLanguageAsync(language, () => loaded = true);
+            Assert.True(ExampleStart.TickUntil(() => loaded, 90), "the language did not load");
+            var log = UnityEngine.Object.FindObjectOfType<ActivityLogDisplayer>();
+            log.gameObject.SetActive(false);
+            log.gameObject.SetActive(true);
+            return log.Header.text;
+        }
+
+        [Fact]
+        public void SwitchingToGermanShowsTheGermanTexts()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            try
+            {
+                Assert.Equal("Aktivitätsprotokoll", SwitchLanguageAndShowLogHeader(Language.German));
+                Assert.Equal(Language.German, LocalizationManager.GetSelectedLanguage());
+            }
+            finally
+            {
+                Assert.Equal("Activity log", SwitchLanguageAndShowLogHeader(Language.English));
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // At a start the client asks the server for the selected language's download and loads it
+        // (GameStartSubscriber's LoadConfig): a German player gets the German package.
+        [Fact]
+        public void AGermanPlayersStartDownloadsTheGermanPackage()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var before = LocalizationManager.Instance;
+            try
+            {
+                LocalizationManager.SaveLanguage(Language.German);
+                Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetConfigVersionRequest(LocalizationManager.GetSelectedLanguage(), (code, response) =>
+                    LocalizationManager.DownloadLanguage(LocalizationManager.GetSelectedLanguage(), response.LocalizationUrl)));
+                Assert.True(ExampleStart.TickUntil(() => LocalizationManager.Instance != before, 150), "no package was downloaded");
+                Assert.Equal("Aktivitätsprotokoll", LocalizationManager.Instance.UITexts.ActivityLogHeader);
+                Assert.Equal("Etwas ist schiefgelaufen", LocalizationManager.Instance.Server.DefaultResponse.PopupContent.Title);
+            }
+            finally
+            {
+                SwitchLanguageAndShowLogHeader(Language.English);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The chat takes its length from the configuration's StringLengthConstant: the player's
+        // input stops at that length, and the message goes out cut to it.
+        [Fact]
+        public void AChatMessageIsCutToTheConfiguredLength()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var global = UnityEngine.Object.FindObjectOfType<ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
+            var channelName = Common.Logic.PusherChannelResolver.GetGlobalChannelName();
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+            var length = Common.Constants.Conf.Instance.StringLengthConstant.ChatMessageMaxLength;
+
+            global.InputText = new string('a', length) + "b";
+            Assert.Equal(new string('a', length), global.InputText);
+            global.SendChat();
+
+            Func<string[]> texts = () => ExampleStart.Server.ChatMessages(channelName)
+                .Select(m => (string)((System.Collections.Generic.Dictionary<string, object>)MiniJSON.Json.Deserialize(m.Message))["Message"]).ToArray();
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 1, 150), "the message did not go out");
+            Assert.Contains(new string('a', length), texts());
+            Assert.DoesNotContain(new string('a', length) + "b", texts());
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        [Fact]
+        public void ALanguageWithNoPackageFallsBackToTheDefaultTexts()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            try
+            {
+                Assert.Equal("Activity log", SwitchLanguageAndShowLogHeader(Language.Finnish));
+            }
+            finally
+            {
+                SwitchLanguageAndShowLogHeader(Language.English);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+
+    // Music and effect sounds on the galaxy map, and the player's sound settings.
+    [Collection("Start")]
+    public class AudioJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public AudioJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // The effect sounds playing now, as the sound players' audio sources.
+        static AudioSource[] Playing(string clip)
+        {
+            return UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(source => source.clip != null && source.clip.name == clip && source.isPlaying && source != AudioManager.Instance.MusicAudioSource).ToArray();
+        }
+
+        // A request the server refuses (redeeming a chest the player does not hold): the client's
+        // error popup comes with the error sound.
+        static AudioSource RefusedRequestSound()
+        {
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new global::Combat.Network.Requests.DailyTasks.RedeemChestRequest(Guid.NewGuid(), CommonData.TypeEnums.ChestSourceType.DailyChest, false, code => { }));
+            Assert.True(ExampleStart.TickUntil(() => Playing("Error").Length > 0, 300), "no error sound");
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+            if (popup != null)
+            {
+                popup.DestroyPopup();
+            }
+            return Playing("Error")[0];
+        }
+
+        [Fact]
+        public void TheMapPlaysItsMusicAndEffectSoundsAndTheMutedSoundsStayMuted()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var audio = AudioManager.Instance;
+            Assert.Equal(MusicName.Theme, audio.CurrentPlayingMusic);
+            Assert.Equal("Theme", audio.MusicAudioSource.clip.name);
+            Assert.True(audio.MusicAudioSource.isPlaying);
+            Assert.True(audio.MusicAudioSource.volume > 0f);
+
+            Assert.True(RefusedRequestSound().volume > 0f);
+            ExampleStart.Tick(45);
+            Assert.Empty(Playing("Error"));
+
+            try
+            {
+                audio.IsSoundMuted = true;
+                audio.IsMusicMuted = true;
+                Assert.True(LpClient.Utility.Generic.PersistentData.LoadData<bool>(AudioManager.SoundIsMutedKey));
+                Assert.True(LpClient.Utility.Generic.PersistentData.LoadData<bool>(AudioManager.MusicIsMutedKey));
+                Assert.Equal(0f, RefusedRequestSound().volume);
+                Assert.Equal(0f, audio.MusicMasterVolume);
+            }
+            finally
+            {
+                audio.IsSoundMuted = false;
+                audio.IsMusicMuted = false;
+            }
+            Assert.True(audio.SoundMasterVolume > 0f);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        [Fact]
+        public void AskingForTheMusicThatPlaysKeepsItGoing()
+        {
+            _start.AtGalaxyMap();
+            var audio = AudioManager.Instance;
+            Assert.True(ExampleStart.TickUntil(() => audio.MusicAudioSource.time > 0.1f, 60));
+            var time = audio.MusicAudioSource.time;
+
+            audio.PlayMusic(MusicName.Theme);
+            ExampleStart.Tick(1);
+
+            Assert.True(audio.MusicAudioSource.isPlaying);
+            Assert.True(audio.MusicAudioSource.time >= time, "the music started again");
+        }
+    }
+}
