@@ -137,7 +137,7 @@ namespace LpClient.Tests
             var credit = ClientCache.OwnPlayer.Credit;
             PlayerOwnManagementHandler.instance.StartUpgradeBuilding();
             Assert.True(portal.GetComponent<BuildingConstruction>().IsConstructing);
-            Assert.True(ClientCache.OwnPlayer.Credit < credit + 1);
+            Assert.Equal(credit - Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.Barracks).UpgradeCost[level].Credit, ClientCache.OwnPlayer.Credit);
             Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Portal).IsUpgrading, 60), "the server did not start the upgrade");
             BuildingManagementHandler.Instance.CancelSelectingBuilding();
             CompleteAtOnce(portal);
