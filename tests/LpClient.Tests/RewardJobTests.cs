@@ -1,0 +1,98 @@
+using System;
+using System.Linq;
+using Combat.Network.Requests.Other;
+using Common.Enum;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using Example;
+using LpClient.DailyReward;
+using LpClient.GameEvents;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // The daily reward from the galaxy map: today's reward claimed, then the next day's at the next
+    // login.
+    [Collection("Start")]
+    public class DailyRewardJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public DailyRewardJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void DailyRewardIsClaimedOnTwoDaysInTurn()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var daily = ExampleStart.Server.State.DailyReward;
+            var firstDay = daily.CurrentDay;
+            for (int day = 0; day < 2; day++)
+            {
+                var controller = ClientCache.DailyRewardController;
+                var today = Assert.IsType<DailyResourceRewardData>(controller.GetCurrentDayReward());
+                Assert.Equal(DailyRewardStatus.CurrentlyAvailable, today.Status);
+                var before = Amount(today.RewardType);
+
+                var reward = controller.RedeemResources();
+
+                Assert.True(ExampleStart.TickUntil(() => daily.RewardsClaimed[(firstDay + day) % 5], 90), "the server did not take the claim");
+                Assert.Equal(before + reward.Amount, Amount(reward.RewardType));
+                Assert.Equal(DailyRewardStatus.CurrentDayRedeemed, controller.GetCurrentDayReward().Status);
+
+                // A day passes: the next login reads the next day's reward.
+                daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
+                Relogin();
+            }
+            Assert.Equal(firstDay + 2, ClientCache.DailyRewardController.CurrentProgressDay);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        [Fact]
+        public void DailyRewardClaimedTwiceOnOneDayGrantsItOnce()
+        {
+            _start.AtGalaxyMap();
+            var daily = ExampleStart.Server.State.DailyReward;
+            var controller = ClientCache.DailyRewardController;
+            if (controller.GetCurrentDayReward().Status == DailyRewardStatus.CurrentlyAvailable)
+            {
+                controller.RedeemResources();
+                Assert.True(ExampleStart.TickUntil(() => daily.RewardsClaimed[daily.CurrentDay % 5], 90));
+            }
+            var player = ExampleStart.Server.State.Player;
+            var resources = new[] { player.Credit, player.Plastic, player.Alloy, player.Exo, player.Gems, player.TotalXP };
+
+            controller.RedeemResources();
+            ExampleStart.Tick(15);
+
+            Assert.Equal(resources, new[] { player.Credit, player.Plastic, player.Alloy, player.Exo, player.Gems, player.TotalXP });
+        }
+
+        // What the next login does with the player's data: the daily reward controller made anew.
+        static void Relogin()
+        {
+            InitialDataCommon initialData = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetInitialDataRequest((code, data) => initialData = data));
+            Assert.True(ExampleStart.TickUntil(() => initialData != null, 90), "no initial data");
+            ClientCache.DailyRewardController = new DailyRewardController(ClientCache.OwnPlayer.Id, initialData.DailyReward, () => { });
+        }
+
+        static int Amount(RewardType type)
+        {
+            var player = ExampleStart.Server.State.Player;
+            switch (type)
+            {
+                case RewardType.Credit: return player.Credit;
+                case RewardType.Plastic: return player.Plastic;
+                case RewardType.Alloy: return player.Alloy;
+                case RewardType.Exo: return player.Exo;
+                case RewardType.Gem: return player.Gems;
+                case RewardType.Experience: return player.TotalXP;
+                default: throw new ArgumentException(type.ToString());
+            }
+        }
+    }
+}
