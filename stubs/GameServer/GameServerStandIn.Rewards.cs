@@ -15,6 +15,14 @@ namespace GameServer
 {
     public partial class GameServerStandIn
     {
+        // The player's unopened chests (daily task chests and chests won as rewards).
+        readonly List<ChestCommon> _chests = new List<ChestCommon>();
+
+        public IList<ChestCommon> Chests
+        {
+            get { return _chests; }
+        }
+
         partial void RegisterRewardOperations()
         {
             // A login on a later day than the last claimed reward finds the next day's reward.
@@ -56,7 +64,7 @@ namespace GameServer
             var logic = new DailyRewardLogic(_state.Player.Id, daily, new RandomGenerator());
             if (logic.IsChestDay || daily.RewardsClaimed[logic.CurrentBatchDay])
             {
-                throw new RefusedException(ErrorCode.OperationDenied);
+                throw new RefusedException(ErrorCode.OperationInvalid);
             }
             var reward = logic.RewardForToday;
             GrantReward(reward.RewardType, reward.Amount);
@@ -65,7 +73,7 @@ namespace GameServer
             return true;
         }
 
-        // Adds a reward to the player's resources; chests and relics come by their own operations.
+        // Adds a reward to the player: resources, or unopened chests, or relics.
         void GrantReward(RewardType type, int amount)
         {
             var player = _state.Player;
@@ -78,6 +86,15 @@ namespace GameServer
                 case RewardType.Gem: player.Gems += amount; break;
                 case RewardType.Experience: player.TotalXP += amount; break;
                 case RewardType.Score: player.Score += amount; break;
+                case RewardType.Chest:
+                    for (int i = 0; i < amount; i++)
+                    {
+                        _chests.Add(new ChestCommon { ChestId = Guid.NewGuid(), ChestType = ChestType.Normal, PlanetLevel = player.Level });
+                    }
+                    break;
+                case RewardType.Relic:
+                    _state.Relics = _state.Relics.Concat(Enumerable.Range(0, amount).Select(i => new RelicCommon { RelicId = Guid.NewGuid(), Level = player.Level })).ToArray();
+                    break;
             }
         }
     }

@@ -55,6 +55,7 @@ namespace LpClient.Tests
         public void DailyRewardClaimedTwiceOnOneDayGrantsItOnce()
         {
             _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
             var daily = ExampleStart.Server.State.DailyReward;
             var controller = ClientCache.DailyRewardController;
             if (controller.GetCurrentDayReward().Status == DailyRewardStatus.CurrentlyAvailable)
@@ -69,6 +70,7 @@ namespace LpClient.Tests
             ExampleStart.Tick(15);
 
             Assert.Equal(resources, new[] { player.Credit, player.Plastic, player.Alloy, player.Exo, player.Gems, player.TotalXP });
+            Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
         // What the next login does with the player's data: the daily reward controller made anew.
@@ -91,6 +93,8 @@ namespace LpClient.Tests
                 case RewardType.Exo: return player.Exo;
                 case RewardType.Gem: return player.Gems;
                 case RewardType.Experience: return player.TotalXP;
+                case RewardType.Chest: return ExampleStart.Server.Chests.Count;
+                case RewardType.Relic: return ExampleStart.Server.State.Relics.Length;
                 default: throw new ArgumentException(type.ToString());
             }
         }
