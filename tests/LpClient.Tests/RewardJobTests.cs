@@ -7,6 +7,7 @@ using CommonData.TypeEnums;
 using Example;
 using LpClient.DailyReward;
 using LpClient.GameEvents;
+using LpClient.UIRevamped.GemShop;
 using Xunit;
 
 namespace LpClient.Tests
@@ -97,6 +98,47 @@ namespace LpClient.Tests
                 case RewardType.Relic: return ExampleStart.Server.State.Relics.Length;
                 default: throw new ArgumentException(type.ToString());
             }
+        }
+    }
+
+    // The gem shop: the configured packs listed from the store; a purchase answers unpaid.
+    [Collection("Start")]
+    public class ShopJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public ShopJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void TheShopListsThePacksAndAnUnpaidPurchaseGrantsNothing()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var shop = ExampleStart.GemShop;
+            shop.gameObject.SetActive(true);
+            try
+            {
+                var entries = shop.ShopEntries.GetAllEntries().Cast<GemShopEntry>().ToArray();
+                Assert.Equal(new[] { "100", "500" }, entries.Select(e => e.GemAmount.text).ToArray());
+                var gems = ClientCache.OwnPlayer.Gems;
+                var serverGems = ExampleStart.Server.State.Player.Gems;
+
+                entries[0].SelectPurchase();
+                ExampleStart.Tick(5);
+
+                Assert.True(shop.gameObject.activeSelf);
+                Assert.False(shop.LoadingContainer.gameObject.activeSelf);
+                Assert.Equal(gems, ClientCache.OwnPlayer.Gems);
+                Assert.Equal(serverGems, ExampleStart.Server.State.Player.Gems);
+            }
+            finally
+            {
+                shop.gameObject.SetActive(false);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     }
 }

@@ -54,16 +54,19 @@ namespace LpClient.Tests
         [Fact]
         public void TheShopListsItsBuildsPacksAndAPurchaseThroughItIsRefused()
         {
-            PurchaseManager.Instance.Initialize();
+            // Its own manager: the game's (PurchaseManager.Instance) is the start's, with the shipped packs.
+            var manager = new PurchaseManager();
+            manager.Initialize();
             PurchaseProduct[] listed = null;
-            PurchaseManager.Instance.GetProductData((response, products) => listed = products);
+            manager.GetProductData((response, products) => listed = products);
 
             // the sale pack stands in for its parent; another build's pack never reaches the store
             Assert.Equal(new[] { Sale }, listed.Select(p => p.ProductId));
             Assert.Equal(150, listed[0].GemAmount);
 
             bool? paid = null;
-            PurchaseManager.Instance.PurchaseProduct(Sale, "payload", ok => paid = ok);
+            manager.PurchaseProduct(Sale, "payload", ok => paid = ok);
+            StoreController.AnswerPendingForTest();
             Assert.False(paid);
         }
 
