@@ -1,5 +1,8 @@
 using LpClient.GameState;
+using LpClient.GUI.Generic;
 using LpClient.GUI.Generic.CollectionEntries;
+using LpClient.GUI.LeaderboardUI;
+using LpClient.Leaderboard;
 using LpClient.UIRevamped.GemShop;
 using UnityEngine;
 
@@ -11,9 +14,65 @@ namespace Example
         // The gem shop (the user info bar's GemShop), opened by setting it active.
         public static GemShopDisplayer GemShop { get; private set; }
 
+        // The leaderboard screen, opened by setting it active.
+        public static LeaderboardView Leaderboard { get; private set; }
+
         static partial void BuildRewardObjects(GameStateManager manager)
         {
             GemShop = BuildGemShop();
+            Leaderboard = BuildLeaderboard();
+        }
+
+        // The leaderboard screen: its controller, header, the global, local and friend tabs with their
+        // all-time and daily sub-tabs, and the six boards' lists with their entry prefab.
+        static LeaderboardView BuildLeaderboard()
+        {
+            var viewObject = new GameObject("Leaderboard");
+            viewObject.SetActive(false);
+            var view = viewObject.AddComponent<LeaderboardView>();
+            view.LeaderboardController = viewObject.AddComponent<LeaderBoardController>();
+            view.HeaderLabel = Child(viewObject, "Header").AddComponent<UILabel>();
+            view.GlobalTab = Tab(viewObject, "GlobalTab");
+            view.LocalTab = Tab(viewObject, "LocalTab");
+            view.FriendTab = Tab(viewObject, "FriendTab");
+            view.AllTimes = new[] { Tab(viewObject, "GlobalAllTimeTab"), Tab(viewObject, "LocalAllTimeTab") };
+            view.Dailies = new[] { Tab(viewObject, "GlobalDailyTab"), Tab(viewObject, "LocalDailyTab") };
+
+            var entryObject = (GameObject)Resources.Load("Prefabs/UI/LeaderboardEntry");
+            entryObject.SetActive(false);
+            var entry = entryObject.AddComponent<LeaderboardEntry>();
+            entry.RankLabel = Child(entryObject, "Rank").AddComponent<UILabel>();
+            entry.Name = Child(entryObject, "Name").AddComponent<UILabel>();
+            entry.Level = Child(entryObject, "Level").AddComponent<UILabel>();
+            entry.Score = Child(entryObject, "Score").AddComponent<UILabel>();
+            entry.ExplainLabel = Child(entryObject, "Explain").AddComponent<UILabel>();
+            entryObject.SetActive(true);
+
+            view.GlobalList = Board(viewObject, "GlobalList", entryObject);
+            view.GlobalDailyList = Board(viewObject, "GlobalDailyList", entryObject);
+            view.LocalList = Board(viewObject, "LocalList", entryObject);
+            view.LocalDailyList = Board(viewObject, "LocalDailyList", entryObject);
+            view.FriendList = Board(viewObject, "FriendList", entryObject);
+            view.AllianceList = Board(viewObject, "AllianceList", entryObject);
+            return view;
+        }
+
+        static TabController Tab(GameObject parent, string name)
+        {
+            var tab = Child(parent, name).AddComponent<TabController>();
+            tab.ActiveHeader = Child(tab.gameObject, "ActiveHeader").transform;
+            Child(tab.ActiveHeader.gameObject, "Label").AddComponent<UILabel>();
+            tab.InactiveHeader = Child(tab.gameObject, "InactiveHeader").transform;
+            Child(tab.InactiveHeader.gameObject, "Label").AddComponent<UILabel>();
+            return tab;
+        }
+
+        static ListLeaderboardEntries Board(GameObject parent, string name, GameObject entryPrefab)
+        {
+            var list = Child(parent, name).AddComponent<ListLeaderboardEntries>();
+            list.EntryPrefab = entryPrefab;
+            list.Interval = new Vector3(0, -40, 0);
+            return list;
         }
 
         // The gem shop: its header, the loading cover shown while a purchase runs, and the list of packs

@@ -32,6 +32,45 @@ namespace GameServer
                 return _state;
             };
             _operations.Add(MessageSubCode.RedeemDailyReward, r => RedeemDailyReward(DateTime.UtcNow));
+
+            // The boards of this server: the one player (with the friends it knows, at no score) and
+            // its alliance. Daily boards count the score gained since the day began.
+            _operations.Add(MessageSubCode.GetGlobalBoard, r => Board(PlayerEntries(_state.Player.Score)));
+            _operations.Add(MessageSubCode.GetLocalBoard, r => Board(PlayerEntries(_state.Player.Score)));
+            _operations.Add(MessageSubCode.GetDailyGlobalBoard, r => Board(PlayerEntries(DailyScore())));
+            _operations.Add(MessageSubCode.GetDailyLocalBoard, r => Board(PlayerEntries(DailyScore())));
+            _operations.Add(MessageSubCode.GetFriendBoard, r => PlayerEntries(_state.Player.Score, _state.Friends ?? new FriendCommon[0]));
+            _operations.Add(MessageSubCode.GetAllianceBoard, r => Board(_state.Alliance == null
+                ? new LeaderboardEntryCommon[0]
+                : new[] { new LeaderboardEntryCommon { Id = _state.Alliance.Id, Name = _state.Alliance.Name, Level = _state.Alliance.Level, Score = _state.Alliance.AlliancePoints } }));
+        }
+
+        DateTime _scoreDay;
+        int _scoreAtDayStart;
+
+        int DailyScore()
+        {
+            if (_scoreDay != DateTime.UtcNow.Date)
+            {
+                _scoreDay = DateTime.UtcNow.Date;
+                _scoreAtDayStart = _state.Player.Score;
+            }
+            return _state.Player.Score - _scoreAtDayStart;
+        }
+
+        // The player's entry with the given score, and those of its confirmed friends.
+        LeaderboardEntryCommon[] PlayerEntries(int score, params FriendCommon[] friends)
+        {
+            var player = _state.Player;
+            var entries = new List<LeaderboardEntryCommon> { new LeaderboardEntryCommon { Id = player.Id, Name = player.Name, Level = player.Level, Score = score } };
+            entries.AddRange(friends.Where(f => f.Status == (byte)FriendStatus.Confirmed).Select(f => new LeaderboardEntryCommon { Id = f.FriendPlayerId, Name = f.FriendName }));
+            return entries.OrderByDescending(e => e.Score).ToArray();
+        }
+
+        // A board whose top holds every entry: the first entry ranks first.
+        static LeaderboardDataCommon Board(LeaderboardEntryCommon[] entries)
+        {
+            return new LeaderboardDataCommon { Rank = 1, Top = entries, SurroundingEntries = new LeaderboardEntryCommon[0] };
         }
 
         // The next reward day opens once the day's reward was claimed on an earlier date; a new batch

@@ -141,4 +141,42 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     }
+
+    // The leaderboard screen: each board fetched and shown with the player among its entries.
+    [Collection("Start")]
+    public class LeaderboardJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public LeaderboardJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void TheLeaderboardShowsEachBoardWithThePlayer()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var view = ExampleStart.Leaderboard;
+            var player = ClientCache.OwnPlayer;
+            view.gameObject.SetActive(true);
+            try
+            {
+                var lists = new[] { view.GlobalList, view.GlobalDailyList, view.LocalList, view.LocalDailyList, view.FriendList };
+                Assert.True(ExampleStart.TickUntil(() => lists.All(l => l.GetAllEntries().Any()), 90), "a board was not shown");
+                foreach (var list in lists)
+                {
+                    var own = list.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Single(e => e.Name.text == player.Name);
+                    Assert.Equal("1.", own.RankLabel.text);
+                }
+                Assert.Equal(player.Score.ToString(), view.GlobalList.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().First().Score.text);
+            }
+            finally
+            {
+                view.gameObject.SetActive(false);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
 }
