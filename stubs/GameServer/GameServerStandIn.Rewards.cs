@@ -33,6 +33,9 @@ namespace GameServer
             };
             _operations.Add(MessageSubCode.RedeemDailyReward, r => RedeemDailyReward(DateTime.UtcNow));
 
+            _operations.Add(MessageSubCode.GetAchievements, r => _state.Achievements);
+            _operations.Add(MessageSubCode.RedeemAchievementReward, r => RedeemAchievementReward((AchievementType)(int)r.Parameters[101]));
+
             // The boards of this server: the one player (with the friends it knows, at no score) and
             // its alliance. Daily boards count the score gained since the day began.
             _operations.Add(MessageSubCode.GetGlobalBoard, r => Board(PlayerEntries(_state.Player.Score)));
@@ -109,6 +112,20 @@ namespace GameServer
             GrantReward(reward.RewardType, reward.Amount);
             daily.RewardsClaimed[logic.CurrentBatchDay] = true;
             daily.LastReceivedTime = now;
+            return true;
+        }
+
+        // The next tier's gems of an achievement whose progress reached a tier not yet claimed.
+        object RedeemAchievementReward(AchievementType type)
+        {
+            var achievement = _state.Achievements.FirstOrDefault(a => a.Type == type);
+            var logic = achievement == null ? null : new AchievementLogic((int)achievement.ClaimedTiers, achievement.Progress, type);
+            if (logic == null || !logic.CanClaim())
+            {
+                throw new RefusedException(ErrorCode.OperationInvalid);
+            }
+            _state.Player.Gems += logic.GetNextReward();
+            achievement.ClaimedTiers++;
             return true;
         }
 

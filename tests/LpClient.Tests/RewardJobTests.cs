@@ -179,4 +179,53 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     }
+
+    // Achievements: the configured ones listed with the player's progress, a reached tier claimed.
+    [Collection("Start")]
+    public class AchievementJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public AchievementJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void AReachedTierIsClaimedForItsGems()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var controller = ClientCache.AchievementController;
+            var achievement = ExampleStart.Server.State.Achievements.Single(a => a.Type == AchievementType.LootXCredit);
+            var claimed = achievement.ClaimedTiers;
+            var gems = ExampleStart.Server.State.Player.Gems;
+
+            var listed = controller.GetAchievements();
+            Assert.Equal(new[] { AchievementType.LootXCredit, AchievementType.DefeatBots }, listed.Select(a => a.Type).ToArray());
+            var entry = listed[0];
+            Assert.Equal("Credit looter", entry.Name);
+            Assert.True(entry.IsClaimable);
+
+            var reward = controller.ClaimReward(AchievementType.LootXCredit);
+
+            Assert.True(ExampleStart.TickUntil(() => achievement.ClaimedTiers != claimed, 90), "the server did not take the claim");
+            Assert.Equal(gems + reward, ExampleStart.Server.State.Player.Gems);
+            Assert.False(controller.GetAchievements()[0].IsClaimable);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        [Fact]
+        public void AnAchievementShortOfItsTierCannotBeClaimed()
+        {
+            _start.AtGalaxyMap();
+            var gems = ExampleStart.Server.State.Player.Gems;
+
+            Assert.False(ClientCache.AchievementController.GetAchievements().Single(a => a.Type == AchievementType.DefeatBots).IsClaimable);
+            Assert.Throws<InvalidOperationException>(() => ClientCache.AchievementController.ClaimReward(AchievementType.DefeatBots));
+            ExampleStart.Tick(5);
+
+            Assert.Equal(gems, ExampleStart.Server.State.Player.Gems);
+        }
+    }
 }

@@ -1,0 +1,21 @@
+// Part of the player state builder: what the rewards jobs act on.
+using System;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+
+namespace GameServer
+{
+    public static partial class PlayerStateBuilder
+    {
+        static partial void AddRewards(InitialDataCommon state, DateTime now)
+        {
+            // Credits looted so far: the first tier of the achievement is reached and not yet claimed.
+            state.Achievements = new[]
+            {
+                new AchievementCommon { Type = AchievementType.LootXCredit, Progress = 1500, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
+            };
+            // The chest of the daily reward's current batch, unopened.
+            state.DailyReward.RewardChest = new ChestCommon { ChestId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"), ChestType = ChestType.Normal, PlanetLevel = 1 };
+        }
+    }
+}
