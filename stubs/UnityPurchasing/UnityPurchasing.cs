@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store initializes at once with the products the
-// builder names, and every purchase answers failed (unpaid) on the next frame. Only a test's own call to
+// builder names, and every purchase answers failed (unpaid). Only a test's own call to
 // StoreController.CompletePurchaseForTest hands a paid purchase to the listener.
 using System;
 using System.Collections.Generic;
@@ -203,11 +203,10 @@ namespace UnityEngine.Purchasing
 
         public ProductCollection products { get; private set; }
 
-        // The store answers on a later frame, as the store's own dialog does: unpaid.
         public void InitiatePurchase(string productId, string payload)
         {
             Product product = products.WithID(productId) ?? new Product(new ProductDefinition(productId, ProductType.Consumable));
-            StoreAnswers.Later(() => _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
+            _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
         }
 
         // For tests only: hands the listener a paid purchase of productId with the given receipt.
@@ -219,12 +218,6 @@ namespace UnityEngine.Purchasing
             return _listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
 
-        // For tests only: the store's answers now rather than at the next frame.
-        public static void AnswerPendingForTest()
-        {
-            StoreAnswers.RunPending();
-        }
-
         internal static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             Product[] all = builder.products.Select(d => new Product(d)).ToArray();
@@ -233,37 +226,6 @@ namespace UnityEngine.Purchasing
                 listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
             else
                 listener.OnInitialized(Current, builder.Configure<StoreConfiguration>());
-        }
-    }
-
-    // Runs the store's answers in the next frame's Update.
-    class StoreAnswers : MonoBehaviour
-    {
-        static StoreAnswers s_Instance;
-        readonly Queue<Action> _answers = new Queue<Action>();
-
-        public static void Later(Action answer)
-        {
-            if (s_Instance == null)
-            {
-                var go = new GameObject("UnityPurchasingStore");
-                Object.DontDestroyOnLoad(go);
-                s_Instance = go.AddComponent<StoreAnswers>();
-            }
-            s_Instance._answers.Enqueue(answer);
-        }
-
-        public static void RunPending()
-        {
-            while (s_Instance != null && s_Instance._answers.Count > 0)
-            {
-                s_Instance._answers.Dequeue()();
-            }
-        }
-
-        void Update()
-        {
-            RunPending();
         }
     }
 

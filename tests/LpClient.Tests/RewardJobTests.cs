@@ -140,6 +140,33 @@ namespace LpClient.Tests
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
+        // A purchase left unconfirmed by an earlier session blocks a new one: the store is not asked.
+        [Fact]
+        public void APurchaseWhileAnotherAwaitsTheServerIsNotStarted()
+        {
+            _start.AtGalaxyMap();
+            var shop = ExampleStart.GemShop;
+            shop.gameObject.SetActive(true);
+            Utility.Generic.PersistentData.SaveData("UnfinishedTransaction", true);
+            try
+            {
+                var entry = shop.ShopEntries.GetAllEntries().Cast<GemShopEntry>().First();
+                var gems = ClientCache.OwnPlayer.Gems;
+
+                entry.SelectPurchase();
+                ExampleStart.Tick(5);
+
+                Assert.True(Utility.Generic.PersistentData.LoadData<bool>("UnfinishedTransaction"));
+                Assert.True(shop.gameObject.activeSelf);
+                Assert.False(shop.LoadingContainer.gameObject.activeSelf);
+                Assert.Equal(gems, ClientCache.OwnPlayer.Gems);
+            }
+            finally
+            {
+                Utility.Generic.PersistentData.SaveData("UnfinishedTransaction", false);
+                shop.gameObject.SetActive(false);
+            }
+        }
     }
 
     // The leaderboard screen: each board fetched and shown with the player among its entries.

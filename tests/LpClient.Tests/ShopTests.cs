@@ -66,7 +66,6 @@ namespace LpClient.Tests
 
             bool? paid = null;
             manager.PurchaseProduct(Sale, "payload", ok => paid = ok);
-            StoreController.AnswerPendingForTest();
             Assert.False(paid);
         }
 

@@ -93,6 +93,8 @@ namespace LpClient.UIRevamped.GemShop
 
         public void PurchaseGem(GemPackConstant gemPack)
         {
+            // Shown before the purchase call, so a refusal answered at once hides it again.
+            LoadingContainer.SetState(true);
             // The player id is passed along with the purchase. On success the whole shop closes,
             // and the loading overlay hides either way.
             Singleton<PurchaseManager>.Instance.PurchaseProduct(gemPack.ProductId, ClientCache.OwnPlayer.Id.ToString(), (bool success) =>
@@ -103,9 +105,6 @@ namespace LpClient.UIRevamped.GemShop
                                                           }
                                                           LoadingContainer.SetState(false);
                                                       });
-            // Shown after the purchase call is made. It relies on the callback not firing before
-            // this line, or the overlay would stay on.
-            LoadingContainer.SetState(true);
         }
 
 
