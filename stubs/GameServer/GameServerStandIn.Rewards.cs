@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Common.Constants;
 using Common.Logic;
 using Common.NetworkCodes;
 using Common.Utilities;
@@ -33,6 +34,8 @@ namespace GameServer
             };
             _operations.Add(MessageSubCode.RedeemDailyReward, r => RedeemDailyReward(DateTime.UtcNow));
 
+            _operations.Add(MessageSubCode.GetDailyTasksChests, r => _chests.Where(c => !c.IsRedeemed).ToArray());
+            _operations.Add(MessageSubCode.RedeemChest, r => RedeemChest((Guid)r.Parameters[(byte)ParameterCode.ChestId], (bool)r.Parameters[(byte)ParameterCode.RedeemChestDonations], DateTime.UtcNow));
             _operations.Add(MessageSubCode.GetAchievements, r => _state.Achievements);
             _operations.Add(MessageSubCode.RedeemAchievementReward, r => RedeemAchievementReward((AchievementType)(int)r.Parameters[101]));
 
@@ -92,6 +95,8 @@ namespace GameServer
             {
                 daily.RewardsClaimed = new bool[daily.RewardsClaimed.Length];
                 daily.CurrentBatchPlanetLevel = _state.Player.Level;
+                var chestNumber = DailyRewardLogic.GetChestNumber(daily.CurrentDay);
+                daily.RewardChest = new ChestCommon { ChestId = Guid.NewGuid(), ChestType = Conf.Instance.DailyRewardConstant.Chests[chestNumber], PlanetLevel = _state.Player.Level };
             }
             if (daily.CurrentDay % (DailyRewardLogic.BatchSize * DailyRewardLogic.BatchCount) == 0)
             {
@@ -129,6 +134,34 @@ namespace GameServer
             return true;
         }
 
+        // Opens a chest the player holds (the daily reward's chest on its day, or an unopened reward
+        // chest) for the contents the client's chest rules give it; donated contents go to the alliance.
+        object RedeemChest(Guid chestId, bool donateToAlliance, DateTime now)
+        {
+            var daily = _state.DailyReward;
+            var dailyLogic = new DailyRewardLogic(_state.Player.Id, daily, new RandomGenerator());
+            var isDailyChest = daily.RewardChest != null && daily.RewardChest.ChestId == chestId;
+            var chest = isDailyChest ? daily.RewardChest : _chests.FirstOrDefault(c => c.ChestId == chestId);
+            if (chest == null || chest.IsRedeemed || (isDailyChest && (!dailyLogic.IsChestDay || daily.ChestsClaimed[dailyLogic.CurrentChestNumber])))
+            {
+                throw new RefusedException(ErrorCode.OperationInvalid);
+            }
+            if (!donateToAlliance)
+            {
+                foreach (var reward in new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData)
+                {
+                    GrantReward(reward.RewardType, reward.Amount);
+                }
+            }
+            chest.IsRedeemed = true;
+            if (isDailyChest)
+            {
+                daily.ChestsClaimed[dailyLogic.CurrentChestNumber] = true;
+                daily.LastReceivedTime = now;
+            }
+            return true;
+        }
+
         // Adds a reward to the player: resources, or unopened chests, or relics.
         void GrantReward(RewardType type, int amount)
         {
@@ -138,10 +171,12 @@ namespace GameServer
                 case RewardType.Credit: player.Credit += amount; break;
                 case RewardType.Plastic: player.Plastic += amount; break;
                 case RewardType.Alloy: player.Alloy += amount; break;
-                case RewardType.Exo: player.Exo += amount; break;
+                case RewardType.Exo:
+                case RewardType.Exotics: player.Exo += amount; break;
                 case RewardType.Gem: player.Gems += amount; break;
                 case RewardType.Experience: player.TotalXP += amount; break;
-                case RewardType.Score: player.Score += amount; break;
+                case RewardType.Score:
+                case RewardType.AchievementPoint: player.Score += amount; break;
                 case RewardType.Chest:
                     for (int i = 0; i < amount; i++)
                     {

@@ -9,11 +9,11 @@ namespace CommonData.TypeEnums {
         Raid = 3,
         Campaign = 4,
         AchievementTask,
-        DailyChest,
         LootShip,
         PurchasedChest,
-        Player,
         EVENT = Event,
         RAID = Raid,
+        DailyChest = DailyReward,
+        Player = DailyTask,
     }
 }
