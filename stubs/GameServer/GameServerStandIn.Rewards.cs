@@ -34,7 +34,12 @@ namespace GameServer
             };
             _operations.Add(MessageSubCode.RedeemDailyReward, r => RedeemDailyReward(DateTime.UtcNow));
 
-            _operations.Add(MessageSubCode.GetDailyTasksChests, r => _chests.Where(c => !c.IsRedeemed).ToArray());
+            // Today's daily tasks as far as the server counted them, and the chests their completions earn.
+            _operations.Add(MessageSubCode.GetPlayerDailyTasks, r => TodaysDailyTasks(DateTime.UtcNow));
+            _operations.Add(MessageSubCode.GetUniqueDailyTasks, r => _uniqueDailyTasks.ToArray());
+            _operations.Add(MessageSubCode.CompleteDailyTask, r => CompleteDailyTasks(DateTime.UtcNow, (int)r.Parameters[(byte)ParameterCode.DailyTaskType]));
+            _operations.Add(MessageSubCode.CompleteTutorialDailyTasks, r => CompleteDailyTasks(DateTime.UtcNow, (int[])r.Parameters[(byte)ParameterCode.Type]));
+            _operations.Add(MessageSubCode.GetDailyTasksChests, r => DailyTaskChests(DateTime.UtcNow));
             _operations.Add(MessageSubCode.RedeemChest, r => RedeemChest((Guid)r.Parameters[(byte)ParameterCode.ChestId], (bool)r.Parameters[(byte)ParameterCode.RedeemChestDonations], DateTime.UtcNow));
             _operations.Add(MessageSubCode.GetAchievements, r => _state.Achievements);
             _operations.Add(MessageSubCode.RedeemAchievementReward, r => RedeemAchievementReward((AchievementType)(int)r.Parameters[101]));
@@ -49,6 +54,53 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetAllianceBoard, r => Board(_state.Alliance == null
                 ? new LeaderboardEntryCommon[0]
                 : new[] { new LeaderboardEntryCommon { Id = _state.Alliance.Id, Name = _state.Alliance.Name, Level = _state.Alliance.Level, Score = _state.Alliance.AlliancePoints } }));
+        }
+
+        readonly List<PlayerDailyTaskCommon> _dailyTasks = new List<PlayerDailyTaskCommon>();
+        readonly List<UniqueDailyTaskCommon> _uniqueDailyTasks = new List<UniqueDailyTaskCommon>();
+        readonly Dictionary<string, ChestCommon> _dailyTaskChests = new Dictionary<string, ChestCommon>();
+
+        PlayerDailyTaskCommon[] TodaysDailyTasks(DateTime now)
+        {
+            var today = DailiesLogic.GetGameDay(now);
+            return _dailyTasks.Where(t => t.Date == today).ToArray();
+        }
+
+        object CompleteDailyTasks(DateTime now, params int[] taskTypes)
+        {
+            var today = DailiesLogic.GetGameDay(now);
+            foreach (var taskType in taskTypes)
+            {
+                var task = _dailyTasks.FirstOrDefault(t => t.Date == today && t.TaskType == taskType);
+                if (task == null)
+                {
+                    var constant = Conf.Instance.DailyTasksConstant.DailyTasks.FirstOrDefault(t => (int)t.DailyTaskType == taskType);
+                    task = new PlayerDailyTaskCommon { Date = today, TaskType = taskType, RewardCategory = constant == null ? 0 : (int)constant.RewardCategory };
+                    _dailyTasks.Add(task);
+                }
+                task.CompletionCount++;
+                task.CompletionTime = now;
+            }
+            return true;
+        }
+
+        // Three completed tasks of a day earn its bronze chest, four its silver, five its gold: on the
+        // wire the contract's Normal, Rare and Unique chests.
+        ChestCommon[] DailyTaskChests(DateTime now)
+        {
+            var today = DailiesLogic.GetGameDay(now);
+            var completed = DailiesLogic.SolveTaskCompletionData(TodaysDailyTasks(now)).CompletedCount;
+            var earned = new[] { ChestType.Normal, ChestType.Rare, ChestType.Unique }.Take(Math.Max(0, completed - 2));
+            foreach (var type in earned)
+            {
+                if (!_dailyTaskChests.ContainsKey(today + type))
+                {
+                    var chest = new ChestCommon { ChestId = Guid.NewGuid(), ChestType = type, PlanetLevel = _state.Player.Level };
+                    _dailyTaskChests.Add(today + type, chest);
+                    _chests.Add(chest);
+                }
+            }
+            return _chests.Where(c => !c.IsRedeemed).ToArray();
         }
 
         DateTime _scoreDay;
