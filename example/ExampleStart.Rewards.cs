@@ -32,11 +32,11 @@ namespace Example
             var view = viewObject.AddComponent<LeaderboardView>();
             view.LeaderboardController = viewObject.AddComponent<LeaderBoardController>();
             view.HeaderLabel = Child(viewObject, "Header").AddComponent<UILabel>();
-            view.GlobalTab = Tab(viewObject, "GlobalTab");
-            view.LocalTab = Tab(viewObject, "LocalTab");
-            view.FriendTab = Tab(viewObject, "FriendTab");
-            view.AllTimes = new[] { Tab(viewObject, "GlobalAllTimeTab"), Tab(viewObject, "LocalAllTimeTab") };
-            view.Dailies = new[] { Tab(viewObject, "GlobalDailyTab"), Tab(viewObject, "LocalDailyTab") };
+            view.GlobalTab = LeaderboardTab(viewObject, "GlobalTab");
+            view.LocalTab = LeaderboardTab(viewObject, "LocalTab");
+            view.FriendTab = LeaderboardTab(viewObject, "FriendTab");
+            view.AllTimes = new[] { LeaderboardTab(viewObject, "GlobalAllTimeTab"), LeaderboardTab(viewObject, "LocalAllTimeTab") };
+            view.Dailies = new[] { LeaderboardTab(viewObject, "GlobalDailyTab"), LeaderboardTab(viewObject, "LocalDailyTab") };
 
             var entryObject = (GameObject)Resources.Load("Prefabs/UI/LeaderboardEntry");
             entryObject.SetActive(false);
@@ -48,16 +48,16 @@ namespace Example
             entry.ExplainLabel = Child(entryObject, "Explain").AddComponent<UILabel>();
             entryObject.SetActive(true);
 
-            view.GlobalList = Board(viewObject, "GlobalList", entryObject);
-            view.GlobalDailyList = Board(viewObject, "GlobalDailyList", entryObject);
-            view.LocalList = Board(viewObject, "LocalList", entryObject);
-            view.LocalDailyList = Board(viewObject, "LocalDailyList", entryObject);
-            view.FriendList = Board(viewObject, "FriendList", entryObject);
-            view.AllianceList = Board(viewObject, "AllianceList", entryObject);
+            view.GlobalList = LeaderboardList(viewObject, "GlobalList", entryObject);
+            view.GlobalDailyList = LeaderboardList(viewObject, "GlobalDailyList", entryObject);
+            view.LocalList = LeaderboardList(viewObject, "LocalList", entryObject);
+            view.LocalDailyList = LeaderboardList(viewObject, "LocalDailyList", entryObject);
+            view.FriendList = LeaderboardList(viewObject, "FriendList", entryObject);
+            view.AllianceList = LeaderboardList(viewObject, "AllianceList", entryObject);
             return view;
         }
 
-        static TabController Tab(GameObject parent, string name)
+        static TabController LeaderboardTab(GameObject parent, string name)
         {
             var tab = Child(parent, name).AddComponent<TabController>();
             tab.ActiveHeader = Child(tab.gameObject, "ActiveHeader").transform;
@@ -67,7 +67,7 @@ namespace Example
             return tab;
         }
 
-        static ListLeaderboardEntries Board(GameObject parent, string name, GameObject entryPrefab)
+        static ListLeaderboardEntries LeaderboardList(GameObject parent, string name, GameObject entryPrefab)
         {
             var list = Child(parent, name).AddComponent<ListLeaderboardEntries>();
             list.EntryPrefab = entryPrefab;
