@@ -1,6 +1,7 @@
 // Part of the game-server stand-in: the one player's rewards (daily reward, daily tasks, achievements,
-// chests), the leaderboards and the shop, computed from the player's state with the client's own
-// rules (Common.Logic) and kept in that state.
+// chests) and the leaderboards, computed from the player's state with the client's own rules
+// (Common.Logic) and kept in that state or in the fields below. The shop needs no operation here: the
+// store stand-in answers every purchase unpaid, so no purchase reaches the server's validation.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,6 +58,8 @@ namespace GameServer
         }
 
         readonly List<PlayerDailyTaskCommon> _dailyTasks = new List<PlayerDailyTaskCommon>();
+        // The unique targets of today's tasks that the server recorded (none of this server's
+        // operations records one yet).
         readonly List<UniqueDailyTaskCommon> _uniqueDailyTasks = new List<UniqueDailyTaskCommon>();
         readonly Dictionary<string, ChestCommon> _dailyTaskChests = new Dictionary<string, ChestCommon>();
 
@@ -187,7 +190,7 @@ namespace GameServer
         }
 
         // Opens a chest the player holds (the daily reward's chest on its day, or an unopened reward
-        // chest) for the contents the client's chest rules give it; donated contents go to the alliance.
+        // chest) for the contents the client's chest rules give it; donated contents are not the player's.
         object RedeemChest(Guid chestId, bool donateToAlliance, DateTime now)
         {
             var daily = _state.DailyReward;
@@ -236,7 +239,7 @@ namespace GameServer
                     }
                     break;
                 case RewardType.Relic:
-                    _state.Relics = _state.Relics.Concat(Enumerable.Range(0, amount).Select(i => new RelicCommon { RelicId = Guid.NewGuid(), Level = player.Level })).ToArray();
+                    _state.Relics = (_state.Relics ?? new RelicCommon[0]).Concat(Enumerable.Range(0, amount).Select(i => new RelicCommon { RelicId = Guid.NewGuid(), Level = player.Level })).ToArray();
                     break;
             }
         }

@@ -30,6 +30,12 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var daily = ExampleStart.Server.State.DailyReward;
+            if (ClientCache.DailyRewardController.GetCurrentDayReward().Status != DailyRewardStatus.CurrentlyAvailable)
+            {
+                // Today's was claimed already (by the mistake's test): the next day begins.
+                daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
+                Relogin();
+            }
             var firstDay = daily.CurrentDay;
             for (int day = 0; day < 2; day++)
             {
@@ -95,7 +101,7 @@ namespace LpClient.Tests
                 case RewardType.Gem: return player.Gems;
                 case RewardType.Experience: return player.TotalXP;
                 case RewardType.Chest: return ExampleStart.Server.Chests.Count;
-                case RewardType.Relic: return ExampleStart.Server.State.Relics.Length;
+                case RewardType.Relic: return ExampleStart.Server.State.Relics == null ? 0 : ExampleStart.Server.State.Relics.Length;
                 default: throw new ArgumentException(type.ToString());
             }
         }
