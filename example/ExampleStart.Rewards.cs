@@ -3,7 +3,11 @@ using LpClient.GUI.Generic;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.GUI.LeaderboardUI;
 using LpClient.Leaderboard;
+using LpClient.ChestReward;
+using LpClient.Combat.UI;
+using LpClient.UIRevamped;
 using LpClient.UIRevamped.GemShop;
+using LpClient.UIRevamped.RedeemChest;
 using UnityEngine;
 
 namespace Example
@@ -21,6 +25,47 @@ namespace Example
         {
             GemShop = BuildGemShop();
             Leaderboard = BuildLeaderboard();
+            new GameObject("RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
+        }
+
+        // The chest opening popup that the reward chest subscriber spawns: the chest's icon, its
+        // contents (points and rewards, each a reward entry), claim and donate buttons' containers and
+        // labels, and the donation effect.
+        static GameObject RedeemChestPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/RedeemChestDisplayer");
+            prefab.SetActive(false);
+            var displayer = prefab.AddComponent<RedeemChestDisplayer>();
+            displayer.ChestTypeIcon = Child(prefab, "ChestTypeIcon").AddComponent<ChestTypeIcons>();
+            displayer.ChestTypeIcon.ChestIcons = new ChestTypeIcons.EventChestRewardIcon[0];
+            displayer.ChestTypeIcon.Sprite = displayer.ChestTypeIcon.gameObject.AddComponent<UI2DSprite>();
+            displayer.MessageLabel = Child(prefab, "Message").AddComponent<UILabel>();
+            displayer.VictoryAnimation = Child(prefab, "VictoryAnimation").transform;
+            displayer.ChestDisplayContainer = Child(prefab, "ChestDisplayContainer").transform;
+            displayer.PointList = Child(displayer.ChestDisplayContainer.gameObject, "PointList").AddComponent<ListEntries>();
+            displayer.RewardList = Child(displayer.ChestDisplayContainer.gameObject, "RewardList").AddComponent<ListEntries>();
+            var entry = (GameObject)Resources.Load("Prefabs/UI/ChestRewardEntry");
+            var rewardEntry = entry.AddComponent<RewardEntry>();
+            rewardEntry.TextLabel = Child(entry, "Text").AddComponent<UILabel>();
+            rewardEntry.ExplainationBubbleContainer = Child(entry, "ExplainationBubble").transform;
+            rewardEntry.ExplainationMessage = Child(rewardEntry.ExplainationBubbleContainer.gameObject, "Message").AddComponent<UILabel>();
+            displayer.PointList.EntryPrefab = entry;
+            displayer.RewardList.EntryPrefab = entry;
+            displayer.HasAllianceContainer = Child(prefab, "HasAllianceContainer").transform;
+            displayer.NoAllianceContainer = Child(prefab, "NoAllianceContainer").transform;
+            displayer.ClaimLabel = Child(displayer.HasAllianceContainer.gameObject, "ClaimLabel").AddComponent<UILabel>();
+            displayer.DonateLabel = Child(displayer.HasAllianceContainer.gameObject, "DonateLabel").AddComponent<UILabel>();
+            displayer.ClaimLabelNoAlliance = Child(displayer.NoAllianceContainer.gameObject, "ClaimLabel").AddComponent<UILabel>();
+            displayer.RewardLabel = Child(prefab, "RewardLabel").AddComponent<UILabel>();
+            var donate = Child(prefab, "DonateChestEffect");
+            donate.SetActive(false);
+            displayer.DonateChestEffect = donate.AddComponent<DonateChestEffect>();
+            displayer.DonateChestEffect.RewardList = Child(donate, "RewardList").AddComponent<ListEntries>();
+            displayer.DonateChestEffect.RewardList.EntryPrefab = entry;
+            displayer.DonateChestEffect.CenterGlow = Child(donate, "CenterGlow").AddComponent<UIWidget>();
+            displayer.DonateChestEffect.ChatToggleButton = Child(donate, "ChatToggleButton").AddComponent<UIWidget>();
+            displayer.DonateChestEffect.Container = donate.transform;
+            return prefab;
         }
 
         // The leaderboard screen: its controller, header, the global, local and friend tabs with their
