@@ -47,8 +47,10 @@ namespace Example
             networkComponent.PusherReconnector = reconnector;
             network.SetActive(true);
 
+            // The initializer outlives the first scene: it loads _MergeScene and reloads the game
+            // from any state. First in the scene: its Awake resets the client's static instances.
+            Immortal("GameInitializer").AddComponent<GameInitializer>();
             var start = new GameObject("GameStart");
-            start.AddComponent<GameInitializer>();
             start.AddComponent<ConfigurationLoader>();
             start.AddComponent<GameStartSubscriber>();
             start.AddComponent<HelpShiftManager>();
