@@ -64,7 +64,12 @@ namespace UnityEngine
             var go = new GameObject(type.ToString());
             go.AddComponent<MeshFilter>();
             go.AddComponent<MeshRenderer>();
-            go.AddComponent(type == PrimitiveType.Sphere ? typeof(SphereCollider) : typeof(BoxCollider));
+            var collider = go.AddComponent(type == PrimitiveType.Sphere ? typeof(SphereCollider) : typeof(BoxCollider));
+            if (type == PrimitiveType.Quad)
+            {
+                // A quad's collider is flat.
+                ((BoxCollider)collider).size = new Vector3(1f, 1f, 0f);
+            }
             return go;
         }
 
