@@ -223,6 +223,9 @@ namespace Example
             shifterObject.transform.SetParent(container);
             Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.LoadingShape>(shifterObject).Graphics = new[] { Graphics(0) };
             Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EmptyShape>(shifterObject).Graphics = new[] { Graphics(0) };
+            // What the other areas' objects are drawn as: alliance seeds, relays.
+            Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceFreeSlotShape>(shifterObject).Graphics = new[] { Graphics(0) };
+            Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.RelayShape>(shifterObject).Graphics = new[] { Graphics(0) };
             var player = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape>(shifterObject);
             player.ShowName = true;
             player.ShowLevel = true;
