@@ -1,5 +1,6 @@
-// Part of the game-server stand-in's player state builder: what the galaxy map's browsing needs, two
-// clusters beside the player's own, so that moving the map's camera has other areas to fetch.
+// Part of the game-server stand-in's player state builder: what the galaxy map's jobs need: two clusters
+// beside the player's own, so that moving the map's camera has other areas to fetch, and a campaign step
+// that asks for player targets, so that the map's player search looks for some.
 using System;
 using System.Linq;
 using CommonData.EntityCommons;
@@ -10,6 +11,8 @@ namespace GameServer
     {
         static partial void AddMap(InitialDataCommon state, DateTime now)
         {
+            // The player's campaign stands at its step that asks for player targets (the map's player search).
+            state.Player.CurrentCampaignStep = 1;
             state.Clusters = state.Clusters.Concat(new[]
             {
                 new ClusterCommon { ClusterId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03"), PositionX = 1, PositionY = 0 },

@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Example;
+using Common.Enum;
 using LpClient.GalaxyMap.GameEvent;
+using LpClient.GalaxyMap.Manager;
+using LpClient.GalaxyMap.SearchSystem;
+using LpClient.GalaxyMap.SearchSystem.SearchType;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using UnityEngine;
 using Xunit;
@@ -65,6 +69,62 @@ namespace LpClient.Tests
                 GameEvents.Events.RemoveListener(listener);
                 Camera.main.transform.position = camera;
                 ExampleStart.Tick(10);
+            }
+        }
+
+        [Fact]
+        public void APlayerSearchFindsTheTwoOtherPlayersNearbyAndBookmarksThem()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            // As the campaign's beacon on the own planet does.
+            new GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.CampaignPlayerBeaconHandler().ActivateNavigation();
+            var search = MapSearchManager.Instance.GetSearch("CampaignPlayerSearch");
+            try
+            {
+                Assert.True(ExampleStart.TickUntil(() => search.IsSearchDone, 300), "the player search did not finish");
+                var found = search.GetFoundTargets();
+                Assert.Equal(2, found.Length);
+                foreach (var target in found)
+                {
+                    var standing = MapManager.Instance.CacheRepository.GetClusterCacheById(target.ClusterId).GetAreaCache(target.AreaId)
+                        .Values.Single(o => o.TargetId == target.TargetId);
+                    Assert.Equal((byte)CommonData.TypeEnums.GalaxyObjectType.Player, standing.Type);
+                    Assert.NotEqual(GameEvents.ClientCache.OwnPlayer.Id, target.TargetId);
+                }
+                ExampleStart.Tick(2);
+                Assert.Equal(found.Select(t => t.TargetId).OrderBy(id => id), GalaxyBookmarkManager.Instance.GetBooksMarksOfType(GalaxyBookmarkType.Rogue).Select(b => b.TargetId).OrderBy(id => id));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                foreach (var target in search.GetFoundTargets())
+                {
+                    PlayerSuggestionManager.RemoveCurrentTargetPlayer(target.TargetId);
+                }
+                MapSearchManager.Instance.DestroySearch("CampaignPlayerSearch");
+                ExampleStart.Tick(2);
+            }
+        }
+
+        [Fact]
+        public void AnAllianceSearchWithNoAllianceNearbyEndsEmpty()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            List<MapTarget> result = null;
+            // As the find-alliance panel's button does, with a callback for the result.
+            MapSearchManager.Instance.StartSearch("AllianceSearch", typeof(AllianceSearch), found => result = found);
+            try
+            {
+                Assert.True(ExampleStart.TickUntil(() => result != null, 300), "the alliance search did not finish");
+                Assert.Empty(result);
+                Assert.Empty(GalaxyBookmarkManager.Instance.GetBooksMarksOfType(GalaxyBookmarkType.Alliance));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                MapSearchManager.Instance.DestroySearch("AllianceSearch");
             }
         }
 

@@ -46,7 +46,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                 },
                 IncludeSearchedAreas = false,
                 IncludeOriginArea = false,
-                TargetAreas = new[] { CommonData.TypeEnums.AreaType.SpaceTemple },
+                TargetAreas = new[] { CommonData.TypeEnums.AreaType.Alliance },
                 OriginClusterId = ClientCache.OwnPlayer.ClusterId,
                 OriginAreaId = ClientCache.OwnPlayer.AreaId
             };

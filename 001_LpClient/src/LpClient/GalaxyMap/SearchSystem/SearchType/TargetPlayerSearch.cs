@@ -75,7 +75,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                 },
                 IncludeSearchedAreas = true,
                 IncludeOriginArea = true,
-                TargetAreas = new[] { AreaType.Sector, AreaType.Alliance },
+                TargetAreas = new[] { AreaType.Normal, AreaType.Alliance },
                 OriginClusterId = ClientCache.OwnPlayer.ClusterId,
                 OriginAreaId = ClientCache.OwnPlayer.AreaId,
             };
