@@ -128,6 +128,83 @@ namespace LpClient.Tests
             }
         }
 
+        [Fact]
+        public void TwoBookmarksAreListedOneIsGoneToAndOneRemoved()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var camera = Camera.main.transform.position;
+            var others = OtherPlayersOnTheMap();
+            var spotted = new List<Guid>();
+            var bookmarks = GalaxyBookmarkManager.Instance;
+            try
+            {
+                foreach (var other in others)
+                {
+                    bookmarks.AddGalaxyBookmark(GalaxyBookmarkType.Enemy, other.ClusterId, (byte)other.AreaId, other.TargetId, true, (id, position) => spotted.Add(id));
+                }
+                ExampleStart.Tick(2);
+                Assert.Equal(others.Select(o => o.TargetId).OrderBy(id => id), bookmarks.GetBooksMarksOfType(GalaxyBookmarkType.Enemy).Select(b => b.TargetId).OrderBy(id => id));
+
+                // Going to the first: the map's camera goes to its planet and its bookmark reports it in sight.
+                var first = bookmarks.GetGalaxyBookmark(others[0].TargetId);
+                var slot = MapManager.Instance.CacheRepository.GetClusterCacheById(first.PositionData.ClusterId).GetAreaCache(first.PositionData.AreaId).Single(o => o.Value.TargetId == first.TargetId).Key;
+                var planet = MapManager.Instance.AreaHandler.GetCoordinatePosition(first.PositionData.ClusterId, first.PositionData.AreaId, slot).Value;
+                Assert.True(Vector2.Distance(Camera.main.transform.position, planet) > 1f);
+                CameraWrapper.Instance.LerpToCoordinate(first.PositionData.ClusterId, first.PositionData.AreaId, slot);
+                Assert.True(ExampleStart.TickUntil(() => Vector2.Distance(Camera.main.transform.position, planet) < 0.01f, 150), "the camera did not go to the bookmarked target");
+                Assert.True(ExampleStart.TickUntil(() => spotted.Contains(others[0].TargetId), 30), "the bookmarked target did not come in sight");
+
+                bookmarks.RemoveGalaxyBookmark(others[1].TargetId);
+                ExampleStart.Tick(2);
+                Assert.Equal(new[] { others[0].TargetId }, bookmarks.GetBooksMarksOfType(GalaxyBookmarkType.Enemy).Select(b => b.TargetId));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                foreach (var other in others)
+                {
+                    bookmarks.RemoveGalaxyBookmark(other.TargetId);
+                }
+                Camera.main.transform.position = camera;
+                ExampleStart.Tick(2);
+            }
+        }
+
+        [Fact]
+        public void BookmarkingATargetTwiceKeepsOneBookmark()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var other = OtherPlayersOnTheMap()[0];
+            var bookmarks = GalaxyBookmarkManager.Instance;
+            try
+            {
+                bookmarks.AddGalaxyBookmark(GalaxyBookmarkType.Enemy, other.ClusterId, (byte)other.AreaId, other.TargetId);
+                bookmarks.AddGalaxyBookmark(GalaxyBookmarkType.Enemy, other.ClusterId, (byte)other.AreaId, other.TargetId);
+                ExampleStart.Tick(2);
+                Assert.Single(bookmarks.GetBooksMarksOfType(GalaxyBookmarkType.Enemy), b => b.TargetId == other.TargetId);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                bookmarks.RemoveGalaxyBookmark(other.TargetId);
+                ExampleStart.Tick(2);
+            }
+        }
+
+        // The other players that the map's cache holds in the own cluster.
+        static MapTarget[] OtherPlayersOnTheMap()
+        {
+            var own = GameEvents.ClientCache.OwnPlayer;
+            var cluster = MapManager.Instance.CacheRepository.GetClusterCacheById(own.ClusterId);
+            return Enumerable.Range(0, 64).Where(area => cluster.GetAreaCache(area) != null)
+                .SelectMany(area => cluster.GetAreaCache(area).Values
+                    .Where(o => o.Type == (byte)CommonData.TypeEnums.GalaxyObjectType.Player && o.TargetId != own.Id)
+                    .Select(o => new MapTarget(own.ClusterId, area, o.TargetId)))
+                .ToArray();
+        }
+
         // Moves the map's camera as its gesture handler does and ticks until the area's objects came
         // from the server and stand on the map.
         static bool BrowseTo(float x, float y, Guid clusterId, byte areaId)
