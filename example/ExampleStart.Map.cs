@@ -1,17 +1,44 @@
+using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes;
 using LpClient.GalaxyMap.SearchSystem;
 using LpClient.GameState;
+using LpClient.GameState.GalaxyMapState;
 using UnityEngine;
 
 namespace Example
 {
-    // "_MergeScene": the galaxy map's search manager, and the mark that a player search's targets wear.
+    // "_MergeScene": the galaxy map camera's (absent) bounds, its search manager and the campaign's dialogs, the mark that a player search's targets wear, and
+    // the map UI's actions on the selected object (its buttons, which follow the selection).
     public static partial class ExampleStart
     {
         static partial void BuildMapObjects(GameStateManager manager)
         {
+            var galaxyMap = manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>();
+            // The galaxy map's camera pans and zooms without bounds (zero bounds turn them off).
+            galaxyMap.CameraGestureInputHandler.boundWidth = 0f;
+            galaxyMap.CameraGestureInputHandler.boundHeight = 0f;
             new GameObject("MapSearchManager").AddComponent<MapSearchManager>();
+            // The campaign's dialogs, which a player search's spotted target asks for.
+            new GameObject("DialogSystem").AddComponent<LpClient.GameSystems.Campaign.DialogSystem>();
             Mesh(Child(Object.FindObjectOfType<PlayerShape>().CampaignPlayerTargetIndicatorPrefab, "Mesh"));
+
+            var actionsObject = Child(galaxyMap.UiContainer, "GalaxyObjectActions");
+            actionsObject.SetActive(false);
+            var actions = actionsObject.AddComponent<GalaxyObjectActions>();
+            actions.Follower = Child(actionsObject, "Follower").AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            actions.ButtonContainer = Child(actions.Follower.gameObject, "Buttons");
+            actions.ViewButton = Child(actions.ButtonContainer, "ViewButton").transform;
+            actions.ManageButton = Child(actions.ButtonContainer, "ManageButton").transform;
+            actions.CreateAllianceButton = Child(actions.ButtonContainer, "CreateAllianceButton").transform;
+            actions.InfoButton = Child(actions.ButtonContainer, "InfoButton").transform;
+            actions.InitRepairButton = Child(actions.ButtonContainer, "InitRepairButton").transform;
+            actions.InitUpgradeButton = Child(actions.ButtonContainer, "InitUpgradeButton").transform;
+            actions.DonateRepairButton = Child(actions.ButtonContainer, "DonateRepairButton").transform;
+            actions.DonateUpgradeButton = Child(actions.ButtonContainer, "DonateUpgradeButton").transform;
+            actions.FindNewTargetButton = Child(actions.ButtonContainer, "FindNewTargetButton").transform;
+            actions.LootInfoPopup = Child(actions.Follower.gameObject, "LootInfoPopup").transform;
+            actions.DroneIcon = Child(actions.Follower.gameObject, "DroneIcon").transform;
+            actionsObject.SetActive(true);
         }
     }
 }

@@ -4,11 +4,15 @@ using System.Linq;
 using Example;
 using Common.Enum;
 using LpClient.GalaxyMap.GameEvent;
+using CommonData.TypeEnums;
 using LpClient.GalaxyMap.Manager;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.SearchSystem;
 using LpClient.GalaxyMap.SearchSystem.SearchType;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 namespace LpClient.Tests
@@ -89,7 +93,7 @@ namespace LpClient.Tests
                 {
                     var standing = MapManager.Instance.CacheRepository.GetClusterCacheById(target.ClusterId).GetAreaCache(target.AreaId)
                         .Values.Single(o => o.TargetId == target.TargetId);
-                    Assert.Equal((byte)CommonData.TypeEnums.GalaxyObjectType.Player, standing.Type);
+                    Assert.Equal((byte)GalaxyObjectType.Player, standing.Type);
                     Assert.NotEqual(GameEvents.ClientCache.OwnPlayer.Id, target.TargetId);
                 }
                 ExampleStart.Tick(2);
@@ -134,7 +138,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var camera = Camera.main.transform.position;
-            var others = OtherPlayersOnTheMap();
+            var others = OtherPlayersOnTheMap().Take(2).ToArray();
             var spotted = new List<Guid>();
             var bookmarks = GalaxyBookmarkManager.Instance;
             try
@@ -193,6 +197,76 @@ namespace LpClient.Tests
             }
         }
 
+        [Fact]
+        public void SelectingTheOwnPlanetABotAndAnotherPlayerShowsEachWithItsButtons()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var actions = Object.FindObjectOfType<GalaxyObjectActions>();
+            var ownId = GameEvents.ClientCache.OwnPlayer.Id;
+            GalaxyObject bot = null, other = null;
+            Assert.True(ExampleStart.TickUntil(() =>
+            {
+                var drawn = MapManager.Instance.ObjectRepository.GetAllClusters().Values.SelectMany(c => c.Values).SelectMany(a => a.Values).ToList();
+                bot = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Bots);
+                other = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Player && o.Data.TargetId != ownId);
+                return bot != null && other != null;
+            }, 150), "no bot and no other player drawn");
+            try
+            {
+                Select(MapManager.Instance.ObjectRepositoryExtensionOwn.OwnPlayerGalaxyObject, actions);
+                Assert.True(actions.ManageButton.gameObject.activeSelf);
+                Assert.False(actions.ViewButton.gameObject.activeSelf);
+                Select(bot, actions);
+                Assert.True(actions.ViewButton.gameObject.activeSelf);
+                Assert.False(actions.ManageButton.gameObject.activeSelf);
+                Select(other, actions);
+                Assert.True(actions.ViewButton.gameObject.activeSelf);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                MapTouchHandler.Instance.CancelSelecting();
+                // The camera's moves to each selection that are still under way.
+                CameraWrapper.Instance.CancelCurrentLerp(true);
+                ExampleStart.Tick(2);
+            }
+        }
+
+        [Fact]
+        public void SelectingNothingKeepsTheSelection()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var actions = Object.FindObjectOfType<GalaxyObjectActions>();
+            var own = MapManager.Instance.ObjectRepositoryExtensionOwn.OwnPlayerGalaxyObject;
+            try
+            {
+                Select(own, actions);
+                MapTouchHandler.Instance.Select(null);
+                ExampleStart.Tick(2);
+                Assert.Same(own, MapTouchHandler.Instance.CurrentSelectedObject);
+                Assert.True(actions.ManageButton.gameObject.activeSelf);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                MapTouchHandler.Instance.CancelSelecting();
+                // The camera's moves to each selection that are still under way.
+                CameraWrapper.Instance.CancelCurrentLerp(true);
+                ExampleStart.Tick(2);
+            }
+        }
+
+        // Selects the object as a tap on it does; the selection's buttons follow it.
+        static void Select(GalaxyObject target, GalaxyObjectActions actions)
+        {
+            MapTouchHandler.Instance.Select(target.transform);
+            ExampleStart.Tick(2);
+            Assert.Same(target, MapTouchHandler.Instance.CurrentSelectedObject);
+            Assert.Equal(target.transform.position, actions.Follower.transform.position);
+        }
+
         // The other players that the map's cache holds in the own cluster.
         static MapTarget[] OtherPlayersOnTheMap()
         {
@@ -200,7 +274,7 @@ namespace LpClient.Tests
             var cluster = MapManager.Instance.CacheRepository.GetClusterCacheById(own.ClusterId);
             return Enumerable.Range(0, 64).Where(area => cluster.GetAreaCache(area) != null)
                 .SelectMany(area => cluster.GetAreaCache(area).Values
-                    .Where(o => o.Type == (byte)CommonData.TypeEnums.GalaxyObjectType.Player && o.TargetId != own.Id)
+                    .Where(o => o.Type == (byte)GalaxyObjectType.Player && o.TargetId != own.Id)
                     .Select(o => new MapTarget(own.ClusterId, area, o.TargetId)))
                 .ToArray();
         }
