@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Example;
+using Common.Configurations;
+using Common.Constants;
 using Common.Enum;
+using Common.Logic;
 using LpClient.GalaxyMap.GameEvent;
 using CommonData.TypeEnums;
 using LpClient.GalaxyMap.Manager;
@@ -112,7 +115,7 @@ namespace LpClient.Tests
         }
 
         [Fact]
-        public void AnAllianceSearchWithNoAllianceNearbyEndsEmpty()
+        public void AnAllianceSearchFindsAnAllianceWithRoomNearbyOrEndsEmpty()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
@@ -122,13 +125,27 @@ namespace LpClient.Tests
             try
             {
                 Assert.True(ExampleStart.TickUntil(() => result != null, 300), "the alliance search did not finish");
-                Assert.Empty(result);
-                Assert.Empty(GalaxyBookmarkManager.Instance.GetBooksMarksOfType(GalaxyBookmarkType.Alliance));
+                // What the map holds in the rings searched: the alliances of other alliance areas with room for a player.
+                var own = GameEvents.ClientCache.OwnPlayer;
+                var cluster = MapManager.Instance.CacheRepository.GetClusterCacheById(own.ClusterId);
+                var size = GalaxyMapConfig.Instance.ClusterSize_AreaUnit;
+                var withRoom = Enumerable.Range(0, GalaxyMapConfig.Instance.NumberOfAreasInCluster)
+                    .Where(area => area != own.AreaId && cluster.GetAreaType((byte)area) == AreaType.Alliance
+                        && Math.Max(Math.Abs(area % size - own.AreaId % size), Math.Abs(area / size - own.AreaId / size)) < Conf.Instance.MapSearchConstant.AllianceSearchMaxRadius)
+                    .Select(area => cluster.GetAreaCache(area))
+                    .Where(objects => objects != null && objects.ContainsKey(255) && !AllianceOrbitCalculator.IsAlliancePlayerSlotsFull(objects))
+                    .Select(objects => objects[255].TargetId)
+                    .ToList();
+                Assert.Equal(Math.Min(withRoom.Count, Conf.Instance.MapSearchConstant.AllianceSearchMaxResult), result.Count);
+                Assert.All(result, target => Assert.Contains(target.TargetId, withRoom));
+                ExampleStart.Tick(2);
+                Assert.Equal(result.Select(t => t.TargetId), GalaxyBookmarkManager.Instance.GetBooksMarksOfType(GalaxyBookmarkType.Alliance).Select(b => b.TargetId));
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
             {
                 MapSearchManager.Instance.DestroySearch("AllianceSearch");
+                ExampleStart.Tick(2);
             }
         }
 
