@@ -43,9 +43,10 @@ namespace LpClient.Tests
             var camera = Camera.main.transform.position;
             try
             {
-                // The middle of each neighbour (its area 27, at area (3, 3)).
-                Assert.True(BrowseTo(460f, 140f, EastCluster, 27), "the east cluster's area was not fetched and drawn");
-                Assert.True(BrowseTo(140f, 460f, NorthCluster, 27), "the north cluster's area was not fetched and drawn");
+                // The far corner of each neighbour (the east one's area 7 at (15, 0), the north one's area 56 at (0, 15)),
+                // out of reach of the searches from the own cluster.
+                Assert.True(BrowseTo(620f, 20f, EastCluster, 7), "the east cluster's area was not fetched and drawn");
+                Assert.True(BrowseTo(20f, 620f, NorthCluster, 56), "the north cluster's area was not fetched and drawn");
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
@@ -289,7 +290,7 @@ namespace LpClient.Tests
         {
             var own = GameEvents.ClientCache.OwnPlayer;
             var cluster = MapManager.Instance.CacheRepository.GetClusterCacheById(own.ClusterId);
-            return Enumerable.Range(0, 64).Where(area => cluster.GetAreaCache(area) != null)
+            return Enumerable.Range(0, GalaxyMapConfig.Instance.NumberOfAreasInCluster).Where(area => cluster.GetAreaCache(area) != null)
                 .SelectMany(area => cluster.GetAreaCache(area).Values
                     .Where(o => o.Type == (byte)GalaxyObjectType.Player && o.TargetId != own.Id)
                     .Select(o => new MapTarget(own.ClusterId, area, o.TargetId)))
