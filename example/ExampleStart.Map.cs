@@ -7,10 +7,25 @@ using UnityEngine;
 
 namespace Example
 {
-    // "_MergeScene": the galaxy map camera's (absent) bounds, its search manager and the campaign's dialogs, the mark that a player search's targets wear, and
-    // the map UI's actions on the selected object (its buttons, which follow the selection).
+    // "_MergeScene": the galaxy map's shapes of browsed areas' objects, its camera's (absent) bounds, its
+    // search manager and the campaign's dialogs, the mark that a player search's targets wear, and the
+    // map UI's actions on the selected object (its buttons, which follow the selection).
     public static partial class ExampleStart
     {
+        // The shapes that browsed areas' objects are drawn as (alliance seeds, relays), unless another
+        // area built them: the shifter takes its shapes at its Awake, one a type.
+        static void MapShapes(GameObject shifter)
+        {
+            if (shifter.GetComponentInChildren<AllianceFreeSlotShape>() == null)
+            {
+                Shape<AllianceFreeSlotShape>(shifter).Graphics = new[] { Graphics(0) };
+            }
+            if (shifter.GetComponentInChildren<RelayShape>() == null)
+            {
+                Shape<RelayShape>(shifter).Graphics = new[] { Graphics(0) };
+            }
+        }
+
         static partial void BuildMapObjects(GameStateManager manager)
         {
             var galaxyMap = manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>();

@@ -223,9 +223,6 @@ namespace Example
             shifterObject.transform.SetParent(container);
             Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.LoadingShape>(shifterObject).Graphics = new[] { Graphics(0) };
             Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EmptyShape>(shifterObject).Graphics = new[] { Graphics(0) };
-            // What the other areas' objects are drawn as: alliance seeds, relays.
-            Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceFreeSlotShape>(shifterObject).Graphics = new[] { Graphics(0) };
-            Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.RelayShape>(shifterObject).Graphics = new[] { Graphics(0) };
             var player = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape>(shifterObject);
             player.ShowName = true;
             player.ShowLevel = true;
@@ -248,6 +245,7 @@ namespace Example
                 .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape.BotsGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
                 .ToArray();
             bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
+            MapShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);
