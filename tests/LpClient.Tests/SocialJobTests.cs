@@ -1,0 +1,327 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Logic;
+using Example;
+using GameServer;
+using LpClient.ChatSystem;
+using LpClient.ChatSystem.ChatChannelDisplayers;
+using LpClient.ChatSystem.UiEntries;
+using LpClient.GUI.Generic.CollectionEntries;
+using UnityEngine;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // Chat and friends from the galaxy map: the chat window's channels, the friend list and its panels.
+    [Collection("Start")]
+    public class ChatJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public ChatJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static ChatSystemCompositionRoot Chat
+        {
+            get { return UnityEngine.Object.FindObjectOfType<ChatSystemCompositionRoot>(); }
+        }
+
+        // The messages that a channel's list shows, as "name: text".
+        static List<string> Rows(ChatChannelDisplayer channel)
+        {
+            return ((ListEntries)channel.EntriesDisplayer).GetAllEntries().OfType<ChatMessageEntry>()
+                .Select(e => e.NameLabel.text + ": " + e.MessageLabel.text).ToList();
+        }
+
+        static void Send(ChatChannelDisplayer channel, string text)
+        {
+            channel.InputText = text;
+            channel.SendChat();
+        }
+
+        // Two messages on the global channel go out to the server and show at once; a message that
+        // another player publishes comes in over Pusher.
+        [Fact]
+        public void GlobalChatSendsAndReceives()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var global = Chat.GlobalChannelDisplayer;
+            var channelName = PusherChannelResolver.GetGlobalChannelName();
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+
+            Send(global, "Hello from the map");
+            Send(global, "Anyone near cluster one?");
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 2, 150));
+            ExampleStart.Tick(5);
+            Assert.Contains("Commander: Hello from the map", Rows(global));
+            Assert.Contains("Commander: Anyone near cluster one?", Rows(global));
+            Assert.Equal(1, Rows(global).Count(r => r == "Commander: Anyone near cluster one?"));
+
+            ExampleStart.Server.PublishChat(channelName, GameServerStandIn.ChatPlayers[2].PlayerId, "Vega", "Welcome, Commander");
+            Assert.True(ExampleStart.TickUntil(() => Rows(global).Contains("Vega: Welcome, Commander"), 150));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // In an alliance (joining the server's alliance "nova" unless the player is in one), the
+        // alliance channel shows; the player's message goes out on it and a member's comes in.
+        [Fact]
+        public void AllianceChatOnceInAnAlliance()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            if (GameEvents.ClientCache.OwnPlayer.AllianceId == Guid.Empty)
+            {
+                // The join that an invite's join button fires (the player's station has no radar
+                // yet, so the button itself stays disabled).
+                GameEvents.Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServerStandIn.NovaAllianceId, true, joined => { }));
+                Assert.True(ExampleStart.TickUntil(() => GameEvents.ClientCache.OwnPlayer.AllianceId != Guid.Empty, 300));
+                _start.AtGalaxyMap();
+            }
+            var allianceId = GameEvents.ClientCache.OwnPlayer.AllianceId;
+            var alliance = Chat.AllianceChannelDisplayer;
+            var channelName = PusherChannelResolver.GetAllianceChatChannelName(allianceId);
+            Assert.True(ExampleStart.TickUntil(() => PusherChannelWrapper.PushChannelContainer.Instance.GetAlliancePushChannel(allianceId).IsSubscribed, 150));
+            ExampleStart.Tick(10);
+            Assert.True(alliance.ChatChannelContainer.gameObject.activeSelf);
+            Assert.False(alliance.DisplayNoAlliance.gameObject.activeSelf);
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+
+            Send(alliance, "Hello, alliance");
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 1, 150));
+            Assert.Contains("Commander: Hello, alliance", Rows(alliance));
+
+            ExampleStart.Server.PublishChat(channelName, GameServerStandIn.NovaMemberId, "rigel", "Welcome aboard");
+            Assert.True(ExampleStart.TickUntil(() => Rows(alliance).Contains("rigel: Welcome aboard"), 150));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A blank message is refused by the chat filter: nothing is shown or sent, the input clears.
+        [Fact]
+        public void ABlankMessageIsNotSent()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var global = Chat.GlobalChannelDisplayer;
+            var channelName = PusherChannelResolver.GetGlobalChannelName();
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+            var rows = Rows(global).Count;
+
+            Send(global, "   ");
+            ExampleStart.Tick(30);
+
+            Assert.Equal(sent, ExampleStart.Server.ChatMessages(channelName).Length);
+            Assert.Equal(rows, Rows(global).Count);
+            Assert.Equal(string.Empty, global.InputText);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The friend from the player's state is listed; his private chat opens from the chat window,
+        // sends to the server and receives his answer.
+        [Fact]
+        public void PrivateChatWithAFriend()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var chat = Chat;
+            var friendRow = chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.NameLabel.text == "Nova");
+            Assert.NotNull(friendRow);
+            Assert.True(friendRow.NameLabel.gameObject.activeSelf);
+            var friend = ChatSystem.FriendList.FriendList.Instance.CurrentFriends.Single(f => f.Id == PlayerStateBuilder.FriendId);
+            var channelName = PusherChannelResolver.GetPlayerChatChannelName(ExampleStart.Server.State.Player.Id, friend.Id);
+            var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+
+            chat.ChatToggler.ToggleChat();
+            friendRow.DisplayChatChannel();
+            try
+            {
+                Assert.True(chat.FriendChannelDisplayer.gameObject.activeSelf);
+                Assert.Equal("Nova", chat.FriendChannelDisplayer.HeaderLabel.text);
+                Send(chat.FriendChannelDisplayer, "Hi Nova");
+                Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 1, 150));
+                Assert.Contains("Commander: Hi Nova", Rows(chat.FriendChannelDisplayer));
+
+                ExampleStart.Server.PublishChat(channelName, friend.Id, "Nova", "Hi Commander");
+                Assert.True(ExampleStart.TickUntil(() => Rows(chat.FriendChannelDisplayer).Contains("Nova: Hi Commander"), 150));
+                Assert.Equal("Nova: Hi Commander", friend.LastMessage().Name + ": " + friend.LastMessage().Message);
+            }
+            finally
+            {
+                chat.ChatToggler.ToggleChat();
+                ExampleStart.Tick(30);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Inviting a player found by the friend search: the invite waits in the friend list and the
+        // server holds it.
+        [Fact]
+        public void AFriendInviteFromTheSearchWaitsForConfirmation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var orion = GameServerStandIn.ChatPlayers[1];
+            var panel = Chat.NewFriendManagement;
+            panel.gameObject.SetActive(true);
+            try
+            {
+                panel.SearchInputLabel.text = "ori";
+                panel.SearchByName();
+                Assert.True(ExampleStart.TickUntil(() => panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Any(), 150));
+                var found = panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Single();
+                Assert.Equal("Orion.1", found.NameLabel.text);
+                found.Request();
+            }
+            finally
+            {
+                panel.gameObject.SetActive(false);
+            }
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.Any(f => f.FriendPlayerId == orion.PlayerId), 150));
+
+            Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == orion.PlayerId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.OutgoingInvite);
+            var row = Chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.CancelNameLabel.text == orion.Name);
+            Assert.NotNull(row);
+            Assert.True(row.CancelContainer.gameObject.activeSelf);
+
+            // Withdrawn again, so the list stands as it was.
+            row.CancelRequest();
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.All(f => f.FriendPlayerId != orion.PlayerId), 150));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Accepting Vega's friend request from the friend panel: he joins the friend list, and his
+        // private channel opens with the message he left (fetched as the channel's history).
+        [Fact]
+        public void AcceptingAFriendRequestOpensHisChannel()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var chat = Chat;
+            chat.NewFriendManagement.gameObject.SetActive(true);
+            var request = chat.NewFriendManagement.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Vega");
+            Assert.NotNull(request);
+
+            request.Accept();
+            chat.NewFriendManagement.gameObject.SetActive(false);
+            Assert.True(ExampleStart.TickUntil(() => chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>()
+                .Any(e => e.NameLabel.text == "Vega" && e.MessageLabel.text == "Vega: Shall we be friends?"), 150));
+            Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == PlayerStateBuilder.VegaId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.Friends);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A friend search shorter than the configured minimum is not sent: the panel says so.
+        [Fact]
+        public void ATooShortFriendSearchIsNotSent()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var panel = Chat.NewFriendManagement;
+            panel.gameObject.SetActive(true);
+            try
+            {
+                panel.SearchInputLabel.text = "ab";
+                panel.SearchByName();
+                ExampleStart.Tick(10);
+                Assert.True(panel.QueryStringTooShort.gameObject.activeSelf);
+                Assert.False(panel.NoneFoundContainer.activeSelf);
+            }
+            finally
+            {
+                panel.gameObject.SetActive(false);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+}
+
+namespace LpClient.Tests
+{
+    // The player's activity log and the news box, from the galaxy map.
+    [Collection("Start")]
+    public class SocialFeedJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public SocialFeedJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static List<UIRevamped.ActivityLog.ActivityLogEntry> Rows
+        {
+            get { return Initialization.MergeSceneInstaller.Instance.ActivityLogDisplayer.Entries.GetAllEntries().OfType<UIRevamped.ActivityLog.ActivityLogEntry>().ToList(); }
+        }
+
+        // The log shows the player's activity; an alliance invite pushed on the player's channel adds
+        // its row at once, and an attack on the station its row on the refresh that notices the loot.
+        [Fact]
+        public void ActivityLogShowsPushedInviteAndAttack()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var rows = Rows.Count;
+            Assert.True(rows >= 2);
+
+            ExampleStart.Server.InviteToAlliance(Guid.NewGuid(), "Iron Comets", PlayerStateBuilder.OrionId, "Orion");
+            Assert.True(ExampleStart.TickUntil(() => Rows.Count == rows + 1, 150));
+            Assert.True(Rows[0].ActionButton.gameObject.activeSelf);
+
+            ExampleStart.Server.AttackStation(PlayerStateBuilder.OrionId, "Orion", 100);
+            var controller = Initialization.MergeSceneInstaller.Instance.Container.Resolve<UIRevamped.ActivityLog.ActivityLogController>();
+            GameEvents.ClientCacheRefresher.RefreshOwnPlayerCommon(activity =>
+            {
+                controller.Initialize(activity);
+                controller.Display();
+            });
+            Assert.True(ExampleStart.TickUntil(() => Rows.Count == rows + 2, 150));
+            Assert.False(Rows[0].ActionButton.gameObject.activeSelf);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Joining from an alliance invite while the player may not join: the button is disabled and
+        // pressing it only explains why with a toast.
+        [Fact]
+        public void JoiningFromAnInviteThePlayerCannotAcceptShowsAToast()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var invite = Rows.First(r => r.ActionButton.gameObject.activeSelf);
+            Assert.False(invite.ActionButton.isEnabled);
+            var toasts = UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;
+            var alliance = GameEvents.ClientCache.OwnPlayer.AllianceId;
+
+            invite.ActionClick();
+            ExampleStart.Tick(5);
+
+            Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+            Assert.Equal(alliance, GameEvents.ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The news fetch brings the news boxes that the server holds.
+        [Fact]
+        public void NewsFetchBringsTheServersNews()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var news = Utility.Generic.Singleton<Transmission.TransmissionController>.Instance;
+            Assert.Equal(ExampleStart.Server.GlobalNews.Select(n => n.Title), news.GlobalNews.Select(n => n.Title));
+            ExampleStart.Server.GlobalNews.Add(new CommonData.EntityCommons.GlobalNewsItemCommon { Title = "Relics", Message = "Relics are out.", ElementOneType = CommonData.TypeEnums.TransmissionElementType.NONE });
+            try
+            {
+                news.FetchNews();
+                Assert.True(ExampleStart.TickUntil(() => news.GlobalNews.Length == 3, 150));
+                Assert.Equal(new[] { "Welcome, Commander", "Alliances", "Relics" }, news.GlobalNews.Select(n => n.Title));
+                Assert.Equal(ExampleStart.Server.PersonalNews.Count, news.PersonalNews.Length);
+            }
+            finally
+            {
+                ExampleStart.Server.GlobalNews.RemoveAt(2);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+}
