@@ -221,24 +221,17 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var actions = Object.FindObjectOfType<GalaxyObjectActions>();
-            var ownId = GameEvents.ClientCache.OwnPlayer.Id;
-            GalaxyObject bot = null, other = null;
-            Assert.True(ExampleStart.TickUntil(() =>
-            {
-                var drawn = MapManager.Instance.ObjectRepository.GetAllClusters().Values.SelectMany(c => c.Values).SelectMany(a => a.Values).ToList();
-                bot = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Bots);
-                other = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Player && o.Data.TargetId != ownId);
-                return bot != null && other != null;
-            }, 150), "no bot and no other player drawn");
+            var camera = Camera.main.transform.position;
             try
             {
-                Select(MapManager.Instance.ObjectRepositoryExtensionOwn.OwnPlayerGalaxyObject, actions);
+                var drawn = DrawnAroundTheOwnPlanet();
+                Select(drawn.Own, actions);
                 Assert.True(actions.ManageButton.gameObject.activeSelf);
                 Assert.False(actions.ViewButton.gameObject.activeSelf);
-                Select(bot, actions);
+                Select(drawn.Bot, actions);
                 Assert.True(actions.ViewButton.gameObject.activeSelf);
                 Assert.False(actions.ManageButton.gameObject.activeSelf);
-                Select(other, actions);
+                Select(drawn.Other, actions);
                 Assert.True(actions.ViewButton.gameObject.activeSelf);
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
@@ -247,6 +240,7 @@ namespace LpClient.Tests
                 MapTouchHandler.Instance.CancelSelecting();
                 // The camera's moves to each selection that are still under way.
                 CameraWrapper.Instance.CancelCurrentLerp(true);
+                Camera.main.transform.position = camera;
                 ExampleStart.Tick(2);
             }
         }
@@ -257,9 +251,10 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var actions = Object.FindObjectOfType<GalaxyObjectActions>();
-            var own = MapManager.Instance.ObjectRepositoryExtensionOwn.OwnPlayerGalaxyObject;
+            var camera = Camera.main.transform.position;
             try
             {
+                var own = DrawnAroundTheOwnPlanet().Own;
                 Select(own, actions);
                 MapTouchHandler.Instance.Select(null);
                 ExampleStart.Tick(2);
@@ -270,10 +265,31 @@ namespace LpClient.Tests
             finally
             {
                 MapTouchHandler.Instance.CancelSelecting();
-                // The camera's moves to each selection that are still under way.
+                // The camera's moves to the selection that are still under way.
                 CameraWrapper.Instance.CancelCurrentLerp(true);
+                Camera.main.transform.position = camera;
                 ExampleStart.Tick(2);
             }
+        }
+
+        // Moves the map's camera to the own planet's area (as its gesture handler does) and waits
+        // until the own planet, a bot and another player stand on the map.
+        static (GalaxyObject Own, GalaxyObject Bot, GalaxyObject Other) DrawnAroundTheOwnPlanet()
+        {
+            var player = GameEvents.ClientCache.OwnPlayer;
+            var area = ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, player.ClusterId, (byte)player.AreaId);
+            var size = GalaxyMapConfig.Instance.AreaSize_UnityUnit;
+            Camera.main.transform.position = new Vector3((area.x + 0.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
+            GalaxyObject own = null, bot = null, other = null;
+            Assert.True(ExampleStart.TickUntil(() =>
+            {
+                var drawn = MapManager.Instance.ObjectRepository.GetAllClusters().Values.SelectMany(c => c.Values).SelectMany(a => a.Values).ToList();
+                own = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Player && o.Data.TargetId == player.Id);
+                bot = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Bots);
+                other = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Player && o.Data.TargetId != player.Id);
+                return own != null && bot != null && other != null;
+            }, 150), "the own planet, a bot and another player are not drawn");
+            return (own, bot, other);
         }
 
         // Selects the object as a tap on it does; the selection's buttons follow it.
@@ -301,7 +317,8 @@ namespace LpClient.Tests
         // from the server and stand on the map.
         static bool BrowseTo(float x, float y, Guid clusterId, byte areaId)
         {
-            Assert.Null(MapManager.Instance.CacheRepository.GetClusterCacheById(clusterId).GetAreaCache(areaId));
+            // Not held yet, so that only this move brings it.
+            MapManager.Instance.CacheRepository.GetClusterCacheById(clusterId).ClearAreaCache(areaId);
             Camera.main.transform.position = new Vector3(x, y, Camera.main.transform.position.z);
             return ExampleStart.TickUntil(() => MapManager.Instance.CacheRepository.GetClusterCacheById(clusterId).GetAreaCache(areaId) != null
                 && MapManager.Instance.ObjectRepository.GetArea(clusterId, areaId) != null, 150);

@@ -55,6 +55,8 @@ namespace LpClient.GameSystems
             }
             else
             {
+                // A new player owns no buildings yet.
+                ClientCache.OwnBuildings = new System.Collections.Generic.List<BuildingCommon>();
                 // The map must be initialized before the tutorial map is laid out on it.
                 MapManager.Initialize();
                 TutorialLogic.InitTutorialMap();
