@@ -41,6 +41,10 @@ namespace Common.Localization.KeyValue
                         ReplaceRecursively(classInstance);
                     }
                 }
+                else if (prop.PropertyType.IsClass && prop.PropertyType != typeof(string) && !prop.PropertyType.IsArray)
+                {
+                    ReplaceRecursively(value);
+                }
 
             }
         }
