@@ -247,6 +247,7 @@ namespace Example
                 .ToArray();
             bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
             TutorialShapes(shifterObject);
+            MapShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);
