@@ -194,6 +194,7 @@ namespace Example
             nebula.AddComponent<LpClient.GalaxyMap.Objects.NebulaObject>().Nebulas = layers;
             Pool(managerObject, nebula, 50);
             Pool(managerObject, GalaxyObjectPrefab(), 200);
+            Pool(managerObject, OrbitSlotPrefab(), 200);
             Pool(managerObject, NavigationArrowPrefab(), 20);
             managerObject.AddComponent<LpClient.Utility.Pooling.PrefabPoolManager>();
             managerObject.SetActive(true);
@@ -245,6 +246,8 @@ namespace Example
                 .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape.BotsGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
                 .ToArray();
             bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
+            TutorialShapes(shifterObject);
+            MapShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);
@@ -314,7 +317,7 @@ namespace Example
             galaxyObject.UnderContruction = Child(prefab, "UnderConstruction");
             var alliance = Child(prefab, "AllianceSlots").AddComponent<LpClient.GalaxyMap.Objects.Alliance.AllianceSlotManager>();
             alliance.AllianceSlotPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceSlot");
-            alliance.AllianceRingPrefabs = new GameObject[0];
+            alliance.AllianceRingPrefabs = AllianceRingPrefabs();
             alliance.RingContainer = Child(alliance.gameObject, "Rings").transform;
             galaxyObject.AllianceSlotManager = alliance;
             galaxyObject.EventSlotManager = Child(prefab, "EventSlots").AddComponent<LpClient.GalaxyMap.Objects.Event.EventSlotManager>();
@@ -337,6 +340,7 @@ namespace Example
             log.NotificationCount = new GameObject("NotificationCount").AddComponent<UILabel>();
             log.ActivityLogButton = new GameObject("ActivityLogButton").AddComponent<UIButton>();
             log.Entries = new GameObject("Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            log.Entries.EntryPrefab = ActivityLogEntryPrefab();
             var extraObject = new GameObject("ExtraDisplayer");
             extraObject.SetActive(false);
             log.ExtraDisplayer = extraObject.AddComponent<ActivityLogExtraDisplayer>();

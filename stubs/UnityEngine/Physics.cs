@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: physics (Physics, Physics2D, colliders, Rigidbody2D, hits). Keeps what is set;
 // Physics.Raycast hits the enabled box colliders of active objects on the mask's layers (a ray that starts inside
-// a box does not hit it, as in Unity); point and circle queries hit nothing; an area query finds the scene's box
-// colliders that overlap it.
+// a box does not hit it, as in Unity); Physics2D.OverlapAreaAll finds the 2D box colliders that overlap the area;
+// other queries hit nothing.
 namespace UnityEngine
 {
     public struct RaycastHit

@@ -2,12 +2,18 @@ using System;
 using System.Linq;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
+using Common.ExtensionMethods;
 using Common.Logic;
 using Example;
 using LpClient.BuildingSystem.Building;
 using LpClient.GameState;
+using LpClient.GameEvents;
 using LpClient.GUI.SceneFlow;
 using LpClient.NewInputSystem;
+using LpClient.BuildingSystem;
+using LpClient.UIRevamped.UnitTrain;
+using LpClient.UIRevamped.UnitUpgrade;
+using LpClient.Utility.Generic;
 using LpClient.NewInputSystem.SceneHandlers;
 using UnityEngine;
 using Xunit;
@@ -33,7 +39,9 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             ExampleStart.StationHomeButton.GetComponent<HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<LoadSceneOnClickGUI>().OnClick();
-            Assert.True(ExampleStart.TickUntilLoaded(LpClient.GameState.GameState.Build, 600), "the station did not load");
+            // The station loads the first time; later it is shown again at once, without loading.
+            Assert.True(GameStateManager.Instance.CurrentState() == LpClient.GameState.GameState.Build
+                || ExampleStart.TickUntilLoaded(LpClient.GameState.GameState.Build, 600), "the station did not load");
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
         }
 
@@ -48,7 +56,14 @@ namespace LpClient.Tests
                 Assert.Contains(building.Id, shown);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        // Back at the galaxy map, its loading cover gone, for the next job.
+        void BackToMap()
+        {
             _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
         }
 
         static BuildingCommon ServerBuilding(Guid id)
@@ -98,7 +113,197 @@ namespace LpClient.Tests
             CompleteAtOnce(turret);
             Assert.True(ExampleStart.Server.State.Player.Gems < gems);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
+            BackToMap();
+        }
+
+        // The state's credit collector, credit storage and portal.
+        static readonly Guid Collector = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20");
+        static readonly Guid Storage = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21");
+        static readonly Guid Portal = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a22");
+
+        static Transform Visual(Guid id)
+        {
+            return BuildingManager.instance.GetBuildingWithId(id);
+        }
+
+        [Fact]
+        public void UpgradesThePortal()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var portal = Visual(Portal);
+            var level = ServerBuilding(Portal).Level;
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = portal;
+            var credit = ClientCache.OwnPlayer.Credit;
+            PlayerOwnManagementHandler.instance.StartUpgradeBuilding();
+            Assert.True(portal.GetComponent<BuildingConstruction>().IsConstructing);
+            Assert.Equal(credit - Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.Barracks).UpgradeCost[level].Credit, ClientCache.OwnPlayer.Credit);
+            Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Portal).IsUpgrading, 60), "the server did not start the upgrade");
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            CompleteAtOnce(portal);
+            Assert.Equal(level + 1, ServerBuilding(Portal).Level);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        [Fact]
+        public void MovesThePortalInEditMode()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var portal = Visual(Portal);
+            var others = BuildingManager.instance.Buildings.Where(b => b.Id != Portal).ToArray();
+            var spot = BuildingPlacementLogic.GetBestPlacementPosition(others, BuildingType.Barracks, 0f, -12f);
+            portal.position = new Vector3(spot.PositionX, spot.PositionY, 0f);
+            BuildingManager.instance.MoveBuilding(portal, () => { });
+            Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Portal).PositionX == spot.PositionX && ServerBuilding(Portal).PositionY == spot.PositionY, 60), "the server did not move the portal");
+            Assert.Equal(spot.PositionY, portal.GetComponent<BuildingProperties>().BuildingCommon.PositionY);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        [Fact]
+        public void GathersFromTheCollector()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var credit = ExampleStart.Server.State.Player.Credit;
+            var clientCredit = ClientCache.OwnPlayer.Credit;
+            Visual(Collector).GetComponent<ResourceCollector>().Collect();
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.Credit > credit, 60), "the server gave no credits");
+            ExampleStart.Tick(2);
+            Assert.Equal(ExampleStart.Server.State.Player.Credit - credit, ClientCache.OwnPlayer.Credit - clientCredit);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        [Fact]
+        public void PlacingOnAnOccupiedSpotIsNotConfirmed()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var count = ExampleStart.Server.State.Buildings.Length;
+            PlayerOwnManagementHandler.instance.SpawnBuildingPlacement(BuildingType.CreditCollector);
+            var placing = BuildingManagementHandler.Instance.CurrentPlacingBuilding;
+            placing.position = Visual(Storage).position;
+            ExampleStart.Tick(2);
+            PlayerOwnManagementHandler.instance.ConfirmPlacingBuilding();
+            ExampleStart.Tick(10);
+            Assert.Same(placing, BuildingManagementHandler.Instance.CurrentPlacingBuilding);
+            Assert.Equal(count, ExampleStart.Server.State.Buildings.Length);
+            PlayerOwnManagementHandler.instance.CancelPlacingBuilding();
+            Assert.Null(BuildingManagementHandler.Instance.CurrentPlacingBuilding);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        [Fact]
+        public void UpgradingWithoutTheResourcesDoesNothing()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            // A turret's next level costs more alloy than the player holds.
+            var turret = Place(BuildingType.Turret);
+            CompleteAtOnce(turret);
+            var building = turret.GetComponent<BuildingProperties>().BuildingCommon;
+            var alloy = ClientCache.OwnPlayer.Alloy;
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = turret;
+            PlayerOwnManagementHandler.instance.StartUpgradeBuilding();
+            ExampleStart.Tick(10);
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            Assert.False(building.IsUpgrading);
+            Assert.False(ServerBuilding(building.Id).IsUpgrading);
+            Assert.Equal(1, ServerBuilding(building.Id).Level);
+            Assert.Equal(alloy, ClientCache.OwnPlayer.Alloy);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        // Opens the portal's unit-training window as its button does for the selected portal.
+        static UnitTrainDisplayer OpenUnitTraining()
+        {
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = Visual(Portal);
+            ExampleStart.StationUnitButton.ShowTrainUi();
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            var window = UnityEngine.Object.FindObjectOfType<UnitTrainDisplayer>();
+            Assert.NotNull(window);
+            return window;
+        }
+
+        static UnitCommon[] ServerUnits()
+        {
+            return ExampleStart.Server.State.Units.Where(u => u.DropshipId == Portal).ToArray();
+        }
+
+        [Fact]
+        public void TrainsTwoUnitTypesCompletesThemAndClearsThem()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var window = OpenUnitTraining();
+            var units = ServerUnits().Length;
+            var gems = ExampleStart.Server.State.Player.Gems;
+            window.EnqueueTroop(UnitType.DamageDealer1);
+            window.EnqueueTroop(UnitType.Healer);
+            Assert.Equal(2, UnitTrainedManager.Instance.GetTrainingUnits(Portal).Count());
+            // The trainings go out batched, at the latest with the speed-up that follows.
+            window.SpeedupTrainings();
+            AcceptPopup();
+            Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == units + 2 && ServerUnits().All(u => !u.IsBuilding), 60), "the server did not train and complete the units");
+            Assert.True(ExampleStart.Server.State.Player.Gems < gems);
+            Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
+            var credit = ExampleStart.Server.State.Player.Credit;
+            window.ClearUnits();
+            Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == 0, 60), "the server did not clear the units");
+            Assert.True(ExampleStart.Server.State.Player.Credit > credit);
+            Assert.Equal(0, UnitTrainedManager.Instance.GetTrainedUnitsCount(Portal, UnitType.Healer));
+            window.gameObject.SetActive(false);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        [Fact]
+        public void SpeedingUpWithNothingInTrainingDoesNothing()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var window = OpenUnitTraining();
+            Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
+            var gems = ClientCache.OwnPlayer.Gems;
+            window.SpeedupTrainings();
+            ExampleStart.Tick(10);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>());
+            Assert.Equal(gems, ClientCache.OwnPlayer.Gems);
+            window.gameObject.SetActive(false);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        [Fact]
+        public void UpgradesAUnitTypeAndCompletesItAtOnce()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var upgrades = Singleton<UnitUpgradeController>.Instance;
+            var type = UnitType.DamageDealer2;
+            var level = upgrades.GetUpgradeStatus(type).Level;
+            upgrades.UpgradeUnit(type, level, Common.Constants.Conf.Instance.GetUnitConstant(type).UpgradeCost[level].ToResourceGroupCommon());
+            var server = ExampleStart.Server.State.UnitUpgrades.First(u => u.UnitType == (int)type);
+            Assert.True(ExampleStart.TickUntil(() => server.IsUpgrading, 60), "the server did not start the upgrade");
+            Assert.True(upgrades.GetUpgradeStatus(type).IsUpgrading);
+            upgrades.InstantUpgradeUnit(type, level, 0);
+            Assert.True(ExampleStart.TickUntil(() => server.Level == level + 1, 60), "the server did not complete the upgrade");
+            Assert.False(server.IsUpgrading);
+            Assert.Equal(level + 1, upgrades.GetUpgradeStatus(type).Level);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
+        // Confirms the spend-gems popup that is showing.
+        static void AcceptPopup()
+        {
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>() != null, 60), "no spend-gems popup");
+            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>().Confirm();
         }
     }
 }

@@ -1,0 +1,247 @@
+// Part of the game-server stand-in: the one player's rewards (daily reward, daily tasks, achievements,
+// chests) and the leaderboards, computed from the player's state with the client's own rules
+// (Common.Logic) and kept in that state or in the fields below. The shop needs no operation here: the
+// store stand-in answers every purchase unpaid, so no purchase reaches the server's validation.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Constants;
+using Common.Logic;
+using Common.NetworkCodes;
+using Common.Utilities;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using ExitGames.Client.Photon;
+
+namespace GameServer
+{
+    public partial class GameServerStandIn
+    {
+        // The player's unopened chests (daily task chests and chests won as rewards).
+        readonly List<ChestCommon> _chests = new List<ChestCommon>();
+
+        public IList<ChestCommon> Chests
+        {
+            get { return _chests; }
+        }
+
+        partial void RegisterRewardOperations()
+        {
+            // A login on a later day than the last claimed reward finds the next day's reward.
+            _operations[MessageSubCode.GetInitialData] = r =>
+            {
+                AdvanceDailyReward(DateTime.UtcNow);
+                return _state;
+            };
+            _operations.Add(MessageSubCode.RedeemDailyReward, r => RedeemDailyReward(DateTime.UtcNow));
+
+            // Today's daily tasks as far as the server counted them, and the chests their completions earn.
+            _operations.Add(MessageSubCode.GetPlayerDailyTasks, r => TodaysDailyTasks(DateTime.UtcNow));
+            _operations.Add(MessageSubCode.GetUniqueDailyTasks, r => _uniqueDailyTasks.ToArray());
+            _operations.Add(MessageSubCode.CompleteDailyTask, r => CompleteDailyTasks(DateTime.UtcNow, (int)r.Parameters[(byte)ParameterCode.DailyTaskType]));
+            _operations.Add(MessageSubCode.CompleteTutorialDailyTasks, r => CompleteDailyTasks(DateTime.UtcNow, (int[])r.Parameters[(byte)ParameterCode.Type]));
+            _operations.Add(MessageSubCode.GetDailyTasksChests, r => DailyTaskChests(DateTime.UtcNow));
+            _operations.Add(MessageSubCode.RedeemChest, r => RedeemChest((Guid)r.Parameters[(byte)ParameterCode.ChestId], (bool)r.Parameters[(byte)ParameterCode.RedeemChestDonations], DateTime.UtcNow));
+            _operations.Add(MessageSubCode.GetAchievements, r => _state.Achievements);
+            _operations.Add(MessageSubCode.RedeemAchievementReward, r => RedeemAchievementReward((AchievementType)(int)r.Parameters[101]));
+
+            // The boards of this server: the one player (with the friends it knows, at no score) and
+            // its alliance. Daily boards count the score gained since the day began.
+            _operations.Add(MessageSubCode.GetGlobalBoard, r => Board(PlayerEntries(_state.Player.Score)));
+            _operations.Add(MessageSubCode.GetLocalBoard, r => Board(PlayerEntries(_state.Player.Score)));
+            _operations.Add(MessageSubCode.GetDailyGlobalBoard, r => Board(PlayerEntries(DailyScore())));
+            _operations.Add(MessageSubCode.GetDailyLocalBoard, r => Board(PlayerEntries(DailyScore())));
+            _operations.Add(MessageSubCode.GetFriendBoard, r => PlayerEntries(_state.Player.Score, _state.Friends ?? new FriendCommon[0]));
+            _operations.Add(MessageSubCode.GetAllianceBoard, r => Board(_state.Alliance == null
+                ? new LeaderboardEntryCommon[0]
+                : new[] { new LeaderboardEntryCommon { Id = _state.Alliance.Id, Name = _state.Alliance.Name, Level = _state.Alliance.Level, Score = _state.Alliance.AlliancePoints } }));
+        }
+
+        readonly List<PlayerDailyTaskCommon> _dailyTasks = new List<PlayerDailyTaskCommon>();
+        // The unique targets of today's tasks that the server recorded (none of this server's
+        // operations records one yet).
+        readonly List<UniqueDailyTaskCommon> _uniqueDailyTasks = new List<UniqueDailyTaskCommon>();
+        readonly Dictionary<string, ChestCommon> _dailyTaskChests = new Dictionary<string, ChestCommon>();
+
+        PlayerDailyTaskCommon[] TodaysDailyTasks(DateTime now)
+        {
+            var today = DailiesLogic.GetGameDay(now);
+            return _dailyTasks.Where(t => t.Date == today).ToArray();
+        }
+
+        object CompleteDailyTasks(DateTime now, params int[] taskTypes)
+        {
+            var today = DailiesLogic.GetGameDay(now);
+            foreach (var taskType in taskTypes)
+            {
+                var task = _dailyTasks.FirstOrDefault(t => t.Date == today && t.TaskType == taskType);
+                if (task == null)
+                {
+                    var constant = Conf.Instance.DailyTasksConstant.DailyTasks.FirstOrDefault(t => (int)t.DailyTaskType == taskType);
+                    task = new PlayerDailyTaskCommon { Date = today, TaskType = taskType, RewardCategory = constant == null ? 0 : (int)constant.RewardCategory };
+                    _dailyTasks.Add(task);
+                }
+                task.CompletionCount++;
+                task.CompletionTime = now;
+            }
+            return true;
+        }
+
+        // Three completed tasks of a day earn its bronze chest, four its silver, five its gold: on the
+        // wire the contract's Normal, Rare and Unique chests.
+        ChestCommon[] DailyTaskChests(DateTime now)
+        {
+            var today = DailiesLogic.GetGameDay(now);
+            var completed = DailiesLogic.SolveTaskCompletionData(TodaysDailyTasks(now)).CompletedCount;
+            var earned = new[] { ChestType.Normal, ChestType.Rare, ChestType.Unique }.Take(Math.Max(0, completed - 2));
+            foreach (var type in earned)
+            {
+                if (!_dailyTaskChests.ContainsKey(today + type))
+                {
+                    var chest = new ChestCommon { ChestId = Guid.NewGuid(), ChestType = type, PlanetLevel = _state.Player.Level };
+                    _dailyTaskChests.Add(today + type, chest);
+                    _chests.Add(chest);
+                }
+            }
+            return _chests.Where(c => !c.IsRedeemed).ToArray();
+        }
+
+        DateTime _scoreDay;
+        int _scoreAtDayStart;
+
+        int DailyScore()
+        {
+            if (_scoreDay != DateTime.UtcNow.Date)
+            {
+                _scoreDay = DateTime.UtcNow.Date;
+                _scoreAtDayStart = _state.Player.Score;
+            }
+            return _state.Player.Score - _scoreAtDayStart;
+        }
+
+        // The player's entry with the given score, and those of its confirmed friends.
+        LeaderboardEntryCommon[] PlayerEntries(int score, params FriendCommon[] friends)
+        {
+            var player = _state.Player;
+            var entries = new List<LeaderboardEntryCommon> { new LeaderboardEntryCommon { Id = player.Id, Name = player.Name, Level = player.Level, Score = score } };
+            entries.AddRange(friends.Where(f => f.Status == (byte)FriendStatus.Confirmed).Select(f => new LeaderboardEntryCommon { Id = f.FriendPlayerId, Name = f.FriendName }));
+            return entries.OrderByDescending(e => e.Score).ToArray();
+        }
+
+        // A board whose top holds every entry: the first entry ranks first.
+        static LeaderboardDataCommon Board(LeaderboardEntryCommon[] entries)
+        {
+            return new LeaderboardDataCommon { Rank = 1, Top = entries, SurroundingEntries = new LeaderboardEntryCommon[0] };
+        }
+
+        // The next reward day opens once the day's reward was claimed on an earlier date; a new batch
+        // of five days starts with no reward claimed.
+        void AdvanceDailyReward(DateTime now)
+        {
+            var daily = _state.DailyReward;
+            var logic = new DailyRewardLogic(_state.Player.Id, daily, new RandomGenerator());
+            var claimed = logic.IsChestDay ? daily.ChestsClaimed[logic.CurrentChestNumber] : daily.RewardsClaimed[logic.CurrentBatchDay];
+            if (!claimed || daily.LastReceivedTime.Date >= now.Date)
+            {
+                return;
+            }
+            daily.CurrentDay++;
+            if (daily.CurrentDay % DailyRewardLogic.BatchSize == 0)
+            {
+                daily.RewardsClaimed = new bool[daily.RewardsClaimed.Length];
+                daily.CurrentBatchPlanetLevel = _state.Player.Level;
+                var chestNumber = DailyRewardLogic.GetChestNumber(daily.CurrentDay);
+                daily.RewardChest = new ChestCommon { ChestId = Guid.NewGuid(), ChestType = Conf.Instance.DailyRewardConstant.Chests[chestNumber], PlanetLevel = _state.Player.Level };
+            }
+            if (daily.CurrentDay % (DailyRewardLogic.BatchSize * DailyRewardLogic.BatchCount) == 0)
+            {
+                daily.ChestsClaimed = new bool[daily.ChestsClaimed.Length];
+            }
+        }
+
+        // Today's reward of the batch, by the same roll the client makes; claimed once a day.
+        object RedeemDailyReward(DateTime now)
+        {
+            var daily = _state.DailyReward;
+            var logic = new DailyRewardLogic(_state.Player.Id, daily, new RandomGenerator());
+            if (logic.IsChestDay || daily.RewardsClaimed[logic.CurrentBatchDay])
+            {
+                throw new RefusedException(ErrorCode.OperationInvalid);
+            }
+            var reward = logic.RewardForToday;
+            GrantReward(reward.RewardType, reward.Amount);
+            daily.RewardsClaimed[logic.CurrentBatchDay] = true;
+            daily.LastReceivedTime = now;
+            return true;
+        }
+
+        // The next tier's gems of an achievement whose progress reached a tier not yet claimed.
+        object RedeemAchievementReward(AchievementType type)
+        {
+            var achievement = _state.Achievements.FirstOrDefault(a => a.Type == type);
+            var logic = achievement == null ? null : new AchievementLogic((int)achievement.ClaimedTiers, achievement.Progress, type);
+            if (logic == null || !logic.CanClaim())
+            {
+                throw new RefusedException(ErrorCode.OperationInvalid);
+            }
+            _state.Player.Gems += logic.GetNextReward();
+            achievement.ClaimedTiers++;
+            return true;
+        }
+
+        // Opens a chest the player holds (the daily reward's chest on its day, or an unopened reward
+        // chest) for the contents the client's chest rules give it; donated contents are not the player's.
+        object RedeemChest(Guid chestId, bool donateToAlliance, DateTime now)
+        {
+            var daily = _state.DailyReward;
+            var dailyLogic = new DailyRewardLogic(_state.Player.Id, daily, new RandomGenerator());
+            var isDailyChest = daily.RewardChest != null && daily.RewardChest.ChestId == chestId;
+            var chest = isDailyChest ? daily.RewardChest : _chests.FirstOrDefault(c => c.ChestId == chestId);
+            if (chest == null || chest.IsRedeemed || (isDailyChest && (!dailyLogic.IsChestDay || daily.ChestsClaimed[dailyLogic.CurrentChestNumber])))
+            {
+                throw new RefusedException(ErrorCode.OperationInvalid);
+            }
+            if (!donateToAlliance)
+            {
+                foreach (var reward in new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData)
+                {
+                    GrantReward(reward.RewardType, reward.Amount);
+                }
+            }
+            chest.IsRedeemed = true;
+            if (isDailyChest)
+            {
+                daily.ChestsClaimed[dailyLogic.CurrentChestNumber] = true;
+                daily.LastReceivedTime = now;
+            }
+            return true;
+        }
+
+        // Adds a reward to the player: resources, or unopened chests, or relics.
+        void GrantReward(RewardType type, int amount)
+        {
+            var player = _state.Player;
+            switch (type)
+            {
+                case RewardType.Credit: player.Credit += amount; break;
+                case RewardType.Plastic: player.Plastic += amount; break;
+                case RewardType.Alloy: player.Alloy += amount; break;
+                case RewardType.Exo:
+                case RewardType.Exotics: player.Exo += amount; break;
+                case RewardType.Gem: player.Gems += amount; break;
+                case RewardType.Experience: player.TotalXP += amount; break;
+                case RewardType.Score:
+                case RewardType.AchievementPoint: player.Score += amount; break;
+                case RewardType.Chest:
+                    for (int i = 0; i < amount; i++)
+                    {
+                        _chests.Add(new ChestCommon { ChestId = Guid.NewGuid(), ChestType = ChestType.Normal, PlanetLevel = player.Level });
+                    }
+                    break;
+                case RewardType.Relic:
+                    _state.Relics = (_state.Relics ?? new RelicCommon[0]).Concat(Enumerable.Range(0, amount).Select(i => new RelicCommon { RelicId = Guid.NewGuid(), Level = player.Level })).ToArray();
+                    break;
+            }
+        }
+    }
+}
