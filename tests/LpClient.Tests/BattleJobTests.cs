@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Example;
 using LpClient.GalaxyMap.Manager.MapCameraHandler;
@@ -22,11 +23,30 @@ namespace LpClient.Tests
             _start = start;
         }
 
-        // The object that the map draws in a slot of the player's home area.
-        static GalaxyObject InHomeArea(int slot)
+        // An object that the map draws in the rival's area (the player's first home area) and that
+        // matches, the map's camera moved there (as its gesture handler does).
+        static GalaxyObject InRivalsArea(Func<GalaxyObject, bool> match)
         {
-            var player = ClientCache.OwnPlayer;
-            return MapManager.Instance.ObjectRepository.GetAllClusters()[player.ClusterId][(byte)player.AreaId][(byte)slot];
+            var rival = ExampleStart.Server.Rival;
+            var area = Common.Logic.ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, rival.ClusterId, (byte)rival.AreaId);
+            var size = Common.Configurations.GalaxyMapConfig.Instance.AreaSize_UnityUnit;
+            Camera.main.transform.position = new Vector3((area.x + 0.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
+            GalaxyObject drawn = null;
+            Assert.True(ExampleStart.TickUntil(() =>
+            {
+                Dictionary<byte, Dictionary<byte, GalaxyObject>> cluster;
+                Dictionary<byte, GalaxyObject> objects;
+                drawn = MapManager.Instance.ObjectRepository.GetAllClusters().TryGetValue(rival.ClusterId, out cluster) && cluster.TryGetValue((byte)rival.AreaId, out objects)
+                    ? objects.Values.FirstOrDefault(o => o.Data.NewGalaxyObjectCommon != null && match(o))
+                    : null;
+                return drawn != null;
+            }, 150), "no such object drawn in the rival's area");
+            return drawn;
+        }
+
+        static GalaxyObject Bots(bool unscouted)
+        {
+            return InRivalsArea(o => o.Data.Type == (byte)CommonData.TypeEnums.GalaxyObjectType.Bots && !(unscouted && ClientCache.OwnScoutedObjects.IsScouted(o)));
         }
 
         // Selects the object on the map and presses the map's view button.
@@ -39,6 +59,7 @@ namespace LpClient.Tests
         // At the galaxy map, its loading cover gone (as a player sees it before pressing anything).
         void AtGalaxyMap()
         {
+            ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
         }
@@ -55,8 +76,7 @@ namespace LpClient.Tests
         {
             AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var bots = InHomeArea(1);
-            Assert.Equal((byte)CommonData.TypeEnums.GalaxyObjectType.Bots, bots.Data.Type);
+            var bots = Bots(false);
 
             PressView(bots);
 
@@ -73,8 +93,7 @@ namespace LpClient.Tests
         {
             AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var rival = InHomeArea(GameServer.GameServerStandIn.RivalSlot);
-            Assert.Equal(ExampleStart.Server.Rival.Id, rival.Data.TargetId);
+            var rival = InRivalsArea(o => o.Data.TargetId == ExampleStart.Server.Rival.Id);
 
             PressView(rival);
 
@@ -94,8 +113,7 @@ namespace LpClient.Tests
         {
             AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var bots = InHomeArea(13);
-            Assert.False(ClientCache.OwnScoutedObjects.IsScouted(bots));
+            var bots = Bots(true);
             var drones = Drone.DroneController.Instance;
             while (drones.GetCount(CommonData.TypeEnums.DroneType.Normal) > 0)
             {
@@ -131,7 +149,8 @@ namespace LpClient.Tests
             AtGalaxyMap();
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
-            Assert.True(Loaded(GameState.GameState.Build), "the station did not load");
+            // The station loads the first time; later it is shown again at once.
+            Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || Loaded(GameState.GameState.Build), "the station did not load");
             AtGalaxyMap();
         }
 
@@ -140,7 +159,7 @@ namespace LpClient.Tests
         {
             WithSquadsAtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            PressView(InHomeArea(1));
+            PressView(Bots(false));
             Assert.True(Loaded(GameState.GameState.View), "the view did not load");
             var credits = ClientCache.OwnPlayer.Credit;
             var serverCredits = ExampleStart.Server.State.Player.Credit;
@@ -171,8 +190,9 @@ namespace LpClient.Tests
             Assert.Equal(serverCredits - cost + loot.Credit, ExampleStart.Server.State.Player.Credit);
             // Home goes to the station.
             EventDelegate.Execute(end.HomeButton.onClick);
-            Assert.True(Loaded(GameState.GameState.Build), "the station did not load");
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
         }
     }
 }
