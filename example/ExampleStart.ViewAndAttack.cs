@@ -151,8 +151,10 @@ namespace Example
             attack.SceneContainers = new Transform[0];
             attack.PersistentViewScene = view.SceneContainers[1];
             attack.AttackScene = AttackScenePrefab();
-            // The replay loader of the attack state.
-            Child(manager.AttackStateController.gameObject, "ReplayLoader").AddComponent<LpClient.Combat.DeterministicSimulation.ReplayLoader>();
+            // A replay's loaders: of its record and of the configuration it was recorded under.
+            var replayLoading = new GameObject("ReplayLoading");
+            replayLoading.AddComponent<LpClient.Combat.DeterministicSimulation.ReplayLoader>();
+            replayLoading.AddComponent<LpClient.Network.ConfigurationLoader>();
         }
 
         static GameObject AttackScenePrefab()
@@ -282,6 +284,10 @@ namespace Example
             ui.PlayerResources = Child(uiObject, "PlayerResources");
             ui.LootInfo = Child(uiObject, "LootInfo");
             ui.MoveHereButton = Child(uiObject, "MoveHereButton");
+            // Shown only when called for: the restart after a replay, the move-here button.
+            ui.RestartUi.SetActive(false);
+            ui.DebugRestartUi.SetActive(false);
+            ui.MoveHereButton.SetActive(false);
             ui.RetreatButton = Child(ui.CombatUi, "RetreatButton");
             ui.RetreatButton.AddComponent<LpClient.Combat.UI.GenericButton>();
             ui.RetreatButton.AddComponent<LpClient.Combat.UI.RetreatButton>().RetreatLabel = Child(ui.RetreatButton, "Label").AddComponent<UILabel>();

@@ -155,7 +155,7 @@ namespace LpClient.Tests
         }
 
         [Fact]
-        public void AttackingABotsTargetRunsTheBattle()
+        public void AttackingABotsTargetRunsTheBattleAndItsReplayEndsTheSame()
         {
             WithSquadsAtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
@@ -189,8 +189,24 @@ namespace LpClient.Tests
             Assert.True(ClientCache.OwnPlayer.Credit >= credits - cost + loot.Credit);
             Assert.Equal(serverCredits - cost + loot.Credit, ExampleStart.Server.State.Player.Credit);
             // Home goes to the station.
+            var attackId = ClientCache.AiAttackStartCommon.AttackId;
             EventDelegate.Execute(end.HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+
+            // Its replay, started as a replay button starts one: the recorded inputs (GetReplay) play
+            // back to the same end, the bots' headquarters destroyed.
+            var player = ClientCache.OwnPlayer;
+            var attacker = new CommonData.EntityCommons.NewGalaxyObjectCommon { TargetId = player.Id, Type = (byte)CommonData.TypeEnums.GalaxyObjectType.Player };
+            ClientCache.LastAttackCommon = new CommonData.EntityCommons.AttackCommon { AttackerId = player.Id, BattleId = attackId, AttackerName = player.Name };
+            ClientCache.CurrentSelectedNewGalaxyObjectCommon = attacker;
+            ClientCache.AttackCache.GalaxyObject = attacker;
+            ClientCache.CombatGameMode = global::Combat.GameMode.Replay;
+            GameStateManager.Instance.SwitchState(GameState.GameState.Attack);
+            Assert.True(ExampleStart.TickUntil(() => Combat.UI.CombatUiManager.Instance != null && Combat.UI.CombatUiManager.Instance.RestartUi.activeSelf, 1800), "the replay did not end");
+            var headquarters = BuildingSystem.Building.BuildingManager.instance.BuildingVisualMap.Single(b => b.Key.Type == (byte)CommonData.TypeEnums.BuildingType.BotHQ).Value;
+            Assert.True(headquarters.GetComponent<Combat.Buildings.BuildingHealthComponent>().CurrentHealth <= 0);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             AtGalaxyMap();
         }
