@@ -43,7 +43,7 @@ namespace Example
             // The target's station, kept while attacking it; bots have their headquarters.
             var target = StationBuildingManager(persistent.transform);
             target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.BotHQ).transform }).ToArray();
-            foreach (var building in target.BuildingVisualPrefabArray)
+            foreach (var building in target.BuildingVisualPrefabArray.Concat(new[] { target.PlanetPrefab, target.BotsPlanetPrefab, target.OverseerPlanetPrefab }).Distinct())
             {
                 CombatBuilding(building.gameObject);
             }
@@ -74,6 +74,7 @@ namespace Example
         static void CombatBuilding(GameObject prefab)
         {
             prefab.AddComponent<LpClient.Combat.Buildings.BuildingComponent>();
+            prefab.AddComponent<LpClient.Combat.Shield.ShieldComponent>();
             var health = prefab.AddComponent<LpClient.Combat.Buildings.BuildingHealthComponent>();
             health.BuildingShake = prefab.AddComponent<LpClient.Combat.Buildings.BuildingShake>();
             health.AllianceAttackIcon = prefab.AddComponent<LpClient.Combat.SocialAttack.AllianceAttackIconManager>();
@@ -248,7 +249,8 @@ namespace Example
             components.ModifierDebug = Child(prefab, "ModifierDebug").AddComponent<LpClient.Combat.DebugAndTest.ModifierDebug>();
             components.AttackTutorial = Child(prefab, "AttackTutorial").AddComponent<LpClient.Tutorial.TutorialChecker.AttackStateTutorialChecker>();
             Child(prefab, "AttackSoundListener").AddComponent<LpClient.Audio.AttackSoundListener>();
-            var effects = Child(prefab, "CombatPrefabs").AddComponent<LpClient.Combat.CombatPrefabContainer>();
+            // The combat prefabs, in the scene: a player's station takes its combat parts before the attack scene comes.
+            var effects = new GameObject("CombatPrefabs").AddComponent<LpClient.Combat.CombatPrefabContainer>();
             effects.BeingDamagedEffect = BlankPrefab("Prefabs/Attack/BeingDamaged");
             effects.BeingHealedEffect = BlankPrefab("Prefabs/Attack/BeingHealed");
             effects.ShieldHealthBar = BlankPrefab("Prefabs/Attack/ShieldHealthBar");
@@ -292,7 +294,7 @@ namespace Example
             ui.RetreatButton.AddComponent<LpClient.Combat.UI.GenericButton>();
             ui.RetreatButton.AddComponent<LpClient.Combat.UI.RetreatButton>().RetreatLabel = Child(ui.RetreatButton, "Label").AddComponent<UILabel>();
             ui.FastForwardButton = Child(ui.CombatUi, "FastForwardButton");
-            ui.FastForwardButton.AddComponent<LpClient.Combat.UI.GenericButton>();
+            ui.FastForwardButton.AddComponent<LpClient.Combat.UI.FastForwardButton>().FastForwardLabel = Child(ui.FastForwardButton, "Label").AddComponent<UILabel>();
             ui.FastForwardButton.AddComponent<LpClient.Combat.Timers.FastForwardTimerComponent>().button = ui.FastForwardButton;
 
             // The end result's panel (its buttons' labels are set before it shows).

@@ -210,5 +210,45 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
             AtGalaxyMap();
         }
+    
+        // Attacking the rival: his station comes into the battle (StartPlayerAttack); after the
+        // squad is down, retreat (pressed and confirmed) ends it lost (EndBattle), the cost paid.
+        [Fact]
+        public void AttackingAPlayerAndRetreatingEndsTheBattleLost()
+        {
+            WithSquadsAtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            PressView(InRivalsArea(o => o.Data.TargetId == ExampleStart.Server.Rival.Id));
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            var credits = ClientCache.OwnPlayer.Credit;
+            var serverCredits = ExampleStart.Server.State.Player.Credit;
+            var rivalCredits = ExampleStart.Server.Rival.Credit;
+            var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
+
+            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+            var squads = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>();
+            Assert.True(ExampleStart.TickUntil(() => (squads = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && squads.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            Assert.Equal(ExampleStart.Server.Rival.Id, BuildingSystem.Building.BuildingManager.instance.Buildings.First().PlayerId);
+            ExampleStart.Tick(5);
+            Tap(new Vector3(26f, 0f, 0f));
+            ExampleStart.Tick(30);
+            var retreat = Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>();
+            retreat.OnButtonPress();
+            ExampleStart.Tick(5);
+            retreat.OnButtonPress();
+            ClientCache.EndAttackResponse = null;
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAttackResponse != null, 1800), "the battle did not end");
+
+            var end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>();
+            Assert.False(end.WinEffect.gameObject.activeSelf);
+            Assert.Equal(credits - cost, ClientCache.OwnPlayer.Credit);
+            Assert.Equal(serverCredits - cost, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(rivalCredits, ExampleStart.Server.Rival.Credit);
+            EventDelegate.Execute(end.HomeButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+        }
     }
 }
