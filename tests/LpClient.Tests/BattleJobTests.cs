@@ -250,5 +250,31 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
             AtGalaxyMap();
         }
+    
+        // A tap inside the planet's ring, off the deployment ring: a toast says so and no squad
+        // lands; retreat before any squad is down cancels the attack back to the map.
+        [Fact]
+        public void DeployingOffTheDeploymentRingShowsAToastAndLandsNothing()
+        {
+            WithSquadsAtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            PressView(Bots(false));
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            ExampleStart.Tick(5);
+            var toasts = UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;
+
+            Tap(new Vector3(5f, 0f, 0f));
+            ExampleStart.Tick(10);
+
+            Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Combat.Units.Squad.SquadComponent>(), q => q.gameObject.activeInHierarchy);
+            Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>().OnButtonPress();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the attack was not cancelled");
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+        }
     }
 }
