@@ -26,6 +26,8 @@ namespace Example
             GemShop = BuildGemShop();
             Leaderboard = BuildLeaderboard();
             new GameObject("RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
+            // The currency icon that a claimed chest's contents send flying to the resource bars.
+            UiPrefabs.Add(CollectingParticlePrefab());
         }
 
         // The chest opening popup that the reward chest subscriber spawns: the chest's icon, its

@@ -87,7 +87,7 @@ namespace Example
             build.SceneStarter = sceneStart;
             start.SetActive(true);
 
-            UserInfo();
+            UserInfo(container);
 
             // The portal's unit button: opens its unit-training window.
             var unitButton = Child(build.UiContainer, "UnitManageButton").AddComponent<LpClient.UIRevamped.UnitTrain.UnitManageButton>();
@@ -177,11 +177,11 @@ namespace Example
             return prefab;
         }
 
-        // The player's info bar: level, name, alliance, gems and the resource bars (where gathered
-        // resources fly to).
-        static void UserInfo()
+        // The player's info bar of the station's UI: level, name, alliance, gems and the resource
+        // bars (where gathered resources fly to), shown anew as the station's UI is shown.
+        static void UserInfo(GameObject ui)
         {
-            var info = new GameObject("UserInfo");
+            var info = Child(ui, "UserInfo");
             info.SetActive(false);
             var user = info.AddComponent<LpClient.UIRevamped.UserInfoDisplayer>();
             user.UserLevelLabel = Child(info, "Level").AddComponent<UILabel>();

@@ -2,11 +2,13 @@ using System;
 using System.Linq;
 using Combat.Network.Requests.Other;
 using Common.Enum;
+using Common.Logic;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using Example;
 using LpClient.DailyReward;
 using LpClient.GameEvents;
+using LpClient.GameState;
 using LpClient.UIRevamped.GemShop;
 using Xunit;
 
@@ -78,6 +80,70 @@ namespace LpClient.Tests
 
             Assert.Equal(resources, new[] { player.Credit, player.Plastic, player.Alloy, player.Exo, player.Gems, player.TotalXP });
             Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The batch's chest, on its day, opened from the station's daily reward for the contents its
+        // chest rules give; the claimed contents fly to the station's resource bars.
+        [Fact]
+        public void TheDailyRewardChestIsOpenedForItsContents()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation(_start);
+            var chest = ToChestDay();
+            var contents = new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData;
+            var credit = contents.Where(r => r.RewardType == RewardType.Credit).Sum(r => r.Amount);
+            Assert.True(credit > 0);
+            var serverCredit = ExampleStart.Server.State.Player.Credit;
+            var clientCredit = ClientCache.OwnPlayer.Credit;
+
+            ClientCache.DailyRewardController.RedeemChest();
+            var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>();
+            Assert.Equal(contents.Length, popup.RewardList.GetAllEntries().Count());
+            popup.Confirm();
+
+            Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
+            ExampleStart.Tick(2);
+            Assert.Equal(serverCredit + credit, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(clientCredit + credit, ClientCache.OwnPlayer.Credit);
+            Assert.Equal(DailyRewardStatus.CurrentDayRedeemed, ClientCache.DailyRewardController.GetCurrentDayReward().Status);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        // Presses the map's home button and waits until the station finished loading and its
+        // resource bars were placed (their positions are read once a second).
+        internal static void EnterStation(GalaxyMapStart start)
+        {
+            start.AtGalaxyMap();
+            ExampleStart.StationHomeButton.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build
+                || ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
+            ExampleStart.Tick(31);
+        }
+
+        // Each day's reward claimed up to the batch's chest day: the server's chest of the batch.
+        static ChestCommon ToChestDay()
+        {
+            var daily = ExampleStart.Server.State.DailyReward;
+            for (int day = 0; day <= DailyRewardLogic.BatchSize; day++)
+            {
+                var today = ClientCache.DailyRewardController.GetCurrentDayReward();
+                if (today is DailyChestRewardData && today.Status == DailyRewardStatus.CurrentlyAvailable)
+                {
+                    return daily.RewardChest;
+                }
+                if (today.Status == DailyRewardStatus.CurrentlyAvailable)
+                {
+                    var claimedDay = daily.CurrentDay % DailyRewardLogic.BatchSize;
+                    ClientCache.DailyRewardController.RedeemResources();
+                    Assert.True(ExampleStart.TickUntil(() => daily.RewardsClaimed[claimedDay], 90));
+                }
+                daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
+                Relogin();
+            }
+            throw new InvalidOperationException("no chest day");
         }
 
         // What the next login does with the player's data: the daily reward controller made anew.

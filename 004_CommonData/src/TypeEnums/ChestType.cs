@@ -16,12 +16,6 @@ namespace CommonData.TypeEnums
         RaidLoser = 200,
         RaidWinner = 201,
         Kral,
-        DailyTaskBronze,
-        DailyTaskSilver,
-        DailyTaskGold,
-        Bronze,
-        Silver,
-        Gold,
         AllianceBuildingWin,
         AllianceBuildingLose,
         Small,
@@ -42,5 +36,12 @@ namespace CommonData.TypeEnums
         PVP_CHEST = EventUnique,
         EXPLORATION_REWARD_ITEM = RaidLoser,
         EXPLORATION_REWARD_INSTANT = RaidWinner,
+        // The three base rarities are the daily tasks' chests of three, four and five completed tasks.
+        DailyTaskBronze = Normal,
+        DailyTaskSilver = Rare,
+        DailyTaskGold = Unique,
+        Bronze = Normal,
+        Silver = Rare,
+        Gold = Unique,
     }
 }
