@@ -58,6 +58,25 @@ namespace GameServer
         }
 
         readonly List<PlayerDailyTaskCommon> _dailyTasks = new List<PlayerDailyTaskCommon>();
+
+        // The daily tasks' records of the player, a record a task and game day.
+        public IList<PlayerDailyTaskCommon> DailyTasks
+        {
+            get { return _dailyTasks; }
+        }
+
+        // A request whose Task flag says it advanced a daily task counts a completion of each
+        // configured task that such a request advances.
+        partial void CountDailyTasks(MessageSubCode subCode, OperationRequest request)
+        {
+            object flag;
+            if (request.Parameters.TryGetValue((byte)ParameterCode.Task, out flag) && (bool)flag)
+            {
+                var configured = DailiesLogic.GetAllTasks().Select(t => (int)t.DailyTaskType);
+                var advanced = LpClient.DailyTasks.DailyTasksForRequests.GetDailyTaskTypesForRequest(subCode).Select(t => (int)t);
+                CompleteDailyTasks(DateTime.UtcNow, advanced.Intersect(configured).ToArray());
+            }
+        }
         // The unique targets of today's tasks that the server recorded (none of this server's
         // operations records one yet).
         readonly List<UniqueDailyTaskCommon> _uniqueDailyTasks = new List<UniqueDailyTaskCommon>();

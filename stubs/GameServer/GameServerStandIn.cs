@@ -66,6 +66,8 @@ namespace GameServer
         partial void RegisterMapOperations();
         partial void RegisterRewardOperations();
         partial void RegisterTutorialOperations();
+        // A done request that tells the server (its Task flag) that it advanced the player's daily tasks.
+        partial void CountDailyTasks(MessageSubCode subCode, OperationRequest request);
         // What else stands in an area: an alliance's objects (GameServerStandIn.Alliance.cs).
         partial void AddAllianceAreaObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
 
@@ -136,6 +138,7 @@ namespace GameServer
                 response.Parameters.Add((byte)ParameterCode.Error, 0);
                 return response;
             }
+            CountDailyTasks(subCode, request);
             LogManager.GetCurrentClassLogger().Info("GameServer: " + subCode + " answered " + result.GetType().Name);
             response.ReturnCode = (short)ErrorCode.Ok;
             var items = result as Array;

@@ -7,6 +7,8 @@ using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using Example;
 using LpClient.DailyReward;
+using LpClient.DailyTasks;
+using CommonData.TypeEnums.DailyTasks;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.UIRevamped.GemShop;
@@ -112,11 +114,21 @@ namespace LpClient.Tests
 
         // Presses the map's home button and waits until the station finished loading and its
         // resource bars were placed (their positions are read once a second).
-        internal static void EnterStation(GalaxyMapStart start)
+        // (forceLoading: loaded again, as after a day's reset).
+        internal static void EnterStation(GalaxyMapStart start, bool forceLoading = false)
         {
             start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
             ExampleStart.StationHomeButton.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
-            ExampleStart.StationHomeButton.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            if (forceLoading)
+            {
+                GameStateManager.Instance.SwitchState(GameState.GameState.Build, true);
+                ExampleStart.Tick(1);
+            }
+            else
+            {
+                ExampleStart.StationHomeButton.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            }
             Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build
                 || ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station did not load");
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
@@ -170,6 +182,63 @@ namespace LpClient.Tests
                 case RewardType.Relic: return ExampleStart.Server.State.Relics == null ? 0 : ExampleStart.Server.State.Relics.Length;
                 default: throw new ArgumentException(type.ToString());
             }
+        }
+    }
+
+    // Daily tasks, started as the station loads: a task advanced by its action, which the server
+    // counts from the request's task flag, and the chest that three completed tasks earn opened.
+    [Collection("Start")]
+    public class DailyTaskJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public DailyTaskJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void AChatPostCompletesItsTaskAndThreeTasksOpenTheBronzeChest()
+        {
+            var exceptions = _start.Exceptions.Count;
+            var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
+            var server = ExampleStart.Server;
+            DailyRewardJobTests.EnterStation(_start);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
+            // The day's reset, on a day whose first two tasks the player completed before: the
+            // station's next loading starts the day's tasks as the server recorded them.
+            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
+            foreach (var record in server.DailyTasks.Where(t => t.Date == today).ToArray())
+            {
+                server.DailyTasks.Remove(record);
+            }
+            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.CollectCollector, RewardCategory = 5, CompletionCount = 1 });
+            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.UpgradePlanet, RewardCategory = 10, CompletionCount = 1 });
+            _start.AtGalaxyMap();
+            DailyTaskTimer.Instance.RaiseTimerFinished();
+            DailyRewardJobTests.EnterStation(_start, true);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5 && controller.CompletedCount == 2, 90), "the day's tasks did not start");
+            var chat = controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == DailyTaskType.PostToChat);
+            Assert.False(chat.IsCompleted);
+
+            var global = UnityEngine.Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
+            global.InputText = "Three tasks done today";
+            global.SendChat();
+
+            Assert.True(ExampleStart.TickUntil(() => server.DailyTasks.Any(t => t.Date == today && t.TaskType == (int)DailyTaskType.PostToChat), 90), "the server did not count the post");
+            Assert.True(chat.IsCompleted);
+            Assert.True(ExampleStart.TickUntil(() => controller.ChestCommons.Any(c => c.ChestType == ChestType.DailyTaskBronze && !c.IsRedeemed), 90), "no bronze chest");
+            var chest = controller.ChestCommons.Single(c => c.ChestType == ChestType.DailyTaskBronze);
+            var credit = new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData.Where(r => r.RewardType == RewardType.Credit).Sum(r => r.Amount);
+            var serverCredit = server.State.Player.Credit;
+
+            controller.RedeemDailyTaskChest(chest);
+            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+
+            Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
+            Assert.Equal(serverCredit + credit, server.State.Player.Credit);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
         }
     }
 
