@@ -21,9 +21,20 @@ namespace Example
         // The leaderboard screen, opened by setting it active.
         public static LeaderboardView Leaderboard { get; private set; }
 
+        // The station's building upgrade panel, closed: its upgrade button's handler (StartUpgrade)
+        // asks for gems in place of missing resources.
+        public static LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer BuildingUpgrade { get; private set; }
+
         static partial void BuildRewardObjects(GameStateManager manager)
         {
             GemShop = BuildGemShop();
+            // The player info bar's gem shop, opened where gems run short.
+            var build = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>();
+            build.SceneContainers[0].GetComponentInChildren<UserInfoDisplayer>(true).GemShop = GemShop;
+            var upgrade = new GameObject("BuildingUpgrade");
+            upgrade.SetActive(false);
+            BuildingUpgrade = upgrade.AddComponent<LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer>();
+            UiPrefabs.Add(CompensatePrefab());
             Leaderboard = BuildLeaderboard();
             new GameObject("RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
             // The currency icon that a claimed chest's contents send flying to the resource bars.
@@ -67,6 +78,32 @@ namespace Example
             displayer.DonateChestEffect.CenterGlow = Child(donate, "CenterGlow").AddComponent<UIWidget>();
             displayer.DonateChestEffect.ChatToggleButton = Child(donate, "ChatToggleButton").AddComponent<UIWidget>();
             displayer.DonateChestEffect.Container = donate.transform;
+            return prefab;
+        }
+
+        // The confirmation that offers gems for missing resources: its message, gem cost, the
+        // missing resources (a currency entry each).
+        static GameObject CompensatePrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/SpendGemCompensateContainer");
+            var popup = prefab.AddComponent<SpendGemCompensateDisplayer>();
+            popup.MessageLabel = Child(prefab, "Message").AddComponent<UILabel>();
+            popup.CostContainer = Child(prefab, "Cost").transform;
+            popup.CostLabel = popup.CostContainer.gameObject.AddComponent<UILabel>();
+            popup.FreeContainer = Child(prefab, "Free").transform;
+            popup.FreeLabel = popup.FreeContainer.gameObject.AddComponent<UILabel>();
+            popup.AutoCenter = prefab.AddComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterUIRects>();
+            popup.AutoCenter.Rects = new UIRect[0];
+            popup.CurrencyAutoCenter = Child(prefab, "Currencies").AddComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterUIRects>();
+            popup.CurrencyAutoCenter.Rects = new UIRect[0];
+            popup.CurrencyDisplayer = popup.CurrencyAutoCenter.gameObject.AddComponent<LpClient.UIRevamped.Currency.CurrencyGroupDisplayer>();
+            popup.CurrencyDisplayer.CurrencyEntries = Child(popup.CurrencyAutoCenter.gameObject, "Entries").AddComponent<ListEntries>();
+            var entry = (GameObject)Resources.Load("Prefabs/UI/CurrencyInfoEntry");
+            var currency = entry.AddComponent<LpClient.UIRevamped.Currency.CurrencyInfoEntry>();
+            currency.Icon = Child(entry, "Icon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            currency.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            currency.AmountLabel = Child(entry, "Amount").AddComponent<UILabel>();
+            popup.CurrencyDisplayer.CurrencyEntries.EntryPrefab = entry;
             return prefab;
         }
 

@@ -242,6 +242,92 @@ namespace LpClient.Tests
         }
     }
 
+    // Gem conversion: the missing resources of a station upgrade paid with gems.
+    [Collection("Start")]
+    public class GemConversionJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public GemConversionJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void AnUpgradeShortOfCreditsIsPaidWithGems()
+        {
+            var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
+            var collector = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"));
+            var building = collector.GetComponent<BuildingSystem.Building.BuildingProperties>().BuildingCommon;
+            var server = ExampleStart.Server.State;
+            var serverBuilding = server.Buildings.Single(b => b.Id == building.Id);
+            var level = serverBuilding.Level;
+            // The player spent his credits down to 50 short of the collector's next level.
+            var cost = Common.Constants.Conf.Instance.GetBuildingConstant(building.Type).UpgradeCost[building.Level].Credit;
+            var spent = ClientCache.OwnPlayer.Credit - (cost - 50);
+            ClientCache.OwnPlayer.Credit -= spent;
+            server.Player.Credit -= spent;
+            var gems = server.Player.Gems;
+            var price = GemCalculator.Instance.GetGemUpgradeUseGem(building, ClientCache.OwnPlayer);
+            Assert.True(price > 0);
+
+            NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
+            ExampleStart.BuildingUpgrade.StartUpgrade();
+            var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemCompensateDisplayer>();
+            Assert.Equal(price.ToString(), popup.CostLabel.text);
+            popup.Confirm();
+
+            Assert.True(ExampleStart.TickUntil(() => serverBuilding.IsUpgrading, 60), "the server did not start the upgrade");
+            Assert.Equal(gems - price, server.Player.Gems);
+            Assert.Equal(0, server.Player.Credit);
+            Assert.True(building.IsUpgrading);
+            // Completed at once, so that the station takes the next construction.
+            NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.ConfirmInstantUpgradeBuilding(BuildingConstructionLogic.GetSpeedUpCost(building, Network.ServerTime.UtcNow));
+            NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            Assert.True(ExampleStart.TickUntil(() => !serverBuilding.IsUpgrading, 60), "the server did not complete the upgrade");
+            Assert.Equal(level + 1, serverBuilding.Level);
+            ClientCache.OwnPlayer.Credit += spent;
+            server.Player.Credit += spent;
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        // Short of the gems as well: the confirmation opens the gem shop instead, nothing is spent.
+        [Fact]
+        public void AnUpgradeShortOfTheGemsOpensTheGemShop()
+        {
+            var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
+            var collector = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"));
+            var building = collector.GetComponent<BuildingSystem.Building.BuildingProperties>().BuildingCommon;
+            var player = ClientCache.OwnPlayer;
+            var (credit, gems, serverGems) = (player.Credit, player.Gems, ExampleStart.Server.State.Player.Gems);
+            player.Credit = 0;
+            player.Gems = 0;
+            try
+            {
+                NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
+                ExampleStart.BuildingUpgrade.StartUpgrade();
+                UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemCompensateDisplayer>().Confirm();
+                ExampleStart.Tick(10);
+
+                Assert.True(ExampleStart.GemShop.gameObject.activeSelf);
+                Assert.False(building.IsUpgrading);
+                Assert.False(ExampleStart.Server.State.Buildings.Single(b => b.Id == building.Id).IsUpgrading);
+                Assert.Equal(serverGems, ExampleStart.Server.State.Player.Gems);
+            }
+            finally
+            {
+                (player.Credit, player.Gems) = (credit, gems);
+                ExampleStart.GemShop.gameObject.SetActive(false);
+                NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+    }
+
     // The gem shop: the configured packs listed from the store; a purchase answers unpaid.
     [Collection("Start")]
     public class ShopJobTests
