@@ -37,6 +37,9 @@ namespace Example
         static partial void BuildMapObjects(GameStateManager manager);
         static partial void BuildRewardObjects(GameStateManager manager);
         static partial void BuildTutorialObjects(GameStateManager manager);
+        // The alliance area's shapes and the map object's orbit rings and slots (ExampleStart.Alliance.cs).
+        static partial void AllianceShapes(GameObject shifter);
+        static partial void AlliancePools(GameObject poolManager);
 
         // "_MergeScene": the state machine with its controllers, started in its initial state.
         static void BuildMergeScene()
@@ -194,6 +197,7 @@ namespace Example
             nebula.AddComponent<LpClient.GalaxyMap.Objects.NebulaObject>().Nebulas = layers;
             Pool(managerObject, nebula, 50);
             Pool(managerObject, GalaxyObjectPrefab(), 200);
+            AlliancePools(managerObject);
             Pool(managerObject, NavigationArrowPrefab(), 20);
             managerObject.AddComponent<LpClient.Utility.Pooling.PrefabPoolManager>();
             managerObject.SetActive(true);
@@ -245,6 +249,7 @@ namespace Example
                 .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape.BotsGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
                 .ToArray();
             bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
+            AllianceShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);

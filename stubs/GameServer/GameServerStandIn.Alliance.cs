@@ -48,6 +48,7 @@ namespace GameServer
         readonly Dictionary<Guid, OtherPlayer> _otherPlayers = new Dictionary<Guid, OtherPlayer>();
         readonly List<AllianceGemDonationRedeemCommon> _redeemedDonations = new List<AllianceGemDonationRedeemCommon>();
         readonly List<Guid> _invites = new List<Guid>();
+        readonly List<AllianceRaidCommon> _raids = new List<AllianceRaidCommon>();
         bool _allianceWorldMade;
         // Where the player's planet stood before it first moved into an alliance area; it goes
         // back there on leaving.
@@ -74,6 +75,10 @@ namespace GameServer
             _operations.Add(MessageSubCode.RedeemAllianceGemDonation, r => RedeemGemDonation((Guid)r.Parameters[6]));
             _operations.Add(MessageSubCode.GetRedeemedAllianceGemDonations, r => _redeemedDonations.ToArray());
             _operations.Add(MessageSubCode.GetPersonalAllianceBoosts, r => PersonalBoosts());
+            _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).ToArray());
+            _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).ToArray());
+            // The tutorial checkpoints that founding an alliance marks: kept in the player's state.
+            _operations.Add(MessageSubCode.CompleteTutorialCheckpoint, r => _state.TutorialCheckpoints = (_state.TutorialCheckpoints ?? new byte[0]).Union((byte[])r.Parameters[6]).ToArray());
             _operations.Add(MessageSubCode.GetEditor, r => new StationBuildingEditorCommon { PlayerId = OwnAlliance().Editor });
             _operations.Add(MessageSubCode.StartEditMode, r => SetEditor(_state.Player.Id));
             _operations.Add(MessageSubCode.StopEditMode, r => SetEditor(Guid.Empty));
@@ -88,7 +93,7 @@ namespace GameServer
             AllianceRecord alliance;
             if (!_alliances.TryGetValue(allianceId, out alliance))
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             return alliance;
         }
@@ -147,7 +152,7 @@ namespace GameServer
             MakeAllianceWorld();
             if (string.IsNullOrEmpty(name) || _state.Player.AllianceId != Guid.Empty || gems < 0 || gems > _state.Player.Gems
                 || !ClusterLogic.IsAreaOfType(clusterId, areaId, AreaType.Alliance)
-                || _alliances.Values.Any(a => a.Alliance.Name == name || (a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId)))
+                || _alliances.Values.Any(a => a.Members.Count > 0 && (a.Alliance.Name == name || (a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId))))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
@@ -169,7 +174,7 @@ namespace GameServer
             AllianceRecord alliance;
             if (!_alliances.TryGetValue(allianceId, out alliance))
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             if (_state.Player.AllianceId != Guid.Empty)
             {
@@ -177,7 +182,7 @@ namespace GameServer
             }
             if (alliance.Members.Count >= Conf.Instance.AllianceConstant.PlayerSlots[alliance.Alliance.Level])
             {
-                throw new RefusedException(ErrorCode.Full);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             alliance.Members.Add(new AllianceMemberCommon { PlayerId = _state.Player.Id, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
             MoveIntoAlliance(alliance);
@@ -200,18 +205,14 @@ namespace GameServer
             player.LastRingChangedTime = DateTime.UtcNow;
         }
 
-        // The player leaves; a leader hands the lead to the longest member, and an alliance left
-        // empty is gone. The planet goes back to its home slot.
+        // The player leaves; a leader hands the lead to the longest member. An alliance left empty
+        // stands in no area (its reads answer empty). The planet goes back to its home slot.
         object LeaveAlliance()
         {
             var alliance = OwnAlliance();
             var own = OwnMember(alliance);
             alliance.Members.Remove(own);
-            if (alliance.Members.Count == 0)
-            {
-                _alliances.Remove(alliance.Alliance.Id);
-            }
-            else if (own.RoleType == (byte)AllianceRoleType.Leader)
+            if (alliance.Members.Count > 0 && own.RoleType == (byte)AllianceRoleType.Leader)
             {
                 alliance.Members.OrderBy(m => m.MemberJoinedTime).First().RoleType = (byte)AllianceRoleType.Leader;
             }
@@ -231,7 +232,7 @@ namespace GameServer
             var target = alliance.Members.FirstOrDefault(m => m.PlayerId == playerId);
             if (target == null)
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             if (target == own || own.RoleType != (byte)AllianceRoleType.Leader && (own.RoleType != (byte)AllianceRoleType.Officer || role == AllianceRoleType.Leader || target.RoleType == (byte)AllianceRoleType.Leader))
             {
@@ -252,7 +253,7 @@ namespace GameServer
             var target = alliance.Members.FirstOrDefault(m => m.PlayerId == playerId);
             if (target == null)
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             if (target == own || target.RoleType == (byte)AllianceRoleType.Leader
                 || own.RoleType != (byte)AllianceRoleType.Leader && own.RoleType != (byte)AllianceRoleType.Officer)
@@ -272,7 +273,7 @@ namespace GameServer
             OtherPlayer target;
             if (!_otherPlayers.TryGetValue(playerId, out target))
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             if (target.AllianceId != Guid.Empty)
             {
@@ -280,7 +281,7 @@ namespace GameServer
             }
             if (alliance.Members.Count >= Conf.Instance.AllianceConstant.PlayerSlots[alliance.Alliance.Level])
             {
-                throw new RefusedException(ErrorCode.Full);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             _invites.Add(playerId);
             alliance.Members.Add(new AllianceMemberCommon { PlayerId = playerId, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
@@ -309,7 +310,7 @@ namespace GameServer
             var station = alliance.Stations.FirstOrDefault(s => s.Id == objectId);
             if (station == null)
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             station.GalaxySlotNumber = slot;
             station.LastRingChangedTime = DateTime.UtcNow;
@@ -381,7 +382,7 @@ namespace GameServer
                     return slot;
                 }
             }
-            throw new RefusedException(ErrorCode.Full);
+            throw new RefusedException(ErrorCode.OperationDenied);
         }
 
         // GetAreas: an alliance's area holds the alliance (slot 255), its relic station (253), its
@@ -389,7 +390,7 @@ namespace GameServer
         partial void AddAllianceAreaObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects)
         {
             MakeAllianceWorld();
-            var alliance = _alliances.Values.FirstOrDefault(a => a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId);
+            var alliance = _alliances.Values.FirstOrDefault(a => a.Members.Count > 0 && a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId);
             if (alliance == null)
             {
                 return;

@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine: physics (Physics, Physics2D, colliders, Rigidbody2D, hits). Inert: keeps what is set; raycasts and overlap queries hit nothing.
+// Stand-in for the Unity engine: physics (Physics, Physics2D, colliders, Rigidbody2D, hits). Inert but
+// for Physics.Raycast, which hits the nearest enabled BoxCollider of an active object (its box along
+// the world axes); 2D overlap queries hit nothing.
 namespace UnityEngine
 {
     public struct RaycastHit
@@ -11,7 +13,36 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
-            return false;
+            var nearest = maxDistance;
+            foreach (var box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                if (!box.enabled)
+                {
+                    continue;
+                }
+                // The ray's entry into the box: the latest of its entries into the three slabs.
+                var half = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
+                var centre = box.transform.position;
+                float enter = 0f, exit = nearest;
+                for (int axis = 0; axis < 3 && enter <= exit; axis++)
+                {
+                    float origin = ray.origin[axis], direction = ray.direction[axis], low = centre[axis] - Mathf.Abs(half[axis]), high = centre[axis] + Mathf.Abs(half[axis]);
+                    if (Mathf.Abs(direction) < 1e-6f)
+                    {
+                        exit = origin < low || origin > high ? -1f : exit;
+                        continue;
+                    }
+                    float t0 = (low - origin) / direction, t1 = (high - origin) / direction;
+                    enter = Mathf.Max(enter, Mathf.Min(t0, t1));
+                    exit = Mathf.Min(exit, Mathf.Max(t0, t1));
+                }
+                if (enter <= exit && enter < nearest)
+                {
+                    nearest = enter;
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * enter };
+                }
+            }
+            return nearest < maxDistance;
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)

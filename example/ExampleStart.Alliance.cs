@@ -1,0 +1,115 @@
+using System;
+using System.Linq;
+using LpClient.GameState;
+using UnityEngine;
+using Shapes = LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes;
+
+namespace Example
+{
+    // "_MergeScene"'s alliance objects: the alliance station events' subscriber, the create alliance
+    // popup; the alliance area's shapes and the map object's orbit rings and slots.
+    public static partial class ExampleStart
+    {
+        static partial void BuildAllianceObjects(GameStateManager manager)
+        {
+            // The map's background plane, which the map loader's camera ray hits: the camera's
+            // centre on the map follows its pans.
+            var background = new GameObject("GalaxyMapBackground");
+            background.transform.SetParent(GameObject.Find("GalaxyMapContainer").transform);
+            background.AddComponent<BoxCollider>().size = new Vector3(1e6f, 1e6f, 0.1f);
+
+            // The map's searches (the alliance search ends when an alliance is founded) and the
+            // guide character's first-time messages.
+            if (UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.SearchSystem.MapSearchManager>() == null)
+            {
+                new GameObject("MapSearchManager").AddComponent<LpClient.GalaxyMap.SearchSystem.MapSearchManager>();
+            }
+            if (LpClient.Tutorial.PopupSystem.Sini.Instance == null)
+            {
+                new GameObject("Sini").AddComponent<LpClient.Tutorial.PopupSystem.Sini>().CharacterPrefab = (GameObject)Resources.Load("Prefabs/UI/Sini");
+            }
+
+            new GameObject("AllianceStationManagementSubscriber").AddComponent<LpClient.AllianceStation.AllianceStationManagementSubscriber>();
+
+            // The create alliance popup: title, name input and label, cost, the invalid name fade.
+            var createAlliance = (GameObject)Resources.Load("Prefabs/UI/CreateAlliancePopup");
+            createAlliance.SetActive(false);
+            var popup = createAlliance.AddComponent<LpClient.UIRevamped.CreateAlliancePopupDisplayer>();
+            popup.TitleLabel = Child(createAlliance, "Title").AddComponent<UILabel>();
+            popup.AllianceNameInput = Child(createAlliance, "AllianceNameInput").AddComponent<UIInput>();
+            popup.CreditAmount = Child(createAlliance, "CreditAmount").AddComponent<UILabel>();
+            popup.AllianceNameLabel = Child(createAlliance, "AllianceNameLabel").AddComponent<UILabel>();
+            var invalid = Child(createAlliance, "InvalidLabel");
+            invalid.SetActive(false);
+            invalid.AddComponent<UILabel>();
+            popup.InvalidLabel = invalid.AddComponent<LpClient.BuildingSystem.UI.AutoFadeText>();
+            popup.SpendGemUpgradeContainer = Child(createAlliance, "SpendGemUpgradeContainer");
+            createAlliance.SetActive(true);
+            UiPrefabs.Add(createAlliance);
+
+            // The map's create alliance button (on a free alliance area's seed) that spawns it.
+            var buttonObject = new GameObject("MapCreateAllianceButton");
+            buttonObject.SetActive(false);
+            var button = buttonObject.AddComponent<LpClient.GalaxyMap.UI.MapCreateAllianceButton>();
+            button.CreateAlliancePopup = createAlliance;
+            button.CreateAllianceButton = Child(buttonObject, "Button").AddComponent<UnityEngine.UI.Button>();
+            Child(button.CreateAllianceButton.gameObject, "Text").AddComponent<UnityEngine.UI.Text>();
+            buttonObject.SetActive(true);
+        }
+
+        // The alliance (its sun), its stations (the relic station included), its relics and the seed
+        // of a free alliance area.
+        static partial void AllianceShapes(GameObject shifter)
+        {
+            var alliance = Shape<Shapes.AllianceShape>(shifter);
+            alliance.ShowName = true;
+            alliance.ShowLevel = true;
+            alliance.IsSelectable = true;
+            alliance.Graphics = new[] { Graphics(0) };
+            var station = Shape<Shapes.AllianceStationShape>(shifter);
+            station.ShowLevel = true;
+            station.IsSelectable = true;
+            station.Graphics = ((CommonData.TypeEnums.AllianceStationType[])Enum.GetValues(typeof(CommonData.TypeEnums.AllianceStationType))).Distinct()
+                .Select(type => new Shapes.AllianceStationShape.StationGraphics { SubType = type, Graphics = new[] { Graphics(0) }, AllianceRingEffectTexture = new Texture[0] })
+                .ToArray();
+            station.BrokenGraphics = Graphics(0);
+            station.ConstructingIcon = Child(station.gameObject, "ConstructingIcon");
+            station.UnderRepairIcon = Child(station.gameObject, "UnderRepairIcon");
+            station.OwnStationUnderRaidSprite = Resources.Load<Sprite>("Sprites/GalaxyMap/OwnStationUnderRaid");
+            var relic = Shape<Shapes.RelicShape>(shifter);
+            relic.ShowLevel = true;
+            relic.IsSelectable = true;
+            relic.Graphics = ((CommonData.TypeEnums.RelicType[])Enum.GetValues(typeof(CommonData.TypeEnums.RelicType))).Distinct()
+                .Select(type => new Shapes.RelicShape.RelicGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
+                .ToArray();
+            relic.RelicRarityGraphics = new Shapes.RelicShape.RelicRarityGraphic[0];
+            var seed = Shape<Shapes.AllianceFreeSlotShape>(shifter);
+            seed.IsSelectable = true;
+            seed.Graphics = new[] { Graphics(0) };
+        }
+
+        // The map object's orbit rings, one prefab an orbit of the largest alliance, and the pool of
+        // orbit slots.
+        static partial void AlliancePools(GameObject poolManager)
+        {
+            var slots = poolManager.transform.Cast<Transform>().Select(pool => pool.GetComponent<LpClient.Utility.Pooling.PrefabPool>().ObjectPrefab)
+                .Select(prefab => prefab.GetComponent<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject>()).First(galaxyObject => galaxyObject != null).AllianceSlotManager;
+            slots.AllianceRingPrefabs = Enumerable.Range(0, 4).Select(orbit =>
+            {
+                var ring = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceRing" + orbit);
+                ring.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>().RingGraphic = Child(ring, "RingGraphic").transform;
+                ring.GetComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>().RingGraphic.gameObject.AddComponent<SpriteRenderer>();
+                return ring;
+            }).ToArray();
+            var slot = slots.AllianceSlotPrefab;
+            slot.AddComponent<BoxCollider2D>();
+            var orbitSlot = slot.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitSlot>();
+            orbitSlot.GraphicContainer = Child(slot, "GraphicContainer").transform;
+            orbitSlot.GraphicContainer.gameObject.AddComponent<SpriteRenderer>();
+            orbitSlot.MaskObject = Child(slot, "MaskObject").transform;
+            orbitSlot.FreeSlotIndicator = Child(slot, "FreeSlotIndicator").transform;
+            orbitSlot.LockedSlotIconPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/LockedSlotIcon");
+            Pool(poolManager, slot, 100);
+        }
+    }
+}
