@@ -77,6 +77,11 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetPersonalAllianceBoosts, r => PersonalBoosts());
             _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).ToArray());
             _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).ToArray());
+            // What joining and founding read besides: the alliance chat's history (none) and the
+            // player's events (those of its state). The chat and event areas' registrations, made
+            // after this one, replace these.
+            _operations[MessageSubCode.GetChatHistory] = r => new ChatMessageCommon[0];
+            _operations[MessageSubCode.GetParticipatedEvents] = r => _state.ParticipatedEvents ?? new EventDataCommon[0];
             // The tutorial checkpoints that founding an alliance marks: kept in the player's state.
             _operations.Add(MessageSubCode.CompleteTutorialCheckpoint, r => _state.TutorialCheckpoints = (_state.TutorialCheckpoints ?? new byte[0]).Union((byte[])r.Parameters[6]).ToArray());
             _operations.Add(MessageSubCode.GetEditor, r => new StationBuildingEditorCommon { PlayerId = OwnAlliance().Editor });

@@ -63,11 +63,162 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // The create alliance button on a free alliance area's seed, clicked: its popup.
+        // Another alliance's info and members, as its info view reads them.
+        [Fact]
+        public void ReadingAnAlliancesInfoAndMembers()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceCommon alliance = null;
+            AllianceMemberCommon[] members = null;
+            ClientCache.AllianceCache.GetAllianceData(GameServerStandIn.NovaAllianceId).GetAllianceAndMembers((a, m) => { alliance = a; members = m; });
+            Assert.True(ExampleStart.TickUntil(() => members != null, 150));
+            Assert.Equal("nova", alliance.Name);
+            Assert.Contains(members, m => m.PlayerId == GameServerStandIn.NovaLeaderId && m.RoleType == (byte)AllianceRoleType.Leader);
+            Assert.Contains(members, m => m.PlayerId == GameServerStandIn.NovaMemberId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Joining an alliance: the player is its member and the planet stands in its area; leaving:
+        // neither.
+        [Fact]
+        public void JoiningAndLeavingAnAlliance()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            var joined = false;
+            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => joined = success)));
+            Assert.True(joined);
+            Assert.Equal(GameServerStandIn.NovaAllianceId, ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(AllianceRoleType.Member, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole);
+            Assert.Contains(ShowArea((byte)ClientCache.OwnPlayer.AreaId), o => o.Data.TargetId == ClientCache.OwnPlayer.Id);
+
+            LeaveAlliance();
+            Assert.DoesNotContain(Members(GameServerStandIn.NovaAllianceId), m => m.PlayerId == ClientCache.OwnPlayer.Id);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Joining an alliance that is not there: refused, the player stays in none.
+        [Fact]
+        public void JoiningAnAllianceThatIsNotThereIsRefused()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            bool? joined = null;
+            Events.Fire(new AllianceJoinEvent(Guid.NewGuid(), false, success => joined = success));
+            Assert.True(ExampleStart.TickUntil(() => joined != null, 150));
+            Assert.False(joined.Value);
+            Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The leader invites a player in no alliance (who joins), makes it an officer, then kicks
+        // it; inviting a player of another alliance is refused.
+        [Fact]
+        public void InvitingAMemberSettingItsRoleAndKickingIt()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            Invite(GameServerStandIn.LonePlayerId);
+            Assert.Contains(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId && m.RoleType == (byte)AllianceRoleType.Member);
+            Invite(GameServerStandIn.NovaMemberId);
+            Assert.DoesNotContain(Members(allianceId), m => m.PlayerId == GameServerStandIn.NovaMemberId);
+
+            Assert.True(SetRole(GameServerStandIn.LonePlayerId, AllianceRoleType.Officer));
+            Assert.Contains(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId && m.RoleType == (byte)AllianceRoleType.Officer);
+            Assert.True(SetRole(GameServerStandIn.LonePlayerId, AllianceRoleType.KickMember));
+            Assert.DoesNotContain(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A member redeems its alliance's gem donation: the gems are the player's, the donation
+        // counts as redeemed.
+        [Fact]
+        public void RedeemingAGemDonation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            Assert.False(ClientCache.GemDonationCache.IsDonationRedeemed(GameServerStandIn.NovaDonationId));
+            var gems = ExampleStart.Server.State.Player.Gems;
+            ClientCache.GemDonationCache.Redeem(GameServerStandIn.NovaDonationId, 5);
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.Gems == gems + 5, 150));
+            Assert.True(ClientCache.GemDonationCache.IsDonationRedeemed(GameServerStandIn.NovaDonationId));
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Moving the own planet to a free slot of the alliance's area: the map shows it there.
+        [Fact]
+        public void MovingThePlanetWithinTheAlliance()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var slot = (short)(ExampleStart.Server.State.Player.GalaxySlotNumber + 1);
+            Events.Fire(new AllianceMoveObjectEvent { TargetId = ClientCache.OwnPlayer.Id, DestinationSlotIndex = slot, CallBack = moved => { } });
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.GalaxySlotNumber == slot, 150));
+            // The area read again (its cache dropped, as the alliance handlers do): the planet stands
+            // at its new slot.
+            GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.RecycleArea(ClientCache.OwnPlayer.ClusterId, ClientCache.OwnPlayer.AreaId);
+            Assert.Contains(ShowArea((byte)ClientCache.OwnPlayer.AreaId), o => o.Data.TargetId == ClientCache.OwnPlayer.Id && o.Data.SlotIndex == slot);
+
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The leader of an own alliance (founded through the popup if need be): its id.
+        static Guid OwnAlliance()
+        {
+            if (ClientCache.OwnPlayer.AllianceId == Guid.Empty || ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole != AllianceRoleType.Leader)
+            {
+                LeaveAlliance();
+                var popup = CreateAlliancePopup();
+                popup.AllianceNameInput.value = "own";
+                ReloadingTheMap(popup.CreateAllianceConfirm);
+            }
+            return ClientCache.OwnPlayer.AllianceId;
+        }
+
+        // The invite that the friend list's button sends.
+        static void Invite(Guid playerId)
+        {
+            var answered = false;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new Common.ClientRequests.Alliance.InviteToAllianceRequest(playerId, code => answered = true));
+            ExampleStart.TickUntil(() => answered, 60);
+            ExampleStart.Tick(5);
+        }
+
+        // The role event that the member management's buttons fire: whether it succeeded.
+        static bool SetRole(Guid playerId, AllianceRoleType role)
+        {
+            bool? done = null;
+            Events.Fire(new AllianceSetPlayerRoleEvent { PlayerId = playerId, NewRole = role, callBack = success => done = success, ReverseCallBack = (code, sub) => done = false });
+            Assert.True(ExampleStart.TickUntil(() => done != null, 150));
+            ExampleStart.Tick(5);
+            return done.Value;
+        }
+
+        // An alliance's members as the server holds them now.
+        static AllianceMemberCommon[] Members(Guid allianceId)
+        {
+            AllianceMemberCommon[] members = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetAllianceMembersRequest(allianceId, (code, m) => members = m));
+            Assert.True(ExampleStart.TickUntil(() => members != null, 150));
+            return members;
+        }
+
+        // The create alliance button on the first free alliance area's seed, clicked: its popup.
         static UIRevamped.CreateAlliancePopupDisplayer CreateAlliancePopup()
         {
-            var areaId = Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).First();
-            var seed = ShowArea(areaId).FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.AllianceFreeSlot);
+            var seed = Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance)
+                .Select(areaId => ShowArea(areaId).FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.AllianceFreeSlot))
+                .FirstOrDefault(o => o != null);
             Assert.NotNull(seed);
             var button = UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapCreateAllianceButton>();
             button.ParentObject = seed;

@@ -246,7 +246,7 @@ namespace LpClient.UIRevamped.AllianceInfo
 				Events.Fire(new AllianceSetPlayerRoleEvent
 				{
 					PlayerId = _data.PlayerId,
-					NewRole = AllianceRoleType.NotInAlliance,
+					NewRole = AllianceRoleType.KickMember,
 					callBack = success =>
 					{
 					    if (success)
