@@ -23,6 +23,7 @@ namespace GameServer
         public static readonly Guid NovaLeaderId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b02");
         public static readonly Guid NovaMemberId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b03");
         public static readonly Guid NovaDonationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b04");
+        public static readonly Guid NovaStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b06");
         public static readonly Guid LonePlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b05");
 
         // A player of this server other than the one that plays.
@@ -49,6 +50,8 @@ namespace GameServer
         readonly List<AllianceGemDonationRedeemCommon> _redeemedDonations = new List<AllianceGemDonationRedeemCommon>();
         readonly List<Guid> _invites = new List<Guid>();
         readonly List<AllianceRaidCommon> _raids = new List<AllianceRaidCommon>();
+        // When the player last contributed to each station.
+        readonly Dictionary<Guid, DateTime> _lastContributed = new Dictionary<Guid, DateTime>();
         bool _allianceWorldMade;
         // Where the player's planet stood before it first moved into an alliance area; it goes
         // back there on leaving.
@@ -77,6 +80,25 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetPersonalAllianceBoosts, r => PersonalBoosts());
             _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).ToArray());
             _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).ToArray());
+            // Stations: founded on a free normal orbit slot at level 0, built and upgraded by
+            // contributions, activated and deactivated, repaired once broken; their buildings.
+            _operations.Add(MessageSubCode.CreateAllianceStation, r => CreateStation((byte)r.Parameters[(byte)ParameterCode.SubType], (short)r.Parameters[(byte)ParameterCode.GalaxySlotNumber]));
+            _operations.Add(MessageSubCode.GetAllianceStation, r => AllianceOf(r).Stations.FirstOrDefault(s => s.Id == (Guid)r.Parameters[(byte)ParameterCode.StationId]));
+            _operations.Add(MessageSubCode.ContributeToStationUpgrade, r => Contribute((Guid)r.Parameters[(byte)ParameterCode.StationId], (int)r.Parameters[(byte)ParameterCode.ResourceAmount], (CurrencyType)(int)r.Parameters[(byte)ParameterCode.Type], (int)r.Parameters[(byte)ParameterCode.Gems]));
+            _operations.Add(MessageSubCode.GetContribution, r => new ContributionCommon { LastContributed = _lastContributed.TryGetValue((Guid)r.Parameters[(byte)ParameterCode.ObjectId], out var last) ? last : DateTime.MinValue });
+            _operations.Add(MessageSubCode.UpgradeAllianceStation, r => StartUpgrade(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
+            _operations.Add(MessageSubCode.ActivateAllianceStation, r => SetStationState(OwnStation((Guid)r.Parameters[139]), StationState.Active));
+            _operations.Add(MessageSubCode.DeactivateAllianceStation, r => SetStationState(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId]), StationState.Inactive));
+            _operations.Add(MessageSubCode.InitiateAllianceStationRepair, r => StartRepair(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
+            _operations.Add(MessageSubCode.GetWarpGateCharge, r => WarpGateCharge(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
+            _operations.Add(MessageSubCode.GetStationBuildings, r => StationBuildings((Guid)r.Parameters[(byte)ParameterCode.TargetAllianceId], (Guid)r.Parameters[(byte)ParameterCode.TargetStationId]).ToArray());
+            _operations.Add(MessageSubCode.CreateStationBuilding, r => CreateStationBuilding(OwnStation((Guid)r.Parameters[(byte)ParameterCode.TargetStationId]), (Guid)r.Parameters[(byte)ParameterCode.TargetBuildingId], (byte)r.Parameters[(byte)ParameterCode.BuildingType], (float)r.Parameters[(byte)ParameterCode.XPosition], (float)r.Parameters[(byte)ParameterCode.YPosition]));
+            _operations.Add(MessageSubCode.MoveStationBuilding, r => MoveStationBuildings(OwnStation((Guid)r.Parameters[(byte)ParameterCode.TargetStationId]), (BuildingMovementCommon[])r.Parameters[(byte)ParameterCode.BuildingMovements]));
+            _operations.Add(MessageSubCode.UpgradeStationBuilding, r => UpgradeStationBuilding(OwnStationBuilding((Guid)r.Parameters[(byte)MessageParameterCode.TargetId], (Guid)r.Parameters[(byte)MessageParameterCode.OtherEntityId])));
+            _operations.Add(MessageSubCode.StartStationBuildingHeal, r => HealStationBuilding(OwnStationBuilding((Guid)r.Parameters[139], (Guid)r.Parameters[133])));
+            // Raids: one alliance raids another's station; each side reads its raids.
+            _operations.Add(MessageSubCode.StartAllianceRaid, r => StartRaid((Guid)r.Parameters[139], (Guid)r.Parameters[140]));
+            _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137]));
             // What joining and founding read besides: the alliance chat's history (none) and the
             // player's events (those of its state). The chat and event areas' registrations, made
             // after this one, replace these.
@@ -138,6 +160,10 @@ namespace GameServer
             _otherPlayers.Add(LonePlayerId, new OtherPlayer { Name = "wanderer", Level = 2 });
             _otherPlayers[NovaLeaderId].Slot = FreeSlot(nova);
             _otherPlayers[NovaMemberId].Slot = FreeSlot(nova);
+            // Nova's built boost station, which raids can aim at.
+            var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Active, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
+            nova.Stations.Add(station);
+            nova.StationBuildings.Add(station.Id, new List<BuildingCommon>());
         }
 
         AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)
@@ -343,6 +369,204 @@ namespace GameServer
                 .Where(s => s.SubType == (int)AllianceStationType.AllianceBoost && s.State == (int)StationState.Active && s.Level > 0)
                 .Select(s => new PersonalAllianceBoostCommon { StationId = s.Id, StationLevel = s.Level, Type = (byte)s.SubType, LastUsedTime = DateTime.MinValue, NextBoostReady = DateTime.UtcNow })
                 .ToArray();
+        }
+
+        // A station of the player's alliance, which only its leader, officers and constructors
+        // manage.
+        AllianceStationCommon OwnStation(Guid stationId)
+        {
+            var alliance = OwnAlliance();
+            var station = alliance.Stations.FirstOrDefault(s => s.Id == stationId);
+            if (station == null || OwnMember(alliance).RoleType == (byte)AllianceRoleType.Member)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return station;
+        }
+
+        NewGalaxyObjectCommon CreateStation(byte subType, short slot)
+        {
+            var alliance = OwnAlliance();
+            var constant = Conf.Instance.AllianceConstant;
+            var orbit = AllianceOrbitCalculator.GetOrbitIndex(slot);
+            if (OwnMember(alliance).RoleType == (byte)AllianceRoleType.Member || orbit == 0 || orbit >= constant.Orbits[alliance.Alliance.Level]
+                || SlotsTaken(alliance).Contains(slot) || alliance.Stations.Count >= constant.StationSlots[alliance.Alliance.Level])
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var station = new AllianceStationCommon
+            {
+                Id = Guid.NewGuid(), AllianceId = alliance.Alliance.Id, ClusterId = alliance.Alliance.ClusterId, SubType = subType, Level = 0,
+                IsUpgrading = true, State = (int)StationState.Constructing, GalaxySlotNumber = slot, LastRingChangedTime = DateTime.UtcNow
+            };
+            alliance.Stations.Add(station);
+            alliance.StationBuildings.Add(station.Id, new List<BuildingCommon>());
+            return new NewGalaxyObjectCommon { TargetId = station.Id, Type = (byte)GalaxyObjectType.Station, SubType = subType, Level = 0 };
+        }
+
+        // A contribution of the player's plastic, alloy or exo (gems cover what it lacks) to a
+        // station's construction or upgrade: the level is reached once the contributions fill the
+        // level's capacity (BaseCapacityForStationUpgrade a level).
+        object Contribute(Guid stationId, int amount, CurrencyType currency, int gems)
+        {
+            var alliance = OwnAlliance();
+            var station = alliance.Stations.FirstOrDefault(s => s.Id == stationId);
+            var player = _state.Player;
+            var owned = currency == CurrencyType.Plastic ? player.Plastic : currency == CurrencyType.Alloy ? player.Alloy : currency == CurrencyType.Exo ? player.Exo : -1;
+            if (station == null || !station.IsUpgrading || amount <= 0 || owned < 0 || gems < 0 || gems > player.Gems || owned + gems < amount)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var spent = Math.Min(owned, amount);
+            if (currency == CurrencyType.Plastic) { player.Plastic -= spent; station.PlasticContributed += amount; }
+            else if (currency == CurrencyType.Alloy) { player.Alloy -= spent; station.AlloyContributed += amount; }
+            else { player.Exo -= spent; station.ExoContributed += amount; }
+            player.Gems -= gems;
+            _lastContributed[stationId] = DateTime.UtcNow;
+            if (station.PlasticContributed + station.AlloyContributed + station.ExoContributed >= Conf.Instance.AllianceConstant.BaseCapacityForStationUpgrade * (station.Level + 1))
+            {
+                station.Level++;
+                station.IsUpgrading = false;
+                station.PlasticContributed = station.AlloyContributed = station.ExoContributed = 0;
+                station.State = (int)StationState.Active;
+            }
+            return true;
+        }
+
+        object StartUpgrade(AllianceStationCommon station)
+        {
+            if (station.IsUpgrading || station.Level == 0)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            station.IsUpgrading = true;
+            return true;
+        }
+
+        // A built station's state: active or inactive; a broken one only goes to repair.
+        object SetStationState(AllianceStationCommon station, StationState state)
+        {
+            if (station.Level == 0 || station.State == (int)StationState.Broken || station.State == (int)StationState.Repairing)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            station.State = (int)state;
+            station.DeactivationTime = state == StationState.Inactive ? DateTime.UtcNow : DateTime.MinValue;
+            return true;
+        }
+
+        object StartRepair(AllianceStationCommon station)
+        {
+            if (station.State != (int)StationState.Broken)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            station.State = (int)StationState.Repairing;
+            station.RepairId = Guid.NewGuid();
+            station.RepairStartedTime = DateTime.UtcNow;
+            return true;
+        }
+
+        // A warp gate charges while it stands active.
+        WarpGateChargeCommon WarpGateCharge(AllianceStationCommon station)
+        {
+            var charging = station.State == (int)StationState.Active;
+            var started = station.LastRingChangedTime;
+            return new WarpGateChargeCommon { AllianceId = station.AllianceId, StationId = station.Id, ChargeStarted = started, IsCharging = charging, SecondsCharged = charging ? (int)(DateTime.UtcNow - started).TotalSeconds : 0 };
+        }
+
+        List<BuildingCommon> StationBuildings(Guid allianceId, Guid stationId)
+        {
+            MakeAllianceWorld();
+            AllianceRecord alliance;
+            List<BuildingCommon> buildings;
+            if (!_alliances.TryGetValue(allianceId, out alliance) || !alliance.StationBuildings.TryGetValue(stationId, out buildings))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return buildings;
+        }
+
+        BuildingCommon OwnStationBuilding(Guid stationId, Guid buildingId)
+        {
+            var building = StationBuildings(OwnStation(stationId).AllianceId, stationId).FirstOrDefault(b => b.Id == buildingId);
+            if (building == null)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return building;
+        }
+
+        object CreateStationBuilding(AllianceStationCommon station, Guid buildingId, byte type, float x, float y)
+        {
+            var buildings = StationBuildings(station.AllianceId, station.Id);
+            if (buildings.Any(b => b.Id == buildingId))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            buildings.Add(new BuildingCommon { Id = buildingId, PlayerId = station.Id, Type = type, Level = 1, PositionX = x, PositionY = y, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow });
+            return true;
+        }
+
+        object MoveStationBuildings(AllianceStationCommon station, BuildingMovementCommon[] movements)
+        {
+            var buildings = StationBuildings(station.AllianceId, station.Id);
+            foreach (var movement in movements)
+            {
+                var building = buildings.FirstOrDefault(b => b.Id == movement.BuildingId);
+                if (building != null)
+                {
+                    building.PositionX = movement.X;
+                    building.PositionY = movement.Y;
+                }
+            }
+            return true;
+        }
+
+        object UpgradeStationBuilding(BuildingCommon building)
+        {
+            building.Level++;
+            building.UpdateTimeStamp = DateTime.UtcNow;
+            return true;
+        }
+
+        // Healing brings a station building back to its full health (the health it lost stands in
+        // the raids' damage, which healing clears).
+        object HealStationBuilding(BuildingCommon building)
+        {
+            building.UpdateTimeStamp = DateTime.UtcNow;
+            return true;
+        }
+
+        // A raid of the player's alliance on another alliance's built station, one at a time on a
+        // station, for the raid's length.
+        AllianceRaidCommon StartRaid(Guid targetId, Guid targetAllianceId)
+        {
+            var alliance = OwnAlliance();
+            AllianceRecord target;
+            if (targetAllianceId == alliance.Alliance.Id || !_alliances.TryGetValue(targetAllianceId, out target)
+                || !target.Stations.Any(s => s.Id == targetId && s.Level > 0) || _raids.Any(r => r.TargetId == targetId && !r.IsCompleted))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var raid = new AllianceRaidCommon
+            {
+                AttackerAllianceId = alliance.Alliance.Id, AttackerAllianceName = alliance.Alliance.Name, AllianceRaidId = Guid.NewGuid(),
+                TargetAllianceId = targetAllianceId, TargetId = targetId, StartTime = DateTime.UtcNow, EndTime = DateTime.UtcNow.AddSeconds(Conf.Instance.AllianceRaidConstant.RaidLengthSeconds),
+                ClusterId = target.Alliance.ClusterId, AreaId = target.Alliance.AreaId
+            };
+            _raids.Add(raid);
+            return raid;
+        }
+
+        object EndRaidAttack(Guid raidId)
+        {
+            var raid = _raids.FirstOrDefault(r => r.AllianceRaidId == raidId && r.AttackerAllianceId == _state.Player.AllianceId);
+            if (raid == null)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return true;
         }
 
         object SetEditor(Guid playerId)

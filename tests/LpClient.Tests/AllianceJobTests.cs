@@ -172,6 +172,93 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // The leader founds a station on a free slot of the alliance, builds it with a
+        // contribution, deactivates and activates it and starts its upgrade: the alliance's
+        // stations read again show each step; activating a station still under construction is
+        // refused.
+        [Fact]
+        public void FoundingAndManagingAnAllianceStation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            var slot = ExampleStart.Server.State.Player.GalaxySlotNumber + 1;
+            AllianceStationCommon station = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.AllianceBoost, SlotIndex = slot, CallBack = (ok, galaxyObject, created) => station = created });
+            Assert.True(ExampleStart.TickUntil(() => station != null, 150));
+            Assert.Contains(Stations(allianceId), s => s.Id == station.Id && s.Level == 0 && s.IsUpgrading && s.GalaxySlotNumber == slot);
+
+            Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationActivateEvent(station)));
+
+            // The contribution that the donation panel's event sends.
+            short? donated = null;
+            var plastic = ExampleStart.Server.State.Player.Plastic;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(station.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => donated = code));
+            Assert.True(ExampleStart.TickUntil(() => donated != null, 150));
+            Assert.Equal(plastic - 100, ExampleStart.Server.State.Player.Plastic);
+            station = Stations(allianceId).Single(s => s.Id == station.Id);
+            Assert.Equal(1, station.Level);
+            Assert.False(station.IsUpgrading);
+
+            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationDeactivateEvent(station)));
+            Assert.Equal((int)StationState.Inactive, Stations(allianceId).Single(s => s.Id == station.Id).State);
+            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationActivateEvent(station)));
+            Assert.Equal((int)StationState.Active, Stations(allianceId).Single(s => s.Id == station.Id).State);
+
+            var upgrading = false;
+            Events.Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationStartUpgradeEvent(station, () => upgrading = true));
+            Assert.True(ExampleStart.TickUntil(() => upgrading, 150));
+            Assert.True(Stations(allianceId).Single(s => s.Id == station.Id).IsUpgrading);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Raiding another alliance's station: the raid stands among the own alliance's attacker
+        // raids and the target's defender raids; a second raid on the same station is refused.
+        [Fact]
+        public void RaidingAnotherAlliancesStation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            var target = new AllianceStationCommon { Id = GameServerStandIn.NovaStationId, AllianceId = GameServerStandIn.NovaAllianceId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1 };
+            var raid = new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target };
+            Assert.True(Fire(raid));
+            Assert.Equal(GameServerStandIn.NovaStationId, raid.callBackRaidCommon.TargetId);
+
+            AllianceRaidCommon[] attacking = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetRaidsAttackerRequest(allianceId, (code, raids) => attacking = raids));
+            AllianceRaidCommon[] defending = null;
+            ClientCache.AllianceCache.GetAllianceData(GameServerStandIn.NovaAllianceId).GetDefenderRaids(raids => defending = raids);
+            Assert.True(ExampleStart.TickUntil(() => attacking != null && defending != null, 150));
+            Assert.Contains(attacking, r => r.AllianceRaidId == raid.callBackRaidCommon.AllianceRaidId);
+            Assert.Contains(defending, r => r.AllianceRaidId == raid.callBackRaidCommon.AllianceRaidId && r.AttackerAllianceId == allianceId);
+            Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target }));
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A station event sent through the synchronous handler: whether it succeeded.
+        static bool Fire(GameEvents.InheritedGameEvents.AllianceStationEvents.StationEvent stationEvent)
+        {
+            bool? done = null;
+            stationEvent.callBack = success => done = success;
+            stationEvent.ReverseCallBack = (code, sub) => done = false;
+            Events.Fire(stationEvent);
+            ExampleStart.TickUntil(() => done != null, 90);
+            ExampleStart.Tick(5);
+            return done == true;
+        }
+
+        // An alliance's stations as the server holds them now.
+        static AllianceStationCommon[] Stations(Guid allianceId)
+        {
+            AllianceStationCommon[] stations = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetAllianceStationsRequest(allianceId, (code, s) => stations = s));
+            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
+            return stations;
+        }
+
         // The leader of an own alliance (founded through the popup if need be): its id.
         static Guid OwnAlliance()
         {
