@@ -6,8 +6,8 @@ using Shapes = LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes;
 
 namespace Example
 {
-    // "_MergeScene"'s alliance objects: the alliance station events' subscriber, the create alliance
-    // popup; the alliance area's shapes and the map object's orbit rings and slots.
+    // "_MergeScene"'s alliance objects: the map's background plane, the alliance station events'
+    // subscriber, the create alliance popup and its button; the alliance area's shapes.
     public static partial class ExampleStart
     {
         static partial void BuildAllianceObjects(GameStateManager manager)
@@ -18,15 +18,10 @@ namespace Example
             background.transform.SetParent(GameObject.Find("GalaxyMapContainer").transform);
             background.AddComponent<BoxCollider>().size = new Vector3(1e6f, 1e6f, 0.1f);
 
-            // The map's searches (the alliance search ends when an alliance is founded) and the
-            // guide character's first-time messages.
+            // The map's searches (the alliance search ends when an alliance is founded).
             if (UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.SearchSystem.MapSearchManager>() == null)
             {
                 new GameObject("MapSearchManager").AddComponent<LpClient.GalaxyMap.SearchSystem.MapSearchManager>();
-            }
-            if (LpClient.Tutorial.PopupSystem.Sini.Instance == null)
-            {
-                new GameObject("Sini").AddComponent<LpClient.Tutorial.PopupSystem.Sini>().CharacterPrefab = (GameObject)Resources.Load("Prefabs/UI/Sini");
             }
 
             new GameObject("AllianceStationManagementSubscriber").AddComponent<LpClient.AllianceStation.AllianceStationManagementSubscriber>();
@@ -58,58 +53,50 @@ namespace Example
         }
 
         // The alliance (its sun), its stations (the relic station included), its relics and the seed
-        // of a free alliance area.
+        // of a free alliance area: each unless another area built it (the shifter takes one shape a
+        // type), with the fields the alliance's jobs read (selection, station icons).
         static partial void AllianceShapes(GameObject shifter)
         {
-            var alliance = Shape<Shapes.AllianceShape>(shifter);
+            var alliance = shifter.GetComponentInChildren<Shapes.AllianceShape>(true);
+            if (alliance == null)
+            {
+                alliance = Shape<Shapes.AllianceShape>(shifter);
+                alliance.Graphics = new[] { Graphics(0) };
+            }
             alliance.ShowName = true;
             alliance.ShowLevel = true;
             alliance.IsSelectable = true;
-            alliance.Graphics = new[] { Graphics(0) };
-            var station = Shape<Shapes.AllianceStationShape>(shifter);
+            var station = shifter.GetComponentInChildren<Shapes.AllianceStationShape>(true);
+            if (station == null)
+            {
+                station = Shape<Shapes.AllianceStationShape>(shifter);
+                station.Graphics = ((CommonData.TypeEnums.AllianceStationType[])Enum.GetValues(typeof(CommonData.TypeEnums.AllianceStationType))).Distinct()
+                    .Select(type => new Shapes.AllianceStationShape.StationGraphics { SubType = type, Graphics = new[] { Graphics(0) }, AllianceRingEffectTexture = new Texture[0] })
+                    .ToArray();
+                station.BrokenGraphics = Graphics(0);
+            }
             station.ShowLevel = true;
             station.IsSelectable = true;
-            station.Graphics = ((CommonData.TypeEnums.AllianceStationType[])Enum.GetValues(typeof(CommonData.TypeEnums.AllianceStationType))).Distinct()
-                .Select(type => new Shapes.AllianceStationShape.StationGraphics { SubType = type, Graphics = new[] { Graphics(0) }, AllianceRingEffectTexture = new Texture[0] })
-                .ToArray();
-            station.BrokenGraphics = Graphics(0);
             station.ConstructingIcon = Child(station.gameObject, "ConstructingIcon");
             station.UnderRepairIcon = Child(station.gameObject, "UnderRepairIcon");
             station.OwnStationUnderRaidSprite = Resources.Load<Sprite>("Sprites/GalaxyMap/OwnStationUnderRaid");
-            var relic = Shape<Shapes.RelicShape>(shifter);
+            var relic = shifter.GetComponentInChildren<Shapes.RelicShape>(true);
+            if (relic == null)
+            {
+                relic = Shape<Shapes.RelicShape>(shifter);
+                relic.Graphics = ((CommonData.TypeEnums.RelicType[])Enum.GetValues(typeof(CommonData.TypeEnums.RelicType))).Distinct()
+                    .Select(type => new Shapes.RelicShape.RelicGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
+                    .ToArray();
+                relic.RelicRarityGraphics = new Shapes.RelicShape.RelicRarityGraphic[0];
+            }
             relic.ShowLevel = true;
             relic.IsSelectable = true;
-            relic.Graphics = ((CommonData.TypeEnums.RelicType[])Enum.GetValues(typeof(CommonData.TypeEnums.RelicType))).Distinct()
-                .Select(type => new Shapes.RelicShape.RelicGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
-                .ToArray();
-            relic.RelicRarityGraphics = new Shapes.RelicShape.RelicRarityGraphic[0];
-            var seed = Shape<Shapes.AllianceFreeSlotShape>(shifter);
-            seed.IsSelectable = true;
-            seed.Graphics = new[] { Graphics(0) };
-        }
-
-        // The map object's orbit rings, one prefab an orbit of the largest alliance, and the pool of
-        // orbit slots.
-        static partial void AlliancePools(GameObject poolManager)
-        {
-            var slots = poolManager.transform.Cast<Transform>().Select(pool => pool.GetComponent<LpClient.Utility.Pooling.PrefabPool>().ObjectPrefab)
-                .Select(prefab => prefab.GetComponent<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject>()).First(galaxyObject => galaxyObject != null).AllianceSlotManager;
-            slots.AllianceRingPrefabs = Enumerable.Range(0, 4).Select(orbit =>
+            if (shifter.GetComponentInChildren<Shapes.AllianceFreeSlotShape>(true) == null)
             {
-                var ring = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceRing" + orbit);
-                ring.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>().RingGraphic = Child(ring, "RingGraphic").transform;
-                ring.GetComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>().RingGraphic.gameObject.AddComponent<SpriteRenderer>();
-                return ring;
-            }).ToArray();
-            var slot = slots.AllianceSlotPrefab;
-            slot.AddComponent<BoxCollider2D>();
-            var orbitSlot = slot.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitSlot>();
-            orbitSlot.GraphicContainer = Child(slot, "GraphicContainer").transform;
-            orbitSlot.GraphicContainer.gameObject.AddComponent<SpriteRenderer>();
-            orbitSlot.MaskObject = Child(slot, "MaskObject").transform;
-            orbitSlot.FreeSlotIndicator = Child(slot, "FreeSlotIndicator").transform;
-            orbitSlot.LockedSlotIconPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/LockedSlotIcon");
-            Pool(poolManager, slot, 100);
+                var seed = Shape<Shapes.AllianceFreeSlotShape>(shifter);
+                seed.IsSelectable = true;
+                seed.Graphics = new[] { Graphics(0) };
+            }
         }
     }
 }

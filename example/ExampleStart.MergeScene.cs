@@ -37,9 +37,8 @@ namespace Example
         static partial void BuildMapObjects(GameStateManager manager);
         static partial void BuildRewardObjects(GameStateManager manager);
         static partial void BuildTutorialObjects(GameStateManager manager);
-        // The alliance area's shapes and the map object's orbit rings and slots (ExampleStart.Alliance.cs).
+        // The alliance area's shapes (ExampleStart.Alliance.cs).
         static partial void AllianceShapes(GameObject shifter);
-        static partial void AlliancePools(GameObject poolManager);
 
         // "_MergeScene": the state machine with its controllers, started in its initial state.
         static void BuildMergeScene()
@@ -197,7 +196,7 @@ namespace Example
             nebula.AddComponent<LpClient.GalaxyMap.Objects.NebulaObject>().Nebulas = layers;
             Pool(managerObject, nebula, 50);
             Pool(managerObject, GalaxyObjectPrefab(), 200);
-            AlliancePools(managerObject);
+            Pool(managerObject, OrbitSlotPrefab(), 200);
             Pool(managerObject, NavigationArrowPrefab(), 20);
             managerObject.AddComponent<LpClient.Utility.Pooling.PrefabPoolManager>();
             managerObject.SetActive(true);
@@ -249,6 +248,7 @@ namespace Example
                 .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.BotsShape.BotsGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
                 .ToArray();
             bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
+            TutorialShapes(shifterObject);
             AllianceShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
@@ -319,7 +319,7 @@ namespace Example
             galaxyObject.UnderContruction = Child(prefab, "UnderConstruction");
             var alliance = Child(prefab, "AllianceSlots").AddComponent<LpClient.GalaxyMap.Objects.Alliance.AllianceSlotManager>();
             alliance.AllianceSlotPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceSlot");
-            alliance.AllianceRingPrefabs = new GameObject[0];
+            alliance.AllianceRingPrefabs = AllianceRingPrefabs();
             alliance.RingContainer = Child(alliance.gameObject, "Rings").transform;
             galaxyObject.AllianceSlotManager = alliance;
             galaxyObject.EventSlotManager = Child(prefab, "EventSlots").AddComponent<LpClient.GalaxyMap.Objects.Event.EventSlotManager>();
@@ -342,6 +342,7 @@ namespace Example
             log.NotificationCount = new GameObject("NotificationCount").AddComponent<UILabel>();
             log.ActivityLogButton = new GameObject("ActivityLogButton").AddComponent<UIButton>();
             log.Entries = new GameObject("Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            log.Entries.EntryPrefab = ActivityLogEntryPrefab();
             var extraObject = new GameObject("ExtraDisplayer");
             extraObject.SetActive(false);
             log.ExtraDisplayer = extraObject.AddComponent<ActivityLogExtraDisplayer>();

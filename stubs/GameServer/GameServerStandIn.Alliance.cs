@@ -99,13 +99,9 @@ namespace GameServer
             // Raids: one alliance raids another's station; each side reads its raids.
             _operations.Add(MessageSubCode.StartAllianceRaid, r => StartRaid((Guid)r.Parameters[139], (Guid)r.Parameters[140]));
             _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137]));
-            // What joining and founding read besides: the alliance chat's history (none) and the
-            // player's events (those of its state). The chat and event areas' registrations, made
-            // after this one, replace these.
-            _operations[MessageSubCode.GetChatHistory] = r => new ChatMessageCommon[0];
+            // What joining reads besides: the player's events (those of its state). An events
+            // area's registration, made after this one, replaces it.
             _operations[MessageSubCode.GetParticipatedEvents] = r => _state.ParticipatedEvents ?? new EventDataCommon[0];
-            // The tutorial checkpoints that founding an alliance marks: kept in the player's state.
-            _operations.Add(MessageSubCode.CompleteTutorialCheckpoint, r => _state.TutorialCheckpoints = (_state.TutorialCheckpoints ?? new byte[0]).Union((byte[])r.Parameters[6]).ToArray());
             _operations.Add(MessageSubCode.GetEditor, r => new StationBuildingEditorCommon { PlayerId = OwnAlliance().Editor });
             _operations.Add(MessageSubCode.StartEditMode, r => SetEditor(_state.Player.Id));
             _operations.Add(MessageSubCode.StopEditMode, r => SetEditor(Guid.Empty));
