@@ -358,11 +358,11 @@ namespace GameServer
             return true;
         }
 
-        // The boosts of the alliance's boost stations that stand active, each ready now.
+        // The boosts of the alliance's built booster stations that it holds, each ready now.
         PersonalAllianceBoostCommon[] PersonalBoosts()
         {
             return OwnAlliance().Stations
-                .Where(s => s.SubType == (int)AllianceStationType.AllianceBoost && s.State == (int)StationState.Active && s.Level > 0)
+                .Where(s => s.SubType == (int)AllianceStationType.BoosterStation && (s.State == (int)StationState.AllianceOwned || s.State == (int)StationState.Defended) && s.Level > 0)
                 .Select(s => new PersonalAllianceBoostCommon { StationId = s.Id, StationLevel = s.Level, Type = (byte)s.SubType, LastUsedTime = DateTime.MinValue, NextBoostReady = DateTime.UtcNow })
                 .ToArray();
         }
@@ -393,7 +393,7 @@ namespace GameServer
             var station = new AllianceStationCommon
             {
                 Id = Guid.NewGuid(), AllianceId = alliance.Alliance.Id, ClusterId = alliance.Alliance.ClusterId, SubType = subType, Level = 0,
-                IsUpgrading = true, State = (int)StationState.Constructing, GalaxySlotNumber = slot, LastRingChangedTime = DateTime.UtcNow
+                IsUpgrading = true, State = (int)BuildingState(subType), GalaxySlotNumber = slot, LastRingChangedTime = DateTime.UtcNow
             };
             alliance.Stations.Add(station);
             alliance.StationBuildings.Add(station.Id, new List<BuildingCommon>());
@@ -424,7 +424,7 @@ namespace GameServer
                 station.Level++;
                 station.IsUpgrading = false;
                 station.PlasticContributed = station.AlloyContributed = station.ExoContributed = 0;
-                station.State = (int)StationState.Active;
+                station.State = (int)(station.SubType == (int)AllianceStationType.BoosterStation ? StationState.AllianceOwned : StationState.Active);
             }
             return true;
         }
@@ -436,7 +436,15 @@ namespace GameServer
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
             station.IsUpgrading = true;
+            station.State = (int)BuildingState(station.SubType);
             return true;
+        }
+
+        // A station's state while it is built or upgraded: a booster station's states are those
+        // that its boosts' use reads (owned, defended, being upgraded or repaired, destroyed).
+        static StationState BuildingState(int subType)
+        {
+            return subType == (int)AllianceStationType.BoosterStation ? StationState.BeingUpgraded : StationState.Constructing;
         }
 
         // A built station's state: active or inactive; a broken one only goes to repair.

@@ -4,6 +4,7 @@ using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using Example;
 using GameServer;
+using LpClient.AllianceStation.Access;
 using LpClient.GalaxyMap.GameEvent;
 using LpClient.GameEvents;
 using LpClient.GameState;
@@ -209,6 +210,69 @@ namespace LpClient.Tests
             Events.Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationStartUpgradeEvent(station, () => upgrading = true));
             Assert.True(ExampleStart.TickUntil(() => upgrading, 150));
             Assert.True(Stations(allianceId).Single(s => s.Id == station.Id).IsUpgrading);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Personal boosts: with no usable booster station the own alliance answers none without
+        // asking; once a booster station is built, its boost comes from the server.
+        [Fact]
+        public void PersonalBoostsOfABuiltBoosterStation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var own = ClientCache.AllianceCache.OwnAllianceData;
+            PersonalAllianceBoostCommon[] boosts = null;
+            own.GetBoosts(b => boosts = b);
+            Assert.Empty(boosts);
+
+            AllianceStationCommon station = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.BoosterStation, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => station = created });
+            Assert.True(ExampleStart.TickUntil(() => station != null, 150));
+            short? donated = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(station.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => donated = code));
+            Assert.True(ExampleStart.TickUntil(() => donated != null, 150));
+            own.InvalidateStations();
+            AllianceStationCommon[] stations = null;
+            own.GetStations(s => stations = s);
+            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
+
+            boosts = null;
+            own.GetBoosts(b => boosts = b);
+            Assert.True(ExampleStart.TickUntil(() => boosts != null, 150));
+            Assert.Contains(boosts, b => b.StationId == station.Id && b.StationLevel == 1);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The warp gate's charge, which the capabilities before an attack on another alliance's
+        // station read: none asked while the alliance has no warp gate; once its gate is built, the
+        // gate charges.
+        [Fact]
+        public void AWarpGatesChargeBeforeAnAttack()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var own = ClientCache.AllianceCache.OwnAllianceData;
+            CapabilityCollectionData capabilities = null;
+            ClientCache.AllianceCache.GetCapabilities(GameServerStandIn.NovaAllianceId, GameServerStandIn.NovaStationId, c => capabilities = c);
+            Assert.True(ExampleStart.TickUntil(() => capabilities != null, 150));
+            Assert.Null(capabilities.WarpGateCharge);
+
+            AllianceStationCommon gate = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
+            Assert.True(ExampleStart.TickUntil(() => gate != null, 150));
+            short? donated = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(gate.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => donated = code));
+            Assert.True(ExampleStart.TickUntil(() => donated != null, 150));
+
+            capabilities = null;
+            ClientCache.AllianceCache.GetCapabilities(GameServerStandIn.NovaAllianceId, GameServerStandIn.NovaStationId, c => capabilities = c);
+            Assert.True(ExampleStart.TickUntil(() => capabilities != null, 150));
+            Assert.Equal(gate.Id, capabilities.WarpGateCharge.StationId);
+            Assert.True(capabilities.WarpGateCharge.IsCharging);
             LeaveAlliance();
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
