@@ -50,6 +50,9 @@ namespace GameServer
         readonly List<AllianceGemDonationRedeemCommon> _redeemedDonations = new List<AllianceGemDonationRedeemCommon>();
         readonly List<Guid> _invites = new List<Guid>();
         readonly List<AllianceRaidCommon> _raids = new List<AllianceRaidCommon>();
+        // The health that raids left to station buildings (a building not here stands at its full
+        // health).
+        readonly Dictionary<Guid, BuildingHealthStateCommon> _buildingHealths = new Dictionary<Guid, BuildingHealthStateCommon>();
         // When the player last contributed to each station.
         readonly Dictionary<Guid, DateTime> _lastContributed = new Dictionary<Guid, DateTime>();
         bool _allianceWorldMade;
@@ -99,6 +102,10 @@ namespace GameServer
             // Raids: one alliance raids another's station; each side reads its raids.
             _operations.Add(MessageSubCode.StartAllianceRaid, r => StartRaid((Guid)r.Parameters[139], (Guid)r.Parameters[140]));
             _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.StartRaidAttack, r => StartRaidAttack((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.DoAllianceAttackDamage, r => DoRaidDamage((Guid)r.Parameters[137], (BuildingDamageStateCommon[])r.Parameters[211], (bool)r.Parameters[201], (bool)r.Parameters[16]));
+            _operations.Add(MessageSubCode.GetStationBuildingDamagesAttacker, r => HealthStates((Guid)r.Parameters[139]));
+            _operations.Add(MessageSubCode.GetStationBuildingDamagesDefender, r => HealthStates((Guid)r.Parameters[139]));
             // What joining reads besides: the player's events (those of its state). An events
             // area's registration, made after this one, replaces it.
             _operations[MessageSubCode.GetParticipatedEvents] = r => _state.ParticipatedEvents ?? new EventDataCommon[0];
@@ -534,10 +541,10 @@ namespace GameServer
             return true;
         }
 
-        // Healing brings a station building back to its full health (the health it lost stands in
-        // the raids' damage, which healing clears).
+        // Healing brings a station building back to its full health.
         object HealStationBuilding(BuildingCommon building)
         {
+            _buildingHealths.Remove(building.Id);
             building.UpdateTimeStamp = DateTime.UtcNow;
             return true;
         }
@@ -565,12 +572,75 @@ namespace GameServer
 
         object EndRaidAttack(Guid raidId)
         {
-            var raid = _raids.FirstOrDefault(r => r.AllianceRaidId == raidId && r.AttackerAllianceId == _state.Player.AllianceId);
+            OwnRaid(raidId);
+            return true;
+        }
+
+        // A running raid of the player's alliance.
+        AllianceRaidCommon OwnRaid(Guid raidId)
+        {
+            var raid = _raids.FirstOrDefault(r => r.AllianceRaidId == raidId && r.AttackerAllianceId == _state.Player.AllianceId && !r.IsCompleted);
             if (raid == null)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            return true;
+            return raid;
+        }
+
+        // An attack within a raid: the player's units against the target station's buildings as the
+        // raid left them.
+        AllianceAttackStartCommon StartRaidAttack(Guid raidId)
+        {
+            var raid = OwnRaid(raidId);
+            var station = _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId);
+            return new AllianceAttackStartCommon
+            {
+                AttackId = Guid.NewGuid(), Units = _state.Units ?? new UnitCommon[0], TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0], PlanetLevel = _state.Player.Level,
+                StationBuildings = StationBuildings(raid.TargetAllianceId, raid.TargetId).ToArray(), HealthStates = HealthStates(raid.TargetId), Raid = raid,
+                TargetSubType = station.SubType, TargetLevel = station.Level
+            };
+        }
+
+        // An attack's damage to the target station's buildings (down from each one's maximum
+        // health at its level); the last report of a won attack ends the raid won and breaks the
+        // station.
+        BuildingHealthStateCommon[] DoRaidDamage(Guid raidId, BuildingDamageStateCommon[] damages, bool isWon, bool isLast)
+        {
+            var raid = OwnRaid(raidId);
+            var buildings = StationBuildings(raid.TargetAllianceId, raid.TargetId);
+            foreach (var damage in damages ?? new BuildingDamageStateCommon[0])
+            {
+                var building = buildings.FirstOrDefault(b => b.Id == damage.Id);
+                if (building == null)
+                {
+                    continue;
+                }
+                BuildingHealthStateCommon health;
+                if (!_buildingHealths.TryGetValue(building.Id, out health))
+                {
+                    health = new BuildingHealthStateCommon { Id = building.Id, Health = Conf.Instance.GetBuildingConstant(building.Type).MaxHealth[building.Level] };
+                    _buildingHealths.Add(building.Id, health);
+                }
+                health.Health = Math.Max(0, health.Health - damage.Damage);
+                health.IsDestroyed = damage.IsDestroyed || health.Health == 0;
+            }
+            if (isWon && isLast)
+            {
+                raid.IsCompleted = true;
+                raid.Progress = 100;
+                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Broken;
+            }
+            return HealthStates(raid.TargetId);
+        }
+
+        BuildingHealthStateCommon[] HealthStates(Guid stationId)
+        {
+            var station = _alliances.Values.SelectMany(a => a.Stations).FirstOrDefault(s => s.Id == stationId);
+            if (station == null)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return StationBuildings(station.AllianceId, stationId).Where(b => _buildingHealths.ContainsKey(b.Id)).Select(b => _buildingHealths[b.Id]).ToArray();
         }
 
         object SetEditor(Guid playerId)

@@ -182,7 +182,7 @@ namespace GameServer
         }
 
         // The asked areas of one cluster with the objects that stand in them: the one player's planet
-        // in its own area and slot; other slots hold nothing.
+        // in its own area and slot, and an alliance's objects in its area; other slots hold nothing.
         AreaContainerCommon[] GetAreas(Guid clusterId, byte[] areaIds)
         {
             var player = _state.Player;
