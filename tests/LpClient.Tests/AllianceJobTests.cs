@@ -277,6 +277,55 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // A built station's buildings: one placed, upgraded, moved (the station's build scene's
+        // move event) and healed; the station's buildings read again show it; healing a building
+        // the station does not hold is refused.
+        [Fact]
+        public void AStationsBuildingsPlacedUpgradedMovedAndHealed()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            AllianceStationCommon station = null;
+            NewGalaxyObjectCommon stationObject = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.AllianceBoost, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => { station = created; stationObject = galaxyObject; } });
+            Assert.True(ExampleStart.TickUntil(() => station != null, 150));
+            var buildingId = Guid.NewGuid();
+            Assert.Equal(0, Send(callBack => new CreateStationBuildingRequest(buildingId, station.Id, BuildingType.Turret, new UnityEngine.Vector2(2f, 3f), callBack)));
+            Assert.Equal(0, Send(callBack => new UpgradeStationBuildingRequest(buildingId, station.Id, callBack)));
+
+            // The station stands selected on the map while its scene moves the building.
+            ClientCache.CurrentSelectedNewGalaxyObjectCommon = stationObject;
+            var building = StationBuildings(allianceId, station.Id).Single(b => b.Id == buildingId);
+            building.PositionX = 5f;
+            Events.Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingMoveEvent(building, false, false, (moved, b) => { }));
+            Assert.True(ExampleStart.TickUntil(() => StationBuildings(allianceId, station.Id).Single(b => b.Id == buildingId).PositionX == 5f, 150));
+            Assert.Equal(2, StationBuildings(allianceId, station.Id).Single(b => b.Id == buildingId).Level);
+
+            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingHealStartEvent(0) { StationCommon = station, StationBuildingCommon = building }));
+            Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingHealStartEvent(0) { StationCommon = station, StationBuildingCommon = new BuildingCommon { Id = Guid.NewGuid() } }));
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A request sent as the client sends it: its answer's code.
+        static short Send(Func<Action<short>, global::Combat.Network.Requests.NetworkRequestBase> request)
+        {
+            short? code = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(request(c => code = c));
+            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
+            return code.Value;
+        }
+
+        // A station's buildings as the alliance's data reads them from the server.
+        static BuildingCommon[] StationBuildings(Guid allianceId, Guid stationId)
+        {
+            BuildingCommon[] buildings = null;
+            ClientCache.AllianceCache.GetAllianceData(allianceId).GetStationBuildings(stationId, b => buildings = b);
+            Assert.True(ExampleStart.TickUntil(() => buildings != null, 150));
+            return buildings;
+        }
+
         // Raiding another alliance's station: the raid stands among the own alliance's attacker
         // raids and the target's defender raids; a second raid on the same station is refused.
         [Fact]
