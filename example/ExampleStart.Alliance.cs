@@ -18,11 +18,6 @@ namespace Example
             background.transform.SetParent(GameObject.Find("GalaxyMapContainer").transform);
             background.AddComponent<BoxCollider>().size = new Vector3(1e6f, 1e6f, 0.1f);
 
-            // The map's searches (the alliance search ends when an alliance is founded).
-            if (UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.SearchSystem.MapSearchManager>() == null)
-            {
-                new GameObject("MapSearchManager").AddComponent<LpClient.GalaxyMap.SearchSystem.MapSearchManager>();
-            }
 
             new GameObject("AllianceStationManagementSubscriber").AddComponent<LpClient.AllianceStation.AllianceStationManagementSubscriber>();
 

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine: physics (Physics, Physics2D, colliders, Rigidbody2D, hits). Inert but
-// for Physics.Raycast, which hits the nearest enabled BoxCollider of an active object (its box along
-// the world axes); 2D overlap queries hit nothing.
+// Stand-in for the Unity engine: physics (Physics, Physics2D, colliders, Rigidbody2D, hits). Keeps what is set;
+// Physics.Raycast hits the enabled box colliders of active objects on the mask's layers (a ray that starts inside
+// a box does not hit it, as in Unity); other queries hit nothing.
 namespace UnityEngine
 {
     public struct RaycastHit
@@ -12,43 +12,47 @@ namespace UnityEngine
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
-            hitInfo = new RaycastHit();
-            var nearest = maxDistance;
-            foreach (var box in Object.FindObjectsOfType<BoxCollider>())
-            {
-                if (!box.enabled)
-                {
-                    continue;
-                }
-                // The ray's entry into the box: the latest of its entries into the three slabs.
-                var half = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
-                var centre = box.transform.position;
-                float enter = 0f, exit = nearest;
-                for (int axis = 0; axis < 3 && enter <= exit; axis++)
-                {
-                    float origin = ray.origin[axis], direction = ray.direction[axis], low = centre[axis] - Mathf.Abs(half[axis]), high = centre[axis] + Mathf.Abs(half[axis]);
-                    if (Mathf.Abs(direction) < 1e-6f)
-                    {
-                        exit = origin < low || origin > high ? -1f : exit;
-                        continue;
-                    }
-                    float t0 = (low - origin) / direction, t1 = (high - origin) / direction;
-                    enter = Mathf.Max(enter, Mathf.Min(t0, t1));
-                    exit = Mathf.Min(exit, Mathf.Max(t0, t1));
-                }
-                if (enter <= exit && enter < nearest)
-                {
-                    nearest = enter;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * enter };
-                }
-            }
-            return nearest < maxDistance;
+            return Raycast(ray, out hitInfo, maxDistance, -1);
         }
 
+        // The nearest box along the ray within maxDistance. Each box is tested in its own space, where
+        // it is the axis-aligned box of its size around the origin; the ray's parameter stays the same.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
-            return false;
+            var nearest = float.PositiveInfinity;
+            foreach (var box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0)
+                {
+                    continue;
+                }
+                var origin = box.transform.InverseTransformPoint(ray.origin);
+                var direction = box.transform.InverseTransformVector(ray.direction);
+                var half = box.size * 0.5f;
+                float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+                for (int axis = 0; axis < 3 && enter <= exit; axis++)
+                {
+                    if (Mathf.Abs(direction[axis]) < 1e-9f)
+                    {
+                        if (Mathf.Abs(origin[axis]) > half[axis])
+                        {
+                            exit = float.NegativeInfinity;
+                        }
+                        continue;
+                    }
+                    var a = (-half[axis] - origin[axis]) / direction[axis];
+                    var b = (half[axis] - origin[axis]) / direction[axis];
+                    enter = Mathf.Max(enter, Mathf.Min(a, b));
+                    exit = Mathf.Min(exit, Mathf.Max(a, b));
+                }
+                if (enter <= exit && enter >= 0f && enter <= maxDistance && enter < nearest)
+                {
+                    nearest = enter;
+                    hitInfo.point = ray.origin + ray.direction * enter;
+                }
+            }
+            return !float.IsPositiveInfinity(nearest);
         }
     }
 

@@ -116,7 +116,7 @@ namespace LpClient.Tests
         }
 
         // The leader invites a player in no alliance (who joins), makes it an officer, then kicks
-        // it; inviting a player of another alliance is refused.
+        // it; inviting a player of another alliance and kicking the leader are refused.
         [Fact]
         public void InvitingAMemberSettingItsRoleAndKickingIt()
         {
@@ -132,6 +132,8 @@ namespace LpClient.Tests
             Assert.Contains(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId && m.RoleType == (byte)AllianceRoleType.Officer);
             Assert.True(SetRole(GameServerStandIn.LonePlayerId, AllianceRoleType.KickMember));
             Assert.DoesNotContain(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId);
+            Assert.False(SetRole(ClientCache.OwnPlayer.Id, AllianceRoleType.KickMember));
+            Assert.Contains(Members(allianceId), m => m.PlayerId == ClientCache.OwnPlayer.Id && m.RoleType == (byte)AllianceRoleType.Leader);
             LeaveAlliance();
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
@@ -154,7 +156,8 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // Moving the own planet to a free slot of the alliance's area: the map shows it there.
+        // Moving the own planet to a free slot of the alliance's area: the map shows it there;
+        // moving it onto the relic orbit is refused.
         [Fact]
         public void MovingThePlanetWithinTheAlliance()
         {
@@ -168,6 +171,10 @@ namespace LpClient.Tests
             // at its new slot.
             GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.RecycleArea(ClientCache.OwnPlayer.ClusterId, ClientCache.OwnPlayer.AreaId);
             Assert.Contains(ShowArea((byte)ClientCache.OwnPlayer.AreaId), o => o.Data.TargetId == ClientCache.OwnPlayer.Id && o.Data.SlotIndex == slot);
+
+            Events.Fire(new AllianceMoveObjectEvent { TargetId = ClientCache.OwnPlayer.Id, DestinationSlotIndex = 0, CallBack = moved => { } });
+            ExampleStart.Tick(30);
+            Assert.Equal(slot, ExampleStart.Server.State.Player.GalaxySlotNumber);
 
             LeaveAlliance();
             Assert.Equal(exceptions, _start.Exceptions.Count);

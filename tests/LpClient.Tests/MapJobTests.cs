@@ -1,0 +1,327 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Example;
+using Common.Configurations;
+using Common.Constants;
+using Common.Enum;
+using Common.Logic;
+using LpClient.GalaxyMap.GameEvent;
+using CommonData.TypeEnums;
+using LpClient.GalaxyMap.Manager;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GalaxyMap.SearchSystem;
+using LpClient.GalaxyMap.SearchSystem.SearchType;
+using LpClient.GalaxyMap.Manager.MapSystem;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // The galaxy map's jobs from the shared start: browsing other areas, searching, bookmarks and selecting.
+    [Collection("Start")]
+    public class MapJobTests
+    {
+        // The player's own cluster at (0, 0) and its neighbours at (1, 0) and (0, 1), of 8 x 8 areas of 40 units.
+        static readonly Guid EastCluster = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03");
+        static readonly Guid NorthCluster = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a04");
+
+        readonly GalaxyMapStart _start;
+
+        public MapJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void MovingTheCameraFetchesAndDrawsTheAreasAroundTheNewCentre()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var camera = Camera.main.transform.position;
+            try
+            {
+                // The far corner of each neighbour (the east one's area 7 at (15, 0), the north one's area 56 at (0, 15)),
+                // out of reach of the searches from the own cluster.
+                Assert.True(BrowseTo(620f, 20f, EastCluster, 7), "the east cluster's area was not fetched and drawn");
+                Assert.True(BrowseTo(20f, 620f, NorthCluster, 56), "the north cluster's area was not fetched and drawn");
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                Camera.main.transform.position = camera;
+                ExampleStart.Tick(10);
+            }
+        }
+
+        [Fact]
+        public void MovingTheCameraWhereNoClusterLiesFetchesNothing()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var camera = Camera.main.transform.position;
+            var fetches = new List<MapFetchAreasEvent>();
+            GameEvents.Events.EventDelegate<MapFetchAreasEvent> listener = e => fetches.Add(e);
+            GameEvents.Events.AddListener(listener);
+            try
+            {
+                Camera.main.transform.position = new Vector3(-2000f, -2000f, camera.z);
+                ExampleStart.Tick(90);
+                Assert.Empty(fetches);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                GameEvents.Events.RemoveListener(listener);
+                Camera.main.transform.position = camera;
+                ExampleStart.Tick(10);
+            }
+        }
+
+        [Fact]
+        public void APlayerSearchFindsTheTwoOtherPlayersNearbyAndBookmarksThem()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            // As the campaign's beacon on the own planet does.
+            new GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.CampaignPlayerBeaconHandler().ActivateNavigation();
+            var search = MapSearchManager.Instance.GetSearch("CampaignPlayerSearch");
+            try
+            {
+                Assert.True(ExampleStart.TickUntil(() => search.IsSearchDone, 300), "the player search did not finish");
+                var found = search.GetFoundTargets();
+                Assert.Equal(2, found.Length);
+                foreach (var target in found)
+                {
+                    var standing = MapManager.Instance.CacheRepository.GetClusterCacheById(target.ClusterId).GetAreaCache(target.AreaId)
+                        .Values.Single(o => o.TargetId == target.TargetId);
+                    Assert.Equal((byte)GalaxyObjectType.Player, standing.Type);
+                    Assert.NotEqual(GameEvents.ClientCache.OwnPlayer.Id, target.TargetId);
+                }
+                ExampleStart.Tick(2);
+                Assert.Equal(found.Select(t => t.TargetId).OrderBy(id => id), GalaxyBookmarkManager.Instance.GetBooksMarksOfType(GalaxyBookmarkType.Rogue).Select(b => b.TargetId).OrderBy(id => id));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                foreach (var target in search.GetFoundTargets())
+                {
+                    PlayerSuggestionManager.RemoveCurrentTargetPlayer(target.TargetId);
+                }
+                MapSearchManager.Instance.DestroySearch("CampaignPlayerSearch");
+                ExampleStart.Tick(2);
+            }
+        }
+
+        [Fact]
+        public void AnAllianceSearchFindsAnAllianceWithRoomNearbyOrEndsEmpty()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            List<MapTarget> result = null;
+            // As the find-alliance panel's button does, with a callback for the result.
+            MapSearchManager.Instance.StartSearch("AllianceSearch", typeof(AllianceSearch), found => result = found);
+            try
+            {
+                Assert.True(ExampleStart.TickUntil(() => result != null, 300), "the alliance search did not finish");
+                // What the map holds in the rings searched: the alliances of other alliance areas with room for a player.
+                var own = GameEvents.ClientCache.OwnPlayer;
+                var cluster = MapManager.Instance.CacheRepository.GetClusterCacheById(own.ClusterId);
+                var size = GalaxyMapConfig.Instance.ClusterSize_AreaUnit;
+                var withRoom = Enumerable.Range(0, GalaxyMapConfig.Instance.NumberOfAreasInCluster)
+                    .Where(area => area != own.AreaId && cluster.GetAreaType((byte)area) == AreaType.Alliance
+                        && Math.Max(Math.Abs(area % size - own.AreaId % size), Math.Abs(area / size - own.AreaId / size)) < Conf.Instance.MapSearchConstant.AllianceSearchMaxRadius)
+                    .Select(area => cluster.GetAreaCache(area))
+                    .Where(objects => objects != null && objects.ContainsKey(255) && !AllianceOrbitCalculator.IsAlliancePlayerSlotsFull(objects))
+                    .Select(objects => objects[255].TargetId)
+                    .ToList();
+                Assert.Equal(Math.Min(withRoom.Count, Conf.Instance.MapSearchConstant.AllianceSearchMaxResult), result.Count);
+                Assert.All(result, target => Assert.Contains(target.TargetId, withRoom));
+                ExampleStart.Tick(2);
+                Assert.Equal(result.Select(t => t.TargetId), GalaxyBookmarkManager.Instance.GetBooksMarksOfType(GalaxyBookmarkType.Alliance).Select(b => b.TargetId));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                MapSearchManager.Instance.DestroySearch("AllianceSearch");
+                ExampleStart.Tick(2);
+            }
+        }
+
+        [Fact]
+        public void TwoBookmarksAreListedOneIsGoneToAndOneRemoved()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var camera = Camera.main.transform.position;
+            var others = OtherPlayersOnTheMap().Take(2).ToArray();
+            var spotted = new List<Guid>();
+            var bookmarks = GalaxyBookmarkManager.Instance;
+            try
+            {
+                foreach (var other in others)
+                {
+                    bookmarks.AddGalaxyBookmark(GalaxyBookmarkType.Enemy, other.ClusterId, (byte)other.AreaId, other.TargetId, true, (id, position) => spotted.Add(id));
+                }
+                ExampleStart.Tick(2);
+                Assert.Equal(others.Select(o => o.TargetId).OrderBy(id => id), bookmarks.GetBooksMarksOfType(GalaxyBookmarkType.Enemy).Select(b => b.TargetId).OrderBy(id => id));
+
+                // Going to the first: the map's camera goes to its planet and its bookmark reports it in sight.
+                var first = bookmarks.GetGalaxyBookmark(others[0].TargetId);
+                var slot = MapManager.Instance.CacheRepository.GetClusterCacheById(first.PositionData.ClusterId).GetAreaCache(first.PositionData.AreaId).Single(o => o.Value.TargetId == first.TargetId).Key;
+                var planet = MapManager.Instance.AreaHandler.GetCoordinatePosition(first.PositionData.ClusterId, first.PositionData.AreaId, slot).Value;
+                Assert.True(Vector2.Distance(Camera.main.transform.position, planet) > 1f);
+                CameraWrapper.Instance.LerpToCoordinate(first.PositionData.ClusterId, first.PositionData.AreaId, slot);
+                Assert.True(ExampleStart.TickUntil(() => Vector2.Distance(Camera.main.transform.position, planet) < 0.01f, 150), "the camera did not go to the bookmarked target");
+                Assert.True(ExampleStart.TickUntil(() => spotted.Contains(others[0].TargetId), 30), "the bookmarked target did not come in sight");
+
+                bookmarks.RemoveGalaxyBookmark(others[1].TargetId);
+                ExampleStart.Tick(2);
+                Assert.Equal(new[] { others[0].TargetId }, bookmarks.GetBooksMarksOfType(GalaxyBookmarkType.Enemy).Select(b => b.TargetId));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                foreach (var other in others)
+                {
+                    bookmarks.RemoveGalaxyBookmark(other.TargetId);
+                }
+                Camera.main.transform.position = camera;
+                ExampleStart.Tick(2);
+            }
+        }
+
+        [Fact]
+        public void BookmarkingATargetTwiceKeepsOneBookmark()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var other = OtherPlayersOnTheMap()[0];
+            var bookmarks = GalaxyBookmarkManager.Instance;
+            try
+            {
+                bookmarks.AddGalaxyBookmark(GalaxyBookmarkType.Enemy, other.ClusterId, (byte)other.AreaId, other.TargetId);
+                bookmarks.AddGalaxyBookmark(GalaxyBookmarkType.Enemy, other.ClusterId, (byte)other.AreaId, other.TargetId);
+                ExampleStart.Tick(2);
+                Assert.Single(bookmarks.GetBooksMarksOfType(GalaxyBookmarkType.Enemy), b => b.TargetId == other.TargetId);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                bookmarks.RemoveGalaxyBookmark(other.TargetId);
+                ExampleStart.Tick(2);
+            }
+        }
+
+        [Fact]
+        public void SelectingTheOwnPlanetABotAndAnotherPlayerShowsEachWithItsButtons()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var actions = Object.FindObjectOfType<GalaxyObjectActions>();
+            var camera = Camera.main.transform.position;
+            try
+            {
+                var drawn = DrawnAroundTheOwnPlanet();
+                Select(drawn.Own, actions);
+                Assert.True(actions.ManageButton.gameObject.activeSelf);
+                Assert.False(actions.ViewButton.gameObject.activeSelf);
+                Select(drawn.Bot, actions);
+                Assert.True(actions.ViewButton.gameObject.activeSelf);
+                Assert.False(actions.ManageButton.gameObject.activeSelf);
+                Select(drawn.Other, actions);
+                Assert.True(actions.ViewButton.gameObject.activeSelf);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                MapTouchHandler.Instance.CancelSelecting();
+                // The camera's moves to each selection that are still under way.
+                CameraWrapper.Instance.CancelCurrentLerp(true);
+                Camera.main.transform.position = camera;
+                ExampleStart.Tick(2);
+            }
+        }
+
+        [Fact]
+        public void SelectingNothingKeepsTheSelection()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var actions = Object.FindObjectOfType<GalaxyObjectActions>();
+            var camera = Camera.main.transform.position;
+            try
+            {
+                var own = DrawnAroundTheOwnPlanet().Own;
+                Select(own, actions);
+                MapTouchHandler.Instance.Select(null);
+                ExampleStart.Tick(2);
+                Assert.Same(own, MapTouchHandler.Instance.CurrentSelectedObject);
+                Assert.True(actions.ManageButton.gameObject.activeSelf);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                MapTouchHandler.Instance.CancelSelecting();
+                // The camera's moves to the selection that are still under way.
+                CameraWrapper.Instance.CancelCurrentLerp(true);
+                Camera.main.transform.position = camera;
+                ExampleStart.Tick(2);
+            }
+        }
+
+        // Moves the map's camera to the own planet's area (as its gesture handler does) and waits
+        // until the own planet, a bot and another player stand on the map.
+        static (GalaxyObject Own, GalaxyObject Bot, GalaxyObject Other) DrawnAroundTheOwnPlanet()
+        {
+            var player = GameEvents.ClientCache.OwnPlayer;
+            var area = ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, player.ClusterId, (byte)player.AreaId);
+            var size = GalaxyMapConfig.Instance.AreaSize_UnityUnit;
+            Camera.main.transform.position = new Vector3((area.x + 0.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
+            GalaxyObject own = null, bot = null, other = null;
+            Assert.True(ExampleStart.TickUntil(() =>
+            {
+                var drawn = MapManager.Instance.ObjectRepository.GetAllClusters().Values.SelectMany(c => c.Values).SelectMany(a => a.Values).ToList();
+                own = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Player && o.Data.TargetId == player.Id);
+                bot = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Bots);
+                other = drawn.FirstOrDefault(o => o.Data.Type == (byte)GalaxyObjectType.Player && o.Data.TargetId != player.Id);
+                return own != null && bot != null && other != null;
+            }, 150), "the own planet, a bot and another player are not drawn");
+            return (own, bot, other);
+        }
+
+        // Selects the object as a tap on it does; the selection's buttons follow it.
+        static void Select(GalaxyObject target, GalaxyObjectActions actions)
+        {
+            MapTouchHandler.Instance.Select(target.transform);
+            ExampleStart.Tick(2);
+            Assert.Same(target, MapTouchHandler.Instance.CurrentSelectedObject);
+            Assert.Equal(target.transform.position, actions.Follower.transform.position);
+        }
+
+        // The other players that the map's cache holds in the own cluster.
+        static MapTarget[] OtherPlayersOnTheMap()
+        {
+            var own = GameEvents.ClientCache.OwnPlayer;
+            var cluster = MapManager.Instance.CacheRepository.GetClusterCacheById(own.ClusterId);
+            return Enumerable.Range(0, GalaxyMapConfig.Instance.NumberOfAreasInCluster).Where(area => cluster.GetAreaCache(area) != null)
+                .SelectMany(area => cluster.GetAreaCache(area).Values
+                    .Where(o => o.Type == (byte)GalaxyObjectType.Player && o.TargetId != own.Id)
+                    .Select(o => new MapTarget(own.ClusterId, area, o.TargetId)))
+                .ToArray();
+        }
+
+        // Moves the map's camera as its gesture handler does and ticks until the area's objects came
+        // from the server and stand on the map.
+        static bool BrowseTo(float x, float y, Guid clusterId, byte areaId)
+        {
+            // Not held yet, so that only this move brings it.
+            MapManager.Instance.CacheRepository.GetClusterCacheById(clusterId).ClearAreaCache(areaId);
+            Camera.main.transform.position = new Vector3(x, y, Camera.main.transform.position.z);
+            return ExampleStart.TickUntil(() => MapManager.Instance.CacheRepository.GetClusterCacheById(clusterId).GetAreaCache(areaId) != null
+                && MapManager.Instance.ObjectRepository.GetArea(clusterId, areaId) != null, 150);
+        }
+    }
+}
