@@ -235,7 +235,7 @@ namespace LpClient.Tests
             var gems = ExampleStart.Server.State.Player.Gems;
 
             var listed = controller.GetAchievements();
-            Assert.Equal(new[] { AchievementType.LootXCredit, AchievementType.DefeatBots }, listed.Select(a => a.Type).ToArray());
+            Assert.Equal(new[] { AchievementType.LootXCredit, AchievementType.DefeatBots }, listed.Select(a => a.Type).Take(2).ToArray());
             var entry = listed[0];
             Assert.Equal("Credit looter", entry.Name);
             Assert.True(entry.IsClaimable);

@@ -1,0 +1,317 @@
+using System;
+using System.Linq;
+using CommonData.TypeEnums;
+using LpClient.BuildingSystem.Building;
+using LpClient.BuildingSystem.Building.BuildingComponents;
+using LpClient.GameEvents.Subscribers;
+using LpClient.GameEvents.Subscribers.Scene;
+using LpClient.GameState;
+using LpClient.GameState.BuildState;
+using LpClient.GUI.SceneFlow;
+using LpClient.NewInputSystem;
+using LpClient.NewInputSystem.SceneHandlers;
+using LpClient.Utility.UnityDataClasses;
+using UnityEngine;
+
+namespace Example
+{
+    // The build state ("SpaceBodyBuild"): the own station with its building manager, the
+    // building handlers and the station's subscribers, and the map's home button that enters it.
+    public static partial class ExampleStart
+    {
+        // The layers of the building visuals (touched to select) and of their overlap detectors.
+        public const int BuildingLayer = 9;
+        public const int BuildingOverlapLayer = 10;
+
+        // The building types the station shows with a prefab of their own (the town hall is the planet).
+        static readonly BuildingType[] StationBuildingTypes =
+        {
+            BuildingType.Planet, BuildingType.CreditCollector, BuildingType.CreditStorage, BuildingType.Turret, BuildingType.Barracks, BuildingType.Headquarters,
+        };
+
+        // The portal's button that opens the unit-training window.
+        public static LpClient.UIRevamped.UnitTrain.UnitManageButton StationUnitButton { get; private set; }
+
+        // The map's home button (a test presses it as a player does).
+        public static GameObject StationHomeButton { get; private set; }
+
+        static partial void BuildStationObjects(GameStateManager manager)
+        {
+            // A returning device holds its player's creation date in its saved data (the daily tasks
+            // that the station's loading starts read it).
+            var creationDateKey = LpClient.GameEvents.Subscribers.UserCreateConfirmSubscriber.PLAYER_CREATION_DATE_KEY;
+            if (string.IsNullOrEmpty(LpClient.Utility.Generic.PersistentData.LoadData<string>(creationDateKey)))
+            {
+                LpClient.Utility.Generic.PersistentData.SaveData(creationDateKey, Common.Logic.DateTimeToStringConverter.GetString(DateTime.UtcNow.AddDays(-30)));
+            }
+            var build = manager.BuildStateController.GetComponent<BuildStateController>();
+            build.MainCamera = Camera.main;
+            build.CameraGestureInputHandler = Camera.main.GetComponent<CameraGestureInputHandler>();
+            build.MainUiRoot = new GameObject("BuildUiRoot").transform;
+            build.UiContainer = new GameObject("BuildUi");
+            build.UiContainer.SetActive(false);
+
+            // The build scene's container, shown only in the build state.
+            var container = new GameObject("BuildContainer");
+            container.SetActive(false);
+            build.SceneContainers = new[] { container.transform };
+            StationBuildingManager(container.transform);
+            var handlerObject = Child(container, "BuildingManagementHandler");
+            var handler = handlerObject.AddComponent<BuildingManagementHandler>();
+            handler.BuildingVisualLayer = new UnityLayer { isEnabled = true, layer = BuildingLayer };
+            handler.GestureHandler = build.CameraGestureInputHandler;
+            var ownObject = Child(container, "PlayerOwnManagementHandler");
+            var own = ownObject.AddComponent<PlayerOwnManagementHandler>();
+            own.PlacementConfirmUI = Child(build.UiContainer, "PlacementConfirmUI").transform;
+            own.PlacementConfirmUI.gameObject.SetActive(false);
+            Child(container, "PlayerOwnManageWorldSpaceUI");
+
+            var start = Child(container, "BuildSceneStart");
+            start.SetActive(false);
+            var sceneStart = start.AddComponent<BuildSceneStart>();
+            var dailyReward = Child(build.UiContainer, "DailyRewardButton").AddComponent<LpClient.GUI.DailyRewardUI.DailyRewardButton>();
+            dailyReward.NewRewardContainer = Child(dailyReward.gameObject, "NewReward").transform;
+            dailyReward.CurrencyIcon = Child(dailyReward.gameObject, "CurrencyIcon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            dailyReward.CurrencyIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            dailyReward.ChestIcon = Child(dailyReward.gameObject, "ChestIcon").AddComponent<LpClient.UIRevamped.ChestTypeIcons>();
+            dailyReward.ChestIcon.ChestIcons = new LpClient.UIRevamped.ChestTypeIcons.EventChestRewardIcon[0];
+            sceneStart.DailyRewardButton = dailyReward;
+            var speedup = Child(build.UiContainer, "AllianceSpeedup");
+            speedup.SetActive(false);
+            speedup.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            sceneStart.AllianceSpeedupController = speedup.AddComponent<LpClient.BuildingSystem.UI.AllianceSpeedupController>();
+            sceneStart.AllianceSpeedupController.speedUpButtonContainer = Child(speedup, "SpeedUpButton").transform;
+            speedup.SetActive(true);
+            sceneStart.PlayerSystems = new[] { Child(build.UiContainer, "PlayerSystems").transform };
+            sceneStart.StationSystems = new[] { Child(build.UiContainer, "StationSystems").transform };
+            build.SceneStarter = sceneStart;
+            start.SetActive(true);
+
+            UserInfo();
+
+            // The portal's unit button: opens its unit-training window.
+            var unitButton = Child(build.UiContainer, "UnitManageButton").AddComponent<LpClient.UIRevamped.UnitTrain.UnitManageButton>();
+            unitButton.UnitTrainDisplayerPrefab = UnitTrainPrefab();
+            StationUnitButton = unitButton;
+
+            // The station's request senders, in the normal subscribers' group.
+            var subscribers = Child(SubscribersManager.Instance.Normal, "StationSubscribers");
+            subscribers.AddComponent<BuildingManagementSubscriber>();
+            subscribers.AddComponent<UnitManagementSubscriber>();
+            subscribers.AddComponent<SpendGemUISubscriber>();
+
+            // The spend-gems confirmation that speed-ups ask for.
+            var spendGem = (GameObject)Resources.Load("Prefabs/UI/SpendGemContainer");
+            var spendGemDisplayer = spendGem.AddComponent<LpClient.UIRevamped.SpendGemDisplayer>();
+            spendGemDisplayer.MessageLabel = Child(spendGem, "Message").AddComponent<UILabel>();
+            spendGemDisplayer.CostContainer = Child(spendGem, "Cost").transform;
+            spendGemDisplayer.CostLabel = spendGemDisplayer.CostContainer.gameObject.AddComponent<UILabel>();
+            spendGemDisplayer.FreeContainer = Child(spendGem, "Free").transform;
+            spendGemDisplayer.FreeLabel = spendGemDisplayer.FreeContainer.gameObject.AddComponent<UILabel>();
+            spendGemDisplayer.AutoCenter = spendGem.AddComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterUIRects>();
+            spendGemDisplayer.AutoCenter.Rects = new UIRect[0];
+            UiPrefabs.Add(spendGem);
+
+            // The map's home button: selects the own planet, then loads the build scene.
+            var map = manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>();
+            var home = Child(map.UiContainer, "HomeButton");
+            StationHomeButton = home;
+            home.AddComponent<HomeButton>();
+            home.AddComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().scene = new UnityScene { sceneName = "SpaceBodyBuild" };
+        }
+
+        // The station's building manager with its planet and building prefabs, under the given
+        // container (active with it). The build and view states each hold one.
+        public static BuildingManager StationBuildingManager(Transform container)
+        {
+            var managerObject = new GameObject("BuildingManager");
+            managerObject.SetActive(false);
+            managerObject.transform.SetParent(container);
+            var manager = managerObject.AddComponent<BuildingManager>();
+            manager.BuildingVisualContainer = Child(managerObject, "BuildingVisuals").transform;
+            manager.PlanetPrefab = BuildingPrefab(BuildingType.BuildingTownHall).transform;
+            manager.BotsPlanetPrefab = BuildingPrefab(BuildingType.BuildingBotsMiniHomeworld).transform;
+            manager.OverseerPlanetPrefab = BuildingPrefab(BuildingType.BuildingGladiatorUpgradeMachine).transform;
+            manager.CompletedBotsLabPrefab = manager.OverseerPlanetPrefab;
+            manager.BuildingVisualPrefabArray = StationBuildingTypes.Select(type => BuildingPrefab(type).transform).ToArray();
+            managerObject.SetActive(true);
+            return manager;
+        }
+
+        // A building's prefab: its properties and construction, graphic, border, construction
+        // graphic, overlap detector, upgrade marker and timer; collectors also collect.
+        static GameObject BuildingPrefab(BuildingType type)
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/" + type);
+            prefab.layer = BuildingLayer;
+            prefab.AddComponent<BoxCollider2D>();
+            var graphic = Child(prefab, "Graphic");
+            var border = Child(prefab, "Border").AddComponent<BuildingBorder>();
+            border.borderSprite = Child(border.gameObject, "BorderSprite").transform;
+            border.borderMask = Child(border.gameObject, "BorderMask").transform;
+            var construction = Child(prefab, "UnderContructionGraphic");
+            construction.SetActive(false);
+            var detectorObject = Child(prefab, "OverlapDetector");
+            detectorObject.layer = BuildingOverlapLayer;
+            var detector = detectorObject.AddComponent<BuildingOverlapDetector>();
+            detector.DetectionLayer = new UnityLayer { isEnabled = true, layer = BuildingOverlapLayer };
+            detector.DetectionBorderLayer = new UnityLayer { isEnabled = true, layer = BuildingOverlapLayer };
+            var properties = prefab.AddComponent<BuildingProperties>();
+            properties.Type = type;
+            properties.BuildingGraphic = graphic.transform;
+            properties.LevelGraphics = new[] { Child(graphic, "Level").transform };
+            properties.OverlapDetectCollider = detectorObject.AddComponent<BoxCollider2D>();
+            prefab.AddComponent<BuildingUpgradableStatus>().UpgradablePrefab = (GameObject)Resources.Load("Prefabs/Buildings/UpgradableStatus");
+            var buildingConstruction = prefab.AddComponent<BuildingConstruction>();
+            buildingConstruction.buildingGraphic = graphic.transform;
+            buildingConstruction.constructingGraphic = construction.transform;
+            buildingConstruction.TimerDisplayPrefab = TimerPrefab().transform;
+            if (type == BuildingType.CreditCollector)
+            {
+                var collector = prefab.AddComponent<ResourceCollector>();
+                collector.CollectionPopupPrefab = CollectionPopupPrefab();
+                collector.AmountCollectedPrefab = AmountCollectedPrefab("AmountCollected");
+                collector.BonusAmountCollectedPrefab = AmountCollectedPrefab("BonusAmountCollected");
+                collector.CollectingParticlePrefab = CollectingParticlePrefab();
+            }
+            return prefab;
+        }
+
+        // The player's info bar: level, name, alliance, gems and the resource bars (where gathered
+        // resources fly to).
+        static void UserInfo()
+        {
+            var info = new GameObject("UserInfo");
+            info.SetActive(false);
+            var user = info.AddComponent<LpClient.UIRevamped.UserInfoDisplayer>();
+            user.UserLevelLabel = Child(info, "Level").AddComponent<UILabel>();
+            user.UserXPFilledSprite = Child(info, "XP").AddComponent<UISprite>();
+            user.UserNameLabel = Child(info, "Name").AddComponent<UILabel>();
+            user.UserAllianceLabel = Child(info, "Alliance").AddComponent<UILabel>();
+            user.AllianceCreditAmountLabel = Child(info, "AllianceCredit").AddComponent<UILabel>();
+            user.AllianceCreditBarEntry = ResourceBarEntry(Child(info, "AllianceCreditBar"));
+            user.AchievementPointContainer = Child(info, "AchievementPoints").transform;
+            user.AchivementPointLabel = user.AchievementPointContainer.gameObject.AddComponent<UILabel>();
+            user.ExplainBadge = Child(info, "ExplainBadge").AddComponent<UILabel>();
+            user.ExplainAchievementPoint = Child(info, "ExplainAchievementPoint").AddComponent<UILabel>();
+            var bars = Child(info, "ResourceBar");
+            var resources = bars.AddComponent<LpClient.UIRevamped.ResourceInfoDisplayer>();
+            resources.ResourceBarsEntries = Child(bars, "ResourceBars").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            var entry = (GameObject)Resources.Load("Prefabs/UI/ResourceBarEntry");
+            ResourceBarEntry(entry);
+            resources.ResourceBarsEntries.EntryPrefab = entry;
+            resources.GemAmountContainer = Child(bars, "GemAmount").transform;
+            resources.GemAmountLabel = resources.GemAmountContainer.gameObject.AddComponent<UILabel>();
+            resources.AllianceCreditAmountContainer = Child(bars, "AllianceCreditAmount").transform;
+            bars.AddComponent<LpClient.ResourceBarPositionSolver>();
+            user.ResourceInfoDisplayer = resources;
+            info.SetActive(true);
+        }
+
+        static LpClient.UIRevamped.ResourceBar.ResourceBarEntry ResourceBarEntry(GameObject entryObject)
+        {
+            var entry = entryObject.AddComponent<LpClient.UIRevamped.ResourceBar.ResourceBarEntry>();
+            entry.Icon = Child(entryObject, "Icon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            entry.AmountLabel = Child(entryObject, "Amount").AddComponent<UILabel>();
+            entry.MaxLabel = Child(entryObject, "Max").AddComponent<UILabel>();
+            entry.ProtetedLabel = Child(entryObject, "Protected").AddComponent<UILabel>();
+            var bar = Child(entryObject, "Bar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();
+            bar.BarGraphic = Child(bar.gameObject, "Fill").AddComponent<UI2DSprite>();
+            entry.Bar = bar;
+            return entry;
+        }
+
+        // The unit-training window: a row a trainable type, the queue's count, limit and timer,
+        // the speed-up button and the clear-units confirmation texts.
+        static GameObject UnitTrainPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/UnitTrainContainer");
+            var window = prefab.AddComponent<LpClient.UIRevamped.UnitTrain.UnitTrainDisplayer>();
+            window.UnitTrainEntries = new System.Collections.Generic.List<LpClient.UIRevamped.UnitTrain.UnitTrainEntry>();
+            foreach (var type in LpClient.UIRevamped.UnitTrain.UnitTrainDisplayer.UnitTypes)
+            {
+                var row = Child(prefab, type.ToString()).AddComponent<LpClient.UIRevamped.UnitTrain.UnitTrainEntry>();
+                row.Icon = Child(row.gameObject, "Icon").AddComponent<LpClient.UIRevamped.UnitIcon>();
+                row.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.UnitIcon.UnitIconSprite>();
+                row.Icon.Sprite = row.Icon.gameObject.AddComponent<UI2DSprite>();
+                row.ShadowIcon = Child(row.gameObject, "ShadowIcon").AddComponent<LpClient.UIRevamped.UnitIcon>();
+                row.ShadowIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.UnitIcon.UnitIconSprite>();
+                row.ShadowIcon.Sprite = row.ShadowIcon.gameObject.AddComponent<UI2DSprite>();
+                row.Count = Child(row.gameObject, "Count").AddComponent<UILabel>();
+                row.Total = Child(row.gameObject, "Total").AddComponent<UILabel>();
+                row.TrainButton = Child(row.gameObject, "TrainButton").AddComponent<UIButton>();
+                row.TrainButtonIcon = Child(row.gameObject, "TrainButtonIcon").AddComponent<UIButton>();
+                row.Cost = Child(row.gameObject, "Cost").AddComponent<UILabel>();
+                row.Time = Child(row.gameObject, "Time").AddComponent<UILabel>();
+                row.LevelRequiredContainer = Child(row.gameObject, "LevelRequired").transform;
+                row.LevelRequired = row.LevelRequiredContainer.gameObject.AddComponent<UILabel>();
+                row.UnlockedContainer = Child(row.gameObject, "Unlocked").transform;
+                row.UnitName = Child(row.gameObject, "Name").AddComponent<UILabel>();
+                window.UnitTrainEntries.Add(row);
+            }
+            window.HeaderLabel = Child(prefab, "Header").AddComponent<UILabel>();
+            window.ClearUnitMessage = Child(prefab, "ClearUnitMessage").AddComponent<UILabel>();
+            window.ClearUnitOk = Child(prefab, "ClearUnitOk").AddComponent<UILabel>();
+            window.ClearUnitCancel = Child(prefab, "ClearUnitCancel").AddComponent<UILabel>();
+            window.CountLabel = Child(prefab, "Count").AddComponent<UILabel>();
+            window.LimitLabel = Child(prefab, "Limit").AddComponent<UILabel>();
+            window.TimerDisplay = Child(prefab, "Timer").AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay>();
+            window.TimerDisplay.TextMesh = Text(window.TimerDisplay.gameObject, "Time");
+            window.SpeedupButton = Child(prefab, "SpeedupButton").AddComponent<UIButton>();
+            return prefab;
+        }
+
+        static GameObject TimerPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/TimerDisplay");
+            prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            var timer = prefab.AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay>();
+            timer.TextMesh = Text(prefab, "Time");
+            return prefab;
+        }
+
+        static GameObject CollectionPopupPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/ResourceCollectionPopup");
+            prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            var popup = prefab.AddComponent<LpClient.BuildingSystem.UI.ResourceCollectionPopup>();
+            popup.button = Child(prefab, "Button").AddComponent<UnityEngine.UI.Button>();
+            popup.ButtonDiagonal = Child(prefab, "ButtonDiagonal").AddComponent<UnityEngine.UI.Button>();
+            popup.Icon = Child(prefab, "Icon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            popup.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            popup.Icon.SpriteImage = popup.Icon.gameObject.AddComponent<UnityEngine.UI.Image>();
+            popup.Background = Child(prefab, "Background").AddComponent<UnityEngine.UI.Image>();
+            return prefab;
+        }
+
+        static GameObject AmountCollectedPrefab(string name)
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/" + name);
+            prefab.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            var amount = prefab.AddComponent<LpClient.Effects.AmountCollected>();
+            amount.TextMesh = Text(prefab, "Amount");
+            amount.Renderer = amount.TextMesh.GetComponent<MeshRenderer>();
+            return prefab;
+        }
+
+        // A collected currency's icon flying to its resource bar.
+        static GameObject CollectingParticlePrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Buildings/CollectingParticle");
+            var bezier = prefab.AddComponent<LpClient.Effects.Bezier>();
+            bezier.VelocityCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            bezier.AlphaCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+            bezier.SizeCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+            bezier.BezierPointDistance = 0.5f;
+            var animation = Child(prefab, "CurrencyIcon").AddComponent<LpClient.Effects.CurrencyAnimation>();
+            animation.CreditAnimation = Child(animation.gameObject, "Credit");
+            animation.PlasticAnimation = Child(animation.gameObject, "Plastic");
+            animation.AlloyAnimation = Child(animation.gameObject, "Alloy");
+            animation.ExoAnimation = Child(animation.gameObject, "Exo");
+            animation.GemAnimation = Child(animation.gameObject, "Gem");
+            prefab.AddComponent<LpClient.Effects.CollectionEffect>().CurrencyIcon = animation;
+            return prefab;
+        }
+    }
+}
