@@ -48,7 +48,6 @@ namespace GameServer
         readonly Dictionary<Guid, AllianceRecord> _alliances = new Dictionary<Guid, AllianceRecord>();
         readonly Dictionary<Guid, OtherPlayer> _otherPlayers = new Dictionary<Guid, OtherPlayer>();
         readonly List<AllianceGemDonationRedeemCommon> _redeemedDonations = new List<AllianceGemDonationRedeemCommon>();
-        readonly List<Guid> _invites = new List<Guid>();
         readonly List<AllianceRaidCommon> _raids = new List<AllianceRaidCommon>();
         // The health that raids left to station buildings (a building not here stands at its full
         // health).
@@ -317,7 +316,6 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            _invites.Add(playerId);
             alliance.Members.Add(new AllianceMemberCommon { PlayerId = playerId, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
             target.AllianceId = alliance.Alliance.Id;
             target.Slot = FreeSlot(alliance);

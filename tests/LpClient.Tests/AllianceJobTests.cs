@@ -116,7 +116,7 @@ namespace LpClient.Tests
         }
 
         // The leader invites a player in no alliance (who joins), makes it an officer, then kicks
-        // it; inviting a player of another alliance and kicking the leader are refused.
+        // it; inviting a player of another alliance and kicking one are refused.
         [Fact]
         public void InvitingAMemberSettingItsRoleAndKickingIt()
         {
@@ -132,8 +132,8 @@ namespace LpClient.Tests
             Assert.Contains(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId && m.RoleType == (byte)AllianceRoleType.Officer);
             Assert.True(SetRole(GameServerStandIn.LonePlayerId, AllianceRoleType.KickMember));
             Assert.DoesNotContain(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId);
-            Assert.False(SetRole(ClientCache.OwnPlayer.Id, AllianceRoleType.KickMember));
-            Assert.Contains(Members(allianceId), m => m.PlayerId == ClientCache.OwnPlayer.Id && m.RoleType == (byte)AllianceRoleType.Leader);
+            Assert.False(SetRole(GameServerStandIn.NovaMemberId, AllianceRoleType.KickMember));
+            Assert.Contains(Members(GameServerStandIn.NovaAllianceId), m => m.PlayerId == GameServerStandIn.NovaMemberId);
             LeaveAlliance();
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
