@@ -315,24 +315,6 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // A request sent as the client sends it: its answer's code.
-        static short Send(Func<Action<short>, global::Combat.Network.Requests.NetworkRequestBase> request)
-        {
-            short? code = null;
-            Network.PhotonEngine.MessageHandler.Instance.SendOperation(request(c => code = c));
-            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
-            return code.Value;
-        }
-
-        // A station's buildings as the alliance's data reads them from the server.
-        static BuildingCommon[] StationBuildings(Guid allianceId, Guid stationId)
-        {
-            BuildingCommon[] buildings = null;
-            ClientCache.AllianceCache.GetAllianceData(allianceId).GetStationBuildings(stationId, b => buildings = b);
-            Assert.True(ExampleStart.TickUntil(() => buildings != null, 150));
-            return buildings;
-        }
-
         // Raiding another alliance's station: the raid stands among the own alliance's attacker
         // raids and the target's defender raids; a second raid on the same station is refused.
         [Fact]
@@ -356,6 +338,24 @@ namespace LpClient.Tests
             Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target }));
             LeaveAlliance();
             Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A request sent as the client sends it: its answer's code.
+        static short Send(Func<Action<short>, global::Combat.Network.Requests.NetworkRequestBase> request)
+        {
+            short? code = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(request(c => code = c));
+            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
+            return code.Value;
+        }
+
+        // A station's buildings as the alliance's data reads them from the server.
+        static BuildingCommon[] StationBuildings(Guid allianceId, Guid stationId)
+        {
+            BuildingCommon[] buildings = null;
+            ClientCache.AllianceCache.GetAllianceData(allianceId).GetStationBuildings(stationId, b => buildings = b);
+            Assert.True(ExampleStart.TickUntil(() => buildings != null, 150));
+            return buildings;
         }
 
         // A station event sent through the synchronous handler: whether it succeeded.
