@@ -23,6 +23,7 @@ namespace GameServer
         public static readonly Guid NovaLeaderId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b02");
         public static readonly Guid NovaMemberId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b03");
         public static readonly Guid NovaDonationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b04");
+        public static readonly Guid NovaStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b06");
         public static readonly Guid LonePlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b05");
 
         // A player of this server other than the one that plays.
@@ -47,7 +48,12 @@ namespace GameServer
         readonly Dictionary<Guid, AllianceRecord> _alliances = new Dictionary<Guid, AllianceRecord>();
         readonly Dictionary<Guid, OtherPlayer> _otherPlayers = new Dictionary<Guid, OtherPlayer>();
         readonly List<AllianceGemDonationRedeemCommon> _redeemedDonations = new List<AllianceGemDonationRedeemCommon>();
-        readonly List<Guid> _invites = new List<Guid>();
+        readonly List<AllianceRaidCommon> _raids = new List<AllianceRaidCommon>();
+        // The health that raids left to station buildings (a building not here stands at its full
+        // health).
+        readonly Dictionary<Guid, BuildingHealthStateCommon> _buildingHealths = new Dictionary<Guid, BuildingHealthStateCommon>();
+        // When the player last contributed to each station.
+        readonly Dictionary<Guid, DateTime> _lastContributed = new Dictionary<Guid, DateTime>();
         bool _allianceWorldMade;
         // Where the player's planet stood before it first moved into an alliance area; it goes
         // back there on leaving.
@@ -74,6 +80,34 @@ namespace GameServer
             _operations.Add(MessageSubCode.RedeemAllianceGemDonation, r => RedeemGemDonation((Guid)r.Parameters[6]));
             _operations.Add(MessageSubCode.GetRedeemedAllianceGemDonations, r => _redeemedDonations.ToArray());
             _operations.Add(MessageSubCode.GetPersonalAllianceBoosts, r => PersonalBoosts());
+            _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).ToArray());
+            _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).ToArray());
+            // Stations: founded on a free normal orbit slot at level 0, built and upgraded by
+            // contributions, activated and deactivated, repaired once broken; their buildings.
+            _operations.Add(MessageSubCode.CreateAllianceStation, r => CreateStation((byte)r.Parameters[(byte)ParameterCode.SubType], (short)r.Parameters[(byte)ParameterCode.GalaxySlotNumber]));
+            _operations.Add(MessageSubCode.GetAllianceStation, r => AllianceOf(r).Stations.FirstOrDefault(s => s.Id == (Guid)r.Parameters[(byte)ParameterCode.StationId]));
+            _operations.Add(MessageSubCode.ContributeToStationUpgrade, r => Contribute((Guid)r.Parameters[(byte)ParameterCode.StationId], (int)r.Parameters[(byte)ParameterCode.ResourceAmount], (CurrencyType)(int)r.Parameters[(byte)ParameterCode.Type], (int)r.Parameters[(byte)ParameterCode.Gems]));
+            _operations.Add(MessageSubCode.GetContribution, r => new ContributionCommon { LastContributed = _lastContributed.TryGetValue((Guid)r.Parameters[(byte)ParameterCode.ObjectId], out var last) ? last : DateTime.MinValue });
+            _operations.Add(MessageSubCode.UpgradeAllianceStation, r => StartUpgrade(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
+            _operations.Add(MessageSubCode.ActivateAllianceStation, r => SetStationState(OwnStation((Guid)r.Parameters[139]), StationState.Active));
+            _operations.Add(MessageSubCode.DeactivateAllianceStation, r => SetStationState(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId]), StationState.Inactive));
+            _operations.Add(MessageSubCode.InitiateAllianceStationRepair, r => StartRepair(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
+            _operations.Add(MessageSubCode.GetWarpGateCharge, r => WarpGateCharge(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
+            _operations.Add(MessageSubCode.GetStationBuildings, r => StationBuildings((Guid)r.Parameters[(byte)ParameterCode.TargetAllianceId], (Guid)r.Parameters[(byte)ParameterCode.TargetStationId]).ToArray());
+            _operations.Add(MessageSubCode.CreateStationBuilding, r => CreateStationBuilding(OwnStation((Guid)r.Parameters[(byte)ParameterCode.TargetStationId]), (Guid)r.Parameters[(byte)ParameterCode.TargetBuildingId], (byte)r.Parameters[(byte)ParameterCode.BuildingType], (float)r.Parameters[(byte)ParameterCode.XPosition], (float)r.Parameters[(byte)ParameterCode.YPosition]));
+            _operations.Add(MessageSubCode.MoveStationBuilding, r => MoveStationBuildings(OwnStation((Guid)r.Parameters[(byte)ParameterCode.TargetStationId]), (BuildingMovementCommon[])r.Parameters[(byte)ParameterCode.BuildingMovements]));
+            _operations.Add(MessageSubCode.UpgradeStationBuilding, r => UpgradeStationBuilding(OwnStationBuilding((Guid)r.Parameters[(byte)MessageParameterCode.TargetId], (Guid)r.Parameters[(byte)MessageParameterCode.OtherEntityId])));
+            _operations.Add(MessageSubCode.StartStationBuildingHeal, r => HealStationBuilding(OwnStationBuilding((Guid)r.Parameters[139], (Guid)r.Parameters[133])));
+            // Raids: one alliance raids another's station; each side reads its raids.
+            _operations.Add(MessageSubCode.StartAllianceRaid, r => StartRaid((Guid)r.Parameters[139], (Guid)r.Parameters[140]));
+            _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.StartRaidAttack, r => StartRaidAttack((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.DoAllianceAttackDamage, r => DoRaidDamage((Guid)r.Parameters[137], (BuildingDamageStateCommon[])r.Parameters[211], (bool)r.Parameters[201], (bool)r.Parameters[16]));
+            _operations.Add(MessageSubCode.GetStationBuildingDamagesAttacker, r => HealthStates((Guid)r.Parameters[139]));
+            _operations.Add(MessageSubCode.GetStationBuildingDamagesDefender, r => HealthStates((Guid)r.Parameters[139]));
+            // What joining reads besides: the player's events (those of its state). An events
+            // area's registration, made after this one, replaces it.
+            _operations[MessageSubCode.GetParticipatedEvents] = r => _state.ParticipatedEvents ?? new EventDataCommon[0];
             _operations.Add(MessageSubCode.GetEditor, r => new StationBuildingEditorCommon { PlayerId = OwnAlliance().Editor });
             _operations.Add(MessageSubCode.StartEditMode, r => SetEditor(_state.Player.Id));
             _operations.Add(MessageSubCode.StopEditMode, r => SetEditor(Guid.Empty));
@@ -88,7 +122,7 @@ namespace GameServer
             AllianceRecord alliance;
             if (!_alliances.TryGetValue(allianceId, out alliance))
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             return alliance;
         }
@@ -128,6 +162,10 @@ namespace GameServer
             _otherPlayers.Add(LonePlayerId, new OtherPlayer { Name = "wanderer", Level = 2 });
             _otherPlayers[NovaLeaderId].Slot = FreeSlot(nova);
             _otherPlayers[NovaMemberId].Slot = FreeSlot(nova);
+            // Nova's built boost station, which raids can aim at.
+            var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Active, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
+            nova.Stations.Add(station);
+            nova.StationBuildings.Add(station.Id, new List<BuildingCommon>());
         }
 
         AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)
@@ -147,7 +185,7 @@ namespace GameServer
             MakeAllianceWorld();
             if (string.IsNullOrEmpty(name) || _state.Player.AllianceId != Guid.Empty || gems < 0 || gems > _state.Player.Gems
                 || !ClusterLogic.IsAreaOfType(clusterId, areaId, AreaType.Alliance)
-                || _alliances.Values.Any(a => a.Alliance.Name == name || (a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId)))
+                || _alliances.Values.Any(a => a.Members.Count > 0 && (a.Alliance.Name == name || (a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId))))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
@@ -169,7 +207,7 @@ namespace GameServer
             AllianceRecord alliance;
             if (!_alliances.TryGetValue(allianceId, out alliance))
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             if (_state.Player.AllianceId != Guid.Empty)
             {
@@ -177,7 +215,7 @@ namespace GameServer
             }
             if (alliance.Members.Count >= Conf.Instance.AllianceConstant.PlayerSlots[alliance.Alliance.Level])
             {
-                throw new RefusedException(ErrorCode.Full);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             alliance.Members.Add(new AllianceMemberCommon { PlayerId = _state.Player.Id, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
             MoveIntoAlliance(alliance);
@@ -200,18 +238,14 @@ namespace GameServer
             player.LastRingChangedTime = DateTime.UtcNow;
         }
 
-        // The player leaves; a leader hands the lead to the longest member, and an alliance left
-        // empty is gone. The planet goes back to its home slot.
+        // The player leaves; a leader hands the lead to the longest member. An alliance left empty
+        // stands in no area (its reads answer empty). The planet goes back to its home slot.
         object LeaveAlliance()
         {
             var alliance = OwnAlliance();
             var own = OwnMember(alliance);
             alliance.Members.Remove(own);
-            if (alliance.Members.Count == 0)
-            {
-                _alliances.Remove(alliance.Alliance.Id);
-            }
-            else if (own.RoleType == (byte)AllianceRoleType.Leader)
+            if (alliance.Members.Count > 0 && own.RoleType == (byte)AllianceRoleType.Leader)
             {
                 alliance.Members.OrderBy(m => m.MemberJoinedTime).First().RoleType = (byte)AllianceRoleType.Leader;
             }
@@ -231,7 +265,7 @@ namespace GameServer
             var target = alliance.Members.FirstOrDefault(m => m.PlayerId == playerId);
             if (target == null)
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             if (target == own || own.RoleType != (byte)AllianceRoleType.Leader && (own.RoleType != (byte)AllianceRoleType.Officer || role == AllianceRoleType.Leader || target.RoleType == (byte)AllianceRoleType.Leader))
             {
@@ -252,7 +286,7 @@ namespace GameServer
             var target = alliance.Members.FirstOrDefault(m => m.PlayerId == playerId);
             if (target == null)
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             if (target == own || target.RoleType == (byte)AllianceRoleType.Leader
                 || own.RoleType != (byte)AllianceRoleType.Leader && own.RoleType != (byte)AllianceRoleType.Officer)
@@ -272,7 +306,7 @@ namespace GameServer
             OtherPlayer target;
             if (!_otherPlayers.TryGetValue(playerId, out target))
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             if (target.AllianceId != Guid.Empty)
             {
@@ -280,9 +314,8 @@ namespace GameServer
             }
             if (alliance.Members.Count >= Conf.Instance.AllianceConstant.PlayerSlots[alliance.Alliance.Level])
             {
-                throw new RefusedException(ErrorCode.Full);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
-            _invites.Add(playerId);
             alliance.Members.Add(new AllianceMemberCommon { PlayerId = playerId, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
             target.AllianceId = alliance.Alliance.Id;
             target.Slot = FreeSlot(alliance);
@@ -309,7 +342,7 @@ namespace GameServer
             var station = alliance.Stations.FirstOrDefault(s => s.Id == objectId);
             if (station == null)
             {
-                throw new RefusedException(ErrorCode.NotFound);
+                throw new RefusedException(ErrorCode.OperationDenied);
             }
             station.GalaxySlotNumber = slot;
             station.LastRingChangedTime = DateTime.UtcNow;
@@ -330,13 +363,282 @@ namespace GameServer
             return true;
         }
 
-        // The boosts of the alliance's boost stations that stand active, each ready now.
+        // The boosts of the alliance's built booster stations that it holds, each ready now.
         PersonalAllianceBoostCommon[] PersonalBoosts()
         {
             return OwnAlliance().Stations
-                .Where(s => s.SubType == (int)AllianceStationType.AllianceBoost && s.State == (int)StationState.Active && s.Level > 0)
+                .Where(s => s.SubType == (int)AllianceStationType.BoosterStation && (s.State == (int)StationState.AllianceOwned || s.State == (int)StationState.Defended) && s.Level > 0)
                 .Select(s => new PersonalAllianceBoostCommon { StationId = s.Id, StationLevel = s.Level, Type = (byte)s.SubType, LastUsedTime = DateTime.MinValue, NextBoostReady = DateTime.UtcNow })
                 .ToArray();
+        }
+
+        // A station of the player's alliance, which only its leader, officers and constructors
+        // manage.
+        AllianceStationCommon OwnStation(Guid stationId)
+        {
+            var alliance = OwnAlliance();
+            var station = alliance.Stations.FirstOrDefault(s => s.Id == stationId);
+            if (station == null || OwnMember(alliance).RoleType == (byte)AllianceRoleType.Member)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return station;
+        }
+
+        NewGalaxyObjectCommon CreateStation(byte subType, short slot)
+        {
+            var alliance = OwnAlliance();
+            var constant = Conf.Instance.AllianceConstant;
+            var orbit = AllianceOrbitCalculator.GetOrbitIndex(slot);
+            if (OwnMember(alliance).RoleType == (byte)AllianceRoleType.Member || orbit == 0 || orbit >= constant.Orbits[alliance.Alliance.Level]
+                || SlotsTaken(alliance).Contains(slot) || alliance.Stations.Count >= constant.StationSlots[alliance.Alliance.Level])
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var station = new AllianceStationCommon
+            {
+                Id = Guid.NewGuid(), AllianceId = alliance.Alliance.Id, ClusterId = alliance.Alliance.ClusterId, SubType = subType, Level = 0,
+                IsUpgrading = true, State = (int)BuildingState(subType), GalaxySlotNumber = slot, LastRingChangedTime = DateTime.UtcNow
+            };
+            alliance.Stations.Add(station);
+            alliance.StationBuildings.Add(station.Id, new List<BuildingCommon>());
+            return new NewGalaxyObjectCommon { TargetId = station.Id, Type = (byte)GalaxyObjectType.Station, SubType = subType, Level = 0 };
+        }
+
+        // A contribution of the player's plastic, alloy or exo (gems cover what it lacks) to a
+        // station's construction or upgrade: the level is reached once the contributions fill the
+        // level's capacity (BaseCapacityForStationUpgrade a level).
+        object Contribute(Guid stationId, int amount, CurrencyType currency, int gems)
+        {
+            var alliance = OwnAlliance();
+            var station = alliance.Stations.FirstOrDefault(s => s.Id == stationId);
+            var player = _state.Player;
+            var owned = currency == CurrencyType.Plastic ? player.Plastic : currency == CurrencyType.Alloy ? player.Alloy : currency == CurrencyType.Exo ? player.Exo : -1;
+            if (station == null || !station.IsUpgrading || amount <= 0 || owned < 0 || gems < 0 || gems > player.Gems || owned + gems < amount)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var spent = Math.Min(owned, amount);
+            if (currency == CurrencyType.Plastic) { player.Plastic -= spent; station.PlasticContributed += amount; }
+            else if (currency == CurrencyType.Alloy) { player.Alloy -= spent; station.AlloyContributed += amount; }
+            else { player.Exo -= spent; station.ExoContributed += amount; }
+            player.Gems -= gems;
+            _lastContributed[stationId] = DateTime.UtcNow;
+            if (station.PlasticContributed + station.AlloyContributed + station.ExoContributed >= Conf.Instance.AllianceConstant.BaseCapacityForStationUpgrade * (station.Level + 1))
+            {
+                station.Level++;
+                station.IsUpgrading = false;
+                station.PlasticContributed = station.AlloyContributed = station.ExoContributed = 0;
+                station.State = (int)(station.SubType == (int)AllianceStationType.BoosterStation ? StationState.AllianceOwned : StationState.Active);
+            }
+            return true;
+        }
+
+        object StartUpgrade(AllianceStationCommon station)
+        {
+            if (station.IsUpgrading || station.Level == 0)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            station.IsUpgrading = true;
+            station.State = (int)BuildingState(station.SubType);
+            return true;
+        }
+
+        // A station's state while it is built or upgraded: a booster station's states are those
+        // that its boosts' use reads (owned, defended, being upgraded or repaired, destroyed).
+        static StationState BuildingState(int subType)
+        {
+            return subType == (int)AllianceStationType.BoosterStation ? StationState.BeingUpgraded : StationState.Constructing;
+        }
+
+        // A built station's state: active or inactive; a broken one only goes to repair.
+        object SetStationState(AllianceStationCommon station, StationState state)
+        {
+            if (station.Level == 0 || station.State == (int)StationState.Broken || station.State == (int)StationState.Repairing)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            station.State = (int)state;
+            station.DeactivationTime = state == StationState.Inactive ? DateTime.UtcNow : DateTime.MinValue;
+            return true;
+        }
+
+        object StartRepair(AllianceStationCommon station)
+        {
+            if (station.State != (int)StationState.Broken)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            station.State = (int)StationState.Repairing;
+            station.RepairId = Guid.NewGuid();
+            station.RepairStartedTime = DateTime.UtcNow;
+            return true;
+        }
+
+        // A warp gate charges while it stands active.
+        WarpGateChargeCommon WarpGateCharge(AllianceStationCommon station)
+        {
+            var charging = station.State == (int)StationState.Active;
+            var started = station.LastRingChangedTime;
+            return new WarpGateChargeCommon { AllianceId = station.AllianceId, StationId = station.Id, ChargeStarted = started, IsCharging = charging, SecondsCharged = charging ? (int)(DateTime.UtcNow - started).TotalSeconds : 0 };
+        }
+
+        List<BuildingCommon> StationBuildings(Guid allianceId, Guid stationId)
+        {
+            MakeAllianceWorld();
+            AllianceRecord alliance;
+            List<BuildingCommon> buildings;
+            if (!_alliances.TryGetValue(allianceId, out alliance) || !alliance.StationBuildings.TryGetValue(stationId, out buildings))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return buildings;
+        }
+
+        BuildingCommon OwnStationBuilding(Guid stationId, Guid buildingId)
+        {
+            var building = StationBuildings(OwnStation(stationId).AllianceId, stationId).FirstOrDefault(b => b.Id == buildingId);
+            if (building == null)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return building;
+        }
+
+        object CreateStationBuilding(AllianceStationCommon station, Guid buildingId, byte type, float x, float y)
+        {
+            var buildings = StationBuildings(station.AllianceId, station.Id);
+            if (buildings.Any(b => b.Id == buildingId))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            buildings.Add(new BuildingCommon { Id = buildingId, PlayerId = station.Id, Type = type, Level = 1, PositionX = x, PositionY = y, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow });
+            return true;
+        }
+
+        object MoveStationBuildings(AllianceStationCommon station, BuildingMovementCommon[] movements)
+        {
+            var buildings = StationBuildings(station.AllianceId, station.Id);
+            foreach (var movement in movements)
+            {
+                var building = buildings.FirstOrDefault(b => b.Id == movement.BuildingId);
+                if (building != null)
+                {
+                    building.PositionX = movement.X;
+                    building.PositionY = movement.Y;
+                }
+            }
+            return true;
+        }
+
+        object UpgradeStationBuilding(BuildingCommon building)
+        {
+            building.Level++;
+            building.UpdateTimeStamp = DateTime.UtcNow;
+            return true;
+        }
+
+        // Healing brings a station building back to its full health.
+        object HealStationBuilding(BuildingCommon building)
+        {
+            _buildingHealths.Remove(building.Id);
+            building.UpdateTimeStamp = DateTime.UtcNow;
+            return true;
+        }
+
+        // A raid of the player's alliance on another alliance's built station, one at a time on a
+        // station, for the raid's length.
+        AllianceRaidCommon StartRaid(Guid targetId, Guid targetAllianceId)
+        {
+            var alliance = OwnAlliance();
+            AllianceRecord target;
+            if (targetAllianceId == alliance.Alliance.Id || !_alliances.TryGetValue(targetAllianceId, out target)
+                || !target.Stations.Any(s => s.Id == targetId && s.Level > 0) || _raids.Any(r => r.TargetId == targetId && !r.IsCompleted))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var raid = new AllianceRaidCommon
+            {
+                AttackerAllianceId = alliance.Alliance.Id, AttackerAllianceName = alliance.Alliance.Name, AllianceRaidId = Guid.NewGuid(),
+                TargetAllianceId = targetAllianceId, TargetId = targetId, StartTime = DateTime.UtcNow, EndTime = DateTime.UtcNow.AddSeconds(Conf.Instance.AllianceRaidConstant.RaidLengthSeconds),
+                ClusterId = target.Alliance.ClusterId, AreaId = target.Alliance.AreaId
+            };
+            _raids.Add(raid);
+            return raid;
+        }
+
+        object EndRaidAttack(Guid raidId)
+        {
+            OwnRaid(raidId);
+            return true;
+        }
+
+        // A running raid of the player's alliance.
+        AllianceRaidCommon OwnRaid(Guid raidId)
+        {
+            var raid = _raids.FirstOrDefault(r => r.AllianceRaidId == raidId && r.AttackerAllianceId == _state.Player.AllianceId && !r.IsCompleted);
+            if (raid == null)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return raid;
+        }
+
+        // An attack within a raid: the player's units against the target station's buildings as the
+        // raid left them.
+        AllianceAttackStartCommon StartRaidAttack(Guid raidId)
+        {
+            var raid = OwnRaid(raidId);
+            var station = _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId);
+            return new AllianceAttackStartCommon
+            {
+                AttackId = Guid.NewGuid(), Units = _state.Units ?? new UnitCommon[0], TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0], PlanetLevel = _state.Player.Level,
+                StationBuildings = StationBuildings(raid.TargetAllianceId, raid.TargetId).ToArray(), HealthStates = HealthStates(raid.TargetId), Raid = raid,
+                TargetSubType = station.SubType, TargetLevel = station.Level
+            };
+        }
+
+        // An attack's damage to the target station's buildings (down from each one's maximum
+        // health at its level); the last report of a won attack ends the raid won and breaks the
+        // station.
+        BuildingHealthStateCommon[] DoRaidDamage(Guid raidId, BuildingDamageStateCommon[] damages, bool isWon, bool isLast)
+        {
+            var raid = OwnRaid(raidId);
+            var buildings = StationBuildings(raid.TargetAllianceId, raid.TargetId);
+            foreach (var damage in damages ?? new BuildingDamageStateCommon[0])
+            {
+                var building = buildings.FirstOrDefault(b => b.Id == damage.Id);
+                if (building == null)
+                {
+                    continue;
+                }
+                BuildingHealthStateCommon health;
+                if (!_buildingHealths.TryGetValue(building.Id, out health))
+                {
+                    health = new BuildingHealthStateCommon { Id = building.Id, Health = Conf.Instance.GetBuildingConstant(building.Type).MaxHealth[building.Level] };
+                    _buildingHealths.Add(building.Id, health);
+                }
+                health.Health = Math.Max(0, health.Health - damage.Damage);
+                health.IsDestroyed = damage.IsDestroyed || health.Health == 0;
+            }
+            if (isWon && isLast)
+            {
+                raid.IsCompleted = true;
+                raid.Progress = 100;
+                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Broken;
+            }
+            return HealthStates(raid.TargetId);
+        }
+
+        BuildingHealthStateCommon[] HealthStates(Guid stationId)
+        {
+            var station = _alliances.Values.SelectMany(a => a.Stations).FirstOrDefault(s => s.Id == stationId);
+            if (station == null)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return StationBuildings(station.AllianceId, stationId).Where(b => _buildingHealths.ContainsKey(b.Id)).Select(b => _buildingHealths[b.Id]).ToArray();
         }
 
         object SetEditor(Guid playerId)
@@ -381,7 +683,7 @@ namespace GameServer
                     return slot;
                 }
             }
-            throw new RefusedException(ErrorCode.Full);
+            throw new RefusedException(ErrorCode.OperationDenied);
         }
 
         // GetAreas: an alliance's area holds the alliance (slot 255), its relic station (253), its
@@ -389,7 +691,7 @@ namespace GameServer
         partial void AddAllianceAreaObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects)
         {
             MakeAllianceWorld();
-            var alliance = _alliances.Values.FirstOrDefault(a => a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId);
+            var alliance = _alliances.Values.FirstOrDefault(a => a.Members.Count > 0 && a.Alliance.ClusterId == clusterId && a.Alliance.AreaId == areaId);
             if (alliance == null)
             {
                 return;
