@@ -14,6 +14,8 @@ namespace GameServer
             {
                 new AchievementCommon { Type = AchievementType.LootXCredit, Progress = 1500, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
             };
+            // A relic that the player's alliance holds, once he is in one.
+            state.Relics = new[] { new RelicCommon { RelicId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a30"), Boost = 10, Level = 1, DeactivationTime = now.AddDays(7) } };
             // The chest of the daily reward's current batch, unopened.
             state.DailyReward.RewardChest = new ChestCommon { ChestId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"), ChestType = ChestType.Normal, PlanetLevel = 1 };
         }

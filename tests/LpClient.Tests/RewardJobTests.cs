@@ -328,6 +328,68 @@ namespace LpClient.Tests
         }
     }
 
+    // Relics: those of the player's alliance, read from his alliance's data once he is in one.
+    [Collection("Start")]
+    public class RelicJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public RelicJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void OnceInAnAllianceItsRelicsAreRead()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var joined = ClientCache.OwnPlayer.AllianceId == Guid.Empty;
+            if (joined)
+            {
+                ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServer.GameServerStandIn.NovaAllianceId, false, success => { })));
+            }
+            try
+            {
+                Assert.Equal(ExampleStart.Server.State.Relics.Select(r => r.RelicId), Relics(ClientCache.AllianceCache.OwnAllianceData).Select(r => r.RelicId));
+                Assert.Contains(Relics(ClientCache.AllianceCache.OwnAllianceData), r => r.RelicId == new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a30") && r.Boost == 10);
+            }
+            finally
+            {
+                if (joined)
+                {
+                    ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+                }
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        static RelicCommon[] Relics(Alliance.AllianceDataCache alliance)
+        {
+            RelicCommon[] relics = null;
+            alliance.GetRelics(r => relics = r);
+            Assert.True(ExampleStart.TickUntil(() => relics != null, 90), "no relics answered");
+            return relics;
+        }
+
+        // Does what ends in the map's reload and ticks until the map loaded again.
+        static void ReloadingTheMap(Action action)
+        {
+            var loaded = false;
+            Events.EventDelegate<GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e => loaded |= e.ToState == GameState.GameState.GalaxyMap;
+            Events.AddListener(listener);
+            try
+            {
+                action();
+                Assert.True(ExampleStart.TickUntil(() => loaded && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the map did not load again");
+            }
+            finally
+            {
+                Events.RemoveListener(listener);
+            }
+        }
+    }
+
     // The gem shop: the configured packs listed from the store; a purchase answers unpaid.
     [Collection("Start")]
     public class ShopJobTests
