@@ -177,11 +177,11 @@ namespace Example
             return prefab;
         }
 
-        // The player's info bar of the station's UI: level, name, alliance, gems and the resource
-        // bars (where gathered resources fly to), shown anew as the station's UI is shown.
-        static void UserInfo(GameObject ui)
+        // The player's info bar in the station's scene: level, name, alliance, gems and the resource
+        // bars (where gathered resources fly to), shown anew in the build state.
+        static void UserInfo(GameObject container)
         {
-            var info = Child(ui, "UserInfo");
+            var info = Child(container, "UserInfo");
             info.SetActive(false);
             var user = info.AddComponent<LpClient.UIRevamped.UserInfoDisplayer>();
             user.UserLevelLabel = Child(info, "Level").AddComponent<UILabel>();

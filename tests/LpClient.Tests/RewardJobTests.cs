@@ -109,6 +109,7 @@ namespace LpClient.Tests
             Assert.Equal(clientCredit + credit, ClientCache.OwnPlayer.Credit);
             Assert.Equal(DailyRewardStatus.CurrentDayRedeemed, ClientCache.DailyRewardController.GetCurrentDayReward().Status);
             Assert.Equal(exceptions, _start.Exceptions.Count);
+            NextDay();
             _start.AtGalaxyMap();
         }
 
@@ -135,6 +136,38 @@ namespace LpClient.Tests
             ExampleStart.Tick(31);
         }
 
+        // The chest's claim pressed again once it was opened: the server refuses, nothing is added.
+        [Fact]
+        public void AnOpenedChestClaimedAgainGrantsNothing()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation(_start);
+            var chest = ToChestDay();
+            ClientCache.DailyRewardController.RedeemChest();
+            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+            Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
+            ExampleStart.Tick(2);
+            var (credit, serverCredit) = (ClientCache.OwnPlayer.Credit, ExampleStart.Server.State.Player.Credit);
+
+            ClientCache.DailyRewardController.RedeemChest();
+            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+            ExampleStart.Tick(15);
+
+            Assert.Equal(credit, ClientCache.OwnPlayer.Credit);
+            Assert.Equal(serverCredit, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            NextDay();
+            _start.AtGalaxyMap();
+        }
+
+        // The day after the chest's: a new batch's first reward, as the other tests begin from.
+        static void NextDay()
+        {
+            var daily = ExampleStart.Server.State.DailyReward;
+            daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
+            Relogin();
+        }
+
         // Each day's reward claimed up to the batch's chest day: the server's chest of the batch.
         static ChestCommon ToChestDay()
         {
@@ -152,8 +185,7 @@ namespace LpClient.Tests
                     ClientCache.DailyRewardController.RedeemResources();
                     Assert.True(ExampleStart.TickUntil(() => daily.RewardsClaimed[claimedDay], 90));
                 }
-                daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
-                Relogin();
+                NextDay();
             }
             throw new InvalidOperationException("no chest day");
         }
@@ -237,6 +269,36 @@ namespace LpClient.Tests
 
             Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
             Assert.Equal(serverCredit + credit, server.State.Player.Credit);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        // A post once its task is completed tells the server of no task: nothing more is counted.
+        [Fact]
+        public void APostAfterItsTaskIsCompletedCountsNothing()
+        {
+            var exceptions = _start.Exceptions.Count;
+            var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
+            DailyRewardJobTests.EnterStation(_start);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
+            var global = UnityEngine.Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
+            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
+            Func<int> counted = () => ExampleStart.Server.DailyTasks.Where(t => t.Date == today && t.TaskType == (int)DailyTaskType.PostToChat).Sum(t => t.CompletionCount);
+            if (!controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == DailyTaskType.PostToChat).IsCompleted)
+            {
+                var before = counted();
+                global.InputText = "First post today";
+                global.SendChat();
+                Assert.True(ExampleStart.TickUntil(() => counted() > before, 90), "the server did not count the post");
+            }
+            var count = counted();
+            var posts = ExampleStart.Server.ChatMessages(PusherChannelResolver.GetGlobalChannelName()).Length;
+
+            global.InputText = "Second post today";
+            global.SendChat();
+
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(PusherChannelResolver.GetGlobalChannelName()).Length > posts, 90), "the post was not sent");
+            Assert.Equal(count, counted());
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
         }
