@@ -40,6 +40,8 @@ namespace LpClient.Tests
         public void AtGalaxyMap()
         {
             Assert.True(Reached, "the start did not reach the galaxy map");
+            // A switch started while the cover still slides out would wait for its middle forever.
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stays");
             if (GameStateManager.Instance.CurrentState() != GameState.GameState.GalaxyMap)
             {
                 GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true);
