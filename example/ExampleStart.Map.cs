@@ -44,7 +44,9 @@ namespace Example
             actions.ButtonContainer = Child(actions.Follower.gameObject, "Buttons");
             actions.ViewButton = Child(actions.ButtonContainer, "ViewButton").transform;
             actions.ManageButton = Child(actions.ButtonContainer, "ManageButton").transform;
-            actions.CreateAllianceButton = Child(actions.ButtonContainer, "CreateAllianceButton").transform;
+            // The alliance area's create alliance button (the alliance's file builds it).
+            actions.CreateAllianceButton = GameObject.Find("MapCreateAllianceButton").transform;
+            actions.CreateAllianceButton.SetParent(actions.ButtonContainer.transform);
             actions.InfoButton = Child(actions.ButtonContainer, "InfoButton").transform;
             actions.InitRepairButton = Child(actions.ButtonContainer, "InitRepairButton").transform;
             actions.InitUpgradeButton = Child(actions.ButtonContainer, "InitUpgradeButton").transform;

@@ -261,20 +261,24 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
+        // The object itself is always searched; its children only while active, unless includeInactive.
         public Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
-            if (!includeInactive && !activeInHierarchy)
-                return null;
             var c = GetComponent(type);
             if (c != null)
                 return c;
             foreach (var child in m_Transform.ChildrenSnapshot())
             {
-                c = child.gameObject.GetComponentInChildren(type, includeInactive);
+                c = child.gameObject.ChildComponent(type, includeInactive);
                 if (c != null)
                     return c;
             }
             return null;
+        }
+
+        Component ChildComponent(Type type, bool includeInactive)
+        {
+            return includeInactive || activeInHierarchy ? GetComponentInChildren(type, includeInactive) : null;
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -420,15 +420,17 @@ namespace LpClient.Tests
             return members;
         }
 
-        // The create alliance button on the first free alliance area's seed, clicked: its popup.
+        // The first free alliance area's seed selected and its create alliance button clicked: its popup.
         static UIRevamped.CreateAlliancePopupDisplayer CreateAlliancePopup()
         {
             var seed = Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance)
                 .Select(areaId => ShowArea(areaId).FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.AllianceFreeSlot))
                 .FirstOrDefault(o => o != null);
             Assert.NotNull(seed);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(seed.transform);
+            ExampleStart.Tick(2);
             var button = UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapCreateAllianceButton>();
-            button.ParentObject = seed;
+            Assert.NotNull(button);
             button.OnClick();
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.CreateAlliancePopupDisplayer>();
             Assert.NotNull(popup);
