@@ -106,13 +106,13 @@ namespace GameServer
             return true;
         }
 
-        // Three completed tasks of a day earn its bronze chest, four its silver, five its gold: on the
-        // wire the contract's Normal, Rare and Unique chests.
+        // Three completed tasks of a day earn its bronze chest, four its silver, five its gold (the
+        // contract's Normal, Rare and Unique chests).
         ChestCommon[] DailyTaskChests(DateTime now)
         {
             var today = DailiesLogic.GetGameDay(now);
             var completed = DailiesLogic.SolveTaskCompletionData(TodaysDailyTasks(now)).CompletedCount;
-            var earned = new[] { ChestType.Normal, ChestType.Rare, ChestType.Unique }.Take(Math.Max(0, completed - 2));
+            var earned = new[] { ChestType.DailyTaskBronze, ChestType.DailyTaskSilver, ChestType.DailyTaskGold }.Take(Math.Max(0, completed - 2));
             foreach (var type in earned)
             {
                 if (!_dailyTaskChests.ContainsKey(today + type))
