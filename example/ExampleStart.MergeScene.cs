@@ -37,6 +37,8 @@ namespace Example
         static partial void BuildMapObjects(GameStateManager manager);
         static partial void BuildRewardObjects(GameStateManager manager);
         static partial void BuildTutorialObjects(GameStateManager manager);
+        // The alliance area's shapes (ExampleStart.Alliance.cs).
+        static partial void AllianceShapes(GameObject shifter);
 
         // "_MergeScene": the state machine with its controllers, started in its initial state.
         static void BuildMergeScene()
@@ -248,6 +250,7 @@ namespace Example
             bots.MapTargetTypeColorDefinitions = new LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShape.MapTargetTypeColorDefinition[0];
             TutorialShapes(shifterObject);
             MapShapes(shifterObject);
+            AllianceShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);

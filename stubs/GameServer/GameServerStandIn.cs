@@ -68,6 +68,8 @@ namespace GameServer
         partial void RegisterTutorialOperations();
         // Other objects that an area's data adds to the map's areas.
         partial void AddBattleObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
+        // A done request that tells the server (its Task flag) that it advanced the player's daily tasks.
+        partial void CountDailyTasks(MessageSubCode subCode, OperationRequest request);
         // What else stands in an area: an alliance's objects (GameServerStandIn.Alliance.cs).
         partial void AddAllianceAreaObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
 
@@ -138,6 +140,7 @@ namespace GameServer
                 response.Parameters.Add((byte)ParameterCode.Error, 0);
                 return response;
             }
+            CountDailyTasks(subCode, request);
             LogManager.GetCurrentClassLogger().Info("GameServer: " + subCode + " answered " + result.GetType().Name);
             response.ReturnCode = (short)ErrorCode.Ok;
             var items = result as Array;
@@ -184,7 +187,7 @@ namespace GameServer
         }
 
         // The asked areas of one cluster with the objects that stand in them: the one player's planet
-        // in its own area and slot; other slots hold nothing.
+        // in its own area and slot, and an alliance's objects in its area; other slots hold nothing.
         AreaContainerCommon[] GetAreas(Guid clusterId, byte[] areaIds)
         {
             var player = _state.Player;

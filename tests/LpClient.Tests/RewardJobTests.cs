@@ -2,11 +2,15 @@ using System;
 using System.Linq;
 using Combat.Network.Requests.Other;
 using Common.Enum;
+using Common.Logic;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using Example;
 using LpClient.DailyReward;
+using LpClient.DailyTasks;
+using CommonData.TypeEnums.DailyTasks;
 using LpClient.GameEvents;
+using LpClient.GameState;
 using LpClient.UIRevamped.GemShop;
 using Xunit;
 
@@ -80,6 +84,112 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // The batch's chest, on its day, opened from the station's daily reward for the contents its
+        // chest rules give; the claimed contents fly to the station's resource bars.
+        [Fact]
+        public void TheDailyRewardChestIsOpenedForItsContents()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation(_start);
+            var chest = ToChestDay();
+            var contents = new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData;
+            var credit = contents.Where(r => r.RewardType == RewardType.Credit).Sum(r => r.Amount);
+            Assert.True(credit > 0);
+            var serverCredit = ExampleStart.Server.State.Player.Credit;
+            var clientCredit = ClientCache.OwnPlayer.Credit;
+
+            ClientCache.DailyRewardController.RedeemChest();
+            var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>();
+            Assert.Equal(contents.Length, popup.RewardList.GetAllEntries().Count());
+            popup.Confirm();
+
+            Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
+            ExampleStart.Tick(2);
+            Assert.Equal(serverCredit + credit, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(clientCredit + credit, ClientCache.OwnPlayer.Credit);
+            Assert.Equal(DailyRewardStatus.CurrentDayRedeemed, ClientCache.DailyRewardController.GetCurrentDayReward().Status);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            NextDay();
+            _start.AtGalaxyMap();
+        }
+
+        // Presses the map's home button and waits until the station finished loading and its
+        // resource bars were placed (their positions are read once a second).
+        // (forceLoading: loaded again, as after a day's reset).
+        internal static void EnterStation(GalaxyMapStart start, bool forceLoading = false)
+        {
+            start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
+            ExampleStart.StationHomeButton.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            if (forceLoading)
+            {
+                GameStateManager.Instance.SwitchState(GameState.GameState.Build, true);
+                ExampleStart.Tick(1);
+            }
+            else
+            {
+                ExampleStart.StationHomeButton.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            }
+            Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build
+                || ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
+            ExampleStart.Tick(31);
+        }
+
+        // The chest's claim pressed again once it was opened: the server refuses, nothing is added.
+        [Fact]
+        public void AnOpenedChestClaimedAgainGrantsNothing()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation(_start);
+            var chest = ToChestDay();
+            ClientCache.DailyRewardController.RedeemChest();
+            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+            Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
+            ExampleStart.Tick(2);
+            var (credit, serverCredit) = (ClientCache.OwnPlayer.Credit, ExampleStart.Server.State.Player.Credit);
+
+            ClientCache.DailyRewardController.RedeemChest();
+            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+            ExampleStart.Tick(15);
+
+            Assert.Equal(credit, ClientCache.OwnPlayer.Credit);
+            Assert.Equal(serverCredit, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            NextDay();
+            _start.AtGalaxyMap();
+        }
+
+        // The day after the chest's: a new batch's first reward, as the other tests begin from.
+        static void NextDay()
+        {
+            var daily = ExampleStart.Server.State.DailyReward;
+            daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
+            Relogin();
+        }
+
+        // Each day's reward claimed up to the batch's chest day: the server's chest of the batch.
+        static ChestCommon ToChestDay()
+        {
+            var daily = ExampleStart.Server.State.DailyReward;
+            for (int day = 0; day <= DailyRewardLogic.BatchSize; day++)
+            {
+                var today = ClientCache.DailyRewardController.GetCurrentDayReward();
+                if (today is DailyChestRewardData && today.Status == DailyRewardStatus.CurrentlyAvailable)
+                {
+                    return daily.RewardChest;
+                }
+                if (today.Status == DailyRewardStatus.CurrentlyAvailable)
+                {
+                    var claimedDay = daily.CurrentDay % DailyRewardLogic.BatchSize;
+                    ClientCache.DailyRewardController.RedeemResources();
+                    Assert.True(ExampleStart.TickUntil(() => daily.RewardsClaimed[claimedDay], 90));
+                }
+                NextDay();
+            }
+            throw new InvalidOperationException("no chest day");
+        }
+
         // What the next login does with the player's data: the daily reward controller made anew.
         static void Relogin()
         {
@@ -103,6 +213,241 @@ namespace LpClient.Tests
                 case RewardType.Chest: return ExampleStart.Server.Chests.Count;
                 case RewardType.Relic: return ExampleStart.Server.State.Relics == null ? 0 : ExampleStart.Server.State.Relics.Length;
                 default: throw new ArgumentException(type.ToString());
+            }
+        }
+    }
+
+    // Daily tasks, started as the station loads: a task advanced by its action, which the server
+    // counts from the request's task flag, and the chest that three completed tasks earn opened.
+    [Collection("Start")]
+    public class DailyTaskJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public DailyTaskJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void AChatPostCompletesItsTaskAndThreeTasksOpenTheBronzeChest()
+        {
+            var exceptions = _start.Exceptions.Count;
+            var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
+            var server = ExampleStart.Server;
+            DailyRewardJobTests.EnterStation(_start);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
+            // The day's reset, on a day whose first two tasks the player completed before: the
+            // station's next loading starts the day's tasks as the server recorded them.
+            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
+            foreach (var record in server.DailyTasks.Where(t => t.Date == today).ToArray())
+            {
+                server.DailyTasks.Remove(record);
+            }
+            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.CollectCollector, RewardCategory = 5, CompletionCount = 1 });
+            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.UpgradePlanet, RewardCategory = 10, CompletionCount = 1 });
+            _start.AtGalaxyMap();
+            DailyTaskTimer.Instance.RaiseTimerFinished();
+            DailyRewardJobTests.EnterStation(_start, true);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5 && controller.CompletedCount == 2, 90), "the day's tasks did not start");
+            var chat = controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == DailyTaskType.PostToChat);
+            Assert.False(chat.IsCompleted);
+
+            var global = UnityEngine.Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
+            global.InputText = "Three tasks done today";
+            global.SendChat();
+
+            Assert.True(ExampleStart.TickUntil(() => server.DailyTasks.Any(t => t.Date == today && t.TaskType == (int)DailyTaskType.PostToChat), 90), "the server did not count the post");
+            Assert.True(chat.IsCompleted);
+            Assert.True(ExampleStart.TickUntil(() => controller.ChestCommons.Any(c => c.ChestType == ChestType.DailyTaskBronze && !c.IsRedeemed), 90), "no bronze chest");
+            var chest = controller.ChestCommons.Single(c => c.ChestType == ChestType.DailyTaskBronze);
+            var credit = new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData.Where(r => r.RewardType == RewardType.Credit).Sum(r => r.Amount);
+            var serverCredit = server.State.Player.Credit;
+
+            controller.RedeemDailyTaskChest(chest);
+            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+
+            Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
+            Assert.Equal(serverCredit + credit, server.State.Player.Credit);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        // A post once its task is completed tells the server of no task: nothing more is counted.
+        [Fact]
+        public void APostAfterItsTaskIsCompletedCountsNothing()
+        {
+            var exceptions = _start.Exceptions.Count;
+            var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
+            DailyRewardJobTests.EnterStation(_start);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
+            var global = UnityEngine.Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
+            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
+            Func<int> counted = () => ExampleStart.Server.DailyTasks.Where(t => t.Date == today && t.TaskType == (int)DailyTaskType.PostToChat).Sum(t => t.CompletionCount);
+            if (!controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == DailyTaskType.PostToChat).IsCompleted)
+            {
+                var before = counted();
+                global.InputText = "First post today";
+                global.SendChat();
+                Assert.True(ExampleStart.TickUntil(() => counted() > before, 90), "the server did not count the post");
+            }
+            var count = counted();
+            var posts = ExampleStart.Server.ChatMessages(PusherChannelResolver.GetGlobalChannelName()).Length;
+
+            global.InputText = "Second post today";
+            global.SendChat();
+
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(PusherChannelResolver.GetGlobalChannelName()).Length > posts, 90), "the post was not sent");
+            Assert.Equal(count, counted());
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+    }
+
+    // Gem conversion: the missing resources of a station upgrade paid with gems.
+    [Collection("Start")]
+    public class GemConversionJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public GemConversionJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void AnUpgradeShortOfCreditsIsPaidWithGems()
+        {
+            var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
+            var collector = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"));
+            var building = collector.GetComponent<BuildingSystem.Building.BuildingProperties>().BuildingCommon;
+            var server = ExampleStart.Server.State;
+            var serverBuilding = server.Buildings.Single(b => b.Id == building.Id);
+            var level = serverBuilding.Level;
+            // The player spent his credits down to 50 short of the collector's next level.
+            var cost = Common.Constants.Conf.Instance.GetBuildingConstant(building.Type).UpgradeCost[building.Level].Credit;
+            var spent = ClientCache.OwnPlayer.Credit - (cost - 50);
+            ClientCache.OwnPlayer.Credit -= spent;
+            server.Player.Credit -= spent;
+            var gems = server.Player.Gems;
+            var price = GemCalculator.Instance.GetGemUpgradeUseGem(building, ClientCache.OwnPlayer);
+            Assert.True(price > 0);
+
+            NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
+            ExampleStart.BuildingUpgrade.StartUpgrade();
+            var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemCompensateDisplayer>();
+            Assert.Equal(price.ToString(), popup.CostLabel.text);
+            popup.Confirm();
+
+            Assert.True(ExampleStart.TickUntil(() => serverBuilding.IsUpgrading, 60), "the server did not start the upgrade");
+            Assert.Equal(gems - price, server.Player.Gems);
+            Assert.Equal(0, server.Player.Credit);
+            Assert.True(building.IsUpgrading);
+            // Completed at once, so that the station takes the next construction.
+            NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.ConfirmInstantUpgradeBuilding(BuildingConstructionLogic.GetSpeedUpCost(building, Network.ServerTime.UtcNow));
+            NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            Assert.True(ExampleStart.TickUntil(() => !serverBuilding.IsUpgrading, 60), "the server did not complete the upgrade");
+            Assert.Equal(level + 1, serverBuilding.Level);
+            ClientCache.OwnPlayer.Credit += spent;
+            server.Player.Credit += spent;
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        // Short of the gems as well: the confirmation opens the gem shop instead, nothing is spent.
+        [Fact]
+        public void AnUpgradeShortOfTheGemsOpensTheGemShop()
+        {
+            var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
+            var collector = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"));
+            var building = collector.GetComponent<BuildingSystem.Building.BuildingProperties>().BuildingCommon;
+            var player = ClientCache.OwnPlayer;
+            var (credit, gems, serverGems) = (player.Credit, player.Gems, ExampleStart.Server.State.Player.Gems);
+            player.Credit = 0;
+            player.Gems = 0;
+            try
+            {
+                NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
+                ExampleStart.BuildingUpgrade.StartUpgrade();
+                UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemCompensateDisplayer>().Confirm();
+                ExampleStart.Tick(10);
+
+                Assert.True(ExampleStart.GemShop.gameObject.activeSelf);
+                Assert.False(building.IsUpgrading);
+                Assert.False(ExampleStart.Server.State.Buildings.Single(b => b.Id == building.Id).IsUpgrading);
+                Assert.Equal(serverGems, ExampleStart.Server.State.Player.Gems);
+            }
+            finally
+            {
+                (player.Credit, player.Gems) = (credit, gems);
+                ExampleStart.GemShop.gameObject.SetActive(false);
+                NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+    }
+
+    // Relics: those of the player's alliance, read from his alliance's data once he is in one.
+    [Collection("Start")]
+    public class RelicJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public RelicJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        [Fact]
+        public void OnceInAnAllianceItsRelicsAreRead()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var joined = ClientCache.OwnPlayer.AllianceId == Guid.Empty;
+            if (joined)
+            {
+                ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServer.GameServerStandIn.NovaAllianceId, false, success => { })));
+            }
+            try
+            {
+                Assert.Equal(ExampleStart.Server.State.Relics.Select(r => r.RelicId), Relics(ClientCache.AllianceCache.OwnAllianceData).Select(r => r.RelicId));
+                Assert.Contains(Relics(ClientCache.AllianceCache.OwnAllianceData), r => r.RelicId == new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a30") && r.Boost == 10);
+            }
+            finally
+            {
+                if (joined)
+                {
+                    ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+                }
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        static RelicCommon[] Relics(Alliance.AllianceDataCache alliance)
+        {
+            RelicCommon[] relics = null;
+            alliance.GetRelics(r => relics = r);
+            Assert.True(ExampleStart.TickUntil(() => relics != null, 90), "no relics answered");
+            return relics;
+        }
+
+        // Does what ends in the map's reload and ticks until the map loaded again.
+        static void ReloadingTheMap(Action action)
+        {
+            var loaded = false;
+            Events.EventDelegate<GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e => loaded |= e.ToState == GameState.GameState.GalaxyMap;
+            Events.AddListener(listener);
+            try
+            {
+                action();
+                Assert.True(ExampleStart.TickUntil(() => loaded && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the map did not load again");
+            }
+            finally
+            {
+                Events.RemoveListener(listener);
             }
         }
     }

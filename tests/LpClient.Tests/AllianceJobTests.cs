@@ -1,0 +1,486 @@
+using System;
+using System.Linq;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using Example;
+using GameServer;
+using LpClient.AllianceStation.Access;
+using LpClient.GalaxyMap.GameEvent;
+using LpClient.GameEvents;
+using LpClient.GameState;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    [Collection("Start")]
+    public class AllianceJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public AllianceJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // Creating an alliance through the popup on a free alliance area's seed, twice: the player
+        // leads it, its name shows in the own alliance's data, its area holds the player.
+        [Fact]
+        public void CreatingAnAllianceThroughItsPopup()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            foreach (var name in new[] { "alpha", "beta" })
+            {
+                LeaveAlliance();
+                var popup = CreateAlliancePopup();
+                popup.AllianceNameInput.value = name;
+                ReloadingTheMap(popup.CreateAllianceConfirm);
+                Assert.NotEqual(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
+                var own = ClientCache.AllianceCache.OwnAllianceData;
+                Assert.Equal(name, own.Alliance.Name);
+                Assert.Equal(AllianceRoleType.Leader, own.OwnAllianceRole);
+                var area = ShowArea((byte)ClientCache.OwnPlayer.AreaId);
+                Assert.Contains(area, o => o.Data.Type == (int)GalaxyObjectType.Alliance && o.Data.NewGalaxyObjectCommon.Name == name);
+                Assert.Contains(area, o => o.Data.TargetId == ClientCache.OwnPlayer.Id);
+            }
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // An empty name: the name filter refuses it, the popup shows why and nothing is sent.
+        [Fact]
+        public void AnEmptyAllianceNameIsRefused()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            var popup = CreateAlliancePopup();
+            popup.AllianceNameInput.value = string.Empty;
+            popup.CreateAllianceConfirm();
+            ExampleStart.Tick(30);
+            Assert.True(popup.InvalidLabel.gameObject.activeSelf);
+            Assert.True(popup.gameObject.activeSelf);
+            Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Another alliance's info and members, as its info view reads them.
+        [Fact]
+        public void ReadingAnAlliancesInfoAndMembers()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceCommon alliance = null;
+            AllianceMemberCommon[] members = null;
+            ClientCache.AllianceCache.GetAllianceData(GameServerStandIn.NovaAllianceId).GetAllianceAndMembers((a, m) => { alliance = a; members = m; });
+            Assert.True(ExampleStart.TickUntil(() => members != null, 150));
+            Assert.Equal("nova", alliance.Name);
+            Assert.Contains(members, m => m.PlayerId == GameServerStandIn.NovaLeaderId && m.RoleType == (byte)AllianceRoleType.Leader);
+            Assert.Contains(members, m => m.PlayerId == GameServerStandIn.NovaMemberId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Joining an alliance: the player is its member and the planet stands in its area; leaving:
+        // neither.
+        [Fact]
+        public void JoiningAndLeavingAnAlliance()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            var joined = false;
+            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => joined = success)));
+            Assert.True(joined);
+            Assert.Equal(GameServerStandIn.NovaAllianceId, ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(AllianceRoleType.Member, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole);
+            Assert.Contains(ShowArea((byte)ClientCache.OwnPlayer.AreaId), o => o.Data.TargetId == ClientCache.OwnPlayer.Id);
+
+            LeaveAlliance();
+            Assert.DoesNotContain(Members(GameServerStandIn.NovaAllianceId), m => m.PlayerId == ClientCache.OwnPlayer.Id);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Joining an alliance that is not there: refused, the player stays in none.
+        [Fact]
+        public void JoiningAnAllianceThatIsNotThereIsRefused()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            bool? joined = null;
+            Events.Fire(new AllianceJoinEvent(Guid.NewGuid(), false, success => joined = success));
+            Assert.True(ExampleStart.TickUntil(() => joined != null, 150));
+            Assert.False(joined.Value);
+            Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The leader invites a player in no alliance (who joins), makes it an officer, then kicks
+        // it; inviting a player of another alliance and kicking one are refused.
+        [Fact]
+        public void InvitingAMemberSettingItsRoleAndKickingIt()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            Invite(GameServerStandIn.LonePlayerId);
+            Assert.Contains(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId && m.RoleType == (byte)AllianceRoleType.Member);
+            Invite(GameServerStandIn.NovaMemberId);
+            Assert.DoesNotContain(Members(allianceId), m => m.PlayerId == GameServerStandIn.NovaMemberId);
+
+            Assert.True(SetRole(GameServerStandIn.LonePlayerId, AllianceRoleType.Officer));
+            Assert.Contains(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId && m.RoleType == (byte)AllianceRoleType.Officer);
+            Assert.True(SetRole(GameServerStandIn.LonePlayerId, AllianceRoleType.KickMember));
+            Assert.DoesNotContain(Members(allianceId), m => m.PlayerId == GameServerStandIn.LonePlayerId);
+            Assert.False(SetRole(GameServerStandIn.NovaMemberId, AllianceRoleType.KickMember));
+            Assert.Contains(Members(GameServerStandIn.NovaAllianceId), m => m.PlayerId == GameServerStandIn.NovaMemberId);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A member redeems its alliance's gem donation: the gems are the player's, the donation
+        // counts as redeemed.
+        [Fact]
+        public void RedeemingAGemDonation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            Assert.False(ClientCache.GemDonationCache.IsDonationRedeemed(GameServerStandIn.NovaDonationId));
+            var gems = ExampleStart.Server.State.Player.Gems;
+            ClientCache.GemDonationCache.Redeem(GameServerStandIn.NovaDonationId, 5);
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.Gems == gems + 5, 150));
+            Assert.True(ClientCache.GemDonationCache.IsDonationRedeemed(GameServerStandIn.NovaDonationId));
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Moving the own planet to a free slot of the alliance's area: the map shows it there;
+        // moving it onto the relic orbit is refused.
+        [Fact]
+        public void MovingThePlanetWithinTheAlliance()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var slot = (short)(ExampleStart.Server.State.Player.GalaxySlotNumber + 1);
+            Events.Fire(new AllianceMoveObjectEvent { TargetId = ClientCache.OwnPlayer.Id, DestinationSlotIndex = slot, CallBack = moved => { } });
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.GalaxySlotNumber == slot, 150));
+            // The area read again (its cache dropped, as the alliance handlers do): the planet stands
+            // at its new slot.
+            GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.RecycleArea(ClientCache.OwnPlayer.ClusterId, ClientCache.OwnPlayer.AreaId);
+            Assert.Contains(ShowArea((byte)ClientCache.OwnPlayer.AreaId), o => o.Data.TargetId == ClientCache.OwnPlayer.Id && o.Data.SlotIndex == slot);
+
+            Events.Fire(new AllianceMoveObjectEvent { TargetId = ClientCache.OwnPlayer.Id, DestinationSlotIndex = 0, CallBack = moved => { } });
+            ExampleStart.Tick(30);
+            Assert.Equal(slot, ExampleStart.Server.State.Player.GalaxySlotNumber);
+
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The leader founds a station on a free slot of the alliance, builds it with a
+        // contribution, deactivates and activates it and starts its upgrade: the alliance's
+        // stations read again show each step; activating a station still under construction is
+        // refused.
+        [Fact]
+        public void FoundingAndManagingAnAllianceStation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            var slot = ExampleStart.Server.State.Player.GalaxySlotNumber + 1;
+            AllianceStationCommon station = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.AllianceBoost, SlotIndex = slot, CallBack = (ok, galaxyObject, created) => station = created });
+            Assert.True(ExampleStart.TickUntil(() => station != null, 150));
+            Assert.Contains(Stations(allianceId), s => s.Id == station.Id && s.Level == 0 && s.IsUpgrading && s.GalaxySlotNumber == slot);
+
+            Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationActivateEvent(station)));
+
+            // The contribution that the donation panel's event sends.
+            short? donated = null;
+            var plastic = ExampleStart.Server.State.Player.Plastic;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(station.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => donated = code));
+            Assert.True(ExampleStart.TickUntil(() => donated != null, 150));
+            Assert.Equal(plastic - 100, ExampleStart.Server.State.Player.Plastic);
+            station = Stations(allianceId).Single(s => s.Id == station.Id);
+            Assert.Equal(1, station.Level);
+            Assert.False(station.IsUpgrading);
+
+            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationDeactivateEvent(station)));
+            Assert.Equal((int)StationState.Inactive, Stations(allianceId).Single(s => s.Id == station.Id).State);
+            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationActivateEvent(station)));
+            Assert.Equal((int)StationState.Active, Stations(allianceId).Single(s => s.Id == station.Id).State);
+
+            var upgrading = false;
+            Events.Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationStartUpgradeEvent(station, () => upgrading = true));
+            Assert.True(ExampleStart.TickUntil(() => upgrading, 150));
+            Assert.True(Stations(allianceId).Single(s => s.Id == station.Id).IsUpgrading);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Personal boosts: with no usable booster station the own alliance answers none without
+        // asking; once a booster station is built, its boost comes from the server.
+        [Fact]
+        public void PersonalBoostsOfABuiltBoosterStation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var own = ClientCache.AllianceCache.OwnAllianceData;
+            PersonalAllianceBoostCommon[] boosts = null;
+            own.GetBoosts(b => boosts = b);
+            Assert.Empty(boosts);
+
+            AllianceStationCommon station = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.BoosterStation, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => station = created });
+            Assert.True(ExampleStart.TickUntil(() => station != null, 150));
+            short? donated = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(station.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => donated = code));
+            Assert.True(ExampleStart.TickUntil(() => donated != null, 150));
+            own.InvalidateStations();
+            AllianceStationCommon[] stations = null;
+            own.GetStations(s => stations = s);
+            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
+
+            boosts = null;
+            own.GetBoosts(b => boosts = b);
+            Assert.True(ExampleStart.TickUntil(() => boosts != null, 150));
+            Assert.Contains(boosts, b => b.StationId == station.Id && b.StationLevel == 1);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The warp gate's charge, which the capabilities before an attack on another alliance's
+        // station read: none asked while the alliance has no warp gate; once its gate is built, the
+        // gate charges.
+        [Fact]
+        public void AWarpGatesChargeBeforeAnAttack()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var own = ClientCache.AllianceCache.OwnAllianceData;
+            CapabilityCollectionData capabilities = null;
+            ClientCache.AllianceCache.GetCapabilities(GameServerStandIn.NovaAllianceId, GameServerStandIn.NovaStationId, c => capabilities = c);
+            Assert.True(ExampleStart.TickUntil(() => capabilities != null, 150));
+            Assert.Null(capabilities.WarpGateCharge);
+
+            AllianceStationCommon gate = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
+            Assert.True(ExampleStart.TickUntil(() => gate != null, 150));
+            short? donated = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(gate.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => donated = code));
+            Assert.True(ExampleStart.TickUntil(() => donated != null, 150));
+
+            capabilities = null;
+            ClientCache.AllianceCache.GetCapabilities(GameServerStandIn.NovaAllianceId, GameServerStandIn.NovaStationId, c => capabilities = c);
+            Assert.True(ExampleStart.TickUntil(() => capabilities != null, 150));
+            Assert.Equal(gate.Id, capabilities.WarpGateCharge.StationId);
+            Assert.True(capabilities.WarpGateCharge.IsCharging);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A built station's buildings: one placed, upgraded, moved (the station's build scene's
+        // move event) and healed; the station's buildings read again show it; healing a building
+        // the station does not hold is refused.
+        [Fact]
+        public void AStationsBuildingsPlacedUpgradedMovedAndHealed()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            AllianceStationCommon station = null;
+            NewGalaxyObjectCommon stationObject = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.AllianceBoost, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => { station = created; stationObject = galaxyObject; } });
+            Assert.True(ExampleStart.TickUntil(() => station != null, 150));
+            var buildingId = Guid.NewGuid();
+            Assert.Equal(0, Send(callBack => new CreateStationBuildingRequest(buildingId, station.Id, BuildingType.Turret, new UnityEngine.Vector2(2f, 3f), callBack)));
+            Assert.Equal(0, Send(callBack => new UpgradeStationBuildingRequest(buildingId, station.Id, callBack)));
+
+            // The station stands selected on the map while its scene moves the building.
+            ClientCache.CurrentSelectedNewGalaxyObjectCommon = stationObject;
+            var building = StationBuildings(allianceId, station.Id).Single(b => b.Id == buildingId);
+            building.PositionX = 5f;
+            Events.Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingMoveEvent(building, false, false, (moved, b) => { }));
+            Assert.True(ExampleStart.TickUntil(() => StationBuildings(allianceId, station.Id).Single(b => b.Id == buildingId).PositionX == 5f, 150));
+            Assert.Equal(2, StationBuildings(allianceId, station.Id).Single(b => b.Id == buildingId).Level);
+
+            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingHealStartEvent(0) { StationCommon = station, StationBuildingCommon = building }));
+            Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingHealStartEvent(0) { StationCommon = station, StationBuildingCommon = new BuildingCommon { Id = Guid.NewGuid() } }));
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Raiding another alliance's station: the raid stands among the own alliance's attacker
+        // raids and the target's defender raids; a second raid on the same station is refused.
+        [Fact]
+        public void RaidingAnotherAlliancesStation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            var target = new AllianceStationCommon { Id = GameServerStandIn.NovaStationId, AllianceId = GameServerStandIn.NovaAllianceId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1 };
+            var raid = new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target };
+            Assert.True(Fire(raid));
+            Assert.Equal(GameServerStandIn.NovaStationId, raid.callBackRaidCommon.TargetId);
+
+            AllianceRaidCommon[] attacking = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetRaidsAttackerRequest(allianceId, (code, raids) => attacking = raids));
+            AllianceRaidCommon[] defending = null;
+            ClientCache.AllianceCache.GetAllianceData(GameServerStandIn.NovaAllianceId).GetDefenderRaids(raids => defending = raids);
+            Assert.True(ExampleStart.TickUntil(() => attacking != null && defending != null, 150));
+            Assert.Contains(attacking, r => r.AllianceRaidId == raid.callBackRaidCommon.AllianceRaidId);
+            Assert.Contains(defending, r => r.AllianceRaidId == raid.callBackRaidCommon.AllianceRaidId && r.AttackerAllianceId == allianceId);
+            Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target }));
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A request sent as the client sends it: its answer's code.
+        static short Send(Func<Action<short>, global::Combat.Network.Requests.NetworkRequestBase> request)
+        {
+            short? code = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(request(c => code = c));
+            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
+            return code.Value;
+        }
+
+        // A station's buildings as the alliance's data reads them from the server.
+        static BuildingCommon[] StationBuildings(Guid allianceId, Guid stationId)
+        {
+            BuildingCommon[] buildings = null;
+            ClientCache.AllianceCache.GetAllianceData(allianceId).GetStationBuildings(stationId, b => buildings = b);
+            Assert.True(ExampleStart.TickUntil(() => buildings != null, 150));
+            return buildings;
+        }
+
+        // A station event sent through the synchronous handler: whether it succeeded.
+        static bool Fire(GameEvents.InheritedGameEvents.AllianceStationEvents.StationEvent stationEvent)
+        {
+            bool? done = null;
+            stationEvent.callBack = success => done = success;
+            stationEvent.ReverseCallBack = (code, sub) => done = false;
+            Events.Fire(stationEvent);
+            ExampleStart.TickUntil(() => done != null, 90);
+            ExampleStart.Tick(5);
+            return done == true;
+        }
+
+        // An alliance's stations as the server holds them now.
+        static AllianceStationCommon[] Stations(Guid allianceId)
+        {
+            AllianceStationCommon[] stations = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetAllianceStationsRequest(allianceId, (code, s) => stations = s));
+            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
+            return stations;
+        }
+
+        // The leader of an own alliance (founded through the popup if need be): its id.
+        static Guid OwnAlliance()
+        {
+            if (ClientCache.OwnPlayer.AllianceId == Guid.Empty || ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole != AllianceRoleType.Leader)
+            {
+                LeaveAlliance();
+                var popup = CreateAlliancePopup();
+                popup.AllianceNameInput.value = "own";
+                ReloadingTheMap(popup.CreateAllianceConfirm);
+            }
+            return ClientCache.OwnPlayer.AllianceId;
+        }
+
+        // The invite that the friend list's button sends.
+        static void Invite(Guid playerId)
+        {
+            var answered = false;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new Common.ClientRequests.Alliance.InviteToAllianceRequest(playerId, code => answered = true));
+            ExampleStart.TickUntil(() => answered, 60);
+            ExampleStart.Tick(5);
+        }
+
+        // The role event that the member management's buttons fire: whether it succeeded.
+        static bool SetRole(Guid playerId, AllianceRoleType role)
+        {
+            bool? done = null;
+            Events.Fire(new AllianceSetPlayerRoleEvent { PlayerId = playerId, NewRole = role, callBack = success => done = success, ReverseCallBack = (code, sub) => done = false });
+            Assert.True(ExampleStart.TickUntil(() => done != null, 150));
+            ExampleStart.Tick(5);
+            return done.Value;
+        }
+
+        // An alliance's members as the server holds them now.
+        static AllianceMemberCommon[] Members(Guid allianceId)
+        {
+            AllianceMemberCommon[] members = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetAllianceMembersRequest(allianceId, (code, m) => members = m));
+            Assert.True(ExampleStart.TickUntil(() => members != null, 150));
+            return members;
+        }
+
+        // The first free alliance area's seed selected and its create alliance button clicked: its popup.
+        static UIRevamped.CreateAlliancePopupDisplayer CreateAlliancePopup()
+        {
+            var seed = Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance)
+                .Select(areaId => ShowArea(areaId).FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.AllianceFreeSlot))
+                .FirstOrDefault(o => o != null);
+            Assert.NotNull(seed);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(seed.transform);
+            ExampleStart.Tick(2);
+            var button = UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapCreateAllianceButton>();
+            Assert.NotNull(button);
+            button.OnClick();
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.CreateAlliancePopupDisplayer>();
+            Assert.NotNull(popup);
+            return popup;
+        }
+
+        // The camera panned to an area of the player's cluster until the map shows its objects.
+        static GalaxyMap.Objects.GalaxyObject.GalaxyObject[] ShowArea(byte areaId)
+        {
+            var clusterId = ClientCache.OwnPlayer.ClusterId;
+            var centre = GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.GetCoordinatePosition(clusterId, areaId, 253).Value;
+            var camera = UnityEngine.Camera.main.transform;
+            camera.position = new UnityEngine.Vector3(centre.x, centre.y, camera.position.z);
+            GalaxyMap.Objects.GalaxyObject.GalaxyObject[] objects = null;
+            ExampleStart.TickUntil(() =>
+            {
+                objects = UnityEngine.Object.FindObjectsOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObject>()
+                    .Where(o => o.Data.ClusterId == clusterId && o.Data.AreaIndex == areaId && o.Data.Type != (int)GalaxyObjectType.Loading).ToArray();
+                return objects.Length > 0;
+            }, 300);
+            return objects;
+        }
+
+        // Out of any alliance, back at the map.
+        static void LeaveAlliance()
+        {
+            if (ClientCache.OwnPlayer.AllianceId == Guid.Empty)
+            {
+                return;
+            }
+            ReloadingTheMap(() => Events.Fire(new AllianceLeaveEvent { CallBack = success => { } }));
+            Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
+        }
+
+        // Does what ends in the map's reload and ticks until the map finished loading again and its
+        // loading cover is gone.
+        static void ReloadingTheMap(Action action)
+        {
+            var loaded = false;
+            Events.EventDelegate<GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e => loaded |= e.ToState == GameState.GameState.GalaxyMap;
+            Events.AddListener(listener);
+            try
+            {
+                action();
+                Assert.True(ExampleStart.TickUntil(() => loaded && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the map did not load again");
+            }
+            finally
+            {
+                Events.RemoveListener(listener);
+            }
+        }
+    }
+}
