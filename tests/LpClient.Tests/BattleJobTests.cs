@@ -25,7 +25,7 @@ namespace LpClient.Tests
 
         // An object that the map draws in the rival's area (the player's first home area) and that
         // matches, the map's camera moved there (as its gesture handler does).
-        static GalaxyObject InRivalsArea(Func<GalaxyObject, bool> match)
+        static GalaxyObject InRivalsArea(Func<GalaxyObject, bool> match, bool last = false)
         {
             var rival = ExampleStart.Server.Rival;
             var area = Common.Logic.ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, rival.ClusterId, (byte)rival.AreaId);
@@ -37,7 +37,7 @@ namespace LpClient.Tests
                 Dictionary<byte, Dictionary<byte, GalaxyObject>> cluster;
                 Dictionary<byte, GalaxyObject> objects;
                 drawn = MapManager.Instance.ObjectRepository.GetAllClusters().TryGetValue(rival.ClusterId, out cluster) && cluster.TryGetValue((byte)rival.AreaId, out objects)
-                    ? objects.Values.FirstOrDefault(o => o.Data.NewGalaxyObjectCommon != null && match(o))
+                    ? objects.Values.Where(o => o.Data.NewGalaxyObjectCommon != null && match(o)).OrderBy(o => last ? -o.Data.SlotIndex : o.Data.SlotIndex).FirstOrDefault()
                     : null;
                 return drawn != null;
             }, 150), "no such object drawn in the rival's area");
@@ -47,6 +47,12 @@ namespace LpClient.Tests
         static GalaxyObject Bots(bool unscouted)
         {
             return InRivalsArea(o => o.Data.Type == (byte)CommonData.TypeEnums.GalaxyObjectType.Bots && !(unscouted && ClientCache.OwnScoutedObjects.IsScouted(o)));
+        }
+
+        // The view's attack button.
+        static GameObject ViewAttackButton()
+        {
+            return UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
         }
 
         // Selects the object on the map and presses the map's view button.
@@ -84,7 +90,7 @@ namespace LpClient.Tests
             Assert.True(ClientCache.OwnScoutedObjects.IsScouted(bots));
             Assert.Equal(bots.Data.TargetId, ClientCache.AttackCache.TargetId);
             Assert.Equal(bots.Data.Name, ClientCache.CurrentSelectedPlayer.Name);
-            Assert.True(GameObject.Find("AttackButton").activeInHierarchy);
+            Assert.True(ViewAttackButton().activeInHierarchy);
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     
@@ -103,7 +109,7 @@ namespace LpClient.Tests
             Assert.True(ClientCache.CurrentVictoryLoot.Credit > 0);
             Assert.Equal(ExampleStart.Server.State.Buildings.Count(b => b.Type == (byte)CommonData.TypeEnums.BuildingType.Planet || b.Type == (byte)CommonData.TypeEnums.BuildingType.BuildingTownHall),
                 BuildingSystem.Building.BuildingManager.instance.Buildings.Count(b => b.PlayerId == ExampleStart.Server.Rival.Id));
-            Assert.True(GameObject.Find("AttackButton").activeInHierarchy);
+            Assert.True(ViewAttackButton().activeInHierarchy);
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
@@ -165,7 +171,8 @@ namespace LpClient.Tests
             var serverCredits = ExampleStart.Server.State.Player.Credit;
             var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
 
-            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+            Assert.True(ViewAttackButton().activeInHierarchy);
+            ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
 
             Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Attack, 600), "the attack did not load");
             Assert.Equal(credits - cost, ClientCache.OwnPlayer.Credit);
@@ -225,7 +232,8 @@ namespace LpClient.Tests
             var rivalCredits = ExampleStart.Server.Rival.Credit;
             var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
 
-            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+            Assert.True(ViewAttackButton().activeInHierarchy);
+            ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
 
             var squads = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>();
             Assert.True(ExampleStart.TickUntil(() => (squads = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && squads.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
@@ -258,9 +266,11 @@ namespace LpClient.Tests
         {
             WithSquadsAtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            PressView(Bots(false));
+            // Bots other than those the other attack takes, whose view shows afresh.
+            PressView(InRivalsArea(o => o.Data.Type == (byte)CommonData.TypeEnums.GalaxyObjectType.Bots, true));
             Assert.True(Loaded(GameState.GameState.View), "the view did not load");
-            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+            Assert.True(ViewAttackButton().activeInHierarchy);
+            ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
             Combat.AttackScene scene = null;
             Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
             ExampleStart.Tick(5);
