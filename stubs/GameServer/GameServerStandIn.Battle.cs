@@ -4,10 +4,7 @@
 // read shows them.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Xml;
-using System.Xml.Serialization;
 using Common.Constants;
 using Common.NetworkCodes;
 using CommonData;
@@ -25,7 +22,6 @@ namespace GameServer
 
         PlayerCommon _rival;
         BuildingCommon[] _rivalBuildings;
-        Configuration _configuration;
         readonly List<IdTargetScoutCommon> _targetScouts = new List<IdTargetScoutCommon>();
         readonly List<BotsScoutCommon> _botsScouts = new List<BotsScoutCommon>();
         // Started attacks by id: the start the client got, its type and, once ended, its inputs.
@@ -87,22 +83,6 @@ namespace GameServer
             }
         }
 
-        // The configuration this server hands out, read once.
-        Configuration Configuration
-        {
-            get
-            {
-                if (_configuration == null)
-                {
-                    using (var reader = XmlReader.Create(_http.ConfigFile, new XmlReaderSettings { XmlResolver = null }))
-                    {
-                        _configuration = (Configuration)new XmlSerializer(typeof(Configuration)).Deserialize(reader);
-                    }
-                }
-                return _configuration;
-            }
-        }
-
         // A scout with a drone uses one of the player's scout drones.
         void UseScoutDrone(bool useDrone)
         {
@@ -158,8 +138,9 @@ namespace GameServer
                 player.Gems -= gems;
                 return;
             }
-            // The player's level by its experience, as the client reckons it.
-            var cost = Configuration.CombatConstant.AttackCostForPlayerLevel[new Common.Logic.PlayerLevelLogic().ResolveLevel(player.TotalXP)];
+            // The player's level by its experience, as the client reckons it, under the configuration
+            // this server hands out (the client holds the same).
+            var cost = Conf.Instance.CombatConstant.AttackCostForPlayerLevel[new Common.Logic.PlayerLevelLogic().ResolveLevel(player.TotalXP)];
             if (player.Credit < cost)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);

@@ -41,7 +41,6 @@ namespace GameServer
 
         public string StatusUrl { get { return _prefix + "status"; } }
         public string ConfigUrl { get { return _prefix + "config"; } }
-        public string ConfigFile { get { return _configFile; } }
         public string LocalizationUrl { get { return _prefix + "localization/1"; } }
 
         // One language's key/value localization (its code, e.g. "de"); a language without a file
