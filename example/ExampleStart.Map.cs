@@ -42,7 +42,9 @@ namespace Example
             var actions = actionsObject.AddComponent<GalaxyObjectActions>();
             actions.Follower = Child(actionsObject, "Follower").AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
             actions.ButtonContainer = Child(actions.Follower.gameObject, "Buttons");
-            actions.ViewButton = Child(actions.ButtonContainer, "ViewButton").transform;
+            // The view button (the view's file builds it with its scene loader).
+            actions.ViewButton = GameObject.Find("MapViewButton").transform;
+            actions.ViewButton.SetParent(actions.ButtonContainer.transform);
             actions.ManageButton = Child(actions.ButtonContainer, "ManageButton").transform;
             // The alliance area's create alliance button (the alliance's file builds it).
             actions.CreateAllianceButton = GameObject.Find("MapCreateAllianceButton").transform;

@@ -59,6 +59,7 @@ namespace LpClient.Tests
         static void PressView(GalaxyObject target)
         {
             MapTouchHandler.Instance.Select(target.transform);
+            ExampleStart.Tick(2);
             UnityEngine.Object.FindObjectOfType<MapViewButton>().OnClick();
         }
 
