@@ -8,6 +8,7 @@ using LpClient.GameState.GalaxyMapState;
 using LpClient.Tutorial;
 using LpClient.Tutorial.TutorialChecker;
 using UnityEngine;
+using CommonData.TypeEnums;
 
 namespace Example
 {
@@ -76,6 +77,12 @@ namespace Example
         {
             TutorialChecker(manager);
             Music();
+            // The first overseer's station that the tutorial views and attacks: its headquarters.
+            var target = manager.ViewStateController.GetComponent<LpClient.GameState.ViewState.ViewStateController>().SceneContainers[1]
+                .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
+            var headquarters = BuildingPrefab(BuildingType.OverseerHQ);
+            CombatBuilding(headquarters);
+            target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { headquarters.transform }).ToArray();
         }
 
         // The scene's music: the music source loops, the blank clips are silent (a sound a
@@ -155,8 +162,8 @@ namespace Example
 
         // A new device on its tutorial's map: the first step there (the original planet) is not
         // the map's, so the player skips it; the map's prologue then runs up to its step that
-        // waits for the player, and the skip button goes on from there towards the view of the
-        // bots' lab (the run ends as that switch begins). True when each came as the tutorial's
+        // waits for the player, and the skip button goes on from there to the view of the first
+        // overseer's station. True when each came as the tutorial's
         // code has it, with no exception logged on the way.
         static bool FollowTutorial()
         {
@@ -195,6 +202,13 @@ namespace Example
                 return false;
             }
             Log("tutorial: skipped on to the view, next checkpoint " + checker.NextCheckpoint + ", exceptions " + exceptions);
+            if (!TickUntilLoaded(GameState.View, 300))
+            {
+                Log("tutorial: the view did not finish loading");
+                return false;
+            }
+            Tick(SettleFrames);
+            Log("tutorial: the view of " + (GalaxyObjectType)ClientCache.AttackCache.GalaxyObject.Type + " level " + ClientCache.AttackCache.GalaxyObject.Level + " loaded, exceptions " + exceptions);
             return checker.NextCheckpoint == TutorialCheckpoint.AttackedBotsLab && exceptions == 0;
         }
     }

@@ -53,8 +53,9 @@ namespace LpClient.Tutorial
                         break;
                     case TutorialCheckpoint.IntroducedBotsAlliance:
                         // The view step needs an attack target, so a level 1 AI object is placed
-                        // in the attack cache.
+                        // in the attack cache and selected, as the map's view button does.
                         ClientCache.AttackCache.GalaxyObject = new NewGalaxyObjectCommon {Type = (byte) GalaxyObjectType.Ai, SubType = (byte) 1, Level = 1};
+                        ClientCache.CurrentSelectedNewGalaxyObjectCommon = ClientCache.AttackCache.GalaxyObject;
                         nextGameState = GameState.GameState.View;
                         break;
                     case TutorialCheckpoint.AttackedBotsLab:
