@@ -83,6 +83,21 @@ namespace Example
             var headquarters = BuildingPrefab(BuildingType.OverseerHQ);
             CombatBuilding(headquarters);
             target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { headquarters.transform }).ToArray();
+            CombatTutorials(manager);
+        }
+
+        // The combat prefab's tutorials: the attack on the first overseer's station (its steps on
+        // the tutorial's object), with the arrows that the steps point with.
+        static void CombatTutorials(GameStateManager manager)
+        {
+            var combat = manager.AttackStateController.GetComponent<LpClient.GameState.AttackState.AttackStateController>().AttackScene;
+            var checker = combat.transform.Find("AttackTutorial").GetComponent<AttackStateTutorialChecker>();
+            var botsLab = Child(checker.gameObject, "AttackAllianceBotsLab").AddComponent<LpClient.Combat.Tutorial.CombatTutorial.BotsLabCombatTutorial>();
+            botsLab.MetricCategoryName = "AttackAllianceBotsLab";
+            botsLab.TutorialArrowPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/AttackTutorialArrow");
+            botsLab.TutorialArrowNguiPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/AttackTutorialArrowNgui");
+            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.DeployStep>();
+            checker.AttackAllianceBotsLab = botsLab;
         }
 
         // The scene's music: the music source loops, the blank clips are silent (a sound a
@@ -163,7 +178,7 @@ namespace Example
         // A new device on its tutorial's map: the first step there (the original planet) is not
         // the map's, so the player skips it; the map's prologue then runs up to its step that
         // waits for the player, and the skip button goes on from there to the view of the first
-        // overseer's station. True when each came as the tutorial's
+        // overseer's station, whose attack the player starts. True when each came as the tutorial's
         // code has it, with no exception logged on the way.
         static bool FollowTutorial()
         {
@@ -209,7 +224,19 @@ namespace Example
             }
             Tick(SettleFrames);
             Log("tutorial: the view of " + (GalaxyObjectType)ClientCache.AttackCache.GalaxyObject.Type + " level " + ClientCache.AttackCache.GalaxyObject.Level + " loaded, exceptions " + exceptions);
-            return checker.NextCheckpoint == TutorialCheckpoint.AttackedBotsLab && exceptions == 0;
+            if (checker.NextCheckpoint != TutorialCheckpoint.AttackedBotsLab || exceptions != 0)
+            {
+                return false;
+            }
+
+            // The player attacks the overseer's station from its view.
+            Object.FindObjectOfType<LpClient.GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.GetComponent<LpClient.BuildingSystem.UI.AttackButton>().AttackButtonPress();
+            // The attack's tutorial starts: it weakens the overseer's turrets while the player learns.
+            var started = TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.Attack
+                && Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] == 1, 300);
+            Tick(SettleFrames);
+            Log("tutorial: the attack on the first overseer began in mode " + ClientCache.CombatGameMode + (started ? ", its tutorial started" : ", no tutorial") + ", exceptions " + exceptions);
+            return started && exceptions == 0;
         }
     }
 }

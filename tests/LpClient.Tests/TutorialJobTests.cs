@@ -43,6 +43,7 @@ namespace LpClient.Tests
                 Assert.Contains("tutorial: Prologue waits at PrologueStep with Sini's message \"This is the galaxy. The Bots alliance holds our home.\", next checkpoint IntroducedBotsAlliance", output);
                 Assert.Contains("tutorial: skipped on to the view, next checkpoint AttackedBotsLab", output);
                 Assert.Contains("tutorial: the view of Bot level 1 loaded, exceptions 0", output);
+                Assert.Contains("tutorial: the attack on the first overseer began in mode TutorialFirstOverseer, its tutorial started, exceptions 0", output);
                 Assert.DoesNotContain("Exception:", output);
             }
         }
