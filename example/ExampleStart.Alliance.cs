@@ -7,7 +7,8 @@ using Shapes = LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes;
 namespace Example
 {
     // "_MergeScene"'s alliance objects: the map's background plane, the alliance station events'
-    // subscriber, the create alliance popup and its button; the alliance area's shapes.
+    // subscriber, the create alliance popup and its button, the repair button; the alliance area's
+    // shapes.
     public static partial class ExampleStart
     {
         static partial void BuildAllianceObjects(GameStateManager manager)
@@ -45,6 +46,9 @@ namespace Example
             button.CreateAllianceButton = Child(buttonObject, "Button").AddComponent<UnityEngine.UI.Button>();
             Child(button.CreateAllianceButton.gameObject, "Text").AddComponent<UnityEngine.UI.Text>();
             buttonObject.SetActive(true);
+
+            // The map's repair button (on a destroyed station of the own alliance).
+            new GameObject("MapInitRepairButton").AddComponent<LpClient.GalaxyMap.UI.MapInitRepairButton>();
         }
 
         // The alliance (its sun), its stations (the relic station included), its relics and the seed

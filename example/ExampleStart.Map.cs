@@ -48,7 +48,9 @@ namespace Example
             actions.CreateAllianceButton = GameObject.Find("MapCreateAllianceButton").transform;
             actions.CreateAllianceButton.SetParent(actions.ButtonContainer.transform);
             actions.InfoButton = Child(actions.ButtonContainer, "InfoButton").transform;
-            actions.InitRepairButton = Child(actions.ButtonContainer, "InitRepairButton").transform;
+            // The repair button of the own alliance's destroyed stations (the alliance's file builds it).
+            actions.InitRepairButton = GameObject.Find("MapInitRepairButton").transform;
+            actions.InitRepairButton.SetParent(actions.ButtonContainer.transform);
             actions.InitUpgradeButton = Child(actions.ButtonContainer, "InitUpgradeButton").transform;
             actions.DonateRepairButton = Child(actions.ButtonContainer, "DonateRepairButton").transform;
             actions.DonateUpgradeButton = Child(actions.ButtonContainer, "DonateUpgradeButton").transform;

@@ -1,6 +1,7 @@
 // Part of the game-server stand-in: the alliance operations. The server's world beside the one
 // player: one alliance that stands in an alliance area of the player's cluster (its leader and a
-// member, and a gem donation that its leader made) and one player in no alliance. What the
+// member, a gem donation that its leader made, a built station and one that a raid destroyed) and
+// one player in no alliance. What the
 // operations change (alliances, members and their slots, stations, raids, donations and the one
 // player's alliance, area and slot) stays here and in the player's state, so later reads, GetAreas
 // included, show it. The other players are not online: one invited while in no alliance joins at
@@ -24,6 +25,7 @@ namespace GameServer
         public static readonly Guid NovaMemberId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b03");
         public static readonly Guid NovaDonationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b04");
         public static readonly Guid NovaStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b06");
+        public static readonly Guid NovaDestroyedStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b07");
         public static readonly Guid LonePlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b05");
 
         // A player of this server other than the one that plays.
@@ -83,7 +85,7 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).ToArray());
             _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).ToArray());
             // Stations: founded on a free normal orbit slot at level 0, built and upgraded by
-            // contributions, activated and deactivated, repaired once broken; their buildings.
+            // contributions, activated and deactivated, repaired once destroyed in a raid; their buildings.
             _operations.Add(MessageSubCode.CreateAllianceStation, r => CreateStation((byte)r.Parameters[(byte)ParameterCode.SubType], (short)r.Parameters[(byte)ParameterCode.GalaxySlotNumber]));
             _operations.Add(MessageSubCode.GetAllianceStation, r => AllianceOf(r).Stations.FirstOrDefault(s => s.Id == (Guid)r.Parameters[(byte)ParameterCode.StationId]));
             _operations.Add(MessageSubCode.ContributeToStationUpgrade, r => Contribute((Guid)r.Parameters[(byte)ParameterCode.StationId], (int)r.Parameters[(byte)ParameterCode.ResourceAmount], (CurrencyType)(int)r.Parameters[(byte)ParameterCode.Type], (int)r.Parameters[(byte)ParameterCode.Gems]));
@@ -166,6 +168,10 @@ namespace GameServer
             var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Active, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(station);
             nova.StationBuildings.Add(station.Id, new List<BuildingCommon>());
+            // And a station of Nova's that a raid it lost destroyed, awaiting its repair.
+            var destroyed = new AllianceStationCommon { Id = NovaDestroyedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
+            nova.Stations.Add(destroyed);
+            nova.StationBuildings.Add(destroyed.Id, new List<BuildingCommon>());
         }
 
         AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)
@@ -231,6 +237,15 @@ namespace GameServer
                 _homeAreaId = player.AreaId;
                 _homeSlot = player.GalaxySlotNumber;
             }
+            // The stations that the player's state holds stand with his alliance (as its relics
+            // do).
+            foreach (var station in _state.Stations ?? new AllianceStationCommon[0])
+            {
+                station.AllianceId = alliance.Alliance.Id;
+                station.ClusterId = alliance.Alliance.ClusterId;
+                alliance.Stations.Add(station);
+                alliance.StationBuildings[station.Id] = new List<BuildingCommon>();
+            }
             player.GalaxySlotNumber = FreeSlot(alliance);
             player.AllianceId = alliance.Alliance.Id;
             player.ClusterId = alliance.Alliance.ClusterId;
@@ -245,6 +260,7 @@ namespace GameServer
             var alliance = OwnAlliance();
             var own = OwnMember(alliance);
             alliance.Members.Remove(own);
+            alliance.Stations.RemoveAll(s => _state.Stations != null && _state.Stations.Contains(s));
             if (alliance.Members.Count > 0 && own.RoleType == (byte)AllianceRoleType.Leader)
             {
                 alliance.Members.OrderBy(m => m.MemberJoinedTime).First().RoleType = (byte)AllianceRoleType.Leader;
@@ -452,10 +468,10 @@ namespace GameServer
             return subType == (int)AllianceStationType.BoosterStation ? StationState.BeingUpgraded : StationState.Constructing;
         }
 
-        // A built station's state: active or inactive; a broken one only goes to repair.
+        // A built station's state: active or inactive; a destroyed one only goes to repair.
         object SetStationState(AllianceStationCommon station, StationState state)
         {
-            if (station.Level == 0 || station.State == (int)StationState.Broken || station.State == (int)StationState.Repairing)
+            if (station.Level == 0 || station.State == (int)StationState.Destroyed || station.State == (int)StationState.Repairing)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
@@ -466,7 +482,8 @@ namespace GameServer
 
         object StartRepair(AllianceStationCommon station)
         {
-            if (station.State != (int)StationState.Broken)
+            // The repair that the map offers on a station destroyed in a raid.
+            if (station.State != (int)StationState.Destroyed)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
@@ -600,7 +617,7 @@ namespace GameServer
         }
 
         // An attack's damage to the target station's buildings (down from each one's maximum
-        // health at its level); the last report of a won attack ends the raid won and breaks the
+        // health at its level); the last report of a won attack ends the raid won and destroys the
         // station.
         BuildingHealthStateCommon[] DoRaidDamage(Guid raidId, BuildingDamageStateCommon[] damages, bool isWon, bool isLast)
         {
@@ -626,7 +643,7 @@ namespace GameServer
             {
                 raid.IsCompleted = true;
                 raid.Progress = 100;
-                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Broken;
+                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Destroyed;
             }
             return HealthStates(raid.TargetId);
         }

@@ -1,16 +1,26 @@
 // Part of the game-server stand-in's player state: what the alliance jobs need in it. The player
-// starts in no alliance; the activity log (which a join updates) starts empty.
+// starts in no alliance; the activity log (which a join updates) starts empty. The state holds a
+// station of his alliance that a lost raid destroyed (it stands with whichever alliance he leads or
+// joins, in slot 10: the last of the first normal orbit, as the configuration's five relic slots
+// and six slots an orbit have it).
 using System;
 using CommonData.EntityCommons;
+using CommonData.TypeEnums;
 
 namespace GameServer
 {
     public static partial class PlayerStateBuilder
     {
+        public static readonly Guid DestroyedStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b08");
+
         static partial void AddAlliance(InitialDataCommon state, DateTime now)
         {
             state.PlayerActivity = state.PlayerActivity ?? new PlayerActivityCommon { Attacks = new AttackCommon[0], Activities = new PlayerActivityEntry[0] };
             state.AllianceGemDonationRedeems = new AllianceGemDonationRedeemCommon[0];
+            state.Stations = new[]
+            {
+                new AllianceStationCommon { Id = DestroyedStationId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = 10, LastRingChangedTime = now }
+            };
         }
     }
 }

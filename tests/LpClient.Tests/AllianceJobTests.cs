@@ -340,6 +340,66 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // The leader selects his alliance's station that a lost raid destroyed on the map, presses
+        // its repair button and accepts: the map shows the station under repair, as do the
+        // alliance's stations read again.
+        [Fact]
+        public void RepairingADestroyedStationFromTheMap()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            var station = DestroyedStation(PlayerStateBuilder.DestroyedStationId);
+            var button = RepairButton(station);
+            Assert.True(button.gameObject.activeInHierarchy);
+            button.OnClick();
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
+            Assert.NotNull(popup);
+            EventDelegate.Execute(popup.AcceptButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => station.Data.StationCommon.State == (int)StationState.Repairing, 150));
+            Assert.Equal((int)StationState.Repairing, Stations(allianceId).Single(s => s.Id == PlayerStateBuilder.DestroyedStationId).State);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A member of an alliance selects its station that a lost raid destroyed: no repair is
+        // offered to him (only its leader and officers start one), the station stays destroyed.
+        [Fact]
+        public void AMemberIsOfferedNoRepair()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            var station = DestroyedStation(GameServerStandIn.NovaDestroyedStationId);
+            Assert.Equal((int)StationState.Destroyed, station.Data.StationCommon.State);
+            Assert.False(RepairButton(station).gameObject.activeInHierarchy);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+            Assert.Equal((int)StationState.Destroyed, Stations(GameServerStandIn.NovaAllianceId).Single(s => s.Id == GameServerStandIn.NovaDestroyedStationId).State);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A station of the own alliance that a lost raid destroyed, as the map shows it.
+        static GalaxyMap.Objects.GalaxyObject.GalaxyObject DestroyedStation(Guid stationId)
+        {
+            GalaxyMap.Objects.GalaxyObject.GalaxyObject station = null;
+            Assert.True(ExampleStart.TickUntil(() =>
+            {
+                station = ShowArea((byte)ClientCache.OwnPlayer.AreaId).FirstOrDefault(o => o.Data.TargetId == stationId);
+                return station != null && station.Data.StationCommon != null;
+            }, 300));
+            return station;
+        }
+
+        // A station selected on the map: the repair button of the selection's buttons.
+        static GalaxyMap.UI.MapInitRepairButton RepairButton(GalaxyMap.Objects.GalaxyObject.GalaxyObject station)
+        {
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
+            ExampleStart.Tick(2);
+            return UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().InitRepairButton.GetComponent<GalaxyMap.UI.MapInitRepairButton>();
+        }
+
         // A request sent as the client sends it: its answer's code.
         static short Send(Func<Action<short>, global::Combat.Network.Requests.NetworkRequestBase> request)
         {
