@@ -1,11 +1,10 @@
 // Part of the game-server stand-in: the alliance operations. The server's world beside the one
 // player: one alliance that stands in an alliance area of the player's cluster (its leader and a
 // member, a gem donation that its leader made, a built station and one that a raid destroyed) and
-// one player in no alliance. What the
-// operations change (alliances, members and their slots, stations, raids, donations and the one
-// player's alliance, area and slot) stays here and in the player's state, so later reads, GetAreas
-// included, show it. The other players are not online: one invited while in no alliance joins at
-// once.
+// one player in no alliance. What the operations change (alliances, members and their slots,
+// stations, raids, donations and the one player's alliance, area and slot) stays here and in the
+// player's state, so later reads, GetAreas included, show it. The other players are not online:
+// one invited while in no alliance joins at once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,7 +84,8 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).ToArray());
             _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).ToArray());
             // Stations: founded on a free normal orbit slot at level 0, built and upgraded by
-            // contributions, activated and deactivated, repaired once destroyed in a raid; their buildings.
+            // contributions, activated and deactivated, repaired once destroyed in a raid; their
+            // buildings.
             _operations.Add(MessageSubCode.CreateAllianceStation, r => CreateStation((byte)r.Parameters[(byte)ParameterCode.SubType], (short)r.Parameters[(byte)ParameterCode.GalaxySlotNumber]));
             _operations.Add(MessageSubCode.GetAllianceStation, r => AllianceOf(r).Stations.FirstOrDefault(s => s.Id == (Guid)r.Parameters[(byte)ParameterCode.StationId]));
             _operations.Add(MessageSubCode.ContributeToStationUpgrade, r => Contribute((Guid)r.Parameters[(byte)ParameterCode.StationId], (int)r.Parameters[(byte)ParameterCode.ResourceAmount], (CurrencyType)(int)r.Parameters[(byte)ParameterCode.Type], (int)r.Parameters[(byte)ParameterCode.Gems]));
