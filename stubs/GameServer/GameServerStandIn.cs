@@ -66,6 +66,8 @@ namespace GameServer
         partial void RegisterMapOperations();
         partial void RegisterRewardOperations();
         partial void RegisterTutorialOperations();
+        // Other objects that an area's data adds to the map's areas.
+        partial void AddBattleObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
         // A done request that tells the server (its Task flag) that it advanced the player's daily tasks.
         partial void CountDailyTasks(MessageSubCode subCode, OperationRequest request);
         // What else stands in an area: an alliance's objects (GameServerStandIn.Alliance.cs).
@@ -200,6 +202,7 @@ namespace GameServer
                         GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = player.Id, Name = player.Name, Type = (byte)GalaxyObjectType.Player, Level = (byte)player.Level }
                     });
                 }
+                AddBattleObjects(clusterId, areaId, objects);
                 AddAllianceAreaObjects(clusterId, areaId, objects);
                 return new AreaCommon { AreaId = areaId, GalaxyObjectBytes = SerializationMethods.Serialize(objects.ToArray()) };
             }).ToArray();

@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Example;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
+using LpClient.GalaxyMap.Manager.MapSystem;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GalaxyMap.UI;
+using LpClient.GameEvents;
+using LpClient.GameState;
+using UnityEngine;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    [Collection("Start")]
+    public class BattleJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public BattleJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // An object that the map draws in the rival's area (the player's first home area) and that
+        // matches, the map's camera moved there (as its gesture handler does).
+        static GalaxyObject InRivalsArea(Func<GalaxyObject, bool> match)
+        {
+            var rival = ExampleStart.Server.Rival;
+            var area = Common.Logic.ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, rival.ClusterId, (byte)rival.AreaId);
+            var size = Common.Configurations.GalaxyMapConfig.Instance.AreaSize_UnityUnit;
+            Camera.main.transform.position = new Vector3((area.x + 0.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
+            GalaxyObject drawn = null;
+            Assert.True(ExampleStart.TickUntil(() =>
+            {
+                Dictionary<byte, Dictionary<byte, GalaxyObject>> cluster;
+                Dictionary<byte, GalaxyObject> objects;
+                drawn = MapManager.Instance.ObjectRepository.GetAllClusters().TryGetValue(rival.ClusterId, out cluster) && cluster.TryGetValue((byte)rival.AreaId, out objects)
+                    ? objects.Values.FirstOrDefault(o => o.Data.NewGalaxyObjectCommon != null && match(o))
+                    : null;
+                return drawn != null;
+            }, 150), "no such object drawn in the rival's area");
+            return drawn;
+        }
+
+        static GalaxyObject Bots(bool unscouted)
+        {
+            return InRivalsArea(o => o.Data.Type == (byte)CommonData.TypeEnums.GalaxyObjectType.Bots && !(unscouted && ClientCache.OwnScoutedObjects.IsScouted(o)));
+        }
+
+        // Selects the object on the map and presses the map's view button.
+        static void PressView(GalaxyObject target)
+        {
+            MapTouchHandler.Instance.Select(target.transform);
+            UnityEngine.Object.FindObjectOfType<MapViewButton>().OnClick();
+        }
+
+        // At the galaxy map, its loading cover gone (as a player sees it before pressing anything).
+        void AtGalaxyMap()
+        {
+            ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+        }
+
+        // Ticks until the state finished loading and the loading cover is gone again.
+        static bool Loaded(GameState.GameState state)
+        {
+            return ExampleStart.TickUntilLoaded(state, 600)
+                && ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
+        }
+
+        [Fact]
+        public void ViewingABotsTargetScoutsItAndShowsItsStation()
+        {
+            AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var bots = Bots(false);
+
+            PressView(bots);
+
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            Assert.True(ClientCache.OwnScoutedObjects.IsScouted(bots));
+            Assert.Equal(bots.Data.TargetId, ClientCache.AttackCache.TargetId);
+            Assert.Equal(bots.Data.Name, ClientCache.CurrentSelectedPlayer.Name);
+            Assert.True(GameObject.Find("AttackButton").activeInHierarchy);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    
+        [Fact]
+        public void ViewingAnotherPlayerScoutsHimAndShowsHisStation()
+        {
+            AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var rival = InRivalsArea(o => o.Data.TargetId == ExampleStart.Server.Rival.Id);
+
+            PressView(rival);
+
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            Assert.True(ClientCache.OwnScoutedObjects.IsScouted(rival));
+            Assert.Equal("Rival", ClientCache.CurrentSelectedPlayer.Name);
+            Assert.True(ClientCache.CurrentVictoryLoot.Credit > 0);
+            Assert.Equal(ExampleStart.Server.State.Buildings.Count(b => b.Type == (byte)CommonData.TypeEnums.BuildingType.Planet || b.Type == (byte)CommonData.TypeEnums.BuildingType.BuildingTownHall),
+                BuildingSystem.Building.BuildingManager.instance.Buildings.Count(b => b.PlayerId == ExampleStart.Server.Rival.Id));
+            Assert.True(GameObject.Find("AttackButton").activeInHierarchy);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // With no drone left, an unscouted target can't be viewed: the map says so and stays.
+        [Fact]
+        public void ViewingAnUnscoutedTargetWithNoDroneLeftShowsThePopup()
+        {
+            AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var bots = Bots(true);
+            var drones = Drone.DroneController.Instance;
+            while (drones.GetCount(CommonData.TypeEnums.DroneType.Normal) > 0)
+            {
+                drones.TryExpend(CommonData.TypeEnums.DroneType.Normal);
+            }
+
+            PressView(bots);
+
+            ExampleStart.Tick(5);
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+            Assert.NotNull(popup);
+            Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
+            Assert.False(ClientCache.OwnScoutedObjects.IsScouted(bots));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            popup.DestroyPopup();
+            MapTouchHandler.Instance.CancelSelecting();
+            // Normal drones come back after their build time.
+            Assert.True(ExampleStart.TickUntil(() => drones.GetCount(CommonData.TypeEnums.DroneType.Normal) > 0, 300));
+        }
+    
+        // A tap on the battlefield at a world position, as the attack's gesture handler gets it.
+        static void Tap(Vector3 world)
+        {
+            var listener = UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>();
+            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = Camera.main.WorldToScreenPoint(world) };
+            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(listener, new object[] { tap });
+        }
+
+        // The player's squads, known to the client once the station was entered (its scene start
+        // hands the units on), then back at the map.
+        void WithSquadsAtGalaxyMap()
+        {
+            AtGalaxyMap();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            // The station loads the first time; later it is shown again at once.
+            Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || Loaded(GameState.GameState.Build), "the station did not load");
+            AtGalaxyMap();
+        }
+
+        [Fact]
+        public void AttackingABotsTargetRunsTheBattleAndItsReplayEndsTheSame()
+        {
+            WithSquadsAtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            PressView(Bots(false));
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            var credits = ClientCache.OwnPlayer.Credit;
+            var serverCredits = ExampleStart.Server.State.Player.Credit;
+            var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
+
+            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Attack, 600), "the attack did not load");
+            Assert.Equal(credits - cost, ClientCache.OwnPlayer.Credit);
+            // The portal's squad (fighters and tanks) stands chosen first; a tap on the deployment
+            // ring deploys it.
+            var squads = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>().AttackComponentInitializerComponent.SquadButtonManager;
+            ExampleStart.TickUntil(() => squads.SquadButtons.Count > 0, 300);
+            Assert.True(squads.SquadButtons.Count > 0, "no squad buttons");
+            ExampleStart.Tick(5);
+            Tap(new Vector3(26f, 0f, 0f));
+            ClientCache.EndAiAttackResult = null;
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAiAttackResult != null, 1800), "the battle did not end");
+
+            // Won: the result shows the bots' loot, which the player has on the server too (the
+            // client's credits may hold a daily task's reward as well).
+            var loot = LootCalculator.GetTotalLootFromBots(Common.Constants.Conf.Instance.BotsConstant.BotsLayouts[0], ClientCache.OwnBuildingCommonPlanet.Level);
+            Assert.True(loot.Credit > 0);
+            var end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>();
+            Assert.True(end.WinEffect.gameObject.activeSelf);
+            Assert.Contains(end.RewardEntries.GetComponentsInChildren<Combat.UI.RewardEntry>(), e => e.Type == CommonData.TypeEnums.RewardType.Credit && e.Amount == loot.Credit);
+            Assert.True(ClientCache.OwnPlayer.Credit >= credits - cost + loot.Credit);
+            Assert.Equal(serverCredits - cost + loot.Credit, ExampleStart.Server.State.Player.Credit);
+            // Home goes to the station.
+            var attackId = ClientCache.AiAttackStartCommon.AttackId;
+            EventDelegate.Execute(end.HomeButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+
+            // Its replay, started as a replay button starts one: the recorded inputs (GetReplay) play
+            // back to the same end, the bots' headquarters destroyed.
+            var player = ClientCache.OwnPlayer;
+            var attacker = new CommonData.EntityCommons.NewGalaxyObjectCommon { TargetId = player.Id, Type = (byte)CommonData.TypeEnums.GalaxyObjectType.Player };
+            ClientCache.LastAttackCommon = new CommonData.EntityCommons.AttackCommon { AttackerId = player.Id, BattleId = attackId, AttackerName = player.Name };
+            ClientCache.CurrentSelectedNewGalaxyObjectCommon = attacker;
+            ClientCache.AttackCache.GalaxyObject = attacker;
+            ClientCache.CombatGameMode = global::Combat.GameMode.Replay;
+            GameStateManager.Instance.SwitchState(GameState.GameState.Attack);
+            Assert.True(ExampleStart.TickUntil(() => Combat.UI.CombatUiManager.Instance != null && Combat.UI.CombatUiManager.Instance.RestartUi.activeSelf, 1800), "the replay did not end");
+            var headquarters = BuildingSystem.Building.BuildingManager.instance.BuildingVisualMap.Single(b => b.Key.Type == (byte)CommonData.TypeEnums.BuildingType.BotHQ).Value;
+            Assert.True(headquarters.GetComponent<Combat.Buildings.BuildingHealthComponent>().CurrentHealth <= 0);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+        }
+    
+        // Attacking the rival: his station comes into the battle (StartPlayerAttack); after the
+        // squad is down, retreat (pressed and confirmed) ends it lost (EndBattle), the cost paid.
+        [Fact]
+        public void AttackingAPlayerAndRetreatingEndsTheBattleLost()
+        {
+            WithSquadsAtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            PressView(InRivalsArea(o => o.Data.TargetId == ExampleStart.Server.Rival.Id));
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            var credits = ClientCache.OwnPlayer.Credit;
+            var serverCredits = ExampleStart.Server.State.Player.Credit;
+            var rivalCredits = ExampleStart.Server.Rival.Credit;
+            var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
+
+            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+            var squads = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>();
+            Assert.True(ExampleStart.TickUntil(() => (squads = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && squads.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            Assert.Equal(ExampleStart.Server.Rival.Id, BuildingSystem.Building.BuildingManager.instance.Buildings.First().PlayerId);
+            ExampleStart.Tick(5);
+            Tap(new Vector3(26f, 0f, 0f));
+            ExampleStart.Tick(30);
+            var retreat = Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>();
+            retreat.OnButtonPress();
+            ExampleStart.Tick(5);
+            retreat.OnButtonPress();
+            ClientCache.EndAttackResponse = null;
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAttackResponse != null, 1800), "the battle did not end");
+
+            var end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>();
+            Assert.False(end.WinEffect.gameObject.activeSelf);
+            Assert.Equal(credits - cost, ClientCache.OwnPlayer.Credit);
+            Assert.Equal(serverCredits - cost, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(rivalCredits, ExampleStart.Server.Rival.Credit);
+            EventDelegate.Execute(end.HomeButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+        }
+    
+        // A tap inside the planet's ring, off the deployment ring: a toast says so and no squad
+        // lands; retreat before any squad is down cancels the attack back to the map.
+        [Fact]
+        public void DeployingOffTheDeploymentRingShowsAToastAndLandsNothing()
+        {
+            WithSquadsAtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            PressView(Bots(false));
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            GameObject.Find("AttackButton").GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            ExampleStart.Tick(5);
+            var toasts = UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;
+
+            Tap(new Vector3(5f, 0f, 0f));
+            ExampleStart.Tick(10);
+
+            Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Combat.Units.Squad.SquadComponent>(), q => q.gameObject.activeInHierarchy);
+            Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>().OnButtonPress();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the attack was not cancelled");
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+        }
+    }
+}
