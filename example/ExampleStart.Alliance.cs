@@ -49,6 +49,90 @@ namespace Example
 
             // The map's repair button (on a destroyed station of the own alliance).
             new GameObject("MapInitRepairButton").AddComponent<LpClient.GalaxyMap.UI.MapInitRepairButton>();
+
+            BuildStationView(manager);
+        }
+
+        // The view's systems of an alliance station (another alliance's, a raid's target): its
+        // interaction handler with the relation's buttons (raid, attack, activation), its state, its
+        // raid's timer; the station's core building among the view's buildings.
+        static void BuildStationView(GameStateManager manager)
+        {
+            var start = (LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)manager.ViewStateController.GetComponent<LpClient.GameState.ViewState.ViewStateController>().SceneStarter;
+            var handlerObject = Child(start.StationSystems[0].gameObject, "AllianceStationInteractionHandler");
+            handlerObject.SetActive(false);
+            var info = handlerObject.AddComponent<LpClient.AllianceStation.StationStateInfoView>();
+            info.DeactivatedContainer = Child(handlerObject, "DeactivatedContainer").transform;
+            info.DeactivatedLabel = Child(info.DeactivatedContainer.gameObject, "Label").AddComponent<UILabel>();
+            info.DeactivatedCostLabel = Child(info.DeactivatedContainer.gameObject, "Cost").AddComponent<UILabel>();
+            info.DeactivatedToolTipText = Child(info.DeactivatedContainer.gameObject, "ToolTip").AddComponent<UILabel>();
+            info.InfoContainer = Child(handlerObject, "InfoContainer").transform;
+            info.Text = Child(info.InfoContainer.gameObject, "Text").AddComponent<UILabel>();
+            info.ToolTipText = Child(info.InfoContainer.gameObject, "ToolTip").AddComponent<UILabel>();
+            info.UnderAttackFist = Child(handlerObject, "UnderAttackFist").transform;
+            info.DeactivatedIcon = Child(handlerObject, "DeactivatedIcon").transform;
+            var handler = handlerObject.AddComponent<LpClient.NewInputSystem.SceneHandlers.AllianceStationInteractionHandler>();
+
+            var relation = Child(handlerObject, "Relation").AddComponent<LpClient.GUI.AllianceStationUI.UIPlayerStationRelationManager>();
+            relation.ActivateButton = Child(relation.gameObject, "ActivateButton").transform;
+            relation.DeactivateButton = Child(relation.gameObject, "DeactivateButton").transform;
+            relation.DeactivateButton.gameObject.AddComponent<UIButton>();
+            relation.ActivateButton.gameObject.AddComponent<UILabel>();
+            relation.DeactivateButton.gameObject.AddComponent<UILabel>();
+            relation.ProgressButton = Child(relation.gameObject, "ProgressButton").transform;
+            relation.RaidCountLabel = Child(relation.gameObject, "RaidCount").AddComponent<UILabel>();
+            var raid = Child(relation.gameObject, "StartRaidButton").AddComponent<LpClient.GUI.AllianceStationUI.StartRaidButton>();
+            raid.Button = raid.gameObject.AddComponent<UIButton>();
+            raid.StartRaidCostLabel = Child(raid.gameObject, "Cost").AddComponent<UILabel>();
+            raid.ButtonLabel = Child(raid.gameObject, "Label").AddComponent<UILabel>();
+            raid.RaidCost = Child(raid.gameObject, "RaidCost").transform;
+            raid.TimeTillCharged = Timer(raid.gameObject, "TimeTillCharged");
+            var attack = Child(relation.gameObject, "AttackRaidButton").AddComponent<LpClient.GUI.AllianceStationUI.AttackRaidButton>();
+            attack.Button = attack.gameObject.AddComponent<UIButton>();
+            attack.ButtonLabel = Child(attack.gameObject, "Label").AddComponent<UILabel>();
+            attack.StartAttackCostLabel = Child(attack.gameObject, "Cost").AddComponent<UILabel>();
+            attack.AttackCooldownContainer = Child(attack.gameObject, "Cooldown").transform;
+            attack.AttackCooldownTimer = Timer(attack.AttackCooldownContainer.gameObject, "Timer");
+            attack.AttackCost = Child(attack.gameObject, "AttackCost").transform;
+            relation.StartRaidButton = raid;
+            relation.AttackRaidButton = attack;
+            relation.BecomingInactiveContainer = Child(relation.gameObject, "BecomingInactive").transform;
+            relation.BecomingInactiveText = Child(relation.BecomingInactiveContainer.gameObject, "Text").AddComponent<UILabel>();
+            relation.BecomingInactiveTimer = Timer(relation.BecomingInactiveContainer.gameObject, "Timer");
+            var actions = Child(relation.gameObject, "StationBuildingActions").AddComponent<LpClient.GUI.AllianceStationUI.UIStationBuildingActions>();
+            actions.InfoButton = Child(actions.gameObject, "InfoButton").transform;
+            actions.HealStartButton = Child(actions.gameObject, "HealStartButton").transform;
+            actions.HealButton = Child(actions.gameObject, "HealButton").transform;
+            relation.stationBuildingActions = actions;
+            handler.UIHandler = relation;
+
+            var state = Child(handlerObject, "StateDisplay").AddComponent<LpClient.AllianceStation.AllianceStationStateDisplay>();
+            state.BecomingInactiveIcon = Child(state.gameObject, "BecomingInactiveIcon").transform;
+            state.BrokenPrefab = (GameObject)Resources.Load("Prefabs/View/StationBroken");
+            state.Timer = Timer(state.gameObject, "Timer");
+            state.UnderAttackIcon = Child(state.gameObject, "UnderAttackIcon").transform;
+            handler.StateDisplay = state;
+            handler.StartRaidAnimation = Child(handlerObject, "StartRaidAnimation").transform;
+            handler.DroneAmountContainer = Child(handlerObject, "DroneAmount").transform;
+            handler.RaidTimer = Child(handlerObject, "RaidTimer").AddComponent<LpClient.GUI.AllianceStationUI.AllianceRaidTimer>();
+            handler.RaidTimer.TimerContainer = Child(handler.RaidTimer.gameObject, "Container").transform;
+            handler.RaidTimer.Timer = Timer(handler.RaidTimer.TimerContainer.gameObject, "Timer");
+            handler.OverlayDeactivate = Child(handlerObject, "OverlayDeactivate").transform;
+            handlerObject.SetActive(true);
+            start.StationInteractionHandler = handler;
+
+            var view = manager.ViewStateController.GetComponent<LpClient.GameState.ViewState.ViewStateController>();
+            var buildings = view.SceneContainers[1].Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
+            var core = BuildingPrefab(CommonData.TypeEnums.BuildingType.CommandCenter1);
+            CombatBuilding(core);
+            buildings.BuildingVisualPrefabArray = buildings.BuildingVisualPrefabArray.Concat(new[] { core.transform }).ToArray();
+        }
+
+        static LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay Timer(GameObject parent, string name)
+        {
+            var timer = Child(parent, name).AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay>();
+            timer._timerText = timer.gameObject.AddComponent<UILabel>();
+            return timer;
         }
 
         // The alliance (its sun), its stations (the relic station included), its relics and the seed

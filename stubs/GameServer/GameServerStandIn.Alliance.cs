@@ -103,6 +103,7 @@ namespace GameServer
             // Raids: one alliance raids another's station; each side reads its raids.
             _operations.Add(MessageSubCode.StartAllianceRaid, r => StartRaid((Guid)r.Parameters[139], (Guid)r.Parameters[140]));
             _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.ScoutAlliance, r => StationBuildings((Guid)r.Parameters[140], (Guid)r.Parameters[139]).ToArray());
             _operations.Add(MessageSubCode.StartRaidAttack, r => StartRaidAttack((Guid)r.Parameters[137]));
             _operations.Add(MessageSubCode.DoAllianceAttackDamage, r => DoRaidDamage((Guid)r.Parameters[137], (BuildingDamageStateCommon[])r.Parameters[211], (bool)r.Parameters[201], (bool)r.Parameters[16]));
             _operations.Add(MessageSubCode.GetStationBuildingDamagesAttacker, r => HealthStates((Guid)r.Parameters[139]));
@@ -167,7 +168,8 @@ namespace GameServer
             // Nova's built boost station, which raids can aim at.
             var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Active, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(station);
-            nova.StationBuildings.Add(station.Id, new List<BuildingCommon>());
+            // Its core building, the station's main building.
+            nova.StationBuildings.Add(station.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = station.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
             // And a station of Nova's that a raid it lost destroyed, awaiting its repair.
             var destroyed = new AllianceStationCommon { Id = NovaDestroyedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(destroyed);
@@ -261,6 +263,12 @@ namespace GameServer
             var own = OwnMember(alliance);
             alliance.Members.Remove(own);
             alliance.Stations.RemoveAll(s => _state.Stations != null && _state.Stations.Contains(s));
+            // An alliance left empty gives up its running raids: their stations stand active again.
+            foreach (var raid in _raids.Where(r => alliance.Members.Count == 0 && r.AttackerAllianceId == alliance.Alliance.Id && !r.IsCompleted))
+            {
+                raid.IsCompleted = true;
+                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Active;
+            }
             if (alliance.Members.Count > 0 && own.RoleType == (byte)AllianceRoleType.Leader)
             {
                 alliance.Members.OrderBy(m => m.MemberJoinedTime).First().RoleType = (byte)AllianceRoleType.Leader;
@@ -582,6 +590,8 @@ namespace GameServer
                 ClusterId = target.Alliance.ClusterId, AreaId = target.Alliance.AreaId
             };
             _raids.Add(raid);
+            // The raided station stands attackable while the raid runs.
+            target.Stations.First(s => s.Id == targetId).State = (int)StationState.Attackable;
             return raid;
         }
 

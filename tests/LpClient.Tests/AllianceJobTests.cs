@@ -400,6 +400,30 @@ namespace LpClient.Tests
             return UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().InitRepairButton.GetComponent<GalaxyMap.UI.MapInitRepairButton>();
         }
 
+        // The leader raids another alliance's station, selects it on the map and views it: the
+        // view shows the station with its raid attack button (the raid is his alliance's).
+        [Fact]
+        public void ViewingARaidedStationShowsItsRaidAttack()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var target = new AllianceStationCommon { Id = GameServerStandIn.NovaStationId, AllianceId = GameServerStandIn.NovaAllianceId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1 };
+            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target }));
+            var areaId = (byte)Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
+            var station = ShowArea(areaId).First(o => o.Data.TargetId == GameServerStandIn.NovaStationId);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
+            ExampleStart.Tick(2);
+            UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapViewButton>().OnClick();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.AttackRaidButton>() != null, 150));
+            Assert.True(UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.AttackRaidButton>().Button.gameObject.activeInHierarchy);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            LeaveAlliance();
+        }
+
         // A request sent as the client sends it: its answer's code.
         static short Send(Func<Action<short>, global::Combat.Network.Requests.NetworkRequestBase> request)
         {

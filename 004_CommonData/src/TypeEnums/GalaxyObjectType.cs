@@ -35,7 +35,6 @@ namespace CommonData.TypeEnums {
         StarSystem,
         Text,
         CampaignBot,
-        AllianceMonument,
         BotAllianceMonument,
         Own,
         EventStation,
@@ -60,6 +59,8 @@ namespace CommonData.TypeEnums {
         // The tutorial's player in its alliance, and a station of another cluster's alliance.
         Person = Player,
         SecondClusterStation = AllianceStation,
+        // An alliance's station as the view of a raid's target names it.
+        AllianceMonument = AllianceStation,
         Event = EventObject,
         Bots = Ai,
         AI = Ai,
