@@ -1,10 +1,10 @@
 // Part of the game-server stand-in: the alliance operations. The server's world beside the one
 // player: one alliance that stands in an alliance area of the player's cluster (its leader and a
-// member, and a gem donation that its leader made) and one player in no alliance. What the
-// operations change (alliances, members and their slots, stations, raids, donations and the one
-// player's alliance, area and slot) stays here and in the player's state, so later reads, GetAreas
-// included, show it. The other players are not online: one invited while in no alliance joins at
-// once.
+// member, a gem donation that its leader made, a built station and one that a raid destroyed) and
+// one player in no alliance. What the operations change (alliances, members and their slots,
+// stations, raids, donations and the one player's alliance, area and slot) stays here and in the
+// player's state, so later reads, GetAreas included, show it. The other players are not online:
+// one invited while in no alliance joins at once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +24,7 @@ namespace GameServer
         public static readonly Guid NovaMemberId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b03");
         public static readonly Guid NovaDonationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b04");
         public static readonly Guid NovaStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b06");
+        public static readonly Guid NovaDestroyedStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b07");
         public static readonly Guid LonePlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b05");
 
         // A player of this server other than the one that plays.
@@ -83,7 +84,8 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).ToArray());
             _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).ToArray());
             // Stations: founded on a free normal orbit slot at level 0, built and upgraded by
-            // contributions, activated and deactivated, repaired once broken; their buildings.
+            // contributions, activated and deactivated, repaired once destroyed in a raid; their
+            // buildings.
             _operations.Add(MessageSubCode.CreateAllianceStation, r => CreateStation((byte)r.Parameters[(byte)ParameterCode.SubType], (short)r.Parameters[(byte)ParameterCode.GalaxySlotNumber]));
             _operations.Add(MessageSubCode.GetAllianceStation, r => AllianceOf(r).Stations.FirstOrDefault(s => s.Id == (Guid)r.Parameters[(byte)ParameterCode.StationId]));
             _operations.Add(MessageSubCode.ContributeToStationUpgrade, r => Contribute((Guid)r.Parameters[(byte)ParameterCode.StationId], (int)r.Parameters[(byte)ParameterCode.ResourceAmount], (CurrencyType)(int)r.Parameters[(byte)ParameterCode.Type], (int)r.Parameters[(byte)ParameterCode.Gems]));
@@ -101,6 +103,7 @@ namespace GameServer
             // Raids: one alliance raids another's station; each side reads its raids.
             _operations.Add(MessageSubCode.StartAllianceRaid, r => StartRaid((Guid)r.Parameters[139], (Guid)r.Parameters[140]));
             _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.ScoutAlliance, r => StationBuildings((Guid)r.Parameters[140], (Guid)r.Parameters[139]).ToArray());
             _operations.Add(MessageSubCode.StartRaidAttack, r => StartRaidAttack((Guid)r.Parameters[137]));
             _operations.Add(MessageSubCode.DoAllianceAttackDamage, r => DoRaidDamage((Guid)r.Parameters[137], (BuildingDamageStateCommon[])r.Parameters[211], (bool)r.Parameters[201], (bool)r.Parameters[16]));
             _operations.Add(MessageSubCode.GetStationBuildingDamagesAttacker, r => HealthStates((Guid)r.Parameters[139]));
@@ -165,7 +168,12 @@ namespace GameServer
             // Nova's built boost station, which raids can aim at.
             var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Active, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(station);
-            nova.StationBuildings.Add(station.Id, new List<BuildingCommon>());
+            // Its core building, the station's main building.
+            nova.StationBuildings.Add(station.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = station.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            // And a station of Nova's that a raid it lost destroyed, awaiting its repair.
+            var destroyed = new AllianceStationCommon { Id = NovaDestroyedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
+            nova.Stations.Add(destroyed);
+            nova.StationBuildings.Add(destroyed.Id, new List<BuildingCommon>());
         }
 
         AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)
@@ -231,6 +239,15 @@ namespace GameServer
                 _homeAreaId = player.AreaId;
                 _homeSlot = player.GalaxySlotNumber;
             }
+            // The stations that the player's state holds stand with his alliance (as its relics
+            // do).
+            foreach (var station in _state.Stations ?? new AllianceStationCommon[0])
+            {
+                station.AllianceId = alliance.Alliance.Id;
+                station.ClusterId = alliance.Alliance.ClusterId;
+                alliance.Stations.Add(station);
+                alliance.StationBuildings[station.Id] = new List<BuildingCommon>();
+            }
             player.GalaxySlotNumber = FreeSlot(alliance);
             player.AllianceId = alliance.Alliance.Id;
             player.ClusterId = alliance.Alliance.ClusterId;
@@ -245,6 +262,13 @@ namespace GameServer
             var alliance = OwnAlliance();
             var own = OwnMember(alliance);
             alliance.Members.Remove(own);
+            alliance.Stations.RemoveAll(s => _state.Stations != null && _state.Stations.Contains(s));
+            // An alliance left empty gives up its running raids: their stations stand active again.
+            foreach (var raid in _raids.Where(r => alliance.Members.Count == 0 && r.AttackerAllianceId == alliance.Alliance.Id && !r.IsCompleted))
+            {
+                raid.IsCompleted = true;
+                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Active;
+            }
             if (alliance.Members.Count > 0 && own.RoleType == (byte)AllianceRoleType.Leader)
             {
                 alliance.Members.OrderBy(m => m.MemberJoinedTime).First().RoleType = (byte)AllianceRoleType.Leader;
@@ -452,10 +476,10 @@ namespace GameServer
             return subType == (int)AllianceStationType.BoosterStation ? StationState.BeingUpgraded : StationState.Constructing;
         }
 
-        // A built station's state: active or inactive; a broken one only goes to repair.
+        // A built station's state: active or inactive; a destroyed one only goes to repair.
         object SetStationState(AllianceStationCommon station, StationState state)
         {
-            if (station.Level == 0 || station.State == (int)StationState.Broken || station.State == (int)StationState.Repairing)
+            if (station.Level == 0 || station.State == (int)StationState.Destroyed || station.State == (int)StationState.Repairing)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
@@ -466,7 +490,8 @@ namespace GameServer
 
         object StartRepair(AllianceStationCommon station)
         {
-            if (station.State != (int)StationState.Broken)
+            // The repair that the map offers on a station destroyed in a raid.
+            if (station.State != (int)StationState.Destroyed)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
@@ -565,6 +590,8 @@ namespace GameServer
                 ClusterId = target.Alliance.ClusterId, AreaId = target.Alliance.AreaId
             };
             _raids.Add(raid);
+            // The raided station stands attackable while the raid runs.
+            target.Stations.First(s => s.Id == targetId).State = (int)StationState.Attackable;
             return raid;
         }
 
@@ -600,7 +627,7 @@ namespace GameServer
         }
 
         // An attack's damage to the target station's buildings (down from each one's maximum
-        // health at its level); the last report of a won attack ends the raid won and breaks the
+        // health at its level); the last report of a won attack ends the raid won and destroys the
         // station.
         BuildingHealthStateCommon[] DoRaidDamage(Guid raidId, BuildingDamageStateCommon[] damages, bool isWon, bool isLast)
         {
@@ -626,7 +653,7 @@ namespace GameServer
             {
                 raid.IsCompleted = true;
                 raid.Progress = 100;
-                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Broken;
+                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Destroyed;
             }
             return HealthStates(raid.TargetId);
         }
