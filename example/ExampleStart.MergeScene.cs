@@ -1,9 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using GameServer;
-using IxneBex.Logging.Common;
 using LpClient.GameEvents.Subscribers;
 using LpClient.GameState;
 using LpClient.GameState.AttackState;
@@ -13,15 +9,9 @@ using LpClient.GameState.ViewState;
 using LpClient.GameState.LoadingTransition;
 using LpClient.GameSystems;
 using LpClient.GalaxyMap.GameController;
-using LpClient.HelpShift;
 using LpClient.Initialization;
-using LpClient.Network;
-using LpClient.Network.RequestSending;
-using LpClient.PushNotification;
 using LpClient.UIRevamped.ActivityLog;
-using MiniJSON;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Zenject;
 
 namespace Example

@@ -1,20 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using GameServer;
 using IxneBex.Logging.Common;
-using LpClient.GameEvents.Subscribers;
 using LpClient.GameState;
-using LpClient.GameState.AttackState;
-using LpClient.GameState.BuildState;
-using LpClient.GameState.GalaxyMapState;
-using LpClient.GameState.ViewState;
-using LpClient.GameState.LoadingTransition;
-using LpClient.GameSystems;
-using LpClient.GalaxyMap.GameController;
-using LpClient.HelpShift;
-using LpClient.Initialization;
 using LpClient.Network;
 using LpClient.Network.RequestSending;
 using LpClient.PushNotification;
@@ -22,7 +11,6 @@ using LpClient.UIRevamped.ActivityLog;
 using MiniJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Zenject;
 
 namespace Example
 {
