@@ -34,7 +34,7 @@ namespace LpClient.Tests
                 LeaveAlliance();
                 var popup = CreateAlliancePopup();
                 popup.AllianceNameInput.value = name;
-                ReloadingTheMap(popup.CreateAllianceConfirm);
+                GalaxyMapStart.ReloadingTheMap(popup.CreateAllianceConfirm);
                 Assert.NotEqual(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
                 var own = ClientCache.AllianceCache.OwnAllianceData;
                 Assert.Equal(name, own.Alliance.Name);
@@ -89,7 +89,7 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
             var joined = false;
-            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => joined = success)));
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => joined = success)));
             Assert.True(joined);
             Assert.Equal(GameServerStandIn.NovaAllianceId, ClientCache.OwnPlayer.AllianceId);
             Assert.Equal(AllianceRoleType.Member, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole);
@@ -146,7 +146,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
-            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
             Assert.False(ClientCache.GemDonationCache.IsDonationRedeemed(GameServerStandIn.NovaDonationId));
             var gems = ExampleStart.Server.State.Player.Gems;
             ClientCache.GemDonationCache.Redeem(GameServerStandIn.NovaDonationId, 5);
@@ -370,7 +370,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
-            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
             var station = DestroyedStation(GameServerStandIn.NovaDestroyedStationId);
             Assert.Equal((int)StationState.Destroyed, station.Data.StationCommon.State);
             Assert.False(RepairButton(station).gameObject.activeInHierarchy);
@@ -471,7 +471,7 @@ namespace LpClient.Tests
                 LeaveAlliance();
                 var popup = CreateAlliancePopup();
                 popup.AllianceNameInput.value = "own";
-                ReloadingTheMap(popup.CreateAllianceConfirm);
+                GalaxyMapStart.ReloadingTheMap(popup.CreateAllianceConfirm);
             }
             return ClientCache.OwnPlayer.AllianceId;
         }
@@ -545,26 +545,8 @@ namespace LpClient.Tests
             {
                 return;
             }
-            ReloadingTheMap(() => Events.Fire(new AllianceLeaveEvent { CallBack = success => { } }));
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceLeaveEvent { CallBack = success => { } }));
             Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
-        }
-
-        // Does what ends in the map's reload and ticks until the map finished loading again and its
-        // loading cover is gone.
-        static void ReloadingTheMap(Action action)
-        {
-            var loaded = false;
-            Events.EventDelegate<GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e => loaded |= e.ToState == GameState.GameState.GalaxyMap;
-            Events.AddListener(listener);
-            try
-            {
-                action();
-                Assert.True(ExampleStart.TickUntil(() => loaded && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the map did not load again");
-            }
-            finally
-            {
-                Events.RemoveListener(listener);
-            }
         }
     }
 }

@@ -409,7 +409,7 @@ namespace LpClient.Tests
             var joined = ClientCache.OwnPlayer.AllianceId == Guid.Empty;
             if (joined)
             {
-                ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServer.GameServerStandIn.NovaAllianceId, false, success => { })));
+                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServer.GameServerStandIn.NovaAllianceId, false, success => { })));
             }
             try
             {
@@ -420,7 +420,7 @@ namespace LpClient.Tests
             {
                 if (joined)
                 {
-                    ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+                    GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
                 }
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
@@ -432,23 +432,6 @@ namespace LpClient.Tests
             alliance.GetRelics(r => relics = r);
             Assert.True(ExampleStart.TickUntil(() => relics != null, 90), "no relics answered");
             return relics;
-        }
-
-        // Does what ends in the map's reload and ticks until the map loaded again.
-        static void ReloadingTheMap(Action action)
-        {
-            var loaded = false;
-            Events.EventDelegate<GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e => loaded |= e.ToState == GameState.GameState.GalaxyMap;
-            Events.AddListener(listener);
-            try
-            {
-                action();
-                Assert.True(ExampleStart.TickUntil(() => loaded && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the map did not load again");
-            }
-            finally
-            {
-                Events.RemoveListener(listener);
-            }
         }
     }
 

@@ -49,6 +49,24 @@ namespace LpClient.Tests
             }
         }
 
+        // Does what ends in the map's reload and ticks until the map finished loading again and its
+        // loading cover is gone.
+        public static void ReloadingTheMap(Action action)
+        {
+            var loaded = false;
+            GameEvents.Events.EventDelegate<GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e => loaded |= e.ToState == GameState.GameState.GalaxyMap;
+            GameEvents.Events.AddListener(listener);
+            try
+            {
+                action();
+                Assert.True(ExampleStart.TickUntil(() => loaded && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the map did not load again");
+            }
+            finally
+            {
+                GameEvents.Events.RemoveListener(listener);
+            }
+        }
+
         public void Dispose()
         {
             ExampleStart.Stop();
