@@ -374,7 +374,7 @@ public sealed partial class CommonSerializer : ProtoBuf.Meta.TypeModel
 	{
 		switch (key)
 		{
-			// Keys are dense from 0 to 99 and each maps to exactly one Write overload; changing a
+			// Keys are dense from 0 to 100 and each maps to exactly one Write overload; changing a
 			// number here without changing knownTypes sends values to the wrong writer.
 			case 0:
 				Write((CommonData.EntityCommons.AiAttackStartCommon)value, dest);
@@ -677,6 +677,9 @@ public sealed partial class CommonSerializer : ProtoBuf.Meta.TypeModel
 			case 99:
 				// Key 99 covers a DateTime-to-int pair, written as a small two-field message.
 				Write((System.Collections.Generic.KeyValuePair<System.DateTime, int>)value, dest);
+				break;
+			case 100:
+				Write((CommonData.EntityCommons.PersonalNewsItemCommon)value, dest);
 				break;
 			// An unknown key writes nothing and does not throw, so an unregistered type produces
 			// empty output silently.

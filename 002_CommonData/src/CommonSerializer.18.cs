@@ -12,7 +12,7 @@ public sealed partial class CommonSerializer : TypeModel
     /// </summary>
     protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source)
     {
-        // Keys 0 to 91 cast value to a reference type. A null value passes through the cast
+        // Keys 0 to 91 and 100 cast value to a reference type. A null value passes through the cast
         // unchanged, and a value of the wrong type throws InvalidCastException.
         switch (key)
         {
@@ -224,6 +224,8 @@ public sealed partial class CommonSerializer : TypeModel
                 return ReadTransmissionElementType(value, source);
             case 99:
                 return ReadDateTimeIntPair(value, source);
+            case 100:
+                return Read((CommonData.EntityCommons.PersonalNewsItemCommon) value, source);
         }
         // An unknown key, including a negative one, gives back null instead of throwing. Callers
         // must treat null as "type not handled" and not as an empty message.

@@ -545,6 +545,40 @@ public sealed partial class CommonSerializer : TypeModel
         return value;
     }
     /// <summary>
+    /// Writes a personal news item. The contract maps no field, so the item is an empty message.
+    /// </summary>
+    private static void Write(CommonData.EntityCommons.PersonalNewsItemCommon value, ProtoBuf.ProtoWriter writer)
+    {
+        if ((object)value.GetType() != (object)typeof(CommonData.EntityCommons.PersonalNewsItemCommon))
+        {
+            ThrowUnexpectedSubtype(typeof(CommonData.EntityCommons.PersonalNewsItemCommon), value.GetType());
+        }
+    }
+    /// <summary>
+    /// Reads a personal news item: every field is skipped, and even a zero-length message comes
+    /// back as a fresh instance, never as null.
+    /// </summary>
+    private static CommonData.EntityCommons.PersonalNewsItemCommon Read(CommonData.EntityCommons.PersonalNewsItemCommon value, ProtoBuf.ProtoReader reader)
+    {
+        while (reader.ReadFieldHeader() > 0)
+        {
+            if ((object)value == null)
+            {
+                CommonData.EntityCommons.PersonalNewsItemCommon created = new CommonData.EntityCommons.PersonalNewsItemCommon();
+                ProtoBuf.ProtoReader.NoteObject(created, reader);
+                value = created;
+            }
+            reader.SkipField();
+        }
+        if ((object)value == null)
+        {
+            CommonData.EntityCommons.PersonalNewsItemCommon created = new CommonData.EntityCommons.PersonalNewsItemCommon();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            value = created;
+        }
+        return value;
+    }
+    /// <summary>
     /// Writes a galaxy position: cluster, area and slot. Zero or empty values are omitted.
     /// </summary>
     private static void Write(CommonData.GalaxyPositionData value, ProtoBuf.ProtoWriter writer)

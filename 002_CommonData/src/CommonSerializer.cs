@@ -126,6 +126,7 @@ public sealed partial class CommonSerializer : TypeModel
         knownTypes.Add(typeof(CommonData.TypeEnums.Events.EventType), (int)(97)); // EventType
         knownTypes.Add(typeof(CommonData.TypeEnums.TransmissionElementType), (int)(98)); // TransmissionElementType
         knownTypes.Add(typeof(System.Collections.Generic.KeyValuePair<System.DateTime, int>), (int)(99)); // KeyValuePair`2
+        knownTypes.Add(typeof(CommonData.EntityCommons.PersonalNewsItemCommon), (int)(100)); // PersonalNewsItemCommon
     }
 
     /// <summary>

@@ -26,6 +26,7 @@ namespace GameServer
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.FriendId, Name = "Nova", NameSuffix = 1 },
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.OrionId, Name = "Orion", NameSuffix = 1 },
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.VegaId, Name = "Vega", NameSuffix = 1 },
+            new PlayerNameCommon { PlayerId = PlayerStateBuilder.LyraId, Name = "Lyra", NameSuffix = 1 },
         };
 
         // Each channel's messages, newest first.
@@ -42,6 +43,7 @@ namespace GameServer
             _operations[MessageSubCode.GetPlayerActivity] = r => (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId] == _state.Player.Id ? _state.PlayerActivity : new PlayerActivityCommon();
             _operations[MessageSubCode.GetGlobalNewsBox] = r => GlobalNews.Select(SerializationMethods.Serialize).ToArray();
             _operations[MessageSubCode.GetPersonalNewsBox] = r => PersonalNews.Select(SerializationMethods.Serialize).ToArray();
+            PersonalNews.AddRange((_state.Friends ?? new FriendCommon[0]).Where(f => f.Status == (byte)FriendStatus.IncomingInvite).Select(f => new PersonalNewsItemCommon()));
             foreach (var channel in PlayerStateBuilder.ChatHistory(_state.Player.Id))
             {
                 ChannelMessages(channel.Key).AddRange(channel.Value);
@@ -55,7 +57,9 @@ namespace GameServer
             new GlobalNewsItemCommon { PostTime = new DateTime(2020, 1, 2, 0, 0, 0, DateTimeKind.Utc), Title = "Alliances", Message = "Join an alliance to build stations together.", ElementOneType = TransmissionElementType.NONE, PostTimeEnabled = true, ButtonText = "OK" },
         };
 
-        // The player's own news: none, as the client's serializer holds no contract for its items.
+        // The player's own news: an item for each friend request that waits for him when the server
+        // starts (a pending friend request, the one kind of personal news item, whose contract puts
+        // no field on the wire).
         public readonly List<PersonalNewsItemCommon> PersonalNews = new List<PersonalNewsItemCommon>();
 
         // The global channel with its newest messages, and each asked alliance or friend channel with
