@@ -96,6 +96,8 @@ namespace Example
             attack.AttackCost = Child(attack.gameObject, "AttackCost").transform;
             relation.StartRaidButton = raid;
             relation.AttackRaidButton = attack;
+            raid.Button.onClick.Add(new EventDelegate(handler.StartRaid));
+            attack.Button.onClick.Add(new EventDelegate(handler.Attack));
             relation.BecomingInactiveContainer = Child(relation.gameObject, "BecomingInactive").transform;
             relation.BecomingInactiveText = Child(relation.BecomingInactiveContainer.gameObject, "Text").AddComponent<UILabel>();
             relation.BecomingInactiveTimer = Timer(relation.BecomingInactiveContainer.gameObject, "Timer");

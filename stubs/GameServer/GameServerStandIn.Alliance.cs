@@ -53,6 +53,13 @@ namespace GameServer
         // The health that raids left to station buildings (a building not here stands at its full
         // health).
         readonly Dictionary<Guid, BuildingHealthStateCommon> _buildingHealths = new Dictionary<Guid, BuildingHealthStateCommon>();
+        // The players that take part in each raid (its alliance's members when it started), the
+        // start of the player's last attack in each raid and the attacks he has running.
+        readonly Dictionary<Guid, HashSet<Guid>> _raidParticipants = new Dictionary<Guid, HashSet<Guid>>();
+        readonly Dictionary<Guid, RaidAttackCommon> _lastRaidAttacks = new Dictionary<Guid, RaidAttackCommon>();
+        readonly Dictionary<Guid, Guid> _raidAttacks = new Dictionary<Guid, Guid>();
+        // The heals started on station buildings (each lasts the raid constant's heal length).
+        readonly Dictionary<Guid, StationBuildingHealCommon> _stationHeals = new Dictionary<Guid, StationBuildingHealCommon>();
         // When the player last contributed to each station.
         readonly Dictionary<Guid, DateTime> _lastContributed = new Dictionary<Guid, DateTime>();
         bool _allianceWorldMade;
@@ -102,10 +109,13 @@ namespace GameServer
             _operations.Add(MessageSubCode.StartStationBuildingHeal, r => HealStationBuilding(OwnStationBuilding((Guid)r.Parameters[139], (Guid)r.Parameters[133])));
             // Raids: one alliance raids another's station; each side reads its raids.
             _operations.Add(MessageSubCode.StartAllianceRaid, r => StartRaid((Guid)r.Parameters[139], (Guid)r.Parameters[140]));
-            _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137], (Guid)r.Parameters[132], (byte[][])r.Parameters[143]));
+            _operations.Add(MessageSubCode.GetRaidParticipant, r => RaidParticipant((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.GetLatestAllianceAttack, r => LastRaidAttack((Guid)r.Parameters[137]));
+            _operations.Add(MessageSubCode.GetStationBuildingHeals, r => StationBuildingHeals((Guid)r.Parameters[(byte)ParameterCode.AllianceId], (Guid)r.Parameters[(byte)ParameterCode.TargetStationId]));
             _operations.Add(MessageSubCode.ScoutAlliance, r => StationBuildings((Guid)r.Parameters[140], (Guid)r.Parameters[139]).ToArray());
             _operations.Add(MessageSubCode.StartRaidAttack, r => StartRaidAttack((Guid)r.Parameters[137]));
-            _operations.Add(MessageSubCode.DoAllianceAttackDamage, r => DoRaidDamage((Guid)r.Parameters[137], (BuildingDamageStateCommon[])r.Parameters[211], (bool)r.Parameters[201], (bool)r.Parameters[16]));
+            _operations.Add(MessageSubCode.DoAllianceAttackDamage, r => DoRaidDamage((Guid)r.Parameters[137], (Guid)r.Parameters[132], (BuildingDamageStateCommon[])r.Parameters[211], (bool)r.Parameters[201], (bool)r.Parameters[16]));
             _operations.Add(MessageSubCode.GetStationBuildingDamagesAttacker, r => HealthStates((Guid)r.Parameters[139]));
             _operations.Add(MessageSubCode.GetStationBuildingDamagesDefender, r => HealthStates((Guid)r.Parameters[139]));
             // What joining reads besides: the player's events (those of its state). An events
@@ -158,6 +168,8 @@ namespace GameServer
             var clusterId = _state.Player.ClusterId;
             var areaId = ClusterLogic.GetReservedAreaIds(clusterId, AreaType.Alliance).Last();
             var nova = NewAlliance(NovaAllianceId, "nova", clusterId, areaId, NovaLeaderId);
+            // At level 2: its second normal orbit leaves room for a player who joins.
+            nova.Alliance.Level = 2;
             nova.Members.Add(new AllianceMemberCommon { PlayerId = NovaMemberId, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
             nova.GemDonations.Add(NovaDonationId, 5);
             _otherPlayers.Add(NovaLeaderId, new OtherPlayer { Name = "vega", Level = 5, AllianceId = NovaAllianceId });
@@ -165,8 +177,9 @@ namespace GameServer
             _otherPlayers.Add(LonePlayerId, new OtherPlayer { Name = "wanderer", Level = 2 });
             _otherPlayers[NovaLeaderId].Slot = FreeSlot(nova);
             _otherPlayers[NovaMemberId].Slot = FreeSlot(nova);
-            // Nova's built boost station, which raids can aim at.
-            var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Active, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
+            // Nova's built boost station, which raids can aim at (attackable, the state of a running
+            // station that other alliances may raid).
+            var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(station);
             // Its core building, the station's main building.
             nova.StationBuildings.Add(station.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = station.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
@@ -183,6 +196,13 @@ namespace GameServer
                 Alliance = new AllianceCommon { Id = id, Name = name, ClusterId = clusterId, AreaId = areaId, Level = 1, AllianceCredit = Conf.Instance.AllianceConstant.DefaultCredit }
             };
             alliance.Members.Add(new AllianceMemberCommon { PlayerId = leaderId, RoleType = (byte)AllianceRoleType.Leader, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
+            // The stations that every alliance starts with (its bank), built and active.
+            foreach (var constant in Conf.Instance.AllianceConstant.DefaultAllianceStations ?? new DefaultAllianceStationConstant[0])
+            {
+                var station = new AllianceStationCommon { Id = Guid.NewGuid(), AllianceId = id, ClusterId = clusterId, SubType = (int)constant.SubType, Level = constant.Level, State = (int)StationState.Active, GalaxySlotNumber = constant.GalaxySlotNumber, LastRingChangedTime = DateTime.UtcNow };
+                alliance.Stations.Add(station);
+                alliance.StationBuildings.Add(station.Id, new List<BuildingCommon>());
+            }
             _alliances.Add(id, alliance);
             return alliance;
         }
@@ -263,11 +283,10 @@ namespace GameServer
             var own = OwnMember(alliance);
             alliance.Members.Remove(own);
             alliance.Stations.RemoveAll(s => _state.Stations != null && _state.Stations.Contains(s));
-            // An alliance left empty gives up its running raids: their stations stand active again.
+            // An alliance left empty gives up its running raids.
             foreach (var raid in _raids.Where(r => alliance.Members.Count == 0 && r.AttackerAllianceId == alliance.Alliance.Id && !r.IsCompleted))
             {
                 raid.IsCompleted = true;
-                _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId).State = (int)StationState.Active;
             }
             if (alliance.Members.Count > 0 && own.RoleType == (byte)AllianceRoleType.Leader)
             {
@@ -564,16 +583,35 @@ namespace GameServer
             return true;
         }
 
-        // Healing brings a station building back to its full health.
+        // A heal brings a station building back to its full health once the heal's length has
+        // passed; until then the heal stands among the station's heals.
         object HealStationBuilding(BuildingCommon building)
         {
-            _buildingHealths.Remove(building.Id);
+            _stationHeals[building.Id] = new StationBuildingHealCommon { BuildingId = building.Id, TimeStarted = DateTime.UtcNow };
             building.UpdateTimeStamp = DateTime.UtcNow;
             return true;
         }
 
+        void FinishHeals()
+        {
+            var length = TimeSpan.FromSeconds(Conf.Instance.AllianceRaidConstant.HealLengthSeconds);
+            foreach (var heal in _stationHeals.Values.Where(h => DateTime.UtcNow >= h.TimeStarted + length).ToArray())
+            {
+                _stationHeals.Remove(heal.BuildingId);
+                _buildingHealths.Remove(heal.BuildingId);
+            }
+        }
+
+        // The heals running on a station's buildings.
+        StationBuildingHealDataCommon[] StationBuildingHeals(Guid allianceId, Guid stationId)
+        {
+            FinishHeals();
+            return StationBuildings(allianceId, stationId).Where(b => _stationHeals.ContainsKey(b.Id))
+                .Select(b => new StationBuildingHealDataCommon { StationBuildingHeal = _stationHeals[b.Id], HealDrones = new HealDroneCommon[0] }).ToArray();
+        }
+
         // A raid of the player's alliance on another alliance's built station, one at a time on a
-        // station, for the raid's length.
+        // station, for the raid's length; the alliance's members take part in it.
         AllianceRaidCommon StartRaid(Guid targetId, Guid targetAllianceId)
         {
             var alliance = OwnAlliance();
@@ -590,21 +628,24 @@ namespace GameServer
                 ClusterId = target.Alliance.ClusterId, AreaId = target.Alliance.AreaId
             };
             _raids.Add(raid);
+            _raidParticipants[raid.AllianceRaidId] = new HashSet<Guid>(alliance.Members.Select(m => m.PlayerId));
             // The raided station stands attackable while the raid runs.
             target.Stations.First(s => s.Id == targetId).State = (int)StationState.Attackable;
+            // The alliance's members hear of it on their alliance's channel.
+            PusherClient.PusherBroker.Publish(PusherChannelResolver.GetAllianceChatChannelName(alliance.Alliance.Id), "alliance:raid_started",
+                MiniJSON.Json.Serialize(new Dictionary<string, object> { { "PlayerId", _state.Player.Id.ToString() }, { "Name", _state.Player.Name } }));
             return raid;
         }
 
-        object EndRaidAttack(Guid raidId)
-        {
-            OwnRaid(raidId);
-            return true;
-        }
-
-        // A running raid of the player's alliance.
+        // A running raid of the player's alliance (one whose time is over ends).
         AllianceRaidCommon OwnRaid(Guid raidId)
         {
             var raid = _raids.FirstOrDefault(r => r.AllianceRaidId == raidId && r.AttackerAllianceId == _state.Player.AllianceId && !r.IsCompleted);
+            if (raid != null && DateTime.UtcNow >= raid.EndTime)
+            {
+                raid.IsCompleted = true;
+                raid = null;
+            }
             if (raid == null)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
@@ -612,26 +653,72 @@ namespace GameServer
             return raid;
         }
 
-        // An attack within a raid: the player's units against the target station's buildings as the
-        // raid left them.
+        object RaidParticipant(Guid raidId)
+        {
+            HashSet<Guid> participants;
+            if (!_raidParticipants.TryGetValue(raidId, out participants) || !participants.Contains(_state.Player.Id))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return new RaidParticipantCommon();
+        }
+
+        RaidAttackCommon LastRaidAttack(Guid raidId)
+        {
+            RaidAttackCommon attack;
+            if (!_lastRaidAttacks.TryGetValue(raidId, out attack))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return attack;
+        }
+
+        // An attack within a running raid that the player takes part in, once the last one's
+        // cooldown is over: the player's units against the target station's buildings as the raid
+        // left them; the alliance pays its start.
         AllianceAttackStartCommon StartRaidAttack(Guid raidId)
         {
             var raid = OwnRaid(raidId);
-            var station = _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId);
-            return new AllianceAttackStartCommon
+            RaidParticipant(raidId);
+            var constant = Conf.Instance.AllianceRaidConstant;
+            RaidAttackCommon last;
+            var alliance = OwnAlliance().Alliance;
+            var cost = constant.StartAttackCost[_state.Player.Level];
+            if (_lastRaidAttacks.TryGetValue(raidId, out last) && DateTime.UtcNow < last.StartTime.AddSeconds(constant.AttackCoolDownSeconds) || alliance.AllianceCredit < cost)
             {
-                AttackId = Guid.NewGuid(), Units = _state.Units ?? new UnitCommon[0], TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0], PlanetLevel = _state.Player.Level,
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var units = AttackingUnits();
+            alliance.AllianceCredit -= cost;
+            var station = _alliances[raid.TargetAllianceId].Stations.First(s => s.Id == raid.TargetId);
+            var start = new AllianceAttackStartCommon
+            {
+                AttackId = Guid.NewGuid(), Units = units, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0], PlanetLevel = PlanetLevel(),
                 StationBuildings = StationBuildings(raid.TargetAllianceId, raid.TargetId).ToArray(), HealthStates = HealthStates(raid.TargetId), Raid = raid,
                 TargetSubType = station.SubType, TargetLevel = station.Level
             };
+            _lastRaidAttacks[raidId] = new RaidAttackCommon { StartTime = DateTime.UtcNow };
+            _raidAttacks[start.AttackId] = raidId;
+            return start;
+        }
+
+        // The player's running attack in a raid.
+        AllianceRaidCommon RunningAttack(Guid raidId, Guid attackId)
+        {
+            Guid attackRaid;
+            if (!_raidAttacks.TryGetValue(attackId, out attackRaid) || attackRaid != raidId)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return _raids.First(r => r.AllianceRaidId == raidId);
         }
 
         // An attack's damage to the target station's buildings (down from each one's maximum
         // health at its level); the last report of a won attack ends the raid won and destroys the
         // station.
-        BuildingHealthStateCommon[] DoRaidDamage(Guid raidId, BuildingDamageStateCommon[] damages, bool isWon, bool isLast)
+        BuildingHealthStateCommon[] DoRaidDamage(Guid raidId, Guid attackId, BuildingDamageStateCommon[] damages, bool isWon, bool isLast)
         {
-            var raid = OwnRaid(raidId);
+            var raid = RunningAttack(raidId, attackId);
             var buildings = StationBuildings(raid.TargetAllianceId, raid.TargetId);
             foreach (var damage in damages ?? new BuildingDamageStateCommon[0])
             {
@@ -649,7 +736,7 @@ namespace GameServer
                 health.Health = Math.Max(0, health.Health - damage.Damage);
                 health.IsDestroyed = damage.IsDestroyed || health.Health == 0;
             }
-            if (isWon && isLast)
+            if (isWon && isLast && !raid.IsCompleted)
             {
                 raid.IsCompleted = true;
                 raid.Progress = 100;
@@ -658,14 +745,27 @@ namespace GameServer
             return HealthStates(raid.TargetId);
         }
 
+        // The attack's end: the units that died in it leave the player's stock.
+        object EndRaidAttack(Guid raidId, Guid attackId, byte[][] killedUnitIds)
+        {
+            RunningAttack(raidId, attackId);
+            _raidAttacks.Remove(attackId);
+            var killed = new HashSet<Guid>((killedUnitIds ?? new byte[0][]).Select(id => new Guid(id)));
+            _state.Units = (_state.Units ?? new UnitCommon[0]).Where(u => !killed.Contains(u.Id)).ToArray();
+            return true;
+        }
+
         BuildingHealthStateCommon[] HealthStates(Guid stationId)
         {
+            FinishHeals();
             var station = _alliances.Values.SelectMany(a => a.Stations).FirstOrDefault(s => s.Id == stationId);
             if (station == null)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            return StationBuildings(station.AllianceId, stationId).Where(b => _buildingHealths.ContainsKey(b.Id)).Select(b => _buildingHealths[b.Id]).ToArray();
+            // Each building's health: what raids left it, else its full health at its level.
+            return StationBuildings(station.AllianceId, stationId)
+                .Select(b => _buildingHealths.ContainsKey(b.Id) ? _buildingHealths[b.Id] : new BuildingHealthStateCommon { Id = b.Id, Health = Conf.Instance.GetBuildingConstant(b.Type).MaxHealth[b.Level] }).ToArray();
         }
 
         object SetEditor(Guid playerId)

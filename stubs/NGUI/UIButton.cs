@@ -72,7 +72,8 @@ public class UIButton : UIButtonColor
         get { return enabled && gameObject.activeInHierarchy; }
         set
         {
-            if (isEnabled == value)
+            // Whether the button stands active or not (NGUI keeps it on its collider).
+            if (enabled == value)
                 return;
             enabled = value;
             SetState(value ? State.Normal : State.Disabled, false);

@@ -400,28 +400,88 @@ namespace LpClient.Tests
             return UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().InitRepairButton.GetComponent<GalaxyMap.UI.MapInitRepairButton>();
         }
 
-        // The leader raids another alliance's station, selects it on the map and views it: the
-        // view shows the station with its raid attack button (the raid is his alliance's).
+        // The leader's alliance has its bank from its founding and builds its warp gate; after a
+        // station visit his squads are known. He views another alliance's station from the map and
+        // starts a raid on it there (its members take part); the view shows again with its raid
+        // attack button, which he presses, and deploys: the attack runs in the alliance attack
+        // mode, reports its damage and ends on the server; the station's buildings read again show
+        // the damage.
         [Fact]
-        public void ViewingARaidedStationShowsItsRaidAttack()
+        public void AttackingARaidedStationDamagesItsBuildings()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             OwnAlliance();
-            var target = new AllianceStationCommon { Id = GameServerStandIn.NovaStationId, AllianceId = GameServerStandIn.NovaAllianceId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1 };
-            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target }));
+            BuildWarpGate();
+            VisitStation();
+
+            var relation = ViewNovasStation();
+            Assert.True(ExampleStart.TickUntil(() => relation.StartRaidButton.Button.isEnabled, 150), "no raid offered: " + typeof(GUI.AllianceStationUI.StartRaidButton).GetField("_capability", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(relation.StartRaidButton));
+            relation.StartRaidButton.Button.SendMessage("OnClick");
+            // The view shows again once the raid's start has played.
+            AllianceRaidCommon raid = null;
+            Assert.True(ExampleStart.TickUntil(() => (raid = ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid) != null && relation.AttackRaidButton.Button.isEnabled, 450), "no raid attack offered");
+            Assert.Equal(GameServerStandIn.NovaStationId, raid.TargetId);
+            relation.AttackRaidButton.Button.SendMessage("OnClick");
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            Assert.Equal(global::Combat.GameMode.AllianceAttack, ClientCache.CombatGameMode);
+            ExampleStart.Tick(5);
+            var listener = UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>();
+            // A tap on the deployment ring, just outside the station's radius.
+            var ring = Common.Constants.Conf.Instance.GetStationConstant(AllianceStationType.AllianceBoost).Radius[1] * 1.04f;
+            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(ring, 0f, 0f)) };
+            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(listener, new object[] { tap });
+            Combat.UI.EndUi end = null;
+            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
+
+            BuildingHealthStateCommon[] healths = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetBuildingDamagesAttackerRequest(raid.TargetId, raid.AllianceRaidId, (code, h) => healths = h));
+            Assert.True(ExampleStart.TickUntil(() => healths != null, 150));
+            var core = StationBuildings(GameServerStandIn.NovaAllianceId, raid.TargetId).Single();
+            Assert.Contains(healths, h => h.Id == core.Id && h.Health < Common.Constants.Conf.Instance.GetBuildingConstant(core.Type).MaxHealth[core.Level]);
+            EventDelegate.Execute(end.HomeButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            LeaveAlliance();
+        }
+
+        // The own alliance's warp gate, founded and built by a contribution.
+        static void BuildWarpGate()
+        {
+            AllianceStationCommon gate = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
+            Assert.True(ExampleStart.TickUntil(() => gate != null, 150));
+            Assert.Equal(0, Send(callBack => new ContributeToStationUpgradeRequest(gate.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => callBack(code))));
+            ClientCache.AllianceCache.OwnAllianceData.InvalidateStations();
+        }
+
+        // The player's station entered from the map (its scene start hands his squads on), then
+        // back at the map.
+        void VisitStation()
+        {
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+        }
+
+        // Nova's station selected on the map and viewed: the view's buttons for it.
+        static GUI.AllianceStationUI.UIPlayerStationRelationManager ViewNovasStation()
+        {
             var areaId = (byte)Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
             var station = ShowArea(areaId).First(o => o.Data.TargetId == GameServerStandIn.NovaStationId);
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
             ExampleStart.Tick(2);
             UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapViewButton>().OnClick();
             Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
-            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.AttackRaidButton>() != null, 150));
-            Assert.True(UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.AttackRaidButton>().Button.gameObject.activeInHierarchy);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
-            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
-            LeaveAlliance();
+            GUI.AllianceStationUI.UIPlayerStationRelationManager relation = null;
+            Assert.True(ExampleStart.TickUntil(() => (relation = UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.UIPlayerStationRelationManager>()) != null, 150));
+            return relation;
         }
 
         // A request sent as the client sends it: its answer's code.
