@@ -105,6 +105,10 @@ namespace Example
             actions.InfoButton = Child(actions.gameObject, "InfoButton").transform;
             actions.HealStartButton = Child(actions.gameObject, "HealStartButton").transform;
             actions.HealButton = Child(actions.gameObject, "HealButton").transform;
+            // The actions follow the selected building, offset by its size.
+            actions.Follower = Child(actions.gameObject, "Follower").AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            actions.Offseter = Child(actions.Follower.gameObject, "Offset").AddComponent<LpClient.WorldSpaceUI.BuildingFollowingOffseter>();
+            actions.Offseter.target = actions.Offseter.transform;
             relation.stationBuildingActions = actions;
             handler.UIHandler = relation;
 

@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: the alliance operations. The server's world beside the one
 // player: one alliance that stands in an alliance area of the player's cluster (its leader and a
-// member, a gem donation that its leader made, a built station and one that a raid destroyed) and
+// member, a gem donation that its leader made, two built stations and one that a raid destroyed) and
 // one player in no alliance. What the operations change (alliances, members and their slots,
 // stations, raids, donations and the one player's alliance, area and slot) stays here and in the
 // player's state, so later reads, GetAreas included, show it. The other players are not online:
@@ -26,6 +26,7 @@ namespace GameServer
         public static readonly Guid NovaStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b06");
         public static readonly Guid NovaDestroyedStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b07");
         public static readonly Guid LonePlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b05");
+        public static readonly Guid NovaSecondStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b09");
 
         // A player of this server other than the one that plays.
         class OtherPlayer
@@ -187,6 +188,11 @@ namespace GameServer
             var destroyed = new AllianceStationCommon { Id = NovaDestroyedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(destroyed);
             nova.StationBuildings.Add(destroyed.Id, new List<BuildingCommon>());
+            // A second station like the first, on the second normal orbit (the first one's last
+            // slot stays for the station that a player who joins brings).
+            var second = new AllianceStationCommon { Id = NovaSecondStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + AllianceOrbitCalculator.MaxSlotsInNormalOrbit, LastRingChangedTime = DateTime.UtcNow };
+            nova.Stations.Add(second);
+            nova.StationBuildings.Add(second.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = second.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
         }
 
         AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)

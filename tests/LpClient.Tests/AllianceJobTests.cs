@@ -404,48 +404,97 @@ namespace LpClient.Tests
         // station visit his squads are known. He views another alliance's station from the map and
         // starts a raid on it there (its members take part); the view shows again with its raid
         // attack button, which he presses, and deploys: the attack runs in the alliance attack
-        // mode, reports its damage and ends on the server; the station's buildings read again show
-        // the damage.
+        // mode, reports its damage and ends on the server, won; the station's buildings read
+        // again show the damage, the raid stands won and the station destroyed.
         [Fact]
         public void AttackingARaidedStationDamagesItsBuildings()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            OwnAlliance();
-            BuildWarpGate();
-            VisitStation();
-
-            var relation = ViewNovasStation();
-            Assert.True(ExampleStart.TickUntil(() => relation.StartRaidButton.Button.isEnabled, 150), "no raid offered: " + typeof(GUI.AllianceStationUI.StartRaidButton).GetField("_capability", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(relation.StartRaidButton));
-            relation.StartRaidButton.Button.SendMessage("OnClick");
-            // The view shows again once the raid's start has played.
-            AllianceRaidCommon raid = null;
-            Assert.True(ExampleStart.TickUntil(() => (raid = ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid) != null && relation.AttackRaidButton.Button.isEnabled, 450), "no raid attack offered");
-            Assert.Equal(GameServerStandIn.NovaStationId, raid.TargetId);
-            relation.AttackRaidButton.Button.SendMessage("OnClick");
-            Combat.AttackScene scene = null;
-            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
-            Assert.Equal(global::Combat.GameMode.AllianceAttack, ClientCache.CombatGameMode);
-            ExampleStart.Tick(5);
-            var listener = UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>();
-            // A tap on the deployment ring, just outside the station's radius.
-            var ring = Common.Constants.Conf.Instance.GetStationConstant(AllianceStationType.AllianceBoost).Radius[1] * 1.04f;
-            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(ring, 0f, 0f)) };
-            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(listener, new object[] { tap });
+            AllianceRaidCommon raid;
+            RaidAttack(GameServerStandIn.NovaStationId, out raid);
             Combat.UI.EndUi end = null;
             Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
+            Assert.True(end.WinEffect.gameObject.activeSelf);
 
             BuildingHealthStateCommon[] healths = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetBuildingDamagesAttackerRequest(raid.TargetId, raid.AllianceRaidId, (code, h) => healths = h));
             Assert.True(ExampleStart.TickUntil(() => healths != null, 150));
             var core = StationBuildings(GameServerStandIn.NovaAllianceId, raid.TargetId).Single();
             Assert.Contains(healths, h => h.Id == core.Id && h.Health < Common.Constants.Conf.Instance.GetBuildingConstant(core.Type).MaxHealth[core.Level]);
+            AllianceRaidCommon[] raids = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetRaidsAttackerRequest(ClientCache.OwnPlayer.AllianceId, (code, r) => raids = r));
+            Assert.True(ExampleStart.TickUntil(() => raids != null, 150));
+            Assert.Contains(raids, r => r.AllianceRaidId == raid.AllianceRaidId && r.IsCompleted);
+            Assert.Equal((int)StationState.Destroyed, Stations(GameServerStandIn.NovaAllianceId).Single(s => s.Id == raid.TargetId).State);
             EventDelegate.Execute(end.HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             LeaveAlliance();
+        }
+
+        // After a raid attack retreated from, the end screen's button goes back to the station's
+        // view at once: the raid attack waits for its cooldown there; pressed, it starts no attack.
+        [Fact]
+        public void AttackingAgainWithinTheCooldownStartsNoAttack()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceRaidCommon raid;
+            var relation = RaidAttack(GameServerStandIn.NovaSecondStationId, out raid);
+            ExampleStart.Tick(30);
+            var retreat = Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>();
+            retreat.OnButtonPress();
+            ExampleStart.Tick(5);
+            retreat.OnButtonPress();
+            Combat.UI.EndUi end = null;
+            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
+            Assert.False(end.WinEffect.gameObject.activeSelf);
+
+            var attackId = ClientCache.AllianceAttackStartCommon.AttackId;
+            EventDelegate.Execute(end.AttackAgainButton.onClick);
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not show again");
+            Assert.True(ExampleStart.TickUntil(() => relation.AttackRaidButton.AttackCooldownContainer.gameObject.activeSelf, 150), "no cooldown shown");
+            Assert.False(relation.AttackRaidButton.Button.isEnabled);
+            relation.AttackRaidButton.Button.SendMessage("OnClick");
+            ExampleStart.Tick(30);
+            Assert.Equal(GameState.GameState.View, GameStateManager.Instance.CurrentState());
+            Assert.Equal(attackId, ClientCache.AllianceAttackStartCommon.AttackId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            LeaveAlliance();
+        }
+
+        // The leader of an own alliance with its warp gate, his squads known from a station visit,
+        // views a station of Nova's, starts a raid on it there, presses its raid attack button once
+        // the view shows again and deploys a squad on the deployment ring: the view's buttons.
+        GUI.AllianceStationUI.UIPlayerStationRelationManager RaidAttack(Guid stationId, out AllianceRaidCommon raid)
+        {
+            OwnAlliance();
+            BuildWarpGate();
+            VisitStation();
+            var relation = ViewNovasStation(stationId);
+            Assert.True(ExampleStart.TickUntil(() => relation.StartRaidButton.Button.isEnabled, 150), "no raid offered");
+            relation.StartRaidButton.Button.SendMessage("OnClick");
+            // The view shows again once the raid's start has played.
+            AllianceRaidCommon started = null;
+            Assert.True(ExampleStart.TickUntil(() => (started = ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid) != null && relation.AttackRaidButton.Button.isEnabled, 450), "no raid attack offered");
+            Assert.Equal(stationId, started.TargetId);
+            raid = started;
+            relation.AttackRaidButton.Button.SendMessage("OnClick");
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            Assert.Equal(global::Combat.GameMode.AllianceAttack, ClientCache.CombatGameMode);
+            ExampleStart.Tick(5);
+            // A tap on the deployment ring, just outside the station's radius.
+            var ring = Common.Constants.Conf.Instance.GetStationConstant(AllianceStationType.AllianceBoost).Radius[1] * 1.04f;
+            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(ring, 0f, 0f)) };
+            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>(), new object[] { tap });
+            return relation;
         }
 
         // The own alliance's warp gate, founded and built by a contribution.
@@ -470,11 +519,11 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
         }
 
-        // Nova's station selected on the map and viewed: the view's buttons for it.
-        static GUI.AllianceStationUI.UIPlayerStationRelationManager ViewNovasStation()
+        // A station of Nova's selected on the map and viewed: the view's buttons for it.
+        static GUI.AllianceStationUI.UIPlayerStationRelationManager ViewNovasStation(Guid stationId)
         {
             var areaId = (byte)Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
-            var station = ShowArea(areaId).First(o => o.Data.TargetId == GameServerStandIn.NovaStationId);
+            var station = ShowArea(areaId).First(o => o.Data.TargetId == stationId);
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
             ExampleStart.Tick(2);
             UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapViewButton>().OnClick();
