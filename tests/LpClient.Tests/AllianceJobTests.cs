@@ -285,8 +285,8 @@ namespace LpClient.Tests
         }
 
         // A built station's buildings: one placed, upgraded, moved (the station's build scene's
-        // move event) and healed; the station's buildings read again show it; healing a building
-        // the station does not hold is refused.
+        // move event) and healed; the station's buildings and heals read again show it; healing a
+        // building the station does not hold is refused.
         [Fact]
         public void AStationsBuildingsPlacedUpgradedMovedAndHealed()
         {
@@ -310,6 +310,11 @@ namespace LpClient.Tests
             Assert.Equal(2, StationBuildings(allianceId, station.Id).Single(b => b.Id == buildingId).Level);
 
             Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingHealStartEvent(0) { StationCommon = station, StationBuildingCommon = building }));
+            // The station's heals, as its view's refresher reads them, hold the heal.
+            StationBuildingHealDataCommon[] heals = null;
+            Events.Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingHealRefreshEvent(station, h => heals = h));
+            Assert.True(ExampleStart.TickUntil(() => heals != null, 150));
+            Assert.Contains(heals, h => h.StationBuildingHeal.BuildingId == buildingId);
             Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationBuildingHealStartEvent(0) { StationCommon = station, StationBuildingCommon = new BuildingCommon { Id = Guid.NewGuid() } }));
             LeaveAlliance();
             Assert.Equal(exceptions, _start.Exceptions.Count);
