@@ -526,12 +526,12 @@ namespace GameServer
             return true;
         }
 
-        // A warp gate charges while it stands active.
+        // A warp gate charges while it stands active, from its last change on; the client adds the
+        // time since then to the charge stored before (none here).
         WarpGateChargeCommon WarpGateCharge(AllianceStationCommon station)
         {
             var charging = station.State == (int)StationState.Active;
-            var started = station.LastRingChangedTime;
-            return new WarpGateChargeCommon { AllianceId = station.AllianceId, StationId = station.Id, ChargeStarted = started, IsCharging = charging, SecondsCharged = charging ? (int)(DateTime.UtcNow - started).TotalSeconds : 0 };
+            return new WarpGateChargeCommon { AllianceId = station.AllianceId, StationId = station.Id, ChargeStarted = station.LastRingChangedTime, IsCharging = charging, SecondsCharged = 0 };
         }
 
         List<BuildingCommon> StationBuildings(Guid allianceId, Guid stationId)
