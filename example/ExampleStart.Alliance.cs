@@ -96,6 +96,8 @@ namespace Example
             attack.AttackCost = Child(attack.gameObject, "AttackCost").transform;
             relation.StartRaidButton = raid;
             relation.AttackRaidButton = attack;
+            raid.Button.onClick.Add(new EventDelegate(handler.StartRaid));
+            attack.Button.onClick.Add(new EventDelegate(handler.Attack));
             relation.BecomingInactiveContainer = Child(relation.gameObject, "BecomingInactive").transform;
             relation.BecomingInactiveText = Child(relation.BecomingInactiveContainer.gameObject, "Text").AddComponent<UILabel>();
             relation.BecomingInactiveTimer = Timer(relation.BecomingInactiveContainer.gameObject, "Timer");
@@ -103,6 +105,10 @@ namespace Example
             actions.InfoButton = Child(actions.gameObject, "InfoButton").transform;
             actions.HealStartButton = Child(actions.gameObject, "HealStartButton").transform;
             actions.HealButton = Child(actions.gameObject, "HealButton").transform;
+            // The actions follow the selected building, offset by its size.
+            actions.Follower = Child(actions.gameObject, "Follower").AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            actions.Offseter = Child(actions.Follower.gameObject, "Offset").AddComponent<LpClient.WorldSpaceUI.BuildingFollowingOffseter>();
+            actions.Offseter.target = actions.Offseter.transform;
             relation.stationBuildingActions = actions;
             handler.UIHandler = relation;
 
