@@ -251,6 +251,7 @@ namespace Example
             TutorialShapes(shifterObject);
             MapShapes(shifterObject);
             AllianceShapes(shifterObject);
+            EventShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);
@@ -326,6 +327,7 @@ namespace Example
             galaxyObject.EventSlotManager = Child(prefab, "EventSlots").AddComponent<LpClient.GalaxyMap.Objects.Event.EventSlotManager>();
             galaxyObject.EventTimerPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventTimer");
             galaxyObject.EventHealthBarPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventHealthBar");
+            EventObjectPrefabs(galaxyObject);
             var target = Child(prefab, "PlanetTarget").AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.PlanetTarget.PlanetTargetAnimationController>();
             target.ParentObject = galaxyObject;
             target.StaticGraphics = Child(target.gameObject, "StaticGraphics");

@@ -16,13 +16,48 @@ namespace Example
             // The debug check of the player's resources against the server's after a battle, off.
             var validator = new GameObject("ClientServerValidator").AddComponent<LpClient.Network.Tests.ClientServerValidator>();
             validator.SubCodesToHandle = new Common.NetworkCodes.MessageSubCode[0];
-            // The own station shows its drone building and portal too.
+            // The own station shows its drone building, portal and radar too.
             var station = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0]
                 .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
             station.BuildingVisualPrefabArray = station.BuildingVisualPrefabArray
-                .Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.Drone).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.Portal).transform })
+                .Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.Drone).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.Portal).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.Radar).transform })
                 .ToArray();
             BuildMapViewButton(manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>().UiContainer);
+        }
+
+        // The event object's shape on the map, one graphics a sub type.
+        static void EventShapes(GameObject shifter)
+        {
+            var shape = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape>(shifter);
+            shape.ShowName = true;
+            shape.IsSelectable = true;
+            shape.ShowHighlightRing = true;
+            shape.Graphics = ((CommonData.TypeEnums.Events.EventSubType[])System.Enum.GetValues(typeof(CommonData.TypeEnums.Events.EventSubType))).Distinct()
+                .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape.EventGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
+                .ToArray();
+            shape.DoneGraphics = new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape.EventDoneGraphics[0];
+            shape.EventInfoContainer = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventInfoContainer");
+        }
+
+        // The map object's event timer and health bar prefabs (their labels and bars) and its event slots.
+        static void EventObjectPrefabs(LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject galaxyObject)
+        {
+            var timer = galaxyObject.EventTimerPrefab.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.EventObject.EventTimerMapState>();
+            timer.Timer = Child(galaxyObject.EventTimerPrefab, "Timer").AddComponent<UnityEngine.UI.Text>();
+            var bar = galaxyObject.EventHealthBarPrefab.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.EventObject.EventHealthBar>();
+            bar.Frame = Child(galaxyObject.EventHealthBarPrefab, "Frame").AddComponent<UnityEngine.UI.Image>();
+            bar.HealthBar = Child(galaxyObject.EventHealthBarPrefab, "HealthBar").AddComponent<UnityEngine.UI.Image>();
+            bar.AllianceEventText = Child(galaxyObject.EventHealthBarPrefab, "AllianceEventText").AddComponent<UnityEngine.UI.Text>();
+            // The orbits of portals around the event: a ring prefab an orbit radius of the configuration.
+            var slots = galaxyObject.EventSlotManager;
+            slots.RingContainer = Child(slots.gameObject, "Rings").transform;
+            slots.EventRingPrefabs = new GameObject[4];
+            for (int i = 0; i < slots.EventRingPrefabs.Length; i++)
+            {
+                var ring = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventRing" + i);
+                ring.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>().RingGraphic = Child(ring, "RingGraphic").transform;
+                slots.EventRingPrefabs[i] = ring;
+            }
         }
 
         // The view state's scene: its container with the scene start, the persistent container that

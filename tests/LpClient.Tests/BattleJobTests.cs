@@ -28,6 +28,13 @@ namespace LpClient.Tests
         static GalaxyObject InRivalsArea(Func<GalaxyObject, bool> match, bool last = false)
         {
             var rival = ExampleStart.Server.Rival;
+            return InArea(rival.ClusterId, (byte)rival.AreaId, match, last);
+        }
+
+        // An object that the map draws in the given area and that matches, the camera moved there.
+        static GalaxyObject InArea(Guid clusterId, byte areaId, Func<GalaxyObject, bool> match, bool last = false)
+        {
+            var rival = new { ClusterId = clusterId, AreaId = areaId };
             var area = Common.Logic.ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, rival.ClusterId, (byte)rival.AreaId);
             var size = Common.Configurations.GalaxyMapConfig.Instance.AreaSize_UnityUnit;
             Camera.main.transform.position = new Vector3((area.x + 0.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
@@ -286,6 +293,27 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the attack was not cancelled");
             Assert.Equal(exceptions, _start.Exceptions.Count);
             AtGalaxyMap();
+        }
+    
+        // The FFA event stands in its event area; selecting it and pressing view joins it and
+        // opens its view.
+        [Fact]
+        public void PressingViewOnAnFfaEventJoinsIt()
+        {
+            AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var ffa = ExampleStart.Server.FfaEvent;
+            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
+            var target = InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
+            Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
+
+            PressView(target);
+
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId), 150), "the event was not joined");
+            Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
+            Assert.True(Loaded(GameState.GameState.View), "the event's view did not load");
+            Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     }
 }

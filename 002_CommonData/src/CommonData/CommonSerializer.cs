@@ -383,28 +383,28 @@ namespace CommonData {
                 global::ProtoBuf.BclHelpers.WriteNetObject(galaxyPositionDataValue, writer, 48, global::ProtoBuf.BclHelpers.NetObjectOptions.AsReference | global::ProtoBuf.BclHelpers.NetObjectOptions.UseConstructor);
             }
             global::CommonData.TypeEnums.Events.EventType eventTypeValue = obj.EventType;
-            // Chat is the default and is never written. A reader that sees no field 4 keeps Chat,
-            // because eventTypeValue starts at default. Because of this, the Chat branch inside
+            // BigEvent is the default and is never written. A reader that sees no field 4 keeps BigEvent,
+            // because eventTypeValue starts at default. Because of this, the BigEvent branch inside
             // the switch is not reached from here.
-            if(eventTypeValue != CommonData.TypeEnums.Events.EventType.Chat) {
+            if(eventTypeValue != CommonData.TypeEnums.Events.EventType.BigEvent) {
                 global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
                 switch(eventTypeValue) {
-                    case CommonData.TypeEnums.Events.EventType.Chat:
+                    case CommonData.TypeEnums.Events.EventType.BigEvent:
                         global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                         break;
                     
-                    case CommonData.TypeEnums.Events.EventType.Planet:
+                    case CommonData.TypeEnums.Events.EventType.FreeForAll:
                         global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                         break;
                     
-                    case CommonData.TypeEnums.Events.EventType.Social:
+                    case CommonData.TypeEnums.Events.EventType.Alliance:
                         global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                         break;
                     
-                    // AdminMessage maps to wire value 100, not to the next number after Social.
-                    // The reader must map 100 back to AdminMessage. Changing either side alone
+                    // NonEvent maps to wire value 100, not to the next number after Alliance.
+                    // The reader must map 100 back to NonEvent. Changing either side alone
                     // breaks compatibility with data already written.
-                    case CommonData.TypeEnums.Events.EventType.AdminMessage:
+                    case CommonData.TypeEnums.Events.EventType.NonEvent:
                         global::ProtoBuf.ProtoWriter.WriteInt32(100, writer);
                         break;
                     
@@ -469,6 +469,38 @@ namespace CommonData {
                     
                     case CommonData.TypeEnums.Events.EventSubType.Boss:
                         global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.EventFast:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.Cluster:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.Invasion:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(7, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.Warzone:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(8, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.ExposedShipment:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(9, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.DeepSpace:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(10, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.LootGoblin:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(11, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.Tutorial:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(12, writer);
                         break;
                     
                     default:
@@ -535,22 +567,22 @@ namespace CommonData {
                         int eventTypeNumber = reader.ReadInt32();
                         switch(eventTypeNumber) {
                             case 0:
-                                eventTypeValue = CommonData.TypeEnums.Events.EventType.Chat;
+                                eventTypeValue = CommonData.TypeEnums.Events.EventType.BigEvent;
                                 break;
                             
                             case 1:
-                                eventTypeValue = CommonData.TypeEnums.Events.EventType.Planet;
+                                eventTypeValue = CommonData.TypeEnums.Events.EventType.FreeForAll;
                                 break;
                             
                             case 2:
-                                eventTypeValue = CommonData.TypeEnums.Events.EventType.Social;
+                                eventTypeValue = CommonData.TypeEnums.Events.EventType.Alliance;
                                 break;
                             
                             // Wire value 100 is the only accepted value outside 0 to 2. Any other
                             // number throws through ThrowEnumException instead of producing an
                             // undefined enum value.
                             case 100:
-                                eventTypeValue = CommonData.TypeEnums.Events.EventType.AdminMessage;
+                                eventTypeValue = CommonData.TypeEnums.Events.EventType.NonEvent;
                                 break;
                             
                             default:
@@ -641,8 +673,40 @@ namespace CommonData {
                             case 4:
                                 eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Boss;
                                 break;
+
+                            case 5:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.EventFast;
+                                break;
+
+                            case 6:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Cluster;
+                                break;
+
+                            case 7:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Invasion;
+                                break;
+
+                            case 8:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Warzone;
+                                break;
+
+                            case 9:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.ExposedShipment;
+                                break;
+
+                            case 10:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.DeepSpace;
+                                break;
+
+                            case 11:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.LootGoblin;
+                                break;
+
+                            case 12:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Tutorial;
+                                break;
                             
-                            // Only 0 to 4 are accepted. Anything else aborts the read through
+                            // Only 0 to 12 are accepted. Anything else aborts the read through
                             // ThrowEnumException.
                             default:
                                 reader.ThrowEnumException(typeof(CommonData.TypeEnums.Events.EventSubType), eventSubTypeNumber);
