@@ -37,6 +37,22 @@ namespace Example
                 .ToArray();
             shape.DoneGraphics = new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape.EventDoneGraphics[0];
             shape.EventInfoContainer = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventInfoContainer");
+            // The event's portals are player objects of sub type 1.
+            var player = shifter.GetComponentInChildren<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape>(true);
+            player.Graphics = player.Graphics.Concat(new[] { new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape.PlayerGraphics { SubType = 1, Graphics = new[] { Graphics(0) } } }).ToArray();
+            // The beacon that the event's portals (player objects of a sub type) wear.
+            var beacon = shifter.GetComponentInChildren<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.CampaignBeaconModule>(true).BeaconPrefab;
+            if (beacon.GetComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.BeaconObject>() == null)
+            {
+                var beaconObject = beacon.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.BeaconObject>();
+                beacon.AddComponent<Animator>();
+                beaconObject.BeaconTransform = Child(beacon, "Beacon").transform;
+                beaconObject.BeaconNotifier = Child(beacon, "Notifier");
+                beaconObject.BeaconButton = Child(beacon, "Button");
+                beaconObject.BeaconIdleRipple = Child(beacon, "IdleRipple");
+                beaconObject.OverseerIcon = Child(beacon, "OverseerIcon");
+                beaconObject.PlayerIcon = Child(beacon, "PlayerIcon");
+            }
         }
 
         // The map object's event timer and health bar prefabs (their labels and bars) and its event slots.
@@ -75,9 +91,19 @@ namespace Example
             view.SceneContainers = new[] { container.transform, persistent.transform };
             view.MainUiRoot = new GameObject("ViewUiRoot").transform;
             view.UiContainer = Child(container, "ViewUi");
-            // The target's station, kept while attacking it; bots have their headquarters.
+            // An event's view: its building handler with the event's active players and its buttons.
+            var eventHandlerObject = Child(container, "EventInteractionHandler");
+            eventHandlerObject.SetActive(false);
+            var eventHandler = eventHandlerObject.AddComponent<LpClient.NewInputSystem.SceneHandlers.EventInteractionHandler>();
+            eventHandler.EventActiveController = eventHandlerObject.AddComponent<LpClient.Event.EventActiveController>();
+            eventHandler.AttackButton = Child(view.UiContainer, "EventAttackButton").transform;
+            eventHandler.EventCompleted = Child(view.UiContainer, "EventCompleted").transform;
+            eventHandler.EventInviteButton = Child(view.UiContainer, "EventInviteButton").transform;
+            Child(eventHandler.EventInviteButton.gameObject, "Label").AddComponent<UILabel>();
+            eventHandlerObject.SetActive(true);
+            // The target's station, kept while attacking it; bots have their headquarters, the FFA event its main building.
             var target = StationBuildingManager(persistent.transform);
-            target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.BotHQ).transform }).ToArray();
+            target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.BotHQ).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.EventMainBuildingExposedShipment).transform }).ToArray();
             foreach (var building in target.BuildingVisualPrefabArray.Concat(new[] { target.PlanetPrefab, target.BotsPlanetPrefab, target.OverseerPlanetPrefab }).Distinct())
             {
                 CombatBuilding(building.gameObject);

@@ -82,6 +82,8 @@ namespace GameServer
             _ffaInstanceId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c02");
             _operations[MessageSubCode.GetEvent] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.ParticipantId]);
             _operations[MessageSubCode.GetFfaEventStatus] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.ParticipantId]) == null ? null : new EventStatusCommon { Participants = (short)_ffaParticipants.Count, Progress = (short)_ffaProgress };
+            _operations[MessageSubCode.GetEventDamages] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : _ffaDamages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray();
+            _operations[MessageSubCode.ScoutEvent] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : ScoutEvent((bool)r.Parameters[(byte)ParameterCode.UseDrone]);
             _operations[MessageSubCode.JoinFfaEvent] = r => JoinEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]);
             _operations[MessageSubCode.GetSharedEventParticipants] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : _ffaParticipants.ToArray();
         }
@@ -93,13 +95,20 @@ namespace GameServer
             get { return new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(_state.Player.ClusterId)[AreaType.Event][0]; }
         }
         Guid _ffaInstanceId;
-        // The damage done to the event so far.
+        // The damage done to the event so far, in all and by building.
         int _ffaProgress;
+        readonly Dictionary<Guid, int> _ffaDamages = new Dictionary<Guid, int>();
         readonly List<SharedEventParticipantCommon> _ffaParticipants = new List<SharedEventParticipantCommon>();
 
         public EventCommon FfaEvent
         {
             get { return _ffaEvent; }
+        }
+
+        object ScoutEvent(bool useDrone)
+        {
+            UseScoutDrone(useDrone);
+            return true;
         }
 
         EventCommon GetEvent(Guid eventId)

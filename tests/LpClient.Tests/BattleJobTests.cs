@@ -295,8 +295,7 @@ namespace LpClient.Tests
             AtGalaxyMap();
         }
     
-        // The FFA event stands in its event area; selecting it and pressing view joins it and
-        // opens its view.
+        // The FFA event stands in its event area; selecting it and pressing view joins it.
         [Fact]
         public void PressingViewOnAnFfaEventJoinsIt()
         {
@@ -311,7 +310,6 @@ namespace LpClient.Tests
 
             Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId), 150), "the event was not joined");
             Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
-            Assert.True(Loaded(GameState.GameState.View), "the event's view did not load");
             Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }

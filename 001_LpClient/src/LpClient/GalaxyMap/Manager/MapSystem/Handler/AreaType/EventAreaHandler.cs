@@ -202,7 +202,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
 
                     slot.OccupyingObject = portal;
                     // The slot graphics are turned off once a portal occupies the slot.
-                    slot.ToggleSlotGraphics(false, false, GalaxyObjectType.Portal, 0, 0);
+                    slot.ToggleSlotGraphics(false, false, (GalaxyObjectType)portalData.Type, 0, 0);
                     areaObjects.Add(slotNumber, portal);
                 }
             }
