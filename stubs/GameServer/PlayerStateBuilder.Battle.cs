@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: what scouting and attacking need in the one player's state: a
 // drone building with its scout and normal drones (as build processes, full since the start), and a
-// portal with a squad of two unit types ready to attack, and a radar that shows events on the map.
+// portal with a squad of two unit types ready to attack.
 using System;
 using System.Linq;
 using CommonData.EntityCommons;
@@ -19,8 +19,6 @@ namespace GameServer
             {
                 new BuildingCommon { Id = droneBuildingId, PlayerId = playerId, Type = (byte)BuildingType.Drone, Level = 1, PositionX = 6f, PositionY = 6f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
                 new BuildingCommon { Id = portalId, PlayerId = playerId, Type = (byte)BuildingType.Portal, Level = 1, SquadNumber = 1, PositionX = -6f, PositionY = 6f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
-                // A radar, so that the map shows the events it reaches.
-                new BuildingCommon { Id = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a32"), PlayerId = playerId, Type = (byte)BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
             }).ToArray();
             state.DroneBuildProcesses = new[]
             {

@@ -302,6 +302,11 @@ namespace LpClient.Tests
             AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var ffa = ExampleStart.Server.FfaEvent;
+            // The player's radar, which the map needs to show events (the player has none at the start).
+            var radar = new CommonData.EntityCommons.BuildingCommon { Id = Guid.NewGuid(), PlayerId = ClientCache.OwnPlayer.Id, Type = (byte)CommonData.TypeEnums.BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f };
+            ClientCache.OwnBuildings.Add(radar);
+            try
+            {
             var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
             var target = InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
             Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
@@ -312,6 +317,11 @@ namespace LpClient.Tests
             Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
             Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
             Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+            }
         }
     }
 }
