@@ -34,7 +34,7 @@ namespace LpClient.Tests
                 LeaveAlliance();
                 var popup = CreateAlliancePopup();
                 popup.AllianceNameInput.value = name;
-                ReloadingTheMap(popup.CreateAllianceConfirm);
+                GalaxyMapStart.ReloadingTheMap(popup.CreateAllianceConfirm);
                 Assert.NotEqual(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
                 var own = ClientCache.AllianceCache.OwnAllianceData;
                 Assert.Equal(name, own.Alliance.Name);
@@ -89,7 +89,7 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
             var joined = false;
-            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => joined = success)));
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => joined = success)));
             Assert.True(joined);
             Assert.Equal(GameServerStandIn.NovaAllianceId, ClientCache.OwnPlayer.AllianceId);
             Assert.Equal(AllianceRoleType.Member, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole);
@@ -146,7 +146,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
-            ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
             Assert.False(ClientCache.GemDonationCache.IsDonationRedeemed(GameServerStandIn.NovaDonationId));
             var gems = ExampleStart.Server.State.Player.Gems;
             ClientCache.GemDonationCache.Redeem(GameServerStandIn.NovaDonationId, 5);
@@ -340,6 +340,90 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // The leader selects his alliance's station that a lost raid destroyed on the map, presses
+        // its repair button and accepts: the map shows the station under repair, as do the
+        // alliance's stations read again.
+        [Fact]
+        public void RepairingADestroyedStationFromTheMap()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = OwnAlliance();
+            var station = DestroyedStation(PlayerStateBuilder.DestroyedStationId);
+            var button = RepairButton(station);
+            Assert.True(button.gameObject.activeInHierarchy);
+            button.OnClick();
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
+            Assert.NotNull(popup);
+            EventDelegate.Execute(popup.AcceptButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => station.Data.StationCommon.State == (int)StationState.Repairing, 150));
+            Assert.Equal((int)StationState.Repairing, Stations(allianceId).Single(s => s.Id == PlayerStateBuilder.DestroyedStationId).State);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A member of an alliance selects its station that a lost raid destroyed: no repair is
+        // offered to him (only its leader and officers start one), the station stays destroyed.
+        [Fact]
+        public void AMemberIsOfferedNoRepair()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            var station = DestroyedStation(GameServerStandIn.NovaDestroyedStationId);
+            Assert.Equal((int)StationState.Destroyed, station.Data.StationCommon.State);
+            Assert.False(RepairButton(station).gameObject.activeInHierarchy);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+            Assert.Equal((int)StationState.Destroyed, Stations(GameServerStandIn.NovaAllianceId).Single(s => s.Id == GameServerStandIn.NovaDestroyedStationId).State);
+            LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A station of the own alliance that a lost raid destroyed, as the map shows it.
+        static GalaxyMap.Objects.GalaxyObject.GalaxyObject DestroyedStation(Guid stationId)
+        {
+            GalaxyMap.Objects.GalaxyObject.GalaxyObject station = null;
+            Assert.True(ExampleStart.TickUntil(() =>
+            {
+                station = ShowArea((byte)ClientCache.OwnPlayer.AreaId).FirstOrDefault(o => o.Data.TargetId == stationId);
+                return station != null && station.Data.StationCommon != null;
+            }, 300));
+            return station;
+        }
+
+        // A station selected on the map: the repair button of the selection's buttons.
+        static GalaxyMap.UI.MapInitRepairButton RepairButton(GalaxyMap.Objects.GalaxyObject.GalaxyObject station)
+        {
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
+            ExampleStart.Tick(2);
+            return UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().InitRepairButton.GetComponent<GalaxyMap.UI.MapInitRepairButton>();
+        }
+
+        // The leader raids another alliance's station, selects it on the map and views it: the
+        // view shows the station with its raid attack button (the raid is his alliance's).
+        [Fact]
+        public void ViewingARaidedStationShowsItsRaidAttack()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var target = new AllianceStationCommon { Id = GameServerStandIn.NovaStationId, AllianceId = GameServerStandIn.NovaAllianceId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1 };
+            Assert.True(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target }));
+            var areaId = (byte)Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
+            var station = ShowArea(areaId).First(o => o.Data.TargetId == GameServerStandIn.NovaStationId);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
+            ExampleStart.Tick(2);
+            UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapViewButton>().OnClick();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.AttackRaidButton>() != null, 150));
+            Assert.True(UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.AttackRaidButton>().Button.gameObject.activeInHierarchy);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            LeaveAlliance();
+        }
+
         // A request sent as the client sends it: its answer's code.
         static short Send(Func<Action<short>, global::Combat.Network.Requests.NetworkRequestBase> request)
         {
@@ -387,7 +471,7 @@ namespace LpClient.Tests
                 LeaveAlliance();
                 var popup = CreateAlliancePopup();
                 popup.AllianceNameInput.value = "own";
-                ReloadingTheMap(popup.CreateAllianceConfirm);
+                GalaxyMapStart.ReloadingTheMap(popup.CreateAllianceConfirm);
             }
             return ClientCache.OwnPlayer.AllianceId;
         }
@@ -461,26 +545,8 @@ namespace LpClient.Tests
             {
                 return;
             }
-            ReloadingTheMap(() => Events.Fire(new AllianceLeaveEvent { CallBack = success => { } }));
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceLeaveEvent { CallBack = success => { } }));
             Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
-        }
-
-        // Does what ends in the map's reload and ticks until the map finished loading again and its
-        // loading cover is gone.
-        static void ReloadingTheMap(Action action)
-        {
-            var loaded = false;
-            Events.EventDelegate<GameEvents.InheritedGameEvents.GameStatePostSwitchFinishedLoadingEvent> listener = e => loaded |= e.ToState == GameState.GameState.GalaxyMap;
-            Events.AddListener(listener);
-            try
-            {
-                action();
-                Assert.True(ExampleStart.TickUntil(() => loaded && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the map did not load again");
-            }
-            finally
-            {
-                Events.RemoveListener(listener);
-            }
         }
     }
 }
