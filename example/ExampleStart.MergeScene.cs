@@ -27,8 +27,11 @@ namespace Example
         static partial void BuildMapObjects(GameStateManager manager);
         static partial void BuildRewardObjects(GameStateManager manager);
         static partial void BuildTutorialObjects(GameStateManager manager);
+        static partial void BuildEventObjects(GameStateManager manager);
         // The alliance area's shapes (ExampleStart.Alliance.cs).
         static partial void AllianceShapes(GameObject shifter);
+        static partial void EventShapes(GameObject shifter);
+        static partial void EventObjectPrefabs(LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject galaxyObject);
 
         // "_MergeScene": the state machine with its controllers, started in its initial state.
         static void BuildMergeScene()
@@ -93,6 +96,7 @@ namespace Example
             BuildMapObjects(manager);
             BuildRewardObjects(manager);
             BuildTutorialObjects(manager);
+            BuildEventObjects(manager);
             FinishSharedManagers();
             managerObject.SetActive(true);
 

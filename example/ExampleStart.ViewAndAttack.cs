@@ -16,64 +16,13 @@ namespace Example
             // The debug check of the player's resources against the server's after a battle, off.
             var validator = new GameObject("ClientServerValidator").AddComponent<LpClient.Network.Tests.ClientServerValidator>();
             validator.SubCodesToHandle = new Common.NetworkCodes.MessageSubCode[0];
-            // The own station shows its drone building, portal and radar too.
+            // The own station shows its drone building and portal too.
             var station = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0]
                 .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
             station.BuildingVisualPrefabArray = station.BuildingVisualPrefabArray
-                .Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.Drone).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.Portal).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.Radar).transform })
+                .Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.Drone).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.Portal).transform })
                 .ToArray();
             BuildMapViewButton(manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>().UiContainer);
-        }
-
-        // The event object's shape on the map, one graphics a sub type.
-        static void EventShapes(GameObject shifter)
-        {
-            var shape = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape>(shifter);
-            shape.ShowName = true;
-            shape.IsSelectable = true;
-            shape.ShowHighlightRing = true;
-            shape.Graphics = ((CommonData.TypeEnums.Events.EventSubType[])System.Enum.GetValues(typeof(CommonData.TypeEnums.Events.EventSubType))).Distinct()
-                .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape.EventGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
-                .ToArray();
-            shape.DoneGraphics = new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape.EventDoneGraphics[0];
-            shape.EventInfoContainer = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventInfoContainer");
-            // The event's portals are player objects of sub type 1.
-            var player = shifter.GetComponentInChildren<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape>(true);
-            player.Graphics = player.Graphics.Concat(new[] { new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape.PlayerGraphics { SubType = 1, Graphics = new[] { Graphics(0) } } }).ToArray();
-            // The beacon that the event's portals (player objects of a sub type) wear.
-            var beacon = shifter.GetComponentInChildren<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.CampaignBeaconModule>(true).BeaconPrefab;
-            if (beacon.GetComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.BeaconObject>() == null)
-            {
-                var beaconObject = beacon.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.BeaconObject>();
-                beacon.AddComponent<Animator>();
-                beaconObject.BeaconTransform = Child(beacon, "Beacon").transform;
-                beaconObject.BeaconNotifier = Child(beacon, "Notifier");
-                beaconObject.BeaconButton = Child(beacon, "Button");
-                beaconObject.BeaconIdleRipple = Child(beacon, "IdleRipple");
-                beaconObject.OverseerIcon = Child(beacon, "OverseerIcon");
-                beaconObject.PlayerIcon = Child(beacon, "PlayerIcon");
-            }
-        }
-
-        // The map object's event timer and health bar prefabs (their labels and bars) and its event slots.
-        static void EventObjectPrefabs(LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject galaxyObject)
-        {
-            var timer = galaxyObject.EventTimerPrefab.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.EventObject.EventTimerMapState>();
-            timer.Timer = Child(galaxyObject.EventTimerPrefab, "Timer").AddComponent<UnityEngine.UI.Text>();
-            var bar = galaxyObject.EventHealthBarPrefab.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.EventObject.EventHealthBar>();
-            bar.Frame = Child(galaxyObject.EventHealthBarPrefab, "Frame").AddComponent<UnityEngine.UI.Image>();
-            bar.HealthBar = Child(galaxyObject.EventHealthBarPrefab, "HealthBar").AddComponent<UnityEngine.UI.Image>();
-            bar.AllianceEventText = Child(galaxyObject.EventHealthBarPrefab, "AllianceEventText").AddComponent<UnityEngine.UI.Text>();
-            // The orbits of portals around the event: a ring prefab an orbit radius of the configuration.
-            var slots = galaxyObject.EventSlotManager;
-            slots.RingContainer = Child(slots.gameObject, "Rings").transform;
-            slots.EventRingPrefabs = new GameObject[4];
-            for (int i = 0; i < slots.EventRingPrefabs.Length; i++)
-            {
-                var ring = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventRing" + i);
-                ring.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>().RingGraphic = Child(ring, "RingGraphic").transform;
-                slots.EventRingPrefabs[i] = ring;
-            }
         }
 
         // The view state's scene: its container with the scene start, the persistent container that
@@ -91,19 +40,9 @@ namespace Example
             view.SceneContainers = new[] { container.transform, persistent.transform };
             view.MainUiRoot = new GameObject("ViewUiRoot").transform;
             view.UiContainer = Child(container, "ViewUi");
-            // An event's view: its building handler with the event's active players and its buttons.
-            var eventHandlerObject = Child(container, "EventInteractionHandler");
-            eventHandlerObject.SetActive(false);
-            var eventHandler = eventHandlerObject.AddComponent<LpClient.NewInputSystem.SceneHandlers.EventInteractionHandler>();
-            eventHandler.EventActiveController = eventHandlerObject.AddComponent<LpClient.Event.EventActiveController>();
-            eventHandler.AttackButton = Child(view.UiContainer, "EventAttackButton").transform;
-            eventHandler.EventCompleted = Child(view.UiContainer, "EventCompleted").transform;
-            eventHandler.EventInviteButton = Child(view.UiContainer, "EventInviteButton").transform;
-            Child(eventHandler.EventInviteButton.gameObject, "Label").AddComponent<UILabel>();
-            eventHandlerObject.SetActive(true);
-            // The target's station, kept while attacking it; bots have their headquarters, the FFA event its main building.
+            // The target's station, kept while attacking it; bots have their headquarters.
             var target = StationBuildingManager(persistent.transform);
-            target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.BotHQ).transform, BuildingPrefab(CommonData.TypeEnums.BuildingType.EventMainBuildingExposedShipment).transform }).ToArray();
+            target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.BotHQ).transform }).ToArray();
             foreach (var building in target.BuildingVisualPrefabArray.Concat(new[] { target.PlanetPrefab, target.BotsPlanetPrefab, target.OverseerPlanetPrefab }).Distinct())
             {
                 CombatBuilding(building.gameObject);

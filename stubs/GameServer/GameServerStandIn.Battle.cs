@@ -69,79 +69,6 @@ namespace GameServer
             _operations[MessageSubCode.EndBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.BattleId], (bool)r.Parameters[(byte)ParameterCode.AttackerWon], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAttackResponseCommon();
             _operations[MessageSubCode.GetReplay] = r => GetReplay((Guid)r.Parameters[(byte)ParameterCode.BattleId]);
 
-            // An FFA event in the first event area of the player's cluster, running for a day.
-            _ffaEvent = new EventCommon
-            {
-                EventId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c01"),
-                ContentId = "ffa",
-                StartTime = DateTime.UtcNow,
-                EndTime = DateTime.UtcNow.AddDays(1),
-                EventType = (int)CommonData.TypeEnums.Events.EventType.Ffa,
-                EventSubType = (int)CommonData.TypeEnums.Events.EventSubType.ExposedShipment,
-            };
-            _ffaInstanceId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c02");
-            _operations[MessageSubCode.GetEvent] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.ParticipantId]);
-            _operations[MessageSubCode.GetFfaEventStatus] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.ParticipantId]) == null ? null : new EventStatusCommon { Participants = (short)_ffaParticipants.Count, Progress = (short)_ffaProgress };
-            _operations[MessageSubCode.GetEventDamages] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : _ffaDamages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray();
-            _operations[MessageSubCode.ScoutEvent] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : ScoutEvent((bool)r.Parameters[(byte)ParameterCode.UseDrone]);
-            _operations[MessageSubCode.JoinFfaEvent] = r => JoinEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]);
-            _operations[MessageSubCode.GetSharedEventParticipants] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : _ffaParticipants.ToArray();
-        }
-
-        EventCommon _ffaEvent;
-        // The first event area of the player's cluster (read once the configuration is loaded).
-        byte _ffaEventArea
-        {
-            get { return new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(_state.Player.ClusterId)[AreaType.Event][0]; }
-        }
-        Guid _ffaInstanceId;
-        // The damage done to the event so far, in all and by building.
-        int _ffaProgress;
-        readonly Dictionary<Guid, int> _ffaDamages = new Dictionary<Guid, int>();
-        readonly List<SharedEventParticipantCommon> _ffaParticipants = new List<SharedEventParticipantCommon>();
-
-        public EventCommon FfaEvent
-        {
-            get { return _ffaEvent; }
-        }
-
-        object ScoutEvent(bool useDrone)
-        {
-            UseScoutDrone(useDrone);
-            return true;
-        }
-
-        EventCommon GetEvent(Guid eventId)
-        {
-            return eventId == _ffaEvent.EventId ? _ffaEvent : null;
-        }
-
-        // Joining makes the player a participant of the event's one instance.
-        EventDataCommon JoinEvent(Guid eventId)
-        {
-            var joined = GetEvent(eventId);
-            if (joined == null || joined.IsDone)
-            {
-                throw new RefusedException(ErrorCode.OperationDenied);
-            }
-            var data = (_state.ParticipatedEvents ?? new EventDataCommon[0]).FirstOrDefault(e => e.EventId == eventId);
-            if (data == null)
-            {
-                data = new EventDataCommon
-                {
-                    EventId = eventId,
-                    InstanceId = _ffaInstanceId,
-                    StartTime = joined.StartTime,
-                    EndTime = joined.EndTime,
-                    ContentId = joined.ContentId,
-                    EventType = (CommonData.TypeEnums.Events.EventType)joined.EventType,
-                    EventSubType = (CommonData.TypeEnums.Events.EventSubType)joined.EventSubType,
-                    GalaxyPositionData = new GalaxyPositionData { ClusterId = _state.Player.ClusterId, AreaId = _ffaEventArea, Slot = 0 },
-                };
-                _state.ParticipatedEvents = (_state.ParticipatedEvents ?? new EventDataCommon[0]).Concat(new[] { data }).ToArray();
-                _ffaParticipants.Add(new SharedEventParticipantCommon { PlayerId = _state.Player.Id, PlayerName = _state.Player.Name, Level = _state.Player.Level, AchievementPoints = _state.Player.Score });
-            }
-            return data;
         }
 
         // The rival in its planet slot of the home area.
@@ -153,14 +80,6 @@ namespace GameServer
                 {
                     Slot = RivalSlot,
                     GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = _rival.Id, Name = _rival.Name, Type = (byte)GalaxyObjectType.Player, Level = (byte)_rival.Level }
-                });
-            }
-            if (_state.Player.ClusterId == clusterId && _ffaEventArea == areaId && !_ffaEvent.IsDone)
-            {
-                objects.Add(new NewGalaxyObjectContainerCommon
-                {
-                    Slot = 0,
-                    GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = _ffaEvent.EventId, Name = "Exposed shipment", Type = (byte)GalaxyObjectType.Event, SubType = (byte)_ffaEvent.EventSubType }
                 });
             }
         }

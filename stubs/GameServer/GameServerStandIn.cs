@@ -44,8 +44,6 @@ namespace GameServer
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
                 { MessageSubCode.GetAreas, r => GetAreas((Guid)r.Parameters[(byte)ParameterCode.ClusterId], (byte[])r.Parameters[(byte)ParameterCode.AreaIds]) },
                 { MessageSubCode.AuthenticateForChannel, r => AuthenticateForChannel((string)r.Parameters[(byte)ParameterCode.ChannelName], (string)r.Parameters[(byte)ParameterCode.SocketId]) },
-                // The one player has no event loot ship rewards waiting.
-                { MessageSubCode.GetEventLootShipRewards, r => new EventLootShipRewardsCommon[0] },
                 // The one player has scouted nothing.
                 { MessageSubCode.GetScouts, r => new ScoutDataCommon { IdTargetScouts = new IdTargetScoutCommon[0], BotsScouts = new BotsScoutCommon[0] } },
             };
@@ -57,6 +55,7 @@ namespace GameServer
             RegisterMapOperations();
             RegisterRewardOperations();
             RegisterTutorialOperations();
+            RegisterEventOperations();
         }
 
         partial void RegisterStationOperations();
@@ -66,12 +65,15 @@ namespace GameServer
         partial void RegisterMapOperations();
         partial void RegisterRewardOperations();
         partial void RegisterTutorialOperations();
+        partial void RegisterEventOperations();
         // Other objects that an area's data adds to the map's areas.
         partial void AddBattleObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
         // A done request that tells the server (its Task flag) that it advanced the player's daily tasks.
         partial void CountDailyTasks(MessageSubCode subCode, OperationRequest request);
         // What else stands in an area: an alliance's objects (GameServerStandIn.Alliance.cs).
         partial void AddAllianceAreaObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
+        // The events that stand in an area (GameServerStandIn.Events.cs).
+        partial void AddEventObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
 
         public InitialDataCommon State
         {
@@ -204,6 +206,7 @@ namespace GameServer
                 }
                 AddBattleObjects(clusterId, areaId, objects);
                 AddAllianceAreaObjects(clusterId, areaId, objects);
+                AddEventObjects(clusterId, areaId, objects);
                 return new AreaCommon { AreaId = areaId, GalaxyObjectBytes = SerializationMethods.Serialize(objects.ToArray()) };
             }).ToArray();
             return new[] { new AreaContainerCommon { ClusterHash = Common.MathUtils.CommonMathUtils.GetHashInt(clusterId), AreaCommons = areas } };

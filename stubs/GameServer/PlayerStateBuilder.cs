@@ -66,6 +66,7 @@ namespace GameServer
             AddMap(state, now);
             AddRewards(state, now);
             AddTutorial(state, now);
+            AddEvents(state, now);
             return state;
         }
 
@@ -76,6 +77,7 @@ namespace GameServer
         static partial void AddMap(InitialDataCommon state, DateTime now);
         static partial void AddRewards(InitialDataCommon state, DateTime now);
         static partial void AddTutorial(InitialDataCommon state, DateTime now);
+        static partial void AddEvents(InitialDataCommon state, DateTime now);
 
         public static void Write(string path)
         {

@@ -32,7 +32,7 @@ namespace LpClient.Tests
         }
 
         // An object that the map draws in the given area and that matches, the camera moved there.
-        static GalaxyObject InArea(Guid clusterId, byte areaId, Func<GalaxyObject, bool> match, bool last = false)
+        internal static GalaxyObject InArea(Guid clusterId, byte areaId, Func<GalaxyObject, bool> match, bool last = false)
         {
             var rival = new { ClusterId = clusterId, AreaId = areaId };
             var area = Common.Logic.ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, rival.ClusterId, (byte)rival.AreaId);
@@ -63,7 +63,7 @@ namespace LpClient.Tests
         }
 
         // Selects the object on the map and presses the map's view button.
-        static void PressView(GalaxyObject target)
+        internal static void PressView(GalaxyObject target)
         {
             MapTouchHandler.Instance.Select(target.transform);
             ExampleStart.Tick(2);
@@ -293,35 +293,6 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the attack was not cancelled");
             Assert.Equal(exceptions, _start.Exceptions.Count);
             AtGalaxyMap();
-        }
-    
-        // The FFA event stands in its event area; selecting it and pressing view joins it.
-        [Fact]
-        public void PressingViewOnAnFfaEventJoinsIt()
-        {
-            AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            var ffa = ExampleStart.Server.FfaEvent;
-            // The player's radar, which the map needs to show events (the player has none at the start).
-            var radar = new CommonData.EntityCommons.BuildingCommon { Id = Guid.NewGuid(), PlayerId = ClientCache.OwnPlayer.Id, Type = (byte)CommonData.TypeEnums.BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f };
-            ClientCache.OwnBuildings.Add(radar);
-            try
-            {
-            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
-            var target = InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
-            Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
-
-            PressView(target);
-
-            Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId), 150), "the event was not joined");
-            Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
-            Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-            }
-            finally
-            {
-                ClientCache.OwnBuildings.Remove(radar);
-            }
         }
     }
 }
