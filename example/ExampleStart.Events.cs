@@ -16,7 +16,9 @@ namespace Example
             var eventHandlerObject = Child(view.SceneContainers[0].gameObject, "EventInteractionHandler");
             eventHandlerObject.SetActive(false);
             var eventHandler = eventHandlerObject.AddComponent<LpClient.NewInputSystem.SceneHandlers.EventInteractionHandler>();
-            eventHandler.EventActiveController = eventHandlerObject.AddComponent<LpClient.Event.EventActiveController>();
+            // The event's push channels are followed from the switch into the view or attack on, so
+            // their controller stands outside the view's scene.
+            eventHandler.EventActiveController = new GameObject("EventActiveController").AddComponent<LpClient.Event.EventActiveController>();
             eventHandler.AttackButton = Child(view.UiContainer, "EventAttackButton").transform;
             eventHandler.EventCompleted = Child(view.UiContainer, "EventCompleted").transform;
             eventHandler.EventInviteButton = Child(view.UiContainer, "EventInviteButton").transform;

@@ -91,15 +91,11 @@ namespace GameServer
             {
                 return;
             }
-            var process = (_state.DroneBuildProcesses ?? new DroneBuildProcessCommon[0])
-                .Where(p => p.Type == (int)DroneType.Scout && p.Count > 0)
-                .OrderByDescending(p => p.Count)
-                .FirstOrDefault();
-            if (process == null)
+            // The drones built since, counted as the client counts them, then one spent.
+            if (!new Common.Logic.DroneLogic(_state.DroneBuildProcesses ?? new DroneBuildProcessCommon[0], _state.Buildings.ToArray(), () => DateTime.UtcNow).TryReduceDroneCount(DroneType.Scout))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            process.Count--;
         }
 
         object ScoutBots(GalaxyPositionData position, bool useDrone)
