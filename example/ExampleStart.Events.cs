@@ -19,7 +19,8 @@ namespace Example
             // The event's push channels are followed from the switch into the view or attack on, so
             // their controller stands outside the view's scene.
             eventHandler.EventActiveController = new GameObject("EventActiveController").AddComponent<LpClient.Event.EventActiveController>();
-            eventHandler.AttackButton = Child(view.UiContainer, "EventAttackButton").transform;
+            // The view's own attack button, shown while the event's main building stands.
+            eventHandler.AttackButton = ((LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)view.SceneStarter).AttackButton;
             eventHandler.EventCompleted = Child(view.UiContainer, "EventCompleted").transform;
             eventHandler.EventInviteButton = Child(view.UiContainer, "EventInviteButton").transform;
             Child(eventHandler.EventInviteButton.gameObject, "Label").AddComponent<UILabel>();
@@ -29,10 +30,39 @@ namespace Example
             var main = BuildingPrefab(CommonData.TypeEnums.BuildingType.EventMainBuildingExposedShipment);
             CombatBuilding(main);
             target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { main.transform }).ToArray();
+            // The event's squads (the event's own units) have their buttons, in the view and in the attack.
+            var eventSquadButton = EventSquadButtonPrefab();
+            ((LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)view.SceneStarter).SquadButtonManager.EventSquadButton = eventSquadButton;
+            manager.AttackStateController.GetComponent<LpClient.GameState.AttackState.AttackStateController>().AttackScene
+                .GetComponentInChildren<LpClient.Combat.UI.SquadButtonManager>(true).EventSquadButton = eventSquadButton;
             // The own station shows its radar.
             var station = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0]
                 .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
             station.BuildingVisualPrefabArray = station.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.Radar).transform }).ToArray();
+        }
+
+        // An event squad's button: the attack's squad button with the list of the squad's units
+        // (a count and icon a unit type) and its view button.
+        static GameObject EventSquadButtonPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/Event/EventSquadButton");
+            prefab.AddComponent<LpClient.Combat.UI.CombatButtonScale>().TweenTarget = prefab.transform;
+            prefab.AddComponent<UIButton>();
+            var button = prefab.AddComponent<LpClient.Combat.UI.SquadButton>();
+            button.SquadLabel = Child(prefab, "SquadLabel").AddComponent<UILabel>();
+            button.SquadNumberLabel = Child(prefab, "SquadNumber").AddComponent<UILabel>();
+            var eventButton = prefab.AddComponent<LpClient.Event.EventSquadButton>();
+            eventButton.ViewSceneSquadButton = Child(prefab, "ViewSceneSquadButton").transform;
+            eventButton.ViewSceneDisplayContainer = Child(prefab, "ViewSceneDisplay").transform;
+            eventButton.SquadUnitEntries = Child(eventButton.ViewSceneDisplayContainer.gameObject, "SquadUnits").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            var entry = (GameObject)Resources.Load("Prefabs/Event/SquadUnitEntry");
+            var unitEntry = entry.AddComponent<LpClient.Combat.UI.UnitCasualtyEntry>();
+            unitEntry.AmountLabel = Child(entry, "Amount").AddComponent<UILabel>();
+            unitEntry.Icon = Child(entry, "Icon").AddComponent<LpClient.UIRevamped.UnitIcon>();
+            unitEntry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.UnitIcon.UnitIconSprite>();
+            unitEntry.Icon.Sprite = unitEntry.Icon.gameObject.AddComponent<UI2DSprite>();
+            eventButton.SquadUnitEntries.EntryPrefab = entry;
+            return prefab;
         }
 
         // The event object's shape on the map, one graphics a sub type.

@@ -122,8 +122,9 @@ namespace GameServer
             return new ScoutPlayerResultCommon { Player = _rival, Buildings = _rivalBuildings };
         }
 
-        // The attack's cost in credits for the player's level, or its gems when the client paid so.
-        void PayAttack(int gems)
+        // The attack's cost in credits for the player's level (the combat's costs unless given), or
+        // its gems when the client paid so.
+        void PayAttack(int gems, int[] costForPlayerLevel = null)
         {
             var player = _state.Player;
             if (gems > 0)
@@ -137,7 +138,7 @@ namespace GameServer
             }
             // The player's level by its experience, as the client reckons it, under the configuration
             // this server hands out (the client holds the same).
-            var cost = Conf.Instance.CombatConstant.AttackCostForPlayerLevel[new Common.Logic.PlayerLevelLogic().ResolveLevel(player.TotalXP)];
+            var cost = (costForPlayerLevel ?? Conf.Instance.CombatConstant.AttackCostForPlayerLevel)[new Common.Logic.PlayerLevelLogic().ResolveLevel(player.TotalXP)];
             if (player.Credit < cost)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);

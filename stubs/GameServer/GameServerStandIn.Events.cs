@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Common.Constants;
 using Common.NetworkCodes;
 using CommonData;
 using CommonData.EntityCommons;
@@ -29,12 +30,86 @@ namespace GameServer
             _ffaInstanceId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c02");
             _operations[MessageSubCode.GetEvent] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.ParticipantId]);
             _operations[MessageSubCode.GetFfaEventStatus] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.ParticipantId]) == null ? null : new EventStatusCommon { Participants = (short)_ffaParticipants.Count, Progress = (short)_ffaProgress };
-            _operations[MessageSubCode.GetEventDamages] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : _ffaDamages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray();
+            _operations[MessageSubCode.GetEventDamages] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : EventDamages();
             _operations[MessageSubCode.ScoutEvent] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : ScoutEvent((bool)r.Parameters[(byte)ParameterCode.UseDrone]);
             _operations[MessageSubCode.JoinFfaEvent] = r => JoinEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]);
             _operations[MessageSubCode.GetSharedEventParticipants] = r => GetEvent((Guid)r.Parameters[(byte)ParameterCode.EventId]) == null ? null : _ffaParticipants.ToArray();
-            // The one player has no event loot ship rewards waiting.
-            _operations[MessageSubCode.GetEventLootShipRewards] = r => new EventLootShipRewardsCommon[0];
+            _operations[MessageSubCode.StartEventAttack] = r => StartEventAttack((Guid)r.Parameters[(byte)ParameterCode.EventId], (Guid)r.Parameters[(byte)ParameterCode.InstanceId], (int)r.Parameters[(byte)ParameterCode.Gems]);
+            _operations[MessageSubCode.DoEventDamage] = r => DoEventDamage((Guid)r.Parameters[(byte)ParameterCode.AttackId], (BuildingDamageStateCommon[])r.Parameters[(byte)ParameterCode.DamageStates]);
+            _operations[MessageSubCode.EndEventAttack] = r => EndEventAttack((Guid)r.Parameters[(byte)ParameterCode.AttackId], (string)r.Parameters[(byte)ParameterCode.UnitLayoutId]);
+            // The loot ships that bring the player's event rewards, with the chests not yet opened.
+            _operations[MessageSubCode.GetEventLootShipRewards] = r => _eventLootShips
+                .Select(s => new EventLootShipRewardsCommon { LootShip = s.LootShip, EventRewards = s.EventRewards.Where(e => !e.ChestCommon.IsRedeemed).ToArray() })
+                .Where(s => s.EventRewards.Length > 0)
+                .ToArray();
+        }
+
+        // Started event attacks by id: the damage each did so far.
+        readonly Dictionary<Guid, int> _eventAttacks = new Dictionary<Guid, int>();
+        readonly List<EventLootShipRewardsCommon> _eventLootShips = new List<EventLootShipRewardsCommon>();
+
+        // The damage states of the event's buildings, as the client reads them.
+        EventBuildingDamageStateCommon[] EventDamages()
+        {
+            return _ffaDamages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray();
+        }
+
+        // A participant attacks the event's instance, paying the event's attack cost.
+        EventAttackStartCommon StartEventAttack(Guid eventId, Guid instanceId, int gems)
+        {
+            var joined = GetEvent(eventId);
+            if (joined == null || joined.IsDone || instanceId != _ffaInstanceId || !_ffaParticipants.Any(p => p.PlayerId == _state.Player.Id))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            PayAttack(gems, Conf.Instance.EventConstant.AttackCostForPlayerLevel);
+            var start = new EventAttackStartCommon { AttackId = Guid.NewGuid(), ContentId = joined.ContentId, DamageStates = EventDamages(), InstanceId = instanceId, PlanetLevel = PlanetLevel(), EventSubType = (CommonData.TypeEnums.Events.EventSubType)joined.EventSubType };
+            _eventAttacks[start.AttackId] = 0;
+            return start;
+        }
+
+        // The damage done since the last report adds to the event's buildings and to the attack's.
+        EventBuildingDamageStateCommon[] DoEventDamage(Guid attackId, BuildingDamageStateCommon[] damages)
+        {
+            if (!_eventAttacks.ContainsKey(attackId))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            foreach (var damage in damages ?? new BuildingDamageStateCommon[0])
+            {
+                int done;
+                _ffaDamages.TryGetValue(damage.Id, out done);
+                _ffaDamages[damage.Id] = done + damage.Damage;
+                _eventAttacks[attackId] += damage.Damage;
+                _ffaProgress += damage.Damage;
+            }
+            return EventDamages();
+        }
+
+        // The attack ends: its damage earns the medal's rewards (the game's own medal rules), which
+        // the player gets, and a chest of the event that a loot ship brings.
+        EndEventAttackResultCommon EndEventAttack(Guid attackId, string unitLayoutId)
+        {
+            int damage;
+            if (!_eventAttacks.TryGetValue(attackId, out damage))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            _eventAttacks.Remove(attackId);
+            var result = new EndEventAttackResultCommon { PlanetLevel = PlanetLevel(), DamageDone = damage };
+            foreach (var reward in new Common.Logic.EventMedalLogic(unitLayoutId, attackId, result.PlanetLevel, damage).GetRewards().Rewards)
+            {
+                GrantReward(reward.RewardType, reward.Amount);
+            }
+            if (damage > 0)
+            {
+                _eventLootShips.Add(new EventLootShipRewardsCommon
+                {
+                    LootShip = new SocialAttackLootShipCommon { LootShipId = Guid.NewGuid(), StartTime = DateTime.UtcNow },
+                    EventRewards = new[] { new EventRewardCommon { ChestCommon = new ChestCommon { ChestId = Guid.NewGuid(), ChestType = ChestType.EventNormal, PlanetLevel = result.PlanetLevel }, EventSubType = (CommonData.TypeEnums.Events.EventSubType)_ffaEvent.EventSubType, EventName = "Exposed shipment" } },
+                });
+            }
+            return result;
         }
 
         // The FFA event in its area.

@@ -37,6 +37,13 @@ namespace LpClient.Tests
             Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
             Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
             Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+            var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+            Assert.True(attackButton.activeInHierarchy);
+
+            attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
             Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally

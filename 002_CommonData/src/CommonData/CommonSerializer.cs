@@ -192,6 +192,38 @@ namespace CommonData {
                     case CommonData.TypeEnums.Events.EventSubType.Boss:
                         global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                         break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.EventFast:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.Cluster:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.Invasion:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(7, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.Warzone:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(8, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.ExposedShipment:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(9, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.DeepSpace:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(10, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.LootGoblin:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(11, writer);
+                        break;
+
+                    case CommonData.TypeEnums.Events.EventSubType.Tutorial:
+                        global::ProtoBuf.ProtoWriter.WriteInt32(12, writer);
+                        break;
                     
                     // Enum values outside the mapped set throw instead of being written as raw
                     // integers. Adding an EventSubType member therefore needs a matching case here
@@ -304,7 +336,7 @@ namespace CommonData {
                             obj = newObj;
                         }
                         // The raw number is read first and only then mapped. This keeps the wire
-                        // values 0 to 4 independent of the enum's underlying values.
+                        // values 0 to 12 independent of the enum's underlying values.
                         int eventSubTypeNumber = reader.ReadInt32();
                         switch(eventSubTypeNumber) {
                             case 0:
@@ -325,6 +357,38 @@ namespace CommonData {
                             
                             case 4:
                                 eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Boss;
+                                break;
+
+                            case 5:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.EventFast;
+                                break;
+
+                            case 6:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Cluster;
+                                break;
+
+                            case 7:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Invasion;
+                                break;
+
+                            case 8:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Warzone;
+                                break;
+
+                            case 9:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.ExposedShipment;
+                                break;
+
+                            case 10:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.DeepSpace;
+                                break;
+
+                            case 11:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.LootGoblin;
+                                break;
+
+                            case 12:
+                                eventSubTypeValue = CommonData.TypeEnums.Events.EventSubType.Tutorial;
                                 break;
                             
                             // An unknown number throws, so a message from a writer with extra
