@@ -35,6 +35,24 @@ namespace Example
             ((LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)view.SceneStarter).SquadButtonManager.EventSquadButton = eventSquadButton;
             manager.AttackStateController.GetComponent<LpClient.GameState.AttackState.AttackStateController>().AttackScene
                 .GetComponentInChildren<LpClient.Combat.UI.SquadButtonManager>(true).EventSquadButton = eventSquadButton;
+            // The event attack's end: the medal and rewards the damage earned, the casualties, claim.
+            var progress = (GameObject)Resources.Load("Prefabs/UI/EventAttackProgressUi");
+            progress.SetActive(false);
+            var progressUi = progress.AddComponent<LpClient.Combat.UI.EventAttackProgressUi>();
+            progressUi.Medal = Child(progress, "Medal").AddComponent<LpClient.UIRevamped.MedalIcon>();
+            progressUi.Medal.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.MedalIcon.IconSprite>();
+            progressUi.Medal.Sprite = progressUi.Medal.gameObject.AddComponent<UI2DSprite>();
+            progressUi.NoMedalContainer = Child(progress, "NoMedal").transform;
+            progressUi.RewardEntries = Entries(progress, "RewardEntries", RewardEntryPrefab());
+            progressUi.UnitCasualtyEntries = Entries(progress, "UnitCasualtyEntries", UnitCasualtyEntryPrefab());
+            progressUi.HeaderLabel = Child(progress, "Header").AddComponent<UILabel>();
+            progressUi.RewardLabel = Child(progress, "RewardLabel").AddComponent<UILabel>();
+            progressUi.CasualtyLabel = Child(progress, "CasualtyLabel").AddComponent<UILabel>();
+            progressUi.NoMedalLabel = Child(progress, "NoMedalLabel").AddComponent<UILabel>();
+            progressUi.ClaimButton = Child(progress, "ClaimButton").AddComponent<UIButton>();
+            progressUi.ClaimLabel = Child(progressUi.ClaimButton.gameObject, "Label").AddComponent<UILabel>();
+            progress.SetActive(true);
+            UiPrefabs.Add(progress);
             // The own station shows its radar.
             var station = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0]
                 .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();

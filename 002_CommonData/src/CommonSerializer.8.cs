@@ -34,8 +34,8 @@ public sealed partial class CommonSerializer : TypeModel
 		if (eventSubType != EventSubType.StandardEvent)
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
-			// Each enum member maps explicitly to a wire number (StandardEvent 0 through RaceEvent
-			// 4). The numbers come from this switch, not the enum's underlying values, so
+			// Each enum member maps explicitly to a wire number (StandardEvent 0 through Tutorial
+			// 12). The numbers come from this switch, not the enum's underlying values, so
 			// reordering the enum does not change the wire format, but a new member needs a case
 			// here and in Read.
 			switch (eventSubType)
@@ -54,6 +54,30 @@ public sealed partial class CommonSerializer : TypeModel
 				break;
 			case EventSubType.RaceEvent:
 				ProtoWriter.WriteInt32(4, b);
+				break;
+			case EventSubType.EventFast:
+				ProtoWriter.WriteInt32(5, b);
+				break;
+			case EventSubType.Cluster:
+				ProtoWriter.WriteInt32(6, b);
+				break;
+			case EventSubType.Invasion:
+				ProtoWriter.WriteInt32(7, b);
+				break;
+			case EventSubType.Warzone:
+				ProtoWriter.WriteInt32(8, b);
+				break;
+			case EventSubType.ExposedShipment:
+				ProtoWriter.WriteInt32(9, b);
+				break;
+			case EventSubType.DeepSpace:
+				ProtoWriter.WriteInt32(10, b);
+				break;
+			case EventSubType.LootGoblin:
+				ProtoWriter.WriteInt32(11, b);
+				break;
+			case EventSubType.Tutorial:
+				ProtoWriter.WriteInt32(12, b);
 				break;
 			default:
 				// Any value outside the known members, such as a cast integer, throws instead of
@@ -103,7 +127,7 @@ public sealed partial class CommonSerializer : TypeModel
 			case 2:
 			{
 				int value = b.ReadInt32();
-				// This is the inverse of the Write mapping. An unknown number, for example 7,
+				// This is the inverse of the Write mapping. An unknown number, for example 13,
 				// throws rather than being skipped, unlike unknown field numbers.
 				switch (value)
 				{
@@ -121,6 +145,30 @@ public sealed partial class CommonSerializer : TypeModel
 					break;
 				case 4:
 					eventSubType = EventSubType.RaceEvent;
+					break;
+				case 5:
+					eventSubType = EventSubType.EventFast;
+					break;
+				case 6:
+					eventSubType = EventSubType.Cluster;
+					break;
+				case 7:
+					eventSubType = EventSubType.Invasion;
+					break;
+				case 8:
+					eventSubType = EventSubType.Warzone;
+					break;
+				case 9:
+					eventSubType = EventSubType.ExposedShipment;
+					break;
+				case 10:
+					eventSubType = EventSubType.DeepSpace;
+					break;
+				case 11:
+					eventSubType = EventSubType.LootGoblin;
+					break;
+				case 12:
+					eventSubType = EventSubType.Tutorial;
 					break;
 				default:
 					b.ThrowEnumException(typeof(EventSubType), value);

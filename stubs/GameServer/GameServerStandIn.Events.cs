@@ -83,6 +83,21 @@ namespace GameServer
                 _eventAttacks[attackId] += damage.Damage;
                 _ffaProgress += damage.Damage;
             }
+            // The event's main building down wins the event (its one instance): it is over.
+            var main = Common.Logic.MainBuildingResolver.GetMainBuilding(LayoutLoader.LoadEventBuildings((CommonData.TypeEnums.Events.EventSubType)_ffaEvent.EventSubType, _ffaEvent.ContentId));
+            int mainDamage;
+            if (main != null && _ffaDamages.TryGetValue(main.Id, out mainDamage) && mainDamage >= Conf.Instance.GetBuildingConstant((BuildingType)main.Type).MaxHealth[main.Level])
+            {
+                _ffaEvent.IsDone = true;
+                _ffaEvent.IsWon = true;
+                _ffaEvent.EndTime = DateTime.UtcNow;
+                foreach (var data in (_state.ParticipatedEvents ?? new EventDataCommon[0]).Where(e => e.EventId == _ffaEvent.EventId))
+                {
+                    data.IsDone = true;
+                    data.IsInstanceWon = true;
+                    data.EndTime = _ffaEvent.EndTime;
+                }
+            }
             return EventDamages();
         }
 

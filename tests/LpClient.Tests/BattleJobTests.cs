@@ -149,7 +149,7 @@ namespace LpClient.Tests
         }
     
         // A tap on the battlefield at a world position, as the attack's gesture handler gets it.
-        static void Tap(Vector3 world)
+        internal static void Tap(Vector3 world)
         {
             var listener = UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>();
             var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = Camera.main.WorldToScreenPoint(world) };

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Example;
+using UnityEngine;
 using LpClient.GameEvents;
 using Xunit;
 
@@ -15,9 +16,12 @@ namespace LpClient.Tests
         {
             _start = start;
         }
-        // The FFA event stands in its event area; selecting it and pressing view joins it.
+
+        // The FFA event stands in its event area; selecting it and pressing view joins it and shows
+        // it; its attack destroys its main building, wins it and earns the medal's rewards, and the
+        // event's chest comes by loot ship.
         [Fact]
-        public void PressingViewOnAnFfaEventJoinsIt()
+        public void AnFfaEventIsJoinedAttackedAndWon()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
@@ -27,24 +31,40 @@ namespace LpClient.Tests
             ClientCache.OwnBuildings.Add(radar);
             try
             {
-            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
-            var target = BattleJobTests.InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
-            Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
+                var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
+                var target = BattleJobTests.InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
+                Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
 
-            BattleJobTests.PressView(target);
+                BattleJobTests.PressView(target);
 
-            Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId), 150), "the event was not joined");
-            Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
-            Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
-            var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
-            Assert.True(attackButton.activeInHierarchy);
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId), 150), "the event was not joined");
+                Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
+                Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+                Assert.True(attackButton.activeInHierarchy);
 
-            attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+                attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
 
-            Combat.AttackScene scene = null;
-            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
-            Assert.Equal(exceptions, _start.Exceptions.Count);
+                Combat.AttackScene scene = null;
+                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+                // The event's squad lands on the deployment ring and destroys the event's main building:
+                // the attack's damage goes to the server, the event is won and its end shows the medal.
+                ExampleStart.Tick(5);
+                var credits = ClientCache.OwnPlayer.Credit;
+                var serverCredits = ExampleStart.Server.State.Player.Credit;
+                BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
+                Combat.UI.EventAttackProgressUi end = null;
+                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 1800), "the attack's end did not show");
+                Assert.True(end.Medal.gameObject.activeSelf);
+                Assert.True(ExampleStart.Server.FfaEvent.IsWon);
+                EventDelegate.Execute(end.ClaimButton.onClick);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the map did not show again");
+                // The medal's rewards are the player's on both sides; the event's chest comes by loot ship.
+                Assert.True(ClientCache.OwnPlayer.Credit > credits);
+                Assert.Equal(ClientCache.OwnPlayer.Credit - credits, ExampleStart.Server.State.Player.Credit - serverCredits);
+                Assert.True(ExampleStart.TickUntil(() => LootDelivery.LootDeliveryController.Instance.EventLootData != null && LootDelivery.LootDeliveryController.Instance.EventLootData.Values.Any(r => r.Any(e => e.ChestCommon.ChestType == CommonData.TypeEnums.ChestType.EventNormal)), 150), "no event chest by loot ship");
+                Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
             {
