@@ -72,5 +72,26 @@ namespace LpClient.Tests
                 _start.AtGalaxyMap();
             }
         }
+
+        // A friend's invitation to an event that is no longer in its area (it ended): joining it
+        // shows that the event ended, and the map stays.
+        [Fact]
+        public void JoiningAnEndedEventFromAnInvitationShowsThatItEnded()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][1];
+            var failed = false;
+
+            Event.JoinEventLogic.JoinEventThroughFriendInvitation(Guid.NewGuid(), ClientCache.OwnPlayer.ClusterId, areaId, () => failed = true);
+
+            Assert.True(ExampleStart.TickUntil(() => failed, 150), "the invitation was not refused");
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+            Assert.NotNull(popup);
+            Assert.Equal(GameState.GameState.GalaxyMap, GameState.GameStateManager.Instance.CurrentState());
+            ExampleStart.Tick(10);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            popup.DestroyPopup();
+        }
     }
 }
