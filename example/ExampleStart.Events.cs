@@ -53,10 +53,61 @@ namespace Example
             progressUi.ClaimLabel = Child(progressUi.ClaimButton.gameObject, "Label").AddComponent<UILabel>();
             progress.SetActive(true);
             UiPrefabs.Add(progress);
+            // The own station's loot ships: the event's ship with its delivery button, and the window
+            // of the event rewards that it brings.
+            BuildLootDelivery(manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0].gameObject);
             // The own station shows its radar.
             var station = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0]
                 .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
             station.BuildingVisualPrefabArray = station.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.Radar).transform }).ToArray();
+        }
+
+        static void BuildLootDelivery(GameObject station)
+        {
+            var lootObject = Child(station, "LootDeliveryManager");
+            lootObject.SetActive(false);
+            var loot = lootObject.AddComponent<LpClient.LootDelivery.LootDeliveryManager>();
+            loot.LootShipPrefab = (GameObject)Resources.Load("Prefabs/LootDelivery/LootShip");
+            loot.LootShipPrefab.AddComponent<LpClient.LootDelivery.LootDeliveryShip>();
+            var button = (GameObject)Resources.Load("Prefabs/LootDelivery/LootDeliveryButton");
+            var deliveryButton = button.AddComponent<LpClient.LootDelivery.LootDeliveryButton>();
+            button.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            deliveryButton.CaptureLoot = Child(button, "CaptureLoot").transform;
+            deliveryButton.EventLoot = Child(button, "EventLoot").transform;
+            deliveryButton.RaidLoot = Child(button, "RaidLoot").transform;
+            deliveryButton.ResourceIcon = Child(button, "ResourceIcon").AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            deliveryButton.ResourceIcon.SpriteImage = deliveryButton.ResourceIcon.gameObject.AddComponent<UnityEngine.UI.Image>();
+            deliveryButton.CollectButton = button.AddComponent<UnityEngine.UI.Button>();
+            loot.LootDeliveryButtonPrefab = button;
+            loot.WorldSpaceRoot = Child(lootObject, "WorldSpaceRoot").transform;
+
+            var rewardsObject = Child(lootObject, "EventRewards");
+            rewardsObject.SetActive(false);
+            var rewards = rewardsObject.AddComponent<LpClient.UIRevamped.EventReward.EventRewardDisplayer>();
+            rewards.HeaderLabel = Child(rewardsObject, "Header").AddComponent<UILabel>();
+            rewards.EventEntriesScrollview = Child(rewardsObject, "ScrollView").AddComponent<UIScrollView>();
+            var entry = (GameObject)Resources.Load("Prefabs/LootDelivery/EventRewardEntry");
+            entry.SetActive(false);
+            var rewardEntry = entry.AddComponent<LpClient.UIRevamped.EventReward.EventRewardEntry>();
+            rewardEntry.Icon = Child(entry, "Icon").AddComponent<LpClient.UIRevamped.EventIcon>();
+            rewardEntry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.EventIcon.EventIconSprite>();
+            rewardEntry.Icon.Sprite = rewardEntry.Icon.gameObject.AddComponent<UI2DSprite>();
+            rewardEntry.SuccessContainer = Child(entry, "Success").transform;
+            rewardEntry.FailureContainer = Child(entry, "Failure").transform;
+            rewardEntry.Name = Child(entry, "Name").AddComponent<UILabel>();
+            rewardEntry.TimeLeft = Child(entry, "TimeLeft").AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.TimerDisplay>();
+            rewardEntry.TimeLeft._timerText = rewardEntry.TimeLeft.gameObject.AddComponent<UILabel>();
+            rewardEntry.ExpiringLabel = Child(entry, "ExpiringLabel").AddComponent<UILabel>();
+            rewardEntry.ClaimLabel = Child(entry, "ClaimLabel").AddComponent<UILabel>();
+            rewardEntry.SucceededLabel = Child(entry, "SucceededLabel").AddComponent<UILabel>();
+            rewardEntry.FailedLabel = Child(entry, "FailedLabel").AddComponent<UILabel>();
+            rewardEntry.ChestIcon = Child(entry, "ChestIcon").AddComponent<LpClient.UIRevamped.ChestTypeIcons>();
+            rewardEntry.ChestIcon.ChestIcons = new LpClient.UIRevamped.ChestTypeIcons.EventChestRewardIcon[0];
+            rewardEntry.ChestIcon.Sprite = rewardEntry.ChestIcon.gameObject.AddComponent<UI2DSprite>();
+            entry.SetActive(true);
+            rewards.EventRewardEntries = Entries(rewards.EventEntriesScrollview.gameObject, "Entries", entry);
+            loot.EventReward = rewards;
+            lootObject.SetActive(true);
         }
 
         // An event squad's button: the attack's squad button with the list of the squad's units

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common.Constants;
+using Common.Logic;
 using Common.NetworkCodes;
 using CommonData;
 using CommonData.EntityCommons;
@@ -38,11 +39,37 @@ namespace GameServer
             _operations[MessageSubCode.StartEventAttack] = r => StartEventAttack((Guid)r.Parameters[(byte)ParameterCode.EventId], (Guid)r.Parameters[(byte)ParameterCode.InstanceId], (int)r.Parameters[(byte)ParameterCode.Gems]);
             _operations[MessageSubCode.DoEventDamage] = r => DoEventDamage((Guid)r.Parameters[(byte)ParameterCode.AttackId], (BuildingDamageStateCommon[])r.Parameters[(byte)ParameterCode.DamageStates]);
             _operations[MessageSubCode.EndEventAttack] = r => EndEventAttack((Guid)r.Parameters[(byte)ParameterCode.AttackId], (string)r.Parameters[(byte)ParameterCode.UnitLayoutId]);
+            // An event chest of a loot ship opens for the contents the client's chest rules give it;
+            // other chests are the rewards' (GameServerStandIn.Rewards.cs).
+            var redeemChest = _operations[MessageSubCode.RedeemChest];
+            _operations[MessageSubCode.RedeemChest] = r => RedeemEventChest((Guid)r.Parameters[(byte)ParameterCode.ChestId], (bool)r.Parameters[(byte)ParameterCode.RedeemChestDonations]) ?? redeemChest(r);
             // The loot ships that bring the player's event rewards, with the chests not yet opened.
             _operations[MessageSubCode.GetEventLootShipRewards] = r => _eventLootShips
                 .Select(s => new EventLootShipRewardsCommon { LootShip = s.LootShip, EventRewards = s.EventRewards.Where(e => !e.ChestCommon.IsRedeemed).ToArray() })
                 .Where(s => s.EventRewards.Length > 0)
                 .ToArray();
+        }
+
+        object RedeemEventChest(Guid chestId, bool donateToAlliance)
+        {
+            var chest = _eventLootShips.SelectMany(s => s.EventRewards).Select(e => e.ChestCommon).FirstOrDefault(c => c.ChestId == chestId);
+            if (chest == null)
+            {
+                return null;
+            }
+            if (chest.IsRedeemed)
+            {
+                throw new RefusedException(ErrorCode.OperationInvalid);
+            }
+            if (!donateToAlliance)
+            {
+                foreach (var reward in new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData)
+                {
+                    GrantReward(reward.RewardType, reward.Amount);
+                }
+            }
+            chest.IsRedeemed = true;
+            return true;
         }
 
         // Started event attacks by id: the damage each did so far.

@@ -19,7 +19,7 @@ namespace LpClient.Tests
 
         // The FFA event stands in its event area; selecting it and pressing view joins it and shows
         // it; its attack destroys its main building, wins it and earns the medal's rewards, and the
-        // event's chest comes by loot ship.
+        // event's chest comes by loot ship to the station, where it is collected.
         [Fact]
         public void AnFfaEventIsJoinedAttackedAndWon()
         {
@@ -64,6 +64,26 @@ namespace LpClient.Tests
                 Assert.True(ClientCache.OwnPlayer.Credit > credits);
                 Assert.Equal(ClientCache.OwnPlayer.Credit - credits, ExampleStart.Server.State.Player.Credit - serverCredits);
                 Assert.True(ExampleStart.TickUntil(() => LootDelivery.LootDeliveryController.Instance.EventLootData != null && LootDelivery.LootDeliveryController.Instance.EventLootData.Values.Any(r => r.Any(e => e.ChestCommon.ChestType == CommonData.TypeEnums.ChestType.EventNormal)), 150), "no event chest by loot ship");
+
+                // At the station the event's loot ship stands; delivered, its chest is claimed and
+                // opened for its contents, on both sides.
+                _start.AtGalaxyMap();
+                ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+                ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+                LootDelivery.LootDeliveryButton ship = null;
+                Assert.True(ExampleStart.TickUntil(() => (ship = UnityEngine.Object.FindObjectsOfType<LootDelivery.LootDeliveryButton>().FirstOrDefault(b => b.Ship != null && b.Ship.ShipType == LootDelivery.LootDeliveryShipType.Event && b.gameObject.activeInHierarchy)) != null, 600), "no event loot ship at the station");
+                ship.Deliver();
+                ExampleStart.Tick(2);
+                var entry = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventReward.EventRewardEntry>().Single(e => e.gameObject.activeInHierarchy);
+                var chest = LootDelivery.LootDeliveryController.Instance.EventLootData.Values.SelectMany(r => r).Single(e => !e.ChestCommon.IsRedeemed).ChestCommon;
+                var contents = new Common.Logic.ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData.Where(r => r.RewardType == CommonData.TypeEnums.RewardType.Credit).Sum(r => r.Amount);
+                credits = ClientCache.OwnPlayer.Credit;
+                serverCredits = ExampleStart.Server.State.Player.Credit;
+                entry.ClaimReward();
+                UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+                Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the chest was not opened");
+                Assert.Equal(credits + contents, ClientCache.OwnPlayer.Credit);
+                Assert.Equal(serverCredits + contents, ExampleStart.Server.State.Player.Credit);
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally

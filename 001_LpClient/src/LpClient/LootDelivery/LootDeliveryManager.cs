@@ -68,7 +68,7 @@ namespace LpClient.LootDelivery
 
 				// Every enum value gets an entry so the lookup below never misses, provided each
 				// capture loot type maps to a defined enum value.
-				foreach (LootShipType shipType in Enum.GetValues(typeof(LootShipType))) 
+				foreach (LootShipType shipType in Enum.GetValues(typeof(LootShipType)).Cast<LootShipType>().Distinct()) 
 				{
 					LootShipCommon common = listOfLootShip.FirstOrDefault(m => m.LootShipType == (int)shipType);
 					if (common != null) {
