@@ -6,7 +6,8 @@ using UnityEngine;
 namespace Example
 {
     // Events: the event objects on the map (their shape, timer, health bar and portal orbits), the
-    // event's view (its interaction handler and buttons, its main building) and the radar that shows them.
+    // event's view (its interaction handler and buttons, its main building, its squads' buttons), the
+    // event attack's end, the station's loot ships with the event rewards' window, and the radar.
     public static partial class ExampleStart
     {
         static partial void BuildEventObjects(GameStateManager manager)

@@ -1,6 +1,8 @@
 // Part of the game-server stand-in: events. An FFA event stands in the first event area of the player's
 // cluster for a day; joining it makes the player a participant of its one instance, and its status,
-// participants and the damage done to its buildings are kept so that a later read shows them.
+// participants and the damage done to its buildings are kept so that a later read shows them. A
+// participant's attack pays the event's attack cost; its damage wins the event once the main building's
+// health is spent, earns the medal's rewards and an event chest that a loot ship brings to the station.
 using System;
 using System.Collections.Generic;
 using System.Linq;
