@@ -27,8 +27,11 @@ namespace Example
         static partial void BuildMapObjects(GameStateManager manager);
         static partial void BuildRewardObjects(GameStateManager manager);
         static partial void BuildTutorialObjects(GameStateManager manager);
+        static partial void BuildEventObjects(GameStateManager manager);
         // The alliance area's shapes (ExampleStart.Alliance.cs).
         static partial void AllianceShapes(GameObject shifter);
+        static partial void EventShapes(GameObject shifter);
+        static partial void EventObjectPrefabs(LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObject galaxyObject);
 
         // "_MergeScene": the state machine with its controllers, started in its initial state.
         static void BuildMergeScene()
@@ -93,6 +96,7 @@ namespace Example
             BuildMapObjects(manager);
             BuildRewardObjects(manager);
             BuildTutorialObjects(manager);
+            BuildEventObjects(manager);
             FinishSharedManagers();
             managerObject.SetActive(true);
 
@@ -241,6 +245,7 @@ namespace Example
             TutorialShapes(shifterObject);
             MapShapes(shifterObject);
             AllianceShapes(shifterObject);
+            EventShapes(shifterObject);
             var shifter = shifterObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter>();
             shifter.WorldSpaceUiCanvas = (GameObject)Resources.Load("Prefabs/GalaxyMap/WorldSpaceUiCanvas");
             shifterObject.SetActive(true);
@@ -316,6 +321,7 @@ namespace Example
             galaxyObject.EventSlotManager = Child(prefab, "EventSlots").AddComponent<LpClient.GalaxyMap.Objects.Event.EventSlotManager>();
             galaxyObject.EventTimerPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventTimer");
             galaxyObject.EventHealthBarPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventHealthBar");
+            EventObjectPrefabs(galaxyObject);
             var target = Child(prefab, "PlanetTarget").AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.PlanetTarget.PlanetTargetAnimationController>();
             target.ParentObject = galaxyObject;
             target.StaticGraphics = Child(target.gameObject, "StaticGraphics");

@@ -68,6 +68,7 @@ namespace GameServer
             _operations[MessageSubCode.EndAiBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.AttackId], (bool)r.Parameters[(byte)ParameterCode.AttackerWon], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAiAttackResultCommon();
             _operations[MessageSubCode.EndBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.BattleId], (bool)r.Parameters[(byte)ParameterCode.AttackerWon], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAttackResponseCommon();
             _operations[MessageSubCode.GetReplay] = r => GetReplay((Guid)r.Parameters[(byte)ParameterCode.BattleId]);
+
         }
 
         // The rival in its planet slot of the home area.
@@ -90,15 +91,11 @@ namespace GameServer
             {
                 return;
             }
-            var process = (_state.DroneBuildProcesses ?? new DroneBuildProcessCommon[0])
-                .Where(p => p.Type == (int)DroneType.Scout && p.Count > 0)
-                .OrderByDescending(p => p.Count)
-                .FirstOrDefault();
-            if (process == null)
+            // The drones built since, counted as the client counts them, then one spent.
+            if (!new Common.Logic.DroneLogic(_state.DroneBuildProcesses ?? new DroneBuildProcessCommon[0], _state.Buildings.ToArray(), () => DateTime.UtcNow).TryReduceDroneCount(DroneType.Scout))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            process.Count--;
         }
 
         object ScoutBots(GalaxyPositionData position, bool useDrone)
@@ -125,8 +122,9 @@ namespace GameServer
             return new ScoutPlayerResultCommon { Player = _rival, Buildings = _rivalBuildings };
         }
 
-        // The attack's cost in credits for the player's level, or its gems when the client paid so.
-        void PayAttack(int gems)
+        // The attack's cost in credits for the player's level (the combat's costs unless given), or
+        // its gems when the client paid so.
+        void PayAttack(int gems, int[] costForPlayerLevel = null)
         {
             var player = _state.Player;
             if (gems > 0)
@@ -140,7 +138,7 @@ namespace GameServer
             }
             // The player's level by its experience, as the client reckons it, under the configuration
             // this server hands out (the client holds the same).
-            var cost = Conf.Instance.CombatConstant.AttackCostForPlayerLevel[new Common.Logic.PlayerLevelLogic().ResolveLevel(player.TotalXP)];
+            var cost = (costForPlayerLevel ?? Conf.Instance.CombatConstant.AttackCostForPlayerLevel)[new Common.Logic.PlayerLevelLogic().ResolveLevel(player.TotalXP)];
             if (player.Credit < cost)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);

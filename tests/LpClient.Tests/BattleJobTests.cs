@@ -28,6 +28,13 @@ namespace LpClient.Tests
         static GalaxyObject InRivalsArea(Func<GalaxyObject, bool> match, bool last = false)
         {
             var rival = ExampleStart.Server.Rival;
+            return InArea(rival.ClusterId, (byte)rival.AreaId, match, last);
+        }
+
+        // An object that the map draws in the given area and that matches, the camera moved there.
+        internal static GalaxyObject InArea(Guid clusterId, byte areaId, Func<GalaxyObject, bool> match, bool last = false)
+        {
+            var rival = new { ClusterId = clusterId, AreaId = areaId };
             var area = Common.Logic.ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, rival.ClusterId, (byte)rival.AreaId);
             var size = Common.Configurations.GalaxyMapConfig.Instance.AreaSize_UnityUnit;
             Camera.main.transform.position = new Vector3((area.x + 0.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
@@ -56,7 +63,7 @@ namespace LpClient.Tests
         }
 
         // Selects the object on the map and presses the map's view button.
-        static void PressView(GalaxyObject target)
+        internal static void PressView(GalaxyObject target)
         {
             MapTouchHandler.Instance.Select(target.transform);
             ExampleStart.Tick(2);
@@ -142,7 +149,7 @@ namespace LpClient.Tests
         }
     
         // A tap on the battlefield at a world position, as the attack's gesture handler gets it.
-        static void Tap(Vector3 world)
+        internal static void Tap(Vector3 world)
         {
             var listener = UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>();
             var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = Camera.main.WorldToScreenPoint(world) };

@@ -1,0 +1,117 @@
+using System;
+using System.Linq;
+using Example;
+using UnityEngine;
+using LpClient.GameEvents;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    [Collection("Start")]
+    public class EventJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public EventJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // The FFA event stands in its event area; selecting it and pressing view joins it and shows
+        // it; its attack destroys its main building, wins it and earns the medal's rewards, and the
+        // event's chest comes by loot ship to the station, where it is collected.
+        [Fact]
+        public void AnFfaEventIsJoinedAttackedAndWon()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var ffa = ExampleStart.Server.FfaEvent;
+            // The player's radar, which the map needs to show events (the player has none at the start).
+            var radar = new CommonData.EntityCommons.BuildingCommon { Id = Guid.NewGuid(), PlayerId = ClientCache.OwnPlayer.Id, Type = (byte)CommonData.TypeEnums.BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f };
+            ClientCache.OwnBuildings.Add(radar);
+            try
+            {
+                var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
+                var target = BattleJobTests.InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
+                Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
+
+                BattleJobTests.PressView(target);
+
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId), 150), "the event was not joined");
+                Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
+                Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+                Assert.True(attackButton.activeInHierarchy);
+
+                attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+                Combat.AttackScene scene = null;
+                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+                // The event's squad lands on the deployment ring and destroys the event's main building:
+                // the attack's damage goes to the server, the event is won and its end shows the medal.
+                ExampleStart.Tick(5);
+                var credits = ClientCache.OwnPlayer.Credit;
+                var serverCredits = ExampleStart.Server.State.Player.Credit;
+                BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
+                Combat.UI.EventAttackProgressUi end = null;
+                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 1800), "the attack's end did not show");
+                Assert.True(end.Medal.gameObject.activeSelf);
+                Assert.True(ExampleStart.Server.FfaEvent.IsWon);
+                EventDelegate.Execute(end.ClaimButton.onClick);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the map did not show again");
+                // The medal's rewards are the player's on both sides; the event's chest comes by loot ship.
+                Assert.True(ClientCache.OwnPlayer.Credit > credits);
+                Assert.Equal(ClientCache.OwnPlayer.Credit - credits, ExampleStart.Server.State.Player.Credit - serverCredits);
+                Assert.True(ExampleStart.TickUntil(() => LootDelivery.LootDeliveryController.Instance.EventLootData != null && LootDelivery.LootDeliveryController.Instance.EventLootData.Values.Any(r => r.Any(e => e.ChestCommon.ChestType == CommonData.TypeEnums.ChestType.EventNormal)), 150), "no event chest by loot ship");
+
+                // At the station the event's loot ship stands; delivered, its chest is claimed and
+                // opened for its contents, on both sides.
+                _start.AtGalaxyMap();
+                ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+                ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+                LootDelivery.LootDeliveryButton ship = null;
+                Assert.True(ExampleStart.TickUntil(() => (ship = UnityEngine.Object.FindObjectsOfType<LootDelivery.LootDeliveryButton>().FirstOrDefault(b => b.Ship != null && b.Ship.ShipType == LootDelivery.LootDeliveryShipType.Event && b.gameObject.activeInHierarchy)) != null, 600), "no event loot ship at the station");
+                ship.Deliver();
+                ExampleStart.Tick(2);
+                var entry = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventReward.EventRewardEntry>().Single(e => e.gameObject.activeInHierarchy);
+                var chest = LootDelivery.LootDeliveryController.Instance.EventLootData.Values.SelectMany(r => r).Single(e => !e.ChestCommon.IsRedeemed).ChestCommon;
+                var contents = new Common.Logic.ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData.Where(r => r.RewardType == CommonData.TypeEnums.RewardType.Credit).Sum(r => r.Amount);
+                credits = ClientCache.OwnPlayer.Credit;
+                serverCredits = ExampleStart.Server.State.Player.Credit;
+                entry.ClaimReward();
+                UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+                Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the chest was not opened");
+                Assert.Equal(credits + contents, ClientCache.OwnPlayer.Credit);
+                Assert.Equal(serverCredits + contents, ExampleStart.Server.State.Player.Credit);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+            }
+        }
+
+        // A friend's invitation to an event that is no longer in its area (it ended): joining it
+        // shows that the event ended, and the map stays.
+        [Fact]
+        public void JoiningAnEndedEventFromAnInvitationShowsThatItEnded()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][1];
+            var failed = false;
+
+            Event.JoinEventLogic.JoinEventThroughFriendInvitation(Guid.NewGuid(), ClientCache.OwnPlayer.ClusterId, areaId, () => failed = true);
+
+            Assert.True(ExampleStart.TickUntil(() => failed, 150), "the invitation was not refused");
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+            Assert.NotNull(popup);
+            Assert.Equal(GameState.GameState.GalaxyMap, GameState.GameStateManager.Instance.CurrentState());
+            ExampleStart.Tick(10);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            popup.DestroyPopup();
+        }
+    }
+}
