@@ -295,6 +295,60 @@ namespace LpClient.Tests
             AtGalaxyMap();
         }
     
+        // With every portal cleared in its training window (the units refunded), the view's attack
+        // says by toast that there is nothing to attack with: no attack starts, nothing is paid.
+        [Fact]
+        public void AttackingWithNoUnitsShowsAToastAndStaysInTheView()
+        {
+            AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || Loaded(GameState.GameState.Build), "the station did not load");
+            var trained = BuildingSystem.UnitTrainedManager.Instance;
+            var serverUnits = ExampleStart.Server.State.Units;
+            var units = ClientCache.OwnBuildings.SelectMany(b => trained.GetTrainedUnits(b.Id)).ToList();
+            try
+            {
+                foreach (var portal in units.Select(u => u.DropshipId).Distinct())
+                {
+                    NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(portal);
+                    ExampleStart.StationUnitButton.ShowTrainUi();
+                    NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
+                    var window = UnityEngine.Object.FindObjectOfType<UIRevamped.UnitTrain.UnitTrainDisplayer>();
+                    window.ClearUnits();
+                    window.gameObject.SetActive(false);
+                }
+                Assert.False(trained.HasTrainedUnits);
+                Assert.True(ExampleStart.TickUntil(() => !ExampleStart.Server.State.Units.Any(u => !u.IsBuilding), 60), "the server did not clear the units");
+                AtGalaxyMap();
+                PressView(Bots(false));
+                Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+                var credits = ClientCache.OwnPlayer.Credit;
+                var serverCredits = ExampleStart.Server.State.Player.Credit;
+                var toasts = UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;
+
+                ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+                ExampleStart.Tick(10);
+
+                Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+                Assert.Equal(GameState.GameState.View, GameStateManager.Instance.CurrentState());
+                Assert.Equal(credits, ClientCache.OwnPlayer.Credit);
+                Assert.Equal(serverCredits, ExampleStart.Server.State.Player.Credit);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                // The squads back for the other attacks.
+                ExampleStart.Server.State.Units = serverUnits;
+                foreach (var unit in units.Where(u => trained.GetTrainedUnits(u.DropshipId).All(t => t.Id != u.Id)))
+                {
+                    trained.AddTrainingUnit(unit);
+                }
+                AtGalaxyMap();
+            }
+        }
+
         // The FFA event stands in its event area; selecting it and pressing view joins it.
         [Fact]
         public void PressingViewOnAnFfaEventJoinsIt()
