@@ -57,6 +57,7 @@ namespace GameServer
             RegisterMapOperations();
             RegisterRewardOperations();
             RegisterTutorialOperations();
+            RegisterBigEventOperations();
         }
 
         partial void RegisterStationOperations();
@@ -66,6 +67,7 @@ namespace GameServer
         partial void RegisterMapOperations();
         partial void RegisterRewardOperations();
         partial void RegisterTutorialOperations();
+        partial void RegisterBigEventOperations();
         // Other objects that an area's data adds to the map's areas.
         partial void AddBattleObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
         // A done request that tells the server (its Task flag) that it advanced the player's daily tasks.

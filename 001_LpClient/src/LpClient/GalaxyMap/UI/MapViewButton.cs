@@ -243,7 +243,7 @@ namespace LpClient.GalaxyMap.UI
                             }));
                         break;
 
-                    case TypeEnums.Events.EventType.Personal:
+                    case TypeEnums.Events.EventType.Big:
                         SynchronousMessageHandler.Instance.SendSynchronousOperation(
                             new JoinBigEventRequest(eventId, (result, eventDataCommon) =>
                             {

@@ -1,0 +1,190 @@
+// Part of the game-server stand-in: the big event and the alliance event. A big event (its cluster sub
+// type) stands in the first event area of the cluster east of the player's, an alliance event (an
+// invasion) in the second event area of the player's cluster, each for a day. Joining one (JoinBigEvent,
+// JoinAllianceEvent: the latter only for a player in an alliance) makes the player a participant of the
+// event's one instance; its status, participants and the damage done to its buildings are kept so that a
+// later read shows them. The event operations that the FFA event answers are answered for these events
+// too and handed on for any other.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using Common.NetworkCodes;
+using CommonData;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using CommonData.TypeEnums.Events;
+using ExitGames.Client.Photon;
+
+namespace GameServer
+{
+    public partial class GameServerStandIn
+    {
+        // An event that stands in an event area: where, its one instance, who joined it, the damage done.
+        public class StandingEvent
+        {
+            public EventCommon Event;
+            public string Name;
+            public Guid ClusterId;
+            public int EventAreaIndex;
+            public Guid InstanceId;
+            public int Progress;
+            public readonly Dictionary<Guid, int> Damages = new Dictionary<Guid, int>();
+            public readonly List<SharedEventParticipantCommon> Participants = new List<SharedEventParticipantCommon>();
+        }
+
+        StandingEvent _bigEvent;
+        StandingEvent _allianceEvent;
+
+        public StandingEvent BigEvent
+        {
+            get { return _bigEvent; }
+        }
+
+        public StandingEvent AllianceEvent
+        {
+            get { return _allianceEvent; }
+        }
+
+        IEnumerable<StandingEvent> StandingEvents
+        {
+            get { return new[] { _bigEvent, _allianceEvent }; }
+        }
+
+        partial void RegisterBigEventOperations()
+        {
+            _bigEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c11", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c12", "Cluster", EventType.BigEvent, EventSubType.Cluster, "cluster",
+                new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03"), 0);
+            _allianceEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c21", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c22", "Invasion", EventType.Alliance, EventSubType.Invasion, "invasion",
+                _state.Player.ClusterId, 1);
+
+            _operations[MessageSubCode.JoinBigEvent] = r => JoinStandingEvent(Standing(r, ParameterCode.EventId), EventType.BigEvent);
+            _operations[MessageSubCode.JoinAllianceEvent] = r =>
+            {
+                if (_state.Player.AllianceId == Guid.Empty)
+                {
+                    throw new RefusedException(ErrorCode.OperationDenied);
+                }
+                return JoinStandingEvent(Standing(r, ParameterCode.EventId), EventType.Alliance);
+            };
+            _operations[MessageSubCode.GetBigEventStatus] = r => Status(Standing(r, ParameterCode.ParticipantId));
+            _operations[MessageSubCode.GetAllianceEventStatus] = r => Status(Standing(r, ParameterCode.ParticipantId));
+
+            // The operations that the FFA event answers: these events' own answers, else the FFA's.
+            HandOn(MessageSubCode.GetEvent, ParameterCode.ParticipantId, (e, r) => e.Event);
+            HandOn(MessageSubCode.ScoutEvent, ParameterCode.EventId, (e, r) =>
+            {
+                UseScoutDrone((bool)r.Parameters[(byte)ParameterCode.UseDrone]);
+                return true;
+            });
+            HandOn(MessageSubCode.GetEventDamages, ParameterCode.EventId, (e, r) => e.Damages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray());
+            HandOn(MessageSubCode.GetSharedEventParticipants, ParameterCode.EventId, (e, r) => e.Participants.ToArray());
+
+            var getAreas = _operations[MessageSubCode.GetAreas];
+            _operations[MessageSubCode.GetAreas] = r => WithStandingEvents((Guid)r.Parameters[(byte)ParameterCode.ClusterId], (AreaContainerCommon[])getAreas(r));
+        }
+
+        StandingEvent NewStandingEvent(string id, string instanceId, string name, EventType type, EventSubType subType, string contentId, Guid clusterId, int eventAreaIndex)
+        {
+            var eventId = new Guid(id);
+            return new StandingEvent
+            {
+                Event = new EventCommon
+                {
+                    EventId = eventId,
+                    ContentId = contentId,
+                    StartTime = DateTime.UtcNow,
+                    EndTime = DateTime.UtcNow.AddDays(1),
+                    EventType = (int)type,
+                    EventSubType = (int)subType,
+                },
+                Name = name,
+                ClusterId = clusterId,
+                EventAreaIndex = eventAreaIndex,
+                InstanceId = new Guid(instanceId),
+            };
+        }
+
+        // The event area it stands in (read once the configuration is loaded).
+        static byte AreaOf(StandingEvent standing)
+        {
+            return new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(standing.ClusterId)[AreaType.Event][standing.EventAreaIndex];
+        }
+
+        StandingEvent Standing(OperationRequest request, ParameterCode code)
+        {
+            object id;
+            return request.Parameters.TryGetValue((byte)code, out id) ? StandingEvents.FirstOrDefault(e => e.Event.EventId.Equals(id)) : null;
+        }
+
+        // The operation answers for these events; any other it hands on to the answer it had.
+        void HandOn(MessageSubCode subCode, ParameterCode code, Func<StandingEvent, OperationRequest, object> answer)
+        {
+            Func<OperationRequest, object> other;
+            _operations.TryGetValue(subCode, out other);
+            _operations[subCode] = r =>
+            {
+                var standing = Standing(r, code);
+                return standing != null ? answer(standing, r) : other == null ? null : other(r);
+            };
+        }
+
+        static EventStatusCommon Status(StandingEvent standing)
+        {
+            return standing == null ? null : new EventStatusCommon { Participants = (short)standing.Participants.Count, Progress = (short)standing.Progress };
+        }
+
+        // Joining makes the player a participant of the event's one instance.
+        EventDataCommon JoinStandingEvent(StandingEvent standing, EventType type)
+        {
+            if (standing == null || standing.Event.IsDone || standing.Event.EventType != (int)type)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var joined = standing.Event;
+            var data = (_state.ParticipatedEvents ?? new EventDataCommon[0]).FirstOrDefault(e => e.EventId == joined.EventId);
+            if (data == null)
+            {
+                data = new EventDataCommon
+                {
+                    EventId = joined.EventId,
+                    InstanceId = standing.InstanceId,
+                    StartTime = joined.StartTime,
+                    EndTime = joined.EndTime,
+                    ContentId = joined.ContentId,
+                    EventType = type,
+                    EventSubType = (EventSubType)joined.EventSubType,
+                    GalaxyPositionData = new GalaxyPositionData { ClusterId = standing.ClusterId, AreaId = AreaOf(standing), Slot = 0 },
+                };
+                _state.ParticipatedEvents = (_state.ParticipatedEvents ?? new EventDataCommon[0]).Concat(new[] { data }).ToArray();
+                standing.Participants.Add(new SharedEventParticipantCommon { PlayerId = _state.Player.Id, PlayerName = _state.Player.Name, Level = _state.Player.Level, AchievementPoints = _state.Player.Score });
+            }
+            return data;
+        }
+
+        // Adds the events standing in the asked areas of the asked cluster, each in its area's slot 0.
+        AreaContainerCommon[] WithStandingEvents(Guid clusterId, AreaContainerCommon[] containers)
+        {
+            if (containers == null)
+            {
+                return null;
+            }
+            foreach (var area in containers.SelectMany(container => container.AreaCommons))
+            {
+                var here = StandingEvents.Where(e => e.ClusterId == clusterId && AreaOf(e) == area.AreaId && !e.Event.IsDone).ToList();
+                if (here.Count == 0)
+                {
+                    continue;
+                }
+                var objects = (SerializationMethods.Deserialize<NewGalaxyObjectContainerCommon[]>(area.GalaxyObjectBytes) ?? new NewGalaxyObjectContainerCommon[0]).ToList();
+                objects.AddRange(here.Where(e => objects.All(o => o.Slot != 0)).Select(e => new NewGalaxyObjectContainerCommon
+                {
+                    Slot = 0,
+                    GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = e.Event.EventId, Name = e.Name, Type = (byte)GalaxyObjectType.Event, SubType = (byte)e.Event.EventSubType }
+                }));
+                area.GalaxyObjectBytes = SerializationMethods.Serialize(objects.ToArray());
+            }
+            return containers;
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Example;
+using GameServer;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
+using LpClient.GalaxyMap.Manager.MapSystem;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GalaxyMap.UI;
+using LpClient.GameEvents;
+using LpClient.GameState;
+using UnityEngine;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // The big event and the alliance event on the map, joined from the view button.
+    [Collection("Start")]
+    public class BigEventJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public BigEventJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // The event's object as the map draws it in its area, the map's camera moved there (as its
+        // gesture handler does).
+        static GalaxyObject Drawn(GameServerStandIn.StandingEvent standing)
+        {
+            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(standing.ClusterId)[CommonData.TypeEnums.AreaType.Event][standing.EventAreaIndex];
+            var area = Common.Logic.ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, standing.ClusterId, areaId);
+            var size = Common.Configurations.GalaxyMapConfig.Instance.AreaSize_UnityUnit;
+            Camera.main.transform.position = new Vector3((area.x + 0.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
+            GalaxyObject drawn = null;
+            Assert.True(ExampleStart.TickUntil(() =>
+            {
+                Dictionary<byte, Dictionary<byte, GalaxyObject>> cluster;
+                Dictionary<byte, GalaxyObject> objects;
+                GalaxyObject slot;
+                drawn = MapManager.Instance.ObjectRepository.GetAllClusters().TryGetValue(standing.ClusterId, out cluster) && cluster.TryGetValue(areaId, out objects)
+                    && objects.TryGetValue(0, out slot) && slot.gameObject.activeSelf && slot.Data.NewGalaxyObjectCommon != null && slot.Data.TargetId == standing.Event.EventId
+                    ? slot : null;
+                return drawn != null;
+            }, 150), "the event is not drawn in its area");
+            return drawn;
+        }
+
+        // Selects the object on the map and presses the map's view button.
+        static void PressView(GalaxyObject target)
+        {
+            MapTouchHandler.Instance.Select(target.transform);
+            ExampleStart.Tick(2);
+            UnityEngine.Object.FindObjectOfType<MapViewButton>().OnClick();
+        }
+
+        // The player's radar, which the map needs to show events (the player has none at the start).
+        static CommonData.EntityCommons.BuildingCommon AddRadar()
+        {
+            var radar = new CommonData.EntityCommons.BuildingCommon { Id = Guid.NewGuid(), PlayerId = ClientCache.OwnPlayer.Id, Type = (byte)CommonData.TypeEnums.BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f };
+            ClientCache.OwnBuildings.Add(radar);
+            return radar;
+        }
+
+        // The big event stands in the neighbouring cluster; pressing view joins it and its view loads.
+        [Fact]
+        public void PressingViewOnTheBigEventJoinsIt()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var big = ExampleStart.Server.BigEvent;
+            var radar = AddRadar();
+            try
+            {
+                var target = Drawn(big);
+
+                PressView(target);
+
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(big.Event.EventId), 150), "the event was not joined");
+                Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == big.Event.EventId);
+                Assert.Contains(big.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
+                Assert.Equal(big.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+            }
+        }
+    }
+}
