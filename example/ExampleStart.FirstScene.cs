@@ -40,6 +40,8 @@ namespace Example
             // Managers that outlive the first scene (the client's DonotDestroyOnLoad).
             Immortal("LocalNotificationManager").AddComponent<LocalNotificationManager>();
             Immortal("GameServiceController").AddComponent<LpClient.GameSystems.Social.GameServiceController>();
+            // The events that the player takes part in set their alarms as his state arrives.
+            Immortal("AlarmService").AddComponent<AlarmService>();
             var gameStart = start.AddComponent<GameStart>();
             gameStart.LoadingContainer = new GameObject("LoadingContainer").transform;
             var loadingBar = new GameObject("LoadingBar").AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();

@@ -28,6 +28,7 @@ namespace Example
         static partial void BuildRewardObjects(GameStateManager manager);
         static partial void BuildTutorialObjects(GameStateManager manager);
         static partial void BuildEventObjects(GameStateManager manager);
+        static partial void BuildBigEventObjects(GameStateManager manager);
         // The alliance area's shapes (ExampleStart.Alliance.cs).
         static partial void AllianceShapes(GameObject shifter);
         static partial void EventShapes(GameObject shifter);
@@ -36,7 +37,6 @@ namespace Example
         // "_MergeScene": the state machine with its controllers, started in its initial state.
         static void BuildMergeScene()
         {
-            new GameObject("AlarmService").AddComponent<AlarmService>();
             BuildSceneContext();
 
             var managerObject = new GameObject("GameStateManager");
@@ -97,6 +97,7 @@ namespace Example
             BuildRewardObjects(manager);
             BuildTutorialObjects(manager);
             BuildEventObjects(manager);
+            BuildBigEventObjects(manager);
             FinishSharedManagers();
             managerObject.SetActive(true);
 

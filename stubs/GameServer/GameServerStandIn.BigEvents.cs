@@ -1,10 +1,12 @@
-// Part of the game-server stand-in: the big event and the alliance event. A big event (its cluster sub
+// Part of the game-server stand-in: the big event and the alliance events. A big event (its cluster sub
 // type) stands in the first event area of the cluster east of the player's, an alliance event (an
 // invasion) in the second event area of the player's cluster, each for a day. Joining one (JoinBigEvent,
 // JoinAllianceEvent: the latter only for a player in an alliance) makes the player a participant of the
 // event's one instance; its status, participants and the damage done to its buildings are kept so that a
-// later read shows them. The event operations that the FFA event answers are answered for these events
-// too and handed on for any other.
+// later read shows them. A second alliance event (a warzone, in the east cluster's second event area) the
+// player took part in while he was in an alliance that he has left since: the server still holds him as
+// its participant, and the damage his alliance did to it. The event operations that the FFA event answers are answered for these events too and
+// handed on for any other.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +37,7 @@ namespace GameServer
 
         StandingEvent _bigEvent;
         StandingEvent _allianceEvent;
+        StandingEvent _formerAllianceEvent;
 
         public StandingEvent BigEvent
         {
@@ -46,9 +49,14 @@ namespace GameServer
             get { return _allianceEvent; }
         }
 
+        public StandingEvent FormerAllianceEvent
+        {
+            get { return _formerAllianceEvent; }
+        }
+
         IEnumerable<StandingEvent> StandingEvents
         {
-            get { return new[] { _bigEvent, _allianceEvent }; }
+            get { return new[] { _bigEvent, _allianceEvent, _formerAllianceEvent }; }
         }
 
         partial void RegisterBigEventOperations()
@@ -57,6 +65,9 @@ namespace GameServer
                 new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03"), 0);
             _allianceEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c21", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c22", "Invasion", EventType.Alliance, EventSubType.Invasion, "invasion",
                 _state.Player.ClusterId, 1);
+            _formerAllianceEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c31", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c32", "Warzone", EventType.Alliance, EventSubType.Warzone, "warzone",
+                new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03"), 1);
+            _formerAllianceEvent.Progress = 30;
 
             _operations[MessageSubCode.JoinBigEvent] = r => JoinStandingEvent(Standing(r, ParameterCode.EventId), EventType.BigEvent);
             _operations[MessageSubCode.JoinAllianceEvent] = r =>
@@ -79,6 +90,18 @@ namespace GameServer
             });
             HandOn(MessageSubCode.GetEventDamages, ParameterCode.EventId, (e, r) => e.Damages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray());
             HandOn(MessageSubCode.GetSharedEventParticipants, ParameterCode.EventId, (e, r) => e.Participants.ToArray());
+
+            // The player's part in the warzone, where it stands once the configuration (which lays out
+            // the event areas) is loaded, before the client reads his state.
+            var getInitialData = _operations[MessageSubCode.GetInitialData];
+            _operations[MessageSubCode.GetInitialData] = r =>
+            {
+                if (!(_state.ParticipatedEvents ?? new EventDataCommon[0]).Any(e => e.EventId == _formerAllianceEvent.Event.EventId))
+                {
+                    Participate(_formerAllianceEvent);
+                }
+                return getInitialData(r);
+            };
 
             var getAreas = _operations[MessageSubCode.GetAreas];
             _operations[MessageSubCode.GetAreas] = r => WithStandingEvents((Guid)r.Parameters[(byte)ParameterCode.ClusterId], (AreaContainerCommon[])getAreas(r));
@@ -141,24 +164,26 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
+            return (_state.ParticipatedEvents ?? new EventDataCommon[0]).FirstOrDefault(e => e.EventId == standing.Event.EventId) ?? Participate(standing);
+        }
+
+        // The player as a participant of the event's one instance.
+        EventDataCommon Participate(StandingEvent standing)
+        {
             var joined = standing.Event;
-            var data = (_state.ParticipatedEvents ?? new EventDataCommon[0]).FirstOrDefault(e => e.EventId == joined.EventId);
-            if (data == null)
+            var data = new EventDataCommon
             {
-                data = new EventDataCommon
-                {
-                    EventId = joined.EventId,
-                    InstanceId = standing.InstanceId,
-                    StartTime = joined.StartTime,
-                    EndTime = joined.EndTime,
-                    ContentId = joined.ContentId,
-                    EventType = type,
-                    EventSubType = (EventSubType)joined.EventSubType,
-                    GalaxyPositionData = new GalaxyPositionData { ClusterId = standing.ClusterId, AreaId = AreaOf(standing), Slot = 0 },
-                };
-                _state.ParticipatedEvents = (_state.ParticipatedEvents ?? new EventDataCommon[0]).Concat(new[] { data }).ToArray();
-                standing.Participants.Add(new SharedEventParticipantCommon { PlayerId = _state.Player.Id, PlayerName = _state.Player.Name, Level = _state.Player.Level, AchievementPoints = _state.Player.Score });
-            }
+                EventId = joined.EventId,
+                InstanceId = standing.InstanceId,
+                StartTime = joined.StartTime,
+                EndTime = joined.EndTime,
+                ContentId = joined.ContentId,
+                EventType = (EventType)joined.EventType,
+                EventSubType = (EventSubType)joined.EventSubType,
+                GalaxyPositionData = new GalaxyPositionData { ClusterId = standing.ClusterId, AreaId = AreaOf(standing), Slot = 0 },
+            };
+            _state.ParticipatedEvents = (_state.ParticipatedEvents ?? new EventDataCommon[0]).Concat(new[] { data }).ToArray();
+            standing.Participants.Add(new SharedEventParticipantCommon { PlayerId = _state.Player.Id, PlayerName = _state.Player.Name, Level = _state.Player.Level, AchievementPoints = _state.Player.Score });
             return data;
         }
 

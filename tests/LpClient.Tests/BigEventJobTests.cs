@@ -90,5 +90,77 @@ namespace LpClient.Tests
                 _start.AtGalaxyMap();
             }
         }
+
+        // In an alliance (nova, joined as its member), the alliance event shows in its area; pressing
+        // view joins it.
+        [Fact]
+        public void PressingViewOnTheAllianceEventJoinsIt()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var invasion = ExampleStart.Server.AllianceEvent;
+            var radar = AddRadar();
+            try
+            {
+                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+                Assert.True(ClientCache.IsInAlliance);
+                var target = Drawn(invasion);
+
+                PressView(target);
+
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(invasion.Event.EventId), 150), "the event was not joined");
+                Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == invasion.Event.EventId);
+                Assert.Contains(invasion.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
+                Assert.Equal(invasion.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+                if (ClientCache.IsInAlliance)
+                {
+                    GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+                }
+            }
+        }
+
+        // The warzone, an alliance event that the player took part in while he was in an alliance,
+        // shows on his map still, with the damage done to it; with no alliance now, pressing view
+        // tells him that alliance events are for alliances, and nothing is joined or scouted.
+        [Fact]
+        public void PressingViewOnAnAllianceEventWithNoAllianceShowsThePopup()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var warzone = ExampleStart.Server.FormerAllianceEvent;
+            var radar = AddRadar();
+            try
+            {
+                Assert.False(ClientCache.IsInAlliance);
+                var target = Drawn(warzone);
+                Assert.True(ExampleStart.TickUntil(() => target.EventHealthBar != null && target.EventHealthBar.HealthBar.fillAmount < 1f, 60), "the event's damage is not shown");
+                Assert.Equal(0.7f, target.EventHealthBar.HealthBar.fillAmount, 3);
+                Assert.True(target.EventHealthBar.AllianceEventText.gameObject.activeSelf);
+                var scouts = ExampleStart.Server.State.DroneBuildProcesses.Sum(p => p.Count);
+
+                PressView(target);
+                ExampleStart.Tick(5);
+
+                var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+                Assert.NotNull(popup);
+                Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
+                Assert.False(GameStateManager.Instance.LoadingManager.IsShowingLoading());
+                Assert.Equal(scouts, ExampleStart.Server.State.DroneBuildProcesses.Sum(p => p.Count));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+                popup.DestroyPopup();
+                MapTouchHandler.Instance.CancelSelecting();
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+            }
+        }
     }
 }

@@ -281,7 +281,7 @@ namespace LpClient.Event
                     case CommonData.TypeEnums.Events.EventType.FreeForAll:
                         MessageHandler.Instance.SendOperation(new GetFfaEventStatus(EventId, (s, status1) => handleStatusFetched(status1)));
                         break;
-                    case CommonData.TypeEnums.Events.EventType.TournamentEvent:
+                    case CommonData.TypeEnums.Events.EventType.Alliance:
                         MessageHandler.Instance.SendOperation(new GetAllianceEventStatus(EventId, (s, status1) => handleStatusFetched(status1)));
                         break;
                 }
