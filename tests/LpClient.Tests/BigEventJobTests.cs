@@ -119,6 +119,7 @@ namespace LpClient.Tests
             {
                 ClientCache.OwnBuildings.Remove(radar);
                 _start.AtGalaxyMap();
+                Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
                 if (ClientCache.IsInAlliance)
                 {
                     GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
