@@ -63,6 +63,17 @@ namespace LpClient.Tests
             return radar;
         }
 
+        // Out of the alliance the player is in, if any (the map loads again without it).
+        static void LeaveAlliance()
+        {
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
+            if (ClientCache.IsInAlliance)
+            {
+                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+                Assert.False(ClientCache.IsInAlliance);
+            }
+        }
+
         // The big event stands in the neighbouring cluster; pressing view joins it and its view loads.
         [Fact]
         public void PressingViewOnTheBigEventJoinsIt()
@@ -91,8 +102,8 @@ namespace LpClient.Tests
             }
         }
 
-        // In an alliance (nova, joined as its member), the alliance event shows in its area; pressing
-        // view joins it.
+        // In an alliance (nova, joined as its member, unless the player is in one), the alliance event
+        // shows in its area; pressing view joins it.
         [Fact]
         public void PressingViewOnTheAllianceEventJoinsIt()
         {
@@ -100,10 +111,15 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             var invasion = ExampleStart.Server.AllianceEvent;
             var radar = AddRadar();
+            var joined = false;
             try
             {
-                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
-                Assert.True(ClientCache.IsInAlliance);
+                if (!ClientCache.IsInAlliance)
+                {
+                    joined = true;
+                    GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+                    Assert.True(ClientCache.IsInAlliance);
+                }
                 var target = Drawn(invasion);
 
                 PressView(target);
@@ -119,10 +135,9 @@ namespace LpClient.Tests
             {
                 ClientCache.OwnBuildings.Remove(radar);
                 _start.AtGalaxyMap();
-                Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
-                if (ClientCache.IsInAlliance)
+                if (joined)
                 {
-                    GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+                    LeaveAlliance();
                 }
             }
         }
@@ -139,7 +154,7 @@ namespace LpClient.Tests
             var radar = AddRadar();
             try
             {
-                Assert.False(ClientCache.IsInAlliance);
+                LeaveAlliance();
                 var target = Drawn(warzone);
                 Assert.True(ExampleStart.TickUntil(() => target.EventHealthBar != null && target.EventHealthBar.HealthBar.fillAmount < 1f, 60), "the event's damage is not shown");
                 Assert.Equal(0.7f, target.EventHealthBar.HealthBar.fillAmount, 3);
