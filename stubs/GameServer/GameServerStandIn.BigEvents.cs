@@ -2,15 +2,17 @@
 // type) stands in the first event area of the cluster east of the player's, an alliance event (an
 // invasion) in the second event area of the player's cluster, each for a day. Joining one (JoinBigEvent,
 // JoinAllianceEvent: the latter only for a player in an alliance) makes the player a participant of the
-// event's one instance; its status, participants and the damage done to its buildings are kept so that a
-// later read shows them. A second alliance event (a warzone, in the east cluster's second event area) the
-// player took part in while he was in an alliance that he has left since: the server still holds him as
-// its participant, and the damage his alliance did to it. The event operations that the FFA event answers are answered for these events too and
-// handed on for any other.
+// event's one instance; a participant attacks it (StartEventAttack, DoEventDamage, EndEventAttack), and
+// its status, participants and the damage done to its buildings are kept so that a later read shows
+// them. A second alliance event (a warzone, in the east cluster's second event area) the player took part
+// in while he was in an alliance that he has left since: the server still holds him as its participant,
+// and the damage his alliance did to it. Other players did damage to the big event's main building. The event operations that the FFA event answers are answered
+// for these events too and handed on for any other.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
+using Common.Constants;
 using Common.NetworkCodes;
 using CommonData;
 using CommonData.EntityCommons;
@@ -38,6 +40,9 @@ namespace GameServer
         StandingEvent _bigEvent;
         StandingEvent _allianceEvent;
         StandingEvent _formerAllianceEvent;
+        // Started attacks on these events by id: the event attacked and the damage the attack did so far.
+        readonly Dictionary<Guid, StandingEvent> _standingAttacks = new Dictionary<Guid, StandingEvent>();
+        readonly Dictionary<Guid, int> _standingAttackDamages = new Dictionary<Guid, int>();
 
         public StandingEvent BigEvent
         {
@@ -88,17 +93,27 @@ namespace GameServer
                 UseScoutDrone((bool)r.Parameters[(byte)ParameterCode.UseDrone]);
                 return true;
             });
-            HandOn(MessageSubCode.GetEventDamages, ParameterCode.EventId, (e, r) => e.Damages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray());
+            HandOn(MessageSubCode.GetEventDamages, ParameterCode.EventId, (e, r) => Damages(e));
+            HandOn(MessageSubCode.StartEventAttack, ParameterCode.EventId, (e, r) => StartStandingEventAttack(e, (Guid)r.Parameters[(byte)ParameterCode.InstanceId], (int)r.Parameters[(byte)ParameterCode.Gems]));
+            HandOn(MessageSubCode.DoEventDamage, Attacked, (e, r) => DoStandingEventDamage(e, (Guid)r.Parameters[(byte)ParameterCode.AttackId], (BuildingDamageStateCommon[])r.Parameters[(byte)ParameterCode.DamageStates]));
+            HandOn(MessageSubCode.EndEventAttack, Attacked, (e, r) => EndStandingEventAttack((Guid)r.Parameters[(byte)ParameterCode.AttackId], (string)r.Parameters[(byte)ParameterCode.UnitLayoutId]));
             HandOn(MessageSubCode.GetSharedEventParticipants, ParameterCode.EventId, (e, r) => e.Participants.ToArray());
 
-            // The player's part in the warzone, where it stands once the configuration (which lays out
-            // the event areas) is loaded, before the client reads his state.
+            // Once the configuration (which lays out the event areas and the events' buildings) is loaded,
+            // before the client reads the player's state: his part in the warzone, where it stands, and
+            // the damage that other players did to the big event's main building.
             var getInitialData = _operations[MessageSubCode.GetInitialData];
             _operations[MessageSubCode.GetInitialData] = r =>
             {
                 if (!(_state.ParticipatedEvents ?? new EventDataCommon[0]).Any(e => e.EventId == _formerAllianceEvent.Event.EventId))
                 {
                     Participate(_formerAllianceEvent);
+                }
+                if (_bigEvent.Damages.Count == 0)
+                {
+                    var main = Common.Logic.EventLogic.SolveMainBuildingFromLayout(EventSubType.Cluster, _bigEvent.Event.ContentId);
+                    _bigEvent.Damages[main.Id] = 30;
+                    _bigEvent.Progress = 30;
                 }
                 return getInitialData(r);
             };
@@ -143,13 +158,74 @@ namespace GameServer
         // The operation answers for these events; any other it hands on to the answer it had.
         void HandOn(MessageSubCode subCode, ParameterCode code, Func<StandingEvent, OperationRequest, object> answer)
         {
+            HandOn(subCode, r => Standing(r, code), answer);
+        }
+
+        void HandOn(MessageSubCode subCode, Func<OperationRequest, StandingEvent> standingOf, Func<StandingEvent, OperationRequest, object> answer)
+        {
             Func<OperationRequest, object> other;
             _operations.TryGetValue(subCode, out other);
             _operations[subCode] = r =>
             {
-                var standing = Standing(r, code);
+                var standing = standingOf(r);
                 return standing != null ? answer(standing, r) : other == null ? null : other(r);
             };
+        }
+
+        // The event that a started attack (by its id) attacks.
+        StandingEvent Attacked(OperationRequest request)
+        {
+            object id;
+            StandingEvent standing;
+            return request.Parameters.TryGetValue((byte)ParameterCode.AttackId, out id) && id is Guid && _standingAttacks.TryGetValue((Guid)id, out standing) ? standing : null;
+        }
+
+        // A participant attacks the event's instance, paying the event's attack cost.
+        EventAttackStartCommon StartStandingEventAttack(StandingEvent standing, Guid instanceId, int gems)
+        {
+            if (standing.Event.IsDone || instanceId != standing.InstanceId || !standing.Participants.Any(p => p.PlayerId == _state.Player.Id))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            PayAttack(gems, Conf.Instance.EventConstant.AttackCostForPlayerLevel);
+            var start = new EventAttackStartCommon { AttackId = Guid.NewGuid(), ContentId = standing.Event.ContentId, DamageStates = Damages(standing), InstanceId = instanceId, PlanetLevel = PlanetLevel(), EventSubType = (EventSubType)standing.Event.EventSubType };
+            _standingAttacks[start.AttackId] = standing;
+            _standingAttackDamages[start.AttackId] = 0;
+            return start;
+        }
+
+        // The damage done since the last report adds to the event's buildings, its progress and the attack's.
+        EventBuildingDamageStateCommon[] DoStandingEventDamage(StandingEvent standing, Guid attackId, BuildingDamageStateCommon[] damages)
+        {
+            foreach (var damage in damages ?? new BuildingDamageStateCommon[0])
+            {
+                int done;
+                standing.Damages.TryGetValue(damage.Id, out done);
+                standing.Damages[damage.Id] = done + damage.Damage;
+                standing.Progress += damage.Damage;
+                _standingAttackDamages[attackId] += damage.Damage;
+            }
+            return Damages(standing);
+        }
+
+        // The attack ends: its damage earns the medal's rewards (the game's own medal rules), which the
+        // player gets.
+        EndEventAttackResultCommon EndStandingEventAttack(Guid attackId, string unitLayoutId)
+        {
+            var damage = _standingAttackDamages[attackId];
+            _standingAttacks.Remove(attackId);
+            _standingAttackDamages.Remove(attackId);
+            var result = new EndEventAttackResultCommon { PlanetLevel = PlanetLevel(), DamageDone = damage };
+            foreach (var reward in new Common.Logic.EventMedalLogic(unitLayoutId, attackId, result.PlanetLevel, damage).GetRewards().Rewards)
+            {
+                GrantReward(reward.RewardType, reward.Amount);
+            }
+            return result;
+        }
+
+        static EventBuildingDamageStateCommon[] Damages(StandingEvent standing)
+        {
+            return standing.Damages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray();
         }
 
         static EventStatusCommon Status(StandingEvent standing)

@@ -74,7 +74,8 @@ namespace LpClient.Tests
             }
         }
 
-        // The big event stands in the neighbouring cluster; pressing view joins it and its view loads.
+        // The big event stands in the neighbouring cluster; pressing view joins it, its view shows the
+        // damage done to it, and its attack starts from there.
         [Fact]
         public void PressingViewOnTheBigEventJoinsIt()
         {
@@ -93,6 +94,16 @@ namespace LpClient.Tests
                 Assert.Contains(big.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
                 Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
                 Assert.Equal(big.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                // The view shows the damage done to the event's main building so far.
+                var main = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(big.Damages.Single().Key).GetComponent<BuildingSystem.Building.BuildingProperties>();
+                Assert.Equal(main.BuildingConstantData.MaxHealth[main.BuildingCommon.Level] - big.Damages.Single().Value, main.CurrentHealth);
+                var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+                Assert.True(attackButton.activeInHierarchy);
+
+                attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+                Combat.AttackScene scene = null;
+                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
