@@ -75,7 +75,7 @@ namespace LpClient.Tests
         }
 
         // The big event stands in the neighbouring cluster; pressing view joins it, its view shows the
-        // damage done to it, and its attack starts from there.
+        // damage done to it so far, and its attack from there adds to that damage.
         [Fact]
         public void PressingViewOnTheBigEventJoinsIt()
         {
@@ -104,6 +104,16 @@ namespace LpClient.Tests
 
                 Combat.AttackScene scene = null;
                 Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+                // The event's squad lands, its damage goes to the big event, and the attack's end goes
+                // back to the map.
+                ExampleStart.Tick(5);
+                var progress = big.Progress;
+                BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
+                Combat.UI.EventAttackProgressUi end = null;
+                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 1800), "the attack's end did not show");
+                Assert.True(big.Progress > progress);
+                EventDelegate.Execute(end.ClaimButton.onClick);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the map did not show again");
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
