@@ -33,6 +33,8 @@ namespace GameServer
             public int EventAreaIndex;
             public Guid InstanceId;
             public int Progress;
+            // The attacks on it that ended.
+            public int AttacksEnded;
             public readonly Dictionary<Guid, int> Damages = new Dictionary<Guid, int>();
             public readonly List<SharedEventParticipantCommon> Participants = new List<SharedEventParticipantCommon>();
         }
@@ -213,6 +215,7 @@ namespace GameServer
         EndEventAttackResultCommon EndStandingEventAttack(Guid attackId, string unitLayoutId)
         {
             var damage = _standingAttackDamages[attackId];
+            _standingAttacks[attackId].AttacksEnded++;
             _standingAttacks.Remove(attackId);
             _standingAttackDamages.Remove(attackId);
             var result = new EndEventAttackResultCommon { PlanetLevel = PlanetLevel(), DamageDone = damage };

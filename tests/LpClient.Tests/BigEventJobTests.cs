@@ -108,9 +108,11 @@ namespace LpClient.Tests
                 // back to the map.
                 ExampleStart.Tick(5);
                 var progress = big.Progress;
+                var attacks = big.AttacksEnded;
                 BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
+                Assert.True(ExampleStart.TickUntil(() => big.AttacksEnded > attacks, 1800), "the attack did not end");
                 Combat.UI.EventAttackProgressUi end = null;
-                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 1800), "the attack's end did not show");
+                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 300), "the attack's end did not show");
                 Assert.True(big.Progress > progress);
                 EventDelegate.Execute(end.ClaimButton.onClick);
                 Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the map did not show again");
