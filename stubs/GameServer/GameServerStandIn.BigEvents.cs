@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: the big event and the alliance events. A big event (its cluster sub
 // type) stands in the first event area of the cluster east of the player's, an alliance event (an
-// invasion) in the second event area of the player's cluster, each for a day. Joining one (JoinBigEvent,
+// invasion) in the first event area of the cluster north of his, each for a day. Joining one (JoinBigEvent,
 // JoinAllianceEvent: the latter only for a player in an alliance) makes the player a participant of the
 // event's one instance; a participant attacks it (StartEventAttack, DoEventDamage, EndEventAttack), and
 // its status, participants and the damage done to its buildings are kept so that a later read shows
@@ -71,7 +71,7 @@ namespace GameServer
             _bigEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c11", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c12", "Cluster", EventType.BigEvent, EventSubType.Cluster, "cluster",
                 new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03"), 0);
             _allianceEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c21", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c22", "Invasion", EventType.Alliance, EventSubType.Invasion, "invasion",
-                _state.Player.ClusterId, 1);
+                new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a04"), 0);
             _formerAllianceEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c31", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c32", "Warzone", EventType.Alliance, EventSubType.Warzone, "warzone",
                 new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03"), 1);
             _formerAllianceEvent.Progress = 30;
