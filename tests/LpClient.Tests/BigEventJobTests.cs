@@ -1,12 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Example;
 using GameServer;
 using LpClient.GalaxyMap.Manager.MapCameraHandler;
-using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
-using LpClient.GalaxyMap.UI;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using UnityEngine;
@@ -14,7 +11,7 @@ using Xunit;
 
 namespace LpClient.Tests
 {
-    // The big event and the alliance event on the map, joined from the view button.
+    // The big event and the alliance events on the map, joined from the view button.
     [Collection("Start")]
     public class BigEventJobTests
     {
@@ -25,34 +22,11 @@ namespace LpClient.Tests
             _start = start;
         }
 
-        // The event's object as the map draws it in its area, the map's camera moved there (as its
-        // gesture handler does).
+        // The event's object as the map draws it in its area, the map's camera moved there.
         static GalaxyObject Drawn(GameServerStandIn.StandingEvent standing)
         {
             var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(standing.ClusterId)[CommonData.TypeEnums.AreaType.Event][standing.EventAreaIndex];
-            var area = Common.Logic.ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, standing.ClusterId, areaId);
-            var size = Common.Configurations.GalaxyMapConfig.Instance.AreaSize_UnityUnit;
-            Camera.main.transform.position = new Vector3((area.x + 0.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
-            GalaxyObject drawn = null;
-            Assert.True(ExampleStart.TickUntil(() =>
-            {
-                Dictionary<byte, Dictionary<byte, GalaxyObject>> cluster;
-                Dictionary<byte, GalaxyObject> objects;
-                GalaxyObject slot;
-                drawn = MapManager.Instance.ObjectRepository.GetAllClusters().TryGetValue(standing.ClusterId, out cluster) && cluster.TryGetValue(areaId, out objects)
-                    && objects.TryGetValue(0, out slot) && slot.gameObject.activeSelf && slot.Data.NewGalaxyObjectCommon != null && slot.Data.TargetId == standing.Event.EventId
-                    ? slot : null;
-                return drawn != null;
-            }, 150), "the event is not drawn in its area");
-            return drawn;
-        }
-
-        // Selects the object on the map and presses the map's view button.
-        static void PressView(GalaxyObject target)
-        {
-            MapTouchHandler.Instance.Select(target.transform);
-            ExampleStart.Tick(2);
-            UnityEngine.Object.FindObjectOfType<MapViewButton>().OnClick();
+            return BattleJobTests.InArea(standing.ClusterId, areaId, o => o.Data.TargetId == standing.Event.EventId && o.gameObject.activeSelf);
         }
 
         // The player's radar, which the map needs to show events (the player has none at the start).
@@ -87,7 +61,7 @@ namespace LpClient.Tests
             {
                 var target = Drawn(big);
 
-                PressView(target);
+                BattleJobTests.PressView(target);
 
                 Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(big.Event.EventId), 150), "the event was not joined");
                 Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == big.Event.EventId);
@@ -145,7 +119,7 @@ namespace LpClient.Tests
                 }
                 var target = Drawn(invasion);
 
-                PressView(target);
+                BattleJobTests.PressView(target);
 
                 Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(invasion.Event.EventId), 150), "the event was not joined");
                 Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == invasion.Event.EventId);
@@ -184,7 +158,7 @@ namespace LpClient.Tests
                 Assert.True(target.EventHealthBar.AllianceEventText.gameObject.activeSelf);
                 var scouts = ExampleStart.Server.State.DroneBuildProcesses.Sum(p => p.Count);
 
-                PressView(target);
+                BattleJobTests.PressView(target);
                 ExampleStart.Tick(5);
 
                 var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
