@@ -1,0 +1,179 @@
+using System;
+using System.Linq;
+using Example;
+using GameServer;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GameEvents;
+using LpClient.GameState;
+using UnityEngine;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // The big event and the alliance events on the map, joined from the view button.
+    [Collection("Start")]
+    public class BigEventJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public BigEventJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // The event's object as the map draws it in its area, the map's camera moved there.
+        static GalaxyObject Drawn(GameServerStandIn.StandingEvent standing)
+        {
+            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(standing.ClusterId)[CommonData.TypeEnums.AreaType.Event][standing.EventAreaIndex];
+            return BattleJobTests.InArea(standing.ClusterId, areaId, o => o.Data.TargetId == standing.Event.EventId && o.gameObject.activeSelf);
+        }
+
+        // The player's radar, which the map needs to show events (the player has none at the start).
+        static CommonData.EntityCommons.BuildingCommon AddRadar()
+        {
+            var radar = new CommonData.EntityCommons.BuildingCommon { Id = Guid.NewGuid(), PlayerId = ClientCache.OwnPlayer.Id, Type = (byte)CommonData.TypeEnums.BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f };
+            ClientCache.OwnBuildings.Add(radar);
+            return radar;
+        }
+
+        // Out of the alliance the player is in, if any (the map loads again without it).
+        static void LeaveAlliance()
+        {
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
+            if (ClientCache.IsInAlliance)
+            {
+                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+                Assert.False(ClientCache.IsInAlliance);
+            }
+        }
+
+        // The big event stands in the neighbouring cluster; pressing view joins it, its view shows the
+        // damage done to it so far, and its attack from there adds to that damage.
+        [Fact]
+        public void PressingViewOnTheBigEventJoinsIt()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var big = ExampleStart.Server.BigEvent;
+            var radar = AddRadar();
+            try
+            {
+                var target = Drawn(big);
+
+                BattleJobTests.PressView(target);
+
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(big.Event.EventId), 150), "the event was not joined");
+                Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == big.Event.EventId);
+                Assert.Contains(big.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
+                Assert.Equal(big.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                // The view shows the damage done to the event's main building so far.
+                var main = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(big.Damages.Single().Key).GetComponent<BuildingSystem.Building.BuildingProperties>();
+                Assert.Equal(main.BuildingConstantData.MaxHealth[main.BuildingCommon.Level] - big.Damages.Single().Value, main.CurrentHealth);
+                var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+                Assert.True(attackButton.activeInHierarchy);
+
+                attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+                Combat.AttackScene scene = null;
+                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+                // The event's squad lands, its damage goes to the big event, and the attack's end goes
+                // back to the map.
+                ExampleStart.Tick(5);
+                var progress = big.Progress;
+                var attacks = big.AttacksEnded;
+                BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
+                Assert.True(ExampleStart.TickUntil(() => big.AttacksEnded > attacks, 1800), "the attack did not end");
+                Combat.UI.EventAttackProgressUi end = null;
+                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 300), "the attack's end did not show");
+                Assert.True(big.Progress > progress);
+                EventDelegate.Execute(end.ClaimButton.onClick);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the map did not show again");
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+            }
+        }
+
+        // In an alliance (nova, joined as its member, unless the player is in one), the alliance event
+        // shows in its area; pressing view joins it.
+        [Fact]
+        public void PressingViewOnTheAllianceEventJoinsIt()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var invasion = ExampleStart.Server.AllianceEvent;
+            var radar = AddRadar();
+            var joined = false;
+            try
+            {
+                if (!ClientCache.IsInAlliance)
+                {
+                    joined = true;
+                    GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+                    Assert.True(ClientCache.IsInAlliance);
+                }
+                var target = Drawn(invasion);
+
+                BattleJobTests.PressView(target);
+
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EventCache.IsPlayerParticipatingInEvent(invasion.Event.EventId), 150), "the event was not joined");
+                Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == invasion.Event.EventId);
+                Assert.Contains(invasion.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
+                Assert.Equal(invasion.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+                if (joined)
+                {
+                    LeaveAlliance();
+                }
+            }
+        }
+
+        // The warzone, an alliance event that the player took part in while he was in an alliance,
+        // shows on his map still, with the damage done to it; with no alliance now, pressing view
+        // tells him that alliance events are for alliances, and nothing is joined or scouted.
+        [Fact]
+        public void PressingViewOnAnAllianceEventWithNoAllianceShowsThePopup()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var warzone = ExampleStart.Server.FormerAllianceEvent;
+            var radar = AddRadar();
+            try
+            {
+                LeaveAlliance();
+                var target = Drawn(warzone);
+                Assert.True(ExampleStart.TickUntil(() => target.EventHealthBar != null && target.EventHealthBar.HealthBar.fillAmount < 1f, 60), "the event's damage is not shown");
+                Assert.Equal(0.7f, target.EventHealthBar.HealthBar.fillAmount, 3);
+                Assert.True(target.EventHealthBar.AllianceEventText.gameObject.activeSelf);
+                var scouts = ExampleStart.Server.State.DroneBuildProcesses.Sum(p => p.Count);
+
+                BattleJobTests.PressView(target);
+                ExampleStart.Tick(5);
+
+                var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+                Assert.NotNull(popup);
+                Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
+                Assert.False(GameStateManager.Instance.LoadingManager.IsShowingLoading());
+                Assert.Equal(scouts, ExampleStart.Server.State.DroneBuildProcesses.Sum(p => p.Count));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+                popup.DestroyPopup();
+                MapTouchHandler.Instance.CancelSelecting();
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+            }
+        }
+    }
+}
