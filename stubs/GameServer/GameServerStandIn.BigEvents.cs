@@ -2,8 +2,8 @@
 // type) stands in the first event area of the cluster east of the player's, an alliance event (an
 // invasion) in the first event area of the cluster north of his, each for a day. Joining one (JoinBigEvent,
 // JoinAllianceEvent: the latter only for a player in an alliance) makes the player a participant of the
-// event's one instance; a participant attacks it (StartEventAttack, DoEventDamage, EndEventAttack), and
-// its status, participants and the damage done to its buildings are kept so that a later read shows
+// event's one instance; a participant attacks it (StartEventAttack, DoEventDamage, EndEventAttack; an
+// alliance event's main building down wins it, and it stays on the map for its staying time), and its status, participants and the damage done to its buildings are kept so that a later read shows
 // them. A second alliance event (a warzone, in the east cluster's second event area) the player took part
 // in while he was in an alliance that he has left since: the server still holds him as its participant,
 // and the damage his alliance did to it. Other players did damage to the big event's main building. The event operations that the FFA event answers are answered
@@ -207,6 +207,21 @@ namespace GameServer
                 standing.Progress += damage.Damage;
                 _standingAttackDamages[attackId] += damage.Damage;
             }
+            // An alliance event's main building down wins the event (its one instance): it is over.
+            var main = Common.Logic.MainBuildingResolver.GetMainBuilding(LayoutLoader.LoadEventBuildings((EventSubType)standing.Event.EventSubType, standing.Event.ContentId));
+            int mainDamage;
+            if (standing.Event.EventType == (int)EventType.Alliance && standing.Damages.TryGetValue(main.Id, out mainDamage) && mainDamage >= Conf.Instance.GetBuildingConstant((BuildingType)main.Type).MaxHealth[main.Level])
+            {
+                standing.Event.IsDone = true;
+                standing.Event.IsWon = true;
+                standing.Event.EndTime = DateTime.UtcNow;
+                foreach (var data in (_state.ParticipatedEvents ?? new EventDataCommon[0]).Where(e => e.EventId == standing.Event.EventId))
+                {
+                    data.IsDone = true;
+                    data.IsInstanceWon = true;
+                    data.EndTime = standing.Event.EndTime;
+                }
+            }
             return Damages(standing);
         }
 
@@ -266,6 +281,12 @@ namespace GameServer
             return data;
         }
 
+        // A done event stays on the map for its sub type's staying time after its end.
+        static bool StaysOnMap(StandingEvent standing)
+        {
+            return DateTime.UtcNow <= standing.Event.EndTime.AddSeconds(Conf.Instance.GetEventSubTypeConstant((EventSubType)standing.Event.EventSubType).EventStayingOnMapTimeSeconds);
+        }
+
         // Adds the events standing in the asked areas of the asked cluster, each in its area's slot 0.
         AreaContainerCommon[] WithStandingEvents(Guid clusterId, AreaContainerCommon[] containers)
         {
@@ -275,7 +296,7 @@ namespace GameServer
             }
             foreach (var area in containers.SelectMany(container => container.AreaCommons))
             {
-                var here = StandingEvents.Where(e => e.ClusterId == clusterId && AreaOf(e) == area.AreaId && !e.Event.IsDone).ToList();
+                var here = StandingEvents.Where(e => e.ClusterId == clusterId && AreaOf(e) == area.AreaId && (!e.Event.IsDone || StaysOnMap(e))).ToList();
                 if (here.Count == 0)
                 {
                     continue;

@@ -100,7 +100,7 @@ namespace LpClient.Tests
         }
 
         // In an alliance (nova, joined as its member, unless the player is in one), the alliance event
-        // shows in its area; pressing view joins it.
+        // shows in its area; pressing view joins it, and its attack from the view wins it.
         [Fact]
         public void PressingViewOnTheAllianceEventJoinsIt()
         {
@@ -126,6 +126,31 @@ namespace LpClient.Tests
                 Assert.Contains(invasion.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
                 Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
                 Assert.Equal(invasion.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+                Assert.True(attackButton.activeInHierarchy);
+
+                attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+                Combat.AttackScene scene = null;
+                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+                // The squad lands and brings the event's main building down: its damage reaches the
+                // server, which holds the event won, and the attack's end goes back to the map.
+                ExampleStart.Tick(5);
+                var main = Common.Logic.MainBuildingResolver.GetMainBuilding(LayoutLoader.LoadEventBuildings((CommonData.TypeEnums.Events.EventSubType)invasion.Event.EventSubType, invasion.Event.ContentId));
+                var attacks = invasion.AttacksEnded;
+                BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
+                Assert.True(ExampleStart.TickUntil(() => invasion.AttacksEnded > attacks, 1800), "the attack did not end");
+                Combat.UI.EventAttackProgressUi end = null;
+                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 300), "the attack's end did not show");
+                Assert.True(invasion.Damages[main.Id] >= Common.Constants.Conf.Instance.GetBuildingConstant((CommonData.TypeEnums.BuildingType)main.Type).MaxHealth[main.Level]);
+                Assert.True(invasion.Event.IsWon);
+                EventDelegate.Execute(end.ClaimButton.onClick);
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the map did not show again");
+                // The map shows the event won: done, still in its area, its health bar gone.
+                target = Drawn(invasion);
+                Assert.True(ExampleStart.TickUntil(() => target.Data.IsEventDoneAndShouldBeShown && target.EventHealthBar != null, 60), "the event is not shown done");
+                Assert.False(target.EventHealthBar.HealthBar.gameObject.activeSelf);
+                Assert.True(target.EventHealthBar.AllianceEventText.gameObject.activeSelf);
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
