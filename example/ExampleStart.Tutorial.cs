@@ -80,11 +80,23 @@ namespace Example
             // The first overseer's station that the tutorial views and attacks: its headquarters.
             var target = manager.ViewStateController.GetComponent<LpClient.GameState.ViewState.ViewStateController>().SceneContainers[1]
                 .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
-            var headquarters = BuildingPrefab(BuildingType.OverseerHQ);
-            CombatBuilding(headquarters);
-            target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { headquarters.transform }).ToArray();
+            // The attack tutorial's buildings around it: a collector, a turret with a gun beside it
+            // (which shoots), a power building and the planet's core.
+            var buildings = new[] { BuildingType.OverseerHQ, BuildingType.Collector, BuildingType.ArmyBuilding, BuildingType.Gun, BuildingType.Power, BuildingType.PlanetCore }.Select(type =>
+            {
+                var prefab = BuildingPrefab(type);
+                CombatBuilding(prefab);
+                return prefab.transform;
+            }).ToArray();
+            buildings[3].gameObject.AddComponent<LpClient.Combat.Shoot.ShootComponent>().ProjectilePrefab = ProjectilePrefab();
+            target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(buildings).ToArray();
             CombatTutorials(manager);
+            // The states' objects stand under the scene's UI root, as NGUI's widgets do: an arrow that
+            // the attack's tutorial points at a button of the attack's UI finds its way up to the root.
+            manager.transform.SetParent(Object.FindObjectOfType<UIRoot>().transform);
         }
+
+        const float TutorialDeployX = 11.5f;
 
         // The combat prefab's tutorials: the attack on the first overseer's station (its steps on
         // the tutorial's object), with the arrows that the steps point with.
@@ -96,8 +108,60 @@ namespace Example
             botsLab.MetricCategoryName = "AttackAllianceBotsLab";
             botsLab.TutorialArrowPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/AttackTutorialArrow");
             botsLab.TutorialArrowNguiPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/AttackTutorialArrowNgui");
-            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.DeployStep>();
+            // The arrow on a button follows it once a step points it there.
+            botsLab.TutorialArrowNguiPrefab.AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.NGUIWidgetFollowing>().enabled = false;
+            // Its steps in their order; the deploy step points at the deployment ring's right side
+            // (the tutorial's asteroid ring, 10, and the ring's distance from it, 1), the planet's
+            // step looks at the core from a little below it.
+            var deploy = botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.DeployStep>();
+            deploy.TutorialArrowPos = new Vector2(TutorialDeployX, 0f);
+            deploy.CameraPos = new Vector2(TutorialDeployX, 0f);
+            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.WaypointStep>();
+            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.TapCollectorStep>();
+            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.TapTurretStep>();
+            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.TapEmpModifierStep>();
+            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.PlaceEmpModifierStep>();
+            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.ExplainPowerStep>();
+            botsLab.gameObject.AddComponent<LpClient.Combat.Tutorial.TapPlanetStep>().CameraPositionOffset = new Vector2(0f, -2f);
+            foreach (var step in botsLab.GetComponents<LpClient.Combat.Tutorial.CombatTutorialStepBase>())
+            {
+                step.MetricName = step.GetType().Name;
+            }
             checker.AttackAllianceBotsLab = botsLab;
+            WaypointMarks(combat.transform.Find("Waypoints").GetComponent<LpClient.Combat.Waypoint.WaypointManagerComponent>());
+            EmpParts(combat.transform.Find("ModifierManager").GetComponent<LpClient.Combat.CombatModifiers.ModifierManagerComponent>());
+        }
+
+        // The EMP that a destroyed collector leaves in the tutorial: its pickup flies to its button,
+        // and the EMP placed shows its effect for its duration.
+        static void EmpParts(LpClient.Combat.CombatModifiers.ModifierManagerComponent modifiers)
+        {
+            var pickup = modifiers.PickupEffectEMP.AddComponent<LpClient.Effects.Bezier>();
+            pickup.VelocityCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            pickup.AlphaCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+            pickup.SizeCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+            var emp = modifiers.EmpPrefab.AddComponent<LpClient.Combat.CombatModifiers.EmpModifierComponent>();
+            emp.ModifierType = CombatModifierType.EMP;
+            emp.EffectPrefab = (GameObject)Resources.Load("Prefabs/Attack/EmpArea");
+            emp.EffectPrefab.AddComponent<LpClient.Effects.DestroyAfterTime>();
+            // A building hit by the EMP blinks while its defence is off.
+            Object.FindObjectOfType<LpClient.Combat.CombatPrefabContainer>().EmpPrefab.AddComponent<LpClient.Combat.Buildings.DefenceDeactivationComponent>();
+        }
+
+        // The marks of the squad's waypoint (its circle's animation and timer) and of its target
+        // (the target's timer), which the tutorial's steps set first.
+        static void WaypointMarks(LpClient.Combat.Waypoint.WaypointManagerComponent waypoints)
+        {
+            var circle = waypoints.Waypoint.AddComponent<LpClient.Combat.Waypoint.WaypointCircleAnimator>();
+            circle.Wrapper = Child(waypoints.Waypoint, "Wrapper").transform;
+            circle.ArrowPointer = Child(circle.Wrapper.gameObject, "ArrowPointer").AddComponent<MeshRenderer>();
+            circle.ArrowPointer.material = new Material(Shader.Find("Unlit/Transparent Colored"));
+            circle.RippleEffect = Child(circle.Wrapper.gameObject, "Ripple");
+            circle.AreaAnimationPrefab = (GameObject)Resources.Load("Prefabs/Attack/WaypointArea");
+            circle.AreaAnimationCurve = AnimationCurve.Linear(0f, 0f, 0.5f, 1f);
+            circle.InvalidColor = Color.red;
+            Child(waypoints.Waypoint, "Timer").AddComponent<LpClient.Combat.Waypoint.WaypointTargetTimer>();
+            Child(waypoints.Target, "Timer").AddComponent<LpClient.Combat.Waypoint.TargetTimer>();
         }
 
         // The scene's music: the music source loops, the blank clips are silent (a sound a
@@ -236,7 +300,61 @@ namespace Example
                 && Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] == 1, 300);
             Tick(SettleFrames);
             Log("tutorial: the attack on the first overseer began in mode " + ClientCache.CombatGameMode + (started ? ", its tutorial started" : ", no tutorial") + ", exceptions " + exceptions);
-            return started && exceptions == 0;
+            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions);
+        }
+
+        // The first overseer's attack as the player plays its tutorial: each step shows Sini's
+        // message, and the player does what it asks (a tap on the deployment ring, on the waypoint's
+        // arrow, on the collector, on the turret, the EMP's button, a tap by the power building, the
+        // message's next button, a tap on the headquarters); the tutorial then marks its checkpoint
+        // and goes back to the map.
+        static bool FollowBotsLabAttack(System.Func<int> exceptions)
+        {
+            var checker = (MapStateTutorialChecker)GameStateManager.Instance.GalaxyMapStateController.GetComponent<GalaxyMapStateController>().Tutorial;
+            var tutorial = Object.FindObjectOfType<LpClient.Combat.Tutorial.CombatTutorial.BotsLabCombatTutorial>();
+            System.Func<BuildingType, Vector3> at = type => LpClient.BuildingSystem.Building.BuildingManager.instance.BuildingVisualMap
+                .First(b => b.Key.Type == (byte)type).Value.transform.position;
+            var player = new System.Collections.Generic.List<System.Action>
+            {
+                () => CombatTap(new Vector3(TutorialDeployX, 0f, 0f)),
+                () => CombatTap(tutorial.GetComponent<LpClient.Combat.Tutorial.WaypointStep>().TutorialArrowPosition.Value),
+                () => CombatTap(at(BuildingType.Collector)),
+                () => CombatTap(at(BuildingType.ArmyBuilding)),
+                () => Object.FindObjectsOfType<LpClient.Combat.UI.ModifierButton>().First(b => b.Type == CombatModifierType.Emp).OnButtonPress(),
+                () => CombatTap(at(BuildingType.Power)),
+                () => EventDelegate.Execute(Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>().Next.onClick),
+                () => CombatTap(at(BuildingType.OverseerHQ)),
+            };
+            var steps = new[] { "Deploy", "Waypoint", "TapCollector", "TapTurret", "TapEmpModifier", "PlaceEmpModifier", "ExplainPower", "TapPlanet" };
+            var said = "";
+            for (var i = 0; i < steps.Length; i++)
+            {
+                LpClient.Tutorial.PopupSystem.CharacterPopup popup = null;
+                if (!TickUntil(() => (popup = Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>()) != null && popup.Message.text != said, 900))
+                {
+                    Log("tutorial: the attack's step " + steps[i] + " did not come, exceptions " + exceptions());
+                    return false;
+                }
+                Tick(SettleFrames);
+                said = popup.Message.text;
+                Log("tutorial: the attack's step " + steps[i] + " with Sini's message \"" + said + "\"");
+                player[i]();
+            }
+            var back = TickUntilLoaded(GameState.GalaxyMap, 1800);
+            Tick(SettleFrames);
+            // The player is not created yet: the tutorial's checkpoints stand in the client alone.
+            var reached = ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.AttackedBotsLab);
+            Log("tutorial: the attack's tutorial ended " + (back ? "back on the map" : "elsewhere") + (reached ? " with " : " without ") + TutorialCheckpoint.AttackedBotsLab
+                + ", next checkpoint " + checker.NextCheckpoint + ", turret damage " + Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] + " again, exceptions " + exceptions());
+            return back && reached && exceptions() == 0;
+        }
+
+        // A tap on the battlefield at a world position, as the attack's gesture handler hands it on.
+        static void CombatTap(Vector3 world)
+        {
+            var listener = Object.FindObjectOfType<LpClient.Combat.DeterministicSimulation.CombatActionListener>();
+            var tap = new LpClient.NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = Camera.main.WorldToScreenPoint(world) };
+            typeof(LpClient.Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(listener, new object[] { tap });
         }
     }
 }

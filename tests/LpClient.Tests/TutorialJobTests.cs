@@ -23,7 +23,7 @@ namespace LpClient.Tests
     public class NewDeviceTutorialTests
     {
         [Fact]
-        public void ANewDevicePlaysTheMapsPrologueUpToItsWaitingStepAndSkipsOn()
+        public void ANewDevicePlaysTheMapsPrologueAndTheFirstOverseersAttackTutorial()
         {
             var start = new ProcessStartInfo("dotnet", "Example.dll 900 --new-device")
             {
@@ -35,7 +35,7 @@ namespace LpClient.Tests
             {
                 var errors = run.StandardError.ReadToEndAsync();
                 var output = run.StandardOutput.ReadToEnd();
-                Assert.True(run.WaitForExit(120000), "the new device's run did not end");
+                Assert.True(run.WaitForExit(240000), "the new device's run did not end");
                 output += errors.Result;
 
                 Assert.True(run.ExitCode == 0, output);
@@ -44,6 +44,13 @@ namespace LpClient.Tests
                 Assert.Contains("tutorial: skipped on to the view, next checkpoint AttackedBotsLab", output);
                 Assert.Contains("tutorial: the view of Bot level 1 loaded, exceptions 0", output);
                 Assert.Contains("tutorial: the attack on the first overseer began in mode TutorialFirstOverseer, its tutorial started, exceptions 0", output);
+                // The attack's tutorial, each step's message as the player follows it, to its end.
+                Assert.Contains("tutorial: the attack's step Deploy with Sini's message \"Tap the ring around the station to send in your troops.\"", output);
+                foreach (var step in new[] { "Waypoint", "TapCollector", "TapTurret", "TapEmpModifier", "PlaceEmpModifier", "ExplainPower", "TapPlanet" })
+                {
+                    Assert.Contains("tutorial: the attack's step " + step + " with Sini's message", output);
+                }
+                Assert.Contains("tutorial: the attack's tutorial ended back on the map with AttackedBotsLab, next checkpoint ExplodedBotsLab, turret damage 10 again, exceptions 0", output);
                 Assert.DoesNotContain("Exception:", output);
             }
         }

@@ -45,7 +45,8 @@ namespace Common.Logic
             BuildingType.EloCollector,
             BuildingType.PowerCollector,
             BuildingType.GemCollector,
-            BuildingType.Refinery
+            BuildingType.Refinery,
+            BuildingType.Collector
         };
 
         private static readonly BuildingType[] ResourceContainerTypes = new[] {
