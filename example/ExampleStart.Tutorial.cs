@@ -137,6 +137,7 @@ namespace Example
             // A returning player's soft tutorial: a bots planet to scout.
             checker.SoftBotsAttack = Tutorial(checkerObject, "SoftBotsAttack", arrowComponent, Common.Enum.SiniHelp.TutorialIntroduceBotsPlanet, TutorialCheckpoint.ScoutedBotsPlanet);
             manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>().Tutorial = checker;
+            MapTutorials(manager, checkerObject, arrowComponent);
 
             new GameObject("TutorialSkipButton").AddComponent<TutorialSkipButton>();
         }
@@ -236,7 +237,7 @@ namespace Example
                 && Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] == 1, 300);
             Tick(SettleFrames);
             Log("tutorial: the attack on the first overseer began in mode " + ClientCache.CombatGameMode + (started ? ", its tutorial started" : ", no tutorial") + ", exceptions " + exceptions);
-            return started && exceptions == 0;
+            return started && exceptions == 0 && FollowMapTutorials();
         }
     }
 }

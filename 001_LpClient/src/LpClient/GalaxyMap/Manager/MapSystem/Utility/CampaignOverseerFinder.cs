@@ -45,7 +45,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Utility
                 foundCluster = MapCacheRepository.GetClusterCacheById(foundClusterId);
                 var nearbyClusterAreaIds = idsAroundPlayer[foundClusterId];
                 sortedCampaignableAreaIds = nearbyClusterAreaIds
-                    .Where(areaId => foundCluster.GetAreaType(areaId) == AreaType.Regular)
+                    .Where(areaId => foundCluster.GetAreaType(areaId) == AreaType.Normal)
                     .ToArray();
             } while (sortedClusterIds.Count > 1 && sortedCampaignableAreaIds.Length == 0);
 
