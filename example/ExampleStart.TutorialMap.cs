@@ -210,7 +210,7 @@ namespace Example
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
                 && TutorialPart(GameState.Build, "BotsTakingOver", TutorialCheckpoint.BotsTookOver, mapButton, () => exceptions)
                 && TutorialPart(GameState.GalaxyMap, "ShowGalaxy", TutorialCheckpoint.ShowedGalaxy, settleButton, () => exceptions)
-                && TutorialPart(GameState.Build, "SettleIn", TutorialCheckpoint.SettledOnNewPlanet, null, () => exceptions)
+                && TutorialPart(GameState.Build, "SettleIn", TutorialCheckpoint.SettledOnNewPlanet, null, () => exceptions, true)
                 && GoTo(GameState.GalaxyMap, () => EventDelegate.Execute(mapButton.onClick))
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
                 && TutorialPart(GameState.Build, "TeachBaseBuilding", TutorialCheckpoint.TaughtBaseBuilding, null, () => exceptions)
@@ -232,13 +232,20 @@ namespace Example
         // One tutorial of the state's checker as the player goes through it: Sini's message is
         // tapped on, and the button that the step waits for (if any) is tapped, until its
         // checkpoint is reached and the tutorial ends (or its last step switched the state).
-        static bool TutorialPart(GameState state, string name, TutorialCheckpoint checkpoint, UIButton button, System.Func<int> exceptions)
+        // With trySkip the player first taps the skip button, where the tutorial has no skip.
+        static bool TutorialPart(GameState state, string name, TutorialCheckpoint checkpoint, UIButton button, System.Func<int> exceptions, bool trySkip = false)
         {
             var tutorial = s_Tutorials[name];
             if (!TickUntil(() => GameStateManager.Instance.CurrentState() == state && tutorial.IsRunning, 600))
             {
                 Log("tutorial: " + name + " did not start in " + GameStateManager.Instance.CurrentState() + ", next checkpoint " + ClientCache.CheckpointManager.GetNextCheckPoint());
                 return false;
+            }
+            if (trySkip)
+            {
+                Object.FindObjectOfType<TutorialSkipButton>().SkipBuildTutorial();
+                Tick(15);
+                Log("tutorial: the skip button left " + name + (tutorial.IsRunning ? " running" : " stopped") + " in " + GameStateManager.Instance.CurrentState() + ", next checkpoint " + ClientCache.CheckpointManager.GetNextCheckPoint());
             }
             var messages = new List<string>();
             for (int frame = 0; frame < 1800 && !ClientCache.CheckpointManager.CheckpointIsReached(checkpoint); frame++)
@@ -260,7 +267,8 @@ namespace Example
             }
             Tick(SettleFrames);
             Log("tutorial: " + name + " in " + state + " with Sini's messages \"" + string.Join("\", \"", messages) + "\", checkpoint " + checkpoint
-                + (ClientCache.CheckpointManager.CheckpointIsReached(checkpoint) ? " reached" : " not reached") + ", next checkpoint " + ClientCache.CheckpointManager.GetNextCheckPoint() + ", exceptions " + exceptions());
+                + (ClientCache.CheckpointManager.CheckpointIsReached(checkpoint) ? " reached" : " not reached")
+                + (LpClient.Utility.Generic.PersistentData.LoadData<bool>(CheckpointManager.GetLocalCheckpointTag(checkpoint)) ? " (saved on the device)" : "") + ", next checkpoint " + ClientCache.CheckpointManager.GetNextCheckPoint() + ", exceptions " + exceptions());
             return ClientCache.CheckpointManager.CheckpointIsReached(checkpoint) && exceptions() == 0;
         }
     }

@@ -44,6 +44,16 @@ namespace LpClient.Tests
                 Assert.Contains("tutorial: skipped on to the view, next checkpoint AttackedBotsLab", output);
                 Assert.Contains("tutorial: the view of Bot level 1 loaded, exceptions 0", output);
                 Assert.Contains("tutorial: the attack on the first overseer began in mode TutorialFirstOverseer, its tutorial started, exceptions 0", output);
+                // Between the overseers: each tutorial waits for the player's taps and marks its
+                // checkpoint on the device (the player is not created yet); where the tutorial has
+                // no skip the skip button leaves it running.
+                Assert.Contains("tutorial: ExplodingBotsAlliance in GalaxyMap with Sini's messages \"The Bots blew up their own lab. Go home before they come for you.\", checkpoint ExplodedBotsLab reached (saved on the device), next checkpoint BotsTookOver, exceptions 0", output);
+                Assert.Contains("tutorial: BotsTakingOver in Build with Sini's messages \"The corruptors are here! Escape to the galaxy map.\", checkpoint BotsTookOver reached (saved on the device), next checkpoint ShowedGalaxy, exceptions 0", output);
+                Assert.Contains("tutorial: ShowGalaxy in GalaxyMap with Sini's messages \"This is the galaxy. A free planet waits for you beyond the Bots.\", checkpoint ShowedGalaxy reached (saved on the device), next checkpoint SettledOnNewPlanet, exceptions 0", output);
+                Assert.Contains("tutorial: the skip button left SettleIn running in Build, next checkpoint SettledOnNewPlanet", output);
+                Assert.Contains("tutorial: SettleIn in Build with Sini's messages \"Welcome to your new home, Commander.\", checkpoint SettledOnNewPlanet reached (saved on the device), next checkpoint TaughtBaseBuilding, exceptions 0", output);
+                Assert.Contains("tutorial: TeachBaseBuilding in Build with Sini's messages \"Build your station up before the Bots find you.\", checkpoint TaughtBaseBuilding reached (saved on the device), next checkpoint BrowsedMapForSecondOverseer, exceptions 0", output);
+                Assert.Contains("tutorial: BrowseMapForSecondOverseer in GalaxyMap with Sini's messages \"There is the second overseer. Take it down.\", checkpoint BrowsedMapForSecondOverseer reached (saved on the device), next checkpoint FinishedSecondOverseerAttack, exceptions 0", output);
                 Assert.DoesNotContain("Exception:", output);
             }
         }
