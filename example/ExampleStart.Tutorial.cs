@@ -82,7 +82,7 @@ namespace Example
                 .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
             // The attack tutorial's buildings around it: a collector, a turret with a gun beside it
             // (which shoots), a power building and the planet's core.
-            var buildings = new[] { BuildingType.OverseerHQ, BuildingType.Collector, BuildingType.ArmyBuilding, BuildingType.Gun, BuildingType.Power, BuildingType.PlanetCore }.Select(type =>
+            var buildings = new[] { BuildingType.OverseerHQ, BuildingType.Collector, BuildingType.ArmyBuilding, BuildingType.Gun, BuildingType.Power, BuildingType.PlanetCore, BuildingType.CampaignPlanet }.Select(type =>
             {
                 var prefab = BuildingPrefab(type);
                 CombatBuilding(prefab);
@@ -128,6 +128,7 @@ namespace Example
                 step.MetricName = step.GetType().Name;
             }
             checker.AttackAllianceBotsLab = botsLab;
+            checker.SecondOverseer = SecondOverseerTutorial(checker, botsLab, combat);
             WaypointMarks(combat.transform.Find("Waypoints").GetComponent<LpClient.Combat.Waypoint.WaypointManagerComponent>());
             EmpParts(combat.transform.Find("ModifierManager").GetComponent<LpClient.Combat.CombatModifiers.ModifierManagerComponent>());
         }
@@ -146,6 +147,49 @@ namespace Example
             emp.EffectPrefab.AddComponent<LpClient.Effects.DestroyAfterTime>();
             // A building hit by the EMP blinks while its defence is off.
             Object.FindObjectOfType<LpClient.Combat.CombatPrefabContainer>().EmpPrefab.AddComponent<LpClient.Combat.Buildings.DefenceDeactivationComponent>();
+        }
+
+        // The second overseer's attack tutorial: its steps (the deploy's arrow on the ring's right
+        // side, 25: the planet's asteroid ring, 24, and the ring's distance from it), the end panel
+        // it hides, the player's creation popup it opens with its name input, and the creation's
+        // confirm subscriber that it turns on.
+        static LpClient.Combat.Tutorial.CombatTutorial.SecondOverseerCombatTutorial SecondOverseerTutorial(AttackStateTutorialChecker checker, LpClient.Combat.Tutorial.CombatTutorial.CombatTutorialManager botsLab, GameObject combat)
+        {
+            var tutorialObject = Child(checker.gameObject, "SecondOverseer");
+            var subscriber = tutorialObject.AddComponent<LpClient.GameEvents.Subscribers.UserCreateConfirmSubscriber>();
+            subscriber.enabled = false;
+            var tutorial = tutorialObject.AddComponent<LpClient.Combat.Tutorial.CombatTutorial.SecondOverseerCombatTutorial>();
+            tutorial.MetricCategoryName = "SecondOverseer";
+            tutorial.TutorialArrowPrefab = botsLab.TutorialArrowPrefab;
+            tutorial.TutorialArrowNguiPrefab = botsLab.TutorialArrowNguiPrefab;
+            tutorial.LoadingContainerPrefab = (GameObject)Resources.Load("Prefabs/UI/SynchronousLoadingContainer");
+            tutorial.AttackEndingPanel = combat.GetComponentInChildren<LpClient.Combat.UI.EndUi>(true);
+            tutorial.UserCreationPopup = UserCreationPopup();
+            tutorialObject.AddComponent<LpClient.Combat.Tutorial.SecondOverseerDeploy>().ArrowPosition = new Vector2(SecondOverseerDeployX, 0f);
+            tutorialObject.AddComponent<LpClient.Combat.Tutorial.SecondOverseerTapTurret>();
+            tutorialObject.AddComponent<LpClient.Combat.Tutorial.SecondOverseerTapPlanet>();
+            foreach (var step in tutorialObject.GetComponents<LpClient.Combat.Tutorial.CombatTutorialStepBase>())
+            {
+                step.MetricName = step.GetType().Name;
+            }
+            return tutorial;
+        }
+
+        const float SecondOverseerDeployX = 25.5f;
+
+        // The popup where the player names himself: its title, name input and label, and the
+        // fading message that tells why a name is refused.
+        static GameObject UserCreationPopup()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/UserCreationPopup");
+            var view = prefab.AddComponent<LpClient.Mvc.UserCreateView>();
+            view.TitleLabel = Child(prefab, "Title").AddComponent<UILabel>();
+            view.UserNameInput = Child(prefab, "NameInput").AddComponent<UIInput>();
+            view.UserNameLabel = Child(view.UserNameInput.gameObject, "Label").AddComponent<UILabel>();
+            var invalid = Child(prefab, "Invalid");
+            invalid.AddComponent<UILabel>();
+            view.InvalidLabel = invalid.AddComponent<LpClient.BuildingSystem.UI.AutoFadeText>();
+            return prefab;
         }
 
         // The marks of the squad's waypoint (its circle's animation and timer) and of its target
