@@ -24,7 +24,7 @@ namespace LpClient.Tests
     [Collection("Start")]
     public class MapJobTests
     {
-        // The player's own cluster at (0, 0) and its neighbours at (1, 0) and (0, 1), of 8 x 8 areas of 40 units.
+        // The player's own cluster at (0, 0) and its neighbours at (1, 0) and (0, 1).
         static readonly Guid EastCluster = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03");
         static readonly Guid NorthCluster = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a04");
 
@@ -43,10 +43,12 @@ namespace LpClient.Tests
             var camera = Camera.main.transform.position;
             try
             {
-                // The far corner of each neighbour (the east one's area 7 at (15, 0), the north one's area 56 at (0, 15)),
-                // out of reach of the searches from the own cluster.
-                Assert.True(BrowseTo(620f, 20f, EastCluster, 7), "the east cluster's area was not fetched and drawn");
-                Assert.True(BrowseTo(20f, 620f, NorthCluster, 56), "the north cluster's area was not fetched and drawn");
+                // The far corner of each neighbour (the east one's last area of its first row, the north one's first area
+                // of its last row), out of reach of the searches from the own cluster.
+                var far = 2f * GalaxyMapConfig.Instance.ClusterSize_UnityUnit - 20f;
+                var areas = GalaxyMapConfig.Instance.ClusterSize_AreaUnit;
+                Assert.True(BrowseTo(far, 20f, EastCluster, (byte)(areas - 1)), "the east cluster's area was not fetched and drawn");
+                Assert.True(BrowseTo(20f, far, NorthCluster, (byte)((areas - 1) * areas)), "the north cluster's area was not fetched and drawn");
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
