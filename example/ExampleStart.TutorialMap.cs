@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Common.Enum;
 using Common.Tutorial;
+using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.GameState.BuildState;
@@ -207,16 +208,39 @@ namespace Example
             var mapButton = s_StationMapButton.GetComponent<UIButton>();
             var settleButton = Object.FindObjectOfType<UIRoot>().transform.Find("SettleInButton").GetComponent<UIButton>();
             return TutorialPart(GameState.GalaxyMap, "ExplodingBotsAlliance", TutorialCheckpoint.ExplodedBotsLab, null, () => exceptions)
+                && Seen("ruins of " + System.Linq.Enumerable.Count(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Ruins")) + " of the bots alliance's objects stand on the map")
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
                 && TutorialPart(GameState.Build, "BotsTakingOver", TutorialCheckpoint.BotsTookOver, mapButton, () => exceptions)
+                && Seen("the player left the bots alliance for area " + ClientCache.OwnPlayer.AreaId + " of the third cluster, " + (ClientCache.OwnPlayer.ClusterId == MapManager.Instance.CacheRepository.GetClusterCacheAt(2).ClusterId ? "in" : "not in") + " its cache")
                 && TutorialPart(GameState.GalaxyMap, "ShowGalaxy", TutorialCheckpoint.ShowedGalaxy, settleButton, () => exceptions)
                 && TutorialPart(GameState.Build, "SettleIn", TutorialCheckpoint.SettledOnNewPlanet, null, () => exceptions, true)
+                && Seen("the new station holds " + string.Join(", ", System.Linq.Enumerable.Select(ClientCache.OwnBuildings, b => (CommonData.TypeEnums.BuildingType)b.Type + " level " + b.Level)))
                 && GoTo(GameState.GalaxyMap, () => EventDelegate.Execute(mapButton.onClick))
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
                 && TutorialPart(GameState.Build, "TeachBaseBuilding", TutorialCheckpoint.TaughtBaseBuilding, null, () => exceptions)
                 && GoTo(GameState.GalaxyMap, () => EventDelegate.Execute(mapButton.onClick))
                 && TutorialPart(GameState.GalaxyMap, "BrowseMapForSecondOverseer", TutorialCheckpoint.BrowsedMapForSecondOverseer, null, () => exceptions)
+                && Seen(SecondOverseer())
                 && exceptions == 0;
+        }
+
+        static bool Seen(string what)
+        {
+            Log("tutorial: " + what);
+            return true;
+        }
+
+        // Where the map's browse for the second overseer found it, and what stands there.
+        static string SecondOverseer()
+        {
+            var found = s_Tutorials["BrowseMapForSecondOverseer"].GetComponent<MapBrowseForSecondOverseer>().BotsGalaxyPositionData;
+            if (found == null)
+            {
+                return "the second overseer was not found";
+            }
+            var target = MapManager.Instance.ObjectRepository.GetMapObject(found.ClusterId, found.AreaId, found.Slot);
+            return "the second overseer found " + (found.ClusterId == ClientCache.OwnPlayer.ClusterId ? "in the player's cluster" : "in another cluster")
+                + (target != null ? ", where a " + (CommonData.TypeEnums.GalaxyObjectType)target.Data.Type + " of level " + target.Data.Level + " stands" : ", where nothing stands");
         }
 
         // The player's way to another state (a button's handler), until it finished loading.

@@ -48,12 +48,16 @@ namespace LpClient.Tests
                 // checkpoint on the device (the player is not created yet); where the tutorial has
                 // no skip the skip button leaves it running.
                 Assert.Contains("tutorial: ExplodingBotsAlliance in GalaxyMap with Sini's messages \"The Bots blew up their own lab. Go home before they come for you.\", checkpoint ExplodedBotsLab reached (saved on the device), next checkpoint BotsTookOver, exceptions 0", output);
+                Assert.Contains("tutorial: ruins of 3 of the bots alliance's objects stand on the map", output);
                 Assert.Contains("tutorial: BotsTakingOver in Build with Sini's messages \"The corruptors are here! Escape to the galaxy map.\", checkpoint BotsTookOver reached (saved on the device), next checkpoint ShowedGalaxy, exceptions 0", output);
+                Assert.Contains("tutorial: the player left the bots alliance for area 101 of the third cluster, in its cache", output);
                 Assert.Contains("tutorial: ShowGalaxy in GalaxyMap with Sini's messages \"This is the galaxy. A free planet waits for you beyond the Bots.\", checkpoint ShowedGalaxy reached (saved on the device), next checkpoint SettledOnNewPlanet, exceptions 0", output);
                 Assert.Contains("tutorial: the skip button left SettleIn running in Build, next checkpoint SettledOnNewPlanet", output);
                 Assert.Contains("tutorial: SettleIn in Build with Sini's messages \"Welcome to your new home, Commander.\", checkpoint SettledOnNewPlanet reached (saved on the device), next checkpoint TaughtBaseBuilding, exceptions 0", output);
+                Assert.Contains("tutorial: the new station holds CommandCenter level 1", output);
                 Assert.Contains("tutorial: TeachBaseBuilding in Build with Sini's messages \"Build your station up before the Bots find you.\", checkpoint TaughtBaseBuilding reached (saved on the device), next checkpoint BrowsedMapForSecondOverseer, exceptions 0", output);
                 Assert.Contains("tutorial: BrowseMapForSecondOverseer in GalaxyMap with Sini's messages \"There is the second overseer. Take it down.\", checkpoint BrowsedMapForSecondOverseer reached (saved on the device), next checkpoint FinishedSecondOverseerAttack, exceptions 0", output);
+                Assert.Contains("tutorial: the second overseer found in the player's cluster, where a Bot of level 2 stands", output);
                 Assert.DoesNotContain("Exception:", output);
             }
         }
