@@ -280,16 +280,16 @@ namespace Example
                 {
                     // The player reads Sini's message and taps on (then taps the button that the
                     // step's arrow points at, if it waits for one).
-                    Tick(SettleFrames);
+                    Tick(10);
                     messages.Add(popup.Message.text);
                     EventDelegate.Execute(popup.Next.onClick);
                 }
-                else if (button != null && tutorial.GetComponentInChildren<TUT_TapNGUIElement>() != null && popup == null && frame % 30 == 29)
+                else if (button != null && tutorial.GetComponentInChildren<TUT_TapNGUIElement>() != null && popup == null && frame % 10 == 9)
                 {
                     EventDelegate.Execute(button.onClick);
                 }
             }
-            Tick(SettleFrames);
+            Tick(10);
             Log("tutorial: " + name + " in " + state + " with Sini's messages \"" + string.Join("\", \"", messages) + "\", checkpoint " + checkpoint
                 + (ClientCache.CheckpointManager.CheckpointIsReached(checkpoint) ? " reached" : " not reached")
                 + (LpClient.Utility.Generic.PersistentData.LoadData<bool>(CheckpointManager.GetLocalCheckpointTag(checkpoint)) ? " (saved on the device)" : "") + ", next checkpoint " + ClientCache.CheckpointManager.GetNextCheckPoint() + ", exceptions " + exceptions());
