@@ -5,7 +5,6 @@ using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.GameState.BuildState;
-using LpClient.GameState.GalaxyMapState;
 using LpClient.GUI.GalaxyMap;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
 using LpClient.Tutorial;
@@ -36,7 +35,6 @@ namespace Example
             arrow.gameObject.AddComponent<UIBuildingFollowing>();
             arrow.gameObject.AddComponent<NGUIWidgetFollowing>();
             var mapChecker = mapCheckerObject.GetComponent<MapStateTutorialChecker>();
-            var map = manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>();
 
             // The bots lab is focused and the bots alliance blows up, then Sini sends the player home.
             var exploding = TutorialManager(mapCheckerObject, "ExplodingBotsAlliance", arrow);
@@ -76,12 +74,12 @@ namespace Example
             Message(Step<TUT_GoToOverseer>(browse, "FoundOverseer", beacon), SiniHelp.TutorialFoundOverseer, TutorialCheckpoint.BrowsedMapForSecondOverseer);
             mapChecker.BrowseMapForSecondOverseer = browse;
 
-            StationTutorials(manager, mapCheckerObject.transform.parent, arrow);
+            StationTutorials(manager, arrow);
         }
 
         // The station's tutorial checker: the corruptors take the station over and the player
         // escapes to the map; the player settles in on the new planet; base building.
-        static void StationTutorials(GameStateManager manager, Transform parent, TutorialArrow arrow)
+        static void StationTutorials(GameStateManager manager, TutorialArrow arrow)
         {
             var build = manager.BuildStateController.GetComponent<BuildStateController>();
             // The new planet's command center that the player settles in.
@@ -204,6 +202,8 @@ namespace Example
             {
                 Object.FindObjectOfType<TutorialSkipButton>().SkipAttackTutorial();
             }
+            // The map's home button, the station's galaxy map button (whose handler the player calls
+            // once the escape step hid it) and the settle-in button.
             var home = StationHomeButton;
             var mapButton = s_StationMapButton.GetComponent<UIButton>();
             var settleButton = Object.FindObjectOfType<UIRoot>().transform.Find("SettleInButton").GetComponent<UIButton>();
@@ -215,10 +215,10 @@ namespace Example
                 && TutorialPart(GameState.GalaxyMap, "ShowGalaxy", TutorialCheckpoint.ShowedGalaxy, settleButton, () => exceptions)
                 && TutorialPart(GameState.Build, "SettleIn", TutorialCheckpoint.SettledOnNewPlanet, null, () => exceptions, true)
                 && Seen("the new station holds " + string.Join(", ", System.Linq.Enumerable.Select(ClientCache.OwnBuildings, b => (CommonData.TypeEnums.BuildingType)b.Type + " level " + b.Level)))
-                && GoTo(GameState.GalaxyMap, () => EventDelegate.Execute(mapButton.onClick))
+                && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick)
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
                 && TutorialPart(GameState.Build, "TeachBaseBuilding", TutorialCheckpoint.TaughtBaseBuilding, null, () => exceptions)
-                && GoTo(GameState.GalaxyMap, () => EventDelegate.Execute(mapButton.onClick))
+                && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick)
                 && TutorialPart(GameState.GalaxyMap, "BrowseMapForSecondOverseer", TutorialCheckpoint.BrowsedMapForSecondOverseer, null, () => exceptions)
                 && Seen(SecondOverseer())
                 && exceptions == 0;
