@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Common.Enum;
 using Common.Tutorial;
+using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.GameState.BuildState;
-using LpClient.GameState.GalaxyMapState;
 using LpClient.GUI.GalaxyMap;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
 using LpClient.Tutorial;
@@ -35,7 +35,6 @@ namespace Example
             arrow.gameObject.AddComponent<UIBuildingFollowing>();
             arrow.gameObject.AddComponent<NGUIWidgetFollowing>();
             var mapChecker = mapCheckerObject.GetComponent<MapStateTutorialChecker>();
-            var map = manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>();
 
             // The bots lab is focused and the bots alliance blows up, then Sini sends the player home.
             var exploding = TutorialManager(mapCheckerObject, "ExplodingBotsAlliance", arrow);
@@ -75,12 +74,12 @@ namespace Example
             Message(Step<TUT_GoToOverseer>(browse, "FoundOverseer", beacon), SiniHelp.TutorialFoundOverseer, TutorialCheckpoint.BrowsedMapForSecondOverseer);
             mapChecker.BrowseMapForSecondOverseer = browse;
 
-            StationTutorials(manager, mapCheckerObject.transform.parent, arrow);
+            StationTutorials(manager, arrow);
         }
 
         // The station's tutorial checker: the corruptors take the station over and the player
         // escapes to the map; the player settles in on the new planet; base building.
-        static void StationTutorials(GameStateManager manager, Transform parent, TutorialArrow arrow)
+        static void StationTutorials(GameStateManager manager, TutorialArrow arrow)
         {
             var build = manager.BuildStateController.GetComponent<BuildStateController>();
             // The new planet's command center that the player settles in.
@@ -203,20 +202,45 @@ namespace Example
             {
                 Object.FindObjectOfType<TutorialSkipButton>().SkipAttackTutorial();
             }
+            // The map's home button, the station's galaxy map button (whose handler the player calls
+            // once the escape step hid it) and the settle-in button.
             var home = StationHomeButton;
             var mapButton = s_StationMapButton.GetComponent<UIButton>();
             var settleButton = Object.FindObjectOfType<UIRoot>().transform.Find("SettleInButton").GetComponent<UIButton>();
             return TutorialPart(GameState.GalaxyMap, "ExplodingBotsAlliance", TutorialCheckpoint.ExplodedBotsLab, null, () => exceptions)
+                && Seen("ruins of " + System.Linq.Enumerable.Count(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Ruins")) + " of the bots alliance's objects stand on the map")
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
                 && TutorialPart(GameState.Build, "BotsTakingOver", TutorialCheckpoint.BotsTookOver, mapButton, () => exceptions)
+                && Seen("the player left the bots alliance for area " + ClientCache.OwnPlayer.AreaId + " of the third cluster, " + (ClientCache.OwnPlayer.ClusterId == MapManager.Instance.CacheRepository.GetClusterCacheAt(2).ClusterId ? "in" : "not in") + " its cache")
                 && TutorialPart(GameState.GalaxyMap, "ShowGalaxy", TutorialCheckpoint.ShowedGalaxy, settleButton, () => exceptions)
                 && TutorialPart(GameState.Build, "SettleIn", TutorialCheckpoint.SettledOnNewPlanet, null, () => exceptions, true)
-                && GoTo(GameState.GalaxyMap, () => EventDelegate.Execute(mapButton.onClick))
+                && Seen("the new station holds " + string.Join(", ", System.Linq.Enumerable.Select(ClientCache.OwnBuildings, b => (CommonData.TypeEnums.BuildingType)b.Type + " level " + b.Level)))
+                && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick)
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
                 && TutorialPart(GameState.Build, "TeachBaseBuilding", TutorialCheckpoint.TaughtBaseBuilding, null, () => exceptions)
-                && GoTo(GameState.GalaxyMap, () => EventDelegate.Execute(mapButton.onClick))
+                && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick)
                 && TutorialPart(GameState.GalaxyMap, "BrowseMapForSecondOverseer", TutorialCheckpoint.BrowsedMapForSecondOverseer, null, () => exceptions)
+                && Seen(SecondOverseer())
                 && exceptions == 0;
+        }
+
+        static bool Seen(string what)
+        {
+            Log("tutorial: " + what);
+            return true;
+        }
+
+        // Where the map's browse for the second overseer found it, and what stands there.
+        static string SecondOverseer()
+        {
+            var found = s_Tutorials["BrowseMapForSecondOverseer"].GetComponent<MapBrowseForSecondOverseer>().BotsGalaxyPositionData;
+            if (found == null)
+            {
+                return "the second overseer was not found";
+            }
+            var target = MapManager.Instance.ObjectRepository.GetMapObject(found.ClusterId, found.AreaId, found.Slot);
+            return "the second overseer found " + (found.ClusterId == ClientCache.OwnPlayer.ClusterId ? "in the player's cluster" : "in another cluster")
+                + (target != null ? ", where a " + (CommonData.TypeEnums.GalaxyObjectType)target.Data.Type + " of level " + target.Data.Level + " stands" : ", where nothing stands");
         }
 
         // The player's way to another state (a button's handler), until it finished loading.
@@ -256,16 +280,16 @@ namespace Example
                 {
                     // The player reads Sini's message and taps on (then taps the button that the
                     // step's arrow points at, if it waits for one).
-                    Tick(SettleFrames);
+                    Tick(10);
                     messages.Add(popup.Message.text);
                     EventDelegate.Execute(popup.Next.onClick);
                 }
-                else if (button != null && tutorial.GetComponentInChildren<TUT_TapNGUIElement>() != null && popup == null && frame % 30 == 29)
+                else if (button != null && tutorial.GetComponentInChildren<TUT_TapNGUIElement>() != null && popup == null && frame % 10 == 9)
                 {
                     EventDelegate.Execute(button.onClick);
                 }
             }
-            Tick(SettleFrames);
+            Tick(10);
             Log("tutorial: " + name + " in " + state + " with Sini's messages \"" + string.Join("\", \"", messages) + "\", checkpoint " + checkpoint
                 + (ClientCache.CheckpointManager.CheckpointIsReached(checkpoint) ? " reached" : " not reached")
                 + (LpClient.Utility.Generic.PersistentData.LoadData<bool>(CheckpointManager.GetLocalCheckpointTag(checkpoint)) ? " (saved on the device)" : "") + ", next checkpoint " + ClientCache.CheckpointManager.GetNextCheckPoint() + ", exceptions " + exceptions());
