@@ -375,7 +375,7 @@ namespace Example
             for (var i = 0; i < steps.Length; i++)
             {
                 LpClient.Tutorial.PopupSystem.CharacterPopup popup = null;
-                if (!TickUntil(() => (popup = Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>()) != null && popup.Message.text != said, 900))
+                if (!TickUntil(() => (popup = Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>()) != null && popup.Message.text != said, 1800))
                 {
                     Log("tutorial: the attack's step " + steps[i] + " did not come, exceptions " + exceptions());
                     return false;
