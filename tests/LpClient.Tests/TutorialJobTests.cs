@@ -23,7 +23,7 @@ namespace LpClient.Tests
     public class NewDeviceTutorialTests
     {
         [Fact]
-        public void ANewDevicePlaysTheMapsPrologueUpToItsWaitingStepAndSkipsOn()
+        public void ANewDevicePlaysTheMapsPrologueAndTheFirstOverseersAttackTutorial()
         {
             var start = new ProcessStartInfo("dotnet", "Example.dll 900 --new-device")
             {
@@ -35,7 +35,7 @@ namespace LpClient.Tests
             {
                 var errors = run.StandardError.ReadToEndAsync();
                 var output = run.StandardOutput.ReadToEnd();
-                Assert.True(run.WaitForExit(120000), "the new device's run did not end");
+                Assert.True(run.WaitForExit(240000), "the new device's run did not end");
                 output += errors.Result;
 
                 Assert.True(run.ExitCode == 0, output);
@@ -44,6 +44,27 @@ namespace LpClient.Tests
                 Assert.Contains("tutorial: skipped on to the view, next checkpoint AttackedBotsLab", output);
                 Assert.Contains("tutorial: the view of Bot level 1 loaded, exceptions 0", output);
                 Assert.Contains("tutorial: the attack on the first overseer began in mode TutorialFirstOverseer, its tutorial started, exceptions 0", output);
+                // The attack's tutorial, each step's message as the player follows it, to its end.
+                Assert.Contains("tutorial: the attack's step Deploy with Sini's message \"Tap the ring around the station to send in your troops.\"", output);
+                foreach (var step in new[] { "Waypoint", "TapCollector", "TapTurret", "TapEmpModifier", "PlaceEmpModifier", "ExplainPower", "TapPlanet" })
+                {
+                    Assert.Contains("tutorial: the attack's step " + step + " with Sini's message", output);
+                }
+                Assert.Contains("tutorial: the attack's tutorial ended back on the map with AttackedBotsLab, next checkpoint ExplodedBotsLab, turret damage 10 again, exceptions 0", output);
+                // Between the overseers: each tutorial waits for the player's taps and marks its
+                // checkpoint on the device (the player is not created yet); where the tutorial has
+                // no skip the skip button leaves it running.
+                Assert.Contains("tutorial: ExplodingBotsAlliance in GalaxyMap with Sini's messages \"The Bots blew up their own lab. Go home before they come for you.\", checkpoint ExplodedBotsLab reached (saved on the device), next checkpoint BotsTookOver, exceptions 0", output);
+                Assert.Contains("tutorial: ruins of 3 of the bots alliance's objects stand on the map", output);
+                Assert.Contains("tutorial: BotsTakingOver in Build with Sini's messages \"The corruptors are here! Escape to the galaxy map.\", checkpoint BotsTookOver reached (saved on the device), next checkpoint ShowedGalaxy, exceptions 0", output);
+                Assert.Contains("tutorial: the player left the bots alliance for area 101 of the third cluster, in its cache", output);
+                Assert.Contains("tutorial: ShowGalaxy in GalaxyMap with Sini's messages \"This is the galaxy. A free planet waits for you beyond the Bots.\", checkpoint ShowedGalaxy reached (saved on the device), next checkpoint SettledOnNewPlanet, exceptions 0", output);
+                Assert.Contains("tutorial: the skip button left SettleIn running in Build, next checkpoint SettledOnNewPlanet", output);
+                Assert.Contains("tutorial: SettleIn in Build with Sini's messages \"Welcome to your new home, Commander.\", checkpoint SettledOnNewPlanet reached (saved on the device), next checkpoint TaughtBaseBuilding, exceptions 0", output);
+                Assert.Contains("tutorial: the new station holds CommandCenter level 1", output);
+                Assert.Contains("tutorial: TeachBaseBuilding in Build with Sini's messages \"Build your station up before the Bots find you.\", checkpoint TaughtBaseBuilding reached (saved on the device), next checkpoint BrowsedMapForSecondOverseer, exceptions 0", output);
+                Assert.Contains("tutorial: BrowseMapForSecondOverseer in GalaxyMap with Sini's messages \"There is the second overseer. Take it down.\", checkpoint BrowsedMapForSecondOverseer reached (saved on the device), next checkpoint FinishedSecondOverseerAttack, exceptions 0", output);
+                Assert.Contains("tutorial: the second overseer found in the player's cluster, where a Bot of level 2 stands", output);
                 Assert.DoesNotContain("Exception:", output);
             }
         }
