@@ -29,14 +29,6 @@ namespace LpClient.Tests
             return BattleJobTests.InArea(standing.ClusterId, areaId, o => o.Data.TargetId == standing.Event.EventId && o.gameObject.activeSelf);
         }
 
-        // The player's radar, which the map needs to show events (the player has none at the start).
-        static CommonData.EntityCommons.BuildingCommon AddRadar()
-        {
-            var radar = new CommonData.EntityCommons.BuildingCommon { Id = Guid.NewGuid(), PlayerId = ClientCache.OwnPlayer.Id, Type = (byte)CommonData.TypeEnums.BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f };
-            ClientCache.OwnBuildings.Add(radar);
-            return radar;
-        }
-
         // Out of the alliance the player is in, if any (the map loads again without it).
         static void LeaveAlliance()
         {
@@ -56,7 +48,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var big = ExampleStart.Server.BigEvent;
-            var radar = AddRadar();
+            var radar = EventJobTests.AddRadar();
             try
             {
                 var target = Drawn(big);
@@ -71,22 +63,14 @@ namespace LpClient.Tests
                 // The view shows the damage done to the event's main building so far.
                 var main = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(big.Damages.Single().Key).GetComponent<BuildingSystem.Building.BuildingProperties>();
                 Assert.Equal(main.BuildingConstantData.MaxHealth[main.BuildingCommon.Level] - big.Damages.Single().Value, main.CurrentHealth);
-                var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
-                Assert.True(attackButton.activeInHierarchy);
-
-                attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
-
-                Combat.AttackScene scene = null;
-                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+                EventJobTests.AttackFromTheView();
                 // The event's squad lands, its damage goes to the big event, and the attack's end goes
                 // back to the map.
-                ExampleStart.Tick(5);
                 var progress = big.Progress;
                 var attacks = big.AttacksEnded;
                 BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
                 Assert.True(ExampleStart.TickUntil(() => big.AttacksEnded > attacks, 1800), "the attack did not end");
-                Combat.UI.EventAttackProgressUi end = null;
-                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 300), "the attack's end did not show");
+                var end = EventJobTests.EndShown(300);
                 Assert.True(big.Progress > progress);
                 EventDelegate.Execute(end.ClaimButton.onClick);
                 Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the map did not show again");
@@ -107,7 +91,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var invasion = ExampleStart.Server.AllianceEvent;
-            var radar = AddRadar();
+            var radar = EventJobTests.AddRadar();
             var joined = false;
             try
             {
@@ -126,22 +110,14 @@ namespace LpClient.Tests
                 Assert.Contains(invasion.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
                 Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
                 Assert.Equal(invasion.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
-                var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
-                Assert.True(attackButton.activeInHierarchy);
-
-                attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
-
-                Combat.AttackScene scene = null;
-                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+                EventJobTests.AttackFromTheView();
                 // The squad lands and brings the event's main building down: its damage reaches the
                 // server, which holds the event won, and the attack's end goes back to the map.
-                ExampleStart.Tick(5);
                 var main = Common.Logic.MainBuildingResolver.GetMainBuilding(LayoutLoader.LoadEventBuildings((CommonData.TypeEnums.Events.EventSubType)invasion.Event.EventSubType, invasion.Event.ContentId));
                 var attacks = invasion.AttacksEnded;
                 BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
                 Assert.True(ExampleStart.TickUntil(() => invasion.AttacksEnded > attacks, 1800), "the attack did not end");
-                Combat.UI.EventAttackProgressUi end = null;
-                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 300), "the attack's end did not show");
+                var end = EventJobTests.EndShown(300);
                 Assert.True(invasion.Damages[main.Id] >= Common.Constants.Conf.Instance.GetBuildingConstant((CommonData.TypeEnums.BuildingType)main.Type).MaxHealth[main.Level]);
                 Assert.True(invasion.Event.IsWon);
                 EventDelegate.Execute(end.ClaimButton.onClick);
@@ -173,7 +149,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var warzone = ExampleStart.Server.FormerAllianceEvent;
-            var radar = AddRadar();
+            var radar = EventJobTests.AddRadar();
             try
             {
                 LeaveAlliance();

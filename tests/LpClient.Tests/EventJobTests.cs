@@ -17,6 +17,35 @@ namespace LpClient.Tests
             _start = start;
         }
 
+        // The player's radar, which the map needs to show events (the player has none at the start).
+        internal static CommonData.EntityCommons.BuildingCommon AddRadar()
+        {
+            var radar = new CommonData.EntityCommons.BuildingCommon { Id = Guid.NewGuid(), PlayerId = ClientCache.OwnPlayer.Id, Type = (byte)CommonData.TypeEnums.BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f };
+            ClientCache.OwnBuildings.Add(radar);
+            return radar;
+        }
+
+        // From the event's view: its attack button starts the attack, which loads with its squads.
+        internal static void AttackFromTheView()
+        {
+            var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+            Assert.True(attackButton.activeInHierarchy);
+
+            attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+            ExampleStart.Tick(5);
+        }
+
+        // The event attack's end screen, once it shows.
+        internal static Combat.UI.EventAttackProgressUi EndShown(int maxFrames)
+        {
+            Combat.UI.EventAttackProgressUi end = null;
+            Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, maxFrames), "the attack's end did not show");
+            return end;
+        }
+
         // The FFA event stands in its event area; selecting it and pressing view joins it and shows
         // it; its attack destroys its main building, wins it and earns the medal's rewards, and the
         // event's chest comes by loot ship to the station, where it is collected.
@@ -26,9 +55,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var ffa = ExampleStart.Server.FfaEvent;
-            // The player's radar, which the map needs to show events (the player has none at the start).
-            var radar = new CommonData.EntityCommons.BuildingCommon { Id = Guid.NewGuid(), PlayerId = ClientCache.OwnPlayer.Id, Type = (byte)CommonData.TypeEnums.BuildingType.Radar, Level = 1, PositionX = 6f, PositionY = -6f };
-            ClientCache.OwnBuildings.Add(radar);
+            var radar = AddRadar();
             try
             {
                 var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
@@ -41,21 +68,13 @@ namespace LpClient.Tests
                 Assert.Contains(ExampleStart.Server.State.ParticipatedEvents, e => e.EventId == ffa.EventId);
                 Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
                 Assert.Equal(ffa.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
-                var attackButton = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
-                Assert.True(attackButton.activeInHierarchy);
-
-                attackButton.GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
-
-                Combat.AttackScene scene = null;
-                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the event's attack did not load");
+                EventJobTests.AttackFromTheView();
                 // The event's squad lands on the deployment ring and destroys the event's main building:
                 // the attack's damage goes to the server, the event is won and its end shows the medal.
-                ExampleStart.Tick(5);
                 var credits = ClientCache.OwnPlayer.Credit;
                 var serverCredits = ExampleStart.Server.State.Player.Credit;
                 BattleJobTests.Tap(new Vector3(10.5f, 0f, 0f));
-                Combat.UI.EventAttackProgressUi end = null;
-                Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EventAttackProgressUi>()) != null && end.gameObject.activeInHierarchy, 1800), "the attack's end did not show");
+                var end = EventJobTests.EndShown(1800);
                 Assert.True(end.Medal.gameObject.activeSelf);
                 Assert.True(ExampleStart.Server.FfaEvent.IsWon);
                 EventDelegate.Execute(end.ClaimButton.onClick);
