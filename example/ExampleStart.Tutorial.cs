@@ -129,6 +129,11 @@ namespace Example
             }
             checker.AttackAllianceBotsLab = botsLab;
             checker.SecondOverseer = SecondOverseerTutorial(checker, botsLab, combat);
+            // The tutorial's unit subscriber, which confirms the units that the player trains
+            // before the player is created, and the spend-gems popup of their speed-up.
+            var unitSubscribers = Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Tutorial, "TutorialUnitSubscribers");
+            unitSubscribers.AddComponent<LpClient.GameEvents.Subscribers.UnitManagementTutorialSubscriber>();
+            unitSubscribers.AddComponent<LpClient.GameEvents.Subscribers.SpendGemUISubscriber>();
             WaypointMarks(combat.transform.Find("Waypoints").GetComponent<LpClient.Combat.Waypoint.WaypointManagerComponent>());
             EmpParts(combat.transform.Find("ModifierManager").GetComponent<LpClient.Combat.CombatModifiers.ModifierManagerComponent>());
         }
@@ -345,7 +350,7 @@ namespace Example
                 && Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] == 1, 300);
             Tick(SettleFrames);
             Log("tutorial: the attack on the first overseer began in mode " + ClientCache.CombatGameMode + (started ? ", its tutorial started" : ", no tutorial") + ", exceptions " + exceptions);
-            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions) && FollowMapTutorials();
+            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions) && FollowMapTutorials() && FollowSecondOverseerView();
         }
 
         // The first overseer's attack as the player plays its tutorial: each step shows Sini's
@@ -392,6 +397,61 @@ namespace Example
             Log("tutorial: the attack's tutorial ended " + (back ? "back on the map" : "elsewhere") + (reached ? " with " : " without ") + TutorialCheckpoint.AttackedBotsLab
                 + ", next checkpoint " + checker.NextCheckpoint + ", turret damage " + Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] + " again, exceptions " + exceptions());
             return back && reached && exceptions() == 0;
+        }
+
+        // A new device from the map's browse on: the player trains units in the tutorial's portal,
+        // selects the second overseer that the browse found and views it (a scout drone of the
+        // tutorial's drone station goes).
+        static bool FollowSecondOverseerView()
+        {
+            var exceptions = 0;
+            Application.logMessageReceived += (message, stackTrace, type) => exceptions += type == LogType.Exception ? 1 : 0;
+            // The map shows the scout drones that the browse gave the tutorial's drone station.
+            var scouts = LpClient.Drone.DroneController.Instance.GetCount(DroneType.Scout);
+            if (!FollowTutorialUnitTraining(() => exceptions))
+            {
+                return false;
+            }
+            var found = s_Tutorials["BrowseMapForSecondOverseer"].GetComponent<LpClient.Tutorial.TutorialModules.MapBrowseForSecondOverseer>().BotsGalaxyPositionData;
+            var target = LpClient.GalaxyMap.Manager.MapSystem.MapManager.Instance.ObjectRepository.GetMapObject(found.ClusterId, found.AreaId, found.Slot);
+            LpClient.GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(target.transform);
+            Tick(2);
+            Object.FindObjectOfType<LpClient.GalaxyMap.UI.MapViewButton>().OnClick();
+            var loaded = TickUntilLoaded(GameState.View, 600);
+            Tick(SettleFrames);
+            Log("tutorial: the view of the second overseer, " + (GalaxyObjectType)ClientCache.AttackCache.GalaxyObject.Type + " level " + ClientCache.AttackCache.GalaxyObject.Level
+                + (loaded ? ", loaded" : ", not loaded") + ", scout drones " + scouts + " then " + LpClient.Drone.DroneController.Instance.GetCount(DroneType.Scout) + ", exceptions " + exceptions);
+            return loaded && exceptions == 0;
+        }
+
+        // The player goes home, trains two units in the tutorial's portal (the tutorial's unit
+        // subscriber confirms them in the client), speeds them up and goes back to the map.
+        static bool FollowTutorialUnitTraining(System.Func<int> exceptions)
+        {
+            var home = StationHomeButton;
+            if (!GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); }))
+            {
+                return false;
+            }
+            var portal = LpClient.BuildingSystem.Building.BuildingManager.instance.BuildingVisualMap.First(b => b.Key.Type == (byte)BuildingType.Portal);
+            LpClient.NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = portal.Value.transform;
+            StationUnitButton.ShowTrainUi();
+            LpClient.NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            var window = Object.FindObjectOfType<LpClient.UIRevamped.UnitTrain.UnitTrainDisplayer>();
+            window.EnqueueTroop(UnitType.DamageDealer1);
+            window.EnqueueTroop(UnitType.DamageDealer1);
+            window.SpeedupTrainings();
+            if (!TickUntil(() => Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>() != null, 60))
+            {
+                Log("tutorial: the speed-up asked for no gems");
+                return false;
+            }
+            Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>().Confirm();
+            var units = LpClient.BuildingSystem.UnitTrainedManager.Instance;
+            var trained = TickUntil(() => units.GetTrainedUnits(portal.Key.Id).Count() == 2, 300);
+            window.gameObject.SetActive(false);
+            Log("tutorial: the player trained " + units.GetTrainedUnits(portal.Key.Id).Count() + " units in the tutorial's portal, exceptions " + exceptions());
+            return trained && exceptions() == 0 && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick);
         }
 
         // A tap on the battlefield at a world position, as the attack's gesture handler hands it on.

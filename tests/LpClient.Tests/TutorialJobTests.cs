@@ -65,6 +65,10 @@ namespace LpClient.Tests
                 Assert.Contains("tutorial: TeachBaseBuilding in Build with Sini's messages \"Build your station up before the Bots find you.\", checkpoint TaughtBaseBuilding reached (saved on the device), next checkpoint BrowsedMapForSecondOverseer, exceptions 0", output);
                 Assert.Contains("tutorial: BrowseMapForSecondOverseer in GalaxyMap with Sini's messages \"There is the second overseer. Take it down.\", checkpoint BrowsedMapForSecondOverseer reached (saved on the device), next checkpoint FinishedSecondOverseerAttack, exceptions 0", output);
                 Assert.Contains("tutorial: the second overseer found in the player's cluster, where a Bot of level 2 stands", output);
+                // The player trains units in the tutorial's portal and views the second overseer,
+                // a scout drone of the tutorial's drone station going.
+                Assert.Contains("tutorial: the player trained 2 units in the tutorial's portal, exceptions 0", output);
+                Assert.Contains("tutorial: the view of the second overseer, Bot level 2, loaded, scout drones 30 then 29, exceptions 0", output);
                 Assert.DoesNotContain("Exception:", output);
             }
         }

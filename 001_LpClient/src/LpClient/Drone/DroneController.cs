@@ -51,14 +51,14 @@ namespace LpClient.Drone
                     new DroneBuildProcessCommon
                     {
                         BuildingId = building.Id,
-                        Type = (byte)DroneType.Combat,
+                        Type = (byte)DroneType.Scout,
                         Count = 30,
                         BuildStarted = ServerTime.UtcNow
                     }
                     , new DroneBuildProcessCommon
                     {
                         BuildingId = building.Id,
-                        Type = (byte)DroneType.Harvest,
+                        Type = (byte)DroneType.Normal,
                         Count = 30,
                         BuildStarted = ServerTime.UtcNow
                     }
