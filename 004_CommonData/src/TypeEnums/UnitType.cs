@@ -25,12 +25,6 @@ namespace CommonData.TypeEnums {
         Fixer,
         Rocket,
         Hangar,
-        Healer,
-        BarrierProjector,
-        DamageDealerTierTwo,
-        DamageDealer1,
-        DamageDealer2,
-        DamageDealerDroid,
         DamageDealerRestricted,
         Cannon,
         ArcherUnit,
@@ -46,5 +40,12 @@ namespace CommonData.TypeEnums {
         AntiAir = AntiShield,
         TeslaRunner = TeslaGuy,
         RepairBot = FixBot,
+        // The unit windows' names of the same units (the portal's trainable six).
+        Healer = FixBot,
+        BarrierProjector = AntiShield,
+        DamageDealerTierTwo = Sniper,
+        DamageDealer1 = Fighter,
+        DamageDealer2 = Tank,
+        DamageDealerDroid = TeslaGuy,
     }
 }
