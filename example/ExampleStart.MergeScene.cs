@@ -71,7 +71,7 @@ namespace Example
             mapAccess.SetActive(true);
             DynamicLoader(galaxyMapContainer.transform);
             PrefabPools();
-            ShapeShifter(galaxyMapContainer.transform);
+            ShapeShifter();
             new GameObject("NebulaManager").AddComponent<LpClient.GalaxyMap.Manager.NebulaManager>().transform.SetParent(galaxyMapContainer.transform);
             galaxyMap.SceneStarter = new GameObject("GalaxyMapStart").AddComponent<LpClient.GalaxyMap.GameController.GalaxyMapStart>();
             galaxyMap.MainUiRoot = new GameObject("GalaxyMapUiRoot").transform;
@@ -213,12 +213,14 @@ namespace Example
             return prefab;
         }
 
-        // The map object shapes, one child per object type, each with its graphics by level.
-        static void ShapeShifter(Transform container)
+        // The map object shapes, one child per object type, each with its graphics by level: a
+        // manager of the scene beside the prefab pools, outside the map's container (off outside
+        // the map), since the map's objects are updated in other states too (a level-up in the
+        // station updates the bots, whose shape starts a coroutine).
+        static void ShapeShifter()
         {
             var shifterObject = new GameObject("GalaxyObjectShapeShifter");
             shifterObject.SetActive(false);
-            shifterObject.transform.SetParent(container);
             Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.LoadingShape>(shifterObject).Graphics = new[] { Graphics(0) };
             Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EmptyShape>(shifterObject).Graphics = new[] { Graphics(0) };
             var player = Shape<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape>(shifterObject);

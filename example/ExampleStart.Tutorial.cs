@@ -406,12 +406,12 @@ namespace Example
         {
             var exceptions = 0;
             Application.logMessageReceived += (message, stackTrace, type) => exceptions += type == LogType.Exception ? 1 : 0;
-            // The map shows the scout drones that the browse gave the tutorial's drone station.
-            var scouts = LpClient.Drone.DroneController.Instance.GetCount(DroneType.Scout);
             if (!FollowTutorialUnitTraining(() => exceptions))
             {
                 return false;
             }
+            // The map shows the scout drones that the browse gave the tutorial's drone station.
+            var scouts = LpClient.Drone.DroneController.Instance.GetCount(DroneType.Scout);
             var found = s_Tutorials["BrowseMapForSecondOverseer"].GetComponent<LpClient.Tutorial.TutorialModules.MapBrowseForSecondOverseer>().BotsGalaxyPositionData;
             var target = LpClient.GalaxyMap.Manager.MapSystem.MapManager.Instance.ObjectRepository.GetMapObject(found.ClusterId, found.AreaId, found.Slot);
             LpClient.GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(target.transform);

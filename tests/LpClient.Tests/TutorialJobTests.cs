@@ -70,6 +70,9 @@ namespace LpClient.Tests
                 Assert.Contains("tutorial: the player trained 2 units in the tutorial's portal, exceptions 0", output);
                 Assert.Contains("tutorial: the view of the second overseer, Bot level 2, loaded, scout drones 30 then 29, exceptions 0", output);
                 Assert.DoesNotContain("Exception:", output);
+                // The map's shapes start their coroutines in every state (a level-up in the
+                // station updates the bots).
+                Assert.DoesNotContain("Coroutine couldn't be started", output);
             }
         }
     }
