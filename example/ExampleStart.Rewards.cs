@@ -36,7 +36,8 @@ namespace Example
             BuildingUpgrade = upgrade.AddComponent<LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer>();
             UiPrefabs.Add(CompensatePrefab());
             Leaderboard = BuildLeaderboard();
-            new GameObject("RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
+            // A created player's chest subscriber (the tutorial's own shows the tutorial's chests).
+            Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
             // The currency icon that a claimed chest's contents send flying to the resource bars.
             UiPrefabs.Add(CollectingParticlePrefab());
         }
@@ -68,7 +69,9 @@ namespace Example
             displayer.NoAllianceContainer = Child(prefab, "NoAllianceContainer").transform;
             displayer.ClaimLabel = Child(displayer.HasAllianceContainer.gameObject, "ClaimLabel").AddComponent<UILabel>();
             displayer.DonateLabel = Child(displayer.HasAllianceContainer.gameObject, "DonateLabel").AddComponent<UILabel>();
-            displayer.ClaimLabelNoAlliance = Child(displayer.NoAllianceContainer.gameObject, "ClaimLabel").AddComponent<UILabel>();
+            // The claim button of a player in no alliance, its label on it.
+            displayer.ClaimLabelNoAlliance = Child(Child(displayer.NoAllianceContainer.gameObject, "ClaimButton"), "ClaimLabel").AddComponent<UILabel>();
+            displayer.ClaimLabelNoAlliance.transform.parent.gameObject.AddComponent<UIButton>();
             displayer.RewardLabel = Child(prefab, "RewardLabel").AddComponent<UILabel>();
             var donate = Child(prefab, "DonateChestEffect");
             donate.SetActive(false);

@@ -134,6 +134,9 @@ namespace Example
             var unitSubscribers = Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Tutorial, "TutorialUnitSubscribers");
             unitSubscribers.AddComponent<LpClient.GameEvents.Subscribers.UnitManagementTutorialSubscriber>();
             unitSubscribers.AddComponent<LpClient.GameEvents.Subscribers.SpendGemUISubscriber>();
+            // The tutorial's chest subscriber, which shows the overseer's chest in the chest window.
+            Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Tutorial, "RewardChestTutorialSubscriber").AddComponent<LpClient.ChestReward.RewardChestTutorialSubscriber>().ChestRedeemDisplayerPrefab
+                = LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal.GetComponentInChildren<LpClient.ChestReward.RewardChestSubscriber>(true).ChestRedeemDisplayerPrefab;
             WaypointMarks(combat.transform.Find("Waypoints").GetComponent<LpClient.Combat.Waypoint.WaypointManagerComponent>());
             EmpParts(combat.transform.Find("ModifierManager").GetComponent<LpClient.Combat.CombatModifiers.ModifierManagerComponent>());
         }
@@ -350,7 +353,7 @@ namespace Example
                 && Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] == 1, 300);
             Tick(SettleFrames);
             Log("tutorial: the attack on the first overseer began in mode " + ClientCache.CombatGameMode + (started ? ", its tutorial started" : ", no tutorial") + ", exceptions " + exceptions);
-            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions) && FollowMapTutorials() && FollowSecondOverseerView();
+            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions) && FollowMapTutorials() && FollowSecondOverseerView() && FollowSecondOverseerAttack();
         }
 
         // The first overseer's attack as the player plays its tutorial: each step shows Sini's
@@ -422,6 +425,76 @@ namespace Example
             Log("tutorial: the view of the second overseer, " + (GalaxyObjectType)ClientCache.AttackCache.GalaxyObject.Type + " level " + ClientCache.AttackCache.GalaxyObject.Level
                 + (loaded ? ", loaded" : ", not loaded") + ", scout drones " + scouts + " then " + LpClient.Drone.DroneController.Instance.GetCount(DroneType.Scout) + ", exceptions " + exceptions);
             return loaded && exceptions == 0;
+        }
+
+        // The player attacks the second overseer from its view and plays its tutorial: each step
+        // points where the player taps (the deployment ring's right side, the layout's lowest
+        // turret, the campaign planet) and ends when the army has done it; the planet down, the
+        // tutorial shows the overseer's chest with its arrow on the redeem button, and the army
+        // takes the headquarters down: the attack is won. Ends there, before the player redeems.
+        static bool FollowSecondOverseerAttack()
+        {
+            var exceptions = 0;
+            Application.logMessageReceived += (message, stackTrace, type) => exceptions += type == LogType.Exception ? 1 : 0;
+            LpClient.GameEvents.InheritedGameEvents.SceneEvents.AttackSceneEndEvent ended = null;
+            LpClient.GameEvents.Events.AddListener<LpClient.GameEvents.InheritedGameEvents.SceneEvents.AttackSceneEndEvent>(e => ended = e);
+            Object.FindObjectOfType<LpClient.GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.GetComponent<LpClient.BuildingSystem.UI.AttackButton>().AttackButtonPress();
+            LpClient.Combat.Tutorial.CombatTutorial.SecondOverseerCombatTutorial tutorial = null;
+            var started = TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.Attack
+                && (tutorial = Object.FindObjectOfType<LpClient.Combat.Tutorial.CombatTutorial.SecondOverseerCombatTutorial>()) != null, 300);
+            Log("tutorial: the attack on the second overseer " + (started ? "began" : "did not begin") + " in mode " + ClientCache.CombatGameMode + ", exceptions " + exceptions);
+            if (!started || exceptions != 0)
+            {
+                return false;
+            }
+            var steps = tutorial.GetComponents<LpClient.Combat.Tutorial.CombatTutorialStepBase>();
+            var done = 0;
+            foreach (var step in steps)
+            {
+                step.OnStepDone += () => done++;
+            }
+            System.Func<BuildingType, Vector3> at = type => LpClient.BuildingSystem.Building.BuildingManager.instance.BuildingVisualMap
+                .First(b => b.Key.Type == (byte)type).Value.transform.position;
+            var player = new System.Action[]
+            {
+                () => CombatTap(new Vector3(SecondOverseerDeployX, 0f, 0f)),
+                () => CombatTap(at(BuildingType.ArmyBuilding)),
+                () => CombatTap(at(BuildingType.CampaignPlanet)),
+            };
+            for (var i = 0; i < steps.Length; i++)
+            {
+                var count = i;
+                // The step shows its arrow where the player is to tap, and Sini's message.
+                GameObject arrow = null;
+                if (!TickUntil(() => (arrow = GameObject.Find(tutorial.TutorialArrowPrefab.name + "(Clone)")) != null, 300))
+                {
+                    Log("tutorial: the second overseer's attack step " + steps[i].MetricName + " showed no arrow, exceptions " + exceptions);
+                    return false;
+                }
+                Tick(SettleFrames);
+                var popup = Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>();
+                Log("tutorial: the second overseer's attack step " + steps[i].MetricName + " with Sini's message \"" + (popup != null ? popup.Message.text : "") + "\", its arrow at "
+                    + (Vector2)arrow.transform.position);
+                player[i]();
+                if (!TickUntil(() => done > count, 1800))
+                {
+                    Log("tutorial: the second overseer's attack step " + steps[i].MetricName + " did not end, exceptions " + exceptions);
+                    return false;
+                }
+            }
+            // The overseer's chest comes up to be redeemed, the tutorial's arrow on its redeem
+            // button; the army goes on to the headquarters and wins the attack.
+            LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer chest = null;
+            var won = TickUntil(() => (chest = Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>()) != null && ended != null, 1800);
+            Tick(SettleFrames);
+            var follower = Object.FindObjectsOfType<LpClient.NewInputSystem.InputProcessingWrapper.UI.NGUIWidgetFollowing>().FirstOrDefault(f => f.enabled);
+            var redeem = chest != null ? chest.NoAllianceContainer.GetComponentInChildren<UIButton>() : null;
+            Log("tutorial: the attack on the second overseer ended " + (ended != null && ended.DidAttackerWin ? "won" : "not won")
+                + (ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.FinishedSecondOverseerAttack) ? " with " : " without ") + TutorialCheckpoint.FinishedSecondOverseerAttack
+                + ", the overseer's chest " + (chest != null ? ClientCache.EndAiAttackResult.OverseerChest.ChestType + " level " + ClientCache.EndAiAttackResult.OverseerChest.PlanetLevel + " shown" : "not shown")
+                + ", the tutorial's arrow " + (follower != null && redeem != null && follower.TargetWidget == redeem.transform ? "on its redeem button" : "elsewhere")
+                + ", the end panel " + (tutorial.AttackEndingPanel.gameObject.activeInHierarchy ? "shown" : "hidden") + ", exceptions " + exceptions);
+            return won && ended.DidAttackerWin && follower != null && exceptions == 0;
         }
 
         // The player goes home, trains two units in the tutorial's portal (the tutorial's unit

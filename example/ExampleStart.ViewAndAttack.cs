@@ -314,6 +314,8 @@ namespace Example
             end.NoCasualtyLabel = Child(endObject, "NoCasualtyLabel").AddComponent<UILabel>();
             end.WinEffect = Child(endObject, "WinEffect").transform;
             end.WinEffect.gameObject.SetActive(false);
+            // Hidden until the attack's end shows it.
+            endObject.SetActive(false);
             ui.EndResultUi = end;
 
             var replayObject = Child(uiObject, "ReplayUi");

@@ -69,6 +69,14 @@ namespace LpClient.Tests
                 // a scout drone of the tutorial's drone station going.
                 Assert.Contains("tutorial: the player trained 2 units in the tutorial's portal, exceptions 0", output);
                 Assert.Contains("tutorial: the view of the second overseer, Bot level 2, loaded, scout drones 30 then 29, exceptions 0", output);
+                // The player attacks it and follows its tutorial: a tap on the ring, on the arrow's
+                // turret, on the arrow's planet; the planet down, the overseer's chest comes up with
+                // the tutorial's arrow on its redeem button, and the army wins the attack.
+                Assert.Contains("tutorial: the attack on the second overseer began in mode TutorialSecondOverseer, exceptions 0", output);
+                Assert.Contains("tutorial: the second overseer's attack step SecondOverseerDeploy with Sini's message \"Another overseer. Deploy your troops on the ring.\", its arrow at (25.5, 0.0)", output);
+                Assert.Contains("tutorial: the second overseer's attack step SecondOverseerTapTurret with Sini's message \"\", its arrow at (20.0, 0.0)", output);
+                Assert.Contains("tutorial: the second overseer's attack step SecondOverseerTapPlanet with Sini's message \"\", its arrow at (16.0, 0.0)", output);
+                Assert.Contains("tutorial: the attack on the second overseer ended won with FinishedSecondOverseerAttack, the overseer's chest OverseerChest level 1 shown, the tutorial's arrow on its redeem button, the end panel hidden, exceptions 0", output);
                 Assert.DoesNotContain("Exception:", output);
             }
         }

@@ -125,10 +125,10 @@ namespace LpClient.Combat.UI
 			CombatUi.SetActive(false);
 			AudioManager.Instance.StopMusic();
 
-			bool isFromGalaxyView = ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Player;
+			bool isFromGalaxyView = ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots;
 			bool isCampaign = CampaignCache.IsCampaignTarget(ClientCache.AttackCache.GalaxyObject);
 
-			// A campaign win started from the galaxy view waits for the dialog to end, then
+			// A campaign win over an overseer (a bots target) waits for the dialog to end, then
 			// redeems the overseer chest instead of showing the result screen.
 			if (isFromGalaxyView && isCampaign && attackerWon)
 			{
