@@ -184,10 +184,11 @@ namespace GameServer
             nova.Stations.Add(station);
             // Its core building, the station's main building.
             nova.StationBuildings.Add(station.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = station.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
-            // And a station of Nova's that a raid it lost destroyed, awaiting its repair.
+            // And a station of Nova's that a raid it lost destroyed, awaiting its repair (its core
+            // building stands, as a won raid leaves it).
             var destroyed = new AllianceStationCommon { Id = NovaDestroyedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(destroyed);
-            nova.StationBuildings.Add(destroyed.Id, new List<BuildingCommon>());
+            nova.StationBuildings.Add(destroyed.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = destroyed.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
             // A second station like the first, on the second normal orbit (the first one's last
             // slot stays for the station that a player who joins brings).
             var second = new AllianceStationCommon { Id = NovaSecondStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + AllianceOrbitCalculator.MaxSlotsInNormalOrbit, LastRingChangedTime = DateTime.UtcNow };

@@ -385,6 +385,23 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // The leader views from the map a station of Nova's that a lost raid destroyed: the view
+        // shows it, with no raid to start on it and no attack.
+        [Fact]
+        public void ViewingADestroyedStationOffersNoRaid()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            var relation = ViewNovasStation(GameServerStandIn.NovaDestroyedStationId);
+            Assert.False(relation.StartRaidButton.Button.gameObject.activeSelf);
+            Assert.False(relation.AttackRaidButton.Button.isEnabled);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            LeaveAlliance();
+        }
+
         // A station of the own alliance that a lost raid destroyed, as the map shows it.
         static GalaxyMap.Objects.GalaxyObject.GalaxyObject DestroyedStation(Guid stationId)
         {

@@ -114,6 +114,9 @@ namespace LpClient.AllianceStation.Access
                                                                                                                                      {
                                                                                                                                          Permission.EditLayout
                                                                                                                                      }
+                                                                                                     },
+                                                                                                     {
+                                                                                                         StationState.Destroyed, new List<Permission>()
                                                                                                      }
                                                                                                  };
 
