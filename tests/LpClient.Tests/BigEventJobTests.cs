@@ -140,9 +140,38 @@ namespace LpClient.Tests
             }
         }
 
+        // A member of nova takes part in the warzone, an alliance event (his part read as he joins),
+        // bookmarked on his map; leaving the alliance ends his part in it and its bookmark goes.
+        [Fact]
+        public void LeavingTheAllianceDropsItsEvents()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var warzone = ExampleStart.Server.FormerAllianceEvent;
+            var radar = EventJobTests.AddRadar();
+            try
+            {
+                LeaveAlliance();
+                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+                Assert.True(ClientCache.EventCache.IsPlayerParticipatingInEvent(warzone.Event.EventId));
+                Assert.True(ExampleStart.TickUntil(() => GalaxyMap.Manager.GalaxyBookmarkManager.Instance.GetGalaxyBookmark(warzone.Event.EventId) != null, 60), "no bookmark");
+
+                LeaveAlliance();
+
+                Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(warzone.Event.EventId));
+                Assert.Null(GalaxyMap.Manager.GalaxyBookmarkManager.Instance.GetGalaxyBookmark(warzone.Event.EventId));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+            }
+        }
+
         // The warzone, an alliance event that the player took part in while he was in an alliance,
-        // shows on his map still, with the damage done to it; with no alliance now, pressing view
-        // tells him that alliance events are for alliances, and nothing is joined or scouted.
+        // shows on his map still (his part read as at his next start), with the damage done to it;
+        // with no alliance now, pressing view tells him that alliance events are for alliances, and
+        // nothing is joined or scouted.
         [Fact]
         public void PressingViewOnAnAllianceEventWithNoAllianceShowsThePopup()
         {
@@ -153,6 +182,9 @@ namespace LpClient.Tests
             try
             {
                 LeaveAlliance();
+                var read = false;
+                ClientCache.EventCache.GetParticipatingEvents(events => read = true);
+                Assert.True(ExampleStart.TickUntil(() => read, 150));
                 var target = Drawn(warzone);
                 Assert.True(ExampleStart.TickUntil(() => target.EventHealthBar != null && target.EventHealthBar.HealthBar.fillAmount < 1f, 60), "the event's damage is not shown");
                 Assert.Equal(0.7f, target.EventHealthBar.HealthBar.fillAmount, 3);

@@ -28,11 +28,11 @@ namespace CommonData.TypeEnums.Events {
         QuestContainer,
         Random,
         Royal,
-        DisasterAlliance,
         TournamentEvent,
         Personal,
         Big = BigEvent,
         Ffa = FreeForAll,
+        DisasterAlliance = Alliance,
         None = NonEvent,
     }
 }
