@@ -35,9 +35,10 @@ namespace Example
             var start = new GameObject("GameStart");
             start.AddComponent<ConfigurationLoader>();
             start.AddComponent<GameStartSubscriber>();
-            start.AddComponent<HelpShiftManager>();
-            start.AddComponent<RemoteNotificationManager>();
-            // Managers that outlive the first scene (the client's DonotDestroyOnLoad).
+            // Managers that outlive the first scene (the client's DonotDestroyOnLoad): the support and
+            // push managers are initialized again where a new player is created in _MergeScene.
+            Immortal("HelpShiftManager").AddComponent<HelpShiftManager>();
+            Immortal("RemoteNotificationManager").AddComponent<RemoteNotificationManager>();
             Immortal("LocalNotificationManager").AddComponent<LocalNotificationManager>();
             Immortal("GameServiceController").AddComponent<LpClient.GameSystems.Social.GameServiceController>();
             // The events that the player takes part in set their alarms as his state arrives.

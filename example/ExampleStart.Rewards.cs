@@ -36,7 +36,7 @@ namespace Example
             BuildingUpgrade = upgrade.AddComponent<LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer>();
             UiPrefabs.Add(CompensatePrefab());
             Leaderboard = BuildLeaderboard();
-            new GameObject("RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
+            Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
             // The currency icon that a claimed chest's contents send flying to the resource bars.
             UiPrefabs.Add(CollectingParticlePrefab());
         }

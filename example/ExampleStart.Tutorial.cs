@@ -91,6 +91,7 @@ namespace Example
             buildings[3].gameObject.AddComponent<LpClient.Combat.Shoot.ShootComponent>().ProjectilePrefab = ProjectilePrefab();
             target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(buildings).ToArray();
             CombatTutorials(manager);
+            TutorialChestSubscriber();
             // The states' objects stand under the scene's UI root, as NGUI's widgets do: an arrow that
             // the attack's tutorial points at a button of the attack's UI finds its way up to the root.
             manager.transform.SetParent(Object.FindObjectOfType<UIRoot>().transform);

@@ -299,6 +299,7 @@ namespace Example
 
             // The end result's panel (its buttons' labels are set before it shows).
             var endObject = Child(uiObject, "EndResultUi");
+            endObject.SetActive(false);
             var end = endObject.AddComponent<LpClient.Combat.UI.EndUi>();
             end.RewardEntries = Entries(endObject, "RewardEntries", RewardEntryPrefab());
             end.UnitCasualtyEntries = Entries(endObject, "UnitCasualtyEntries", UnitCasualtyEntryPrefab());

@@ -15,14 +15,20 @@ namespace GameServer
             _operations.Add(MessageSubCode.CompleteTutorialCheckpoint, r => CompleteTutorialCheckpoints((byte[])r.Parameters[6]));
         }
 
+        // The one player takes the name the client sends (which the server checks as the client's
+        // name filter does); the answer is the request's result.
         object CreatePlayer(string name)
         {
             if (string.IsNullOrEmpty(name))
             {
                 return null;
             }
+            if (Common.TextFilters.FilterFactory.Instance.CreatePlayerNameFilter().CheckIfNameAllowed(name) != Common.TextFilters.FilterErrorCode.Ok)
+            {
+                throw new RefusedException(ErrorCode.InvalidParameters);
+            }
             _state.Player.Name = name;
-            return _state.Player;
+            return (short)CreatePlayerRequest.Result.Success;
         }
 
         byte[] CompleteTutorialCheckpoints(byte[] checkpointIds)

@@ -69,6 +69,17 @@ namespace LpClient.Tests
                 // a scout drone of the tutorial's drone station going.
                 Assert.Contains("tutorial: the player trained 2 units in the tutorial's portal, exceptions 0", output);
                 Assert.Contains("tutorial: the view of the second overseer, Bot level 2, loaded, scout drones 30 then 29, exceptions 0", output);
+                // The second overseer's attack won: the player claims its chest where the arrow
+                // points, taps on past Sini's praise and names himself (a name too short first, which
+                // the popup refuses and sends nowhere); the created player comes home and his name
+                // stands on the map.
+                Assert.Contains("tutorial: the second overseer's chest shown, rewards 100 Credit, 100 Plastic, the arrow on its claim button", output);
+                Assert.Contains("tutorial: the chest claimed, Sini's message \"Well done, commander!\", the end panel hidden, the arrow gone", output);
+                Assert.Contains("tutorial: the player's creation popup open with \"Name yourself, commander\", \"Your name\", names up to 16 letters", output);
+                Assert.Contains("tutorial: the name \"ab\" refused with \"That name is too short.\", creation requests 0, popup open", output);
+                Assert.Contains("tutorial: the player created as \"newcommander\" on the server (creation requests 1), home in Build", output);
+                Assert.Contains("own player \"newcommander\", popup closed, exceptions 0", output);
+                Assert.Contains("tutorial: the created player on the map, his planet named \"newcommander\"", output);
                 Assert.DoesNotContain("Exception:", output);
             }
         }
@@ -129,6 +140,46 @@ namespace LpClient.Tests
             Assert.Equal(GameState.GameState.GalaxyMap, GameStateManager.Instance.CurrentState());
             Assert.Equal(next, ClientCache.CheckpointManager.GetNextCheckPoint());
             Assert.Equal(checkpoints, ExampleStart.Server.State.TutorialCheckpoints);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The player's creation popup as the second overseer's tutorial opens it: a name too short
+        // is refused with the popup's reason, and the player's creation is not asked for.
+        [Fact]
+        public void ANameTooShortIsRefusedInTheCreationPopupAndNothingIsSent()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var tutorial = GameStateManager.Instance.AttackStateController.GetComponent<GameState.AttackState.AttackStateController>().AttackScene
+                .GetComponentInChildren<Combat.Tutorial.CombatTutorial.SecondOverseerCombatTutorial>(true);
+            var spawner = UIRevamped.UiSpawner.UiSpawner.Instance;
+            var view = spawner.SpawnUiPrefab(tutorial.UserCreationPopup).GetComponent<Mvc.UserCreateView>();
+            var model = new Mvc.UserCreateModel(Common.Constants.Conf.Instance, LocalizationManager.Instance, Common.TextFilters.FilterFactory.Instance.CreatePlayerNameFilter());
+            var confirmed = 0;
+            var answered = 0;
+            Events.EventDelegate<GameEvents.InheritedGameEvents.UserCreationConfirmEvent> listener = e => confirmed++;
+            Events.AddListener(listener);
+            try
+            {
+                new Mvc.UserCreateCombatTutorialController(model, view, tutorial.LoadingContainerPrefab, spawner, Tutorial.PopupSystem.Sini.Instance, success => answered++);
+                Assert.Equal("Name yourself, commander", view.TitleLabel.text);
+
+                view.UserNameInput.value = "Ab";
+                view.Submit();
+                ExampleStart.Tick(5);
+
+                Assert.Equal("ab", view.UserNameInput.value);
+                Assert.Equal("That name is too short.", view.InvalidLabel.GetComponent<UILabel>().text);
+                Assert.True(view.gameObject.activeSelf, "the popup closed");
+                Assert.Equal(0, confirmed);
+                Assert.Equal(0, answered);
+                Assert.Null(spawner.UiRoot.transform.Find(tutorial.LoadingContainerPrefab.name + "(Clone)"));
+            }
+            finally
+            {
+                Events.RemoveListener(listener);
+                view.Close();
+            }
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     }

@@ -125,11 +125,11 @@ namespace LpClient.Combat.UI
 			CombatUi.SetActive(false);
 			AudioManager.Instance.StopMusic();
 
-			bool isFromGalaxyView = ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Player;
+			bool isFromGalaxyView = ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots;
 			bool isCampaign = CampaignCache.IsCampaignTarget(ClientCache.AttackCache.GalaxyObject);
 
-			// A campaign win started from the galaxy view waits for the dialog to end, then
-			// redeems the overseer chest instead of showing the result screen.
+			// A won attack on a campaign overseer waits for the dialog to end, then redeems the
+			// overseer chest instead of showing the result screen.
 			if (isFromGalaxyView && isCampaign && attackerWon)
 			{
 				Events.AddListener<CampaignDialogueEndedEvent>(HandleCampaignWonDialogueEndedEvent);
