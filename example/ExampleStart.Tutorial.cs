@@ -91,6 +91,7 @@ namespace Example
             buildings[3].gameObject.AddComponent<LpClient.Combat.Shoot.ShootComponent>().ProjectilePrefab = ProjectilePrefab();
             target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(buildings).ToArray();
             CombatTutorials(manager);
+            TutorialChestSubscriber();
             // The states' objects stand under the scene's UI root, as NGUI's widgets do: an arrow that
             // the attack's tutorial points at a button of the attack's UI finds its way up to the root.
             manager.transform.SetParent(Object.FindObjectOfType<UIRoot>().transform);
@@ -134,9 +135,6 @@ namespace Example
             var unitSubscribers = Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Tutorial, "TutorialUnitSubscribers");
             unitSubscribers.AddComponent<LpClient.GameEvents.Subscribers.UnitManagementTutorialSubscriber>();
             unitSubscribers.AddComponent<LpClient.GameEvents.Subscribers.SpendGemUISubscriber>();
-            // The tutorial's chest subscriber, which shows the overseer's chest in the chest window.
-            Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Tutorial, "RewardChestTutorialSubscriber").AddComponent<LpClient.ChestReward.RewardChestTutorialSubscriber>().ChestRedeemDisplayerPrefab
-                = LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal.GetComponentInChildren<LpClient.ChestReward.RewardChestSubscriber>(true).ChestRedeemDisplayerPrefab;
             WaypointMarks(combat.transform.Find("Waypoints").GetComponent<LpClient.Combat.Waypoint.WaypointManagerComponent>());
             EmpParts(combat.transform.Find("ModifierManager").GetComponent<LpClient.Combat.CombatModifiers.ModifierManagerComponent>());
         }
@@ -353,7 +351,7 @@ namespace Example
                 && Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] == 1, 300);
             Tick(SettleFrames);
             Log("tutorial: the attack on the first overseer began in mode " + ClientCache.CombatGameMode + (started ? ", its tutorial started" : ", no tutorial") + ", exceptions " + exceptions);
-            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions) && FollowMapTutorials() && FollowSecondOverseerView() && FollowSecondOverseerAttack();
+            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions) && FollowMapTutorials() && FollowSecondOverseerView() && FollowSecondOverseerAttack() && FollowPlayerCreation();
         }
 
         // The first overseer's attack as the player plays its tutorial: each step shows Sini's
