@@ -351,7 +351,8 @@ namespace Example
                 && Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] == 1, 300);
             Tick(SettleFrames);
             Log("tutorial: the attack on the first overseer began in mode " + ClientCache.CombatGameMode + (started ? ", its tutorial started" : ", no tutorial") + ", exceptions " + exceptions);
-            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions) && FollowMapTutorials() && FollowSecondOverseerView() && FollowSecondOverseerAttack() && FollowPlayerCreation();
+            return started && exceptions == 0 && FollowBotsLabAttack(() => exceptions) && FollowMapTutorials(() => exceptions) && FollowSecondOverseerView(() => exceptions)
+                && FollowSecondOverseerAttack(() => exceptions) && FollowPlayerCreation(() => exceptions);
         }
 
         // The first overseer's attack as the player plays its tutorial: each step shows Sini's
@@ -403,11 +404,9 @@ namespace Example
         // A new device from the map's browse on: the player trains units in the tutorial's portal,
         // selects the second overseer that the browse found and views it (a scout drone of the
         // tutorial's drone station goes).
-        static bool FollowSecondOverseerView()
+        static bool FollowSecondOverseerView(System.Func<int> exceptions)
         {
-            var exceptions = 0;
-            Application.logMessageReceived += (message, stackTrace, type) => exceptions += type == LogType.Exception ? 1 : 0;
-            if (!FollowTutorialUnitTraining(() => exceptions))
+            if (!FollowTutorialUnitTraining(exceptions))
             {
                 return false;
             }
@@ -421,8 +420,8 @@ namespace Example
             var loaded = TickUntilLoaded(GameState.View, 600);
             Tick(SettleFrames);
             Log("tutorial: the view of the second overseer, " + (GalaxyObjectType)ClientCache.AttackCache.GalaxyObject.Type + " level " + ClientCache.AttackCache.GalaxyObject.Level
-                + (loaded ? ", loaded" : ", not loaded") + ", scout drones " + scouts + " then " + LpClient.Drone.DroneController.Instance.GetCount(DroneType.Scout) + ", exceptions " + exceptions);
-            return loaded && exceptions == 0;
+                + (loaded ? ", loaded" : ", not loaded") + ", scout drones " + scouts + " then " + LpClient.Drone.DroneController.Instance.GetCount(DroneType.Scout) + ", exceptions " + exceptions());
+            return loaded && exceptions() == 0;
         }
 
         // The player attacks the second overseer from its view and plays its tutorial: each step
@@ -430,18 +429,16 @@ namespace Example
         // turret, the campaign planet) and ends when the army has done it; the planet down, the
         // tutorial shows the overseer's chest with its arrow on the redeem button, and the army
         // takes the headquarters down: the attack is won. Ends there, before the player redeems.
-        static bool FollowSecondOverseerAttack()
+        static bool FollowSecondOverseerAttack(System.Func<int> exceptions)
         {
-            var exceptions = 0;
-            Application.logMessageReceived += (message, stackTrace, type) => exceptions += type == LogType.Exception ? 1 : 0;
             LpClient.GameEvents.InheritedGameEvents.SceneEvents.AttackSceneEndEvent ended = null;
             LpClient.GameEvents.Events.AddListener<LpClient.GameEvents.InheritedGameEvents.SceneEvents.AttackSceneEndEvent>(e => ended = e);
             Object.FindObjectOfType<LpClient.GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.GetComponent<LpClient.BuildingSystem.UI.AttackButton>().AttackButtonPress();
             LpClient.Combat.Tutorial.CombatTutorial.SecondOverseerCombatTutorial tutorial = null;
             var started = TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.Attack
                 && (tutorial = Object.FindObjectOfType<LpClient.Combat.Tutorial.CombatTutorial.SecondOverseerCombatTutorial>()) != null, 300);
-            Log("tutorial: the attack on the second overseer " + (started ? "began" : "did not begin") + " in mode " + ClientCache.CombatGameMode + ", exceptions " + exceptions);
-            if (!started || exceptions != 0)
+            Log("tutorial: the attack on the second overseer " + (started ? "began" : "did not begin") + " in mode " + ClientCache.CombatGameMode + ", exceptions " + exceptions());
+            if (!started || exceptions() != 0)
             {
                 return false;
             }
@@ -466,7 +463,7 @@ namespace Example
                 GameObject arrow = null;
                 if (!TickUntil(() => (arrow = GameObject.Find(tutorial.TutorialArrowPrefab.name + "(Clone)")) != null, 300))
                 {
-                    Log("tutorial: the second overseer's attack step " + steps[i].MetricName + " showed no arrow, exceptions " + exceptions);
+                    Log("tutorial: the second overseer's attack step " + steps[i].MetricName + " showed no arrow, exceptions " + exceptions());
                     return false;
                 }
                 Tick(SettleFrames);
@@ -476,7 +473,7 @@ namespace Example
                 player[i]();
                 if (!TickUntil(() => done > count, 1800))
                 {
-                    Log("tutorial: the second overseer's attack step " + steps[i].MetricName + " did not end, exceptions " + exceptions);
+                    Log("tutorial: the second overseer's attack step " + steps[i].MetricName + " did not end, exceptions " + exceptions());
                     return false;
                 }
             }
@@ -491,8 +488,8 @@ namespace Example
                 + (ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.FinishedSecondOverseerAttack) ? " with " : " without ") + TutorialCheckpoint.FinishedSecondOverseerAttack
                 + ", the overseer's chest " + (chest != null ? ClientCache.EndAiAttackResult.OverseerChest.ChestType + " level " + ClientCache.EndAiAttackResult.OverseerChest.PlanetLevel + " shown" : "not shown")
                 + ", the tutorial's arrow " + (follower != null && redeem != null && follower.TargetWidget == redeem.transform ? "on its redeem button" : "elsewhere")
-                + ", the end panel " + (tutorial.AttackEndingPanel.gameObject.activeInHierarchy ? "shown" : "hidden") + ", exceptions " + exceptions);
-            return won && ended.DidAttackerWin && follower != null && exceptions == 0;
+                + ", the end panel " + (tutorial.AttackEndingPanel.gameObject.activeInHierarchy ? "shown" : "hidden") + ", exceptions " + exceptions());
+            return won && ended.DidAttackerWin && follower != null && exceptions() == 0;
         }
 
         // The player goes home, trains two units in the tutorial's portal (the tutorial's unit

@@ -41,15 +41,10 @@ namespace Example
         // popup (a name too short first, which the popup refuses with its reason and sends
         // nowhere), and the created player comes home to his station. True when each came as the
         // tutorial's code has it, with no exception logged on the way.
-        static bool FollowPlayerCreation()
+        static bool FollowPlayerCreation(System.Func<int> exceptions)
         {
-            var exceptions = 0;
             var creations = 0;
-            Application.logMessageReceived += (message, stackTrace, type) =>
-            {
-                exceptions += type == LogType.Exception ? 1 : 0;
-                creations += message.Contains("GameServer: request CreatePlayer") ? 1 : 0;
-            };
+            Application.logMessageReceived += (message, stackTrace, type) => creations += message.Contains("GameServer: request CreatePlayer") ? 1 : 0;
             var tutorial = Object.FindObjectOfType<SecondOverseerCombatTutorial>();
             RedeemChestDisplayer chest = null;
             var shown = TickUntil(() => (chest = Object.FindObjectOfType<RedeemChestDisplayer>()) != null && RedeemArrow(tutorial) != null && RedeemArrow(tutorial).activeSelf, 600);
@@ -58,8 +53,8 @@ namespace Example
             Log("tutorial: the second overseer's chest " + (shown ? "shown" : "not shown") + ", rewards " + (chest != null ? string.Join(", ", chest.RewardList.GetComponentsInChildren<LpClient.Combat.UI.RewardEntry>().Select(e => e.Amount + " " + e.Type)) : "none")
                 + (shown && RedeemArrow(tutorial).GetComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.NGUIWidgetFollowing>().TargetWidget == claim.transform ? ", the arrow on its claim button" : ", no arrow on its claim button")
                 + ", the end panel " + (tutorial.AttackEndingPanel.gameObject.activeInHierarchy ? "shown" : "not shown") + ", " + TutorialCheckpoint.FinishedSecondOverseerAttack
-                + (ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.FinishedSecondOverseerAttack) ? " reached" : " not reached") + ", exceptions " + exceptions);
-            if (!shown || exceptions != 0)
+                + (ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.FinishedSecondOverseerAttack) ? " reached" : " not reached") + ", exceptions " + exceptions());
+            if (!shown || exceptions() != 0)
             {
                 return false;
             }
@@ -106,8 +101,8 @@ namespace Example
             Tick(SettleFrames);
             var station = LpClient.BuildingSystem.Building.BuildingManager.instance.BuildingVisualMap.Count;
             Log("tutorial: the player created as \"" + Server.State.Player.Name + "\" on the server (creation requests " + creations + "), " + (home ? "home in Build" : "not home")
-                + " with the " + station + " buildings of his station, own player \"" + (ClientCache.OwnPlayer != null ? ClientCache.OwnPlayer.Name : "") + "\", popup " + (view.gameObject.activeInHierarchy ? "open" : "closed") + ", exceptions " + exceptions);
-            if (!created || !home || exceptions != 0)
+                + " with the " + station + " buildings of his station, own player \"" + (ClientCache.OwnPlayer != null ? ClientCache.OwnPlayer.Name : "") + "\", popup " + (view.gameObject.activeInHierarchy ? "open" : "closed") + ", exceptions " + exceptions());
+            if (!created || !home || exceptions() != 0)
             {
                 return false;
             }
@@ -117,8 +112,8 @@ namespace Example
             var player = ClientCache.OwnPlayer;
             var planet = LpClient.GalaxyMap.Manager.MapSystem.MapManager.Instance.ObjectRepository.GetMapObject(player.ClusterId, player.AreaId, player.GalaxySlotNumber);
             Log("tutorial: the created player on the map" + (toMap ? "" : " not") + ", his planet named \"" + (planet != null ? planet.NameText.text : "") + "\", the server's checkpoints "
-                + string.Join(", ", Server.State.TutorialCheckpoints.Select(c => (TutorialCheckpoint)c)) + ", next checkpoint " + (next.HasValue ? next.Value.ToString() : "none") + ", exceptions " + exceptions);
-            return toMap && exceptions == 0;
+                + string.Join(", ", Server.State.TutorialCheckpoints.Select(c => (TutorialCheckpoint)c)) + ", next checkpoint " + (next.HasValue ? next.Value.ToString() : "none") + ", exceptions " + exceptions());
+            return toMap && exceptions() == 0;
         }
     }
 }

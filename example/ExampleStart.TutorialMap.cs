@@ -193,10 +193,8 @@ namespace Example
         // on a new planet, is welcomed there and taught to build, goes back to the map and browses
         // it for the second overseer. True when each tutorial came as its code has it and no
         // exception was logged.
-        static bool FollowMapTutorials()
+        static bool FollowMapTutorials(System.Func<int> exceptions)
         {
-            var exceptions = 0;
-            Application.logMessageReceived += (message, stackTrace, type) => exceptions += type == LogType.Exception ? 1 : 0;
             var checkpoints = ClientCache.CheckpointManager;
             if (checkpoints.GetNextCheckPoint() == TutorialCheckpoint.AttackedBotsLab)
             {
@@ -207,21 +205,21 @@ namespace Example
             var home = StationHomeButton;
             var mapButton = s_StationMapButton.GetComponent<UIButton>();
             var settleButton = Object.FindObjectOfType<UIRoot>().transform.Find("SettleInButton").GetComponent<UIButton>();
-            return TutorialPart(GameState.GalaxyMap, "ExplodingBotsAlliance", TutorialCheckpoint.ExplodedBotsLab, null, () => exceptions)
+            return TutorialPart(GameState.GalaxyMap, "ExplodingBotsAlliance", TutorialCheckpoint.ExplodedBotsLab, null, exceptions)
                 && Seen("ruins of " + System.Linq.Enumerable.Count(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Ruins")) + " of the bots alliance's objects stand on the map")
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
-                && TutorialPart(GameState.Build, "BotsTakingOver", TutorialCheckpoint.BotsTookOver, mapButton, () => exceptions)
+                && TutorialPart(GameState.Build, "BotsTakingOver", TutorialCheckpoint.BotsTookOver, mapButton, exceptions)
                 && Seen("the player left the bots alliance for area " + ClientCache.OwnPlayer.AreaId + " of the third cluster, " + (ClientCache.OwnPlayer.ClusterId == MapManager.Instance.CacheRepository.GetClusterCacheAt(2).ClusterId ? "in" : "not in") + " its cache")
-                && TutorialPart(GameState.GalaxyMap, "ShowGalaxy", TutorialCheckpoint.ShowedGalaxy, settleButton, () => exceptions)
-                && TutorialPart(GameState.Build, "SettleIn", TutorialCheckpoint.SettledOnNewPlanet, null, () => exceptions, true)
+                && TutorialPart(GameState.GalaxyMap, "ShowGalaxy", TutorialCheckpoint.ShowedGalaxy, settleButton, exceptions)
+                && TutorialPart(GameState.Build, "SettleIn", TutorialCheckpoint.SettledOnNewPlanet, null, exceptions, true)
                 && Seen("the new station holds " + string.Join(", ", System.Linq.Enumerable.Select(ClientCache.OwnBuildings, b => (CommonData.TypeEnums.BuildingType)b.Type + " level " + b.Level)))
                 && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick)
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
-                && TutorialPart(GameState.Build, "TeachBaseBuilding", TutorialCheckpoint.TaughtBaseBuilding, null, () => exceptions)
+                && TutorialPart(GameState.Build, "TeachBaseBuilding", TutorialCheckpoint.TaughtBaseBuilding, null, exceptions)
                 && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick)
-                && TutorialPart(GameState.GalaxyMap, "BrowseMapForSecondOverseer", TutorialCheckpoint.BrowsedMapForSecondOverseer, null, () => exceptions)
+                && TutorialPart(GameState.GalaxyMap, "BrowseMapForSecondOverseer", TutorialCheckpoint.BrowsedMapForSecondOverseer, null, exceptions)
                 && Seen(SecondOverseer())
-                && exceptions == 0;
+                && exceptions() == 0;
         }
 
         static bool Seen(string what)
