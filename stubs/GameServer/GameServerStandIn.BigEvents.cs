@@ -189,8 +189,7 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            PayAttack(gems, Conf.Instance.EventConstant.AttackCostForPlayerLevel);
-            var start = new EventAttackStartCommon { AttackId = Guid.NewGuid(), ContentId = standing.Event.ContentId, DamageStates = Damages(standing), InstanceId = instanceId, PlanetLevel = PlanetLevel(), EventSubType = (EventSubType)standing.Event.EventSubType };
+            var start = NewEventAttack(standing.Event, instanceId, gems, Damages(standing));
             _standingAttacks[start.AttackId] = standing;
             _standingAttackDamages[start.AttackId] = 0;
             return start;
@@ -199,51 +198,30 @@ namespace GameServer
         // The damage done since the last report adds to the event's buildings, its progress and the attack's.
         EventBuildingDamageStateCommon[] DoStandingEventDamage(StandingEvent standing, Guid attackId, BuildingDamageStateCommon[] damages)
         {
-            foreach (var damage in damages ?? new BuildingDamageStateCommon[0])
+            var done = AddDamages(standing.Damages, damages);
+            standing.Progress += done;
+            _standingAttackDamages[attackId] += done;
+            // An alliance event's main building down wins it.
+            if (standing.Event.EventType == (int)EventType.Alliance)
             {
-                int done;
-                standing.Damages.TryGetValue(damage.Id, out done);
-                standing.Damages[damage.Id] = done + damage.Damage;
-                standing.Progress += damage.Damage;
-                _standingAttackDamages[attackId] += damage.Damage;
-            }
-            // An alliance event's main building down wins the event (its one instance): it is over.
-            var main = Common.Logic.MainBuildingResolver.GetMainBuilding(LayoutLoader.LoadEventBuildings((EventSubType)standing.Event.EventSubType, standing.Event.ContentId));
-            int mainDamage;
-            if (standing.Event.EventType == (int)EventType.Alliance && standing.Damages.TryGetValue(main.Id, out mainDamage) && mainDamage >= Conf.Instance.GetBuildingConstant((BuildingType)main.Type).MaxHealth[main.Level])
-            {
-                standing.Event.IsDone = true;
-                standing.Event.IsWon = true;
-                standing.Event.EndTime = DateTime.UtcNow;
-                foreach (var data in (_state.ParticipatedEvents ?? new EventDataCommon[0]).Where(e => e.EventId == standing.Event.EventId))
-                {
-                    data.IsDone = true;
-                    data.IsInstanceWon = true;
-                    data.EndTime = standing.Event.EndTime;
-                }
+                WinIfMainBuildingDown(standing.Event, standing.Damages);
             }
             return Damages(standing);
         }
 
-        // The attack ends: its damage earns the medal's rewards (the game's own medal rules), which the
-        // player gets.
+        // The attack ends: its damage earns the medal's rewards.
         EndEventAttackResultCommon EndStandingEventAttack(Guid attackId, string unitLayoutId)
         {
             var damage = _standingAttackDamages[attackId];
             _standingAttacks[attackId].AttacksEnded++;
             _standingAttacks.Remove(attackId);
             _standingAttackDamages.Remove(attackId);
-            var result = new EndEventAttackResultCommon { PlanetLevel = PlanetLevel(), DamageDone = damage };
-            foreach (var reward in new Common.Logic.EventMedalLogic(unitLayoutId, attackId, result.PlanetLevel, damage).GetRewards().Rewards)
-            {
-                GrantReward(reward.RewardType, reward.Amount);
-            }
-            return result;
+            return MedalRewards(attackId, unitLayoutId, damage);
         }
 
         static EventBuildingDamageStateCommon[] Damages(StandingEvent standing)
         {
-            return standing.Damages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray();
+            return DamageStates(standing.Damages);
         }
 
         static EventStatusCommon Status(StandingEvent standing)
@@ -264,21 +242,7 @@ namespace GameServer
         // The player as a participant of the event's one instance.
         EventDataCommon Participate(StandingEvent standing)
         {
-            var joined = standing.Event;
-            var data = new EventDataCommon
-            {
-                EventId = joined.EventId,
-                InstanceId = standing.InstanceId,
-                StartTime = joined.StartTime,
-                EndTime = joined.EndTime,
-                ContentId = joined.ContentId,
-                EventType = (EventType)joined.EventType,
-                EventSubType = (EventSubType)joined.EventSubType,
-                GalaxyPositionData = new GalaxyPositionData { ClusterId = standing.ClusterId, AreaId = AreaOf(standing), Slot = 0 },
-            };
-            _state.ParticipatedEvents = (_state.ParticipatedEvents ?? new EventDataCommon[0]).Concat(new[] { data }).ToArray();
-            standing.Participants.Add(new SharedEventParticipantCommon { PlayerId = _state.Player.Id, PlayerName = _state.Player.Name, Level = _state.Player.Level, AchievementPoints = _state.Player.Score });
-            return data;
+            return Participate(standing.Event, standing.InstanceId, new GalaxyPositionData { ClusterId = standing.ClusterId, AreaId = AreaOf(standing), Slot = 0 }, standing.Participants);
         }
 
         // A done event stays on the map for its sub type's staying time after its end.

@@ -81,7 +81,12 @@ namespace GameServer
         // The damage states of the event's buildings, as the client reads them.
         EventBuildingDamageStateCommon[] EventDamages()
         {
-            return _ffaDamages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray();
+            return DamageStates(_ffaDamages);
+        }
+
+        static EventBuildingDamageStateCommon[] DamageStates(Dictionary<Guid, int> damages)
+        {
+            return damages.Select(d => new EventBuildingDamageStateCommon { Id = d.Key, Damage = d.Value }).ToArray();
         }
 
         // A participant attacks the event's instance, paying the event's attack cost.
@@ -92,10 +97,16 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            PayAttack(gems, Conf.Instance.EventConstant.AttackCostForPlayerLevel);
-            var start = new EventAttackStartCommon { AttackId = Guid.NewGuid(), ContentId = joined.ContentId, DamageStates = EventDamages(), InstanceId = instanceId, PlanetLevel = PlanetLevel(), EventSubType = (CommonData.TypeEnums.Events.EventSubType)joined.EventSubType };
+            var start = NewEventAttack(joined, instanceId, gems, EventDamages());
             _eventAttacks[start.AttackId] = 0;
             return start;
+        }
+
+        // An attack on an event's instance, paid at the event's attack cost.
+        EventAttackStartCommon NewEventAttack(EventCommon attacked, Guid instanceId, int gems, EventBuildingDamageStateCommon[] damageStates)
+        {
+            PayAttack(gems, Conf.Instance.EventConstant.AttackCostForPlayerLevel);
+            return new EventAttackStartCommon { AttackId = Guid.NewGuid(), ContentId = attacked.ContentId, DamageStates = damageStates, InstanceId = instanceId, PlanetLevel = PlanetLevel(), EventSubType = (CommonData.TypeEnums.Events.EventSubType)attacked.EventSubType };
         }
 
         // The damage done since the last report adds to the event's buildings and to the attack's.
@@ -105,30 +116,45 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
+            var done = AddDamages(_ffaDamages, damages);
+            _eventAttacks[attackId] += done;
+            _ffaProgress += done;
+            WinIfMainBuildingDown(_ffaEvent, _ffaDamages);
+            return EventDamages();
+        }
+
+        // The damage done since the last report adds to the event's buildings; the sum of it.
+        static int AddDamages(Dictionary<Guid, int> buildings, BuildingDamageStateCommon[] damages)
+        {
+            var sum = 0;
             foreach (var damage in damages ?? new BuildingDamageStateCommon[0])
             {
                 int done;
-                _ffaDamages.TryGetValue(damage.Id, out done);
-                _ffaDamages[damage.Id] = done + damage.Damage;
-                _eventAttacks[attackId] += damage.Damage;
-                _ffaProgress += damage.Damage;
+                buildings.TryGetValue(damage.Id, out done);
+                buildings[damage.Id] = done + damage.Damage;
+                sum += damage.Damage;
             }
-            // The event's main building down wins the event (its one instance): it is over.
-            var main = Common.Logic.MainBuildingResolver.GetMainBuilding(LayoutLoader.LoadEventBuildings((CommonData.TypeEnums.Events.EventSubType)_ffaEvent.EventSubType, _ffaEvent.ContentId));
+            return sum;
+        }
+
+        // The event's main building down wins the event (its one instance): it is over, the
+        // player's part in it too.
+        void WinIfMainBuildingDown(EventCommon attacked, Dictionary<Guid, int> damages)
+        {
+            var main = Common.Logic.MainBuildingResolver.GetMainBuilding(LayoutLoader.LoadEventBuildings((CommonData.TypeEnums.Events.EventSubType)attacked.EventSubType, attacked.ContentId));
             int mainDamage;
-            if (main != null && _ffaDamages.TryGetValue(main.Id, out mainDamage) && mainDamage >= Conf.Instance.GetBuildingConstant((BuildingType)main.Type).MaxHealth[main.Level])
+            if (main != null && damages.TryGetValue(main.Id, out mainDamage) && mainDamage >= Conf.Instance.GetBuildingConstant((BuildingType)main.Type).MaxHealth[main.Level])
             {
-                _ffaEvent.IsDone = true;
-                _ffaEvent.IsWon = true;
-                _ffaEvent.EndTime = DateTime.UtcNow;
-                foreach (var data in (_state.ParticipatedEvents ?? new EventDataCommon[0]).Where(e => e.EventId == _ffaEvent.EventId))
+                attacked.IsDone = true;
+                attacked.IsWon = true;
+                attacked.EndTime = DateTime.UtcNow;
+                foreach (var data in (_state.ParticipatedEvents ?? new EventDataCommon[0]).Where(e => e.EventId == attacked.EventId))
                 {
                     data.IsDone = true;
                     data.IsInstanceWon = true;
-                    data.EndTime = _ffaEvent.EndTime;
+                    data.EndTime = attacked.EndTime;
                 }
             }
-            return EventDamages();
         }
 
         // The attack ends: its damage earns the medal's rewards (the game's own medal rules), which
@@ -141,11 +167,7 @@ namespace GameServer
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
             _eventAttacks.Remove(attackId);
-            var result = new EndEventAttackResultCommon { PlanetLevel = PlanetLevel(), DamageDone = damage };
-            foreach (var reward in new Common.Logic.EventMedalLogic(unitLayoutId, attackId, result.PlanetLevel, damage).GetRewards().Rewards)
-            {
-                GrantReward(reward.RewardType, reward.Amount);
-            }
+            var result = MedalRewards(attackId, unitLayoutId, damage);
             if (damage > 0)
             {
                 _eventLootShips.Add(new EventLootShipRewardsCommon
@@ -153,6 +175,17 @@ namespace GameServer
                     LootShip = new SocialAttackLootShipCommon { LootShipId = Guid.NewGuid(), StartTime = DateTime.UtcNow },
                     EventRewards = new[] { new EventRewardCommon { ChestCommon = new ChestCommon { ChestId = Guid.NewGuid(), ChestType = ChestType.EventNormal, PlanetLevel = result.PlanetLevel }, EventSubType = (CommonData.TypeEnums.Events.EventSubType)_ffaEvent.EventSubType, EventName = "Exposed shipment" } },
                 });
+            }
+            return result;
+        }
+
+        // The attack's damage earns the medal's rewards (the game's own medal rules), which the player gets.
+        EndEventAttackResultCommon MedalRewards(Guid attackId, string unitLayoutId, int damage)
+        {
+            var result = new EndEventAttackResultCommon { PlanetLevel = PlanetLevel(), DamageDone = damage };
+            foreach (var reward in new Common.Logic.EventMedalLogic(unitLayoutId, attackId, result.PlanetLevel, damage).GetRewards().Rewards)
+            {
+                GrantReward(reward.RewardType, reward.Amount);
             }
             return result;
         }
@@ -206,23 +239,26 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            var data = (_state.ParticipatedEvents ?? new EventDataCommon[0]).FirstOrDefault(e => e.EventId == eventId);
-            if (data == null)
+            return (_state.ParticipatedEvents ?? new EventDataCommon[0]).FirstOrDefault(e => e.EventId == eventId)
+                ?? Participate(joined, _ffaInstanceId, new GalaxyPositionData { ClusterId = _state.Player.ClusterId, AreaId = _ffaEventArea, Slot = 0 }, _ffaParticipants);
+        }
+
+        // The player as a participant of the event's one instance.
+        EventDataCommon Participate(EventCommon joined, Guid instanceId, GalaxyPositionData position, List<SharedEventParticipantCommon> participants)
+        {
+            var data = new EventDataCommon
             {
-                data = new EventDataCommon
-                {
-                    EventId = eventId,
-                    InstanceId = _ffaInstanceId,
-                    StartTime = joined.StartTime,
-                    EndTime = joined.EndTime,
-                    ContentId = joined.ContentId,
-                    EventType = (CommonData.TypeEnums.Events.EventType)joined.EventType,
-                    EventSubType = (CommonData.TypeEnums.Events.EventSubType)joined.EventSubType,
-                    GalaxyPositionData = new GalaxyPositionData { ClusterId = _state.Player.ClusterId, AreaId = _ffaEventArea, Slot = 0 },
-                };
-                _state.ParticipatedEvents = (_state.ParticipatedEvents ?? new EventDataCommon[0]).Concat(new[] { data }).ToArray();
-                _ffaParticipants.Add(new SharedEventParticipantCommon { PlayerId = _state.Player.Id, PlayerName = _state.Player.Name, Level = _state.Player.Level, AchievementPoints = _state.Player.Score });
-            }
+                EventId = joined.EventId,
+                InstanceId = instanceId,
+                StartTime = joined.StartTime,
+                EndTime = joined.EndTime,
+                ContentId = joined.ContentId,
+                EventType = (CommonData.TypeEnums.Events.EventType)joined.EventType,
+                EventSubType = (CommonData.TypeEnums.Events.EventSubType)joined.EventSubType,
+                GalaxyPositionData = position,
+            };
+            _state.ParticipatedEvents = (_state.ParticipatedEvents ?? new EventDataCommon[0]).Concat(new[] { data }).ToArray();
+            participants.Add(new SharedEventParticipantCommon { PlayerId = _state.Player.Id, PlayerName = _state.Player.Name, Level = _state.Player.Level, AchievementPoints = _state.Player.Score });
             return data;
         }
     }
