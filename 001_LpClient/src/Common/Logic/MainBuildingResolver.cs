@@ -32,7 +32,11 @@ namespace Common.Logic
                    buildingType == BuildingType.INSCommunicationHut ||
                    buildingType == BuildingType.BotHQ ||
                    buildingType == BuildingType.OverseerHQ ||
-                   buildingType == BuildingType.EventMainBuildingCluster || buildingType == BuildingType.EventMainBuildingExposedShipment || buildingType == BuildingType.EventMainBuildingDeepSpace || buildingType == BuildingType.EventMainBuildingInvasion || buildingType == BuildingType.EventMainBuildingWarzone;
+                   buildingType == BuildingType.EventMainBuildingCluster ||
+                   buildingType == BuildingType.EventMainBuildingExposedShipment ||
+                   buildingType == BuildingType.EventMainBuildingDeepSpace ||
+                   buildingType == BuildingType.EventMainBuildingInvasion ||
+                   buildingType == BuildingType.EventMainBuildingWarzone;
         }
 
         public static IBuildingData GetMainBuilding(IBuildingData[] buildings)
