@@ -54,6 +54,7 @@ namespace GameServer
                 LastCapturedTime = player.LastCapturedTime,
                 LastRingChangedTime = player.LastRingChangedTime,
             };
+            _players[_rival.Id] = _rival;
             // The rival's station: its planet and town hall, as a new player's.
             _rivalBuildings = _state.Buildings
                 .Where(b => b.Type == (byte)BuildingType.Planet || b.Type == (byte)BuildingType.BuildingTownHall)

@@ -24,6 +24,8 @@ namespace GameServer
         readonly InitialDataCommon _state;
         readonly Dictionary<string, Guid> _devices = new Dictionary<string, Guid>();
         readonly Dictionary<MessageSubCode, Func<OperationRequest, object>> _operations;
+        // The other players the server knows, by id: each area adds its own (GetPlayer answers them).
+        readonly Dictionary<Guid, PlayerCommon> _players = new Dictionary<Guid, PlayerCommon>();
         StatusServerStandIn _http;
 
         // Operations the client sends batched: their answer arrays are spread over consecutive keys.
@@ -39,7 +41,7 @@ namespace GameServer
                 { MessageSubCode.LoginWithDeviceId, r => Login((string)r.Parameters[(byte)ParameterCode.DeviceId]) },
                 { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrlFor(new Common.Localization.LanguageCode.OneSignalLanguageConverter().GetCode(r.Parameters.ContainsKey(185) ? (Common.Enum.Language)(byte)r.Parameters[185] : Common.Enum.Language.English)), Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
                 { MessageSubCode.GetInitialData, r => _state },
-                { MessageSubCode.GetPlayer, r => _state.Player },
+                { MessageSubCode.GetPlayer, r => r.Parameters.ContainsKey((byte)ParameterCode.TargetPlayerId) && (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId] != _state.Player.Id ? _players[(Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId]] : _state.Player },
                 { MessageSubCode.GetAllClusters, r => _state.Clusters },
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
                 { MessageSubCode.GetAreas, r => GetAreas((Guid)r.Parameters[(byte)ParameterCode.ClusterId], (byte[])r.Parameters[(byte)ParameterCode.AreaIds]) },
