@@ -1,3 +1,4 @@
+using System.Linq;
 using LpClient.GameState;
 using LpClient.GUI.Generic;
 using LpClient.GUI.Generic.CollectionEntries;
@@ -110,8 +111,10 @@ namespace Example
             return prefab;
         }
 
-        // The leaderboard screen: its controller, header, the global, local and friend tabs with their
-        // all-time and daily sub-tabs, and the six boards' lists with their entry prefab.
+        // The leaderboard screen: its controller, header, the global, local and friend tabs (one
+        // selected at a time by their tab bar) each showing its content: the global and local ones
+        // their all-time and daily sub-tabs over their two boards, the friend one its board; the
+        // alliance board and the entry prefab.
         static LeaderboardView BuildLeaderboard()
         {
             var viewObject = new GameObject("Leaderboard");
@@ -119,11 +122,6 @@ namespace Example
             var view = viewObject.AddComponent<LeaderboardView>();
             view.LeaderboardController = viewObject.AddComponent<LeaderBoardController>();
             view.HeaderLabel = Child(viewObject, "Header").AddComponent<UILabel>();
-            view.GlobalTab = LeaderboardTab(viewObject, "GlobalTab");
-            view.LocalTab = LeaderboardTab(viewObject, "LocalTab");
-            view.FriendTab = LeaderboardTab(viewObject, "FriendTab");
-            view.AllTimes = new[] { LeaderboardTab(viewObject, "GlobalAllTimeTab"), LeaderboardTab(viewObject, "LocalAllTimeTab") };
-            view.Dailies = new[] { LeaderboardTab(viewObject, "GlobalDailyTab"), LeaderboardTab(viewObject, "LocalDailyTab") };
 
             var entryObject = (GameObject)Resources.Load("Prefabs/UI/LeaderboardEntry");
             entryObject.SetActive(false);
@@ -135,23 +133,42 @@ namespace Example
             entry.ExplainLabel = Child(entryObject, "Explain").AddComponent<UILabel>();
             entryObject.SetActive(true);
 
-            view.GlobalList = LeaderboardList(viewObject, "GlobalList", entryObject);
-            view.GlobalDailyList = LeaderboardList(viewObject, "GlobalDailyList", entryObject);
-            view.LocalList = LeaderboardList(viewObject, "LocalList", entryObject);
-            view.LocalDailyList = LeaderboardList(viewObject, "LocalDailyList", entryObject);
-            view.FriendList = LeaderboardList(viewObject, "FriendList", entryObject);
+            var globalContent = Child(viewObject, "GlobalContent");
+            var localContent = Child(viewObject, "LocalContent");
+            var friendContent = Child(viewObject, "FriendContent");
+            view.GlobalList = LeaderboardList(globalContent, "GlobalList", entryObject);
+            view.GlobalDailyList = LeaderboardList(globalContent, "GlobalDailyList", entryObject);
+            view.LocalList = LeaderboardList(localContent, "LocalList", entryObject);
+            view.LocalDailyList = LeaderboardList(localContent, "LocalDailyList", entryObject);
+            view.FriendList = LeaderboardList(friendContent, "FriendList", entryObject);
             view.AllianceList = LeaderboardList(viewObject, "AllianceList", entryObject);
+
+            var tabs = LeaderboardTabs(viewObject, "Tabs", new[] { "GlobalTab", "LocalTab", "FriendTab" }, globalContent, localContent, friendContent);
+            view.GlobalTab = tabs[0];
+            view.LocalTab = tabs[1];
+            view.FriendTab = tabs[2];
+            var globalTimes = LeaderboardTabs(globalContent, "Times", new[] { "GlobalAllTimeTab", "GlobalDailyTab" }, view.GlobalList.gameObject, view.GlobalDailyList.gameObject);
+            var localTimes = LeaderboardTabs(localContent, "Times", new[] { "LocalAllTimeTab", "LocalDailyTab" }, view.LocalList.gameObject, view.LocalDailyList.gameObject);
+            view.AllTimes = new[] { globalTimes[0], localTimes[0] };
+            view.Dailies = new[] { globalTimes[1], localTimes[1] };
             return view;
         }
 
-        static TabController LeaderboardTab(GameObject parent, string name)
+        // A tab bar: its MultiTabController over one tab a content, the tabs its children.
+        static TabController[] LeaderboardTabs(GameObject parent, string name, string[] tabNames, params GameObject[] contents)
         {
-            var tab = Child(parent, name).AddComponent<TabController>();
-            tab.ActiveHeader = Child(tab.gameObject, "ActiveHeader").transform;
-            Child(tab.ActiveHeader.gameObject, "Label").AddComponent<UILabel>();
-            tab.InactiveHeader = Child(tab.gameObject, "InactiveHeader").transform;
-            Child(tab.InactiveHeader.gameObject, "Label").AddComponent<UILabel>();
-            return tab;
+            var bar = Child(parent, name).AddComponent<MultiTabController>();
+            bar.tabs = tabNames.Select((tabName, i) =>
+            {
+                var tab = Child(bar.gameObject, tabName).AddComponent<TabController>();
+                tab.ActiveHeader = Child(tab.gameObject, "ActiveHeader").transform;
+                Child(tab.ActiveHeader.gameObject, "Label").AddComponent<UILabel>();
+                tab.InactiveHeader = Child(tab.gameObject, "InactiveHeader").transform;
+                Child(tab.InactiveHeader.gameObject, "Label").AddComponent<UILabel>();
+                tab.TabContentContainer = contents[i].transform;
+                return tab;
+            }).ToArray();
+            return bar.tabs;
         }
 
         static ListLeaderboardEntries LeaderboardList(GameObject parent, string name, GameObject entryPrefab)

@@ -1,5 +1,5 @@
 // Part of the game-server stand-in: the one player's rewards (daily reward, daily tasks, achievements,
-// chests) and the leaderboards, computed from the player's state with the client's own rules
+// chests), computed from the player's state with the client's own rules
 // (Common.Logic) and kept in that state or in the fields below. The shop needs no operation here: the
 // store stand-in answers every purchase unpaid, so no purchase reaches the server's validation.
 using System;
@@ -45,16 +45,7 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetAchievements, r => _state.Achievements);
             _operations.Add(MessageSubCode.RedeemAchievementReward, r => RedeemAchievementReward((AchievementType)(int)r.Parameters[101]));
 
-            // The boards of this server: the one player (with the friends it knows, at no score) and
-            // its alliance. Daily boards count the score gained since the day began.
-            _operations.Add(MessageSubCode.GetGlobalBoard, r => Board(PlayerEntries(_state.Player.Score)));
-            _operations.Add(MessageSubCode.GetLocalBoard, r => Board(PlayerEntries(_state.Player.Score)));
-            _operations.Add(MessageSubCode.GetDailyGlobalBoard, r => Board(PlayerEntries(DailyScore())));
-            _operations.Add(MessageSubCode.GetDailyLocalBoard, r => Board(PlayerEntries(DailyScore())));
-            _operations.Add(MessageSubCode.GetFriendBoard, r => PlayerEntries(_state.Player.Score, _state.Friends ?? new FriendCommon[0]));
-            _operations.Add(MessageSubCode.GetAllianceBoard, r => Board(_state.Alliance == null
-                ? new LeaderboardEntryCommon[0]
-                : new[] { new LeaderboardEntryCommon { Id = _state.Alliance.Id, Name = _state.Alliance.Name, Level = _state.Alliance.Level, Score = _state.Alliance.AlliancePoints } }));
+            RegisterLeaderboardOperations();
         }
 
         readonly List<PlayerDailyTaskCommon> _dailyTasks = new List<PlayerDailyTaskCommon>();
@@ -123,34 +114,6 @@ namespace GameServer
                 }
             }
             return _chests.Where(c => !c.IsRedeemed).ToArray();
-        }
-
-        DateTime _scoreDay;
-        int _scoreAtDayStart;
-
-        int DailyScore()
-        {
-            if (_scoreDay != DateTime.UtcNow.Date)
-            {
-                _scoreDay = DateTime.UtcNow.Date;
-                _scoreAtDayStart = _state.Player.Score;
-            }
-            return _state.Player.Score - _scoreAtDayStart;
-        }
-
-        // The player's entry with the given score, and those of its confirmed friends.
-        LeaderboardEntryCommon[] PlayerEntries(int score, params FriendCommon[] friends)
-        {
-            var player = _state.Player;
-            var entries = new List<LeaderboardEntryCommon> { new LeaderboardEntryCommon { Id = player.Id, Name = player.Name, Level = player.Level, Score = score } };
-            entries.AddRange(friends.Where(f => f.Status == (byte)FriendStatus.Confirmed).Select(f => new LeaderboardEntryCommon { Id = f.FriendPlayerId, Name = f.FriendName }));
-            return entries.OrderByDescending(e => e.Score).ToArray();
-        }
-
-        // A board whose top holds every entry: the first entry ranks first.
-        static LeaderboardDataCommon Board(LeaderboardEntryCommon[] entries)
-        {
-            return new LeaderboardDataCommon { Rank = 1, Top = entries, SurroundingEntries = new LeaderboardEntryCommon[0] };
         }
 
         // The next reward day opens once the day's reward was claimed on an earlier date; a new batch

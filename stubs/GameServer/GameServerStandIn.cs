@@ -84,6 +84,11 @@ namespace GameServer
             get { return _state; }
         }
 
+        public IEnumerable<PlayerCommon> OtherPlayers
+        {
+            get { return _players.Values; }
+        }
+
         // The status address the client's NetworkComponent.ServerAddressProvider is pointed at.
         public string StatusUrl
         {

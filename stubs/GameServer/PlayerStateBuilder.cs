@@ -32,6 +32,10 @@ namespace GameServer
                 Exo = 0,
                 Gems = 50,
                 Level = 1,
+                // Level 1's XP (the configuration's PlayerConstant.LevelThreshold[1]): the client reads
+                // the level from it.
+                TotalXP = 100,
+                Score = 120,
                 LastBoonUpdateTime = now,
                 LastCapturedTime = now,
                 LastRingChangedTime = now,

@@ -503,7 +503,8 @@ namespace LpClient.Tests
         }
     }
 
-    // The leaderboard screen: each board fetched and shown with the player among its entries.
+    // The leaderboard screen: its tabs show each board, the players the server knows ranked by score,
+    // the entries around the player when he stands below the top.
     [Collection("Start")]
     public class LeaderboardJobTests
     {
@@ -515,29 +516,61 @@ namespace LpClient.Tests
         }
 
         [Fact]
-        public void TheLeaderboardShowsEachBoardWithThePlayer()
+        public void EachTabShowsItsBoardRankedByScore()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var view = ExampleStart.Leaderboard;
-            var player = ClientCache.OwnPlayer;
+            var server = ExampleStart.Server;
+            var players = new[] { server.State.Player }.Concat(server.OtherPlayers.Where(p => p.Id != server.State.Player.Id)).ToArray();
+            var friends = server.State.Friends.Where(f => f.Status == (byte)FriendStatus.Friends)
+                .Select(f => players.FirstOrDefault(p => p.Id == f.FriendPlayerId) ?? new PlayerCommon { Id = f.FriendPlayerId, Name = f.FriendName });
             view.gameObject.SetActive(true);
             try
             {
-                var lists = new[] { view.GlobalList, view.GlobalDailyList, view.LocalList, view.LocalDailyList, view.FriendList };
-                Assert.True(ExampleStart.TickUntil(() => lists.All(l => l.GetAllEntries().Any()), 90), "a board was not shown");
-                foreach (var list in lists)
-                {
-                    var own = list.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Single(e => e.Name.text == player.Name);
-                    Assert.Equal("1.", own.RankLabel.text);
-                }
-                Assert.Equal(player.Score.ToString(), view.GlobalList.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().First().Score.text);
+                // The global tab opens on its all-time board; then its daily board, the local tab's
+                // boards and the friend tab, each through its tab's button.
+                AssertShowsRanked(view.GlobalList, players, true);
+                var ownEntry = view.GlobalList.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Single(e => e.Name.text == server.State.Player.Name);
+                Assert.Equal(server.State.Player.Level.ToString(), ownEntry.Level.text);
+                view.Dailies[0].SelectSelf();
+                AssertShowsRanked(view.GlobalDailyList, null, true);
+                view.LocalTab.SelectSelf();
+                AssertShowsRanked(view.LocalList, players.Where(p => p.ClusterId == server.State.Player.ClusterId), true);
+                view.Dailies[1].SelectSelf();
+                AssertShowsRanked(view.LocalDailyList, null, true);
+                view.FriendTab.SelectSelf();
+                AssertShowsRanked(view.FriendList, new[] { server.State.Player }.Concat(friends), false);
+
+                // The selected tab pressed again stays the one shown.
+                view.FriendTab.SelectSelf();
+                Assert.True(view.FriendList.gameObject.activeInHierarchy);
+                Assert.False(view.GlobalList.gameObject.activeInHierarchy || view.LocalList.gameObject.activeInHierarchy);
             }
             finally
             {
+                view.GlobalTab.SelectSelf();
+                view.AllTimes[0].SelectSelf();
                 view.gameObject.SetActive(false);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The list shows the player; with players given, their names ranked by score (then name) with
+        // their rank labels: the top three, and for a player below them the two ranks on each side.
+        static void AssertShowsRanked(GUI.LeaderboardUI.ListLeaderboardEntries list, System.Collections.Generic.IEnumerable<PlayerCommon> players, bool top)
+        {
+            Assert.True(ExampleStart.TickUntil(() => list.GetAllEntries().Any(), 90), list.name + " was not shown");
+            var shown = list.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Select(e => e.RankLabel.text + " " + e.Name.text).ToArray();
+            Assert.Contains(shown, e => e.EndsWith(" " + ClientCache.OwnPlayer.Name));
+            if (players == null)
+            {
+                return;
+            }
+            var ranked = players.OrderByDescending(p => p.Score).ThenBy(p => p.Name).Select((p, i) => (i + 1) + ". " + p.Name).ToList();
+            var own = ranked.FindIndex(e => e.EndsWith(" " + ClientCache.OwnPlayer.Name));
+            var expected = !top ? ranked : ranked.Take(3).Concat(own < 3 ? new string[0] : ranked.Skip(own - 2).Take(5)).ToList();
+            Assert.Equal(expected, shown);
         }
     }
 
