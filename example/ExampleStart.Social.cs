@@ -2,7 +2,9 @@ using LpClient.ChatSystem;
 using LpClient.ChatSystem.ChatChannelDisplayers;
 using LpClient.ChatSystem.FriendList;
 using LpClient.ChatSystem.UiEntries;
+using LpClient.Event.EventFriendInvitation;
 using LpClient.GameState;
+using LpClient.GUI.ExtendedChat;
 using LpClient.GUI.Generic;
 using LpClient.GUI.Generic.CollectionEntries;
 using LpClient.UIRevamped;
@@ -49,8 +51,66 @@ namespace Example
             root.CurrentFriendManagement = CurrentFriendPanel(rootObject);
             root.NewFriendManagement = NewFriendPanel(rootObject);
 
+            // The feed beside the chat, and the event's friend invite dialog; closed until opened.
+            FeedView(root.ChatToggler.ExtendedChatContainer.gameObject);
+            EventFriendInviteView(rootObject);
+            // The chat follows the game's state.
+            Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "ChatInitializationSubscriber").AddComponent<LpClient.GameEvents.Subscribers.ChatInitializationSubscriber>();
+
             // The chat sits on the galaxy map's UI; it wires itself once the player exists.
             rootObject.SetActive(true);
+        }
+
+        // The feed: its fresh, hot and trending lists of posts, and the new post's input.
+        static void FeedView(GameObject parent)
+        {
+            var feedObject = Child(parent, "ExtendedChat");
+            feedObject.SetActive(false);
+            var feed = feedObject.AddComponent<ExtendedChatDisplay>();
+            var prefab = (GameObject)Resources.Load("Prefabs/Chat/FeedPostEntry");
+            var post = prefab.AddComponent<FeedPostEntry>();
+            post.UserNameLabel = Label(prefab, "UserName");
+            post.PostContentLabel = Label(prefab, "PostContent");
+            post.PostScoreLabel = Label(prefab, "PostScore");
+            post.ThumbnailSprite = Child(prefab, "Thumbnail").AddComponent<UI2DSprite>();
+            post.VoteContainer = Child(prefab, "Vote").transform;
+            post.UnVoteContainer = Child(prefab, "UnVote").transform;
+            post.LoadingContainer = Child(prefab, "Loading").transform;
+            feed.FreshPostEntries = FeedList(feedObject, "FreshPosts", prefab);
+            feed.HotPostEntries = FeedList(feedObject, "HotPosts", prefab);
+            feed.TrendPostEntries = FeedList(feedObject, "TrendPosts", prefab);
+            var input = Child(feedObject, "NewPostInput").AddComponent<NewPostInputContainer>();
+            input.PostInputLabel = Label(input.gameObject, "PostInputLabel");
+            input.PostInput = input.PostInputLabel.gameObject.AddComponent<UIInput>();
+            input.PostInput.label = input.PostInputLabel;
+        }
+
+        static ListEntries FeedList(GameObject parent, string name, GameObject entryPrefab)
+        {
+            var entries = Child(parent, name).AddComponent<ListEntries>();
+            entries.EntryPrefab = entryPrefab;
+            entries.Interval = new Vector3(0, -80, 0);
+            return entries;
+        }
+
+        // The dialog that invites friends to the event in view, with its friend row prefab.
+        static void EventFriendInviteView(GameObject parent)
+        {
+            var dialogObject = Child(parent, "EventFriendInvite");
+            dialogObject.SetActive(false);
+            var dialog = dialogObject.AddComponent<EventFriendInviteController>();
+            dialog.Header = Label(dialogObject, "Header");
+            dialog.InputLabel = Label(dialogObject, "Input");
+            dialog.SearchButton = Child(dialogObject, "SearchButton").AddComponent<UIButton>();
+            Label(dialog.SearchButton.gameObject, "Label");
+            var prefab = (GameObject)Resources.Load("Prefabs/Event/FriendInviteEntry");
+            var row = prefab.AddComponent<FriendInviteEntry>();
+            row.NameLabel = Label(prefab, "Name");
+            row.InviteButton = Child(prefab, "InviteButton").AddComponent<UIButton>();
+            Label(row.InviteButton.gameObject, "Label");
+            dialog.FriendInviteEntries = Child(dialogObject, "Entries").AddComponent<ListEntries>();
+            dialog.FriendInviteEntries.EntryPrefab = prefab;
+            dialog.FriendInviteEntries.Interval = new Vector3(0, -60, 0);
         }
 
         // The chat's slide-in button, with the unread counts of its tabs.

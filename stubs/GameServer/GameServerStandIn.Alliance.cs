@@ -346,7 +346,18 @@ namespace GameServer
             alliance.Members.Remove(target);
             _otherPlayers[playerId].AllianceId = Guid.Empty;
             _otherPlayers[playerId].Slot = 0;
+            KnownPlayerAlliance(playerId, Guid.Empty);
             return true;
+        }
+
+        // The alliance of a player that GetPlayer answers follows his joining and kick.
+        void KnownPlayerAlliance(Guid playerId, Guid allianceId)
+        {
+            PlayerCommon known;
+            if (_players.TryGetValue(playerId, out known))
+            {
+                known.AllianceId = allianceId;
+            }
         }
 
         // An invite to a player in no alliance; that player is not online and accepts at once.
@@ -369,6 +380,7 @@ namespace GameServer
             alliance.Members.Add(new AllianceMemberCommon { PlayerId = playerId, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
             target.AllianceId = alliance.Alliance.Id;
             target.Slot = FreeSlot(alliance);
+            KnownPlayerAlliance(playerId, target.AllianceId);
             return true;
         }
 

@@ -10,6 +10,7 @@ using Common.NetworkCodes;
 using CommonData;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
+using CommonData.TypeEnums.Events;
 using ExitGames.Client.Photon;
 using PusherClient;
 
@@ -42,8 +43,21 @@ namespace GameServer
             _operations[MessageSubCode.FriendOperation] = r => FriendOperation((Guid)r.Parameters[(byte)ParameterCode.PlayerId], (FriendOperationType)(byte)r.Parameters[101]);
             _operations[MessageSubCode.GetPlayerActivity] = r => (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId] == _state.Player.Id ? _state.PlayerActivity : new PlayerActivityCommon();
             _operations[MessageSubCode.GetGlobalNewsBox] = r => GlobalNews.Select(SerializationMethods.Serialize).ToArray();
-            _operations[MessageSubCode.GetPersonalNewsBox] = r => PersonalNews.Select(SerializationMethods.Serialize).ToArray();
-            PersonalNews.AddRange((_state.Friends ?? new FriendCommon[0]).Where(f => f.Status == (byte)FriendStatus.IncomingInvite).Select(f => new PersonalNewsItemCommon()));
+            _operations[MessageSubCode.GetPersonalNewsBox] = r => PersonalNewsBox().Select(SerializationMethods.Serialize).ToArray();
+            _operations[MessageSubCode.PostFeed] = r => PostFeed((string)r.Parameters[(byte)ParameterCode.Message]);
+            _operations[MessageSubCode.VoteFeedPost] = r => VoteFeedPost((Guid)r.Parameters[(byte)ParameterCode.TargetId], (bool)r.Parameters[(byte)ParameterCode.VoteType]);
+            _operations[MessageSubCode.GetFreshFeed] = r => FreshFeed(r.Parameters.ContainsKey((byte)ParameterCode.LatestFetchedPostTimestamp) ? DateTimeHelpers.DateTimeFromTicksString(r.Parameters[(byte)ParameterCode.LatestFetchedPostTimestamp].ToString()) : DateTime.MinValue);
+            _operations[MessageSubCode.GetHotFeed] = r => RankedFeed(p => true, p => p.HotScore, r);
+            _operations[MessageSubCode.GetTrendFeed] = r => RankedFeed(p => p.TrendingScore > 0, p => p.TrendingScore, r);
+            _operations[MessageSubCode.GetFeedPersonalLikes] = r => _feedPosts.Where(p => p.Votes.ContainsKey(_state.Player.Id)).Select(p => p.Post.FeedPostId).ToArray();
+            _operations[MessageSubCode.InviteToEvent] = r => InviteFriendToEvent((Guid)r.Parameters[(byte)ParameterCode.EventId], (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId], (string)r.Parameters[(byte)ParameterCode.SocketId]);
+            // The players of chat and friend search as the server knows them (GetPlayer, and an
+            // alliance's invite of one of them).
+            foreach (var player in ChatPlayers)
+            {
+                _players[player.PlayerId] = new PlayerCommon { Id = player.PlayerId, Name = player.Name, Level = PlayerStateBuilder.SocialPlayerLevel(player.PlayerId) };
+                _otherPlayers[player.PlayerId] = new OtherPlayer { Name = player.Name, Level = (byte)_players[player.PlayerId].Level };
+            }
             foreach (var channel in PlayerStateBuilder.ChatHistory(_state.Player.Id))
             {
                 ChannelMessages(channel.Key).AddRange(channel.Value);
@@ -57,10 +71,17 @@ namespace GameServer
             new GlobalNewsItemCommon { PostTime = new DateTime(2020, 1, 2, 0, 0, 0, DateTimeKind.Utc), Title = "Alliances", Message = "Join an alliance to build stations together.", ElementOneType = TransmissionElementType.NONE, PostTimeEnabled = true, ButtonText = "OK" },
         };
 
-        // The player's own news: an item for each friend request that waits for him when the server
-        // starts (a pending friend request, the one kind of personal news item, whose contract puts
-        // no field on the wire).
+        // The player's own news besides his friend requests.
         public readonly List<PersonalNewsItemCommon> PersonalNews = new List<PersonalNewsItemCommon>();
+
+        // The personal news box at each fetch: an item for each friend request that waits for the
+        // player (a pending friend request, the one kind of personal news item, whose contract puts
+        // no field on the wire), and the other personal news.
+        public PersonalNewsItemCommon[] PersonalNewsBox()
+        {
+            return (_state.Friends ?? new FriendCommon[0]).Where(f => f.Status == (byte)FriendStatus.IncomingInvite)
+                .Select(f => new PersonalNewsItemCommon()).Concat(PersonalNews).ToArray();
+        }
 
         // The global channel with its newest messages, and each asked alliance or friend channel with
         // its messages and (once the player's socket is known) its Pusher authorization.
@@ -198,6 +219,115 @@ namespace GameServer
                     { "InviterId", inviterId.ToString() }, { "InviterName", inviterName },
                     { "TargetPlayerId", _state.Player.Id.ToString() }, { "TargetName", _state.Player.Name },
                 }));
+        }
+
+        // The feed's posts, newest first, each with its likes (who liked it, and when).
+        class FeedPost
+        {
+            public FeedPostCommon Post;
+            public readonly Dictionary<Guid, DateTime> Votes = new Dictionary<Guid, DateTime>();
+        }
+
+        const int FeedPostsToGet = 20;
+        readonly List<FeedPost> _feedPosts = new List<FeedPost>();
+
+        // The player's post, at the head of the fresh feed; an empty post is refused.
+        object PostFeed(string message)
+        {
+            if (string.IsNullOrEmpty(message))
+            {
+                return null;
+            }
+            var player = _state.Player;
+            _feedPosts.Insert(0, new FeedPost
+            {
+                Post = new FeedPostCommon { FeedPostId = Guid.NewGuid(), PostTimestamp = DateTime.UtcNow, PlayerId = player.Id, PlayerName = player.Name, Text = message, ClusterId = player.ClusterId, AllianceId = player.AllianceId }
+            });
+            return true;
+        }
+
+        // The player likes a post or takes his like back.
+        object VoteFeedPost(Guid postId, bool like)
+        {
+            var post = _feedPosts.FirstOrDefault(p => p.Post.FeedPostId == postId);
+            if (post == null)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            if (like)
+            {
+                post.Votes[_state.Player.Id] = DateTime.UtcNow;
+            }
+            else
+            {
+                post.Votes.Remove(_state.Player.Id);
+            }
+            return true;
+        }
+
+        // The posts with their likes counted and scored as now: hot weighs all likes by the post's
+        // age, trending counts the likes of the last day.
+        IEnumerable<FeedPostCommon> ScoredFeed()
+        {
+            var now = DateTime.UtcNow;
+            foreach (var post in _feedPosts)
+            {
+                post.Post.LikeCount = post.Votes.Count;
+                post.Post.HotScore = post.Votes.Count / Math.Pow((now - post.Post.PostTimestamp).TotalHours + 2, 1.5);
+                post.Post.TrendingScore = post.Votes.Values.Count(t => now - t < TimeSpan.FromDays(1));
+                yield return post.Post;
+            }
+        }
+
+        // The feed's posts as it holds them, newest first.
+        public FeedPostCommon[] Feed()
+        {
+            return ScoredFeed().ToArray();
+        }
+
+        // The fresh feed: the newest posts, after the given time.
+        FeedPostCommon[] FreshFeed(DateTime after)
+        {
+            return ScoredFeed().Where(p => p.PostTimestamp > after).Take(FeedPostsToGet).ToArray();
+        }
+
+        // The hot feed (every post) or the trending one (the posts liked in the last day): best
+        // first, from the asked rank on.
+        FeedPostCommon[] RankedFeed(Func<FeedPostCommon, bool> scored, Func<FeedPostCommon, double> score, OperationRequest request)
+        {
+            var fromRank = request.Parameters.ContainsKey((byte)ParameterCode.RankId) ? (int)request.Parameters[(byte)ParameterCode.RankId] : 0;
+            return ScoredFeed().Where(scored).OrderByDescending(score).Skip(fromRank).Take(FeedPostsToGet).ToArray();
+        }
+
+        // The player invites a friend to an event he is in: the invite goes on their private
+        // channel (kept as its message and pushed to the friend), as a friend's invite comes.
+        object InviteFriendToEvent(Guid eventId, Guid friendId, string socketId)
+        {
+            var invited = (_state.ParticipatedEvents ?? new EventDataCommon[0]).FirstOrDefault(e => e.EventId == eventId);
+            if (invited == null || !(_state.Friends ?? new FriendCommon[0]).Any(f => f.FriendPlayerId == friendId && f.Status == (byte)FriendStatus.Friends))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            PublishEventInvite(_state.Player.Id, _state.Player.Name, friendId, invited.EventId, (EventSubType)invited.EventSubType, invited.GalaxyPositionData.ClusterId, invited.GalaxyPositionData.AreaId, invited.StartTime, socketId);
+            return true;
+        }
+
+        // A friend invites the one player to an event: the invite comes on their private channel.
+        public void InviteToEvent(Guid friendId, string friendName, EventCommon invited, Guid clusterId, int areaId)
+        {
+            PublishEventInvite(friendId, friendName, friendId, invited.EventId, (EventSubType)invited.EventSubType, clusterId, areaId, invited.StartTime, null);
+        }
+
+        void PublishEventInvite(Guid inviterId, string inviterName, Guid friendId, Guid eventId, EventSubType subType, Guid clusterId, int areaId, DateTime startTime, string excludedSocketId)
+        {
+            var channelName = PusherChannelResolver.GetPlayerChatChannelName(_state.Player.Id, friendId);
+            var message = MiniJSON.Json.Serialize(new Dictionary<string, object>
+            {
+                { "EventId", eventId.ToString() }, { "ClusterId", clusterId.ToString() }, { "AreaId", areaId },
+                { "StartTimeTicks", startTime.Ticks.ToString() }, { "PlayerName", inviterName }, { "EventSubType", (int)subType },
+            });
+            ChannelMessages(channelName).Insert(0, new ChatMessageCommon { PlayerId = inviterId, MessageType = (int)ChatMessageType.EventInvite, Ticks = DateTimeHelpers.GetTicksFromMaxValue(DateTime.UtcNow), Message = message });
+            PusherBroker.Publish(channelName, PusherChannelResolver.GetEventName(NetworkEventType.PlayEvent), message, excludedSocketId);
         }
 
         // Another player attacks the one player's station and wins: the loot leaves the player's

@@ -38,6 +38,12 @@ namespace GameServer
             };
         }
 
+        // The level of each player the one player meets in chat and friend search.
+        public static int SocialPlayerLevel(Guid playerId)
+        {
+            return playerId == FriendId ? 4 : playerId == OrionId ? 6 : playerId == VegaId ? 3 : 2;
+        }
+
         // The chat's messages when the server starts, newest first: the global channel's, and a
         // message from Vega, who asks the player to be friends, on their private channel.
         public static Dictionary<string, ChatMessageCommon[]> ChatHistory(Guid playerId)

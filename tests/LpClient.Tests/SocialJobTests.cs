@@ -302,7 +302,7 @@ namespace LpClient.Tests
         }
 
         // The news fetch brings the news boxes that the server holds: the global box's items and the
-        // personal box's two (one a friend request waiting for the player).
+        // personal box's (one a friend request waiting for the player, counted at the fetch).
         [Fact]
         public void NewsFetchBringsTheServersNews()
         {
@@ -310,19 +310,19 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             var news = Utility.Generic.Singleton<Transmission.TransmissionController>.Instance;
             Assert.Equal(ExampleStart.Server.GlobalNews.Select(n => n.Title), news.GlobalNews.Select(n => n.Title));
-            Assert.Equal(2, news.PersonalNews.Length);
+            var personal = ExampleStart.Server.PersonalNewsBox().Length;
             ExampleStart.Server.GlobalNews.Add(new CommonData.EntityCommons.GlobalNewsItemCommon { Title = "Relics", Message = "Relics are out.", ElementOneType = CommonData.TypeEnums.TransmissionElementType.NONE });
             ExampleStart.Server.PersonalNews.Add(new CommonData.EntityCommons.PersonalNewsItemCommon());
             try
             {
                 news.FetchNews();
-                Assert.True(ExampleStart.TickUntil(() => news.GlobalNews.Length == 3 && news.PersonalNews.Length == 3, 150));
+                Assert.True(ExampleStart.TickUntil(() => news.GlobalNews.Length == 3 && news.PersonalNews.Length == personal + 1, 150));
                 Assert.Equal(new[] { "Welcome, Commander", "Alliances", "Relics" }, news.GlobalNews.Select(n => n.Title));
             }
             finally
             {
                 ExampleStart.Server.GlobalNews.RemoveAt(2);
-                ExampleStart.Server.PersonalNews.RemoveAt(2);
+                ExampleStart.Server.PersonalNews.RemoveAt(0);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }

@@ -16,7 +16,7 @@ namespace LpClient.Event.EventFriendInvitation
         public EvenFriendInviter(IFriendList friendList, EventInviteCache inviteCache)
         {
             _eventInvitations =
-                friendList.CurrentFriends.Where(f => f.Status.HasValue && f.Status.Value == CommonData.TypeEnums.FriendStatus.Accepted)
+                friendList.CurrentFriends.Where(f => f.Status.HasValue && f.Status.Value == CommonData.TypeEnums.FriendStatus.Friends)
                     .Select(
                         f => new EventInvitation(f.Id, f.Name, inviteCache.IsAlreadyInvited(f.Id)))
                     .ToArray();

@@ -82,6 +82,9 @@ namespace LpClient.GameEvents.Subscribers
 				case GalaxyObjectType.Planet:
 				case GalaxyObjectType.Bot:
 				case GalaxyObjectType.Text:
+				case GalaxyObjectType.Player:
+				case GalaxyObjectType.AllianceStation:
+				case GalaxyObjectType.Relic:
 					ChatUiController.Instance.ShowNormalChat();
 					break;
 				case GalaxyObjectType.Event:

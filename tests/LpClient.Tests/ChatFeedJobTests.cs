@@ -1,0 +1,277 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Logic;
+using CommonData.TypeEnums;
+using Example;
+using GameServer;
+using LpClient.ChatSystem;
+using LpClient.ChatSystem.UiEntries;
+using LpClient.Event.EventFriendInvitation;
+using LpClient.GameEvents;
+using LpClient.GUI.ExtendedChat;
+using LpClient.GUI.Generic.CollectionEntries;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // The chat's feed, the contact card's alliance invite, a friend's event invitations and the
+    // invites to an event, and the personal news, from the galaxy map.
+    [Collection("Start")]
+    public class ChatFeedJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public ChatFeedJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static ChatSystemCompositionRoot Chat
+        {
+            get { return UnityEngine.Object.FindObjectOfType<ChatSystemCompositionRoot>(); }
+        }
+
+        static FriendEntry FriendRow(string name)
+        {
+            return Chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.NameLabel.text == name);
+        }
+
+        static int Toasts
+        {
+            get { return UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length; }
+        }
+
+        // A player's contact card, opened afresh, once it shows his level.
+        static ChatSystem.FriendList.CurrentFriendManagement Card(Action open, string level)
+        {
+            var card = Chat.CurrentFriendManagement;
+            card.gameObject.SetActive(false);
+            open();
+            Assert.True(ExampleStart.TickUntil(() => card.Level.text == level, 150), "the card shows no level");
+            return card;
+        }
+
+        // Out of an alliance, the card of Nova (a friend) shows his level and its disabled invite
+        // says why; in the player's own alliance, Nova is invited from his card and Orion from the
+        // card that his global chat message opens: both join the alliance on the server.
+        [Fact]
+        public void InvitingPlayersToTheAllianceFromTheirContactCards()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceJobTests.LeaveAlliance();
+            var card = Card(() => FriendRow("Nova").ShowContactManagement(), "4");
+            Assert.Equal("Nova", card.Name.text);
+            Assert.False(card.InviteToAllianceButton.isEnabled);
+            var toasts = Toasts;
+            EventDelegate.Execute(card.DisabledInviteToAllianceButton.onClick);
+            Assert.Equal(toasts + 1, Toasts);
+
+            var allianceId = AllianceJobTests.OwnAlliance();
+            try
+            {
+                card = Card(() => FriendRow("Nova").ShowContactManagement(), "4");
+                Assert.True(card.InviteToAllianceButton.isEnabled);
+                EventDelegate.Execute(card.InviteToAllianceButton.onClick);
+                Assert.True(card.InviteSentLabel.gameObject.activeSelf);
+
+                var orionMessage = ((ListEntries)Chat.GlobalChannelDisplayer.EntriesDisplayer).GetAllEntries().OfType<ChatMessageEntry>().First(e => e.NameLabel.text == "Orion");
+                card = Card(() => EventDelegate.Execute(orionMessage.MetricButtonWidget.GetComponent<UIButton>().onClick), "6");
+                Assert.Equal("Orion", card.Name.text);
+                EventDelegate.Execute(card.InviteToAllianceButton.onClick);
+
+                ExampleStart.Tick(30);
+                Assert.Equal(2, AllianceJobTests.Members(allianceId).Count(m => m.PlayerId == PlayerStateBuilder.FriendId || m.PlayerId == PlayerStateBuilder.OrionId));
+                Assert.True(card.InviteSentLabel.gameObject.activeSelf);
+                Assert.False(card.InviteToAllianceButton.gameObject.activeSelf);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                Chat.CurrentFriendManagement.gameObject.SetActive(false);
+                AllianceJobTests.SetRole(PlayerStateBuilder.FriendId, AllianceRoleType.KickMember);
+                AllianceJobTests.SetRole(PlayerStateBuilder.OrionId, AllianceRoleType.KickMember);
+                AllianceJobTests.LeaveAlliance();
+            }
+        }
+
+        // The feed opens beside the chat; two posts go out from its input, the first is liked, and
+        // the feed read again lists both as fresh (newest first) and hot (the liked first) and the
+        // liked one as trending, as the server counts them; an empty post is not sent.
+        [Fact]
+        public void PostingAndLikingInTheFeed()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var feed = Chat.ChatToggler.ExtendedChatContainer.GetComponentInChildren<ExtendedChatDisplay>(true);
+            var input = feed.GetComponentInChildren<NewPostInputContainer>(true);
+            var posts = ExampleStart.Server.Feed().Length;
+            feed.gameObject.SetActive(true);
+            try
+            {
+                input.PostInputLabel.text = string.Empty;
+                input.SubmitPost();
+                ExampleStart.Tick(30);
+                Assert.Equal(posts, ExampleStart.Server.Feed().Length);
+
+                input.PostInputLabel.text = "First light over cluster one";
+                input.SubmitPost();
+                Assert.True(ExampleStart.TickUntil(() => Texts(feed.FreshPostEntries).Contains("First light over cluster one"), 150), "the first post did not show");
+                input.PostInputLabel.text = "Anyone for a raid?";
+                input.SubmitPost();
+                Assert.True(ExampleStart.TickUntil(() => Texts(feed.FreshPostEntries).FirstOrDefault() == "Anyone for a raid?", 150), "the second post did not show");
+                Assert.Equal(string.Empty, input.PostInput.value);
+
+                var first = Entries(feed.FreshPostEntries).First(e => e.PostContentLabel.text == "First light over cluster one");
+                first.ToggleVote();
+                Assert.True(ExampleStart.TickUntil(() => first.PostScoreLabel.text == "1", 150), "the like did not count");
+                Assert.True(first.UnVoteContainer.gameObject.activeSelf);
+
+                feed.gameObject.SetActive(false);
+                feed.gameObject.SetActive(true);
+                Assert.True(ExampleStart.TickUntil(() => Texts(feed.TrendPostEntries).Count == 1, 150), "the feed was not read again");
+                Assert.Equal(new[] { "Anyone for a raid?", "First light over cluster one" }, Texts(feed.FreshPostEntries).Take(2));
+                Assert.Equal("First light over cluster one", Texts(feed.HotPostEntries).First());
+                Assert.Equal(new[] { "First light over cluster one" }, Texts(feed.TrendPostEntries));
+                Assert.True(Entries(feed.HotPostEntries).First().UnVoteContainer.gameObject.activeSelf);
+                var server = ExampleStart.Server.Feed();
+                Assert.Equal(posts + 2, server.Length);
+                Assert.Equal(1, server.Single(p => p.Text == "First light over cluster one").LikeCount);
+                Assert.Equal(0, server.Single(p => p.Text == "Anyone for a raid?").LikeCount);
+            }
+            finally
+            {
+                feed.gameObject.SetActive(false);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        static List<FeedPostEntry> Entries(ListEntries list)
+        {
+            return list.GetAllEntries().OfType<FeedPostEntry>().Where(e => e.gameObject.activeSelf).ToList();
+        }
+
+        static List<string> Texts(ListEntries list)
+        {
+            return Entries(list).Select(e => e.PostContentLabel.text).ToList();
+        }
+
+        // Lyra's friend request refused from the friend panel: the personal news fetched next holds
+        // one item fewer, as the server counts them at each fetch.
+        [Fact]
+        public void PersonalNewsFollowTheFriendRequests()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var news = Utility.Generic.Singleton<Transmission.TransmissionController>.Instance;
+            var personal = ExampleStart.Server.PersonalNewsBox().Length;
+            var panel = Chat.NewFriendManagement;
+            panel.gameObject.SetActive(true);
+            try
+            {
+                var request = panel.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Lyra");
+                Assert.NotNull(request);
+                request.Refuse();
+            }
+            finally
+            {
+                panel.gameObject.SetActive(false);
+            }
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.Any(f => f.FriendPlayerId == PlayerStateBuilder.LyraId && f.Status == (byte)FriendStatus.RejectedFriend), 150));
+
+            news.FetchNews();
+            Assert.True(ExampleStart.TickUntil(() => news.PersonalNews.Length == personal - 1, 150), "the news still count the refused request");
+            Assert.Equal(ExampleStart.Server.PersonalNewsBox().Length, news.PersonalNews.Length);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // Nova invites the player to the big event: his friend row's join button joins it, and the
+        // event's view shows with the normal chat (the chat follows the state); there the player
+        // invites Nova back from the event's invite dialog. Nova's invitation in their private chat
+        // brings the player to the event again; an invitation to an event that ended leaves its
+        // join button disabled, and pressing it says so.
+        [Fact]
+        public void AFriendsEventInvitationIsJoinedAndAnsweredWithAnInvite()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var big = ExampleStart.Server.BigEvent;
+            var areaId = new ClusterLogicInstance().GetReservedAreaTable(big.ClusterId)[AreaType.Event][big.EventAreaIndex];
+            var channelName = PusherChannelResolver.GetPlayerChatChannelName(ClientCache.OwnPlayer.Id, PlayerStateBuilder.FriendId);
+            var radar = EventJobTests.AddRadar();
+            var chat = Chat;
+            try
+            {
+                ExampleStart.Server.InviteToEvent(PlayerStateBuilder.FriendId, "Nova", big.Event, big.ClusterId, areaId);
+                Assert.True(ExampleStart.TickUntil(() => FriendRow("Nova").JoinEventButton.gameObject.activeSelf, 150), "the invitation did not come");
+                FriendRow("Nova").JoinEvent();
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
+                Assert.Contains(big.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
+                Assert.True(ClientCache.EventCache.IsPlayerParticipatingInEvent(big.Event.EventId));
+                Assert.Equal(big.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                Assert.True(chat.NormalChat.activeSelf);
+                Assert.False(chat.EventChat.activeSelf);
+
+                var dialog = chat.GetComponentInChildren<EventFriendInviteController>(true);
+                dialog.gameObject.SetActive(true);
+                try
+                {
+                    var nova = dialog.FriendInviteEntries.GetAllEntries().OfType<FriendInviteEntry>().Single(e => e.gameObject.activeSelf && e.NameLabel.text == "Nova");
+                    var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+                    nova.Invite();
+                    Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 1, 150), "the invite did not reach the server");
+                    Assert.Equal(ClientCache.OwnPlayer.Id, ExampleStart.Server.ChatMessages(channelName)[0].PlayerId);
+                    Assert.False(dialog.FriendInviteEntries.GetAllEntries().OfType<FriendInviteEntry>().Single(e => e.gameObject.activeSelf && e.NameLabel.text == "Nova").InviteButton.isEnabled);
+                    Assert.True(ClientCache.EventCache.GetEventDataCache(big.Event.EventId).EventInviteCache.IsAlreadyInvited(PlayerStateBuilder.FriendId));
+                }
+                finally
+                {
+                    dialog.gameObject.SetActive(false);
+                }
+                _start.AtGalaxyMap();
+                Assert.True(chat.NormalChat.activeSelf);
+
+                // Nova's invitation in their private chat: its join button scouts the joined event.
+                chat.ChatToggler.SetChat(true);
+                FriendRow("Nova").DisplayChatChannel();
+                var invitation = Invitations(chat).Last();
+                Assert.True(invitation.ActionButton.isEnabled);
+                invitation.ActionClick();
+                Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load again");
+                Assert.Equal(big.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                _start.AtGalaxyMap();
+
+                // An invitation to an event that ended: no join button on the row, and the chat's
+                // disabled one explains.
+                var ended = new CommonData.EntityCommons.EventCommon { EventId = Guid.NewGuid(), EventSubType = big.Event.EventSubType, StartTime = DateTime.UtcNow.AddDays(-30) };
+                var invitations = Invitations(chat).Count;
+                ExampleStart.Server.InviteToEvent(PlayerStateBuilder.FriendId, "Nova", ended, big.ClusterId, areaId);
+                chat.ChatToggler.SetChat(true);
+                FriendRow("Nova").DisplayChatChannel();
+                Assert.True(ExampleStart.TickUntil(() => Invitations(chat).Count == invitations + 1, 150), "the second invitation did not come");
+                Assert.False(FriendRow("Nova").JoinEventButton.gameObject.activeSelf);
+                var late = Invitations(chat).Last();
+                Assert.False(late.ActionButton.isEnabled);
+                var toasts = Toasts;
+                late.ActionDisabledClick();
+                Assert.Equal(toasts + 1, Toasts);
+                Assert.Equal(GameState.GameState.GalaxyMap, GameState.GameStateManager.Instance.CurrentState());
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                chat.ChatToggler.SetChat(false);
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+            }
+        }
+
+        // The event invitations that the private chat shows.
+        static List<ChatMessageEntry> Invitations(ChatSystemCompositionRoot chat)
+        {
+            return ((ListEntries)chat.FriendChannelDisplayer.EntriesDisplayer).GetAllEntries().OfType<ChatMessageEntry>()
+                .Where(e => e.gameObject.activeSelf && e.ActionButtonContainer.gameObject.activeSelf).ToList();
+        }
+    }
+}
