@@ -251,8 +251,7 @@ namespace LpClient.Tests
                 FriendRow("Nova").DisplayChatChannel();
                 Assert.True(ExampleStart.TickUntil(() => Invitations(chat).Count == invitations + 1, 150), "the second invitation did not come");
                 Assert.False(FriendRow("Nova").JoinEventButton.gameObject.activeSelf);
-                var late = Invitations(chat).Last();
-                Assert.False(late.ActionButton.isEnabled);
+                var late = Invitations(chat).Single(e => !e.ActionButton.isEnabled);
                 var toasts = Toasts;
                 late.ActionDisabledClick();
                 Assert.Equal(toasts + 1, Toasts);
