@@ -46,7 +46,7 @@ namespace GameServer
             _operations[MessageSubCode.GetPersonalNewsBox] = r => PersonalNewsBox().Select(SerializationMethods.Serialize).ToArray();
             _operations[MessageSubCode.PostFeed] = r => PostFeed((string)r.Parameters[(byte)ParameterCode.Message]);
             _operations[MessageSubCode.VoteFeedPost] = r => VoteFeedPost((Guid)r.Parameters[(byte)ParameterCode.TargetId], (bool)r.Parameters[(byte)ParameterCode.VoteType]);
-            _operations[MessageSubCode.GetFreshFeed] = r => FreshFeed(r.Parameters.ContainsKey((byte)ParameterCode.LatestFetchedPostTimestamp) ? DateTimeHelpers.DateTimeFromTicksString(r.Parameters[(byte)ParameterCode.LatestFetchedPostTimestamp].ToString()) : DateTime.MinValue);
+            _operations[MessageSubCode.GetFreshFeed] = r => FreshFeed(r.Parameters.ContainsKey((byte)ParameterCode.LatestFetchedPostTimestamp) ? DateTimeHelpers.DateTimeFromTicksString((string)r.Parameters[(byte)ParameterCode.LatestFetchedPostTimestamp]) : DateTime.MinValue);
             _operations[MessageSubCode.GetHotFeed] = r => RankedFeed(p => true, p => p.HotScore, r);
             _operations[MessageSubCode.GetTrendFeed] = r => RankedFeed(p => p.TrendingScore > 0, p => p.TrendingScore, r);
             _operations[MessageSubCode.GetFeedPersonalLikes] = r => _feedPosts.Where(p => p.Votes.ContainsKey(_state.Player.Id)).Select(p => p.Post.FeedPostId).ToArray();

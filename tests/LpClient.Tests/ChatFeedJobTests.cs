@@ -217,6 +217,10 @@ namespace LpClient.Tests
                 dialog.gameObject.SetActive(true);
                 try
                 {
+                    // A search for a name that no friend has lists none.
+                    dialog.GetFriends("Zed");
+                    Assert.DoesNotContain(dialog.FriendInviteEntries.GetAllEntries().OfType<FriendInviteEntry>(), e => e.gameObject.activeSelf);
+                    dialog.GetFriends("no");
                     var nova = dialog.FriendInviteEntries.GetAllEntries().OfType<FriendInviteEntry>().Single(e => e.gameObject.activeSelf && e.NameLabel.text == "Nova");
                     var sent = ExampleStart.Server.ChatMessages(channelName).Length;
                     nova.Invite();
