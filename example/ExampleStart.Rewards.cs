@@ -21,6 +21,15 @@ namespace Example
         // The leaderboard screen, opened by setting it active.
         public static LeaderboardView Leaderboard { get; private set; }
 
+        // The daily reward window, opened by setting it active (the station's daily reward button).
+        public static LpClient.GUI.DailyRewardUI.DailyRewardDisplayer DailyReward { get; private set; }
+
+        // The achievements' button: its Display spawns the achievement window.
+        public static LpClient.Achievement.AchievementButton AchievementButton { get; private set; }
+
+        // The daily tasks' window, opened by setting it active.
+        public static LpClient.DailyTasks.DailyTaskDisplayer DailyTasks { get; private set; }
+
         // The station's building upgrade panel, closed: its upgrade button's handler (StartUpgrade)
         // asks for gems in place of missing resources.
         public static LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer BuildingUpgrade { get; private set; }
@@ -40,6 +49,146 @@ namespace Example
             Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
             // The currency icon that a claimed chest's contents send flying to the resource bars.
             UiPrefabs.Add(CollectingParticlePrefab());
+            DailyReward = BuildDailyReward();
+            UiPrefabs.Add(AchievementPrefab());
+            var achievementButton = new GameObject("AchievementButton");
+            achievementButton.SetActive(false);
+            AchievementButton = achievementButton.AddComponent<LpClient.Achievement.AchievementButton>();
+            AchievementButton.TotalCountLabel = Child(achievementButton, "TotalCount").AddComponent<UILabel>();
+            AchievementButton.TotalCountContainer = AchievementButton.TotalCountLabel.transform;
+            achievementButton.SetActive(true);
+            DailyTasks = BuildDailyTasks();
+            // The session's play time, which the play time task counts.
+            new GameObject("GameSessionTimer").AddComponent<LpClient.GameSystems.GameSessionTimer.GameSessionTimer>();
+            // The relics' requests (activate, deactivate, sell, a relic's raid).
+            Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "RelicManagementSubscriber").AddComponent<LpClient.GameEvents.Subscribers.Alliance.RelicManagementSubscriber>();
+        }
+
+        // The daily reward window: the batch's days and the progress marks (a reward entry each),
+        // the progress bar, its explanation, the header and the claim button with its label.
+        static LpClient.GUI.DailyRewardUI.DailyRewardDisplayer BuildDailyReward()
+        {
+            var windowObject = new GameObject("DailyReward");
+            windowObject.SetActive(false);
+            var window = windowObject.AddComponent<LpClient.GUI.DailyRewardUI.DailyRewardDisplayer>();
+            var entryObject = (GameObject)Resources.Load("Prefabs/UI/DailyRewardEntry");
+            var entry = entryObject.AddComponent<LpClient.GUI.DailyRewardUI.DailyRewardEntry>();
+            entry.AmountLabel = Child(entryObject, "Amount").AddComponent<UILabel>();
+            entry.ChestIcon = ChestIcon(entryObject, "ChestIcon");
+            entry.CurrencyIcon = CurrencyIcon(entryObject, "CurrencyIcon");
+            entry.ChestIconMissed = ChestIcon(entryObject, "ChestIconMissed");
+            entry.CurrencyIconMissed = CurrencyIcon(entryObject, "CurrencyIconMissed");
+            entry.Lock = Child(entryObject, "Lock").transform;
+            entry.RedeemedCheck = Child(entryObject, "RedeemedCheck").transform;
+            entry.CurrentDayReward = Child(entryObject, "CurrentDayReward").transform;
+            entry.Content = Child(entryObject, "Content").AddComponent<UI2DSprite>();
+            entry.Border = Child(entryObject, "Border").AddComponent<UI2DSprite>();
+            entry.BorderNormalChest = Child(entryObject, "BorderNormalChest").AddComponent<UI2DSprite>();
+            entry.BorderSpecialChest = Child(entryObject, "BorderSpecialChest").AddComponent<UI2DSprite>();
+            entry.AdditionalOuters = new UI2DSprite[0];
+            entry.ExplainationMessage = Child(entryObject, "ExplainationMessage").AddComponent<UILabel>();
+            window.BatchEntries = Child(windowObject, "BatchEntries").AddComponent<ListEntries>();
+            window.BatchEntries.EntryPrefab = entryObject;
+            window.ProgressEntries = Child(windowObject, "ProgressEntries").AddComponent<ListEntries>();
+            window.ProgressEntries.EntryPrefab = entryObject;
+            window.ProgressBar = Bar(windowObject, "ProgressBar");
+            window.ProgressBar.gameObject.AddComponent<UIWidget>();
+            window.ClaimButton = Child(windowObject, "ClaimButton").AddComponent<UIButton>();
+            Child(window.ClaimButton.gameObject, "Label").AddComponent<UILabel>();
+            window.BarExplainationText = Child(windowObject, "BarExplanation").AddComponent<UILabel>();
+            window.Header = Child(windowObject, "Header").AddComponent<UILabel>();
+            return window;
+        }
+
+        // The achievement window that the achievement button spawns: its header, the platform's
+        // achievements button and the list, an entry an achievement (name, description, reward,
+        // progress and its bar, stars, the claim button).
+        static GameObject AchievementPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/AchievementDisplayer");
+            prefab.SetActive(false);
+            var window = prefab.AddComponent<LpClient.Achievement.AchievementDisplayer>();
+            window.Header = Child(prefab, "Header").AddComponent<UILabel>();
+            window.GooglePlayAchievement = Child(prefab, "GooglePlayAchievement").transform;
+            window.Collection = Child(prefab, "Collection").AddComponent<ListEntries>();
+            var entryObject = (GameObject)Resources.Load("Prefabs/UI/AchievementEntry");
+            var entry = entryObject.AddComponent<LpClient.Achievement.AchievementEntry>();
+            entry.Name = Child(entryObject, "Name").AddComponent<UILabel>();
+            entry.Description = Child(entryObject, "Description").AddComponent<UILabel>();
+            entry.RewardAmount = Child(entryObject, "RewardAmount").AddComponent<UILabel>();
+            entry.CurrentProgress = Child(entryObject, "CurrentProgress").AddComponent<UILabel>();
+            entry.ProgressBar = Bar(entryObject, "ProgressBar");
+            entry.ClaimButton = Child(entryObject, "ClaimButton").AddComponent<UIButton>();
+            entry.ClaimButtonLabel = Child(entry.ClaimButton.gameObject, "Label").AddComponent<UILabel>();
+            entry.Claimable = Child(entryObject, "Claimable").transform;
+            entry.NonClaimable = Child(entryObject, "NonClaimable").transform;
+            entry.Stars = new[] { Child(entryObject, "Star1").transform, Child(entryObject, "Star2").transform, Child(entryObject, "Star3").transform };
+            window.Collection.EntryPrefab = entryObject;
+            return prefab;
+        }
+
+        // The daily tasks' window: the completion bar, five task entries, the bronze, silver and
+        // gold chests (each with its claim button), five stars and the header.
+        static LpClient.DailyTasks.DailyTaskDisplayer BuildDailyTasks()
+        {
+            var windowObject = new GameObject("DailyTasks");
+            windowObject.SetActive(false);
+            var window = windowObject.AddComponent<LpClient.DailyTasks.DailyTaskDisplayer>();
+            window.CompletionBar = Bar(windowObject, "CompletionBar");
+            window.Header = Child(windowObject, "Header").AddComponent<UILabel>();
+            window.TaskEntries = new LpClient.DailyTasks.DailyTaskEntry[5];
+            window.Stars = new Transform[5];
+            for (int i = 0; i < 5; i++)
+            {
+                var task = Child(windowObject, "Task" + i).AddComponent<LpClient.DailyTasks.DailyTaskEntry>();
+                task.TaskDescription = Child(task.gameObject, "Description").AddComponent<UILabel>();
+                task.TaskExtraDescription = Child(task.gameObject, "ExtraDescription").AddComponent<UILabel>();
+                task.TaskPoint = Child(task.gameObject, "Point").AddComponent<UILabel>();
+                task.TaskBonusContainer = Child(task.gameObject, "Bonus").transform;
+                task.TaskBonusPoint = task.TaskBonusContainer.gameObject.AddComponent<UILabel>();
+                task.TaskCompleted = Child(task.gameObject, "Completed").transform;
+                task.TaskIncomplete = Child(task.gameObject, "Incomplete").transform;
+                window.TaskEntries[i] = task;
+                window.Stars[i] = Child(windowObject, "Star" + i).transform;
+            }
+            window.ChestEntries = new LpClient.DailyTasks.DailyTaskChestEntry[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var chest = Child(windowObject, "Chest" + i).AddComponent<LpClient.DailyTasks.DailyTaskChestEntry>();
+                chest.RedeemButton = Child(chest.gameObject, "RedeemButton").AddComponent<UIButton>();
+                chest.ChestUnRedeemed = Child(chest.gameObject, "Unredeemed").transform;
+                chest.ChestLocked = Child(chest.gameObject, "Locked").transform;
+                chest.ChestRedeemed = Child(chest.gameObject, "Redeemed").transform;
+                chest.ChestIconUnredeemed = ChestIcon(chest.ChestUnRedeemed.gameObject, "Icon");
+                chest.ChestIconLocked = ChestIcon(chest.ChestLocked.gameObject, "Icon");
+                chest.ChestIconRedeemed = ChestIcon(chest.ChestRedeemed.gameObject, "Icon");
+                chest.ExplainLocked = Child(chest.ChestLocked.gameObject, "Explain").AddComponent<UILabel>();
+                chest.ExplainRedeemed = Child(chest.ChestRedeemed.gameObject, "Explain").AddComponent<UILabel>();
+                window.ChestEntries[i] = chest;
+            }
+            return window;
+        }
+
+        static LpClient.UIRevamped._Generic.BarScaleInstaFill Bar(GameObject parent, string name)
+        {
+            var bar = Child(parent, name).AddComponent<LpClient.UIRevamped._Generic.BarScaleInstaFill>();
+            bar.BarGraphic = Child(bar.gameObject, "Graphic").AddComponent<UI2DSprite>();
+            return bar;
+        }
+
+        static ChestTypeIcons ChestIcon(GameObject parent, string name)
+        {
+            var icon = Child(parent, name).AddComponent<ChestTypeIcons>();
+            icon.ChestIcons = new ChestTypeIcons.EventChestRewardIcon[0];
+            icon.Sprite = icon.gameObject.AddComponent<UI2DSprite>();
+            return icon;
+        }
+
+        static LpClient.UIRevamped.Currency.CurrencyIcon CurrencyIcon(GameObject parent, string name)
+        {
+            var icon = Child(parent, name).AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            return icon;
         }
 
         // The chest opening popup that the reward chest subscriber spawns: the chest's icon, its

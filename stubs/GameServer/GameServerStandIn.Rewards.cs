@@ -11,6 +11,7 @@ using Common.NetworkCodes;
 using Common.Utilities;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
+using CommonData.TypeEnums.DailyTasks;
 using ExitGames.Client.Photon;
 
 namespace GameServer
@@ -31,19 +32,28 @@ namespace GameServer
             _operations[MessageSubCode.GetInitialData] = r =>
             {
                 AdvanceDailyReward(DateTime.UtcNow);
+                if (_loginTime == default(DateTime))
+                {
+                    _loginTime = DateTime.Now;
+                }
                 return _state;
             };
             _operations.Add(MessageSubCode.RedeemDailyReward, r => RedeemDailyReward(DateTime.UtcNow));
 
             // Today's daily tasks as far as the server counted them, and the chests their completions earn.
             _operations.Add(MessageSubCode.GetPlayerDailyTasks, r => TodaysDailyTasks(DateTime.UtcNow));
-            _operations.Add(MessageSubCode.GetUniqueDailyTasks, r => _uniqueDailyTasks.ToArray());
+            _operations.Add(MessageSubCode.GetUniqueDailyTasks, r => _uniqueDailyTasks.Where(u => u.Key == DailiesLogic.GetGameDay(DateTime.UtcNow)).Select(u => u.Value).ToArray());
             _operations.Add(MessageSubCode.CompleteDailyTask, r => CompleteDailyTasks(DateTime.UtcNow, (int)r.Parameters[(byte)ParameterCode.DailyTaskType]));
             _operations.Add(MessageSubCode.CompleteTutorialDailyTasks, r => CompleteDailyTasks(DateTime.UtcNow, (int[])r.Parameters[(byte)ParameterCode.Type]));
             _operations.Add(MessageSubCode.GetDailyTasksChests, r => DailyTaskChests(DateTime.UtcNow));
             _operations.Add(MessageSubCode.RedeemChest, r => RedeemChest((Guid)r.Parameters[(byte)ParameterCode.ChestId], (bool)r.Parameters[(byte)ParameterCode.RedeemChestDonations], DateTime.UtcNow));
             _operations.Add(MessageSubCode.GetAchievements, r => _state.Achievements);
             _operations.Add(MessageSubCode.RedeemAchievementReward, r => RedeemAchievementReward((AchievementType)(int)r.Parameters[101]));
+
+            // The relics of the player's alliance: opened, closed or sold for alliance credits.
+            _operations.Add(MessageSubCode.ActivateRelic, r => SetRelicState((Guid)r.Parameters[(byte)ParameterCode.RelicId], RelicState.Open));
+            _operations.Add(MessageSubCode.DeactivateRelic, r => SetRelicState((Guid)r.Parameters[(byte)ParameterCode.RelicId], RelicState.Closed));
+            _operations.Add(MessageSubCode.SellRelic, r => SellRelic((Guid)r.Parameters[(byte)ParameterCode.RelicId]));
 
             // The boards of this server: the one player (with the friends it knows, at no score) and
             // its alliance. Daily boards count the score gained since the day began.
@@ -66,20 +76,44 @@ namespace GameServer
         }
 
         // A request whose Task flag says it advanced a daily task counts a completion of each
-        // configured task that such a request advances.
+        // configured task that such a request advances; a collector gathered from counts its
+        // unique harvest once a day; the minutes played since the login count the play time task.
         partial void CountDailyTasks(MessageSubCode subCode, OperationRequest request)
         {
+            var now = DateTime.UtcNow;
+            var configured = DailiesLogic.GetAllTasks();
             object flag;
             if (request.Parameters.TryGetValue((byte)ParameterCode.Task, out flag) && (bool)flag)
             {
-                var configured = DailiesLogic.GetAllTasks().Select(t => (int)t.DailyTaskType);
                 var advanced = LpClient.DailyTasks.DailyTasksForRequests.GetDailyTaskTypesForRequest(subCode).Select(t => (int)t);
-                CompleteDailyTasks(DateTime.UtcNow, advanced.Intersect(configured).ToArray());
+                CompleteDailyTasks(now, advanced.Intersect(configured.Select(t => (int)t.DailyTaskType)).ToArray());
+            }
+            var today = DailiesLogic.GetGameDay(now);
+            if (subCode == MessageSubCode.GatherResources && configured.Any(t => t.DailyTaskType == DailyTaskType.UniqueBuildingHarvest))
+            {
+                var target = request.Parameters[(byte)ParameterCode.TargetBuildingId].ToString();
+                if (!_uniqueDailyTasks.Any(u => u.Key == today && u.Value.TaskTargetId == target))
+                {
+                    _uniqueDailyTasks.Add(new KeyValuePair<string, UniqueDailyTaskCommon>(today, new UniqueDailyTaskCommon { TaskType = (int)DailyTaskType.UniqueBuildingHarvest, TaskTargetId = target }));
+                    CompleteDailyTasks(now, (int)DailyTaskType.UniqueBuildingHarvest);
+                }
+            }
+            var playTime = configured.FirstOrDefault(t => t.DailyTaskType == DailyTaskType.PlayXMinutes);
+            if (playTime != null && _loginTime != default(DateTime) && DailiesLogic.SolvePlayTimeMinutes(_loginTime, DateTime.Now, 0) >= playTime.X)
+            {
+                CompleteDailyTasks(now, (int)DailyTaskType.PlayXMinutes);
             }
         }
-        // The unique targets of today's tasks that the server recorded (none of this server's
-        // operations records one yet).
-        readonly List<UniqueDailyTaskCommon> _uniqueDailyTasks = new List<UniqueDailyTaskCommon>();
+
+        public IList<KeyValuePair<string, UniqueDailyTaskCommon>> UniqueDailyTasks
+        {
+            get { return _uniqueDailyTasks; }
+        }
+
+        // When the player logged in first (local time, as the play time rules count it).
+        DateTime _loginTime;
+        // The unique targets of the tasks that the server recorded, by game day.
+        readonly List<KeyValuePair<string, UniqueDailyTaskCommon>> _uniqueDailyTasks = new List<KeyValuePair<string, UniqueDailyTaskCommon>>();
         readonly Dictionary<string, ChestCommon> _dailyTaskChests = new Dictionary<string, ChestCommon>();
 
         PlayerDailyTaskCommon[] TodaysDailyTasks(DateTime now)
@@ -88,22 +122,52 @@ namespace GameServer
             return _dailyTasks.Where(t => t.Date == today).ToArray();
         }
 
+        // Counts a step of each task not completed yet; a task that completes adds its points to the
+        // player's score (the first three of the day multiplied), as the client adds them, and
+        // advances the daily task and points achievements.
         object CompleteDailyTasks(DateTime now, params int[] taskTypes)
         {
             var today = DailiesLogic.GetGameDay(now);
             foreach (var taskType in taskTypes)
             {
+                var constant = Conf.Instance.DailyTasksConstant.DailyTasks.FirstOrDefault(t => (int)t.DailyTaskType == taskType);
                 var task = _dailyTasks.FirstOrDefault(t => t.Date == today && t.TaskType == taskType);
                 if (task == null)
                 {
-                    var constant = Conf.Instance.DailyTasksConstant.DailyTasks.FirstOrDefault(t => (int)t.DailyTaskType == taskType);
                     task = new PlayerDailyTaskCommon { Date = today, TaskType = taskType, RewardCategory = constant == null ? 0 : (int)constant.RewardCategory };
                     _dailyTasks.Add(task);
                 }
+                if (constant != null && task.CompletionCount >= constant.CompletionsNeeded)
+                {
+                    continue;
+                }
                 task.CompletionCount++;
                 task.CompletionTime = now;
+                if (constant != null && task.CompletionCount >= constant.CompletionsNeeded)
+                {
+                    var score = (int)constant.RewardCategory;
+                    if (DailiesLogic.SolveTaskCompletionData(TodaysDailyTasks(now)).CompletedCount <= 3)
+                    {
+                        score = (int)(score * Conf.Instance.DailyTasksConstant.FirstThreeTasksScoreMultiplier);
+                    }
+                    _state.Player.Score += score;
+                    AdvanceAchievement(AchievementType.DoDailyTask, 1);
+                    AdvanceAchievement(AchievementType.GainAchievementPoints, score);
+                }
             }
             return true;
+        }
+
+        // Adds progress to the player's achievement of the type (recorded from its first progress).
+        void AdvanceAchievement(AchievementType type, int progress)
+        {
+            var achievement = _state.Achievements.FirstOrDefault(a => a.Type == type);
+            if (achievement == null)
+            {
+                achievement = new AchievementCommon { Type = type };
+                _state.Achievements = _state.Achievements.Concat(new[] { achievement }).ToArray();
+            }
+            achievement.Progress += progress;
         }
 
         // Three completed tasks of a day earn its bronze chest, four its silver, five its gold (the
@@ -233,6 +297,32 @@ namespace GameServer
                 daily.ChestsClaimed[dailyLogic.CurrentChestNumber] = true;
                 daily.LastReceivedTime = now;
             }
+            return true;
+        }
+
+        // A relic of the player's alliance that is not raided nor in a raid.
+        RelicCommon OwnRelic(Guid relicId)
+        {
+            var relic = _state.Player.AllianceId == Guid.Empty || _state.Relics == null ? null : _state.Relics.FirstOrDefault(r => r.RelicId == relicId);
+            if (relic == null || relic.State == (int)RelicState.Raided || relic.State == (int)RelicState.InRaid)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            return relic;
+        }
+
+        object SetRelicState(Guid relicId, RelicState state)
+        {
+            OwnRelic(relicId).State = (int)state;
+            return true;
+        }
+
+        // The relic leaves the alliance, which gets its type's compensation in alliance credits.
+        object SellRelic(Guid relicId)
+        {
+            var relic = OwnRelic(relicId);
+            _state.Relics = _state.Relics.Where(r => r != relic).ToArray();
+            OwnAlliance().Alliance.AllianceCredit += Conf.Instance.GetRelicCompensation((RelicType)relic.RelicType);
             return true;
         }
 

@@ -9,10 +9,12 @@ namespace GameServer
     {
         static partial void AddRewards(InitialDataCommon state, DateTime now)
         {
-            // Credits looted so far: the first tier of the achievement is reached and not yet claimed.
+            // Credits, plastic and alloy looted so far: the first tier of each is reached and not yet claimed.
             state.Achievements = new[]
             {
                 new AchievementCommon { Type = AchievementType.LootXCredit, Progress = 1500, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
+                new AchievementCommon { Type = AchievementType.LootXPlastic, Progress = 1200, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
+                new AchievementCommon { Type = AchievementType.LootXAlloy, Progress = 1100, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
             };
             // A relic that the player's alliance holds, once he is in one.
             state.Relics = new[] { new RelicCommon { RelicId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a30"), Boost = 10, Level = 1, DeactivationTime = now.AddDays(7) } };

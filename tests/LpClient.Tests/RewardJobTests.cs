@@ -161,7 +161,7 @@ namespace LpClient.Tests
         }
 
         // The day after the chest's: a new batch's first reward, as the other tests begin from.
-        static void NextDay()
+        internal static void NextDay()
         {
             var daily = ExampleStart.Server.State.DailyReward;
             daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
@@ -191,7 +191,7 @@ namespace LpClient.Tests
         }
 
         // What the next login does with the player's data: the daily reward controller made anew.
-        static void Relogin()
+        internal static void Relogin()
         {
             InitialDataCommon initialData = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetInitialDataRequest((code, data) => initialData = data));
@@ -244,8 +244,8 @@ namespace LpClient.Tests
             {
                 server.DailyTasks.Remove(record);
             }
-            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.CollectCollector, RewardCategory = 5, CompletionCount = 1 });
-            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.UpgradePlanet, RewardCategory = 10, CompletionCount = 1 });
+            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.UniqueBuildingHarvest, RewardCategory = 5, CompletionCount = 1 });
+            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.WinAttack, RewardCategory = 10, CompletionCount = 1 });
             _start.AtGalaxyMap();
             DailyTaskTimer.Instance.RaiseTimerFinished();
             DailyRewardJobTests.EnterStation(_start, true);

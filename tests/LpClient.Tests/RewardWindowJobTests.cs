@@ -1,0 +1,198 @@
+using System;
+using System.Linq;
+using Common.Enum;
+using Common.Logic;
+using CommonData.TypeEnums;
+using CommonData.TypeEnums.DailyTasks;
+using Example;
+using LpClient.Achievement;
+using LpClient.DailyReward;
+using LpClient.DailyTasks;
+using LpClient.GameEvents;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // The reward windows from the galaxy map, claimed through their buttons: the window adds what
+    // is claimed on the client's side as the server adds it on its own.
+    [Collection("Start")]
+    public class RewardWindowJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public RewardWindowJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // Two days' rewards claimed with the window's claim button; once claimed, the button is off.
+        [Fact]
+        public void TheDailyRewardWindowClaimsTwoDaysAndThenTurnsItsButtonOff()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var window = ExampleStart.DailyReward;
+            for (int claimed = 0; claimed < 2;)
+            {
+                var today = ClientCache.DailyRewardController.GetCurrentDayReward() as DailyResourceRewardData;
+                if (today != null && today.Status == DailyRewardStatus.CurrentlyAvailable)
+                {
+                    var before = (Client(today.RewardType), Server(today.RewardType));
+                    window.gameObject.SetActive(true);
+                    Assert.True(window.ClaimButton.isEnabled);
+
+                    window.RedeemReward();
+
+                    var daily = ExampleStart.Server.State.DailyReward;
+                    Assert.True(ExampleStart.TickUntil(() => Server(today.RewardType) == before.Item2 + today.Amount, 90), "the server did not take the claim");
+                    Assert.Equal(before.Item1 + today.Amount, Client(today.RewardType));
+                    Assert.False(window.ClaimButton.isEnabled);
+                    window.gameObject.SetActive(false);
+                    claimed++;
+                    if (claimed == 2)
+                    {
+                        break;
+                    }
+                }
+                DailyRewardJobTests.NextDay();
+            }
+            // The mistake: the window opened again on a claimed day offers no claim.
+            window.gameObject.SetActive(true);
+            Assert.False(window.ClaimButton.isEnabled);
+            window.gameObject.SetActive(false);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The achievement button's window: two reached tiers claimed with their entries' claim
+        // buttons; an achievement short of its tier shows no claim button.
+        [Fact]
+        public void TheAchievementWindowClaimsTwoReachedTiers()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var server = ExampleStart.Server.State;
+            var (gems, serverGems) = (ClientCache.OwnPlayer.Gems, server.Player.Gems);
+            ExampleStart.AchievementButton.Display();
+            var window = UnityEngine.Object.FindObjectOfType<AchievementDisplayer>();
+            var entries = window.Collection.GetAllEntries().Cast<AchievementEntry>().ToArray();
+            var rewards = 0;
+            foreach (var type in new[] { AchievementType.LootXPlastic, AchievementType.LootXAlloy })
+            {
+                var entry = entries.Single(e => e.GetData().Type == type);
+                Assert.True(entry.ClaimButton.gameObject.activeSelf);
+                var reward = entry.GetData().RewardAmount;
+
+                entry.ClaimReward();
+
+                var achievement = server.Achievements.Single(a => a.Type == type);
+                Assert.True(ExampleStart.TickUntil(() => achievement.ClaimedTiers != AchievementClaimStatus.NoneClaimed, 90), "the server did not take the claim");
+                rewards += reward;
+                Assert.False(entry.ClaimButton.gameObject.activeSelf);
+            }
+            Assert.True(rewards > 0);
+            Assert.Equal(gems + rewards, ClientCache.OwnPlayer.Gems);
+            Assert.Equal(serverGems + rewards, server.Player.Gems);
+            // The mistake: an achievement short of its tier has no claim button to press.
+            Assert.False(entries.Single(e => e.GetData().Type == AchievementType.DefeatOverseer).ClaimButton.gameObject.activeSelf);
+            window.gameObject.SetActive(false);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A new day's tasks advanced by play in the station: the session's minute, a collector
+        // gathered (twice: the second counts nothing) and a chat post; the third completion earns
+        // the bronze chest, claimed with the task window's chest button.
+        [Fact]
+        public void PlayCompletesThreeTasksAndTheTaskWindowOpensTheChest()
+        {
+            var exceptions = _start.Exceptions.Count;
+            var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
+            var server = ExampleStart.Server;
+            DailyRewardJobTests.EnterStation(_start);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
+            // The day's reset, nothing done yet.
+            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
+            foreach (var record in server.DailyTasks.Where(t => t.Date == today).ToArray())
+            {
+                server.DailyTasks.Remove(record);
+            }
+            foreach (var record in server.UniqueDailyTasks.Where(t => t.Key == today).ToArray())
+            {
+                server.UniqueDailyTasks.Remove(record);
+            }
+            _start.AtGalaxyMap();
+            DailyTaskTimer.Instance.RaiseTimerFinished();
+            DailyRewardJobTests.EnterStation(_start, true);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the day's tasks did not start");
+            var (score, serverScore) = (ClientCache.OwnPlayer.Score, server.State.Player.Score);
+            Func<DailyTaskType, bool> done = type => controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == type).IsCompleted;
+            Func<DailyTaskType, int> counted = type => server.DailyTasks.Where(t => t.Date == today && t.TaskType == (int)type).Sum(t => t.CompletionCount);
+
+            Assert.True(ExampleStart.TickUntil(() => done(DailyTaskType.PlayXMinutes), 2400), "the play time did not count");
+            var collector = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"));
+            collector.GetComponent<BuildingSystem.Building.ResourceCollector>().Collect();
+            Assert.True(ExampleStart.TickUntil(() => counted(DailyTaskType.UniqueBuildingHarvest) == 1 && counted(DailyTaskType.PlayXMinutes) == 1, 90), "the server did not count the harvest and the play time");
+            Assert.True(done(DailyTaskType.UniqueBuildingHarvest));
+            // The mistake: the same collector gathered again counts nothing more.
+            var requests = server.UniqueDailyTasks.Count;
+            collector.GetComponent<BuildingSystem.Building.ResourceCollector>().Collect();
+            ExampleStart.Tick(15);
+            Assert.Equal(1, counted(DailyTaskType.UniqueBuildingHarvest));
+            Assert.Equal(requests, server.UniqueDailyTasks.Count);
+            Assert.Equal(2, controller.CompletedCount);
+
+            var global = UnityEngine.Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
+            global.InputText = "Third task of the day";
+            global.SendChat();
+            Assert.True(ExampleStart.TickUntil(() => counted(DailyTaskType.PostToChat) == 1 && controller.ChestCommons.Any(c => c.ChestType == ChestType.DailyTaskBronze), 90), "no bronze chest");
+            Assert.Equal(ClientCache.OwnPlayer.Score - score, server.State.Player.Score - serverScore);
+            Assert.True(server.State.Player.Score > serverScore);
+
+            var window = ExampleStart.DailyTasks;
+            window.gameObject.SetActive(true);
+            Assert.True(window.ChestEntries[0].RedeemButton.isEnabled);
+            Assert.False(window.ChestEntries[1].RedeemButton.isEnabled);
+            var chest = controller.ChestCommons.Single(c => c.ChestType == ChestType.DailyTaskBronze);
+            var credit = new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData.Where(r => r.RewardType == RewardType.Credit).Sum(r => r.Amount);
+            var (clientCredit, serverCredit) = (ClientCache.OwnPlayer.Credit, server.State.Player.Credit);
+
+            window.ChestEntries[0].RedeemChest();
+            UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+
+            Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
+            ExampleStart.Tick(2);
+            Assert.Equal(serverCredit + credit, server.State.Player.Credit);
+            Assert.Equal(clientCredit + credit, ClientCache.OwnPlayer.Credit);
+            window.gameObject.SetActive(false);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
+        static int Client(RewardType type)
+        {
+            var player = ClientCache.OwnPlayer;
+            switch (type)
+            {
+                case RewardType.Credit: return player.Credit;
+                case RewardType.Plastic: return player.Plastic;
+                case RewardType.Alloy: return player.Alloy;
+                case RewardType.Exo: return player.Exo;
+                case RewardType.Gem: return player.Gems;
+                default: throw new ArgumentException(type.ToString());
+            }
+        }
+
+        static int Server(RewardType type)
+        {
+            var player = ExampleStart.Server.State.Player;
+            switch (type)
+            {
+                case RewardType.Credit: return player.Credit;
+                case RewardType.Plastic: return player.Plastic;
+                case RewardType.Alloy: return player.Alloy;
+                case RewardType.Exo: return player.Exo;
+                case RewardType.Gem: return player.Gems;
+                default: throw new ArgumentException(type.ToString());
+            }
+        }
+    }
+}
