@@ -81,13 +81,17 @@ namespace GameServer
         partial void CountDailyTasks(MessageSubCode subCode, OperationRequest request)
         {
             var now = DateTime.UtcNow;
-            var configured = DailiesLogic.GetAllTasks();
             object flag;
             if (request.Parameters.TryGetValue((byte)ParameterCode.Task, out flag) && (bool)flag)
             {
                 var advanced = LpClient.DailyTasks.DailyTasksForRequests.GetDailyTaskTypesForRequest(subCode).Select(t => (int)t);
-                CompleteDailyTasks(now, advanced.Intersect(configured.Select(t => (int)t.DailyTaskType)).ToArray());
+                CompleteDailyTasks(now, advanced.Intersect(DailiesLogic.GetAllTasks().Select(t => (int)t.DailyTaskType)).ToArray());
             }
+            if (_loginTime == default(DateTime))
+            {
+                return;
+            }
+            var configured = DailiesLogic.GetAllTasks();
             var today = DailiesLogic.GetGameDay(now);
             if (subCode == MessageSubCode.GatherResources && configured.Any(t => t.DailyTaskType == DailyTaskType.UniqueBuildingHarvest))
             {
@@ -99,7 +103,7 @@ namespace GameServer
                 }
             }
             var playTime = configured.FirstOrDefault(t => t.DailyTaskType == DailyTaskType.PlayXMinutes);
-            if (playTime != null && _loginTime != default(DateTime) && DailiesLogic.SolvePlayTimeMinutes(_loginTime, DateTime.Now, 0) >= playTime.X)
+            if (playTime != null && DailiesLogic.SolvePlayTimeMinutes(_loginTime, DateTime.Now, 0) >= playTime.X)
             {
                 CompleteDailyTasks(now, (int)DailyTaskType.PlayXMinutes);
             }

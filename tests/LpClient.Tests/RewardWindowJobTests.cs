@@ -25,12 +25,13 @@ namespace LpClient.Tests
             _start = start;
         }
 
-        // Two days' rewards claimed with the window's claim button; once claimed, the button is off.
+        // Two days' rewards claimed with the station's daily reward window's claim button; once
+        // claimed, the button is off.
         [Fact]
         public void TheDailyRewardWindowClaimsTwoDaysAndThenTurnsItsButtonOff()
         {
-            _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
             var window = ExampleStart.DailyReward;
             for (int claimed = 0; claimed < 2;)
             {
@@ -61,15 +62,16 @@ namespace LpClient.Tests
             Assert.False(window.ClaimButton.isEnabled);
             window.gameObject.SetActive(false);
             Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
         }
 
-        // The achievement button's window: two reached tiers claimed with their entries' claim
+        // The station's achievement button's window: two reached tiers claimed with their entries' claim
         // buttons; an achievement short of its tier shows no claim button.
         [Fact]
         public void TheAchievementWindowClaimsTwoReachedTiers()
         {
-            _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
             var server = ExampleStart.Server.State;
             var (gems, serverGems) = (ClientCache.OwnPlayer.Gems, server.Player.Gems);
             ExampleStart.AchievementButton.Display();
@@ -96,6 +98,7 @@ namespace LpClient.Tests
             Assert.False(entries.Single(e => e.GetData().Type == AchievementType.DefeatOverseer).ClaimButton.gameObject.activeSelf);
             window.gameObject.SetActive(false);
             Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
         }
 
         // A new day's tasks advanced by play in the station: the session's minute, a collector

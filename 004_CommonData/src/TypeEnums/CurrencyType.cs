@@ -24,7 +24,6 @@ namespace CommonData.TypeEnums {
         Metal,
         Workers,
         Food,
-        Diamonds,
         Token,
         // Ore is refined into alloy and propane into plastic: the same resource fields.
         Ore = Alloy,
@@ -32,6 +31,8 @@ namespace CommonData.TypeEnums {
         Credits = Credit,
         CREDIT = Credit,
         Gems = Gem,
+        // The achievements' gem rewards.
+        Diamonds = Gem,
         Plastics = Plastic,
         Alloys = Alloy,
     }
