@@ -114,6 +114,12 @@ namespace GameServer
             get { return _uniqueDailyTasks; }
         }
 
+        // The daily task chests earned, by game day and chest type.
+        public IDictionary<string, ChestCommon> DailyTaskChestsEarned
+        {
+            get { return _dailyTaskChests; }
+        }
+
         // When the player logged in first (local time, as the play time rules count it).
         DateTime _loginTime;
         // The unique targets of the tasks that the server recorded, by game day.

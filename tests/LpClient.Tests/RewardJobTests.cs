@@ -238,18 +238,23 @@ namespace LpClient.Tests
             DailyRewardJobTests.EnterStation(_start);
             Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
             // The day's reset, on a day whose first two tasks the player completed before: the
-            // station's next loading starts the day's tasks as the server recorded them.
+            // station's next loading starts the day's tasks as the server recorded them (and the
+            // session's play time may complete a third).
             var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
             foreach (var record in server.DailyTasks.Where(t => t.Date == today).ToArray())
             {
                 server.DailyTasks.Remove(record);
+            }
+            foreach (var earned in server.DailyTaskChestsEarned.Keys.Where(k => k.StartsWith(today)).ToArray())
+            {
+                server.DailyTaskChestsEarned.Remove(earned);
             }
             server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.UniqueBuildingHarvest, RewardCategory = 5, CompletionCount = 1 });
             server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.WinAttack, RewardCategory = 10, CompletionCount = 1 });
             _start.AtGalaxyMap();
             DailyTaskTimer.Instance.RaiseTimerFinished();
             DailyRewardJobTests.EnterStation(_start, true);
-            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5 && controller.CompletedCount == 2, 90), "the day's tasks did not start");
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5 && controller.CompletedCount >= 2, 90), "the day's tasks did not start");
             var chat = controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == DailyTaskType.PostToChat);
             Assert.False(chat.IsCompleted);
 

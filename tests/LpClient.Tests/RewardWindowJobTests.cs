@@ -118,6 +118,10 @@ namespace LpClient.Tests
             {
                 server.DailyTasks.Remove(record);
             }
+            foreach (var earned in server.DailyTaskChestsEarned.Keys.Where(k => k.StartsWith(today)).ToArray())
+            {
+                server.DailyTaskChestsEarned.Remove(earned);
+            }
             foreach (var record in server.UniqueDailyTasks.Where(t => t.Key == today).ToArray())
             {
                 server.UniqueDailyTasks.Remove(record);
