@@ -40,9 +40,11 @@ namespace GameServer
             return new[] { _state.Player }.Concat(_players.Values.Where(p => p.Id != _state.Player.Id));
         }
 
-        static LeaderboardEntryCommon Entry(PlayerCommon player, int score)
+        // A player's row; the one player's level read from his XP, as the client reads it.
+        LeaderboardEntryCommon Entry(PlayerCommon player, int score)
         {
-            return new LeaderboardEntryCommon { Id = player.Id, Name = player.Name, Level = player.Level, Score = score };
+            var level = player == _state.Player ? new PlayerLevelLogic().ResolveLevel(player.TotalXP) : player.Level;
+            return new LeaderboardEntryCommon { Id = player.Id, Name = player.Name, Level = level, Score = score };
         }
 
         int DailyScore(PlayerCommon player)

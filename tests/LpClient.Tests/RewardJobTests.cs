@@ -537,7 +537,7 @@ namespace LpClient.Tests
                 // boards and the friend tab, each through its tab's button.
                 AssertShowsRanked(view.GlobalList, players, true);
                 var ownEntry = view.GlobalList.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Single(e => e.Name.text == server.State.Player.Name);
-                Assert.Equal(server.State.Player.Level.ToString(), ownEntry.Level.text);
+                Assert.Equal(new PlayerLevelLogic().ResolveLevel(server.State.Player.TotalXP).ToString(), ownEntry.Level.text);
                 view.Dailies[0].SelectSelf();
                 AssertShowsRanked(view.GlobalDailyList, null, true);
                 view.LocalTab.SelectSelf();
