@@ -1,7 +1,7 @@
 // Part of the game-server stand-in: scouting, attacks and their replays. Another player (a rival in a
-// planet slot of the one player's home area) stands on the map to be scouted and attacked; scouts,
-// the drones they use, attack costs, lost units and the recorded battles are kept so that a later
-// read shows them.
+// planet slot of the one player's home area) stands on the map to be scouted and attacked, as does
+// each other player with a station here; scouts, the drones they use, attack costs, lost units, the
+// loot taken and the recorded battles are kept so that a later read shows them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +21,10 @@ namespace GameServer
         public const byte RivalSlot = 9;
 
         PlayerCommon _rival;
-        BuildingCommon[] _rivalBuildings;
+        // The other players' stations by player id: each area adds its players' (GameServerStandIn.Map.cs).
+        readonly Dictionary<Guid, BuildingCommon[]> _stations = new Dictionary<Guid, BuildingCommon[]>();
+        // The player each started player attack is on.
+        readonly Dictionary<Guid, PlayerCommon> _defenders = new Dictionary<Guid, PlayerCommon>();
         readonly List<IdTargetScoutCommon> _targetScouts = new List<IdTargetScoutCommon>();
         readonly List<BotsScoutCommon> _botsScouts = new List<BotsScoutCommon>();
         // Started attacks by id: the start the client got, its type and, once ended, its inputs.
@@ -32,6 +35,12 @@ namespace GameServer
         public PlayerCommon Rival
         {
             get { return _rival; }
+        }
+
+        // Another player's station as this server keeps it.
+        public BuildingCommon[] StationOf(Guid playerId)
+        {
+            return _stations[playerId];
         }
 
         partial void RegisterBattleOperations()
@@ -55,11 +64,7 @@ namespace GameServer
                 LastRingChangedTime = player.LastRingChangedTime,
             };
             _players[_rival.Id] = _rival;
-            // The rival's station: its planet and town hall, as a new player's.
-            _rivalBuildings = _state.Buildings
-                .Where(b => b.Type == (byte)BuildingType.Planet || b.Type == (byte)BuildingType.BuildingTownHall)
-                .Select(b => new BuildingCommon { Id = Guid.NewGuid(), PlayerId = _rival.Id, Type = b.Type, Level = b.Level, PositionX = b.PositionX, PositionY = b.PositionY, UpdateTimeStamp = b.UpdateTimeStamp, LastGatheredTimeStamp = b.LastGatheredTimeStamp })
-                .ToArray();
+            _stations[_rival.Id] = PlayerStateBuilder.Station(_rival.Id, player.LastBoonUpdateTime);
 
             _operations[MessageSubCode.ScoutBots] = r => ScoutBots((GalaxyPositionData)r.Parameters[(byte)ParameterCode.GalaxyPositionData], (bool)r.Parameters[(byte)ParameterCode.UseDrone]);
             _operations[MessageSubCode.ScoutPlayer] = r => ScoutPlayer((Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId], (bool)r.Parameters[(byte)ParameterCode.UseDrone]);
@@ -111,7 +116,7 @@ namespace GameServer
 
         ScoutPlayerResultCommon ScoutPlayer(Guid targetId, bool useDrone)
         {
-            if (targetId != _rival.Id)
+            if (!_stations.ContainsKey(targetId))
             {
                 throw new RefusedException(ErrorCode.NotFound);
             }
@@ -120,7 +125,7 @@ namespace GameServer
                 UseScoutDrone(useDrone);
                 _targetScouts.Add(new IdTargetScoutCommon { TargetId = targetId, ScoutTime = DateTime.UtcNow });
             }
-            return new ScoutPlayerResultCommon { Player = _rival, Buildings = _rivalBuildings };
+            return new ScoutPlayerResultCommon { Player = _players[targetId], Buildings = _stations[targetId] };
         }
 
         // The attack's cost in credits for the player's level (the combat's costs unless given), or
@@ -173,15 +178,18 @@ namespace GameServer
 
         PlayerAttackStartCommon StartPlayerAttack(Guid targetId, int gems)
         {
-            if (targetId != _rival.Id)
+            BuildingCommon[] station;
+            if (!_stations.TryGetValue(targetId, out station))
             {
                 throw new RefusedException(ErrorCode.NotFound);
             }
+            var defender = _players[targetId];
             var units = AttackingUnits();
             PayAttack(gems);
-            var start = new PlayerAttackStartCommon { AttackId = Guid.NewGuid(), Units = units, PlanetLevel = PlanetLevel(), BuildingCommons = _rivalBuildings, BoonLevel = (byte)_rival.CurrentBoonLevel, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0] };
+            var start = new PlayerAttackStartCommon { AttackId = Guid.NewGuid(), Units = units, PlanetLevel = PlanetLevel(), BuildingCommons = station, BoonLevel = (byte)defender.CurrentBoonLevel, TroopHealthBoostLevels = new int[0], DefenceBoostLevels = new int[0] };
             _battles[start.AttackId] = new ReplayCommon { BattleId = start.AttackId, AttackType = (int)CommonData.TypeEnums.AttackType.Player, InitialState = Common.SerializationMethods.Serialize(start), ConfigUrl = _http.ConfigUrl };
-            _loots[start.AttackId] = LootCalculator.GetTotalLoot(_state.Player, _rival, _rivalBuildings, start.PlanetLevel);
+            _loots[start.AttackId] = LootCalculator.GetTotalLoot(_state.Player, defender, station, start.PlanetLevel);
+            _defenders[start.AttackId] = defender;
             return start;
         }
 
@@ -192,8 +200,8 @@ namespace GameServer
         }
 
         // Ends a started attack: the units that died leave the player's stock, a won attack's loot
-        // goes to the player (up to the station's storage) and from a player it attacked, the inputs
-        // are kept for its replay.
+        // goes to the player (up to the station's storage) and from the player it attacked, the
+        // inputs are kept for its replay.
         ReplayCommon EndBattle(Guid attackId, bool won, byte[][] killedUnitIds, byte[] inputs)
         {
             ReplayCommon battle;
@@ -212,12 +220,13 @@ namespace GameServer
                 player.Plastic = Math.Max(0, Math.Min(player.Plastic + loot.Plastic, storage.Plastic));
                 player.Alloy = Math.Max(0, Math.Min(player.Alloy + loot.Alloy, storage.Alloy));
                 player.Exo = Math.Max(0, Math.Min(player.Exo + loot.Exo, storage.Exo));
-                if (battle.AttackType == (int)CommonData.TypeEnums.AttackType.Player)
+                PlayerCommon defender;
+                if (_defenders.TryGetValue(attackId, out defender))
                 {
-                    _rival.Credit -= Math.Min(loot.Credit, _rival.Credit);
-                    _rival.Plastic -= Math.Min(loot.Plastic, _rival.Plastic);
-                    _rival.Alloy -= Math.Min(loot.Alloy, _rival.Alloy);
-                    _rival.Exo -= Math.Min(loot.Exo, _rival.Exo);
+                    defender.Credit -= Math.Min(loot.Credit, defender.Credit);
+                    defender.Plastic -= Math.Min(loot.Plastic, defender.Plastic);
+                    defender.Alloy -= Math.Min(loot.Alloy, defender.Alloy);
+                    defender.Exo -= Math.Min(loot.Exo, defender.Exo);
                 }
             }
             battle.Inputs = inputs ?? new byte[0];

@@ -1,7 +1,8 @@
 // Part of the game-server stand-in: the galaxy map's other players. Beside the one player the server
 // holds two others, each in a planet slot of one of the two normal areas nearest the player's own (one
-// at the player's level, one a level above); GetAreas shows them where they stand, in slots that nothing
-// else holds.
+// at the player's level, one a level above), each with his station among the players the server knows
+// (to be scouted and attacked as the rival is); GetAreas shows them where they stand, in slots that
+// nothing else holds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,8 +32,34 @@ namespace GameServer
             public byte Slot;
         }
 
+        // The other players the map shows, as this server knows them.
+        public PlayerCommon[] MapPlayerCommons
+        {
+            get { return MapPlayerIds.Select(id => _players[id]).ToArray(); }
+        }
+
         partial void RegisterMapOperations()
         {
+            var player = _state.Player;
+            for (int i = 0; i < MapPlayerIds.Length; i++)
+            {
+                _players[MapPlayerIds[i]] = new PlayerCommon
+                {
+                    Id = MapPlayerIds[i],
+                    ClusterId = player.ClusterId,
+                    Name = MapPlayerNames[i],
+                    NameSuffix = 3 + i,
+                    Credit = 1500,
+                    Plastic = 1500,
+                    Alloy = 500,
+                    Level = player.Level + i,
+                    TotalXP = player.TotalXP,
+                    LastBoonUpdateTime = player.LastBoonUpdateTime,
+                    LastCapturedTime = player.LastCapturedTime,
+                    LastRingChangedTime = player.LastRingChangedTime,
+                };
+                _stations[MapPlayerIds[i]] = PlayerStateBuilder.Station(MapPlayerIds[i], player.LastBoonUpdateTime);
+            }
             var getAreas = _operations[MessageSubCode.GetAreas];
             _operations[MessageSubCode.GetAreas] = r => WithMapPlayers(r, (AreaContainerCommon[])getAreas(r));
         }
@@ -84,8 +111,14 @@ namespace GameServer
                     AreaId = (byte)area,
                     Slot = (byte)ClusterLogic.GetPlanetsIndices(CommonMathUtils.GetHashInt(player.ClusterId, area))[0]
                 },
-                new NewGalaxyObjectCommon { TargetId = MapPlayerIds[i], Name = MapPlayerNames[i], Type = (byte)GalaxyObjectType.Player, Level = (byte)(player.Level + i) }))
+                new NewGalaxyObjectCommon { TargetId = MapPlayerIds[i], Name = MapPlayerNames[i], Type = (byte)GalaxyObjectType.Player, Level = (byte)_players[MapPlayerIds[i]].Level }))
                 .ToList();
+            // Each other player stands where the map shows him.
+            foreach (var placed in _mapPlayers)
+            {
+                _players[placed.Value.TargetId].AreaId = placed.Key.AreaId;
+                _players[placed.Value.TargetId].GalaxySlotNumber = placed.Key.Slot;
+            }
             return _mapPlayers;
         }
     }

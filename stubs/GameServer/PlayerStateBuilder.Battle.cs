@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: what scouting and attacking need in the one player's state: a
 // drone building with its scout and normal drones (as build processes, full since the start), and a
-// portal with a squad of two unit types ready to attack.
+// portal with a squad of two unit types ready to attack; and the other players' stations.
 using System;
 using System.Linq;
 using CommonData.EntityCommons;
@@ -40,6 +40,18 @@ namespace GameServer
                 });
             }
             state.Units = units.ToArray();
+        }
+
+        // Another player's station, built as a player's is: his planet and town hall, and his
+        // command center, the main building that an attack destroys to win.
+        public static BuildingCommon[] Station(Guid playerId, DateTime now)
+        {
+            return new[]
+            {
+                new BuildingCommon { Id = Guid.NewGuid(), PlayerId = playerId, Type = (byte)BuildingType.Planet, Level = 1, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
+                new BuildingCommon { Id = Guid.NewGuid(), PlayerId = playerId, Type = (byte)BuildingType.BuildingTownHall, Level = 1, PositionX = 0f, PositionY = 0f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
+                new BuildingCommon { Id = Guid.NewGuid(), PlayerId = playerId, Type = (byte)BuildingType.CommandCenter1, Level = 1, PositionX = 8f, PositionY = 0f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
+            };
         }
     }
 }

@@ -115,7 +115,7 @@ namespace LpClient.Tests
             Assert.True(ClientCache.OwnScoutedObjects.IsScouted(rival));
             Assert.Equal("Rival", ClientCache.CurrentSelectedPlayer.Name);
             Assert.True(ClientCache.CurrentVictoryLoot.Credit > 0);
-            Assert.Equal(ExampleStart.Server.State.Buildings.Count(b => b.Type == (byte)CommonData.TypeEnums.BuildingType.Planet || b.Type == (byte)CommonData.TypeEnums.BuildingType.BuildingTownHall),
+            Assert.Equal(ExampleStart.Server.StationOf(ExampleStart.Server.Rival.Id).Length,
                 BuildingSystem.Building.BuildingManager.instance.Buildings.Count(b => b.PlayerId == ExampleStart.Server.Rival.Id));
             Assert.True(ViewAttackButton().activeInHierarchy);
             Assert.Equal(exceptions, _start.Exceptions.Count);

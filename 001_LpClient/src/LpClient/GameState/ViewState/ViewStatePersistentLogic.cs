@@ -21,6 +21,20 @@ namespace LpClient.GameState.ViewState
 
         readonly GalaxyObjectType[] _typesThatNeedReload = new GalaxyObjectType[] { GalaxyObjectType.Constructor, GalaxyObjectType.Industry, GalaxyObjectType.ScienceLab, GalaxyObjectType.Mouth };
 
+        public ViewStatePersistentLogic()
+        {
+            // A state other than the map loads over what the view showed (the station sets the
+            // selected player to the own one, an attack wrecks the target's buildings), so the
+            // next view loads again, the same target too.
+            Events.AddListener<GameEvents.InheritedGameEvents.GameStatePostSwitchEvent>(e =>
+            {
+                if (e.ToState != GameState.View && e.ToState != GameState.GalaxyMap)
+                {
+                    _previousSelectedNewGalaxyObjectCommon = null;
+                }
+            });
+        }
+
         public bool NeedReload()
         {
             var currentSelectedTargetType = (GalaxyObjectType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type;

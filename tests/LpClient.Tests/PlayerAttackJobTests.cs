@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using Example;
+using LpClient.GameEvents;
+using LpClient.GameState;
+using UnityEngine;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // Viewing the other players on the map and attacking one of them to the end, from the galaxy
+    // map, through the map's view button and the view's attack button.
+    [Collection("Start")]
+    public class PlayerAttackJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public PlayerAttackJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static GameObject ViewAttackButton()
+        {
+            return UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+        }
+
+        void AtGalaxyMap()
+        {
+            ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+        }
+
+        static bool Loaded(GameState.GameState state)
+        {
+            return ExampleStart.TickUntilLoaded(state, 600)
+                && ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
+        }
+
+        // Ticks until the state shows, loaded or shown again at once, its loading cover gone.
+        static bool Shown(GameState.GameState state)
+        {
+            return ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == state && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 600);
+        }
+
+        // The player's map object where the map draws him.
+        static GalaxyMap.Objects.GalaxyObject.GalaxyObject Drawn(CommonData.EntityCommons.PlayerCommon player)
+        {
+            return BattleJobTests.InArea(player.ClusterId, (byte)player.AreaId, o => o.Data.TargetId == player.Id);
+        }
+
+        // The view shows the player's station as the server keeps it, his attack button shown.
+        static void ShowsStationOf(CommonData.EntityCommons.PlayerCommon player)
+        {
+            Assert.Equal(player.Name, ClientCache.CurrentSelectedPlayer.Name);
+            Assert.Equal(player.Id, ClientCache.AttackCache.TargetId);
+            Assert.Equal(ExampleStart.Server.StationOf(player.Id).Select(b => b.Id).OrderBy(id => id),
+                BuildingSystem.Building.BuildingManager.instance.Buildings.Where(b => b.PlayerId == player.Id).Select(b => b.Id).OrderBy(id => id));
+            Assert.True(ViewAttackButton().activeInHierarchy);
+        }
+
+        [Fact]
+        public void ViewingEachPlayerOnTheMapShowsHisStation()
+        {
+            foreach (var player in ExampleStart.Server.MapPlayerCommons)
+            {
+                AtGalaxyMap();
+                var exceptions = _start.Exceptions.Count;
+                var drawn = Drawn(player);
+
+                BattleJobTests.PressView(drawn);
+
+                Assert.True(Loaded(GameState.GameState.View), "the view of " + player.Name + " did not load");
+                ShowsStationOf(player);
+                Assert.Equal(player.Credit, ClientCache.CurrentSelectedPlayer.Credit);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+                // The scout is kept: the map loaded again still knows it (GetScouts).
+                AtGalaxyMap();
+                Assert.True(ClientCache.OwnScoutedObjects.IsScouted(Drawn(player)));
+            }
+        }
+
+        // Back on the map from a view and the same target's view again: it shows as before.
+        [Fact]
+        public void ViewingTheSameTargetAgainShowsItAgain()
+        {
+            AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var player = ExampleStart.Server.MapPlayerCommons[0];
+            BattleJobTests.PressView(Drawn(player));
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+
+            var mapButton = UnityEngine.Object.FindObjectOfType<GUI.GalaxyMap.GalaxyMapButton>();
+            mapButton.GalaxyMapButtonOnClick();
+            Assert.True(Shown(GameState.GameState.GalaxyMap), "the map did not show");
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(Shown(GameState.GameState.Build), "the station did not show");
+            mapButton.GalaxyMapButtonOnClick();
+            Assert.True(Shown(GameState.GameState.GalaxyMap), "the map did not show");
+            BattleJobTests.PressView(Drawn(player));
+
+            Assert.True(Shown(GameState.GameState.View), "the view did not show again");
+            ShowsStationOf(player);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+        }
+    }
+}
