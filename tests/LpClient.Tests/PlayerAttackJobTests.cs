@@ -60,6 +60,57 @@ namespace LpClient.Tests
             Assert.True(ViewAttackButton().activeInHierarchy);
         }
 
+        // The player's squads, known to the client once the station was entered, then at the map.
+        void WithSquadsAtGalaxyMap()
+        {
+            AtGalaxyMap();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(Shown(GameState.GameState.Build), "the station did not show");
+            AtGalaxyMap();
+        }
+
+        // A player's view, its attack pressed, the squad deployed on the ring: the battle runs until
+        // his command center falls (EndBattle); the loot goes from him to the player. The rival and
+        // the player a level above.
+        [Fact]
+        public void AttackingAPlayerToTheEndWinsHisLoot()
+        {
+            WithSquadsAtGalaxyMap();
+            foreach (var defender in new[] { ExampleStart.Server.Rival, ExampleStart.Server.MapPlayerCommons[1] })
+            {
+                var exceptions = _start.Exceptions.Count;
+                BattleJobTests.PressView(Drawn(defender));
+                Assert.True(Loaded(GameState.GameState.View), "the view of " + defender.Name + " did not load");
+                var loot = ClientCache.CurrentVictoryLoot;
+                var serverCredits = ExampleStart.Server.State.Player.Credit;
+                var defenderCredits = defender.Credit;
+                var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
+                Assert.True(loot.Credit > 0);
+
+                ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+                Combat.AttackScene scene = null;
+                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+                ExampleStart.Tick(5);
+                BattleJobTests.Tap(new Vector3(26f, 0f, 0f));
+                ClientCache.EndAttackResponse = null;
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAttackResponse != null, 3600), "the battle did not end");
+
+                var end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>();
+                Assert.True(end.WinEffect.gameObject.activeSelf);
+                Assert.Equal("Victory", end.ResultLabel.text);
+                Assert.Contains(end.RewardEntries.GetComponentsInChildren<Combat.UI.RewardEntry>(), e => e.Type == CommonData.TypeEnums.RewardType.Credit && e.Amount == loot.Credit);
+                Assert.Equal(serverCredits - cost + loot.Credit, ExampleStart.Server.State.Player.Credit);
+                Assert.Equal(ExampleStart.Server.State.Player.Credit, ClientCache.OwnPlayer.Credit);
+                Assert.Equal(defenderCredits - loot.Credit, defender.Credit);
+                EventDelegate.Execute(end.HomeButton.onClick);
+                Assert.True(Shown(GameState.GameState.Build), "the station did not show");
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+                AtGalaxyMap();
+            }
+        }
+
         [Fact]
         public void ViewingEachPlayerOnTheMapShowsHisStation()
         {
@@ -81,7 +132,8 @@ namespace LpClient.Tests
             }
         }
 
-        // Back on the map from a view and the same target's view again: it shows as before.
+        // Back on the map from a view and the same target's view again: it shows as before, at once
+        // straight from the map, loaded again after the station.
         [Fact]
         public void ViewingTheSameTargetAgainShowsItAgain()
         {
@@ -92,6 +144,15 @@ namespace LpClient.Tests
             Assert.True(Loaded(GameState.GameState.View), "the view did not load");
 
             var mapButton = UnityEngine.Object.FindObjectOfType<GUI.GalaxyMap.GalaxyMapButton>();
+            // Straight back from the map, the view shows again at once, with no loading cover.
+            mapButton.GalaxyMapButtonOnClick();
+            Assert.True(Shown(GameState.GameState.GalaxyMap), "the map did not show");
+            BattleJobTests.PressView(Drawn(player));
+            var covered = false;
+            Assert.True(ExampleStart.TickUntil(() => (covered |= GameStateManager.Instance.LoadingManager.IsShowingLoading()) || GameStateManager.Instance.CurrentState() == GameState.GameState.View, 600), "the view did not show again");
+            Assert.False(covered);
+            ShowsStationOf(player);
+            // By the station, which selects the own player, the view loads again.
             mapButton.GalaxyMapButtonOnClick();
             Assert.True(Shown(GameState.GameState.GalaxyMap), "the map did not show");
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
