@@ -71,13 +71,13 @@ namespace LpClient.Tests
         }
 
         // A player's view, its attack pressed, the squad deployed on the ring: the battle runs until
-        // his command center falls (EndBattle); the loot goes from him to the player. The rival and
-        // the player a level above.
+        // his command center falls (EndBattle); the loot goes from him to the player. Each player on
+        // the map (the rival's station is built as theirs; his loot stays for the battle tests' view).
         [Fact]
         public void AttackingAPlayerToTheEndWinsHisLoot()
         {
             WithSquadsAtGalaxyMap();
-            foreach (var defender in new[] { ExampleStart.Server.Rival, ExampleStart.Server.MapPlayerCommons[1] })
+            foreach (var defender in ExampleStart.Server.MapPlayerCommons)
             {
                 var exceptions = _start.Exceptions.Count;
                 BattleJobTests.PressView(Drawn(defender));
