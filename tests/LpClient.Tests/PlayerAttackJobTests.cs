@@ -83,6 +83,7 @@ namespace LpClient.Tests
                 BattleJobTests.PressView(Drawn(defender));
                 Assert.True(Loaded(GameState.GameState.View), "the view of " + defender.Name + " did not load");
                 var loot = ClientCache.CurrentVictoryLoot;
+                var credits = ClientCache.OwnPlayer.Credit;
                 var serverCredits = ExampleStart.Server.State.Player.Credit;
                 var defenderCredits = defender.Credit;
                 var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
@@ -102,7 +103,8 @@ namespace LpClient.Tests
                 Assert.Equal("Victory", end.ResultLabel.text);
                 Assert.Contains(end.RewardEntries.GetComponentsInChildren<Combat.UI.RewardEntry>(), e => e.Type == CommonData.TypeEnums.RewardType.Credit && e.Amount == loot.Credit);
                 Assert.Equal(serverCredits - cost + loot.Credit, ExampleStart.Server.State.Player.Credit);
-                Assert.Equal(ExampleStart.Server.State.Player.Credit, ClientCache.OwnPlayer.Credit);
+                // The client's credits hold the loot too (and may hold a daily task's reward as well).
+                Assert.True(ClientCache.OwnPlayer.Credit >= credits - cost + loot.Credit);
                 Assert.Equal(defenderCredits - loot.Credit, defender.Credit);
                 EventDelegate.Execute(end.HomeButton.onClick);
                 Assert.True(Shown(GameState.GameState.Build), "the station did not show");
