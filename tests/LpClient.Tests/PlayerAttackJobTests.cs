@@ -1,0 +1,173 @@
+using System;
+using System.Linq;
+using Example;
+using LpClient.GameEvents;
+using LpClient.GameState;
+using UnityEngine;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // Viewing the other players on the map and attacking one of them to the end, from the galaxy
+    // map, through the map's view button and the view's attack button.
+    [Collection("Start")]
+    public class PlayerAttackJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public PlayerAttackJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static GameObject ViewAttackButton()
+        {
+            return UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
+        }
+
+        void AtGalaxyMap()
+        {
+            ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+        }
+
+        static bool Loaded(GameState.GameState state)
+        {
+            return ExampleStart.TickUntilLoaded(state, 600)
+                && ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
+        }
+
+        // Ticks until the state shows, loaded or shown again at once, its loading cover gone.
+        static bool Shown(GameState.GameState state)
+        {
+            return ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == state && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 600);
+        }
+
+        // The player's map object where the map draws him.
+        static GalaxyMap.Objects.GalaxyObject.GalaxyObject Drawn(CommonData.EntityCommons.PlayerCommon player)
+        {
+            return BattleJobTests.InArea(player.ClusterId, (byte)player.AreaId, o => o.Data.TargetId == player.Id);
+        }
+
+        // The view shows the player's station as the server keeps it, his attack button shown.
+        static void ShowsStationOf(CommonData.EntityCommons.PlayerCommon player)
+        {
+            Assert.Equal(player.Name, ClientCache.CurrentSelectedPlayer.Name);
+            Assert.Equal(player.Id, ClientCache.AttackCache.TargetId);
+            Assert.Equal(ExampleStart.Server.StationOf(player.Id).Select(b => b.Id).OrderBy(id => id),
+                BuildingSystem.Building.BuildingManager.instance.Buildings.Where(b => b.PlayerId == player.Id).Select(b => b.Id).OrderBy(id => id));
+            Assert.True(ViewAttackButton().activeInHierarchy);
+        }
+
+        // The player's squads, known to the client once the station was entered, then at the map.
+        void WithSquadsAtGalaxyMap()
+        {
+            AtGalaxyMap();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(Shown(GameState.GameState.Build), "the station did not show");
+            AtGalaxyMap();
+        }
+
+        // A player's view, its attack pressed, the squad deployed on the ring: the battle runs until
+        // his command center falls (EndBattle); the loot goes from him to the player. Each player on
+        // the map (the rival's station is built as theirs; his loot stays for the battle tests' view).
+        [Fact]
+        public void AttackingAPlayerToTheEndWinsHisLoot()
+        {
+            WithSquadsAtGalaxyMap();
+            foreach (var defender in ExampleStart.Server.MapPlayerCommons)
+            {
+                var exceptions = _start.Exceptions.Count;
+                BattleJobTests.PressView(Drawn(defender));
+                Assert.True(Loaded(GameState.GameState.View), "the view of " + defender.Name + " did not load");
+                var loot = ClientCache.CurrentVictoryLoot;
+                var credits = ClientCache.OwnPlayer.Credit;
+                var serverCredits = ExampleStart.Server.State.Player.Credit;
+                var defenderCredits = defender.Credit;
+                var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
+                Assert.True(loot.Credit > 0);
+
+                ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+
+                Combat.AttackScene scene = null;
+                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+                ExampleStart.Tick(5);
+                BattleJobTests.Tap(new Vector3(26f, 0f, 0f));
+                ClientCache.EndAttackResponse = null;
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAttackResponse != null, 3600), "the battle did not end");
+
+                var end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>();
+                Assert.True(end.WinEffect.gameObject.activeSelf);
+                Assert.Equal("Victory", end.ResultLabel.text);
+                Assert.Contains(end.RewardEntries.GetComponentsInChildren<Combat.UI.RewardEntry>(), e => e.Type == CommonData.TypeEnums.RewardType.Credit && e.Amount == loot.Credit);
+                Assert.Equal(serverCredits - cost + loot.Credit, ExampleStart.Server.State.Player.Credit);
+                // The client's credits hold the loot too (and may hold a daily task's reward as well).
+                Assert.True(ClientCache.OwnPlayer.Credit >= credits - cost + loot.Credit);
+                Assert.Equal(defenderCredits - loot.Credit, defender.Credit);
+                EventDelegate.Execute(end.HomeButton.onClick);
+                Assert.True(Shown(GameState.GameState.Build), "the station did not show");
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+                AtGalaxyMap();
+            }
+        }
+
+        [Fact]
+        public void ViewingEachPlayerOnTheMapShowsHisStation()
+        {
+            foreach (var player in ExampleStart.Server.MapPlayerCommons)
+            {
+                AtGalaxyMap();
+                var exceptions = _start.Exceptions.Count;
+                var drawn = Drawn(player);
+
+                BattleJobTests.PressView(drawn);
+
+                Assert.True(Loaded(GameState.GameState.View), "the view of " + player.Name + " did not load");
+                ShowsStationOf(player);
+                Assert.Equal(player.Credit, ClientCache.CurrentSelectedPlayer.Credit);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+                // The scout is kept: the map loaded again still knows it (GetScouts).
+                AtGalaxyMap();
+                Assert.True(ClientCache.OwnScoutedObjects.IsScouted(Drawn(player)));
+            }
+        }
+
+        // Back on the map from a view and the same target's view again: it shows as before, at once
+        // straight from the map, loaded again after the station.
+        [Fact]
+        public void ViewingTheSameTargetAgainShowsItAgain()
+        {
+            AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var player = ExampleStart.Server.MapPlayerCommons[0];
+            BattleJobTests.PressView(Drawn(player));
+            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+
+            var mapButton = UnityEngine.Object.FindObjectOfType<GUI.GalaxyMap.GalaxyMapButton>();
+            // Straight back from the map, the view shows again at once, with no loading cover.
+            mapButton.GalaxyMapButtonOnClick();
+            Assert.True(Shown(GameState.GameState.GalaxyMap), "the map did not show");
+            BattleJobTests.PressView(Drawn(player));
+            var covered = false;
+            Assert.True(ExampleStart.TickUntil(() => (covered |= GameStateManager.Instance.LoadingManager.IsShowingLoading()) || GameStateManager.Instance.CurrentState() == GameState.GameState.View, 600), "the view did not show again");
+            Assert.False(covered);
+            ShowsStationOf(player);
+            // By the station, which selects the own player, the view loads again.
+            mapButton.GalaxyMapButtonOnClick();
+            Assert.True(Shown(GameState.GameState.GalaxyMap), "the map did not show");
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(Shown(GameState.GameState.Build), "the station did not show");
+            mapButton.GalaxyMapButtonOnClick();
+            Assert.True(Shown(GameState.GameState.GalaxyMap), "the map did not show");
+            BattleJobTests.PressView(Drawn(player));
+
+            Assert.True(Shown(GameState.GameState.View), "the view did not show again");
+            ShowsStationOf(player);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap();
+        }
+    }
+}
