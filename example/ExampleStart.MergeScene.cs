@@ -29,6 +29,7 @@ namespace Example
         static partial void BuildTutorialObjects(GameStateManager manager);
         static partial void BuildEventObjects(GameStateManager manager);
         static partial void BuildBigEventObjects(GameStateManager manager);
+        static partial void BuildAllianceWindowObjects(GameStateManager manager);
         // The alliance area's shapes (ExampleStart.Alliance.cs).
         static partial void AllianceShapes(GameObject shifter);
         static partial void EventShapes(GameObject shifter);
@@ -98,6 +99,7 @@ namespace Example
             BuildTutorialObjects(manager);
             BuildEventObjects(manager);
             BuildBigEventObjects(manager);
+            BuildAllianceWindowObjects(manager);
             FinishSharedManagers();
             managerObject.SetActive(true);
 

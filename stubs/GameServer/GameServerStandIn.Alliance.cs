@@ -125,6 +125,7 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetEditor, r => new StationBuildingEditorCommon { PlayerId = OwnAlliance().Editor });
             _operations.Add(MessageSubCode.StartEditMode, r => SetEditor(_state.Player.Id));
             _operations.Add(MessageSubCode.StopEditMode, r => SetEditor(Guid.Empty));
+            RegisterAllianceWindowOperations();
         }
 
         // The alliance a request names under AllianceId, else the player's own.
@@ -369,6 +370,7 @@ namespace GameServer
             alliance.Members.Add(new AllianceMemberCommon { PlayerId = playerId, RoleType = (byte)AllianceRoleType.Member, MemberJoinedTime = DateTime.UtcNow, LastLoginTime = DateTime.UtcNow });
             target.AllianceId = alliance.Alliance.Id;
             target.Slot = FreeSlot(alliance);
+            PublishPlayerJoined(alliance, playerId, target.Name);
             return true;
         }
 

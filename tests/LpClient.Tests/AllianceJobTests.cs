@@ -595,7 +595,7 @@ namespace LpClient.Tests
         }
 
         // The leader of an own alliance (founded through the popup if need be): its id.
-        static Guid OwnAlliance()
+        internal static Guid OwnAlliance()
         {
             if (ClientCache.OwnPlayer.AllianceId == Guid.Empty || ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole != AllianceRoleType.Leader)
             {
@@ -608,7 +608,7 @@ namespace LpClient.Tests
         }
 
         // The invite that the friend list's button sends.
-        static void Invite(Guid playerId)
+        internal static void Invite(Guid playerId)
         {
             var answered = false;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new Common.ClientRequests.Alliance.InviteToAllianceRequest(playerId, code => answered = true));
@@ -617,7 +617,7 @@ namespace LpClient.Tests
         }
 
         // The role event that the member management's buttons fire: whether it succeeded.
-        static bool SetRole(Guid playerId, AllianceRoleType role)
+        internal static bool SetRole(Guid playerId, AllianceRoleType role)
         {
             bool? done = null;
             Events.Fire(new AllianceSetPlayerRoleEvent { PlayerId = playerId, NewRole = role, callBack = success => done = success, ReverseCallBack = (code, sub) => done = false });
@@ -627,7 +627,7 @@ namespace LpClient.Tests
         }
 
         // An alliance's members as the server holds them now.
-        static AllianceMemberCommon[] Members(Guid allianceId)
+        internal static AllianceMemberCommon[] Members(Guid allianceId)
         {
             AllianceMemberCommon[] members = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetAllianceMembersRequest(allianceId, (code, m) => members = m));
@@ -670,7 +670,7 @@ namespace LpClient.Tests
         }
 
         // Out of any alliance, back at the map.
-        static void LeaveAlliance()
+        internal static void LeaveAlliance()
         {
             if (ClientCache.OwnPlayer.AllianceId == Guid.Empty)
             {

@@ -46,8 +46,9 @@ namespace LpClient.UIRevamped.AllianceInfo
     private void OnEnable()
     {
       // Until data has arrived at least once, enabling shows the loading state; afterwards the
-      // cached data is redrawn straight away.
-      if (_allianceMembers == null || _leaderBoardEntries == null || _selectedObject == null)
+      // cached data is redrawn straight away, unless the map has since let the selected object's
+      // alliance area go (the window reopened after the map reloaded).
+      if (_allianceMembers == null || _leaderBoardEntries == null || _selectedObject == null || _selectedObject.Data.GetMasterAllianceObject == null)
       {
         Loading.SetState(true);
       }

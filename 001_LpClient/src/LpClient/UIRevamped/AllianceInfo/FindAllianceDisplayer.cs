@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using LpClient.GalaxyMap.GameEvent;
 using LpClient.GalaxyMap.SearchSystem;
 using LpClient.GalaxyMap.SearchSystem.SearchType;
 using LpClient.GameEvents;
@@ -33,8 +35,24 @@ namespace LpClient.UIRevamped.AllianceInfo
       // Only one of the two searches runs at a time, so the other one is destroyed before this one
       // starts.
       MapSearchManager.Instance.DestroySearch("AllianceSeedSearch");
-      MapSearchManager.Instance.StartSearch("AllianceSearch", typeof(AllianceSearch), null);
+      MapSearchManager.Instance.StartSearch("AllianceSearch", typeof(AllianceSearch), OfferToJoin);
       TogglePanelDisplay(false);
+    }
+
+    /// <summary>
+    /// The alliance that the search found with room for the player: a popup asks whether to join
+    /// it. A search that found none offers nothing.
+    /// </summary>
+    private void OfferToJoin(List<MapTarget> foundAlliances)
+    {
+      if (foundAlliances.Count == 0) return;
+      var alliance = foundAlliances[0];
+      var popup = PopupSpawner.Instance.SpawnTwoButtonPopup(PopupType.JoinAlliance);
+      popup.AcceptButton.onClick.Add(new EventDelegate(() => Events.Fire(new AllianceJoinEvent(alliance.TargetId, false, success => { })
+      {
+        TargetClusterId = alliance.ClusterId,
+        TargetAreaIndex = (byte)alliance.AreaId
+      })));
     }
 
     public void FindSeeds()

@@ -1,0 +1,117 @@
+using System;
+using LpClient.GameState;
+using LpClient.GameState.GalaxyMapState;
+using LpClient.GUI.Generic;
+using LpClient.UIRevamped._Generic;
+using LpClient.UIRevamped.AllianceInfo;
+using UnityEngine;
+
+namespace Example
+{
+    // "_MergeScene"'s alliance windows: the map's alliance button, the alliance finder that it opens
+    // for a player in no alliance, and the alliance info window (about, members, a member's
+    // management) that it opens for his own alliance, as does an alliance sun's info button.
+    public static partial class ExampleStart
+    {
+        static partial void BuildAllianceWindowObjects(GameStateManager manager)
+        {
+            // The finder: its texts, its two search buttons' (alliances, alliance seeds) among them.
+            var finderPrefab = (GameObject)Resources.Load("Prefabs/UI/FindAllianceDisplayer");
+            var finder = finderPrefab.AddComponent<FindAllianceDisplayer>();
+            finder.HeaderText = Child(finderPrefab, "Header").AddComponent<UILabel>();
+            finder.TitleText = Child(finderPrefab, "Title").AddComponent<UILabel>();
+            finder.DescriptionText = Child(finderPrefab, "Description").AddComponent<UILabel>();
+            finder.FindAllianceButtonText = Child(finderPrefab, "FindAllianceButtonText").AddComponent<UILabel>();
+            finder.CreateAllianceButtonText = Child(finderPrefab, "CreateAllianceButtonText").AddComponent<UILabel>();
+
+            // The map's alliance button (shown to a player who may join an alliance).
+            var galaxyMap = manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>();
+            var allianceButtonObject = Child(galaxyMap.UiContainer, "AllianceInfoButton");
+            allianceButtonObject.SetActive(false);
+            var allianceButton = allianceButtonObject.AddComponent<LpClient.UIRevamped.GalaxyMap.AllianceInfoButton>();
+            allianceButton.FindAllianceDisplayerPrefab = finderPrefab;
+            allianceButton.ButtonWrapper = Child(allianceButtonObject, "ButtonWrapper");
+            allianceButtonObject.SetActive(true);
+
+            UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>().AllianceInfoContainer = AllianceInfoWindow();
+        }
+
+        // The info window: its controller and its tabs, the member list (tab 0) and a member's
+        // management (tab 1); the about part above them.
+        static GameObject AllianceInfoWindow()
+        {
+            var window = (GameObject)Resources.Load("Prefabs/UI/AllianceInfoContainer");
+            var view = window.AddComponent<AllianceInfoView>();
+            view.AllianceInfoController = window.AddComponent<AllianceInfoController>();
+            var tabs = window.AddComponent<MultiTabController>();
+            view.AllianceInfoController.MultiTabController = tabs;
+
+            view.AllianceAboutDisplayer = Child(window, "About").AddComponent<AllianceAboutDisplayer>();
+            view.AllianceAboutDisplayer.AllianceName = Child(view.AllianceAboutDisplayer.gameObject, "Name").AddComponent<UILabel>();
+            view.AllianceAboutDisplayer.AllianceLevel = Child(view.AllianceAboutDisplayer.gameObject, "Level").AddComponent<UILabel>();
+            view.AllianceAboutDisplayer.AlliancePoints = Child(view.AllianceAboutDisplayer.gameObject, "Points").AddComponent<UILabel>();
+            view.AllianceAboutDisplayer.AllianceCredits = Child(view.AllianceAboutDisplayer.gameObject, "Credits").AddComponent<UILabel>();
+            view.AllianceAboutDisplayer.MemberCount = Child(view.AllianceAboutDisplayer.gameObject, "MemberCount").AddComponent<UILabel>();
+
+            var membersTab = Tab(window, "MembersTab", tabs);
+            view.AllianceMembersDisplayer = membersTab.TabContentContainer.gameObject.AddComponent<AllianceMembersDisplayer>();
+            view.AllianceMembersDisplayer.MemberEntries = Child(membersTab.TabContentContainer.gameObject, "Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.TableEntries>();
+            view.AllianceMembersDisplayer.MemberEntries.EntryPrefab = MemberEntry((GameObject)Resources.Load("Prefabs/UI/AllianceMemberEntry")).gameObject;
+
+            var manageTab = Tab(window, "ManageTab", tabs);
+            var manage = manageTab.gameObject.AddComponent<AllianceMemberManageDisplayer>();
+            manage.AllianceInfoController = view.AllianceInfoController;
+            manage.AllianceMemberEntry = MemberEntry(Child(manageTab.TabContentContainer.gameObject, "Member"));
+            var content = manageTab.TabContentContainer.gameObject;
+            manage.SetLeaderButton = RoleButton(content, "SetLeaderButton");
+            manage.SetOfficerButton = RoleButton(content, "SetOfficerButton");
+            manage.SetConstructorButton = RoleButton(content, "SetConstructorButton");
+            manage.SetMemberButton = RoleButton(content, "SetMemberButton");
+            manage.KickMemberButton = Button(content, "KickMemberButton");
+            manage.DoneButton = Button(content, "DoneButton");
+
+            tabs.tabs = new[] { membersTab, manageTab };
+            return window;
+        }
+
+        // A tab of the window and its content.
+        static TabController Tab(GameObject window, string name, MultiTabController tabs)
+        {
+            var tab = Child(window, name).AddComponent<TabController>();
+            tab.multiTabController = tabs;
+            tab.TabContentContainer = Child(tab.gameObject, "Content").transform;
+            return tab;
+        }
+
+        // A member's row: its labels, its background and its manage button.
+        static AllianceMemberEntry MemberEntry(GameObject row)
+        {
+            var entry = row.AddComponent<AllianceMemberEntry>();
+            entry.NameLabel = Child(row, "Name").AddComponent<UILabel>();
+            entry.LevelLabel = Child(row, "Level").AddComponent<UILabel>();
+            entry.RoleLabel = Child(row, "Role").AddComponent<UILabel>();
+            entry.AchievementPointsLabel = Child(row, "AchievementPoints").AddComponent<UILabel>();
+            entry.AllianceCreditsLabel = Child(row, "AllianceCredits").AddComponent<UILabel>();
+            entry.Background = Child(row, "Background").AddComponent<UI2DSprite>();
+            entry.ManageButton = Button(row, "ManageButton");
+            Child(entry.ManageButton.gameObject, "Icon").AddComponent<UI2DSprite>();
+            return entry;
+        }
+
+        // A role button, whose colour follows whether it is enabled.
+        static UIButton RoleButton(GameObject parent, string name)
+        {
+            var button = Button(parent, name);
+            button.gameObject.AddComponent<ButtonDisabledColor>();
+            return button;
+        }
+
+        // A button with its label.
+        static UIButton Button(GameObject parent, string name)
+        {
+            var button = Child(parent, name).AddComponent<UIButton>();
+            Child(button.gameObject, "Label").AddComponent<UILabel>();
+            return button;
+        }
+    }
+}
