@@ -1,4 +1,3 @@
-using System;
 using LpClient.GameState;
 using LpClient.GameState.GalaxyMapState;
 using LpClient.GUI.Generic;
@@ -15,7 +14,8 @@ namespace Example
     {
         static partial void BuildAllianceWindowObjects(GameStateManager manager)
         {
-            // The finder: its texts, its two search buttons' (alliances, alliance seeds) among them.
+            // The finder: its texts, those of its two search buttons (for alliances, for alliance seeds)
+            // among them.
             var finderPrefab = (GameObject)Resources.Load("Prefabs/UI/FindAllianceDisplayer");
             var finder = finderPrefab.AddComponent<FindAllianceDisplayer>();
             finder.HeaderText = Child(finderPrefab, "Header").AddComponent<UILabel>();
@@ -33,7 +33,7 @@ namespace Example
             allianceButton.ButtonWrapper = Child(allianceButtonObject, "ButtonWrapper");
             allianceButtonObject.SetActive(true);
 
-            UnityEngine.Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>().AllianceInfoContainer = AllianceInfoWindow();
+            Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>().AllianceInfoContainer = AllianceInfoWindow();
         }
 
         // The info window: its controller and its tabs, the member list (tab 0) and a member's

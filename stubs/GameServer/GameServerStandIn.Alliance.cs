@@ -347,6 +347,7 @@ namespace GameServer
             alliance.Members.Remove(target);
             _otherPlayers[playerId].AllianceId = Guid.Empty;
             _otherPlayers[playerId].Slot = 0;
+            PublishPlayerKicked(alliance, playerId);
             return true;
         }
 

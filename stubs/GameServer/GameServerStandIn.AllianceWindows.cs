@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: what the alliance's windows read besides the alliance
 // operations: the info window's member board, and the word on the alliance's channel that a player
-// joined, which its members' member lists follow.
+// joined it or was kicked, which its members' maps and member lists follow.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,12 +29,21 @@ namespace GameServer
                 .ToArray();
         }
 
-        // The alliance's members hear on its channel that a player joined it (their map reads the
-        // alliance's area and members again).
+        // The alliance's members hear on its channel that a player joined it or was kicked (their
+        // maps read the alliance's area and members again).
         void PublishPlayerJoined(AllianceRecord alliance, Guid playerId, string name)
         {
-            PusherClient.PusherBroker.Publish(Common.Logic.PusherChannelResolver.GetAllianceChatChannelName(alliance.Alliance.Id), "alliance:player_join",
-                MiniJSON.Json.Serialize(new Dictionary<string, object> { { "PlayerId", playerId.ToString() }, { "Name", name } }));
+            Publish(alliance, "alliance:player_join", new Dictionary<string, object> { { "PlayerId", playerId.ToString() }, { "Name", name } });
+        }
+
+        void PublishPlayerKicked(AllianceRecord alliance, Guid playerId)
+        {
+            Publish(alliance, "alliance:player_kicked", new Dictionary<string, object> { { "PlayerId", playerId.ToString() }, { "Name", _otherPlayers[playerId].Name } });
+        }
+
+        void Publish(AllianceRecord alliance, string eventName, Dictionary<string, object> message)
+        {
+            PusherClient.PusherBroker.Publish(Common.Logic.PusherChannelResolver.GetAllianceChatChannelName(alliance.Alliance.Id), eventName, MiniJSON.Json.Serialize(message));
         }
     }
 }

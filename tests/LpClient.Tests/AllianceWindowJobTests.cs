@@ -109,6 +109,7 @@ namespace LpClient.Tests
             Accept();
             Assert.True(ExampleStart.TickUntil(() => !view.gameObject.activeSelf, 150));
             Assert.Null(Member(allianceId));
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.AllianceCache.OwnAllianceData.Members.All(m => m.PlayerId != GameServerStandIn.LonePlayerId), 150), "the client's members not told");
             AllianceJobTests.LeaveAlliance();
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
