@@ -125,6 +125,7 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetEditor, r => new StationBuildingEditorCommon { PlayerId = OwnAlliance().Editor });
             _operations.Add(MessageSubCode.StartEditMode, r => SetEditor(_state.Player.Id));
             _operations.Add(MessageSubCode.StopEditMode, r => SetEditor(Guid.Empty));
+            RegisterAllianceWindowOperations();
         }
 
         // The alliance a request names under AllianceId, else the player's own.
@@ -347,6 +348,7 @@ namespace GameServer
             _otherPlayers[playerId].AllianceId = Guid.Empty;
             _otherPlayers[playerId].Slot = 0;
             KnownPlayerAlliance(playerId, Guid.Empty);
+            PublishPlayerKicked(alliance, playerId);
             return true;
         }
 
@@ -381,6 +383,7 @@ namespace GameServer
             target.AllianceId = alliance.Alliance.Id;
             target.Slot = FreeSlot(alliance);
             KnownPlayerAlliance(playerId, target.AllianceId);
+            PublishPlayerJoined(alliance, playerId, target.Name);
             return true;
         }
 

@@ -608,7 +608,7 @@ namespace LpClient.Tests
         }
 
         // The invite that the friend list's button sends.
-        static void Invite(Guid playerId)
+        internal static void Invite(Guid playerId)
         {
             var answered = false;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new Common.ClientRequests.Alliance.InviteToAllianceRequest(playerId, code => answered = true));
