@@ -29,6 +29,7 @@ namespace Example
         static partial void BuildTutorialObjects(GameStateManager manager);
         static partial void BuildEventObjects(GameStateManager manager);
         static partial void BuildBigEventObjects(GameStateManager manager);
+        static partial void BuildActivityLogObjects(GameStateManager manager);
         // The alliance area's shapes (ExampleStart.Alliance.cs).
         static partial void AllianceShapes(GameObject shifter);
         static partial void EventShapes(GameObject shifter);
@@ -98,6 +99,7 @@ namespace Example
             BuildTutorialObjects(manager);
             BuildEventObjects(manager);
             BuildBigEventObjects(manager);
+            BuildActivityLogObjects(manager);
             FinishSharedManagers();
             managerObject.SetActive(true);
 
@@ -338,6 +340,8 @@ namespace Example
         {
             var logObject = new GameObject("ActivityLog");
             logObject.SetActive(false);
+            // The log slides inside its container (its button's metrics read the container's name).
+            logObject.transform.SetParent(new GameObject("ActivityLogContainer").transform);
             var log = logObject.AddComponent<ActivityLogDisplayer>();
             log.NotificationCount = new GameObject("NotificationCount").AddComponent<UILabel>();
             log.ActivityLogButton = new GameObject("ActivityLogButton").AddComponent<UIButton>();
@@ -346,6 +350,8 @@ namespace Example
             var extraObject = new GameObject("ExtraDisplayer");
             extraObject.SetActive(false);
             log.ExtraDisplayer = extraObject.AddComponent<ActivityLogExtraDisplayer>();
+            // An attack's details: its replay button.
+            log.ExtraDisplayer.ReplayButton = Child(extraObject, "ReplayButton").AddComponent<UIButton>();
             log.Header = new GameObject("Header").AddComponent<UILabel>();
             var toggle = new GameObject("ActivityLogSlider").AddComponent<LpClient.GUI.Generic.ToggleSlidingButton>();
             toggle.SlidingTarget = logObject;

@@ -59,6 +59,9 @@ namespace GameServer
             RegisterTutorialOperations();
             RegisterEventOperations();
             RegisterBigEventOperations();
+            // After the battles' operations: the replays of attacks on the player answer through their GetReplay.
+            RegisterReplayOperations();
+            RegisterLootDeliveryOperations();
         }
 
         partial void RegisterStationOperations();
@@ -70,6 +73,8 @@ namespace GameServer
         partial void RegisterTutorialOperations();
         partial void RegisterEventOperations();
         partial void RegisterBigEventOperations();
+        partial void RegisterReplayOperations();
+        partial void RegisterLootDeliveryOperations();
         // Other objects that an area's data adds to the map's areas.
         partial void AddBattleObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
         // A done request that tells the server (its Task flag) that it advanced the player's daily tasks.

@@ -1,5 +1,5 @@
 // Part of the game-server stand-in's player state: a friend and two friend requests, the player's activity (an attack on
-// the station he defended, an alliance invite) and the global chat's first messages.
+// the station with its recorded battle, an alliance invite) and the global chat's first messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,10 +31,18 @@ namespace GameServer
                 AllianceId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a40"), AllianceName = "Star Wardens",
                 InviterId = FriendId, InviterName = "Nova", TargetPlayerId = state.Player.Id, TargetName = state.Player.Name, SentTime = now
             };
+            // Orion's attack on the station, its battle recorded (PlayerStateBuilder.Replays.cs) and kept
+            // beside it for the server's replay.
+            var attack = Attack(state.Player.Id, OrionId, "Orion", false, 0, now);
+            var battle = RecordAttack(state, attack);
             state.PlayerActivity = new PlayerActivityCommon
             {
-                Attacks = new[] { Attack(state.Player.Id, OrionId, "Orion", false, 0, now) },
-                Activities = new[] { new PlayerActivityEntry { Type = (byte)PlayerActivityType.Alliance, Content = SerializationMethods.Serialize(invite) } },
+                Attacks = new[] { attack },
+                Activities = new[]
+                {
+                    new PlayerActivityEntry { Type = (byte)PlayerActivityType.Alliance, Content = SerializationMethods.Serialize(invite) },
+                    new PlayerActivityEntry { Type = (byte)PlayerActivityType.Attack, Content = SerializationMethods.Serialize(battle) },
+                },
             };
         }
 

@@ -67,6 +67,7 @@ namespace GameServer
             AddRewards(state, now);
             AddTutorial(state, now);
             AddEvents(state, now);
+            AddLootDelivery(state, now);
             return state;
         }
 
@@ -78,6 +79,7 @@ namespace GameServer
         static partial void AddRewards(InitialDataCommon state, DateTime now);
         static partial void AddTutorial(InitialDataCommon state, DateTime now);
         static partial void AddEvents(InitialDataCommon state, DateTime now);
+        static partial void AddLootDelivery(InitialDataCommon state, DateTime now);
 
         public static void Write(string path)
         {
