@@ -1,3 +1,4 @@
+using System.Linq;
 using LpClient.GameState;
 using LpClient.GameState.AttackState;
 using UnityEngine;
@@ -19,6 +20,28 @@ namespace Example
             var home = Child(panel, "HomeButton");
             home.AddComponent<LpClient.GUI.SceneFlow.HomeButton>();
             home.AddComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().scene = new LpClient.Utility.UnityDataClasses.UnityScene { sceneName = "SpaceBodyBuild" };
+            // A replay of an attack on the player shows his own station in the view's station: its
+            // building types that the view lacks, with their combat parts, and the world-space UI root
+            // that its collectors' popups hang on.
+            var view = manager.ViewStateController.GetComponent<LpClient.GameState.ViewState.ViewStateController>();
+            var target = view.SceneContainers[1].GetComponentInChildren<LpClient.BuildingSystem.Building.BuildingManager>(true);
+            var own = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0]
+                .Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
+            var types = target.BuildingVisualPrefabArray.Select(p => p.GetComponent<LpClient.BuildingSystem.Building.BuildingProperties>().Type).ToList();
+            foreach (var type in own.BuildingVisualPrefabArray.Select(p => p.GetComponent<LpClient.BuildingSystem.Building.BuildingProperties>().Type).Where(t => !types.Contains(t)).ToList())
+            {
+                var prefab = BuildingPrefab((CommonData.TypeEnums.BuildingType)type);
+                CombatBuilding(prefab);
+                target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { prefab.transform }).ToArray();
+            }
+            Child(view.SceneContainers[1].gameObject, "PlayerOwnManageWorldSpaceUI");
+            // The loot ship's button: its resource's icon, and the amount it brought floating up.
+            var loot = own.transform.parent.GetComponentInChildren<LpClient.LootDelivery.LootDeliveryManager>(true);
+            var lootButton = loot.LootDeliveryButtonPrefab.GetComponent<LpClient.LootDelivery.LootDeliveryButton>();
+            lootButton.ResourceIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            var floating = (GameObject)Resources.Load("Prefabs/LootDelivery/FloatingText");
+            lootButton.FloatingText = floating.AddComponent<LpClient.WorldSpaceUI.FloatingText>();
+            lootButton.FloatingText.Text = Child(floating, "Text").AddComponent<UnityEngine.UI.Text>();
             // The loot that captured planets yield, sent to the server as a ship brings it.
             Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "LootDeliverySubscriber").AddComponent<LpClient.LootDelivery.LootDeliveryEvents.LootDeliverySubscriber>();
         }

@@ -355,6 +355,8 @@ namespace Example
             log.Header = new GameObject("Header").AddComponent<UILabel>();
             var toggle = new GameObject("ActivityLogSlider").AddComponent<LpClient.GUI.Generic.ToggleSlidingButton>();
             toggle.SlidingTarget = logObject;
+            toggle.IsToggle = true;
+            toggle.State = false;
             log.ToggleSlidingButton = toggle;
             logObject.SetActive(true);
             return log;

@@ -1,0 +1,117 @@
+using System.Linq;
+using Example;
+using GameServer;
+using LpClient.GameState;
+using LpClient.UIRevamped.ActivityLog;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // The activity log from the galaxy map: opened with its button, its rows, an attack's replay from
+    // its row, and the loot that captured planets send to the station.
+    [Collection("Start")]
+    public class ActivityLogJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public ActivityLogJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        static ActivityLogDisplayer Log
+        {
+            get { return Initialization.MergeSceneInstaller.Instance.ActivityLogDisplayer; }
+        }
+
+        static ActivityLogEntry AttackRow(System.Guid attackerId)
+        {
+            return Log.Entries.GetAllEntries().OfType<ActivityLogEntry>().First(r => r.TextLabel.text == "Your station held off an attack.");
+        }
+
+        // The log's button opens it (a second press while it slides is ignored) and clears its count;
+        // its rows read the attack and the invite with how long ago they came, the invite's join button.
+        [Fact]
+        public void OpeningTheLogShowsItsRowsInWords()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var slider = Log.ToggleSlidingButton;
+            var open = slider.State;
+
+            EventDelegate.Execute(Log.ActivityLogButton.onClick);
+            EventDelegate.Execute(Log.ActivityLogButton.onClick);
+            ExampleStart.Tick(30);
+
+            Assert.NotEqual(open, slider.State);
+            Assert.False(Log.NotificationCount.gameObject.activeSelf);
+            var rows = Log.Entries.GetAllEntries().OfType<ActivityLogEntry>().ToList();
+            var activity = ExampleStart.Server.State.PlayerActivity;
+            Assert.True(rows.Count >= activity.Attacks.Length + activity.Activities.Count(a => a.Type == (byte)CommonData.EntityCommons.PlayerActivityType.Alliance));
+            Assert.Contains(rows, r => r.TextLabel.text == "Your station held off an attack.");
+            Assert.Contains(rows, r => r.TextLabel.text == "Nova invites you to join Star Wardens." && r.ActionButtonLabel.text == "Join");
+            Assert.All(rows, r => Assert.EndsWith(" ago", r.TimeLabel.text));
+            EventDelegate.Execute(Log.ActivityLogButton.onClick);
+            ExampleStart.Tick(30);
+            Assert.Equal(open, slider.State);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The attack on the station, from its row's details: its replay (the server's recorded battle)
+        // plays to its end, and the restart panel's home button leaves it.
+        [Fact]
+        public void AnAttacksReplayPlaysFromTheLogToItsEndAndLeaves()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var attack = ExampleStart.Server.State.PlayerActivity.Attacks.Single(a => a.AttackerId == PlayerStateBuilder.OrionId);
+            Assert.Equal(ClientVersion.REPLAY_VERSION, attack.ReplayVersion);
+
+            AttackRow(attack.AttackerId).ShowMoreClick();
+            Assert.True(Log.ExtraDisplayer.ReplayButton.gameObject.activeSelf);
+            EventDelegate.Execute(Log.ExtraDisplayer.ReplayButton.onClick);
+
+            Assert.True(ExampleStart.TickUntil(() => Combat.UI.CombatUiManager.Instance != null && Combat.UI.CombatUiManager.Instance.RestartUi.activeSelf, 3000), "the replay did not end");
+            Assert.Equal(attack.BattleId, GameEvents.ClientCache.LastReplayCommon.BattleId);
+            var restart = Combat.UI.CombatUiManager.Instance.RestartUi;
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+
+            var home = Combat.UI.CombatUiManager.Instance.RestartUi.transform.Find("HomeButton");
+            home.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            home.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 900), "the station did not show");
+            Assert.False(attack.AttackerWon);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // At the station the loot ships of the captured planets come: each brings its resource (up to
+        // the storage), the server adding the same; the ship then leaves until its next delivery.
+        [Fact]
+        public void LootShipsBringTheCapturedPlanetsLoot()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the station did not show");
+            var manager = LootDelivery.LootDeliveryManager.Instance;
+
+            foreach (var type in new[] { CommonData.TypeEnums.LootShipType.Credit, CommonData.TypeEnums.LootShipType.Alloy })
+            {
+                Assert.True(ExampleStart.TickUntil(() => manager.GetLootShip(type) != null, 150), "no " + type + " ship");
+                var button = manager.GetLootShip(type).GetComponent<LootDelivery.LootDeliveryShip>().DeliveryButton;
+                var before = GameEvents.ClientCache.OwnPlayer.GetResources();
+                var serverBefore = ExampleStart.Server.State.Player.GetResources();
+
+                button.Deliver();
+                ExampleStart.Tick(10);
+
+                Assert.Null(manager.GetLootShip(type));
+                Assert.True(ResourceLogic.GetResource(GameEvents.ClientCache.OwnPlayer.GetResources(), type) > ResourceLogic.GetResource(before, type));
+                Assert.Equal(ResourceLogic.GetResource(GameEvents.ClientCache.OwnPlayer.GetResources(), type) - ResourceLogic.GetResource(before, type),
+                    ResourceLogic.GetResource(ExampleStart.Server.State.Player.GetResources(), type) - ResourceLogic.GetResource(serverBefore, type));
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+    }
+}
