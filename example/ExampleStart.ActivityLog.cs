@@ -42,6 +42,7 @@ namespace Example
             var floating = (GameObject)Resources.Load("Prefabs/LootDelivery/FloatingText");
             lootButton.FloatingText = floating.AddComponent<LpClient.WorldSpaceUI.FloatingText>();
             lootButton.FloatingText.Text = Child(floating, "Text").AddComponent<UnityEngine.UI.Text>();
+            loot.LootShipPrefab.GetComponent<LpClient.LootDelivery.LootDeliveryShip>().CollectingEffectPrefab = BlankPrefab("Prefabs/LootDelivery/CollectingEffect");
             // The loot that captured planets yield, sent to the server as a ship brings it.
             Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "LootDeliverySubscriber").AddComponent<LpClient.LootDelivery.LootDeliveryEvents.LootDeliverySubscriber>();
         }

@@ -21,12 +21,12 @@ namespace GameServer
         object RedeemCaptureLoot(DateTime redeemTime, LootShipType type)
         {
             var captured = _state.Captured;
-            var ship = captured.LootShips.FirstOrDefault(s => s.LootShipType == (int)type);
+            var ship = (captured.LootShips ?? new LootShipCommon[0]).FirstOrDefault(s => s.LootShipType == (int)type);
             if (ship == null)
             {
                 throw new RefusedException(ErrorCode.InvalidParameters);
             }
-            var loot = captured.PlayerCaptureds.Cast<ICapturedData>().Concat(captured.BotsCaptureds)
+            var loot = (captured.PlayerCaptureds ?? new PlayerCapturedCommon[0]).Cast<ICapturedData>().Concat(captured.BotsCaptureds ?? new BotsCapturedCommon[0])
                 .Where(c => c.CaptureLootType == (int)type)
                 .Sum(c => LootCalculator.GetLootFromCaptured(c, redeemTime, ship.LastDelivered));
             var player = _state.Player;
