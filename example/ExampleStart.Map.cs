@@ -56,7 +56,13 @@ namespace Example
             actions.InitUpgradeButton = Child(actions.ButtonContainer, "InitUpgradeButton").transform;
             actions.DonateRepairButton = Child(actions.ButtonContainer, "DonateRepairButton").transform;
             actions.DonateUpgradeButton = Child(actions.ButtonContainer, "DonateUpgradeButton").transform;
-            actions.FindNewTargetButton = Child(actions.ButtonContainer, "FindNewTargetButton").transform;
+            // The find-new-target button (on a campaign target that beat the player): its button and
+            // label, then the search it starts.
+            var findNewTarget = Child(actions.ButtonContainer, "FindNewTargetButton");
+            findNewTarget.AddComponent<UnityEngine.UI.Button>();
+            Child(findNewTarget, "Text").AddComponent<UnityEngine.UI.Text>();
+            findNewTarget.AddComponent<LpClient.GalaxyMap.UI.MapFindNewPlayerButton>();
+            actions.FindNewTargetButton = findNewTarget.transform;
             actions.LootInfoPopup = Child(actions.Follower.gameObject, "LootInfoPopup").transform;
             actions.DroneIcon = Child(actions.Follower.gameObject, "DroneIcon").transform;
             actionsObject.SetActive(true);

@@ -1,7 +1,8 @@
-// Part of the game-server stand-in: the galaxy map's other players. Beside the one player the server
-// holds two others, each in a planet slot of one of the two normal areas nearest the player's own (one
-// at the player's level, one a level above); GetAreas shows them where they stand, in slots that nothing
-// else holds.
+// Part of the game-server stand-in: the galaxy map's other players and its clusters. Beside the one
+// player the server holds five others, each in a planet slot of one of the five normal areas nearest the
+// player's own (by turns at the player's level and a level above); GetAreas shows them where they stand,
+// in slots that nothing else holds. GetClusters answers a cluster's eight neighbours from the state's
+// clusters.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,8 +18,12 @@ namespace GameServer
 {
     public partial class GameServerStandIn
     {
-        static readonly Guid[] MapPlayerIds = { new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21") };
-        static readonly string[] MapPlayerNames = { "Drifter", "Raider" };
+        static readonly Guid[] MapPlayerIds =
+        {
+            new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a22"),
+            new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a23"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a24"),
+        };
+        static readonly string[] MapPlayerNames = { "Drifter", "Raider", "Nomad", "Corsair", "Wanderer" };
 
         // The other players by where they stand: cluster, area, slot. Placed at the first GetAreas, when
         // the galaxy map's constants (which lay out the areas and their planet slots) are loaded.
@@ -35,6 +40,22 @@ namespace GameServer
         {
             var getAreas = _operations[MessageSubCode.GetAreas];
             _operations[MessageSubCode.GetAreas] = r => WithMapPlayers(r, (AreaContainerCommon[])getAreas(r));
+            _operations[MessageSubCode.GetClusters] = r => GetClusters((Guid)r.Parameters[(byte)ParameterCode.ClusterId]);
+        }
+
+        // The asked cluster's neighbours, north first and clockwise (as the client's Point2 turns),
+        // Guid.Empty where the state holds none; a cluster the state does not hold is not found.
+        Guid[] GetClusters(Guid clusterId)
+        {
+            var cluster = _state.Clusters.FirstOrDefault(c => c.ClusterId == clusterId);
+            if (cluster == null)
+            {
+                throw new RefusedException(ErrorCode.NotFound);
+            }
+            var at = new Point2(cluster.PositionX, cluster.PositionY);
+            return Enumerable.Range(0, 8).Select(direction => at.GetRelativeCoordinate(direction))
+                .Select(p => _state.Clusters.Where(c => c.PositionX == p.x && c.PositionY == p.y).Select(c => c.ClusterId).FirstOrDefault())
+                .ToArray();
         }
 
         // Adds the other players standing in the asked areas of the asked cluster.
@@ -84,7 +105,7 @@ namespace GameServer
                     AreaId = (byte)area,
                     Slot = (byte)ClusterLogic.GetPlanetsIndices(CommonMathUtils.GetHashInt(player.ClusterId, area))[0]
                 },
-                new NewGalaxyObjectCommon { TargetId = MapPlayerIds[i], Name = MapPlayerNames[i], Type = (byte)GalaxyObjectType.Player, Level = (byte)(player.Level + i) }))
+                new NewGalaxyObjectCommon { TargetId = MapPlayerIds[i], Name = MapPlayerNames[i], Type = (byte)GalaxyObjectType.Player, Level = (byte)(player.Level + i % 2) }))
                 .ToList();
             return _mapPlayers;
         }

@@ -6,6 +6,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -117,8 +118,11 @@ namespace GameServer
             var parts = path.Split('/');
             if (parts.Length == 4)
             {
-                var file = Path.Combine(Path.GetDirectoryName(_localizationFile), Path.GetFileName(parts[2]) + ".xliff.xml");
-                if (File.Exists(file))
+                // The language's file by its code, or by its code with a region (e.g. "pt-PT" for "pt").
+                var folder = Path.GetDirectoryName(_localizationFile);
+                var code = Path.GetFileName(parts[2]);
+                var file = Directory.GetFiles(folder, code + ".xliff.xml").Concat(Directory.GetFiles(folder, code + "-*.xliff.xml")).FirstOrDefault();
+                if (file != null)
                 {
                     return file;
                 }

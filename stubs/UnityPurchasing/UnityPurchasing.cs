@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store initializes at once with the products the
-// builder names, and every purchase answers failed (unpaid). Only a test's own call to
+// builder names (each at the fake store's price), and every purchase answers failed (unpaid). Only a test's own call to
 // StoreController.CompletePurchaseForTest hands a paid purchase to the listener.
 using System;
 using System.Collections.Generic;
@@ -68,7 +68,8 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata { localizedTitle = definition.id };
+            // Priced as Unity IAP's own fake store prices every product.
+            metadata = new ProductMetadata { localizedTitle = definition.id, localizedPriceString = "$0.01", localizedPrice = 0.01m };
         }
 
         public ProductDefinition definition { get; private set; }
