@@ -1,5 +1,5 @@
 // Part of the game-server stand-in: the galaxy map's other players and its clusters. Beside the one
-// player the server holds five others, each in a planet slot of one of the five normal areas nearest the
+// player the server holds seven others, each in a planet slot of one of the seven normal areas nearest the
 // player's own (by turns at the player's level and a level above); GetAreas shows them where they stand,
 // in slots that nothing else holds. GetClusters answers a cluster's eight neighbours from the state's
 // clusters.
@@ -21,9 +21,10 @@ namespace GameServer
         static readonly Guid[] MapPlayerIds =
         {
             new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a22"),
-            new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a23"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a24"),
+            new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a23"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a24"), new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a25"),
+            new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a26"),
         };
-        static readonly string[] MapPlayerNames = { "Drifter", "Raider", "Nomad", "Corsair", "Wanderer" };
+        static readonly string[] MapPlayerNames = { "Drifter", "Raider", "Nomad", "Corsair", "Wanderer", "Rover", "Ranger" };
 
         // The other players by where they stand: cluster, area, slot. Placed at the first GetAreas, when
         // the galaxy map's constants (which lay out the areas and their planet slots) are loaded.
