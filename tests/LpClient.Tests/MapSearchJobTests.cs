@@ -105,7 +105,11 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
+            // Out of any alliance (an alliance's founder founds no other).
+            if (ClientCache.OwnPlayer.AllianceId != Guid.Empty)
+            {
+                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+            }
             var credits = ClientCache.OwnPlayer.Credit;
             var serverCredits = ExampleStart.Server.State.Player.Credit;
             foreach (var name in new[] { "Admin", "crapstation", " support " })
