@@ -21,19 +21,12 @@ namespace Example
         // The leaderboard screen, opened by setting it active.
         public static LeaderboardView Leaderboard { get; private set; }
 
-        // The station's building upgrade panel, closed: its upgrade button's handler (StartUpgrade)
-        // asks for gems in place of missing resources.
-        public static LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer BuildingUpgrade { get; private set; }
-
         static partial void BuildRewardObjects(GameStateManager manager)
         {
             GemShop = BuildGemShop();
             // The player info bar's gem shop, opened where gems run short.
             var build = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>();
             build.SceneContainers[0].GetComponentInChildren<UserInfoDisplayer>(true).GemShop = GemShop;
-            var upgrade = new GameObject("BuildingUpgrade");
-            upgrade.SetActive(false);
-            BuildingUpgrade = upgrade.AddComponent<LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer>();
             UiPrefabs.Add(CompensatePrefab());
             Leaderboard = BuildLeaderboard();
             // A created player's chest subscriber (the tutorial's own shows the tutorial's chests).

@@ -32,6 +32,17 @@ namespace Example
         // The portal's button that opens the unit-training window.
         public static LpClient.UIRevamped.UnitTrain.UnitManageButton StationUnitButton { get; private set; }
 
+        // The selected building's action buttons (the speed-up of a building under construction).
+        public static LpClient.BuildingSystem.UI.BuildingAction.BuildingActionsContainer StationBuildingActions { get; private set; }
+
+        // The station's building upgrade panel, closed: its upgrade button's handler (StartUpgrade)
+        // asks for gems in place of missing resources, or offers the speed-up of the building under
+        // construction.
+        public static LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer BuildingUpgrade { get; private set; }
+
+        // The research lab's window, closed: a row a unit type, each opening the unit upgrade window.
+        public static LpClient.UIRevamped.ResearchLab.ResearchLabDisplayer ResearchLab { get; private set; }
+
         // The map's home button (a test presses it as a player does).
         public static GameObject StationHomeButton { get; private set; }
 
@@ -64,7 +75,8 @@ namespace Example
             var own = ownObject.AddComponent<PlayerOwnManagementHandler>();
             own.PlacementConfirmUI = Child(build.UiContainer, "PlacementConfirmUI").transform;
             own.PlacementConfirmUI.gameObject.SetActive(false);
-            Child(container, "PlayerOwnManageWorldSpaceUI");
+            BuildingActions(Child(container, "PlayerOwnManageWorldSpaceUI"));
+            StationUpgradeWindows(container);
 
             var start = Child(container, "BuildSceneStart");
             start.SetActive(false);
@@ -166,6 +178,10 @@ namespace Example
             buildingConstruction.buildingGraphic = graphic.transform;
             buildingConstruction.constructingGraphic = construction.transform;
             buildingConstruction.TimerDisplayPrefab = TimerPrefab().transform;
+            if (type == BuildingType.Barracks)
+            {
+                prefab.AddComponent<UnitTrainProgress>().TimerDisplayPrefab = TimerPrefab().transform;
+            }
             if (type == BuildingType.CreditCollector)
             {
                 var collector = prefab.AddComponent<ResourceCollector>();
@@ -175,6 +191,141 @@ namespace Example
                 collector.CollectingParticlePrefab = CollectingParticlePrefab();
             }
             return prefab;
+        }
+
+        // The selected building's action buttons, following it in the station's world-space UI: info,
+        // speed-up of a construction, the portal's and research lab's buttons and the upgrade button.
+        static void BuildingActions(GameObject worldSpaceUi)
+        {
+            var actionsObject = Child(worldSpaceUi, "BuildingActions");
+            actionsObject.SetActive(false);
+            var actions = actionsObject.AddComponent<LpClient.BuildingSystem.UI.BuildingAction.BuildingActionsContainer>();
+            actions.follower = actionsObject.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            actions.offseter = actionsObject.AddComponent<LpClient.WorldSpaceUI.BuildingFollowingOffseter>();
+            actions.offseter.target = Child(actionsObject, "Offset").transform;
+            actions.InfoButton = Child(actionsObject, "InfoButton").transform;
+            actions.SpeedUpButton = Child(actionsObject, "SpeedUpButton").transform;
+            actions.SpeedUpButton.gameObject.AddComponent<LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeSpeedUpButton>();
+            actions.BarrackManageButton = Child(actionsObject, "BarrackManageButton").transform;
+            actions.ResearchLabButton = Child(actionsObject, "ResearchLabButton").transform;
+            actions.UnitTrainSpeedupButton = Child(actionsObject, "UnitTrainSpeedupButton").transform;
+            actions.ResearchSpeedupButton = Child(actionsObject, "ResearchSpeedupButton").transform;
+            actions.UpgradeButton = Child(actionsObject, "UpgradeButton").transform;
+            actionsObject.SetActive(true);
+            StationBuildingActions = actions;
+        }
+
+        // The station's windows, closed until opened: the building upgrade panel (title, icon, the
+        // level's stats, unlocks, cost, time, instant cost and the level requirements), the research
+        // lab's window and the unit upgrade window.
+        static void StationUpgradeWindows(GameObject container)
+        {
+            var upgrade = Child(container, "BuildingUpgrade");
+            upgrade.SetActive(false);
+            var panel = upgrade.AddComponent<LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer>();
+            panel.UpgradeTitleLabel = Child(upgrade, "Title").AddComponent<UILabel>();
+            panel.IconSprite = Child(upgrade, "Icon").AddComponent<LpClient.UIRevamped.BuildingIcon>();
+            panel.IconSprite.Sprites = Enum.GetValues(typeof(BuildingType)).Cast<BuildingType>()
+                .Select(type => new LpClient.UIRevamped.BuildingIcon.BuildingIconSprite { Type = type }).ToList();
+            panel.IconSprite.Sprites3D = new System.Collections.Generic.List<LpClient.UIRevamped.BuildingIcon.BuildingIcon3D>();
+            panel.IconSprite.Sprite = Child(panel.IconSprite.gameObject, "Sprite").AddComponent<UI2DSprite>();
+            panel.IconSprite.SpriteMasked = Child(panel.IconSprite.gameObject, "SpriteMasked").AddComponent<UI2DSprite>();
+            panel.IconSprite.SpriteMaskedBottom = Child(panel.IconSprite.gameObject, "SpriteMaskedBottom").AddComponent<UI2DSprite>();
+            panel.UpgradeInfoEntries = UpgradeInfoList(upgrade);
+            panel.UpgradeUnlockContainer = Child(upgrade, "UpgradeUnlock").transform;
+            panel.UpgradeUnlockEntries = Child(panel.UpgradeUnlockContainer.gameObject, "Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.TableEntries>();
+            panel.CostEntries = CurrencyGroup(upgrade, "Cost");
+            panel.UpgradeTimeLabel = Child(upgrade, "UpgradeTime").AddComponent<UILabel>();
+            panel.InstantLabel = Child(upgrade, "InstantLabel").AddComponent<UILabel>();
+            panel.UpgradeLabel = Child(upgrade, "UpgradeLabel").AddComponent<UILabel>();
+            panel.InstantCostAmount = Child(upgrade, "InstantCost").AddComponent<UILabel>();
+            panel.InstantIcon = CurrencyIcon(upgrade, "InstantIcon");
+            panel.UpgradableContainer = Child(upgrade, "Upgradable").transform;
+            panel.LevelRequireContainer = Child(upgrade, "LevelRequire").transform;
+            panel.PlanetLevelRequireContainer = Child(panel.LevelRequireContainer.gameObject, "PlanetLevelRequire").transform;
+            panel.PlanetLevelRequired = panel.PlanetLevelRequireContainer.gameObject.AddComponent<UILabel>();
+            panel.PlayerLevelRequireContainer = Child(panel.LevelRequireContainer.gameObject, "PlayerLevelRequire").transform;
+            panel.PlayerLevelRequired = panel.PlayerLevelRequireContainer.gameObject.AddComponent<UILabel>();
+            BuildingUpgrade = panel;
+
+            var unitUpgrade = Child(container, "UnitUpgrade");
+            unitUpgrade.SetActive(false);
+            var window = unitUpgrade.AddComponent<LpClient.UIRevamped.UnitUpgrade.UnitUpgradeDisplayer>();
+            window.Name = Child(unitUpgrade, "Name").AddComponent<UILabel>();
+            window.IconSprite = UnitIcon(unitUpgrade);
+            window.UpgradeInfoEntries = UpgradeInfoList(unitUpgrade);
+            window.CostEntries = CurrencyGroup(unitUpgrade, "Cost");
+            window.UpgradeTimeLabel = Child(unitUpgrade, "UpgradeTime").AddComponent<UILabel>();
+            window.InstantUpgradeCost = Child(unitUpgrade, "InstantCost").AddComponent<UILabel>();
+            window.InstantIcon = CurrencyIcon(unitUpgrade, "InstantIcon");
+            window.InstantLabel = Child(unitUpgrade, "InstantLabel").AddComponent<UILabel>();
+            window.UpgradeLabel = Child(unitUpgrade, "UpgradeLabel").AddComponent<UILabel>();
+
+            var lab = Child(container, "ResearchLab");
+            lab.SetActive(false);
+            ResearchLab = lab.AddComponent<LpClient.UIRevamped.ResearchLab.ResearchLabDisplayer>();
+            ResearchLab.HeaderLabel = Child(lab, "Header").AddComponent<UILabel>();
+            ResearchLab.UpgradeDisplayer = window;
+            ResearchLab.ResearchEntries = Child(lab, "ResearchEntries").AddComponent<LpClient.GUI.Generic.CollectionEntries.TableEntries>();
+            var entryObject = (GameObject)Resources.Load("Prefabs/UI/ResearchLabUnitEntry");
+            var entry = entryObject.AddComponent<LpClient.UIRevamped.ResearchLab.ResearchLabUnitEntry>();
+            entry.UnitName = Child(entryObject, "Name").AddComponent<UILabel>();
+            entry.Icon = UnitIcon(entryObject);
+            entry.Cost = CurrencyGroup(entryObject, "Cost");
+            entry.PlanetLevelRequired = Child(entryObject, "PlanetLevelRequired").AddComponent<UILabel>();
+            entry.ResearchLabLevelRequired = Child(entryObject, "ResearchLabLevelRequired").AddComponent<UILabel>();
+            entry.MaxLevelReached = Child(entryObject, "MaxLevelReached").AddComponent<UILabel>();
+            entry.UpgradaleContainer = Child(entryObject, "Upgradable").transform;
+            entry.UpgradingContainer = Child(entryObject, "Upgrading").transform;
+            entry.UpgradingLabel = entry.UpgradingContainer.gameObject.AddComponent<UILabel>();
+            entry.UpgradeButton = Child(entryObject, "UpgradeButton").AddComponent<UIButton>();
+            ResearchLab.ResearchEntries.EntryPrefab = entryObject;
+        }
+
+        // A list of an upgrade's stat lines, each its name, value, increase (with its sign) and icon.
+        static LpClient.GUI.Generic.CollectionEntries.ListEntries UpgradeInfoList(GameObject parent)
+        {
+            var list = Child(parent, "UpgradeInfoEntries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            var entryObject = (GameObject)Resources.Load("Prefabs/UI/UpgradeInfoLineEntry");
+            var entry = entryObject.AddComponent<LpClient.UIRevamped.UpgradeInfoLineEntry>();
+            entry.PreLabel = Child(entryObject, "Pre").AddComponent<UILabel>();
+            entry.InfoLabel = Child(entryObject, "Info").AddComponent<UILabel>();
+            entry.NextValueLabel = Child(entryObject, "NextValue").AddComponent<UILabel>();
+            entry.IncreaseSign = Child(entryObject, "IncreaseSign").transform;
+            entry.Icon = Child(entryObject, "Icon").AddComponent<LpClient.UIRevamped.LineIcon>();
+            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.LineIcon.LineIconSprite>();
+            entry.Icon.Sprite = entry.Icon.gameObject.AddComponent<UI2DSprite>();
+            list.EntryPrefab = entryObject;
+            return list;
+        }
+
+        // A cost's currencies, a currency entry (icon and amount) each.
+        static LpClient.UIRevamped.Currency.CurrencyGroupDisplayer CurrencyGroup(GameObject parent, string name)
+        {
+            var group = Child(parent, name).AddComponent<LpClient.UIRevamped.Currency.CurrencyGroupDisplayer>();
+            group.CurrencyEntries = Child(group.gameObject, "Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            var entryObject = (GameObject)Resources.Load("Prefabs/UI/CurrencyInfoEntry");
+            var entry = entryObject.AddComponent<LpClient.UIRevamped.Currency.CurrencyInfoEntry>();
+            entry.Icon = CurrencyIcon(entryObject, "Icon");
+            entry.AmountLabel = Child(entryObject, "Amount").AddComponent<UILabel>();
+            group.CurrencyEntries.EntryPrefab = entryObject;
+            return group;
+        }
+
+        static LpClient.UIRevamped.Currency.CurrencyIcon CurrencyIcon(GameObject parent, string name)
+        {
+            var icon = Child(parent, name).AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
+            icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
+            icon.Sprite = icon.gameObject.AddComponent<UI2DSprite>();
+            return icon;
+        }
+
+        static LpClient.UIRevamped.UnitIcon UnitIcon(GameObject parent)
+        {
+            var icon = Child(parent, "Icon").AddComponent<LpClient.UIRevamped.UnitIcon>();
+            icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.UnitIcon.UnitIconSprite>();
+            icon.Sprite = icon.gameObject.AddComponent<UI2DSprite>();
+            return icon;
         }
 
         // The player's info bar in the station's scene: level, name, alliance, gems and the resource

@@ -73,7 +73,7 @@ namespace LpClient.Tests
 
         // Places a building of the type at the spot the handler offers and confirms it; the server
         // then holds it under construction. Returns its visual.
-        static Transform Place(BuildingType type)
+        internal static Transform Place(BuildingType type)
         {
             var before = BuildingManager.instance.Buildings.Count;
             PlayerOwnManagementHandler.instance.SpawnBuildingPlacement(type);

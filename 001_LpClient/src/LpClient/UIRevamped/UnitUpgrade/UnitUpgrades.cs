@@ -17,14 +17,15 @@ namespace LpClient.UIRevamped.UnitUpgrade
 	/// </summary>
 	public class UnitUpgrades
 	{
+		// The portal's six units, as the configuration and the server's unit upgrades name them.
 		public static UnitType[] UnitTypes = new[] 
 		{ 
-			UnitType.Cannon,
-			UnitType.ArcherUnit,
-			UnitType.Dragon,
-			UnitType.Cleric,
-			UnitType.Mobster,
-			UnitType.Boar
+			UnitType.Healer,
+			UnitType.BarrierProjector,
+			UnitType.DamageDealerTierTwo,
+			UnitType.DamageDealer1,
+			UnitType.DamageDealer2,
+			UnitType.DamageDealerDroid
 		};
 		
 		private readonly Dictionary <UnitType, UnitUpgradeCommon> _unitUpgrades

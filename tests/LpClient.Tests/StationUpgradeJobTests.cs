@@ -1,0 +1,183 @@
+using System;
+using System.Linq;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using Example;
+using LpClient.BuildingSystem.Building;
+using LpClient.GameEvents;
+using LpClient.NewInputSystem;
+using LpClient.UIRevamped;
+using LpClient.UIRevamped.BuildingUpgrade;
+using LpClient.UIRevamped.ResearchLab;
+using LpClient.UIRevamped.UnitUpgrade;
+using LpClient.Utility.Generic;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    // The station's upgrade windows and speed-ups through their buttons: the building upgrade panel,
+    // the speed-up button of a building under construction and the research lab's unit upgrade
+    // window; the client takes the gems that the server takes.
+    [Collection("Start")]
+    public class StationUpgradeJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public StationUpgradeJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // The state's credit collector and credit storage.
+        static readonly Guid Collector = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20");
+        static readonly Guid Storage = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21");
+
+        static BuildingCommon ServerBuilding(Guid id)
+        {
+            return ExampleStart.Server.State.Buildings.First(b => b.Id == id);
+        }
+
+        // The gems the client and the server hold.
+        static (int, int) Gems()
+        {
+            return (ClientCache.OwnPlayer.Gems, ExampleStart.Server.State.Player.Gems);
+        }
+
+        // Both took the same gems since then, some.
+        static void SpentAlike((int client, int server) before)
+        {
+            var (client, server) = Gems();
+            Assert.True(before.server > server);
+            Assert.Equal(before.server - server, before.client - client);
+        }
+
+        // Selects the building and opens its upgrade panel with the upgrade button that its actions show.
+        static BuildingUpgradeDisplayer OpenUpgradePanel(Guid id)
+        {
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = BuildingManager.instance.GetBuildingWithId(id);
+            ExampleStart.Tick(1);
+            Assert.True(ExampleStart.StationBuildingActions.UpgradeButton.gameObject.activeSelf);
+            ExampleStart.BuildingUpgrade.gameObject.SetActive(true);
+            return ExampleStart.BuildingUpgrade;
+        }
+
+        static SpendGemDisplayer Popup()
+        {
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<SpendGemDisplayer>() != null, 60), "no spend-gems popup");
+            return UnityEngine.Object.FindObjectOfType<SpendGemDisplayer>();
+        }
+
+        [Fact]
+        public void ThePanelUpgradesTwoBuildingsAndSpeedsEachUpFromTheOther()
+        {
+            var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
+            foreach (var (id, other) in new[] { (Storage, Collector), (Collector, Storage) })
+            {
+                var level = ServerBuilding(id).Level;
+                OpenUpgradePanel(id).StartUpgrade();
+                Assert.False(ExampleStart.BuildingUpgrade.gameObject.activeSelf);
+                Assert.True(ExampleStart.TickUntil(() => ServerBuilding(id).IsUpgrading, 60), "the server did not start the upgrade");
+                // One construction at a time: the other's upgrade button offers this one's speed-up;
+                // declined, nothing happens.
+                var gems = Gems();
+                OpenUpgradePanel(other).StartUpgrade();
+                SpendGemDisplayer.DismissActivePopup();
+                ExampleStart.Tick(10);
+                Assert.False(ServerBuilding(other).IsUpgrading);
+                Assert.Equal(gems, Gems());
+                // Accepted, the construction completes for its gems.
+                OpenUpgradePanel(other).StartUpgrade();
+                Popup().Confirm();
+                Assert.True(ExampleStart.TickUntil(() => !ServerBuilding(id).IsUpgrading, 60), "the server did not complete the upgrade");
+                Assert.Equal(level + 1, ServerBuilding(id).Level);
+                Assert.Equal(level + 1, BuildingManager.instance.Buildings.First(b => b.Id == id).Level);
+                SpentAlike(gems);
+                ExampleStart.BuildingUpgrade.gameObject.SetActive(false);
+                BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            }
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join("\n", _start.Exceptions.Skip(exceptions)));
+            _start.AtGalaxyMap();
+        }
+
+        [Fact]
+        public void TheSpeedUpButtonCompletesTwoNewBuildings()
+        {
+            var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
+            var button = ExampleStart.StationBuildingActions.SpeedUpButton;
+            foreach (var type in new[] { BuildingType.CreditCollector, BuildingType.Turret })
+            {
+                var visual = StationJobTests.Place(type);
+                var id = visual.GetComponent<BuildingProperties>().BuildingCommon.Id;
+                BuildingManagementHandler.Instance.CurrentSelectedBuilding = visual;
+                ExampleStart.Tick(1);
+                Assert.True(button.gameObject.activeSelf);
+                var gems = Gems();
+                button.GetComponent<BuildingUpgradeSpeedUpButton>().ShowSpeedupConfirm();
+                Popup().Confirm();
+                Assert.True(ExampleStart.TickUntil(() => !ServerBuilding(id).IsUpgrading, 60), "the server did not complete the " + type);
+                Assert.Equal(1, ServerBuilding(id).Level);
+                SpentAlike(gems);
+                // Built, the building offers no speed-up any more.
+                Assert.True(ExampleStart.TickUntil(() => !button.gameObject.activeSelf, 30), "the speed-up is still offered");
+                BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            }
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join("\n", _start.Exceptions.Skip(exceptions)));
+            _start.AtGalaxyMap();
+        }
+
+        // Opens the research lab's window and the unit upgrade window of the type's row.
+        static UnitUpgradeDisplayer OpenUnitUpgrade(UnitType type)
+        {
+            ExampleStart.ResearchLab.gameObject.SetActive(true);
+            var rows = ExampleStart.ResearchLab.ResearchEntries.GetComponentsInChildren<ResearchLabUnitEntry>();
+            Assert.Equal(UnitUpgrades.UnitTypes.Length, rows.Length);
+            rows[Array.IndexOf(UnitUpgrades.UnitTypes, type)].ShowUnitUpgrade();
+            Assert.True(ExampleStart.ResearchLab.UpgradeDisplayer.gameObject.activeSelf);
+            return ExampleStart.ResearchLab.UpgradeDisplayer;
+        }
+
+        static UnitUpgradeCommon ServerUpgrade(UnitType type)
+        {
+            return ExampleStart.Server.State.UnitUpgrades.First(u => u.UnitType == (int)type);
+        }
+
+        [Fact]
+        public void TheUnitUpgradeWindowUpgradesTwoUnitTypesOneAtATime()
+        {
+            var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
+            foreach (var (type, other) in new[] { (UnitType.Healer, UnitType.BarrierProjector), (UnitType.BarrierProjector, UnitType.Healer) })
+            {
+                var level = ServerUpgrade(type).Level;
+                var credit = ExampleStart.Server.State.Player.Credit;
+                var clientCredit = ClientCache.OwnPlayer.Credit;
+                OpenUnitUpgrade(type).StartUpgrade();
+                Assert.False(ExampleStart.ResearchLab.gameObject.activeSelf);
+                Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(type).IsUpgrading, 60), "the server did not start the upgrade");
+                Assert.Equal(credit - Common.Constants.Conf.Instance.GetUnitConstant(type).UpgradeCost[level].Credit, ExampleStart.Server.State.Player.Credit);
+                Assert.Equal(credit - ExampleStart.Server.State.Player.Credit, clientCredit - ClientCache.OwnPlayer.Credit);
+                // One upgrade at a time: the other type's upgrade button offers this one's speed-up;
+                // declined, the other does not start.
+                var gems = Gems();
+                OpenUnitUpgrade(other).StartUpgrade();
+                SpendGemDisplayer.DismissActivePopup();
+                ExampleStart.Tick(10);
+                Assert.False(ServerUpgrade(other).IsUpgrading);
+                Assert.Equal(gems, Gems());
+                // The research lab's speed-up button, accepted.
+                ExampleStart.ResearchLab.SpeedupCurrentUpgrade();
+                Popup().Confirm();
+                Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(type).Level == level + 1, 60), "the server did not complete the upgrade");
+                Assert.False(ServerUpgrade(type).IsUpgrading);
+                Assert.Equal(level + 1, Singleton<UnitUpgradeController>.Instance.GetUpgradeStatus(type).Level);
+                SpentAlike(gems);
+                ExampleStart.ResearchLab.UpgradeDisplayer.gameObject.SetActive(false);
+                ExampleStart.ResearchLab.gameObject.SetActive(false);
+            }
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join("\n", _start.Exceptions.Skip(exceptions)));
+            _start.AtGalaxyMap();
+        }
+    }
+}
