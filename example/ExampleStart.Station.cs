@@ -201,6 +201,8 @@ namespace Example
             actionsObject.SetActive(false);
             var actions = actionsObject.AddComponent<LpClient.BuildingSystem.UI.BuildingAction.BuildingActionsContainer>();
             actions.follower = actionsObject.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
+            // Kept active with nothing selected, so that the container shows the next selection's buttons.
+            actions.follower.KeepObjectActiveIfTargetIsNull = true;
             actions.offseter = actionsObject.AddComponent<LpClient.WorldSpaceUI.BuildingFollowingOffseter>();
             actions.offseter.target = Child(actionsObject, "Offset").transform;
             actions.InfoButton = Child(actionsObject, "InfoButton").transform;

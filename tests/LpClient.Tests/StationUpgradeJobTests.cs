@@ -96,7 +96,7 @@ namespace LpClient.Tests
                 ExampleStart.BuildingUpgrade.gameObject.SetActive(false);
                 BuildingManagementHandler.Instance.CancelSelectingBuilding();
             }
-            Assert.True(exceptions == _start.Exceptions.Count, string.Join("\n", _start.Exceptions.Skip(exceptions)));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
         }
 
@@ -123,7 +123,7 @@ namespace LpClient.Tests
                 Assert.True(ExampleStart.TickUntil(() => !button.gameObject.activeSelf, 30), "the speed-up is still offered");
                 BuildingManagementHandler.Instance.CancelSelectingBuilding();
             }
-            Assert.True(exceptions == _start.Exceptions.Count, string.Join("\n", _start.Exceptions.Skip(exceptions)));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
         }
 
@@ -176,7 +176,7 @@ namespace LpClient.Tests
                 ExampleStart.ResearchLab.UpgradeDisplayer.gameObject.SetActive(false);
                 ExampleStart.ResearchLab.gameObject.SetActive(false);
             }
-            Assert.True(exceptions == _start.Exceptions.Count, string.Join("\n", _start.Exceptions.Skip(exceptions)));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
         }
     }
