@@ -1,7 +1,7 @@
 // Part of the game-server stand-in: the own station's buildings beyond the planet and the town hall
 // (a credit collector full since the start, a credit storage to take its credits, the headquarters
 // that stores the player's resources, a portal for units)
-// its trainable unit types at their first level, and gems to complete constructions at once.
+// its trainable unit types at their first level, and gems and resources for its constructions and upgrades.
 using System;
 using System.Linq;
 using CommonData.EntityCommons;
@@ -14,8 +14,11 @@ namespace GameServer
         static partial void AddStation(InitialDataCommon state, DateTime now)
         {
             var playerId = state.Player.Id;
-            // Gems enough to complete a few constructions at once.
-            state.Player.Gems += 200;
+            // Gems enough to complete a few constructions at once, and the resources of the
+            // station's upgrades (buildings, units) beside its other jobs.
+            state.Player.Gems += 300;
+            state.Player.Credit += 1000;
+            state.Player.Plastic += 1000;
             state.Buildings = state.Buildings.Concat(new[]
             {
                 new BuildingCommon { Id = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"), PlayerId = playerId, Type = (byte)BuildingType.CreditCollector, Level = 1, PositionX = 6f, PositionY = 0f, UpdateTimeStamp = now, LastGatheredTimeStamp = now },
