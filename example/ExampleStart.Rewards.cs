@@ -31,19 +31,12 @@ namespace Example
         // The daily tasks' window, opened by setting it active.
         public static LpClient.DailyTasks.DailyTaskDisplayer DailyTasks { get; private set; }
 
-        // The station's building upgrade panel, closed: its upgrade button's handler (StartUpgrade)
-        // asks for gems in place of missing resources.
-        public static LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer BuildingUpgrade { get; private set; }
-
         static partial void BuildRewardObjects(GameStateManager manager)
         {
             GemShop = BuildGemShop();
             // The player info bar's gem shop, opened where gems run short.
             var build = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>();
             build.SceneContainers[0].GetComponentInChildren<UserInfoDisplayer>(true).GemShop = GemShop;
-            var upgrade = new GameObject("BuildingUpgrade");
-            upgrade.SetActive(false);
-            BuildingUpgrade = upgrade.AddComponent<LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer>();
             UiPrefabs.Add(CompensatePrefab());
             Leaderboard = BuildLeaderboard();
             // A created player's chest subscriber (the tutorial's own shows the tutorial's chests).
@@ -182,13 +175,6 @@ namespace Example
             var icon = Child(parent, name).AddComponent<ChestTypeIcons>();
             icon.ChestIcons = new ChestTypeIcons.EventChestRewardIcon[0];
             icon.Sprite = icon.gameObject.AddComponent<UI2DSprite>();
-            return icon;
-        }
-
-        static LpClient.UIRevamped.Currency.CurrencyIcon CurrencyIcon(GameObject parent, string name)
-        {
-            var icon = Child(parent, name).AddComponent<LpClient.UIRevamped.Currency.CurrencyIcon>();
-            icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
             return icon;
         }
 
