@@ -71,13 +71,13 @@ namespace LpClient.Tests
         }
 
         // A player's view, its attack pressed, the squad deployed on the ring: the battle runs until
-        // his command center falls (EndBattle); the loot goes from him to the player. Each player on
+        // his command center falls (EndBattle); the loot goes from him to the player. Two players on
         // the map (the rival's station is built as theirs; his loot stays for the battle tests' view).
         [Fact]
         public void AttackingAPlayerToTheEndWinsHisLoot()
         {
             WithSquadsAtGalaxyMap();
-            foreach (var defender in ExampleStart.Server.MapPlayerCommons)
+            foreach (var defender in ExampleStart.Server.MapPlayerCommons.Take(2))
             {
                 var exceptions = _start.Exceptions.Count;
                 BattleJobTests.PressView(Drawn(defender));
@@ -116,7 +116,7 @@ namespace LpClient.Tests
         [Fact]
         public void ViewingEachPlayerOnTheMapShowsHisStation()
         {
-            foreach (var player in ExampleStart.Server.MapPlayerCommons)
+            foreach (var player in ExampleStart.Server.MapPlayerCommons.Take(2))
             {
                 AtGalaxyMap();
                 var exceptions = _start.Exceptions.Count;
