@@ -63,6 +63,7 @@ namespace Example
             new GameObject("GameSessionTimer").AddComponent<LpClient.GameSystems.GameSessionTimer.GameSessionTimer>();
             // The relics' requests (activate, deactivate, sell, a relic's raid).
             Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "RelicManagementSubscriber").AddComponent<LpClient.GameEvents.Subscribers.Alliance.RelicManagementSubscriber>();
+            BuildRelicObjects(manager);
         }
 
         // The daily reward window: the batch's days and the progress marks (a reward entry each),

@@ -267,7 +267,7 @@ namespace Example
             popup.Next = Child(prefab, "Next").AddComponent<UIButton>();
             popup.Message = Child(prefab, "Message").AddComponent<UILabel>();
             popup.BackgroundOverlay = Child(prefab, "BackgroundOverlay").transform;
-            popup.Renderer = Child(prefab, "Character").AddComponent<MeshRenderer>();
+            popup.Renderer = Mesh(Child(prefab, "Character"));
             return prefab;
         }
 

@@ -1,13 +1,18 @@
 // Stand-in for NGUI's EventDelegate: a callback in a list; Execute runs every valid delegate of a list.
+// As NGUI's, a delegate on a component's method keeps its target and method's name, so a copy made by
+// Instantiate calls the copied component.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCachedCallback;
+    MonoBehaviour mTarget;
+    string mMethodName;
     public bool oneShot;
 
     public EventDelegate() { }
@@ -15,12 +20,19 @@ public class EventDelegate
     public EventDelegate(Callback call)
     {
         mCachedCallback = call;
+        if (call != null && call.Target is MonoBehaviour target)
+        {
+            mTarget = target;
+            mMethodName = call.Method.Name;
+        }
     }
 
     // Points the delegate at a parameterless method of target, found by name as NGUI does.
     public void Set(MonoBehaviour target, string methodName)
     {
         mCachedCallback = null;
+        mTarget = target;
+        mMethodName = methodName;
         if (target == null || string.IsNullOrEmpty(methodName))
             return;
         MethodInfo method = target.GetType().GetMethod(methodName,
@@ -31,11 +43,13 @@ public class EventDelegate
 
     public bool isValid
     {
-        get { return mCachedCallback != null; }
+        get { return mCachedCallback != null || mTarget != null; }
     }
 
     public bool Execute()
     {
+        if (mCachedCallback == null && mTarget != null)
+            Set(mTarget, mMethodName);
         if (mCachedCallback == null)
             return false;
         mCachedCallback();

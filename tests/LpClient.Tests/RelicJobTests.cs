@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using CommonData.EntityCommons;
+using CommonData.TypeEnums;
+using Example;
+using GameServer;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GameEvents;
+using LpClient.Localization;
+using LpClient.UIRevamped.Relic;
+using Xunit;
+
+namespace LpClient.Tests
+{
+    [Collection("Start")]
+    public class RelicInfoJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public RelicInfoJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // The leader of his alliance selects its relics on the map and opens their info panel: the
+        // raided one can't be sold (its button disabled, its handler shows why and sends nothing);
+        // the two others are sold through the panel's sell button and its confirmation, each adding
+        // its type's compensation to the alliance's credits, on the client as on the server.
+        [Fact]
+        public void SellingRelicsThroughTheirInfoPanel()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = AllianceJobTests.OwnAlliance();
+            var relics = ExampleStart.Server.State.Relics;
+
+            var credit = AllianceCredit(allianceId);
+            foreach (var relicId in new[] { PlayerStateBuilder.RelicId, PlayerStateBuilder.SecondRelicId })
+            {
+                var type = (RelicType)ExampleStart.Server.State.Relics.Single(r => r.RelicId == relicId).RelicType;
+                var panel = InfoPanel(relicId);
+                Assert.Equal(LocalizationManager.Instance.GetRelicLocalizationData(type).RelicName, panel.BuildingName.text);
+                Assert.Equal(Common.Constants.Conf.Instance.GetRelicCompensation(type).ToString(), panel.SellPrice.text);
+                Assert.True(panel.SellButton.isEnabled);
+                panel.SellButton.SendMessage("OnClick");
+                var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
+                EventDelegate.Execute(popup.AcceptButton.onClick);
+                Assert.True(ExampleStart.TickUntil(() => !panel.gameObject.activeSelf, 150), "the sale was not answered");
+                credit += Common.Constants.Conf.Instance.GetRelicCompensation(type);
+                Assert.Equal(credit, ClientCache.AllianceCache.OwnAllianceData.Alliance.AllianceCredit);
+                Assert.Equal(credit, AllianceCredit(allianceId));
+                Assert.DoesNotContain(ExampleStart.Server.State.Relics, r => r.RelicId == relicId);
+            }
+            var raided = InfoPanel(PlayerStateBuilder.RaidedRelicId);
+            Assert.True(raided.SellButton.gameObject.activeSelf);
+            Assert.False(raided.SellButton.isEnabled);
+            raided.SellRelic();
+            ExampleStart.Tick(1);
+            var refusal = UnityEngine.Object.FindObjectsOfType<UIRevamped.GenericPopupOneButton>().SingleOrDefault(p => p.GetType() == typeof(UIRevamped.GenericPopupOneButton) && p.gameObject.activeSelf);
+            Assert.NotNull(refusal);
+            Assert.Equal(LocalizationManager.Instance.GetPopupLocalizationData(Common.Enum.PopupType.CannotSellRaidedRelic).Title, refusal.TitleLabel.text);
+            EventDelegate.Execute(refusal.AcceptButton.onClick);
+
+            ExampleStart.Tick(30);
+            Assert.Equal(PlayerStateBuilder.RaidedRelicId, ExampleStart.Server.State.Relics.Single().RelicId);
+            Assert.Equal(credit, AllianceCredit(allianceId));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AllianceJobTests.LeaveAlliance();
+            // The relics sold, back for the other tests.
+            ExampleStart.Server.State.Relics = relics;
+        }
+
+        // The own alliance's relic selected on the map and its info button pressed: the info panel
+        // once it shows the relic.
+        static RelicInfoDisplayer InfoPanel(Guid relicId)
+        {
+            var clusterId = ClientCache.OwnPlayer.ClusterId;
+            var areaId = (byte)ClientCache.OwnPlayer.AreaId;
+            var centre = GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.GetCoordinatePosition(clusterId, areaId, 253).Value;
+            var camera = UnityEngine.Camera.main.transform;
+            camera.position = new UnityEngine.Vector3(centre.x, centre.y, camera.position.z);
+            GalaxyObject relic = null;
+            Assert.True(ExampleStart.TickUntil(() => (relic = UnityEngine.Object.FindObjectsOfType<GalaxyObject>().FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId)) != null, 300), "the relic is not on the map");
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(relic.transform);
+            ExampleStart.Tick(2);
+            UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapInfoButton>().OnClick();
+            var shape = (GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.RelicShape)GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter.Instance.GetShapeShifter(GalaxyObjectType.Relic);
+            RelicInfoDisplayer panel = null;
+            Assert.True(ExampleStart.TickUntil(() => (panel = UnityEngine.Object.FindObjectsOfType<RelicInfoDisplayer>().FirstOrDefault(p => p.gameObject != shape.RelicInfoContainer && p.gameObject.activeSelf)) != null && panel.Content.activeSelf, 150), "the info panel did not show");
+            return panel;
+        }
+
+        // The alliance's credits as the server holds them now.
+        static int AllianceCredit(Guid allianceId)
+        {
+            AllianceCommon alliance = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetAllianceRequest(allianceId, (code, a) => alliance = a));
+            Assert.True(ExampleStart.TickUntil(() => alliance != null, 150));
+            return alliance.AllianceCredit;
+        }
+    }
+}
