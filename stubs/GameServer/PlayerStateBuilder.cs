@@ -31,9 +31,10 @@ namespace GameServer
                 Alloy = 500,
                 Exo = 0,
                 Gems = 50,
-                // The level of no XP yet (the configuration's PlayerConstant.LevelThreshold), as the
-                // client reads it from TotalXP.
-                Level = 0,
+                Level = 1,
+                // Level 1's XP (the configuration's PlayerConstant.LevelThreshold[1]): the client reads
+                // the level from it.
+                TotalXP = 100,
                 Score = 120,
                 LastBoonUpdateTime = now,
                 LastCapturedTime = now,

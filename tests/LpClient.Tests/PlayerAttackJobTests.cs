@@ -72,12 +72,13 @@ namespace LpClient.Tests
 
         // A player's view, its attack pressed, the squad deployed on the ring: the battle runs until
         // his command center falls (EndBattle); the loot goes from him to the player. Two players on
-        // the map (the rival's station is built as theirs; his loot stays for the battle tests' view).
+        // the map not below the player's level, so that the attack yields loot (the rival's station
+        // is built as theirs; his loot stays for the battle tests' view).
         [Fact]
         public void AttackingAPlayerToTheEndWinsHisLoot()
         {
             WithSquadsAtGalaxyMap();
-            foreach (var defender in ExampleStart.Server.MapPlayerCommons.Take(2))
+            foreach (var defender in ExampleStart.Server.MapPlayerCommons.Where(p => p.Level >= ClientCache.OwnPlayer.Level).Take(2))
             {
                 var exceptions = _start.Exceptions.Count;
                 BattleJobTests.PressView(Drawn(defender));

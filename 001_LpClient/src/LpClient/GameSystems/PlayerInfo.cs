@@ -385,13 +385,14 @@ namespace LpClient.GameSystems
 
         /// <summary>
         /// Going through the setters means the first non-default values fire change events while
-        /// converting. IsOwnPlayer is judged against Id, which is assigned first. TotalXP is
-        /// assigned last, so the level-up check sees the previous XP as 0.
+        /// converting. IsOwnPlayer is judged against Id. TotalXP is assigned before Id, so the
+        /// new object's XP going up from 0 is no level-up of the own player.
         /// </summary>
         public static implicit operator PlayerInfo(PlayerCommon c)
         {
             var player = new PlayerInfo
             {
+                TotalXP = c.TotalXP,
                 Id = c.Id,
                 AllianceId = c.AllianceId,
                 Alloy = c.Alloy,
@@ -411,8 +412,7 @@ namespace LpClient.GameSystems
                 Name = c.Name,
                 NameSuffix = c.NameSuffix,
                 Plastic = c.Plastic,
-                Score = c.Score,
-                TotalXP = c.TotalXP
+                Score = c.Score
             };
             return player;
         }
