@@ -63,6 +63,14 @@ namespace GameServer
         readonly Dictionary<Guid, StationBuildingHealCommon> _stationHeals = new Dictionary<Guid, StationBuildingHealCommon>();
         // When the player last contributed to each station.
         readonly Dictionary<Guid, DateTime> _lastContributed = new Dictionary<Guid, DateTime>();
+        // The drones that players sent to each healed station building.
+        readonly Dictionary<Guid, List<HealDroneCommon>> _healDrones = new Dictionary<Guid, List<HealDroneCommon>>();
+        // When the player last used each booster station's boost.
+        readonly Dictionary<Guid, DateTime> _boostsUsed = new Dictionary<Guid, DateTime>();
+        // When each warp gate last started charging (it became active, or a raid used its charge).
+        readonly Dictionary<Guid, DateTime> _gateChargeStarts = new Dictionary<Guid, DateTime>();
+        // The repairs that the player contributed to.
+        readonly List<Guid> _repairsContributed = new List<Guid>();
         bool _allianceWorldMade;
         // Where the player's planet stood before it first moved into an alliance area; it goes
         // back there on leaving.
@@ -89,8 +97,13 @@ namespace GameServer
             _operations.Add(MessageSubCode.RedeemAllianceGemDonation, r => RedeemGemDonation((Guid)r.Parameters[6]));
             _operations.Add(MessageSubCode.GetRedeemedAllianceGemDonations, r => _redeemedDonations.ToArray());
             _operations.Add(MessageSubCode.GetPersonalAllianceBoosts, r => PersonalBoosts());
-            _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).ToArray());
-            _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).ToArray());
+            // An alliance's raids, the latest first: the client takes the first of them as its
+            // current raid.
+            _operations.Add(MessageSubCode.GetRaidsAttacker, r => _raids.Where(raid => raid.AttackerAllianceId == (Guid)r.Parameters[131]).OrderByDescending(raid => raid.StartTime).ToArray());
+            _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).OrderByDescending(raid => raid.StartTime).ToArray());
+            _operations.Add(MessageSubCode.GetRaidLootShipRewards, r => RaidLoot());
+            _operations.Add(MessageSubCode.GetAllianceMemberBoard, r => MemberBoard(AllianceOf(r)));
+            _operations.Add(MessageSubCode.ActivatePlanetCultivator, r => ActivatePlanetCultivator((Guid)r.Parameters[139]));
             // Stations: founded on a free normal orbit slot at level 0, built and upgraded by
             // contributions, activated and deactivated, repaired once destroyed in a raid; their
             // buildings.
@@ -102,12 +115,15 @@ namespace GameServer
             _operations.Add(MessageSubCode.ActivateAllianceStation, r => SetStationState(OwnStation((Guid)r.Parameters[139]), StationState.Active));
             _operations.Add(MessageSubCode.DeactivateAllianceStation, r => SetStationState(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId]), StationState.Inactive));
             _operations.Add(MessageSubCode.InitiateAllianceStationRepair, r => StartRepair(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
+            _operations.Add(MessageSubCode.ContributeToAllianceStationRepair, r => ContributeToRepair((Guid)r.Parameters[139], (int)r.Parameters[9], (int)r.Parameters[221]));
+            _operations.Add(MessageSubCode.GetPlayerStationRepairs, r => _repairsContributed.ToArray());
             _operations.Add(MessageSubCode.GetWarpGateCharge, r => WarpGateCharge(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
             _operations.Add(MessageSubCode.GetStationBuildings, r => StationBuildings((Guid)r.Parameters[(byte)ParameterCode.TargetAllianceId], (Guid)r.Parameters[(byte)ParameterCode.TargetStationId]).ToArray());
             _operations.Add(MessageSubCode.CreateStationBuilding, r => CreateStationBuilding(OwnStation((Guid)r.Parameters[(byte)ParameterCode.TargetStationId]), (Guid)r.Parameters[(byte)ParameterCode.TargetBuildingId], (byte)r.Parameters[(byte)ParameterCode.BuildingType], (float)r.Parameters[(byte)ParameterCode.XPosition], (float)r.Parameters[(byte)ParameterCode.YPosition]));
             _operations.Add(MessageSubCode.MoveStationBuilding, r => MoveStationBuildings(OwnStation((Guid)r.Parameters[(byte)ParameterCode.TargetStationId]), (BuildingMovementCommon[])r.Parameters[(byte)ParameterCode.BuildingMovements]));
             _operations.Add(MessageSubCode.UpgradeStationBuilding, r => UpgradeStationBuilding(OwnStationBuilding((Guid)r.Parameters[(byte)MessageParameterCode.TargetId], (Guid)r.Parameters[(byte)MessageParameterCode.OtherEntityId])));
             _operations.Add(MessageSubCode.StartStationBuildingHeal, r => HealStationBuilding(OwnStationBuilding((Guid)r.Parameters[139], (Guid)r.Parameters[133])));
+            _operations.Add(MessageSubCode.ContributeToStationBuildingHeal, r => SendHealDrone((Guid)r.Parameters[139], (Guid)r.Parameters[133]));
             // Raids: one alliance raids another's station; each side reads its raids.
             _operations.Add(MessageSubCode.StartAllianceRaid, r => StartRaid((Guid)r.Parameters[139], (Guid)r.Parameters[140]));
             _operations.Add(MessageSubCode.EndAllianceAttack, r => EndRaidAttack((Guid)r.Parameters[137], (Guid)r.Parameters[132], (byte[][])r.Parameters[143]));
@@ -413,13 +429,38 @@ namespace GameServer
             return true;
         }
 
-        // The boosts of the alliance's built booster stations that it holds, each ready now.
+        // The boosts of the alliance's built booster stations that it holds: each a planet
+        // cultivator's boost, ready again once its load time has passed since the player last used it.
         PersonalAllianceBoostCommon[] PersonalBoosts()
         {
             return OwnAlliance().Stations
                 .Where(s => s.SubType == (int)AllianceStationType.BoosterStation && (s.State == (int)StationState.AllianceOwned || s.State == (int)StationState.Defended) && s.Level > 0)
-                .Select(s => new PersonalAllianceBoostCommon { StationId = s.Id, StationLevel = s.Level, Type = (byte)s.SubType, LastUsedTime = DateTime.MinValue, NextBoostReady = DateTime.UtcNow })
+                .Select(s =>
+                {
+                    var used = _boostsUsed.TryGetValue(s.Id, out var last) ? last : DateTime.MinValue;
+                    var ready = used == DateTime.MinValue ? DateTime.UtcNow : used.AddSeconds(Conf.Instance.BoostConstant.PlanetCultivatorBoostConstant.LoadTimeSeconds);
+                    return new PersonalAllianceBoostCommon { StationId = s.Id, StationLevel = s.Level, Type = Common.Enum.BoostType.PlanetCultivator, LastUsedTime = used, NextBoostReady = ready };
+                })
                 .ToArray();
+        }
+
+        // A booster station's boost, once ready, takes the station level's share off the time left
+        // to the planet's construction. The answer is the planet as it stood, which the client cuts
+        // by the same share.
+        BuildingCommon ActivatePlanetCultivator(Guid stationId)
+        {
+            var boost = PersonalBoosts().FirstOrDefault(b => b.StationId == stationId);
+            var planet = _state.Buildings.First(b => b.Type == (byte)BuildingType.Planet);
+            var now = DateTime.UtcNow;
+            if (boost == null || now < boost.NextBoostReady || !planet.IsUpgrading)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            var answer = new BuildingCommon { Id = planet.Id, PlayerId = planet.PlayerId, Type = planet.Type, Level = planet.Level, IsUpgrading = true, PositionX = planet.PositionX, PositionY = planet.PositionY, UpdateTimeStamp = planet.UpdateTimeStamp, LastGatheredTimeStamp = planet.LastGatheredTimeStamp };
+            var timeLeft = BuildingConstructionLogic.GetTimeLeft(planet, now);
+            planet.UpdateTimeStamp = planet.UpdateTimeStamp.AddSeconds(-(int)(timeLeft.TotalSeconds / 100 * Conf.Instance.BoostConstant.PlanetCultivatorBoostConstant.BoostPercentage[boost.StationLevel]));
+            _boostsUsed[stationId] = now;
+            return answer;
         }
 
         // A station of the player's alliance, which only its leader, officers and constructors
@@ -480,6 +521,7 @@ namespace GameServer
                 station.IsUpgrading = false;
                 station.PlasticContributed = station.AlloyContributed = station.ExoContributed = 0;
                 station.State = (int)(station.SubType == (int)AllianceStationType.BoosterStation ? StationState.AllianceOwned : StationState.Active);
+                _gateChargeStarts[station.Id] = DateTime.UtcNow;
             }
             return true;
         }
@@ -511,6 +553,7 @@ namespace GameServer
             }
             station.State = (int)state;
             station.DeactivationTime = state == StationState.Inactive ? DateTime.UtcNow : DateTime.MinValue;
+            _gateChargeStarts[station.Id] = DateTime.UtcNow;
             return true;
         }
 
@@ -527,12 +570,44 @@ namespace GameServer
             return true;
         }
 
-        // A warp gate charges while it stands active, from its last change on; the client adds the
-        // time since then to the charge stored before (none here).
+        // A warp gate charges while it stands active, from when it became active or a raid last
+        // used its charge, up to the charge time: the seconds charged until now, the charge going on
+        // from now while it is not full (the client adds the time since then).
         WarpGateChargeCommon WarpGateCharge(AllianceStationCommon station)
         {
-            var charging = station.State == (int)StationState.Active;
-            return new WarpGateChargeCommon { AllianceId = station.AllianceId, StationId = station.Id, ChargeStarted = station.LastRingChangedTime, IsCharging = charging, SecondsCharged = 0 };
+            var now = DateTime.UtcNow;
+            var active = station.State == (int)StationState.Active && station.Level > 0;
+            var full = Conf.Instance.AllianceRaidConstant.WarpGateChargeTimeSeconds;
+            var started = _gateChargeStarts.TryGetValue(station.Id, out var start) ? start : station.LastRingChangedTime;
+            var charged = active ? (int)Math.Min(full, (now - started).TotalSeconds) : 0;
+            return new WarpGateChargeCommon { AllianceId = station.AllianceId, StationId = station.Id, ChargeStarted = now, IsCharging = active && charged < full, SecondsCharged = charged };
+        }
+
+        // A contribution of credits (gems cover what the player lacks) to a destroyed station's
+        // running repair: the repair moves on by the time that the credits buy; a repair done
+        // leaves the station active. The repair counts among the player's.
+        object ContributeToRepair(Guid stationId, int amount, int gems)
+        {
+            var station = OwnAlliance().Stations.FirstOrDefault(s => s.Id == stationId);
+            var player = _state.Player;
+            if (station == null || station.State != (int)StationState.Repairing || amount <= 0 || gems < 0 || gems > player.Gems || player.Credit + gems < amount
+                || amount > Assets.UnityPackages.Common.Logic.StationRepairLogic.MaxAmount(station, DateTime.UtcNow))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            player.Credit -= Math.Min(player.Credit, amount);
+            player.Gems -= gems;
+            var type = (AllianceStationType)(byte)station.SubType;
+            station.RepairStartedTime = station.RepairStartedTime.AddSeconds(-Assets.UnityPackages.Common.Logic.StationRepairLogic.ConvertToSeconds(type, station.Level, amount));
+            if (!_repairsContributed.Contains(station.RepairId))
+            {
+                _repairsContributed.Add(station.RepairId);
+            }
+            if (Assets.UnityPackages.Common.Logic.StationRepairLogic.MaxAmount(station, DateTime.UtcNow) <= 0)
+            {
+                station.State = (int)StationState.Active;
+            }
+            return true;
         }
 
         List<BuildingCommon> StationBuildings(Guid allianceId, Guid stationId)
@@ -605,16 +680,39 @@ namespace GameServer
             foreach (var heal in _stationHeals.Values.Where(h => DateTime.UtcNow >= h.TimeStarted + length).ToArray())
             {
                 _stationHeals.Remove(heal.BuildingId);
+                _healDrones.Remove(heal.BuildingId);
                 _buildingHealths.Remove(heal.BuildingId);
             }
         }
 
-        // The heals running on a station's buildings.
+        // The heals running on a station's buildings, with the drones sent to each.
         StationBuildingHealDataCommon[] StationBuildingHeals(Guid allianceId, Guid stationId)
         {
             FinishHeals();
             return StationBuildings(allianceId, stationId).Where(b => _stationHeals.ContainsKey(b.Id))
-                .Select(b => new StationBuildingHealDataCommon { StationBuildingHeal = _stationHeals[b.Id], HealDrones = new HealDroneCommon[0] }).ToArray();
+                .Select(b => new StationBuildingHealDataCommon { StationBuildingHeal = _stationHeals[b.Id], HealDrones = _healDrones.TryGetValue(b.Id, out var drones) ? drones.ToArray() : new HealDroneCommon[0] }).ToArray();
+        }
+
+        // A member sends his drone to a building of his alliance's station that is being healed:
+        // one drone a player, up to the raid constant's drones a building.
+        object SendHealDrone(Guid stationId, Guid buildingId)
+        {
+            var alliance = OwnAlliance();
+            FinishHeals();
+            if (!alliance.Stations.Any(s => s.Id == stationId) || !StationBuildings(alliance.Alliance.Id, stationId).Any(b => b.Id == buildingId) || !_stationHeals.ContainsKey(buildingId))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            if (!_healDrones.TryGetValue(buildingId, out var drones))
+            {
+                _healDrones[buildingId] = drones = new List<HealDroneCommon>();
+            }
+            if (drones.Count >= Conf.Instance.AllianceRaidConstant.MaxDronesHealingBuilding || drones.Any(d => d.PlayerId == _state.Player.Id))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            drones.Add(new HealDroneCommon { PlayerId = _state.Player.Id, SentTime = DateTime.UtcNow });
+            return true;
         }
 
         // A raid of the player's alliance on another alliance's built station, one at a time on a
@@ -635,6 +733,11 @@ namespace GameServer
                 ClusterId = target.Alliance.ClusterId, AreaId = target.Alliance.AreaId
             };
             _raids.Add(raid);
+            // The raid uses the charge of the alliance's warp gates.
+            foreach (var gate in alliance.Stations.Where(s => s.SubType == (int)AllianceStationType.WarpGateStation))
+            {
+                _gateChargeStarts[gate.Id] = DateTime.UtcNow;
+            }
             _raidParticipants[raid.AllianceRaidId] = new HashSet<Guid>(alliance.Members.Select(m => m.PlayerId));
             // The raided station stands attackable while the raid runs.
             target.Stations.First(s => s.Id == targetId).State = (int)StationState.Attackable;
@@ -773,6 +876,33 @@ namespace GameServer
             // Each building's health: what raids left it, else its full health at its level.
             return StationBuildings(station.AllianceId, stationId)
                 .Select(b => _buildingHealths.ContainsKey(b.Id) ? _buildingHealths[b.Id] : new BuildingHealthStateCommon { Id = b.Id, Health = Conf.Instance.GetBuildingConstant(b.Type).MaxHealth[b.Level] }).ToArray();
+        }
+
+        // The loot ships of the raids won that the player took part in, one a raid: its target
+        // and end.
+        RaidLootCommon[] RaidLoot()
+        {
+            return _raids.Where(r => r.IsCompleted && r.Progress == 100 && _raidParticipants.TryGetValue(r.AllianceRaidId, out var players) && players.Contains(_state.Player.Id))
+                .Select(r =>
+                {
+                    var target = _alliances[r.TargetAllianceId];
+                    var station = target.Stations.First(s => s.Id == r.TargetId);
+                    var reward = new RaidRewardCommon
+                    {
+                        RaidId = r.AllianceRaidId, TargetAllianceName = target.Alliance.Name, TargetAllianceLevel = target.Alliance.Level, TargetSubType = station.SubType,
+                        TargetType = (int)GalaxyObjectType.Station, Won = true, RaidEndTime = r.EndTime, PlanetLevel = PlanetLevel()
+                    };
+                    return new RaidLootCommon { LootShip = new SocialAttackLootShipCommon { LootShipId = r.AllianceRaidId, StartTime = r.EndTime }, RaidRewards = new[] { reward } };
+                }).ToArray();
+        }
+
+        // An alliance's members ranked by their score.
+        LeaderboardEntryCommon[] MemberBoard(AllianceRecord alliance)
+        {
+            return alliance.Members.Select(m => m.PlayerId == _state.Player.Id
+                    ? new LeaderboardEntryCommon { Id = m.PlayerId, Name = _state.Player.Name, Level = _state.Player.Level, Score = _state.Player.Score }
+                    : new LeaderboardEntryCommon { Id = m.PlayerId, Name = _otherPlayers[m.PlayerId].Name, Level = _otherPlayers[m.PlayerId].Level })
+                .OrderByDescending(e => e.Score).ToArray();
         }
 
         object SetEditor(Guid playerId)

@@ -139,13 +139,13 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
 
         /// <summary>
-        /// The move result is not checked and no callback is raised. The only effect here is
-        /// extending the build mode edit timer.
+        /// Extends the build mode edit timer and reports whether the server moved the object.
         /// </summary>
         private void HandleAllianceMoveObjectEvent(AllianceMoveObjectEvent e)
         {
             MessageHandler.Instance.SendOperation(new MoveInAllianceRequest(e.TargetId, e.DestinationSlotIndex, (moveResult) =>  {
                 MapAllianceBuildModeManager.Instance.ExtendMaxEditTime();
+                e.CallBack(moveResult == (short)Common.NetworkCodes.ErrorCode.Ok);
             }));
         }
 
