@@ -51,6 +51,8 @@ namespace Example
             new GameObject("MapInitRepairButton").AddComponent<LpClient.GalaxyMap.UI.MapInitRepairButton>();
 
             BuildStationView(manager);
+            // The stations' donation panel and its map button (ExampleStart.AllianceStations.cs).
+            BuildStationDonation(manager);
         }
 
         // The view's systems of an alliance station (another alliance's, a raid's target): its
@@ -168,6 +170,9 @@ namespace Example
             station.IsSelectable = true;
             station.ConstructingIcon = Child(station.gameObject, "ConstructingIcon");
             station.UnderRepairIcon = Child(station.gameObject, "UnderRepairIcon");
+            // The icons are sprites, tinted with the station (a station under construction wears its icon).
+            station.ConstructingIcon.AddComponent<SpriteRenderer>();
+            station.UnderRepairIcon.AddComponent<SpriteRenderer>();
             station.OwnStationUnderRaidSprite = Resources.Load<Sprite>("Sprites/GalaxyMap/OwnStationUnderRaid");
             var relic = shifter.GetComponentInChildren<Shapes.RelicShape>(true);
             if (relic == null)

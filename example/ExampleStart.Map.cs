@@ -55,7 +55,9 @@ namespace Example
             actions.InitRepairButton.SetParent(actions.ButtonContainer.transform);
             actions.InitUpgradeButton = Child(actions.ButtonContainer, "InitUpgradeButton").transform;
             actions.DonateRepairButton = Child(actions.ButtonContainer, "DonateRepairButton").transform;
-            actions.DonateUpgradeButton = Child(actions.ButtonContainer, "DonateUpgradeButton").transform;
+            // The donate button of the own alliance's stations under construction (the alliance stations' file builds it).
+            actions.DonateUpgradeButton = GameObject.Find("MapDonateUpgradeButton").transform;
+            actions.DonateUpgradeButton.SetParent(actions.ButtonContainer.transform);
             actions.FindNewTargetButton = Child(actions.ButtonContainer, "FindNewTargetButton").transform;
             actions.LootInfoPopup = Child(actions.Follower.gameObject, "LootInfoPopup").transform;
             actions.DroneIcon = Child(actions.Follower.gameObject, "DroneIcon").transform;

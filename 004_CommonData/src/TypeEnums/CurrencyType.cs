@@ -18,7 +18,6 @@ namespace CommonData.TypeEnums {
         Deuterium,
         Exotic,
         ry,
-        HeavyMetals,
         Premium,
         Eden,
         Metal,
@@ -34,5 +33,7 @@ namespace CommonData.TypeEnums {
         Gems = Gem,
         Plastics = Plastic,
         Alloys = Alloy,
+        // The donation panel's third bar: exo.
+        HeavyMetals = Exo,
     }
 }
