@@ -27,6 +27,7 @@ namespace GameServer
         public static readonly Guid NovaDestroyedStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b07");
         public static readonly Guid LonePlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b05");
         public static readonly Guid NovaSecondStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b09");
+        public static readonly Guid NovaThirdStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b0a");
 
         // A player of this server other than the one that plays.
         class OtherPlayer
@@ -210,6 +211,10 @@ namespace GameServer
             var second = new AllianceStationCommon { Id = NovaSecondStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + AllianceOrbitCalculator.MaxSlotsInNormalOrbit, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(second);
             nova.StationBuildings.Add(second.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = second.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            // A third, at the second normal orbit's last slot: an alliance's first raid of two.
+            var third = new AllianceStationCommon { Id = NovaThirdStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + 2 * AllianceOrbitCalculator.MaxSlotsInNormalOrbit - 1, LastRingChangedTime = DateTime.UtcNow };
+            nova.Stations.Add(third);
+            nova.StationBuildings.Add(third.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = third.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
         }
 
         AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)

@@ -66,6 +66,113 @@ namespace LpClient.Tests
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
         }
 
+        // The leader of an alliance with its warp gate raids a station of Nova's from its view and
+        // wins; then he raids a second station: its view offers the raid attack, which he presses
+        // and deploys, then retreats; the end screen's attack again brings him back to the view,
+        // where the attack waits for its cooldown and, pressed, starts none. The alliance's raids
+        // as the server holds them: the first won, the second running.
+        [Fact]
+        public void ASecondRaidAfterAWonRaid()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            var allianceId = OwnAlliance();
+            BuildWarpGate();
+            VisitStation();
+            var first = RaidAttack(GameServerStandIn.NovaThirdStationId);
+            Combat.UI.EndUi end = null;
+            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
+            Assert.True(end.WinEffect.gameObject.activeSelf);
+            EventDelegate.Execute(end.HomeButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+
+            var second = RaidAttack(GameServerStandIn.NovaSecondStationId);
+            var relation = UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.UIPlayerStationRelationManager>();
+            ExampleStart.Tick(30);
+            var retreat = Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>();
+            retreat.OnButtonPress();
+            ExampleStart.Tick(5);
+            retreat.OnButtonPress();
+            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
+            var attackId = ClientCache.AllianceAttackStartCommon.AttackId;
+            EventDelegate.Execute(end.AttackAgainButton.onClick);
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not show again");
+            relation = UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.UIPlayerStationRelationManager>();
+            Assert.True(ExampleStart.TickUntil(() => relation.AttackRaidButton.AttackCooldownContainer.gameObject.activeSelf, 150), "no cooldown shown");
+            Assert.False(relation.AttackRaidButton.Button.isEnabled);
+            relation.AttackRaidButton.Button.SendMessage("OnClick");
+            ExampleStart.Tick(30);
+            Assert.Equal(GameState.GameState.View, GameStateManager.Instance.CurrentState());
+            Assert.Equal(attackId, ClientCache.AllianceAttackStartCommon.AttackId);
+
+            AllianceRaidCommon[] raids = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetRaidsAttackerRequest(allianceId, (code, r) => raids = r));
+            Assert.True(ExampleStart.TickUntil(() => raids != null, 150));
+            Assert.Contains(raids, r => r.AllianceRaidId == first.AllianceRaidId && r.IsCompleted);
+            Assert.Contains(raids, r => r.AllianceRaidId == second.AllianceRaidId && !r.IsCompleted);
+            Assert.Equal(second.AllianceRaidId, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid.AllianceRaidId);
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            LeaveAlliance();
+        }
+
+        // A station of Nova's viewed from the map: a raid started there with the view's button, then
+        // its raid attack pressed once the view shows it and a squad deployed on the deployment
+        // ring. The raid.
+        AllianceRaidCommon RaidAttack(Guid stationId)
+        {
+            var areaId = (byte)Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
+            var station = ShowArea(areaId).First(o => o.Data.TargetId == stationId);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
+            ExampleStart.Tick(2);
+            UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapViewButton>().OnClick();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
+            GUI.AllianceStationUI.UIPlayerStationRelationManager relation = null;
+            Assert.True(ExampleStart.TickUntil(() => (relation = UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.UIPlayerStationRelationManager>()) != null, 150));
+            Assert.True(ExampleStart.TickUntil(() => relation.StartRaidButton.Button.isEnabled, 150), "no raid offered");
+            relation.StartRaidButton.Button.SendMessage("OnClick");
+            AllianceRaidCommon raid = null;
+            Assert.True(ExampleStart.TickUntil(() => (raid = ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid) != null && raid.TargetId == stationId && relation.AttackRaidButton.Button.isEnabled, 450), "no raid attack offered");
+            relation.AttackRaidButton.Button.SendMessage("OnClick");
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            ExampleStart.Tick(5);
+            var ring = Common.Constants.Conf.Instance.GetStationConstant(AllianceStationType.AllianceBoost).Radius[1] * 1.04f;
+            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(ring, 0f, 0f)) };
+            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>(), new object[] { tap });
+            return raid;
+        }
+
+        // The own alliance's warp gate, founded and built by a contribution.
+        static void BuildWarpGate()
+        {
+            AllianceStationCommon gate = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
+            Assert.True(ExampleStart.TickUntil(() => gate != null, 150));
+            short? code = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(gate.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, c => code = c));
+            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
+            ClientCache.AllianceCache.OwnAllianceData.InvalidateStations();
+        }
+
+        // The player's station entered from the map (its scene start hands his squads on), then
+        // back at the map.
+        void VisitStation()
+        {
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+        }
+
         // A station of the own alliance as the map shows it (its area read again).
         static GalaxyMap.Objects.GalaxyObject.GalaxyObject MapStation(Guid stationId)
         {
