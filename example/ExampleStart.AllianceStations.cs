@@ -8,7 +8,7 @@ namespace Example
 {
     // "_MergeScene"'s alliance station objects: the map's donate button on a station of the own
     // alliance under construction and the donation panel that it opens (its three resource bars,
-    // their buttons and the confirm popup).
+    // their buttons and the confirm popup); the station's alliance boost button.
     public static partial class ExampleStart
     {
         static void BuildStationDonation(GameStateManager manager)
@@ -43,6 +43,12 @@ namespace Example
             confirm.SpendGemOkButton = Child(confirmObject, "SpendGemOkButton").transform;
             confirm.GemAmount = Child(confirmObject, "GemAmount").AddComponent<UILabel>();
             donation.ConfirmPopup = confirm;
+
+            // The station's alliance boost button (the station's file builds its container): it speeds
+            // up the planet's construction with a booster station's boost.
+            var build = (LpClient.GameEvents.Subscribers.Scene.BuildSceneStart)manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneStarter;
+            var speedUp = build.AllianceSpeedupController.speedUpButtonContainer.gameObject.AddComponent<UIButton>();
+            speedUp.onClick.Add(new EventDelegate(() => LpClient.NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.ConfirmAllianceBoostSpeedupBuilding()));
 
             // The selection's donate button (the map's actions take it among their buttons).
             var button = new GameObject("MapDonateUpgradeButton").AddComponent<LpClient.GalaxyMap.UI.MapDonateUpgradeButton>();

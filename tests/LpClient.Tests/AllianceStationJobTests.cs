@@ -7,6 +7,7 @@ using GameServer;
 using LpClient.GalaxyMap.GameEvent;
 using LpClient.GameEvents;
 using LpClient.GameState;
+using Common.Logic;
 using Xunit;
 
 namespace LpClient.Tests
@@ -121,6 +122,74 @@ namespace LpClient.Tests
             LeaveAlliance();
         }
 
+        // The leader of an alliance with a built booster station starts his planet's upgrade in
+        // his station; its alliance boost button, pressed, has the booster station's
+        // boost cut the construction's time on the server as in the client. Pressed again before
+        // the boost is ready, nothing changes.
+        [Fact]
+        public void BoostingThePlanetsConstruction()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            OwnAlliance();
+            AllianceStationCommon booster = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.BoosterStation, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => booster = created });
+            Assert.True(ExampleStart.TickUntil(() => booster != null, 150));
+            Contribute(booster.Id);
+
+            VisitStation(false);
+            var planet = ExampleStart.Server.State.Buildings.First(b => b.Type == (byte)BuildingType.Planet);
+            var visual = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(planet.Id);
+            NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = visual;
+            NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.StartUpgradeBuilding();
+            NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            Assert.True(ExampleStart.TickUntil(() => planet.IsUpgrading, 60), "the server did not start the upgrade");
+            // The boost looked for over the planet under construction, as the station's start has
+            // its speed up controller do once the station's buildings are loaded (the start's build
+            // UI stands inactive, so the controller's own listener never runs).
+            var start = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.BuildSceneStart>();
+            start.AllianceSpeedupController.TryShowBoost();
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.AllianceCache.OwnAllianceData.Boosts != null && ClientCache.AllianceCache.OwnAllianceData.Boosts.Any(b => b.StationId == booster.Id && b.Type == Common.Enum.BoostType.PlanetCultivator), 150), "no boost offered");
+            var button = start.AllianceSpeedupController.speedUpButtonContainer.GetComponent<UIButton>();
+            var started = planet.UpdateTimeStamp;
+            EventDelegate.Execute(button.onClick);
+            Assert.True(ExampleStart.TickUntil(() => planet.UpdateTimeStamp < started, 150), "the server did not boost the construction");
+            ExampleStart.Tick(5);
+            var client = visual.GetComponent<BuildingSystem.Building.BuildingProperties>().BuildingCommon;
+            Assert.True(Math.Abs((client.UpdateTimeStamp - planet.UpdateTimeStamp).TotalSeconds) <= 1, $"client {client.UpdateTimeStamp:O}, server {planet.UpdateTimeStamp:O}");
+            // Pressed again before the boost is ready: the server refuses, the construction keeps
+            // its time on both sides.
+            var boosted = planet.UpdateTimeStamp;
+            EventDelegate.Execute(button.onClick);
+            ExampleStart.Tick(30);
+            Assert.Equal(boosted, planet.UpdateTimeStamp);
+            Assert.True(Math.Abs((client.UpdateTimeStamp - planet.UpdateTimeStamp).TotalSeconds) <= 1);
+
+            // The construction finished at once, as the station's speed up does.
+            NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = visual;
+            NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.ConfirmInstantUpgradeBuilding(BuildingConstructionLogic.GetSpeedUpCost(client, Network.ServerTime.UtcNow));
+            NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            Assert.True(ExampleStart.TickUntil(() => !planet.IsUpgrading, 60), "the server did not complete the planet");
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            LeaveAlliance();
+        }
+
+        // A station of the own alliance built up to its first level (a contribution as the
+        // donation panel sends it), the alliance's stations read again.
+        static void Contribute(Guid stationId)
+        {
+            short? code = null;
+            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(stationId, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, c => code = c));
+            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
+            ClientCache.AllianceCache.OwnAllianceData.InvalidateStations();
+            AllianceStationCommon[] stations = null;
+            ClientCache.AllianceCache.OwnAllianceData.GetStations(s => stations = s);
+            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
+        }
+
         // A station of Nova's viewed from the map: a raid started there with the view's button, then
         // its raid attack pressed once the view shows it and a squad deployed on the deployment
         // ring. The raid.
@@ -155,22 +224,22 @@ namespace LpClient.Tests
             AllianceStationCommon gate = null;
             Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
             Assert.True(ExampleStart.TickUntil(() => gate != null, 150));
-            short? code = null;
-            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(gate.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, c => code = c));
-            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
-            ClientCache.AllianceCache.OwnAllianceData.InvalidateStations();
+            Contribute(gate.Id);
         }
 
         // The player's station entered from the map (its scene start hands his squads on), then
-        // back at the map.
-        void VisitStation()
+        // back at the map unless asked to stay.
+        void VisitStation(bool back = true)
         {
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
             Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station did not load");
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
-            _start.AtGalaxyMap();
-            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            if (back)
+            {
+                _start.AtGalaxyMap();
+                Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            }
         }
 
         // A station of the own alliance as the map shows it (its area read again).
