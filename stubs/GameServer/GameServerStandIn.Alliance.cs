@@ -68,7 +68,9 @@ namespace GameServer
         readonly Dictionary<Guid, List<HealDroneCommon>> _healDrones = new Dictionary<Guid, List<HealDroneCommon>>();
         // When the player last used each booster station's boost.
         readonly Dictionary<Guid, DateTime> _boostsUsed = new Dictionary<Guid, DateTime>();
-        // When each warp gate last started charging (it became active, or a raid used its charge).
+        // Each warp gate's charge: the seconds charged before its current charging began, and when
+        // that began (it became active, or a raid used the charge).
+        readonly Dictionary<Guid, int> _gateCharges = new Dictionary<Guid, int>();
         readonly Dictionary<Guid, DateTime> _gateChargeStarts = new Dictionary<Guid, DateTime>();
         // The repairs that the player contributed to.
         readonly List<Guid> _repairsContributed = new List<Guid>();
@@ -556,6 +558,12 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
+            // A gate deactivated keeps what it charged; activated, it charges on from there.
+            if (station.State == (int)StationState.Active && state != StationState.Active)
+            {
+                var charge = WarpGateCharge(station);
+                _gateCharges[station.Id] = charge.SecondsCharged + (int)(DateTime.UtcNow - charge.ChargeStarted).TotalSeconds;
+            }
             station.State = (int)state;
             station.DeactivationTime = state == StationState.Inactive ? DateTime.UtcNow : DateTime.MinValue;
             _gateChargeStarts[station.Id] = DateTime.UtcNow;
@@ -575,17 +583,16 @@ namespace GameServer
             return true;
         }
 
-        // A warp gate charges while it stands active, from when it became active or a raid last
-        // used its charge, up to the charge time: the seconds charged until now, the charge going on
-        // from now while it is not full (the client adds the time since then).
+        // A warp gate charges while it stands active: what it charged before (kept while it was
+        // inactive, none once a raid used it) and the start of its charging since, to which the
+        // client adds the time that has passed, up to the charge time.
         WarpGateChargeCommon WarpGateCharge(AllianceStationCommon station)
         {
-            var now = DateTime.UtcNow;
             var active = station.State == (int)StationState.Active && station.Level > 0;
             var full = Conf.Instance.AllianceRaidConstant.WarpGateChargeTimeSeconds;
             var started = _gateChargeStarts.TryGetValue(station.Id, out var start) ? start : station.LastRingChangedTime;
-            var charged = active ? (int)Math.Min(full, (now - started).TotalSeconds) : 0;
-            return new WarpGateChargeCommon { AllianceId = station.AllianceId, StationId = station.Id, ChargeStarted = now, IsCharging = active && charged < full, SecondsCharged = charged };
+            var charged = Math.Min(full, _gateCharges.TryGetValue(station.Id, out var stored) ? stored : 0);
+            return new WarpGateChargeCommon { AllianceId = station.AllianceId, StationId = station.Id, ChargeStarted = active ? started : DateTime.UtcNow, IsCharging = active, SecondsCharged = charged };
         }
 
         // A contribution of credits (gems cover what the player lacks) to a destroyed station's
@@ -741,6 +748,7 @@ namespace GameServer
             // The raid uses the charge of the alliance's warp gates.
             foreach (var gate in alliance.Stations.Where(s => s.SubType == (int)AllianceStationType.WarpGateStation))
             {
+                _gateCharges[gate.Id] = 0;
                 _gateChargeStarts[gate.Id] = DateTime.UtcNow;
             }
             _raidParticipants[raid.AllianceRaidId] = new HashSet<Guid>(alliance.Members.Select(m => m.PlayerId));
