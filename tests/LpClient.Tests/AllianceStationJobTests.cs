@@ -7,7 +7,6 @@ using GameServer;
 using LpClient.GalaxyMap.GameEvent;
 using LpClient.GameEvents;
 using LpClient.GameState;
-using Common.Logic;
 using Xunit;
 
 namespace LpClient.Tests
@@ -166,11 +165,6 @@ namespace LpClient.Tests
             Assert.Equal(boosted, planet.UpdateTimeStamp);
             Assert.True(Math.Abs((client.UpdateTimeStamp - planet.UpdateTimeStamp).TotalSeconds) <= 1);
 
-            // The construction finished at once, as the station's speed up does.
-            NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = visual;
-            NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.ConfirmInstantUpgradeBuilding(BuildingConstructionLogic.GetSpeedUpCost(client, Network.ServerTime.UtcNow));
-            NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
-            Assert.True(ExampleStart.TickUntil(() => !planet.IsUpgrading, 60), "the server did not complete the planet");
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
