@@ -55,7 +55,9 @@ namespace Example
             actions.InitRepairButton.SetParent(actions.ButtonContainer.transform);
             actions.InitUpgradeButton = Child(actions.ButtonContainer, "InitUpgradeButton").transform;
             actions.DonateRepairButton = Child(actions.ButtonContainer, "DonateRepairButton").transform;
-            actions.DonateUpgradeButton = Child(actions.ButtonContainer, "DonateUpgradeButton").transform;
+            // The donate button of the own alliance's stations under construction (the alliance stations' file builds it).
+            actions.DonateUpgradeButton = GameObject.Find("MapDonateUpgradeButton").transform;
+            actions.DonateUpgradeButton.SetParent(actions.ButtonContainer.transform);
             // The find-new-target button (on a campaign target that beat the player): its button and
             // label, then the search it starts.
             var findNewTarget = Child(actions.ButtonContainer, "FindNewTargetButton");

@@ -18,7 +18,6 @@ namespace CommonData.TypeEnums {
         Deuterium,
         Exotic,
         ry,
-        HeavyMetals,
         Premium,
         Eden,
         Metal,
@@ -35,5 +34,7 @@ namespace CommonData.TypeEnums {
         Diamonds = Gem,
         Plastics = Plastic,
         Alloys = Alloy,
+        // The donation panel's third bar: exo.
+        HeavyMetals = Exo,
     }
 }
