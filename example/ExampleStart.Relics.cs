@@ -10,15 +10,35 @@ using UnityEngine;
 
 namespace Example
 {
-    // The relics on the galaxy map: the map's info button, and the relic shape's info panel, rarity
-    // label and rarity colours.
+    // The relics on the galaxy map: the map's info and manage buttons, the relic shape's info panel,
+    // rarity label and rarity colours; the manage scene's station interaction handler.
     public static partial class ExampleStart
     {
         static void BuildRelicObjects(GameStateManager manager)
         {
             // The selection's info button, which opens the selected object's info panel.
             var galaxyMap = manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>();
-            galaxyMap.UiContainer.GetComponentInChildren<GalaxyObjectActions>(true).InfoButton.gameObject.AddComponent<LpClient.GalaxyMap.UI.MapInfoButton>();
+            var actions = galaxyMap.UiContainer.GetComponentInChildren<GalaxyObjectActions>(true);
+            actions.InfoButton.gameObject.AddComponent<LpClient.GalaxyMap.UI.MapInfoButton>();
+            // The selection's manage button (on an own alliance's relic or station, the own planet):
+            // it loads the manage scene through its scene loader, as the view button does.
+            var manage = actions.ManageButton.gameObject;
+            var active = manage.activeSelf;
+            manage.SetActive(false);
+            manage.AddComponent<LpClient.Utility.SceneLoader>().scene = new LpClient.Utility.UnityDataClasses.UnityScene();
+            var manageButton = manage.AddComponent<LpClient.GalaxyMap.UI.MapViewButton>();
+            manageButton.NextPossibleScenes = actions.ViewButton.GetComponent<LpClient.GalaxyMap.UI.MapViewButton>().NextPossibleScenes;
+            manageButton.ViewButton = Child(manage, "ViewButton");
+            manageButton.ScoutButton = Child(manage, "ScoutButton");
+            manage.SetActive(active);
+
+            // The manage scene's station systems hold the station's interaction handler, built as the
+            // view's (its relation's activate and deactivate buttons, its state, its raid's timer).
+            var view = (LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)manager.ViewStateController.GetComponent<LpClient.GameState.ViewState.ViewStateController>().SceneStarter;
+            var build = (LpClient.GameEvents.Subscribers.Scene.BuildSceneStart)manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneStarter;
+            var handler = UnityEngine.Object.Instantiate(view.StationInteractionHandler.gameObject, build.StationSystems[0]);
+            handler.name = "AllianceStationInteractionHandler";
+            build.StationSystems = build.StationSystems.Concat(new[] { handler.transform }).ToArray();
 
             // The UI root's panel, which a relic's introduction fades out and in.
             UnityEngine.Object.FindObjectOfType<UIRoot>().gameObject.AddComponent<UIPanel>();

@@ -70,9 +70,66 @@ namespace LpClient.Tests
             ExampleStart.Server.State.Relics = relics;
         }
 
-        // The own alliance's relic selected on the map and its info button pressed: the info panel
-        // once it shows the relic.
-        static RelicInfoDisplayer InfoPanel(Guid relicId)
+        // The leader of his alliance selects its relics on the map and manages them (the selection's
+        // manage button, the relic's manage scene): two are activated through the scene's activate
+        // button and its confirmation, one of them deactivated again; the raided one's activation
+        // is refused by the server and leaves it raided. The map's relics as the server's.
+        [Fact]
+        public void ActivatingAndDeactivatingRelicsFromTheirManageScene()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceJobTests.OwnAlliance();
+            var states = ExampleStart.Server.State.Relics.ToDictionary(r => r, r => r.State);
+            try
+            {
+                Manage(PlayerStateBuilder.RelicId, handler => handler.ActivateStation());
+                Manage(PlayerStateBuilder.SecondRelicId, handler => handler.ActivateStation());
+                Manage(PlayerStateBuilder.RelicId, handler => handler.DeactivateStation());
+                Manage(PlayerStateBuilder.RaidedRelicId, handler => handler.ActivateStation());
+                _start.AtGalaxyMap();
+                Assert.Equal((int)RelicState.Closed, ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.RelicId).State);
+                Assert.Equal((int)RelicState.Open, ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.SecondRelicId).State);
+                Assert.Equal((int)RelicState.Raided, ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.RaidedRelicId).State);
+                foreach (var relic in ExampleStart.Server.State.Relics)
+                {
+                    Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State);
+                }
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                // The relics' states, back for the other tests.
+                foreach (var state in states)
+                {
+                    state.Key.State = state.Value;
+                }
+                _start.AtGalaxyMap();
+                AllianceJobTests.LeaveAlliance();
+            }
+        }
+
+        // The own alliance's relic selected on the map and its manage button pressed; once its manage
+        // scene has loaded, the scene's station handler pressed as given and the confirmation
+        // accepted, until the scene has loaded again.
+        void Manage(Guid relicId, Action<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler> press)
+        {
+            _start.AtGalaxyMap();
+            SelectOnMap(relicId);
+            var manage = UnityEngine.Object.FindObjectOfType<GalaxyObjectActions>().ManageButton;
+            Assert.True(manage.gameObject.activeSelf);
+            manage.GetComponent<GalaxyMap.UI.MapViewButton>().OnClick();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the relic's manage scene did not load");
+            var handler = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler>();
+            Assert.Equal(relicId, handler.StationCommon.Id);
+            press(handler);
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
+            EventDelegate.Execute(popup.AcceptButton.onClick);
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the manage scene did not load again");
+        }
+
+        // The own alliance's relic selected on the map.
+        static GalaxyObject SelectOnMap(Guid relicId)
         {
             var clusterId = ClientCache.OwnPlayer.ClusterId;
             var areaId = (byte)ClientCache.OwnPlayer.AreaId;
@@ -83,6 +140,14 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => (relic = UnityEngine.Object.FindObjectsOfType<GalaxyObject>().FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId)) != null, 300), "the relic is not on the map");
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(relic.transform);
             ExampleStart.Tick(2);
+            return relic;
+        }
+
+        // The own alliance's relic selected on the map and its info button pressed: the info panel
+        // once it shows the relic.
+        static RelicInfoDisplayer InfoPanel(Guid relicId)
+        {
+            SelectOnMap(relicId);
             UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapInfoButton>().OnClick();
             var shape = (GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.RelicShape)GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter.Instance.GetShapeShifter(GalaxyObjectType.Relic);
             RelicInfoDisplayer panel = null;

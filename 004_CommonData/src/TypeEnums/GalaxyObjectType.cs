@@ -34,8 +34,6 @@ namespace CommonData.TypeEnums {
         Npc,
         StarSystem,
         Text,
-        CampaignBot,
-        BotAllianceMonument,
         Own,
         EventStation,
         SolarSystem,
@@ -68,6 +66,9 @@ namespace CommonData.TypeEnums {
         PlayerAlliance = Alliance,
         AllianceMemberCommon = Player,
         AllianceRelic = Relic,
+        // A relic as the station's build scene (CampaignBot) and view scene (BotAllianceMonument) name it.
+        CampaignBot = Relic,
+        BotAllianceMonument = Relic,
         AllianceStationCommon = AllianceStation,
         RelicCommon = Relic,
         PlayerShape = Player,
