@@ -555,6 +555,11 @@ namespace GameServer
             MakeAllianceWorld();
             AllianceRecord alliance;
             List<BuildingCommon> buildings;
+            // Relics (issue 29): a relic of the player's alliance stands in its scene as its core.
+            if (_alliances.TryGetValue(allianceId, out alliance) && !alliance.StationBuildings.ContainsKey(stationId) && AllianceRelics(allianceId).Any(r => r.RelicId == stationId))
+            {
+                alliance.StationBuildings.Add(stationId, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = stationId, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            }
             if (!_alliances.TryGetValue(allianceId, out alliance) || !alliance.StationBuildings.TryGetValue(stationId, out buildings))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);

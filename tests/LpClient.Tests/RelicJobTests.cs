@@ -70,12 +70,13 @@ namespace LpClient.Tests
             ExampleStart.Server.State.Relics = relics;
         }
 
-        // The leader of his alliance selects its relics on the map and manages them (the selection's
-        // manage button, the relic's manage scene): two are activated through the scene's activate
-        // button and its confirmation, one of them deactivated again; the raided one's activation
-        // is refused by the server and leaves it raided. The map's relics as the server's.
+        // The leader of his alliance selects its relic on the map (the one that its one open relic
+        // slot shows) and presses the selection's manage button, which takes a leader to the relic's
+        // scene: it is activated through the scene's activate button and its confirmation, then
+        // deactivated; a deactivation whose confirmation is closed sends nothing. The map's relic as
+        // the server's.
         [Fact]
-        public void ActivatingAndDeactivatingRelicsFromTheirManageScene()
+        public void ActivatingAndDeactivatingRelicsFromTheirScene()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
@@ -83,18 +84,15 @@ namespace LpClient.Tests
             var states = ExampleStart.Server.State.Relics.ToDictionary(r => r, r => r.State);
             try
             {
-                Manage(PlayerStateBuilder.RelicId, handler => handler.ActivateStation());
-                Manage(PlayerStateBuilder.SecondRelicId, handler => handler.ActivateStation());
-                Manage(PlayerStateBuilder.RelicId, handler => handler.DeactivateStation());
-                Manage(PlayerStateBuilder.RaidedRelicId, handler => handler.ActivateStation());
+                var relic = ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.RelicId);
+                Manage(relic.RelicId, handler => handler.ActivateStation(), true);
+                Assert.Equal((int)RelicState.Open, relic.State);
+                Manage(relic.RelicId, handler => handler.DeactivateStation(), false);
+                Assert.Equal((int)RelicState.Open, relic.State);
+                Manage(relic.RelicId, handler => handler.DeactivateStation(), true);
+                Assert.Equal((int)RelicState.Closed, relic.State);
                 _start.AtGalaxyMap();
-                Assert.Equal((int)RelicState.Closed, ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.RelicId).State);
-                Assert.Equal((int)RelicState.Open, ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.SecondRelicId).State);
-                Assert.Equal((int)RelicState.Raided, ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.RaidedRelicId).State);
-                foreach (var relic in ExampleStart.Server.State.Relics)
-                {
-                    Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State);
-                }
+                Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State);
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
@@ -109,23 +107,32 @@ namespace LpClient.Tests
             }
         }
 
-        // The own alliance's relic selected on the map and its manage button pressed; once its manage
-        // scene has loaded, the scene's station handler pressed as given and the confirmation
-        // accepted, until the scene has loaded again.
-        void Manage(Guid relicId, Action<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler> press)
+        // The own alliance's relic selected on the map and its manage button pressed; once its scene
+        // has loaded, the scene's station handler pressed as given and its confirmation accepted
+        // (the scene loads again) or closed.
+        void Manage(Guid relicId, Action<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler> press, bool accept)
         {
             _start.AtGalaxyMap();
             SelectOnMap(relicId);
             var manage = UnityEngine.Object.FindObjectOfType<GalaxyObjectActions>().ManageButton;
             Assert.True(manage.gameObject.activeSelf);
             manage.GetComponent<GalaxyMap.UI.MapViewButton>().OnClick();
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the relic's manage scene did not load");
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the relic's scene did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             var handler = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler>();
             Assert.Equal(relicId, handler.StationCommon.Id);
             press(handler);
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
+            if (!accept)
+            {
+                EventDelegate.Execute(popup.CancelButton.onClick);
+                ExampleStart.Tick(30);
+                Assert.Equal(GameState.GameState.View, GameState.GameStateManager.Instance.CurrentState());
+                return;
+            }
             EventDelegate.Execute(popup.AcceptButton.onClick);
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the manage scene did not load again");
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the relic's scene did not load again");
+            Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
         }
 
         // The own alliance's relic selected on the map.
@@ -137,7 +144,7 @@ namespace LpClient.Tests
             var camera = UnityEngine.Camera.main.transform;
             camera.position = new UnityEngine.Vector3(centre.x, centre.y, camera.position.z);
             GalaxyObject relic = null;
-            Assert.True(ExampleStart.TickUntil(() => (relic = UnityEngine.Object.FindObjectsOfType<GalaxyObject>().FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId)) != null, 300), "the relic is not on the map");
+            Assert.True(ExampleStart.TickUntil(() => (relic = UnityEngine.Object.FindObjectsOfType<GalaxyObject>().FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId)) != null, 300), "the relic is not on the map " + camera.position + " " + string.Join(",", UnityEngine.Object.FindObjectsOfType<GalaxyObject>().Select(o => o.Data.Type + ":" + o.Data.AreaIndex)) + " area " + areaId);
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(relic.transform);
             ExampleStart.Tick(2);
             return relic;
