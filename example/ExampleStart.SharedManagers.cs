@@ -32,6 +32,8 @@ namespace Example
             var twoButtons = Popup<GenericPopupTwoButton>("GenericPopupTwoButton");
             twoButtons.CancelButton = Child(twoButtons.gameObject, "CancelButton").AddComponent<UIButton>();
             twoButtons.CancelButtonLabel = Child(twoButtons.CancelButton.gameObject, "Label").AddComponent<UILabel>();
+            // Relics (issue 29): the cancel button closes the popup.
+            twoButtons.CancelButton.onClick.Add(new EventDelegate(twoButtons.DestroyPopup));
             popups.GenericPopupTwoButton = twoButtons.gameObject;
             popups.ConnectionRetryPopup = Popup<GenericPopupOneButton>("ConnectionRetryPopup").gameObject;
 

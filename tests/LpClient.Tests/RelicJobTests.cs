@@ -73,7 +73,7 @@ namespace LpClient.Tests
         // The leader of his alliance selects its relic on the map (the one that its one open relic
         // slot shows) and presses the selection's manage button, which takes a leader to the relic's
         // scene: it is activated through the scene's activate button and its confirmation, then
-        // deactivated; a deactivation whose confirmation is closed sends nothing. The map's relic as
+        // deactivated; an activation whose confirmation is closed sends nothing. The map's relic as
         // the server's.
         [Fact]
         public void ActivatingAndDeactivatingRelicsFromTheirScene()
@@ -87,9 +87,9 @@ namespace LpClient.Tests
                 var relic = ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.RelicId);
                 Manage(relic.RelicId, handler => handler.ActivateStation(), true);
                 Assert.Equal((int)RelicState.Open, relic.State);
-                Manage(relic.RelicId, handler => handler.DeactivateStation(), false);
-                Assert.Equal((int)RelicState.Open, relic.State);
                 Manage(relic.RelicId, handler => handler.DeactivateStation(), true);
+                Assert.Equal((int)RelicState.Closed, relic.State);
+                Manage(relic.RelicId, handler => handler.ActivateStation(), false);
                 Assert.Equal((int)RelicState.Closed, relic.State);
                 _start.AtGalaxyMap();
                 Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State);
@@ -122,11 +122,13 @@ namespace LpClient.Tests
             var handler = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler>();
             Assert.Equal(relicId, handler.StationCommon.Id);
             press(handler);
+            ExampleStart.Tick(1);
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
             if (!accept)
             {
                 EventDelegate.Execute(popup.CancelButton.onClick);
                 ExampleStart.Tick(30);
+                Assert.Null(UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>());
                 Assert.Equal(GameState.GameState.View, GameState.GameStateManager.Instance.CurrentState());
                 return;
             }
