@@ -36,9 +36,15 @@ namespace Example
             // view's (its relation's activate and deactivate buttons, its state, its raid's timer).
             var view = (LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)manager.ViewStateController.GetComponent<LpClient.GameState.ViewState.ViewStateController>().SceneStarter;
             var build = (LpClient.GameEvents.Subscribers.Scene.BuildSceneStart)manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneStarter;
-            var handler = UnityEngine.Object.Instantiate(view.StationInteractionHandler.gameObject, build.StationSystems[0]);
+            // It stands in the scene's container, which is active while the scene loads (the state
+            // applies the relic's relation to it before the scene's UI shows).
+            var container = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0];
+            var handler = UnityEngine.Object.Instantiate(view.StationInteractionHandler.gameObject, container);
             handler.name = "AllianceStationInteractionHandler";
             build.StationSystems = build.StationSystems.Concat(new[] { handler.transform }).ToArray();
+            // The relic's core among the manage scene's buildings.
+            var buildings = container.Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
+            buildings.BuildingVisualPrefabArray = buildings.BuildingVisualPrefabArray.Concat(new[] { BuildingPrefab(CommonData.TypeEnums.BuildingType.CommandCenter1).transform }).ToArray();
 
             // The UI root's panel, which a relic's introduction fades out and in.
             UnityEngine.Object.FindObjectOfType<UIRoot>().gameObject.AddComponent<UIPanel>();
