@@ -70,9 +70,75 @@ namespace LpClient.Tests
             ExampleStart.Server.State.Relics = relics;
         }
 
-        // The own alliance's relic selected on the map and its info button pressed: the info panel
-        // once it shows the relic.
-        static RelicInfoDisplayer InfoPanel(Guid relicId)
+        // The leader of his alliance selects its relic on the map (the one that its one open relic
+        // slot shows) and presses the selection's manage button, which takes a leader to the relic's
+        // scene: it is activated through the scene's activate button and its confirmation, then
+        // deactivated; an activation whose confirmation is closed sends nothing. The map's relic as
+        // the server's.
+        [Fact]
+        public void ActivatingAndDeactivatingRelicsFromTheirScene()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceJobTests.OwnAlliance();
+            var states = ExampleStart.Server.State.Relics.ToDictionary(r => r, r => r.State);
+            try
+            {
+                var relic = ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.RelicId);
+                Manage(relic.RelicId, handler => handler.ActivateStation(), true);
+                Assert.Equal((int)RelicState.Open, relic.State);
+                Manage(relic.RelicId, handler => handler.DeactivateStation(), true);
+                Assert.Equal((int)RelicState.Closed, relic.State);
+                Manage(relic.RelicId, handler => handler.ActivateStation(), false);
+                Assert.Equal((int)RelicState.Closed, relic.State);
+                _start.AtGalaxyMap();
+                Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                // The relics' states, back for the other tests.
+                foreach (var state in states)
+                {
+                    state.Key.State = state.Value;
+                }
+                _start.AtGalaxyMap();
+                AllianceJobTests.LeaveAlliance();
+            }
+        }
+
+        // The own alliance's relic selected on the map and its manage button pressed; once its scene
+        // has loaded, the scene's station handler pressed as given and its confirmation accepted
+        // (the scene loads again) or closed.
+        void Manage(Guid relicId, Action<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler> press, bool accept)
+        {
+            _start.AtGalaxyMap();
+            SelectOnMap(relicId);
+            var manage = UnityEngine.Object.FindObjectOfType<GalaxyObjectActions>().ManageButton;
+            Assert.True(manage.gameObject.activeSelf);
+            manage.GetComponent<GalaxyMap.UI.MapViewButton>().OnClick();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the relic's scene did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            var handler = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler>();
+            Assert.Equal(relicId, handler.StationCommon.Id);
+            press(handler);
+            ExampleStart.Tick(1);
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
+            if (!accept)
+            {
+                EventDelegate.Execute(popup.CancelButton.onClick);
+                ExampleStart.Tick(30);
+                Assert.Null(UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>());
+                Assert.Equal(GameState.GameState.View, GameState.GameStateManager.Instance.CurrentState());
+                return;
+            }
+            EventDelegate.Execute(popup.AcceptButton.onClick);
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the relic's scene did not load again");
+            Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+        }
+
+        // The own alliance's relic selected on the map.
+        static GalaxyObject SelectOnMap(Guid relicId)
         {
             var clusterId = ClientCache.OwnPlayer.ClusterId;
             var areaId = (byte)ClientCache.OwnPlayer.AreaId;
@@ -80,9 +146,17 @@ namespace LpClient.Tests
             var camera = UnityEngine.Camera.main.transform;
             camera.position = new UnityEngine.Vector3(centre.x, centre.y, camera.position.z);
             GalaxyObject relic = null;
-            Assert.True(ExampleStart.TickUntil(() => (relic = UnityEngine.Object.FindObjectsOfType<GalaxyObject>().FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId)) != null, 300), "the relic is not on the map");
+            Assert.True(ExampleStart.TickUntil(() => (relic = UnityEngine.Object.FindObjectsOfType<GalaxyObject>().FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId)) != null, 300), "the relic is not on the map " + camera.position + " " + string.Join(",", UnityEngine.Object.FindObjectsOfType<GalaxyObject>().Select(o => o.Data.Type + ":" + o.Data.AreaIndex)) + " area " + areaId);
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(relic.transform);
             ExampleStart.Tick(2);
+            return relic;
+        }
+
+        // The own alliance's relic selected on the map and its info button pressed: the info panel
+        // once it shows the relic.
+        static RelicInfoDisplayer InfoPanel(Guid relicId)
+        {
+            SelectOnMap(relicId);
             UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapInfoButton>().OnClick();
             var shape = (GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.RelicShape)GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter.Instance.GetShapeShifter(GalaxyObjectType.Relic);
             RelicInfoDisplayer panel = null;
