@@ -35,14 +35,15 @@ namespace Example
                 target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { prefab.transform }).ToArray();
             }
             Child(view.SceneContainers[1].gameObject, "PlayerOwnManageWorldSpaceUI");
-            // The loot ship's button: its resource's icon, and the amount it brought floating up.
+            // The loot ship's button: its resource's icon, and the amount it brought floating up; the
+            // ship's collected icons flying to the resource bar.
             var loot = own.transform.parent.GetComponentInChildren<LpClient.LootDelivery.LootDeliveryManager>(true);
             var lootButton = loot.LootDeliveryButtonPrefab.GetComponent<LpClient.LootDelivery.LootDeliveryButton>();
             lootButton.ResourceIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.Currency.CurrencyIcon.CurrencyIconSprite>();
             var floating = (GameObject)Resources.Load("Prefabs/LootDelivery/FloatingText");
             lootButton.FloatingText = floating.AddComponent<LpClient.WorldSpaceUI.FloatingText>();
             lootButton.FloatingText.Text = Child(floating, "Text").AddComponent<UnityEngine.UI.Text>();
-            loot.LootShipPrefab.GetComponent<LpClient.LootDelivery.LootDeliveryShip>().CollectingEffectPrefab = BlankPrefab("Prefabs/LootDelivery/CollectingEffect");
+            loot.LootShipPrefab.GetComponent<LpClient.LootDelivery.LootDeliveryShip>().CollectingEffectPrefab = CollectingParticlePrefab();
             // The loot that captured planets yield, sent to the server as a ship brings it.
             Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "LootDeliverySubscriber").AddComponent<LpClient.LootDelivery.LootDeliveryEvents.LootDeliverySubscriber>();
         }
