@@ -94,8 +94,16 @@ namespace UnityEngine
         {
             s_Coroutines.Add(c);
             c.Step();
-            if (c.m_Done)
-                s_Coroutines.Remove(c);
+            Requeue(c);
+        }
+
+        // As Unity queues a coroutine's wait when it yields, coroutines resume in the order of their
+        // yields: one started by another's step before that one yielded resumes first.
+        static void Requeue(Coroutine c)
+        {
+            s_Coroutines.Remove(c);
+            if (!c.m_Done)
+                s_Coroutines.Add(c);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
@@ -117,8 +125,7 @@ namespace UnityEngine
                 if (c.m_Done || !c.Ready(phase))
                     continue;
                 c.Step();
-                if (c.m_Done)
-                    s_Coroutines.Remove(c);
+                Requeue(c);
             }
         }
 

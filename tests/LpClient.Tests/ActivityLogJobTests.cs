@@ -73,7 +73,12 @@ namespace LpClient.Tests
 
             Assert.True(ExampleStart.TickUntil(() => Combat.UI.CombatUiManager.Instance != null && Combat.UI.CombatUiManager.Instance.RestartUi.activeSelf, 3000), "the replay did not end");
             Assert.Equal(attack.BattleId, GameEvents.ClientCache.LastReplayCommon.BattleId);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+
+            // Play again: the same battle plays once more to its end.
             var restart = Combat.UI.CombatUiManager.Instance.RestartUi;
+            restart.GetComponent<Combat.UI.RestartUi>().RestartButton.OnButtonPress();
+            Assert.True(ExampleStart.TickUntil(() => Combat.UI.CombatUiManager.Instance != null && Combat.UI.CombatUiManager.Instance.RestartUi != restart && Combat.UI.CombatUiManager.Instance.RestartUi.activeSelf, 3000), "the replay did not end again");
             Assert.Equal(exceptions, _start.Exceptions.Count);
 
             var home = Combat.UI.CombatUiManager.Instance.RestartUi.transform.Find("HomeButton");
