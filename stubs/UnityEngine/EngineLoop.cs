@@ -90,20 +90,34 @@ namespace UnityEngine
             }
         }
 
+        // One started by a coroutine's step waits before that one, as Unity queues each coroutine's
+        // wait when it yields and the new one yields first.
         internal static void StartCoroutine(Coroutine c)
         {
-            s_Coroutines.Add(c);
-            c.Step();
-            Requeue(c);
+            var index = s_Stepping == null ? -1 : s_Coroutines.IndexOf(s_Stepping);
+            if (index < 0)
+                s_Coroutines.Add(c);
+            else
+                s_Coroutines.Insert(index, c);
+            Step(c);
+            if (c.m_Done)
+                s_Coroutines.Remove(c);
         }
 
-        // As Unity queues a coroutine's wait when it yields, coroutines resume in the order of their
-        // yields: one started by another's step before that one yielded resumes first.
-        static void Requeue(Coroutine c)
+        static Coroutine s_Stepping;
+
+        static void Step(Coroutine c)
         {
-            s_Coroutines.Remove(c);
-            if (!c.m_Done)
-                s_Coroutines.Add(c);
+            var outer = s_Stepping;
+            s_Stepping = c;
+            try
+            {
+                c.Step();
+            }
+            finally
+            {
+                s_Stepping = outer;
+            }
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
@@ -124,8 +138,9 @@ namespace UnityEngine
             {
                 if (c.m_Done || !c.Ready(phase))
                     continue;
-                c.Step();
-                Requeue(c);
+                Step(c);
+                if (c.m_Done)
+                    s_Coroutines.Remove(c);
             }
         }
 
