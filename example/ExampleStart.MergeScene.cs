@@ -352,7 +352,8 @@ namespace Example
             var extraObject = new GameObject("ExtraDisplayer");
             extraObject.SetActive(false);
             log.ExtraDisplayer = extraObject.AddComponent<ActivityLogExtraDisplayer>();
-            // An attack's details: its replay button.
+            // An attack's details: the attacker's name and its replay button.
+            log.ExtraDisplayer.AttackerName = Child(extraObject, "AttackerName").AddComponent<UILabel>();
             log.ExtraDisplayer.ReplayButton = Child(extraObject, "ReplayButton").AddComponent<UIButton>();
             log.Header = new GameObject("Header").AddComponent<UILabel>();
             var toggle = new GameObject("ActivityLogSlider").AddComponent<LpClient.GUI.Generic.ToggleSlidingButton>();

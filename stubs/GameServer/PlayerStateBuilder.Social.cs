@@ -1,5 +1,5 @@
 // Part of the game-server stand-in's player state: a friend and two friend requests, the player's activity (an attack on
-// the station with its recorded battle, an alliance invite) and the global chat's first messages.
+// the station with its recorded battle, an older one of another replay version, an alliance invite) and the global chat's first messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,9 +35,13 @@ namespace GameServer
             // beside it for the server's replay.
             var attack = Attack(state.Player.Id, OrionId, "Orion", false, 0, now);
             var battle = RecordAttack(state, attack);
+            // Vega's attack of the day before, recorded by the client before this one's replay
+            // version: the server keeps no battle of it that this client could play.
+            var older = Attack(state.Player.Id, VegaId, "Vega", false, 0, now.AddDays(-1));
+            older.ReplayVersion = (int.Parse(ClientVersion.REPLAY_VERSION) - 1).ToString();
             state.PlayerActivity = new PlayerActivityCommon
             {
-                Attacks = new[] { attack },
+                Attacks = new[] { attack, older },
                 Activities = new[]
                 {
                     new PlayerActivityEntry { Type = (byte)PlayerActivityType.Alliance, Content = SerializationMethods.Serialize(invite) },

@@ -24,9 +24,11 @@ namespace LpClient.Tests
             get { return Initialization.MergeSceneInstaller.Instance.ActivityLogDisplayer; }
         }
 
-        static ActivityLogEntry AttackRow(System.Guid attackerId)
+        // The row of the attacker's attack, its details shown.
+        static ActivityLogEntry AttackRow(string attackerName)
         {
-            return Log.Entries.GetAllEntries().OfType<ActivityLogEntry>().First(r => r.TextLabel.text == "Your station held off an attack.");
+            return Log.Entries.GetAllEntries().OfType<ActivityLogEntry>().Where(r => r.TextLabel.text == "Your station held off an attack.")
+                .First(r => { r.ShowMoreClick(); return Log.ExtraDisplayer.AttackerName.text == attackerName; });
         }
 
         // The log's button opens it (a second press while it slides is ignored) and clears its count;
@@ -57,8 +59,17 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // The map's home button: the station shows.
+        static void GoHome()
+        {
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
+            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the station did not show");
+        }
+
         // The attack on the station, from its row's details: its replay (the server's recorded battle)
-        // plays to its end, and the restart panel's home button leaves it.
+        // plays to its end, again from the restart panel, whose home button leaves it. An attack
+        // recorded with another replay version offers no replay.
         [Fact]
         public void AnAttacksReplayPlaysFromTheLogToItsEndAndLeaves()
         {
@@ -67,7 +78,9 @@ namespace LpClient.Tests
             var attack = ExampleStart.Server.State.PlayerActivity.Attacks.Single(a => a.AttackerId == PlayerStateBuilder.OrionId);
             Assert.Equal(ClientVersion.REPLAY_VERSION, attack.ReplayVersion);
 
-            AttackRow(attack.AttackerId).ShowMoreClick();
+            AttackRow("Vega");
+            Assert.False(Log.ExtraDisplayer.ReplayButton.gameObject.activeSelf);
+            AttackRow(attack.AttackerName);
             Assert.True(Log.ExtraDisplayer.ReplayButton.gameObject.activeSelf);
             EventDelegate.Execute(Log.ExtraDisplayer.ReplayButton.onClick);
 
@@ -90,15 +103,14 @@ namespace LpClient.Tests
         }
 
         // At the station the loot ships of the captured planets come: each brings its resource (up to
-        // the storage), the server adding the same; the ship then leaves until its next delivery.
+        // the storage), the server adding the same; the ship then leaves until its next delivery, not
+        // yet due at the next visit, which brings nothing on either side.
         [Fact]
         public void LootShipsBringTheCapturedPlanetsLoot()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
-            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
-            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build && !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 900), "the station did not show");
+            GoHome();
             var manager = LootDelivery.LootDeliveryManager.Instance;
 
             foreach (var type in new[] { CommonData.TypeEnums.LootShipType.Credit, CommonData.TypeEnums.LootShipType.Alloy })
@@ -116,6 +128,17 @@ namespace LpClient.Tests
                 Assert.Equal(ResourceLogic.GetResource(GameEvents.ClientCache.OwnPlayer.GetResources(), type) - ResourceLogic.GetResource(before, type),
                     ResourceLogic.GetResource(ExampleStart.Server.State.Player.GetResources(), type) - ResourceLogic.GetResource(serverBefore, type));
             }
+            var resources = GameEvents.ClientCache.OwnPlayer.GetResources();
+            var serverResources = ExampleStart.Server.State.Player.GetResources();
+            _start.AtGalaxyMap();
+            GoHome();
+            ExampleStart.Tick(150);
+            Assert.Null(manager.GetLootShip(CommonData.TypeEnums.LootShipType.Credit));
+            Assert.Null(manager.GetLootShip(CommonData.TypeEnums.LootShipType.Alloy));
+            Assert.Equal(resources.Credit, GameEvents.ClientCache.OwnPlayer.Credit);
+            Assert.Equal(resources.Alloy, GameEvents.ClientCache.OwnPlayer.Alloy);
+            Assert.Equal(serverResources.Credit, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(serverResources.Alloy, ExampleStart.Server.State.Player.Alloy);
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     }
