@@ -75,7 +75,7 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var attack = ExampleStart.Server.State.PlayerActivity.Attacks.Single(a => a.AttackerId == PlayerStateBuilder.OrionId);
+            var attack = ExampleStart.Server.State.PlayerActivity.Attacks.Single(a => a.AttackerId == PlayerStateBuilder.OrionId && !a.AttackerWon);
             Assert.Equal(ClientVersion.REPLAY_VERSION, attack.ReplayVersion);
 
             AttackRow("Vega");
