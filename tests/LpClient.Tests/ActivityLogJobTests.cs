@@ -24,10 +24,11 @@ namespace LpClient.Tests
             get { return Initialization.MergeSceneInstaller.Instance.ActivityLogDisplayer; }
         }
 
-        // The row of the attacker's attack, its details shown.
+        // The row of the attacker's attack, its details shown: the oldest (the state's attacks come before
+        // any pushed since).
         static ActivityLogEntry AttackRow(string attackerName)
         {
-            return Log.Entries.GetAllEntries().OfType<ActivityLogEntry>().Where(r => r.TextLabel.text == "Your station held off an attack.")
+            return Log.Entries.GetAllEntries().OfType<ActivityLogEntry>().Where(r => r.TextLabel.text == "Your station held off an attack.").Reverse()
                 .First(r => { r.ShowMoreClick(); return Log.ExtraDisplayer.AttackerName.text == attackerName; });
         }
 
