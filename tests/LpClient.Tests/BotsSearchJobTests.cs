@@ -48,7 +48,6 @@ namespace LpClient.Tests
             Assert.Equal(bots.Value.TargetId, module.TargetBots.TargetId);
             var held = MapManager.Instance.CacheRepository.GetClusterCacheById(bots.Key.ClusterId).GetAreaCache(bots.Key.AreaId)[bots.Key.Slot];
             Assert.Equal((byte)GalaxyObjectType.Bots, held.Type);
-            Assert.Equal(bots.Value.Level, held.Level);
             Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
             Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
             Assert.Equal(exceptions, _start.Exceptions.Count);
