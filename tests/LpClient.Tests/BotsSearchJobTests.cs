@@ -1,7 +1,6 @@
 using Common.Tutorial;
 using CommonData.TypeEnums;
 using Example;
-using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using LpClient.GameState.GalaxyMapState;
@@ -46,8 +45,9 @@ namespace LpClient.Tests
             Assert.Equal(bots.Key.ClusterId, module.TargetBots.ClusterId);
             Assert.Equal(bots.Key.AreaId, module.TargetBots.AreaId);
             Assert.Equal(bots.Value.TargetId, module.TargetBots.TargetId);
-            var held = MapManager.Instance.CacheRepository.GetClusterCacheById(bots.Key.ClusterId).GetAreaCache(bots.Key.AreaId)[bots.Key.Slot];
-            Assert.Equal((byte)GalaxyObjectType.Bots, held.Type);
+            // The map draws them in their slot.
+            var drawn = BattleJobTests.InArea(bots.Key.ClusterId, bots.Key.AreaId, o => o.Data.SlotIndex == bots.Key.Slot && o.Data.TargetId == bots.Value.TargetId);
+            Assert.Equal((byte)GalaxyObjectType.Bots, drawn.Data.Type);
             Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
             Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
             Assert.Equal(exceptions, _start.Exceptions.Count);
