@@ -22,6 +22,8 @@ namespace CommonData.TypeEnums.Events {
         BotChallenge,
         Encounter,
         Guardian,
+        Guid,
+        Instanced,
         Permanent,
         QuestContainer,
         Random,
@@ -32,8 +34,5 @@ namespace CommonData.TypeEnums.Events {
         Ffa = FreeForAll,
         DisasterAlliance = Alliance,
         None = NonEvent,
-        // The chat's names: an FFA's chat opens by its instance id, a big event's by its own id.
-        Guid = FreeForAll,
-        Instanced = BigEvent,
     }
 }
