@@ -108,6 +108,7 @@ namespace Example
             row.NameLabel = Label(prefab, "Name");
             row.InviteButton = Child(prefab, "InviteButton").AddComponent<UIButton>();
             Label(row.InviteButton.gameObject, "Label");
+            row.InviteButton.onClick.Add(new EventDelegate(row.Invite));
             dialog.FriendInviteEntries = Child(dialogObject, "Entries").AddComponent<ListEntries>();
             dialog.FriendInviteEntries.EntryPrefab = prefab;
             dialog.FriendInviteEntries.Interval = new Vector3(0, -60, 0);

@@ -21,13 +21,15 @@ namespace GameServer
         const string ChatMessageEvent = "chat:message";
         const int ChatMessagesToGet = 50;
 
-        // Players the one player meets in chat and friend search (the friend in the state among them).
+        // Players the one player meets in chat and friend search (the friends in the state among them).
         public static readonly PlayerNameCommon[] ChatPlayers =
         {
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.FriendId, Name = "Nova", NameSuffix = 1 },
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.OrionId, Name = "Orion", NameSuffix = 1 },
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.VegaId, Name = "Vega", NameSuffix = 1 },
             new PlayerNameCommon { PlayerId = PlayerStateBuilder.LyraId, Name = "Lyra", NameSuffix = 1 },
+            new PlayerNameCommon { PlayerId = PlayerStateBuilder.AltairId, Name = "Altair", NameSuffix = 1 },
+            new PlayerNameCommon { PlayerId = PlayerStateBuilder.DenebId, Name = "Deneb", NameSuffix = 1 },
         };
 
         // Each channel's messages, newest first.

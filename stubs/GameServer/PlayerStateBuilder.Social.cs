@@ -1,4 +1,4 @@
-// Part of the game-server stand-in's player state: a friend and two friend requests, the player's activity (an attack on
+// Part of the game-server stand-in's player state: three friends and two friend requests, the player's activity (an attack on
 // the station with its recorded battle, an older one of another replay version, an alliance invite) and the global chat's first messages.
 using System;
 using System.Collections.Generic;
@@ -17,12 +17,16 @@ namespace GameServer
         public static readonly Guid OrionId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a31");
         public static readonly Guid VegaId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a32");
         public static readonly Guid LyraId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a33");
+        public static readonly Guid AltairId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a34");
+        public static readonly Guid DenebId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a35");
 
         static partial void AddSocial(InitialDataCommon state, DateTime now)
         {
             state.Friends = new[]
             {
                 new FriendCommon { FriendPlayerId = FriendId, FriendName = "Nova", Status = (byte)FriendStatus.Friends },
+                new FriendCommon { FriendPlayerId = AltairId, FriendName = "Altair", Status = (byte)FriendStatus.Friends },
+                new FriendCommon { FriendPlayerId = DenebId, FriendName = "Deneb", Status = (byte)FriendStatus.Friends },
                 new FriendCommon { FriendPlayerId = VegaId, FriendName = "Vega", Status = (byte)FriendStatus.IncomingInvite },
                 new FriendCommon { FriendPlayerId = LyraId, FriendName = "Lyra", Status = (byte)FriendStatus.IncomingInvite },
             };

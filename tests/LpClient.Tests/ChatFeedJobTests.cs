@@ -187,18 +187,17 @@ namespace LpClient.Tests
         }
 
         // Nova invites the player to the big event: his friend row's join button joins it, and the
-        // event's view shows with the normal chat (the chat follows the state); there the player
-        // invites Nova back from the event's invite dialog. Nova's invitation in their private chat
-        // brings the player to the event again; an invitation to an event that ended leaves its
-        // join button disabled, and pressing it says so.
+        // event's view shows with the normal chat (the chat follows the state); there the event's
+        // invite dialog holds Nova as invited already, and the player invites Altair and Deneb.
+        // Nova's invitation in their private chat brings the player to the event again; an
+        // invitation to an event that ended leaves its join button disabled, and pressing it says so.
         [Fact]
-        public void AFriendsEventInvitationIsJoinedAndAnsweredWithAnInvite()
+        public void AFriendsEventInvitationIsJoinedAndOtherFriendsInvited()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var big = ExampleStart.Server.BigEvent;
             var areaId = new ClusterLogicInstance().GetReservedAreaTable(big.ClusterId)[AreaType.Event][big.EventAreaIndex];
-            var channelName = PusherChannelResolver.GetPlayerChatChannelName(ClientCache.OwnPlayer.Id, PlayerStateBuilder.FriendId);
             var radar = EventJobTests.AddRadar();
             var chat = Chat;
             try
@@ -219,15 +218,27 @@ namespace LpClient.Tests
                 {
                     // A search for a name that no friend has lists none.
                     dialog.GetFriends("Zed");
-                    Assert.DoesNotContain(dialog.FriendInviteEntries.GetAllEntries().OfType<FriendInviteEntry>(), e => e.gameObject.activeSelf);
-                    dialog.GetFriends("no");
-                    var nova = dialog.FriendInviteEntries.GetAllEntries().OfType<FriendInviteEntry>().Single(e => e.gameObject.activeSelf && e.NameLabel.text == "Nova");
-                    var sent = ExampleStart.Server.ChatMessages(channelName).Length;
-                    nova.Invite();
-                    Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.ChatMessages(channelName).Length == sent + 1, 150), "the invite did not reach the server");
-                    Assert.Equal(ClientCache.OwnPlayer.Id, ExampleStart.Server.ChatMessages(channelName)[0].PlayerId);
-                    Assert.False(dialog.FriendInviteEntries.GetAllEntries().OfType<FriendInviteEntry>().Single(e => e.gameObject.activeSelf && e.NameLabel.text == "Nova").InviteButton.isEnabled);
-                    Assert.True(ClientCache.EventCache.GetEventDataCache(big.Event.EventId).EventInviteCache.IsAlreadyInvited(PlayerStateBuilder.FriendId));
+                    Assert.Null(InviteRow(dialog, "Nova"));
+                    dialog.GetFriends(string.Empty);
+
+                    // Nova, who invited the player to this event, stands invited: his disabled
+                    // button sends nothing. Altair and Deneb are invited from their rows.
+                    var friends = new[] { PlayerStateBuilder.FriendId, PlayerStateBuilder.AltairId, PlayerStateBuilder.DenebId };
+                    var channels = friends.Select(f => PusherChannelResolver.GetPlayerChatChannelName(ClientCache.OwnPlayer.Id, f)).ToArray();
+                    var sent = channels.Select(c => ExampleStart.Server.ChatMessages(c).Length).ToArray();
+                    Assert.False(InviteRow(dialog, "Nova").InviteButton.isEnabled);
+                    InviteRow(dialog, "Nova").InviteButton.SendMessage("OnClick");
+                    InviteRow(dialog, "Altair").InviteButton.SendMessage("OnClick");
+                    InviteRow(dialog, "Deneb").InviteButton.SendMessage("OnClick");
+                    Assert.True(ExampleStart.TickUntil(() => Enumerable.Range(1, 2).All(i => ExampleStart.Server.ChatMessages(channels[i]).Length == sent[i] + 1), 150), "the invites did not reach the server");
+                    Assert.Equal(sent[0], ExampleStart.Server.ChatMessages(channels[0]).Length);
+                    foreach (var channel in channels.Skip(1))
+                    {
+                        Assert.Equal((int)ChatMessageType.EventInvite, ExampleStart.Server.ChatMessages(channel)[0].MessageType);
+                        Assert.Equal(ClientCache.OwnPlayer.Id, ExampleStart.Server.ChatMessages(channel)[0].PlayerId);
+                    }
+                    Assert.All(new[] { "Nova", "Altair", "Deneb" }, name => Assert.False(InviteRow(dialog, name).InviteButton.isEnabled));
+                    Assert.All(friends, f => Assert.True(ClientCache.EventCache.GetEventDataCache(big.Event.EventId).EventInviteCache.IsAlreadyInvited(f)));
                 }
                 finally
                 {
@@ -268,6 +279,12 @@ namespace LpClient.Tests
                 ClientCache.OwnBuildings.Remove(radar);
                 _start.AtGalaxyMap();
             }
+        }
+
+        // A friend's row in the event's invite dialog, as it shows.
+        static FriendInviteEntry InviteRow(EventFriendInviteController dialog, string name)
+        {
+            return dialog.FriendInviteEntries.GetAllEntries().OfType<FriendInviteEntry>().SingleOrDefault(e => e.gameObject.activeSelf && e.NameLabel.text == name);
         }
 
         // The event invitations that the private chat shows.

@@ -24,13 +24,13 @@ namespace LpClient.ChatSystem.FriendList
         public event Action OnMessageAdded = delegate { };
 
         /// <summary>
-        /// Only messages whose runtime type is exactly EventInvitePushMessageAdapter count, so
-        /// subclasses are skipped. Returns an empty array when there is no channel.
+        /// The events of the channel's event invitations. Returns an empty array when there is no
+        /// channel.
         /// </summary>
         public Guid[] GetEventIdsForInvites()
         {
             var messages = GetMessages();
-            var inviteMessages = messages.Where(m => m.GetType() == typeof(EventInvitePushMessageAdapter))
+            var inviteMessages = messages.Where(m => m is EventInvitePushMessageAdapter)
                 .Select(m => (EventInvitePushMessageAdapter)m)
                 .ToArray();
 
