@@ -86,6 +86,7 @@ namespace LpClient.Tests
             EventDelegate.Execute(Log.ExtraDisplayer.ReplayButton.onClick);
 
             Assert.True(ExampleStart.TickUntil(() => Combat.UI.CombatUiManager.Instance != null && Combat.UI.CombatUiManager.Instance.RestartUi.activeSelf, 3000), "the replay did not end");
+            Assert.Equal(attack.BattleId, GameEvents.ClientCache.LastReplayCommon.BattleId);
             Assert.Equal(exceptions, _start.Exceptions.Count);
 
             // Play again: the same battle plays once more to its end.

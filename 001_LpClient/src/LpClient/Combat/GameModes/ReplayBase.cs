@@ -42,11 +42,11 @@ namespace LpClient.Combat.GameModes
         /// <param name="action">The function called when done loading</param>
         public override void Load(Action action)
         {
-            // If the cached replay matches the current battle, the cached config is reused and
-            // nothing is downloaded.
+            // If the cached replay is of the battle asked for (the last attack's), the cached config
+            // is reused and nothing is downloaded.
             ReplayCommon replayCommon = ClientCache.LastReplayCommon;
 
-            Guid battleId = ClientCache.CurrentBattleId;
+            Guid battleId = ClientCache.LastAttackCommon.BattleId;
             Action = action;
             
             if (replayCommon != null && replayCommon.BattleId == battleId)
@@ -60,17 +60,19 @@ namespace LpClient.Combat.GameModes
                 ReplayLoader.Instance.StartLoad(ClientCache.LastAttackCommon.AttackerId, ClientCache.LastAttackCommon.BattleId, (replay) =>
                 {
                     CombatLog.Debug("Replay loaded, starting to load config");
-                    // The current battle id is set to this battle so a later Load can reuse the
-                    // cached replay.
+                    // The current battle id is set to this battle.
                     ClientCache.CurrentBattleId = ClientCache.LastAttackCommon.BattleId;
                     Replay = replay;
                     ConfigurationLoader.Instance.StartLoad(replay.ConfigUrl);
-                    // The handler calls the Action field, so it calls whatever action the latest
-                    // Load stored.
-                    ConfigurationLoader.Instance.OnConfigLoaded += (s) =>
+                    // The handler runs once: the loader outlives the attack, and a handler left on it
+                    // would call this ended attack's action at a later replay's load.
+                    ConfigurationLoader.ConfigurationLoaderEvent onConfigLoaded = null;
+                    onConfigLoaded = (s) =>
                     {
+                        ConfigurationLoader.Instance.OnConfigLoaded -= onConfigLoaded;
                         Action();
                     };
+                    ConfigurationLoader.Instance.OnConfigLoaded += onConfigLoaded;
                 });
             }
         }
