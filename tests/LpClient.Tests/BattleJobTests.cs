@@ -57,7 +57,7 @@ namespace LpClient.Tests
         }
 
         // The view's attack button.
-        static GameObject ViewAttackButton()
+        internal static GameObject ViewAttackButton()
         {
             return UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
         }
@@ -71,15 +71,15 @@ namespace LpClient.Tests
         }
 
         // At the galaxy map, its loading cover gone (as a player sees it before pressing anything).
-        void AtGalaxyMap()
+        internal static void AtGalaxyMap(GalaxyMapStart start)
         {
             ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
-            _start.AtGalaxyMap();
+            start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
         }
 
         // Ticks until the state finished loading and the loading cover is gone again.
-        static bool Loaded(GameState.GameState state)
+        internal static bool Loaded(GameState.GameState state)
         {
             return ExampleStart.TickUntilLoaded(state, 600)
                 && ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
@@ -88,7 +88,7 @@ namespace LpClient.Tests
         [Fact]
         public void ViewingABotsTargetScoutsItAndShowsItsStation()
         {
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
             var exceptions = _start.Exceptions.Count;
             var bots = Bots(false);
 
@@ -105,7 +105,7 @@ namespace LpClient.Tests
         [Fact]
         public void ViewingAnotherPlayerScoutsHimAndShowsHisStation()
         {
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
             var exceptions = _start.Exceptions.Count;
             var rival = InRivalsArea(o => o.Data.TargetId == ExampleStart.Server.Rival.Id);
 
@@ -125,7 +125,7 @@ namespace LpClient.Tests
         [Fact]
         public void ViewingAnUnscoutedTargetWithNoDroneLeftShowsThePopup()
         {
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
             var exceptions = _start.Exceptions.Count;
             var bots = Bots(true);
             var drones = Drone.DroneController.Instance;
@@ -160,12 +160,12 @@ namespace LpClient.Tests
         // hands the units on), then back at the map.
         void WithSquadsAtGalaxyMap()
         {
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
             // The station loads the first time; later it is shown again at once.
             Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || Loaded(GameState.GameState.Build), "the station did not load");
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
         }
 
         [Fact]
@@ -208,7 +208,7 @@ namespace LpClient.Tests
             EventDelegate.Execute(end.HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
 
             // Its replay, started as a replay button starts one: the recorded inputs (GetReplay) play
             // back to the same end, the bots' headquarters destroyed.
@@ -223,7 +223,7 @@ namespace LpClient.Tests
             var headquarters = BuildingSystem.Building.BuildingManager.instance.BuildingVisualMap.Single(b => b.Key.Type == (byte)CommonData.TypeEnums.BuildingType.BotHQ).Value;
             Assert.True(headquarters.GetComponent<Combat.Buildings.BuildingHealthComponent>().CurrentHealth <= 0);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
         }
     
         // Attacking the rival: his station comes into the battle (StartPlayerAttack); after the
@@ -264,7 +264,7 @@ namespace LpClient.Tests
             EventDelegate.Execute(end.HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
         }
     
         // A tap inside the planet's ring, off the deployment ring: a toast says so and no squad
@@ -292,7 +292,7 @@ namespace LpClient.Tests
             Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>().OnButtonPress();
             Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the attack was not cancelled");
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
         }
     
         // With every portal cleared in its training window (the units refunded), the view's attack
@@ -300,7 +300,7 @@ namespace LpClient.Tests
         [Fact]
         public void AttackingWithNoUnitsShowsAToastAndStaysInTheView()
         {
-            AtGalaxyMap();
+            AtGalaxyMap(_start);
             var exceptions = _start.Exceptions.Count;
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
@@ -321,7 +321,7 @@ namespace LpClient.Tests
                 }
                 Assert.False(trained.HasTrainedUnits);
                 Assert.True(ExampleStart.TickUntil(() => !ExampleStart.Server.State.Units.Any(u => !u.IsBuilding), 60), "the server did not clear the units");
-                AtGalaxyMap();
+                AtGalaxyMap(_start);
                 PressView(Bots(false));
                 Assert.True(Loaded(GameState.GameState.View), "the view did not load");
                 var credits = ClientCache.OwnPlayer.Credit;
@@ -345,7 +345,7 @@ namespace LpClient.Tests
                 {
                     trained.AddTrainingUnit(unit);
                 }
-                AtGalaxyMap();
+                AtGalaxyMap(_start);
             }
         }
     }

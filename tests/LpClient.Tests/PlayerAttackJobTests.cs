@@ -20,24 +20,6 @@ namespace LpClient.Tests
             _start = start;
         }
 
-        static GameObject ViewAttackButton()
-        {
-            return UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.gameObject;
-        }
-
-        void AtGalaxyMap()
-        {
-            ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
-            _start.AtGalaxyMap();
-            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
-        }
-
-        static bool Loaded(GameState.GameState state)
-        {
-            return ExampleStart.TickUntilLoaded(state, 600)
-                && ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300);
-        }
-
         // Ticks until the state shows, loaded or shown again at once, its loading cover gone.
         static bool Shown(GameState.GameState state)
         {
@@ -57,17 +39,17 @@ namespace LpClient.Tests
             Assert.Equal(player.Id, ClientCache.AttackCache.TargetId);
             Assert.Equal(ExampleStart.Server.StationOf(player.Id).Select(b => b.Id).OrderBy(id => id),
                 BuildingSystem.Building.BuildingManager.instance.Buildings.Where(b => b.PlayerId == player.Id).Select(b => b.Id).OrderBy(id => id));
-            Assert.True(ViewAttackButton().activeInHierarchy);
+            Assert.True(BattleJobTests.ViewAttackButton().activeInHierarchy);
         }
 
         // The player's squads, known to the client once the station was entered, then at the map.
         void WithSquadsAtGalaxyMap()
         {
-            AtGalaxyMap();
+            BattleJobTests.AtGalaxyMap(_start);
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
             Assert.True(Shown(GameState.GameState.Build), "the station did not show");
-            AtGalaxyMap();
+            BattleJobTests.AtGalaxyMap(_start);
         }
 
         // A player's view, its attack pressed, the squad deployed on the ring: the battle runs until
@@ -82,7 +64,7 @@ namespace LpClient.Tests
             {
                 var exceptions = _start.Exceptions.Count;
                 BattleJobTests.PressView(Drawn(defender));
-                Assert.True(Loaded(GameState.GameState.View), "the view of " + defender.Name + " did not load");
+                Assert.True(BattleJobTests.Loaded(GameState.GameState.View), "the view of " + defender.Name + " did not load");
                 var loot = ClientCache.CurrentVictoryLoot;
                 var credits = ClientCache.OwnPlayer.Credit;
                 var serverCredits = ExampleStart.Server.State.Player.Credit;
@@ -90,7 +72,7 @@ namespace LpClient.Tests
                 var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
                 Assert.True(loot.Credit > 0);
 
-                ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+                BattleJobTests.ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
 
                 Combat.AttackScene scene = null;
                 Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
@@ -110,7 +92,7 @@ namespace LpClient.Tests
                 EventDelegate.Execute(end.HomeButton.onClick);
                 Assert.True(Shown(GameState.GameState.Build), "the station did not show");
                 Assert.Equal(exceptions, _start.Exceptions.Count);
-                AtGalaxyMap();
+                BattleJobTests.AtGalaxyMap(_start);
             }
         }
 
@@ -119,18 +101,18 @@ namespace LpClient.Tests
         {
             foreach (var player in ExampleStart.Server.MapPlayerCommons.Take(2))
             {
-                AtGalaxyMap();
+                BattleJobTests.AtGalaxyMap(_start);
                 var exceptions = _start.Exceptions.Count;
                 var drawn = Drawn(player);
 
                 BattleJobTests.PressView(drawn);
 
-                Assert.True(Loaded(GameState.GameState.View), "the view of " + player.Name + " did not load");
+                Assert.True(BattleJobTests.Loaded(GameState.GameState.View), "the view of " + player.Name + " did not load");
                 ShowsStationOf(player);
                 Assert.Equal(player.Credit, ClientCache.CurrentSelectedPlayer.Credit);
                 Assert.Equal(exceptions, _start.Exceptions.Count);
                 // The scout is kept: the map loaded again still knows it (GetScouts).
-                AtGalaxyMap();
+                BattleJobTests.AtGalaxyMap(_start);
                 Assert.True(ClientCache.OwnScoutedObjects.IsScouted(Drawn(player)));
             }
         }
@@ -140,11 +122,11 @@ namespace LpClient.Tests
         [Fact]
         public void ViewingTheSameTargetAgainShowsItAgain()
         {
-            AtGalaxyMap();
+            BattleJobTests.AtGalaxyMap(_start);
             var exceptions = _start.Exceptions.Count;
             var player = ExampleStart.Server.MapPlayerCommons[0];
             BattleJobTests.PressView(Drawn(player));
-            Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+            Assert.True(BattleJobTests.Loaded(GameState.GameState.View), "the view did not load");
 
             var mapButton = UnityEngine.Object.FindObjectOfType<GUI.GalaxyMap.GalaxyMapButton>();
             // Straight back from the map, the view shows again at once, with no loading cover.
@@ -168,7 +150,7 @@ namespace LpClient.Tests
             Assert.True(Shown(GameState.GameState.View), "the view did not show again");
             ShowsStationOf(player);
             Assert.Equal(exceptions, _start.Exceptions.Count);
-            AtGalaxyMap();
+            BattleJobTests.AtGalaxyMap(_start);
         }
     }
 }
