@@ -987,10 +987,11 @@ namespace GameServer
             objects.Add(new NewGalaxyObjectContainerCommon { Slot = 255, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = alliance.Alliance.Id, Name = alliance.Alliance.Name, Type = (byte)GalaxyObjectType.Alliance, Level = level } });
             objects.Add(new NewGalaxyObjectContainerCommon { Slot = 253, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = alliance.Alliance.Id, Name = alliance.Alliance.Name, Type = (byte)GalaxyObjectType.Station, SubType = (byte)AllianceStationType.Relic, Level = level } });
             // Relics: the player's alliance's (the player state's), one a relic slot that its level
-            // opens, from slot 0.
+            // opens, from slot 0, and the next one in the overflow slot (254).
             if (alliance.Alliance.Id == _state.Player.AllianceId && _state.Relics != null)
             {
-                objects.AddRange(_state.Relics.Take(Conf.Instance.AllianceConstant.RelicSlots[level]).Select((relic, slot) => new NewGalaxyObjectContainerCommon { Slot = (byte)slot, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = relic.RelicId, Type = (byte)GalaxyObjectType.Relic, SubType = (byte)relic.RelicType, Level = (byte)relic.Level } }));
+                var slots = Conf.Instance.AllianceConstant.RelicSlots[level];
+                objects.AddRange(_state.Relics.Take(slots + 1).Select((relic, slot) => new NewGalaxyObjectContainerCommon { Slot = slot < slots ? (byte)slot : AreaConstant.RELIC_OVERFLOW_SLOT, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = relic.RelicId, Type = (byte)GalaxyObjectType.Relic, SubType = (byte)relic.RelicType, Level = (byte)relic.Level } }));
             }
             foreach (var station in alliance.Stations)
             {

@@ -70,11 +70,11 @@ namespace LpClient.Tests
             ExampleStart.Server.State.Relics = relics;
         }
 
-        // The leader of his alliance selects its relic on the map (the one that its one open relic
-        // slot shows) and presses the selection's manage button, which takes a leader to the relic's
-        // scene: it is activated through the scene's activate button and its confirmation, then
-        // deactivated; an activation whose confirmation is closed sends nothing. The map's relic as
-        // the server's.
+        // The leader of his alliance selects its relics on the map (the one that its one open relic
+        // slot shows and the one that circles it from the overflow slot) and presses the selection's
+        // manage button, which takes a leader to the relic's scene: each is activated through the
+        // scene's activate button and its confirmation, then deactivated; an activation whose
+        // confirmation is closed sends nothing. The map's relics as the server's.
         [Fact]
         public void ActivatingAndDeactivatingRelicsFromTheirScene()
         {
@@ -84,15 +84,21 @@ namespace LpClient.Tests
             var states = ExampleStart.Server.State.Relics.ToDictionary(r => r, r => r.State);
             try
             {
-                var relic = ExampleStart.Server.State.Relics.Single(r => r.RelicId == PlayerStateBuilder.RelicId);
-                Manage(relic.RelicId, handler => handler.ActivateStation(), true);
-                Assert.Equal((int)RelicState.Open, relic.State);
-                Manage(relic.RelicId, handler => handler.DeactivateStation(), true);
-                Assert.Equal((int)RelicState.Closed, relic.State);
-                Manage(relic.RelicId, handler => handler.ActivateStation(), false);
-                Assert.Equal((int)RelicState.Closed, relic.State);
+                var relics = ExampleStart.Server.State.Relics.Where(r => r.RelicId == PlayerStateBuilder.RelicId || r.RelicId == PlayerStateBuilder.SecondRelicId).ToArray();
+                Assert.Equal(2, relics.Length);
+                foreach (var relic in relics)
+                {
+                    Manage(relic.RelicId, handler => handler.ActivateStation(), true);
+                    Assert.Equal((int)RelicState.Open, relic.State);
+                    _start.AtGalaxyMap();
+                    Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State);
+                }
+                Manage(relics[0].RelicId, handler => handler.DeactivateStation(), true);
+                Assert.Equal((int)RelicState.Closed, relics[0].State);
+                Manage(relics[0].RelicId, handler => handler.ActivateStation(), false);
+                Assert.Equal((int)RelicState.Closed, relics[0].State);
                 _start.AtGalaxyMap();
-                Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State);
+                Assert.All(relics, relic => Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State));
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
