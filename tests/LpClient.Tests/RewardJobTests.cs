@@ -16,8 +16,8 @@ using Xunit;
 
 namespace LpClient.Tests
 {
-    // The daily reward from the galaxy map: today's reward claimed, then the next day's at the next
-    // login.
+    // The daily reward's chest day (the days' rewards are claimed through the window, in
+    // RewardWindowJobTests).
     [Collection("Start")]
     public class DailyRewardJobTests
     {
@@ -26,62 +26,6 @@ namespace LpClient.Tests
         public DailyRewardJobTests(GalaxyMapStart start)
         {
             _start = start;
-        }
-
-        [Fact]
-        public void DailyRewardIsClaimedOnTwoDaysInTurn()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            var daily = ExampleStart.Server.State.DailyReward;
-            if (ClientCache.DailyRewardController.GetCurrentDayReward().Status != DailyRewardStatus.CurrentlyAvailable)
-            {
-                // Today's was claimed already (by the mistake's test): the next day begins.
-                daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
-                Relogin();
-            }
-            var firstDay = daily.CurrentDay;
-            for (int day = 0; day < 2; day++)
-            {
-                var controller = ClientCache.DailyRewardController;
-                var today = Assert.IsType<DailyResourceRewardData>(controller.GetCurrentDayReward());
-                Assert.Equal(DailyRewardStatus.CurrentlyAvailable, today.Status);
-                var before = Amount(today.RewardType);
-
-                var reward = controller.RedeemResources();
-
-                Assert.True(ExampleStart.TickUntil(() => daily.RewardsClaimed[(firstDay + day) % 5], 90), "the server did not take the claim");
-                Assert.Equal(before + reward.Amount, Amount(reward.RewardType));
-                Assert.Equal(DailyRewardStatus.CurrentDayRedeemed, controller.GetCurrentDayReward().Status);
-
-                // A day passes: the next login reads the next day's reward.
-                daily.LastReceivedTime = daily.LastReceivedTime.AddDays(-1);
-                Relogin();
-            }
-            Assert.Equal(firstDay + 2, ClientCache.DailyRewardController.CurrentProgressDay);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-        }
-
-        [Fact]
-        public void DailyRewardClaimedTwiceOnOneDayGrantsItOnce()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            var daily = ExampleStart.Server.State.DailyReward;
-            var controller = ClientCache.DailyRewardController;
-            if (controller.GetCurrentDayReward().Status == DailyRewardStatus.CurrentlyAvailable)
-            {
-                controller.RedeemResources();
-                Assert.True(ExampleStart.TickUntil(() => daily.RewardsClaimed[daily.CurrentDay % 5], 90));
-            }
-            var player = ExampleStart.Server.State.Player;
-            var resources = new[] { player.Credit, player.Plastic, player.Alloy, player.Exo, player.Gems, player.TotalXP };
-
-            controller.RedeemResources();
-            ExampleStart.Tick(15);
-
-            Assert.Equal(resources, new[] { player.Credit, player.Plastic, player.Alloy, player.Exo, player.Gems, player.TotalXP });
-            Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
         // The batch's chest, on its day, opened from the station's daily reward for the contents its
@@ -198,27 +142,10 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => initialData != null, 90), "no initial data");
             ClientCache.DailyRewardController = new DailyRewardController(ClientCache.OwnPlayer.Id, initialData.DailyReward, () => { });
         }
-
-        static int Amount(RewardType type)
-        {
-            var player = ExampleStart.Server.State.Player;
-            switch (type)
-            {
-                case RewardType.Credit: return player.Credit;
-                case RewardType.Plastic: return player.Plastic;
-                case RewardType.Alloy: return player.Alloy;
-                case RewardType.Exo: return player.Exo;
-                case RewardType.Gem: return player.Gems;
-                case RewardType.Experience: return player.TotalXP;
-                case RewardType.Chest: return ExampleStart.Server.Chests.Count;
-                case RewardType.Relic: return ExampleStart.Server.State.Relics == null ? 0 : ExampleStart.Server.State.Relics.Length;
-                default: throw new ArgumentException(type.ToString());
-            }
-        }
     }
 
-    // Daily tasks, started as the station loads: a task advanced by its action, which the server
-    // counts from the request's task flag, and the chest that three completed tasks earn opened.
+    // Daily tasks, started as the station loads: a task completed already is not counted again (its
+    // completion by play and the chest are in RewardWindowJobTests).
     [Collection("Start")]
     public class DailyTaskJobTests
     {
@@ -227,55 +154,6 @@ namespace LpClient.Tests
         public DailyTaskJobTests(GalaxyMapStart start)
         {
             _start = start;
-        }
-
-        [Fact]
-        public void AChatPostCompletesItsTaskAndThreeTasksOpenTheBronzeChest()
-        {
-            var exceptions = _start.Exceptions.Count;
-            var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
-            var server = ExampleStart.Server;
-            DailyRewardJobTests.EnterStation(_start);
-            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
-            // The day's reset, on a day whose first two tasks the player completed before: the
-            // station's next loading starts the day's tasks as the server recorded them (and the
-            // session's play time may complete a third).
-            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
-            foreach (var record in server.DailyTasks.Where(t => t.Date == today).ToArray())
-            {
-                server.DailyTasks.Remove(record);
-            }
-            foreach (var earned in server.DailyTaskChestsEarned.Keys.Where(k => k.StartsWith(today)).ToArray())
-            {
-                server.DailyTaskChestsEarned.Remove(earned);
-            }
-            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.UniqueBuildingHarvest, RewardCategory = 5, CompletionCount = 1 });
-            server.DailyTasks.Add(new PlayerDailyTaskCommon { Date = today, TaskType = (int)DailyTaskType.WinAttack, RewardCategory = 10, CompletionCount = 1 });
-            _start.AtGalaxyMap();
-            DailyTaskTimer.Instance.RaiseTimerFinished();
-            DailyRewardJobTests.EnterStation(_start, true);
-            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5 && controller.CompletedCount >= 2, 90), "the day's tasks did not start");
-            var chat = controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == DailyTaskType.PostToChat);
-            Assert.False(chat.IsCompleted);
-
-            var global = UnityEngine.Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
-            global.InputText = "Three tasks done today";
-            global.SendChat();
-
-            Assert.True(ExampleStart.TickUntil(() => server.DailyTasks.Any(t => t.Date == today && t.TaskType == (int)DailyTaskType.PostToChat), 90), "the server did not count the post");
-            Assert.True(chat.IsCompleted);
-            Assert.True(ExampleStart.TickUntil(() => controller.ChestCommons.Any(c => c.ChestType == ChestType.DailyTaskBronze && !c.IsRedeemed), 90), "no bronze chest");
-            var chest = controller.ChestCommons.Single(c => c.ChestType == ChestType.DailyTaskBronze);
-            var credit = new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData.Where(r => r.RewardType == RewardType.Credit).Sum(r => r.Amount);
-            var serverCredit = server.State.Player.Credit;
-
-            controller.RedeemDailyTaskChest(chest);
-            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
-
-            Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
-            Assert.Equal(serverCredit + credit, server.State.Player.Credit);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
         }
 
         // A post once its task is completed tells the server of no task: nothing more is counted.
@@ -579,7 +457,8 @@ namespace LpClient.Tests
         }
     }
 
-    // Achievements: the configured ones listed with the player's progress, a reached tier claimed.
+    // Achievements: a tier not reached can't be claimed (reached tiers are claimed through the
+    // window, in RewardWindowJobTests).
     [Collection("Start")]
     public class AchievementJobTests
     {
@@ -588,30 +467,6 @@ namespace LpClient.Tests
         public AchievementJobTests(GalaxyMapStart start)
         {
             _start = start;
-        }
-
-        [Fact]
-        public void AReachedTierIsClaimedForItsGems()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            var controller = ClientCache.AchievementController;
-            var achievement = ExampleStart.Server.State.Achievements.Single(a => a.Type == AchievementType.LootXCredit);
-            var claimed = achievement.ClaimedTiers;
-            var gems = ExampleStart.Server.State.Player.Gems;
-
-            var listed = controller.GetAchievements();
-            Assert.Equal(new[] { AchievementType.LootXCredit, AchievementType.DefeatBots }, listed.Select(a => a.Type).Take(2).ToArray());
-            var entry = listed[0];
-            Assert.Equal("Credit looter", entry.Name);
-            Assert.True(entry.IsClaimable);
-
-            var reward = controller.ClaimReward(AchievementType.LootXCredit);
-
-            Assert.True(ExampleStart.TickUntil(() => achievement.ClaimedTiers != claimed, 90), "the server did not take the claim");
-            Assert.Equal(gems + reward, ExampleStart.Server.State.Player.Gems);
-            Assert.False(controller.GetAchievements()[0].IsClaimable);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
         [Fact]
