@@ -303,13 +303,15 @@ namespace GameServer
         void GrantReward(RewardType type, int amount)
         {
             var player = _state.Player;
+            // Resources fill the station's storage and no more, as the client clamps them.
+            var storage = CollectorCalculator.GetMaxPlayerStorage(_state.Buildings);
             switch (type)
             {
-                case RewardType.Credit: player.Credit += amount; break;
-                case RewardType.Plastic: player.Plastic += amount; break;
-                case RewardType.Alloy: player.Alloy += amount; break;
+                case RewardType.Credit: player.Credit = Math.Min(player.Credit + amount, storage.Credit); break;
+                case RewardType.Plastic: player.Plastic = Math.Min(player.Plastic + amount, storage.Plastic); break;
+                case RewardType.Alloy: player.Alloy = Math.Min(player.Alloy + amount, storage.Alloy); break;
                 case RewardType.Exo:
-                case RewardType.Exotics: player.Exo += amount; break;
+                case RewardType.Exotics: player.Exo = Math.Min(player.Exo + amount, storage.Exo); break;
                 case RewardType.Gem: player.Gems += amount; break;
                 case RewardType.Experience: player.TotalXP += amount; break;
                 case RewardType.Score:

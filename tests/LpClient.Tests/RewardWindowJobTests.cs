@@ -38,15 +38,16 @@ namespace LpClient.Tests
                 var today = ClientCache.DailyRewardController.GetCurrentDayReward() as DailyResourceRewardData;
                 if (today != null && today.Status == DailyRewardStatus.CurrentlyAvailable)
                 {
-                    var before = (Client(today.RewardType), Server(today.RewardType));
+                    var daily = ExampleStart.Server.State.DailyReward;
+                    var claimedBefore = daily.RewardsClaimed.Count(c => c);
                     window.gameObject.SetActive(true);
                     Assert.True(window.ClaimButton.isEnabled);
 
                     window.RedeemReward();
 
-                    var daily = ExampleStart.Server.State.DailyReward;
-                    Assert.True(ExampleStart.TickUntil(() => Server(today.RewardType) == before.Item2 + today.Amount, 90), "the server did not take the claim");
-                    Assert.Equal(before.Item1 + today.Amount, Client(today.RewardType));
+                    Assert.True(ExampleStart.TickUntil(() => daily.RewardsClaimed.Count(c => c) > claimedBefore, 90), "the server did not take the claim");
+                    // Both add the reward up to the station's storage.
+                    Assert.Equal(Server(today.RewardType), Client(today.RewardType));
                     Assert.False(window.ClaimButton.isEnabled);
                     window.gameObject.SetActive(false);
                     claimed++;
