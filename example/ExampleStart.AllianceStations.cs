@@ -8,7 +8,8 @@ namespace Example
 {
     // "_MergeScene"'s alliance station objects: the map's donate button on a station of the own
     // alliance under construction and the donation panel that it opens (its three resource bars,
-    // their buttons and the confirm popup); the station's alliance boost button.
+    // their buttons and the confirm popup); the station's alliance boost button; the map's donate
+    // repair button and its repair panel.
     public static partial class ExampleStart
     {
         static void BuildStationDonation(GameStateManager manager)
@@ -53,6 +54,40 @@ namespace Example
             // The selection's donate button (the map's actions take it among their buttons).
             var button = new GameObject("MapDonateUpgradeButton").AddComponent<LpClient.GalaxyMap.UI.MapDonateUpgradeButton>();
             button.DonationDisplayer = donation;
+            BuildStationRepair(galaxyMap);
+        }
+
+        // The map's donate repair button on a station of the own alliance under repair and the
+        // repair panel that it opens (its amount box, its contribution UI and its bar).
+        static void BuildStationRepair(GalaxyMapStateController galaxyMap)
+        {
+            var panel = Child(galaxyMap.UiContainer, "StationRepair");
+            panel.SetActive(false);
+            var repair = panel.AddComponent<LpClient.GUI.StationRepairUI.StationRepairDisplayer>();
+            repair.StationRepairController = panel.AddComponent<LpClient.GUI.StationRepairUI.StationRepairController>();
+            repair.PanelHeader = Child(panel, "Header").AddComponent<UILabel>();
+            repair.Timeleft = Child(panel, "TimeLeft").AddComponent<UILabel>();
+            repair.RepairAmount = Child(panel, "RepairAmount").AddComponent<UILabel>();
+            repair.ExplanationText = Child(panel, "Explanation").AddComponent<UILabel>();
+            repair.ContributionUi = Child(panel, "Contribution");
+            var amount = Child(repair.ContributionUi, "AmountBox");
+            amount.SetActive(false);
+            repair.AmountBox = amount.AddComponent<LpClient.GUI.StationRepairUI.AmountBox>();
+            repair.AmountBox.AmountLabel = Child(amount, "Amount").AddComponent<UILabel>();
+            repair.AmountBox.DecreaseButton = Child(amount, "Decrease").AddComponent<UIButton>();
+            repair.AmountBox.DecreaseButton.gameObject.AddComponent<LpClient.GUI.StationRepairUI.ButtonPressedListener>();
+            repair.AmountBox.IncreaseButton = Child(amount, "Increase").AddComponent<UIButton>();
+            repair.AmountBox.IncreaseButton.gameObject.AddComponent<LpClient.GUI.StationRepairUI.ButtonPressedListener>();
+            amount.SetActive(true);
+            var bar = Child(panel, "Bar");
+            bar.SetActive(false);
+            repair.Bar = bar.AddComponent<LpClient.GUI.DoubleBarPanelClip>();
+            repair.Bar.BarGraphic = Child(bar, "Graphic").AddComponent<UI2DSprite>();
+            repair.Bar.SecondBarGraphic = Child(bar, "SecondGraphic").AddComponent<UI2DSprite>();
+            bar.SetActive(true);
+
+            // The selection's donate repair button (the map's actions take it among their buttons).
+            new GameObject("MapDonateRepairButton").AddComponent<LpClient.GalaxyMap.UI.MapDonateRepairButton>().AllianceStationRepairPanel = repair;
         }
 
         // A resource's bar (it fills over its effects' curves) and its contribute buttons.

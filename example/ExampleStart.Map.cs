@@ -54,7 +54,9 @@ namespace Example
             actions.InitRepairButton = GameObject.Find("MapInitRepairButton").transform;
             actions.InitRepairButton.SetParent(actions.ButtonContainer.transform);
             actions.InitUpgradeButton = Child(actions.ButtonContainer, "InitUpgradeButton").transform;
-            actions.DonateRepairButton = Child(actions.ButtonContainer, "DonateRepairButton").transform;
+            // The donate repair button of the own alliance's stations under repair (the alliance stations' file builds it).
+            actions.DonateRepairButton = GameObject.Find("MapDonateRepairButton").transform;
+            actions.DonateRepairButton.SetParent(actions.ButtonContainer.transform);
             // The donate button of the own alliance's stations under construction (the alliance stations' file builds it).
             actions.DonateUpgradeButton = GameObject.Find("MapDonateUpgradeButton").transform;
             actions.DonateUpgradeButton.SetParent(actions.ButtonContainer.transform);

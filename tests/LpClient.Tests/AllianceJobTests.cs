@@ -403,7 +403,7 @@ namespace LpClient.Tests
         }
 
         // A station of the own alliance that a lost raid destroyed, as the map shows it.
-        static GalaxyMap.Objects.GalaxyObject.GalaxyObject DestroyedStation(Guid stationId)
+        internal static GalaxyMap.Objects.GalaxyObject.GalaxyObject DestroyedStation(Guid stationId)
         {
             GalaxyMap.Objects.GalaxyObject.GalaxyObject station = null;
             Assert.True(ExampleStart.TickUntil(() =>
@@ -415,7 +415,7 @@ namespace LpClient.Tests
         }
 
         // A station selected on the map: the repair button of the selection's buttons.
-        static GalaxyMap.UI.MapInitRepairButton RepairButton(GalaxyMap.Objects.GalaxyObject.GalaxyObject station)
+        internal static GalaxyMap.UI.MapInitRepairButton RepairButton(GalaxyMap.Objects.GalaxyObject.GalaxyObject station)
         {
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
             ExampleStart.Tick(2);
@@ -586,7 +586,7 @@ namespace LpClient.Tests
         }
 
         // An alliance's stations as the server holds them now.
-        static AllianceStationCommon[] Stations(Guid allianceId)
+        internal static AllianceStationCommon[] Stations(Guid allianceId)
         {
             AllianceStationCommon[] stations = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetAllianceStationsRequest(allianceId, (code, s) => stations = s));

@@ -30,7 +30,6 @@ namespace CommonData.TypeEnums {
         Paused,
         Deactivating,
         WonByAttacker,
-        Burning,
         Disabled,
         Raiding,
         Destroyed,
@@ -42,5 +41,6 @@ namespace CommonData.TypeEnums {
         OutOfEnergy,
         DeactivateCharging,
         BeingRepaired = Repairing,
+        Burning = Repairing,
     }
 }
