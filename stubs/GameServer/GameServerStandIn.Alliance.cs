@@ -1,7 +1,7 @@
 // Part of the game-server stand-in: the alliance operations. The server's world beside the one
 // player: one alliance that stands in an alliance area of the player's cluster (its leader and a
-// member, a gem donation that its leader made, two built stations and one that a raid destroyed) and
-// one player in no alliance. What the operations change (alliances, members and their slots,
+// member, a gem donation that its leader made, built stations, one that a raid destroyed and one
+// under repair) and one player in no alliance. What the operations change (alliances, members and their slots,
 // stations, raids, donations and the one player's alliance, area and slot) stays here and in the
 // player's state, so later reads, GetAreas included, show it. The other players are not online:
 // one invited while in no alliance joins at once.
@@ -28,6 +28,7 @@ namespace GameServer
         public static readonly Guid LonePlayerId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b05");
         public static readonly Guid NovaSecondStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b09");
         public static readonly Guid NovaThirdStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b0a");
+        public static readonly Guid NovaRepairingStationId = new Guid("c627b000-2d3e-4b8e-9a61-0c2f3d4e5b0b");
 
         // A player of this server other than the one that plays.
         class OtherPlayer
@@ -217,6 +218,11 @@ namespace GameServer
             var third = new AllianceStationCommon { Id = NovaThirdStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + 2 * AllianceOrbitCalculator.MaxSlotsInNormalOrbit - 1, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(third);
             nova.StationBuildings.Add(third.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = third.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            // And one that a raid destroyed whose repair its leader started, at the slot before the
+            // third's: its members contribute to it.
+            var repairing = new AllianceStationCommon { Id = NovaRepairingStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Repairing, RepairId = Guid.NewGuid(), RepairStartedTime = DateTime.UtcNow, GalaxySlotNumber = third.GalaxySlotNumber - 1, LastRingChangedTime = DateTime.UtcNow };
+            nova.Stations.Add(repairing);
+            nova.StationBuildings.Add(repairing.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = repairing.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
         }
 
         AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)
@@ -922,7 +928,7 @@ namespace GameServer
                     var reward = new RaidRewardCommon
                     {
                         RaidId = r.AllianceRaidId, TargetAllianceName = target.Alliance.Name, TargetAllianceLevel = target.Alliance.Level, TargetSubType = station.SubType,
-                        TargetType = (int)GalaxyObjectType.Station, Won = true, RaidEndTime = r.EndTime, PlanetLevel = PlanetLevel()
+                        TargetType = (int)SubServerCommon.Types.RaidTargetType.AllianceBuilding, Won = true, RaidEndTime = r.EndTime, PlanetLevel = PlanetLevel()
                     };
                     return new RaidLootCommon { LootShip = new SocialAttackLootShipCommon { LootShipId = r.AllianceRaidId, StartTime = r.EndTime }, RaidRewards = new[] { reward } };
                 }).ToArray();

@@ -415,7 +415,7 @@ namespace LpClient.Tests
         }
 
         // A station selected on the map: the repair button of the selection's buttons.
-        internal static GalaxyMap.UI.MapInitRepairButton RepairButton(GalaxyMap.Objects.GalaxyObject.GalaxyObject station)
+        static GalaxyMap.UI.MapInitRepairButton RepairButton(GalaxyMap.Objects.GalaxyObject.GalaxyObject station)
         {
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
             ExampleStart.Tick(2);
@@ -433,6 +433,9 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            BuildWarpGate();
+            VisitStation(_start);
             AllianceRaidCommon raid;
             RaidAttack(GameServerStandIn.NovaStationId, out raid);
             Combat.UI.EndUi end = null;
@@ -464,8 +467,47 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
+            OwnAlliance();
+            BuildWarpGate();
+            VisitStation(_start);
             AllianceRaidCommon raid;
-            var relation = RaidAttack(GameServerStandIn.NovaSecondStationId, out raid);
+            RetreatAndAttackAgain(RaidAttack(GameServerStandIn.NovaSecondStationId, out raid));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            LeaveAlliance();
+        }
+
+        // The leader of an own alliance with its warp gate, his squads known from a station visit,
+        // views a station of Nova's, starts a raid on it there, presses its raid attack button once
+        // the view shows again and deploys a squad on the deployment ring: the view's buttons.
+        internal static GUI.AllianceStationUI.UIPlayerStationRelationManager RaidAttack(Guid stationId, out AllianceRaidCommon raid)
+        {
+            var relation = ViewNovasStation(stationId);
+            Assert.True(ExampleStart.TickUntil(() => relation.StartRaidButton.Button.isEnabled, 150), "no raid offered");
+            relation.StartRaidButton.Button.SendMessage("OnClick");
+            // The view shows again once the raid's start has played.
+            AllianceRaidCommon started = null;
+            Assert.True(ExampleStart.TickUntil(() => (started = ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid) != null && started.TargetId == stationId && relation.AttackRaidButton.Button.isEnabled, 450), "no raid attack offered");
+            Assert.Equal(stationId, started.TargetId);
+            raid = started;
+            relation.AttackRaidButton.Button.SendMessage("OnClick");
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            Assert.Equal(global::Combat.GameMode.AllianceAttack, ClientCache.CombatGameMode);
+            ExampleStart.Tick(5);
+            // A tap on the deployment ring, just outside the station's radius.
+            var ring = Common.Constants.Conf.Instance.GetStationConstant(AllianceStationType.AllianceBoost).Radius[1] * 1.04f;
+            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(ring, 0f, 0f)) };
+            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>(), new object[] { tap });
+            return relation;
+        }
+
+        // A raid attack retreated from (lost); the end screen's attack again brings back the
+        // station's view, where the raid attack waits for its cooldown and, pressed, starts none.
+        internal static void RetreatAndAttackAgain(GUI.AllianceStationUI.UIPlayerStationRelationManager relation)
+        {
             ExampleStart.Tick(30);
             var retreat = Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>();
             retreat.OnButtonPress();
@@ -484,43 +526,10 @@ namespace LpClient.Tests
             ExampleStart.Tick(30);
             Assert.Equal(GameState.GameState.View, GameStateManager.Instance.CurrentState());
             Assert.Equal(attackId, ClientCache.AllianceAttackStartCommon.AttackId);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
-            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
-            LeaveAlliance();
-        }
-
-        // The leader of an own alliance with its warp gate, his squads known from a station visit,
-        // views a station of Nova's, starts a raid on it there, presses its raid attack button once
-        // the view shows again and deploys a squad on the deployment ring: the view's buttons.
-        GUI.AllianceStationUI.UIPlayerStationRelationManager RaidAttack(Guid stationId, out AllianceRaidCommon raid)
-        {
-            OwnAlliance();
-            BuildWarpGate();
-            VisitStation();
-            var relation = ViewNovasStation(stationId);
-            Assert.True(ExampleStart.TickUntil(() => relation.StartRaidButton.Button.isEnabled, 150), "no raid offered");
-            relation.StartRaidButton.Button.SendMessage("OnClick");
-            // The view shows again once the raid's start has played.
-            AllianceRaidCommon started = null;
-            Assert.True(ExampleStart.TickUntil(() => (started = ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid) != null && relation.AttackRaidButton.Button.isEnabled, 450), "no raid attack offered");
-            Assert.Equal(stationId, started.TargetId);
-            raid = started;
-            relation.AttackRaidButton.Button.SendMessage("OnClick");
-            Combat.AttackScene scene = null;
-            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
-            Assert.Equal(global::Combat.GameMode.AllianceAttack, ClientCache.CombatGameMode);
-            ExampleStart.Tick(5);
-            // A tap on the deployment ring, just outside the station's radius.
-            var ring = Common.Constants.Conf.Instance.GetStationConstant(AllianceStationType.AllianceBoost).Radius[1] * 1.04f;
-            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(ring, 0f, 0f)) };
-            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>(), new object[] { tap });
-            return relation;
         }
 
         // The own alliance's warp gate, founded and built by a contribution.
-        static void BuildWarpGate()
+        internal static void BuildWarpGate()
         {
             AllianceStationCommon gate = null;
             Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
@@ -530,15 +539,18 @@ namespace LpClient.Tests
         }
 
         // The player's station entered from the map (its scene start hands his squads on), then
-        // back at the map.
-        void VisitStation()
+        // back at the map unless asked to stay.
+        internal static void VisitStation(GalaxyMapStart start, bool back = true)
         {
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
             Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station did not load");
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
-            _start.AtGalaxyMap();
-            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            if (back)
+            {
+                start.AtGalaxyMap();
+                Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            }
         }
 
         // A station of Nova's selected on the map and viewed: the view's buttons for it.
@@ -653,7 +665,7 @@ namespace LpClient.Tests
         }
 
         // The camera panned to an area of the player's cluster until the map shows its objects.
-        static GalaxyMap.Objects.GalaxyObject.GalaxyObject[] ShowArea(byte areaId)
+        internal static GalaxyMap.Objects.GalaxyObject.GalaxyObject[] ShowArea(byte areaId)
         {
             var clusterId = ClientCache.OwnPlayer.ClusterId;
             var centre = GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.GetCoordinatePosition(clusterId, areaId, 253).Value;

@@ -8,6 +8,7 @@ using LpClient.GalaxyMap.GameEvent;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using Xunit;
+using static LpClient.Tests.AllianceJobTests;
 
 namespace LpClient.Tests
 {
@@ -79,8 +80,9 @@ namespace LpClient.Tests
             LeaveAlliance();
             var allianceId = OwnAlliance();
             BuildWarpGate();
-            VisitStation();
-            var first = RaidAttack(GameServerStandIn.NovaThirdStationId);
+            VisitStation(_start);
+            AllianceRaidCommon first;
+            RaidAttack(GameServerStandIn.NovaThirdStationId, out first);
             Combat.UI.EndUi end = null;
             Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
             Assert.True(end.WinEffect.gameObject.activeSelf);
@@ -90,24 +92,8 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
 
-            var second = RaidAttack(GameServerStandIn.NovaSecondStationId);
-            var relation = UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.UIPlayerStationRelationManager>();
-            ExampleStart.Tick(30);
-            var retreat = Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>();
-            retreat.OnButtonPress();
-            ExampleStart.Tick(5);
-            retreat.OnButtonPress();
-            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
-            var attackId = ClientCache.AllianceAttackStartCommon.AttackId;
-            EventDelegate.Execute(end.AttackAgainButton.onClick);
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not show again");
-            relation = UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.UIPlayerStationRelationManager>();
-            Assert.True(ExampleStart.TickUntil(() => relation.AttackRaidButton.AttackCooldownContainer.gameObject.activeSelf, 150), "no cooldown shown");
-            Assert.False(relation.AttackRaidButton.Button.isEnabled);
-            relation.AttackRaidButton.Button.SendMessage("OnClick");
-            ExampleStart.Tick(30);
-            Assert.Equal(GameState.GameState.View, GameStateManager.Instance.CurrentState());
-            Assert.Equal(attackId, ClientCache.AllianceAttackStartCommon.AttackId);
+            AllianceRaidCommon second;
+            RetreatAndAttackAgain(RaidAttack(GameServerStandIn.NovaSecondStationId, out second));
 
             AllianceRaidCommon[] raids = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetRaidsAttackerRequest(allianceId, (code, r) => raids = r));
@@ -137,7 +123,7 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => booster != null, 150));
             Contribute(booster.Id);
 
-            VisitStation(false);
+            VisitStation(_start, false);
             var planet = ExampleStart.Server.State.Buildings.First(b => b.Type == (byte)BuildingType.Planet);
             var visual = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(planet.Id);
             NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = visual;
@@ -184,58 +170,6 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
         }
 
-        // A station of Nova's viewed from the map: a raid started there with the view's button, then
-        // its raid attack pressed once the view shows it and a squad deployed on the deployment
-        // ring. The raid.
-        AllianceRaidCommon RaidAttack(Guid stationId)
-        {
-            var areaId = (byte)Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
-            var station = ShowArea(areaId).First(o => o.Data.TargetId == stationId);
-            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
-            ExampleStart.Tick(2);
-            UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapViewButton>().OnClick();
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
-            GUI.AllianceStationUI.UIPlayerStationRelationManager relation = null;
-            Assert.True(ExampleStart.TickUntil(() => (relation = UnityEngine.Object.FindObjectOfType<GUI.AllianceStationUI.UIPlayerStationRelationManager>()) != null, 150));
-            Assert.True(ExampleStart.TickUntil(() => relation.StartRaidButton.Button.isEnabled, 150), "no raid offered");
-            relation.StartRaidButton.Button.SendMessage("OnClick");
-            AllianceRaidCommon raid = null;
-            Assert.True(ExampleStart.TickUntil(() => (raid = ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid) != null && raid.TargetId == stationId && relation.AttackRaidButton.Button.isEnabled, 450), "no raid attack offered");
-            relation.AttackRaidButton.Button.SendMessage("OnClick");
-            Combat.AttackScene scene = null;
-            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
-            ExampleStart.Tick(5);
-            var ring = Common.Constants.Conf.Instance.GetStationConstant(AllianceStationType.AllianceBoost).Radius[1] * 1.04f;
-            var tap = new NewInputSystem.InputProcessingWrapper.GestureInfo { touchLocation = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(ring, 0f, 0f)) };
-            typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>(), new object[] { tap });
-            return raid;
-        }
-
-        // The own alliance's warp gate, founded and built by a contribution.
-        static void BuildWarpGate()
-        {
-            AllianceStationCommon gate = null;
-            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
-            Assert.True(ExampleStart.TickUntil(() => gate != null, 150));
-            Contribute(gate.Id);
-        }
-
-        // The player's station entered from the map (its scene start hands his squads on), then
-        // back at the map unless asked to stay.
-        void VisitStation(bool back = true)
-        {
-            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
-            ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
-            Assert.True(GameStateManager.Instance.CurrentState() == GameState.GameState.Build || ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station did not load");
-            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
-            if (back)
-            {
-                _start.AtGalaxyMap();
-                Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
-            }
-        }
-
         // A station of the own alliance as the map shows it (its area read again).
         static GalaxyMap.Objects.GalaxyObject.GalaxyObject MapStation(Guid stationId)
         {
@@ -247,62 +181,6 @@ namespace LpClient.Tests
                 return station != null && station.Data.StationCommon != null;
             }, 300), "the map shows no station");
             return station;
-        }
-
-        // An alliance's stations as the server holds them now.
-        static AllianceStationCommon[] Stations(Guid allianceId)
-        {
-            AllianceStationCommon[] stations = null;
-            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetAllianceStationsRequest(allianceId, (code, s) => stations = s));
-            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
-            return stations;
-        }
-
-        // The leader of an own alliance (founded through the popup on a free alliance area's seed).
-        static Guid OwnAlliance()
-        {
-            if (ClientCache.OwnPlayer.AllianceId == Guid.Empty || ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole != AllianceRoleType.Leader)
-            {
-                LeaveAlliance();
-                var seed = Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance)
-                    .Select(areaId => ShowArea(areaId).FirstOrDefault(o => o.Data.Type == (int)GalaxyObjectType.AllianceFreeSlot))
-                    .First(o => o != null);
-                GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(seed.transform);
-                ExampleStart.Tick(2);
-                UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapCreateAllianceButton>().OnClick();
-                var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.CreateAlliancePopupDisplayer>();
-                popup.AllianceNameInput.value = "stations";
-                GalaxyMapStart.ReloadingTheMap(popup.CreateAllianceConfirm);
-            }
-            return ClientCache.OwnPlayer.AllianceId;
-        }
-
-        // The camera panned to an area of the player's cluster until the map shows its objects.
-        static GalaxyMap.Objects.GalaxyObject.GalaxyObject[] ShowArea(byte areaId)
-        {
-            var clusterId = ClientCache.OwnPlayer.ClusterId;
-            var centre = GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.GetCoordinatePosition(clusterId, areaId, 253).Value;
-            var camera = UnityEngine.Camera.main.transform;
-            camera.position = new UnityEngine.Vector3(centre.x, centre.y, camera.position.z);
-            GalaxyMap.Objects.GalaxyObject.GalaxyObject[] objects = null;
-            ExampleStart.TickUntil(() =>
-            {
-                objects = UnityEngine.Object.FindObjectsOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObject>()
-                    .Where(o => o.Data.ClusterId == clusterId && o.Data.AreaIndex == areaId && o.Data.Type != (int)GalaxyObjectType.Loading).ToArray();
-                return objects.Length > 0;
-            }, 300);
-            return objects;
-        }
-
-        // Out of any alliance, back at the map.
-        static void LeaveAlliance()
-        {
-            if (ClientCache.OwnPlayer.AllianceId == Guid.Empty)
-            {
-                return;
-            }
-            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceLeaveEvent { CallBack = success => { } }));
-            Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
         }
     }
 }

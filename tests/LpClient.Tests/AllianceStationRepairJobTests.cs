@@ -3,6 +3,7 @@ using System.Linq;
 using CommonData.TypeEnums;
 using Example;
 using GameServer;
+using LpClient.GalaxyMap.GameEvent;
 using LpClient.GameEvents;
 using Xunit;
 
@@ -18,35 +19,29 @@ namespace LpClient.Tests
             _start = start;
         }
 
-        // The leader selects his alliance's station that a lost raid destroyed (its repair started
-        // from the map's repair button if need be), presses its donate repair button and, in the
-        // repair panel, contributes credits: the server takes them and moves the repair on by the
-        // time they buy, as the client holds it. Opened again, the panel offers no second
-        // contribution to the same repair.
+        // A member of Nova selects its station under repair (its leader started the repair after a
+        // lost raid), presses its donate repair button and, in the repair panel, contributes
+        // credits: the server takes them and moves the repair on by the time they buy, as the
+        // client holds it. Opened again, the panel offers no second contribution to the repair.
         [Fact]
         public void ContributingToARepairThroughTheRepairPanel()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var allianceId = AllianceJobTests.OwnAlliance();
-            var station = AllianceJobTests.DestroyedStation(PlayerStateBuilder.DestroyedStationId);
-            if (station.Data.StationCommon.State == (int)StationState.Destroyed)
-            {
-                AllianceJobTests.RepairButton(station).OnClick();
-                EventDelegate.Execute(UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>().AcceptButton.onClick);
-                Assert.True(ExampleStart.TickUntil(() => station.Data.StationCommon.State == (int)StationState.Repairing, 150), "the repair did not start");
-            }
+            AllianceJobTests.LeaveAlliance();
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            var station = AllianceJobTests.DestroyedStation(GameServerStandIn.NovaRepairingStationId);
             var panel = DonateRepair(station);
             Assert.True(ExampleStart.TickUntil(() => panel.ContributionUi.activeSelf, 150), "no contribution offered");
 
             var credit = ExampleStart.Server.State.Player.Credit;
-            var started = AllianceJobTests.Stations(allianceId).Single(s => s.Id == PlayerStateBuilder.DestroyedStationId).RepairStartedTime;
+            var started = Station().RepairStartedTime;
             var amount = panel.AmountBox.Amount;
             panel.Contribute();
             Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.Credit == credit - amount, 150), "the server took no credits");
             ExampleStart.Tick(5);
             Assert.Equal(ExampleStart.Server.State.Player.Credit, ClientCache.OwnPlayer.Credit);
-            var server = AllianceJobTests.Stations(allianceId).Single(s => s.Id == PlayerStateBuilder.DestroyedStationId);
+            var server = Station();
             var bought = Assets.UnityPackages.Common.Logic.StationRepairLogic.ConvertToSeconds(AllianceStationType.AllianceBoost, server.Level, amount);
             Assert.Equal(started.AddSeconds(-bought), server.RepairStartedTime);
             Assert.Equal(server.RepairStartedTime, ClientCache.AllianceCache.OwnAllianceData.GetStationById(server.Id).RepairStartedTime);
@@ -56,13 +51,21 @@ namespace LpClient.Tests
             // Opened again: the player's repairs hold this one; the panel says so and offers no
             // contribution.
             panel = DonateRepair(station);
-            Assert.True(ExampleStart.TickUntil(() => panel.ExplanationText.text == Localization.LocalizationManager.Instance.UITexts.StationRepairAlreadyContributed, 150), "the contribution was offered again");
-            Assert.False(panel.ContributionUi.activeSelf);
+            ExampleStart.Tick(60);
+            Assert.False(panel.ContributionUi.activeSelf, "the contribution was offered again");
+            Assert.Equal("You have contributed to this repair.", panel.ExplanationText.text);
             panel.gameObject.SetActive(false);
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
             Assert.Equal(credit - amount, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(started.AddSeconds(-bought), Station().RepairStartedTime);
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
             AllianceJobTests.LeaveAlliance();
+        }
+
+        // Nova's station under repair as the server holds it now.
+        static CommonData.EntityCommons.AllianceStationCommon Station()
+        {
+            return AllianceJobTests.Stations(GameServerStandIn.NovaAllianceId).Single(s => s.Id == GameServerStandIn.NovaRepairingStationId);
         }
 
         // A station under repair selected on the map, its donate repair button pressed: the
