@@ -67,6 +67,8 @@ namespace Example
             // The galaxy map's alliance station build mode with its buttons.
             var buildModeObject = new GameObject("MapAllianceBuildModeManager");
             buildModeObject.SetActive(false);
+            // Beside the map's home button, which it hides while building (issue 27, the planet's move).
+            buildModeObject.transform.SetParent(manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>().UiContainer.transform);
             var buildMode = buildModeObject.AddComponent<LpClient.GalaxyMap.Manager.MapAllianceBuildModeManager>();
             buildMode.BuildModeDisplay = Child(buildModeObject, "BuildModeDisplay").transform;
             buildMode.BuildStationButton = Child(buildModeObject, "BuildStationButton").AddComponent<UIButton>();
@@ -75,6 +77,9 @@ namespace Example
             buildMode.StartBuildModeButton = Child(buildModeObject, "StartBuildModeButton").AddComponent<UIButton>();
             buildMode.ExitBuildModeButton = Child(buildModeObject, "ExitBuildModeButton").AddComponent<UIButton>();
             buildMode.InvalidStationPlacementColor = Color.red;
+            // Hidden until the build mode starts, its start button until the alliance's members show a builder.
+            buildMode.BuildModeDisplay.gameObject.SetActive(false);
+            buildMode.StartBuildModeButton.gameObject.SetActive(false);
             buildModeObject.SetActive(true);
 
             // Touch input, handed to the scene's gesture wrapper; world positions on the default layer.

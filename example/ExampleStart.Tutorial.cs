@@ -55,7 +55,10 @@ namespace Example
             return Enumerable.Range(0, 7).Select(orbit =>
             {
                 var prefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/AllianceRing" + orbit);
-                prefab.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>().RingGraphic = Child(prefab, "RingGraphic").transform;
+                var ring = prefab.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitRing>();
+                ring.RingGraphic = Child(prefab, "RingGraphic").transform;
+                // Its mesh (and each slot's), whose material the build mode makes faint on the next level's orbit.
+                Mesh(Child(ring.RingGraphic.gameObject, "default"));
                 return prefab;
             }).ToArray();
         }
@@ -67,6 +70,7 @@ namespace Example
             prefab.AddComponent<BoxCollider2D>();
             var slot = prefab.AddComponent<LpClient.GalaxyMap.Objects.Alliance.OrbitSlot>();
             slot.GraphicContainer = Child(prefab, "GraphicContainer").transform;
+            Mesh(Child(slot.GraphicContainer.gameObject, "default"));
             slot.MaskObject = Child(prefab, "Mask").transform;
             slot.FreeSlotIndicator = Child(prefab, "FreeSlotIndicator").transform;
             slot.LockedSlotIconPrefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/LockedSlotIcon");

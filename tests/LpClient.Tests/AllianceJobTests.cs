@@ -653,7 +653,7 @@ namespace LpClient.Tests
         }
 
         // The camera panned to an area of the player's cluster until the map shows its objects.
-        static GalaxyMap.Objects.GalaxyObject.GalaxyObject[] ShowArea(byte areaId)
+        internal static GalaxyMap.Objects.GalaxyObject.GalaxyObject[] ShowArea(byte areaId)
         {
             var clusterId = ClientCache.OwnPlayer.ClusterId;
             var centre = GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.GetCoordinatePosition(clusterId, areaId, 253).Value;

@@ -117,7 +117,7 @@ namespace LpClient.Tests
             var manage = UnityEngine.Object.FindObjectOfType<GalaxyObjectActions>().ManageButton;
             Assert.True(manage.gameObject.activeSelf);
             manage.GetComponent<GalaxyMap.UI.MapViewButton>().OnClick();
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the relic's scene did not load");
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the relic's scene did not load");
             Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             var handler = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler>();
             Assert.Equal(relicId, handler.StationCommon.Id);
@@ -129,11 +129,11 @@ namespace LpClient.Tests
                 EventDelegate.Execute(popup.CancelButton.onClick);
                 ExampleStart.Tick(30);
                 Assert.Null(UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>());
-                Assert.Equal(GameState.GameState.View, GameState.GameStateManager.Instance.CurrentState());
+                Assert.Equal(GameState.GameState.Build, GameState.GameStateManager.Instance.CurrentState());
                 return;
             }
             EventDelegate.Execute(popup.AcceptButton.onClick);
-            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the relic's scene did not load again");
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the relic's scene did not load again");
             Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
         }
 

@@ -19,13 +19,15 @@ namespace CommonData.TypeEnums {
         Harvester,
         Negotiator,
         CoLeader,
-        Founder,
-        SupremeCommander,
-        Diplomat,
-        Marshal,
         NotInAlliance,
         Commander,
         MajorGeneral,
         KickMember,
+        // Other names of the roles above, from the alliance windows' ranks (Founder 5, SupremeCommander 4,
+        // Diplomat 3, Marshal 2, Member 1) and the roles that may build (all but the Member).
+        Founder = Leader,
+        SupremeCommander = TemporaryLeader,
+        Diplomat = Officer,
+        Marshal = Constructor,
     }
 }

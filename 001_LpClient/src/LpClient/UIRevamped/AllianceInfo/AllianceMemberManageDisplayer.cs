@@ -66,7 +66,6 @@ namespace LpClient.UIRevamped.AllianceInfo
 			switch (_data.Role)
 			{
 				case AllianceRoleType.Leader:
-				case AllianceRoleType.Founder:
                     SetLeaderButton.SetIsEnabled(false);
 					break;
 

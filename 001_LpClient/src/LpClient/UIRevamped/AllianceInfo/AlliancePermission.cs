@@ -38,14 +38,14 @@ namespace LpClient.UIRevamped.AllianceInfo
     public static bool IsAllianceManager(AllianceMemberCommon member = null)
     {
       if (!GetOwnMember(ref member)) return false;
-      if ((AllianceRoleType)member.RoleType == AllianceRoleType.Founder || (AllianceRoleType)member.RoleType == AllianceRoleType.Diplomat || (AllianceRoleType)member.RoleType == AllianceRoleType.SupremeCommander
-        || (AllianceRoleType)member.RoleType == AllianceRoleType.Leader || (AllianceRoleType)member.RoleType == AllianceRoleType.Officer)
+      if ((AllianceRoleType)member.RoleType == AllianceRoleType.Founder || (AllianceRoleType)member.RoleType == AllianceRoleType.Diplomat || (AllianceRoleType)member.RoleType == AllianceRoleType.SupremeCommander)
         return true;
       return false;
     }
 
     /// <summary>
-    /// Strictly higher: equal roles return false.
+    /// Strictly higher: equal roles return false. A role missing from RoleRankScore throws
+    /// KeyNotFoundException.
     /// </summary>
     public static bool IsHigherRankedThan(AllianceRoleType targetRole, AllianceMemberCommon member = null)
     {
@@ -57,9 +57,6 @@ namespace LpClient.UIRevamped.AllianceInfo
     private static readonly Dictionary<AllianceRoleType, int> RoleRankScore = new Dictionary<AllianceRoleType, int>()
     {
       {AllianceRoleType.Founder, 5},
-      {AllianceRoleType.Leader, 5},
-      {AllianceRoleType.Officer, 3},
-      {AllianceRoleType.Constructor, 2},
       {AllianceRoleType.SupremeCommander, 4},
       {AllianceRoleType.Diplomat, 3},
       {AllianceRoleType.Marshal, 2},
