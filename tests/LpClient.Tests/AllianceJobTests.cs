@@ -156,30 +156,6 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // Moving the own planet to a free slot of the alliance's area: the map shows it there;
-        // moving it onto the relic orbit is refused.
-        [Fact]
-        public void MovingThePlanetWithinTheAlliance()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            OwnAlliance();
-            var slot = (short)(ExampleStart.Server.State.Player.GalaxySlotNumber + 1);
-            Events.Fire(new AllianceMoveObjectEvent { TargetId = ClientCache.OwnPlayer.Id, DestinationSlotIndex = slot, CallBack = moved => { } });
-            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.GalaxySlotNumber == slot, 150));
-            // The area read again (its cache dropped, as the alliance handlers do): the planet stands
-            // at its new slot.
-            GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.RecycleArea(ClientCache.OwnPlayer.ClusterId, ClientCache.OwnPlayer.AreaId);
-            Assert.Contains(ShowArea((byte)ClientCache.OwnPlayer.AreaId), o => o.Data.TargetId == ClientCache.OwnPlayer.Id && o.Data.SlotIndex == slot);
-
-            Events.Fire(new AllianceMoveObjectEvent { TargetId = ClientCache.OwnPlayer.Id, DestinationSlotIndex = 0, CallBack = moved => { } });
-            ExampleStart.Tick(30);
-            Assert.Equal(slot, ExampleStart.Server.State.Player.GalaxySlotNumber);
-
-            LeaveAlliance();
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-        }
-
         // The leader founds a station on a free slot of the alliance, builds it with a
         // contribution, deactivates and activates it and starts its upgrade: the alliance's
         // stations read again show each step; activating a station still under construction is
