@@ -248,8 +248,11 @@ namespace Example
             // A new player's prologue on the map: the bots alliance is introduced, then the player
             // goes on.
             checker.Prologue = Tutorial(checkerObject, "Prologue", arrowComponent, Common.Enum.SiniHelp.TutorialIntroduceMap, TutorialCheckpoint.IntroducedBotsAlliance);
-            // A returning player's soft tutorial: a bots planet to scout.
+            // A returning player's soft tutorial: a bots planet to scout; the step after the player's
+            // tap searches the nearest bots and hands them to the tutorial's module.
             checker.SoftBotsAttack = Tutorial(checkerObject, "SoftBotsAttack", arrowComponent, Common.Enum.SiniHelp.TutorialIntroduceBotsPlanet, TutorialCheckpoint.ScoutedBotsPlanet);
+            checker.SoftBotsAttack.gameObject.AddComponent<LpClient.Tutorial.TutorialModules.MapSoftBotsTutorialModule>();
+            Step<LpClient.Tutorial.TUT_Extensions.TUT_IntroduceBots>(checker.SoftBotsAttack, "IntroduceBots", checker.SoftBotsAttack.GetComponentInChildren<TutorialConstraintStep>(true));
             manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>().Tutorial = checker;
             MapTutorials(manager, checkerObject, arrowComponent);
 

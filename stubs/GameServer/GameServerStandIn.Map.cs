@@ -2,8 +2,8 @@
 // player the server holds seven others, each in a planet slot of one of the seven normal areas nearest the
 // player's own (by turns at the player's level and a level above), each with his station among the
 // players the server knows (to be scouted and attacked as the rival is); GetAreas shows them where they
-// stand, in slots that nothing else holds. GetClusters answers a cluster's eight neighbours from the
-// state's clusters.
+// stand, in slots that nothing else holds, and the bots the server holds in the next normal area.
+// GetClusters answers a cluster's eight neighbours from the state's clusters.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +31,7 @@ namespace GameServer
         // the galaxy map's constants (which lay out the areas and their planet slots) are loaded.
         List<KeyValuePair<GalaxyPositionKey, NewGalaxyObjectCommon>> _mapPlayers;
 
-        struct GalaxyPositionKey
+        public struct GalaxyPositionKey
         {
             public Guid ClusterId;
             public byte AreaId;
@@ -97,7 +97,7 @@ namespace GameServer
             var clusterId = (Guid)request.Parameters[(byte)ParameterCode.ClusterId];
             foreach (var area in containers.SelectMany(container => container.AreaCommons))
             {
-                var here = MapPlayers().Where(p => p.Key.ClusterId == clusterId && p.Key.AreaId == area.AreaId).ToList();
+                var here = MapPlayers().Concat(new[] { SoftBots }).Where(p => p.Key.ClusterId == clusterId && p.Key.AreaId == area.AreaId).ToList();
                 if (here.Count == 0)
                 {
                     continue;
@@ -110,8 +110,36 @@ namespace GameServer
             return containers;
         }
 
-        // The normal areas of the player's cluster nearest its own area (reserved areas hold no
-        // players), nearest first; each other player stands in its area's first planet slot.
+        // The bots the server holds (the bots' search looks for them in the normal areas' data): in
+        // the first planet slot of the normal area nearest the player's after the other players'
+        // areas, at the player's level, on the bots layout of that level.
+        public KeyValuePair<GalaxyPositionKey, NewGalaxyObjectCommon> SoftBots
+        {
+            get
+            {
+                var player = _state.Player;
+                var area = NormalAreasNearest(player).Skip(MapPlayerIds.Length).First();
+                var layout = Common.Constants.Conf.Instance.BotsConstant.BotsLayouts.Where(b => b.BotLevel <= player.Level).OrderByDescending(b => b.BotLevel).First();
+                return new KeyValuePair<GalaxyPositionKey, NewGalaxyObjectCommon>(
+                    new GalaxyPositionKey { ClusterId = player.ClusterId, AreaId = (byte)area, Slot = (byte)ClusterLogic.GetPlanetsIndices(CommonMathUtils.GetHashInt(player.ClusterId, area))[0] },
+                    new NewGalaxyObjectCommon { TargetId = new Guid(layout.Layout.Id), Type = (byte)GalaxyObjectType.Bots, SubType = (byte)Common.Enum.BotsObjectType.Bots, Level = (byte)player.Level });
+            }
+        }
+
+        // The normal areas of the player's cluster but its own, nearest first (reserved areas hold
+        // no players).
+        static IEnumerable<int> NormalAreasNearest(PlayerCommon player)
+        {
+            var size = GalaxyMapConfig.Instance.ClusterSize_AreaUnit;
+            var reserved = ClusterLogic.GetReservedAreaIds(player.ClusterId);
+            return Enumerable.Range(0, GalaxyMapConfig.Instance.NumberOfAreasInCluster)
+                .Where(area => area != player.AreaId && !reserved.Contains((byte)area))
+                .OrderBy(area => Math.Max(Math.Abs(area % size - player.AreaId % size), Math.Abs(area / size - player.AreaId / size)))
+                .ThenBy(area => area);
+        }
+
+        // The normal areas of the player's cluster nearest its own area, nearest first; each other
+        // player stands in its area's first planet slot.
         List<KeyValuePair<GalaxyPositionKey, NewGalaxyObjectCommon>> MapPlayers()
         {
             if (_mapPlayers != null)
@@ -119,12 +147,7 @@ namespace GameServer
                 return _mapPlayers;
             }
             var player = _state.Player;
-            var size = GalaxyMapConfig.Instance.ClusterSize_AreaUnit;
-            var reserved = ClusterLogic.GetReservedAreaIds(player.ClusterId);
-            var areas = Enumerable.Range(0, GalaxyMapConfig.Instance.NumberOfAreasInCluster)
-                .Where(area => area != player.AreaId && !reserved.Contains((byte)area))
-                .OrderBy(area => Math.Max(Math.Abs(area % size - player.AreaId % size), Math.Abs(area / size - player.AreaId / size)))
-                .ThenBy(area => area)
+            var areas = NormalAreasNearest(player)
                 .Take(MapPlayerIds.Length)
                 .ToArray();
             _mapPlayers = areas.Select((area, i) => new KeyValuePair<GalaxyPositionKey, NewGalaxyObjectCommon>(

@@ -187,7 +187,7 @@ namespace LpClient.Tests
         }
 
         // Nova invites the player to the big event: his friend row's join button joins it, and the
-        // event's view shows with the normal chat (the chat follows the state); there the player
+        // event's view shows with the event's chat (the chat follows the state); there the player
         // invites Nova back from the event's invite dialog. Nova's invitation in their private chat
         // brings the player to the event again; an invitation to an event that ended leaves its
         // join button disabled, and pressing it says so.
@@ -210,8 +210,8 @@ namespace LpClient.Tests
                 Assert.Contains(big.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
                 Assert.True(ClientCache.EventCache.IsPlayerParticipatingInEvent(big.Event.EventId));
                 Assert.Equal(big.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
-                Assert.True(chat.NormalChat.activeSelf);
-                Assert.False(chat.EventChat.activeSelf);
+                Assert.False(chat.NormalChat.activeSelf);
+                Assert.True(chat.EventChat.activeSelf);
 
                 var dialog = chat.GetComponentInChildren<EventFriendInviteController>(true);
                 dialog.gameObject.SetActive(true);

@@ -23,10 +23,11 @@ namespace CommonData.TypeEnums {
         ReservedRelay,
         SpaceTemple,
         GasCloud,
-        OverseerTrain,
         EventArea = Event,
         EmptyArea = Empty,
         RelayArea = Relay,
+        // The bots' search names the normal areas, where the bots stand, by their training name.
+        OverseerTrain = Normal,
     }
 
 }

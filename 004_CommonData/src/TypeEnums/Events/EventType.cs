@@ -22,8 +22,6 @@ namespace CommonData.TypeEnums.Events {
         BotChallenge,
         Encounter,
         Guardian,
-        Guid,
-        Instanced,
         Permanent,
         QuestContainer,
         Random,
@@ -34,5 +32,8 @@ namespace CommonData.TypeEnums.Events {
         Ffa = FreeForAll,
         DisasterAlliance = Alliance,
         None = NonEvent,
+        // The chat's names: an FFA's chat opens by its instance id, a big event's by its own id.
+        Guid = FreeForAll,
+        Instanced = BigEvent,
     }
 }
