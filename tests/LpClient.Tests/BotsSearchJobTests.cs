@@ -45,12 +45,24 @@ namespace LpClient.Tests
             Assert.Equal(bots.Key.ClusterId, module.TargetBots.ClusterId);
             Assert.Equal(bots.Key.AreaId, module.TargetBots.AreaId);
             Assert.Equal(bots.Value.TargetId, module.TargetBots.TargetId);
-            // The map draws them in their slot.
-            var drawn = BattleJobTests.InArea(bots.Key.ClusterId, bots.Key.AreaId, o => o.Data.SlotIndex == bots.Key.Slot && o.Data.TargetId == bots.Value.TargetId);
-            Assert.Equal((byte)GalaxyObjectType.Bots, drawn.Data.Type);
-            Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
-            Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
+            var camera = UnityEngine.Camera.main.transform.position;
+            try
+            {
+                // The map draws them in their slot.
+                var drawn = BattleJobTests.InArea(bots.Key.ClusterId, bots.Key.AreaId, o => o.Data.SlotIndex == bots.Key.Slot && o.Data.TargetId == bots.Value.TargetId);
+                Assert.Equal((byte)GalaxyObjectType.Bots, drawn.Data.Type);
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
+                Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                // In sight, the bots' bookmark focuses the camera on them: that move, still under
+                // way, ends here, and the camera goes back.
+                CameraWrapper.Instance.CancelCurrentLerp(true);
+                UnityEngine.Camera.main.transform.position = camera;
+                ExampleStart.Tick(2);
+            }
         }
     }
 }

@@ -190,6 +190,9 @@ namespace LpClient.Tests
                 {
                     bookmarks.RemoveGalaxyBookmark(other.TargetId);
                 }
+                // The camera's moves still under way: a bookmark that came in sight on the way (the
+                // soft bots search's, once its tutorial ran) queues its focus behind the move.
+                CameraWrapper.Instance.CancelCurrentLerp(true);
                 Camera.main.transform.position = camera;
                 ExampleStart.Tick(2);
             }
