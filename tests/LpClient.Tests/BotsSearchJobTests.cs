@@ -40,25 +40,31 @@ namespace LpClient.Tests
                 global::EventDelegate.Execute(popup.Next.onClick);
             }
 
-            Assert.True(ExampleStart.TickUntil(() => module.TargetBots != null, 600), "the bots were not found");
+            var drawn = SeeTheBots(module);
             var bots = ExampleStart.Server.SoftBots;
             Assert.Equal(bots.Key.ClusterId, module.TargetBots.ClusterId);
             Assert.Equal(bots.Key.AreaId, module.TargetBots.AreaId);
             Assert.Equal(bots.Value.TargetId, module.TargetBots.TargetId);
+            Assert.Equal((byte)GalaxyObjectType.Bots, drawn.Data.Type);
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
+            Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The search's bots, once found, as the map draws them in their slot. In sight, the bots'
+        // bookmark focuses the camera on them (once): that move, still under way, ends here, and the
+        // camera goes back, so that it does not carry into another job.
+        internal static GalaxyMap.Objects.GalaxyObject.GalaxyObject SeeTheBots(MapSoftBotsTutorialModule module)
+        {
+            Assert.True(ExampleStart.TickUntil(() => module.TargetBots != null, 600), "the bots were not found");
+            var bots = ExampleStart.Server.SoftBots;
             var camera = UnityEngine.Camera.main.transform.position;
             try
             {
-                // The map draws them in their slot.
-                var drawn = BattleJobTests.InArea(bots.Key.ClusterId, bots.Key.AreaId, o => o.Data.SlotIndex == bots.Key.Slot && o.Data.TargetId == bots.Value.TargetId);
-                Assert.Equal((byte)GalaxyObjectType.Bots, drawn.Data.Type);
-                Assert.True(ExampleStart.TickUntil(() => ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.ScoutedBotsPlanet), 90), "the checkpoint was not answered");
-                Assert.Contains((byte)TutorialCheckpoint.ScoutedBotsPlanet, ExampleStart.Server.State.TutorialCheckpoints);
-                Assert.Equal(exceptions, _start.Exceptions.Count);
+                return BattleJobTests.InArea(bots.Key.ClusterId, bots.Key.AreaId, o => o.Data.SlotIndex == bots.Key.Slot && o.Data.TargetId == bots.Value.TargetId);
             }
             finally
             {
-                // In sight, the bots' bookmark focuses the camera on them: that move, still under
-                // way, ends here, and the camera goes back.
                 CameraWrapper.Instance.CancelCurrentLerp(true);
                 UnityEngine.Camera.main.transform.position = camera;
                 ExampleStart.Tick(2);

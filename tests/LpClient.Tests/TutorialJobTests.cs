@@ -11,6 +11,7 @@ using LpClient.Audio;
 using LpClient.Localization;
 using LpClient.Tutorial;
 using LpClient.Tutorial.TutorialChecker;
+using LpClient.Tutorial.TutorialModules;
 using LpClient.UIRevamped.ActivityLog;
 using UnityEngine;
 using Xunit;
@@ -137,6 +138,8 @@ namespace LpClient.Tests
             Assert.False(step.gameObject.activeSelf);
             Assert.Null(UnityEngine.Object.FindObjectOfType<Tutorial.PopupSystem.CharacterPopup>());
             Assert.NotEqual(TutorialCheckpoint.ScoutedBotsPlanet, ClientCache.CheckpointManager.GetNextCheckPoint());
+            // The search that the step started finds the bots, and the player sees them.
+            BotsSearchJobTests.SeeTheBots(tutorial.GetComponent<MapSoftBotsTutorialModule>());
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
