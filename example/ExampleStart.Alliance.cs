@@ -103,16 +103,19 @@ namespace Example
             relation.BecomingInactiveContainer = Child(relation.gameObject, "BecomingInactive").transform;
             relation.BecomingInactiveText = Child(relation.BecomingInactiveContainer.gameObject, "Text").AddComponent<UILabel>();
             relation.BecomingInactiveTimer = Timer(relation.BecomingInactiveContainer.gameObject, "Timer");
-            var actions = Child(relation.gameObject, "StationBuildingActions").AddComponent<LpClient.GUI.AllianceStationUI.UIStationBuildingActions>();
+            var actions = Child(handlerObject, "StationBuildingActions").AddComponent<LpClient.GUI.AllianceStationUI.UIStationBuildingActions>();
             actions.InfoButton = Child(actions.gameObject, "InfoButton").transform;
             actions.HealStartButton = Child(actions.gameObject, "HealStartButton").transform;
             actions.HealButton = Child(actions.gameObject, "HealButton").transform;
-            // The actions follow the selected building, offset by its size.
+            // The actions (beside the relation's buttons, which it hides on showing) follow the
+            // selected building, offset by its size.
             actions.Follower = Child(actions.gameObject, "Follower").AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
             actions.Offseter = Child(actions.Follower.gameObject, "Offset").AddComponent<LpClient.WorldSpaceUI.BuildingFollowingOffseter>();
             actions.Offseter.target = actions.Offseter.transform;
             relation.stationBuildingActions = actions;
             handler.UIHandler = relation;
+            // Its heal buttons and raid progress panel (ExampleStart.AllianceHeal.cs).
+            BuildStationHeal(relation, handler);
 
             var state = Child(handlerObject, "StateDisplay").AddComponent<LpClient.AllianceStation.AllianceStationStateDisplay>();
             state.BecomingInactiveIcon = Child(state.gameObject, "BecomingInactiveIcon").transform;
@@ -168,6 +171,11 @@ namespace Example
             }
             station.ShowLevel = true;
             station.IsSelectable = true;
+            // Its ring effect that a running station of the own alliance shows when selected.
+            if (station.GetComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.StationEffectHandler>() == null)
+            {
+                station.gameObject.AddComponent<LpClient.GalaxyMap.Objects.GalaxyObject.Module.StationEffectHandler>();
+            }
             station.ConstructingIcon = Child(station.gameObject, "ConstructingIcon");
             station.UnderRepairIcon = Child(station.gameObject, "UnderRepairIcon");
             // The icons are sprites, tinted with the station (a station under construction wears its icon).

@@ -29,6 +29,7 @@ namespace GameServer
         public static readonly Guid NovaSecondStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b09");
         public static readonly Guid NovaThirdStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b0a");
         public static readonly Guid NovaRepairingStationId = new Guid("c627b000-2d3e-4b8e-9a61-0c2f3d4e5b0b");
+        public static readonly Guid NovaRaidedStationId = new Guid("c627c000-2d3e-4b8e-9a61-0c2f3d4e5b0c");
 
         // A player of this server other than the one that plays.
         class OtherPlayer
@@ -223,6 +224,19 @@ namespace GameServer
             var repairing = new AllianceStationCommon { Id = NovaRepairingStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Repairing, RepairId = Guid.NewGuid(), RepairStartedTime = DateTime.UtcNow, GalaxySlotNumber = third.GalaxySlotNumber - 1, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(repairing);
             nova.StationBuildings.Add(repairing.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = repairing.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            // And one under another alliance's raid, at the slot before that: the raid damaged its
+            // core building, whose heal its leader started; its members send their drones to it.
+            var raided = new AllianceStationCommon { Id = NovaRaidedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = repairing.GalaxySlotNumber - 1, LastRingChangedTime = DateTime.UtcNow };
+            nova.Stations.Add(raided);
+            var core = new BuildingCommon { Id = Guid.NewGuid(), PlayerId = raided.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow };
+            nova.StationBuildings.Add(raided.Id, new List<BuildingCommon> { core });
+            _raids.Add(new AllianceRaidCommon
+            {
+                AttackerAllianceId = Guid.NewGuid(), AttackerAllianceName = "orion", AllianceRaidId = Guid.NewGuid(), TargetAllianceId = NovaAllianceId, TargetId = raided.Id,
+                StartTime = DateTime.UtcNow, EndTime = DateTime.UtcNow.AddSeconds(Conf.Instance.AllianceRaidConstant.RaidLengthSeconds), ClusterId = clusterId, AreaId = areaId
+            });
+            _buildingHealths.Add(core.Id, new BuildingHealthStateCommon { Id = core.Id, Health = Conf.Instance.GetBuildingConstant(BuildingType.CommandCenter1).MaxHealth[1] / 2 });
+            _stationHeals.Add(core.Id, new StationBuildingHealCommon { BuildingId = core.Id, TimeStarted = DateTime.UtcNow });
         }
 
         AllianceRecord NewAlliance(Guid id, string name, Guid clusterId, int areaId, Guid leaderId)
@@ -731,7 +745,7 @@ namespace GameServer
         }
 
         // A member sends his drone to a building of his alliance's station that is being healed:
-        // one drone a player, up to the raid constant's drones a building.
+        // one drone a player, up to the raid constant's drones a building; one of his heal drones.
         object SendHealDrone(Guid stationId, Guid buildingId)
         {
             var alliance = OwnAlliance();
@@ -748,6 +762,7 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
+            SpendDrone(DroneType.HealDrone);
             drones.Add(new HealDroneCommon { PlayerId = _state.Player.Id, SentTime = DateTime.UtcNow });
             return true;
         }

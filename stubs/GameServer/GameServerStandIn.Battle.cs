@@ -98,8 +98,14 @@ namespace GameServer
             {
                 return;
             }
-            // The drones built since, counted as the client counts them, then one spent.
-            if (!new Common.Logic.DroneLogic(_state.DroneBuildProcesses ?? new DroneBuildProcessCommon[0], _state.Buildings.ToArray(), () => DateTime.UtcNow).TryReduceDroneCount(DroneType.Scout))
+            SpendDrone(DroneType.Scout);
+        }
+
+        // One of the player's drones of a type spent: the drones built since, counted as the client
+        // counts them, then one spent.
+        void SpendDrone(DroneType type)
+        {
+            if (!new Common.Logic.DroneLogic(_state.DroneBuildProcesses ?? new DroneBuildProcessCommon[0], _state.Buildings.ToArray(), () => DateTime.UtcNow).TryReduceDroneCount(type))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }

@@ -2,8 +2,9 @@
 // starts in no alliance; the activity log (which a join updates) starts empty. The state holds a
 // station of his alliance that a lost raid destroyed (it stands with whichever alliance he leads or
 // joins, in slot 10: the last of the first normal orbit, as the configuration's five relic slots
-// and six slots an orbit have it).
+// and six slots an orbit have it), and heal drones.
 using System;
+using System.Linq;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 
@@ -15,6 +16,12 @@ namespace GameServer
 
         static partial void AddAlliance(InitialDataCommon state, DateTime now)
         {
+            // Heal drones in the drone building (full since the start), which the player sends to
+            // his alliance's station buildings under heal.
+            state.DroneBuildProcesses = state.DroneBuildProcesses.Concat(new[]
+            {
+                new DroneBuildProcessCommon { BuildingId = state.DroneBuildProcesses[0].BuildingId, Type = (int)DroneType.HealDrone, Count = 3, BuildStarted = now },
+            }).ToArray();
             state.PlayerActivity = state.PlayerActivity ?? new PlayerActivityCommon { Attacks = new AttackCommon[0], Activities = new PlayerActivityEntry[0] };
             state.AllianceGemDonationRedeems = new AllianceGemDonationRedeemCommon[0];
             state.Stations = new[]

@@ -553,8 +553,9 @@ namespace LpClient.Tests
             }
         }
 
-        // A station of Nova's selected on the map and viewed: the view's buttons for it.
-        static GUI.AllianceStationUI.UIPlayerStationRelationManager ViewNovasStation(Guid stationId)
+        // A station of Nova's selected on the map and viewed (by a member of Nova or another
+        // alliance): the view's buttons for it.
+        internal static GUI.AllianceStationUI.UIPlayerStationRelationManager ViewNovasStation(Guid stationId)
         {
             var areaId = (byte)Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
             var station = ShowArea(areaId).First(o => o.Data.TargetId == stationId);

@@ -6,12 +6,12 @@ namespace CommonData.TypeEnums {
     {
         HealDrone,
         ScoutDrone,
-        Repair,
         Combat,
         Harvest,
         Normal,
         Healer = HealDrone,
         Scout = ScoutDrone,
         Heal = HealDrone,
+        Repair = HealDrone,
     }
 }
