@@ -22,20 +22,8 @@ namespace Example
             buildings.BuildingVisualLayer = new LpClient.Utility.UnityDataClasses.UnityLayer { isEnabled = true, layer = BuildingLayer };
             buildings.GestureHandler = Camera.main.GetComponent<LpClient.NewInputSystem.CameraGestureInputHandler>();
             selection.SetActive(true);
-            // The heals' drones: each healed building's group of drone places.
-            var drone = new GameObject("HealDrone");
-            drone.SetActive(false);
-            var healDrone = drone.AddComponent<LpClient.Combat.SocialAttack.HealDrone>();
-            healDrone.SpriteRenderer = drone.AddComponent<SpriteRenderer>();
-            var group = new GameObject("HealDroneGroup");
-            group.SetActive(false);
-            var droneGroup = group.AddComponent<LpClient.Combat.SocialAttack.HealDroneGroup>();
-            droneGroup.Border = Child(group, "Border");
-            droneGroup.Effect = Child(group, "Effect");
-            droneGroup.HealDronePrefab = drone;
-            droneGroup.HealDronePositions = Enumerable.Range(0, Common.Constants.Conf.Instance.AllianceRaidConstant.MaxDronesHealingBuilding)
-                .Select(i => Child(group, "DronePosition" + i).transform).ToArray();
-            Child(handler.transform.parent.gameObject, "HealDroneManager").AddComponent<LpClient.Combat.SocialAttack.HealDroneManager>().HealDroneGroup = group;
+            // The heals' drones.
+            Child(handler.transform.parent.gameObject, "HealDroneManager").AddComponent<LpClient.Combat.SocialAttack.HealDroneManager>().HealDroneGroup = HealDroneGroupPrefab();
             var actions = relation.stationBuildingActions;
             actions.HealStartButton.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(handler.StartHeal);
             var heal = actions.HealButton.gameObject.AddComponent<HealButton>();
@@ -65,6 +53,29 @@ namespace Example
             panel.AddComponent<RaidProgressContainerController>().RaidEntryDisplayer = entries;
             var progress = relation.ProgressButton.gameObject.AddComponent<UIButton>();
             progress.onClick.Add(new EventDelegate(() => panel.SetActive(true)));
+        }
+
+        static GameObject _healDroneGroup;
+
+        // A healed building's group of drone places, with its drone (the view's and the attack's
+        // heal drone managers place it by each healed building).
+        static GameObject HealDroneGroupPrefab()
+        {
+            if (_healDroneGroup == null)
+            {
+                var drone = new GameObject("HealDrone");
+                drone.SetActive(false);
+                drone.AddComponent<LpClient.Combat.SocialAttack.HealDrone>().SpriteRenderer = drone.AddComponent<SpriteRenderer>();
+                _healDroneGroup = new GameObject("HealDroneGroup");
+                _healDroneGroup.SetActive(false);
+                var group = _healDroneGroup.AddComponent<LpClient.Combat.SocialAttack.HealDroneGroup>();
+                group.Border = Child(_healDroneGroup, "Border");
+                group.Effect = Child(_healDroneGroup, "Effect");
+                group.HealDronePrefab = drone;
+                group.HealDronePositions = Enumerable.Range(0, Common.Constants.Conf.Instance.AllianceRaidConstant.MaxDronesHealingBuilding)
+                    .Select(i => Child(_healDroneGroup, "DronePosition" + i).transform).ToArray();
+            }
+            return _healDroneGroup;
         }
 
         static LpClient.GUI.DoubleBarPanelClip DoubleBar(GameObject parent, string name)

@@ -41,6 +41,10 @@ namespace Example
             var container = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0];
             var handler = UnityEngine.Object.Instantiate(view.StationInteractionHandler.gameObject, container);
             handler.name = "AllianceStationInteractionHandler";
+            // Woken only with the scene's station systems (before the relation comes), not by a
+            // visit of the own station, which shares the container: a handler that woke with no
+            // relation threw on the raids that a station view refreshes.
+            handler.SetActive(false);
             build.StationSystems = build.StationSystems.Concat(new[] { handler.transform }).ToArray();
             // The relic's core among the manage scene's buildings.
             var buildings = container.Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();

@@ -267,7 +267,7 @@ namespace Example
             effects.BuildingRuinsLarge = BlankPrefab("Prefabs/Attack/BuildingRuinsLarge");
             effects.BuildingExplosion = BlankPrefab("Prefabs/Attack/BuildingExplosion");
             effects.PowerParticle = BlankPrefab("Prefabs/Attack/PowerParticle");
-            Child(prefab, "HealDroneManager").AddComponent<LpClient.Combat.SocialAttack.HealDroneManager>().HealDroneGroup = BlankPrefab("Prefabs/Attack/HealDroneGroup");
+            Child(prefab, "HealDroneManager").AddComponent<LpClient.Combat.SocialAttack.HealDroneManager>().HealDroneGroup = HealDroneGroupPrefab();
             return prefab;
         }
 
