@@ -427,7 +427,8 @@ namespace LpClient.Tests
         // starts a raid on it there (its members take part); the view shows again with its raid
         // attack button, which he presses, and deploys: the attack runs in the alliance attack
         // mode, reports its damage and ends on the server, won; the station's buildings read
-        // again show the damage, the raid stands won and the station destroyed.
+        // again show the damage, the raid stands won and the station destroyed; its loot ship is
+        // fetched.
         [Fact]
         public void AttackingARaidedStationDamagesItsBuildings()
         {
@@ -452,6 +453,9 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => raids != null, 150));
             Assert.Contains(raids, r => r.AllianceRaidId == raid.AllianceRaidId && r.IsCompleted);
             Assert.Equal((int)StationState.Destroyed, Stations(GameServerStandIn.NovaAllianceId).Single(s => s.Id == raid.TargetId).State);
+            // The won raid's loot ship, fetched as the server answers it.
+            Assert.True(ExampleStart.TickUntil(() => LootDelivery.LootDeliveryController.Instance.RaidLootData != null
+                && LootDelivery.LootDeliveryController.Instance.RaidLootData.Keys.Any(s => s.LootShipId == raid.AllianceRaidId), 150), "no loot ship fetched");
             EventDelegate.Execute(end.HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.Equal(exceptions, _start.Exceptions.Count);

@@ -141,7 +141,7 @@ namespace LpClient.LootDelivery
 			}
 		}
 
-		private void FetchRaidLoot()
+		public void FetchRaidLoot()
 		{
 			// Raid loot is fetched only for players in an alliance. Otherwise RaidLootData stays
 			// at its old value, which may be null.

@@ -246,6 +246,9 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
             // This uses the player returned by the server, not the cached one.
             AllianceToastNotificationListener.Instance.Hook(player.AllianceId);
+
+            // The loot of the new own alliance's raids won, as the login's data had it.
+            ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.OnRaidDone += LootDelivery.LootDeliveryController.Instance.FetchRaidLoot;
         }
 
         private void MarkAllRelicsInAllianceAsSeen(Guid targetAllianceId)
