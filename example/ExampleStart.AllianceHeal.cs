@@ -7,9 +7,9 @@ using UnityEngine;
 namespace Example
 {
     // The alliance station view's heal: its building selection, the heals' drones, the selected
-    // building's start heal and heal buttons, which
-    // call the station's interaction handler; the view's raid progress panel, which its progress
-    // button opens (its raids read, the station's heals and healths refresh for its defenders).
+    // building's start heal and heal buttons, which call the station's interaction handler; the
+    // view's raid progress panel, which its progress button opens (its raids read, the station's
+    // heals and healths refresh for its defenders).
     public static partial class ExampleStart
     {
         static void BuildStationHeal(UIPlayerStationRelationManager relation, AllianceStationInteractionHandler handler)

@@ -1,7 +1,7 @@
 // Part of the game-server stand-in: the alliance operations. The server's world beside the one
 // player: one alliance that stands in an alliance area of the player's cluster (its leader and a
-// member, a gem donation that its leader made, built stations, one that a raid destroyed and one
-// under repair) and one player in no alliance. What the operations change (alliances, members and their slots,
+// member, a gem donation that its leader made, built stations, one that a raid destroyed, one
+// under repair and one under another alliance's raid) and one player in no alliance. What the operations change (alliances, members and their slots,
 // stations, raids, donations and the one player's alliance, area and slot) stays here and in the
 // player's state, so later reads, GetAreas included, show it. The other players are not online:
 // one invited while in no alliance joins at once.
