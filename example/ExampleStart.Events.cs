@@ -7,7 +7,8 @@ namespace Example
 {
     // Events: the event objects on the map (their shape, timer, health bar and portal orbits), the
     // event's view (its interaction handler and buttons, its main building, its squads' buttons), the
-    // event attack's end, the station's loot ships with the event rewards' window, and the radar.
+    // event attack's end, the station's loot ships with the event rewards' window (the raid rewards'
+    // window in ExampleStart.RaidReward.cs), and the radar.
     public static partial class ExampleStart
     {
         static partial void BuildEventObjects(GameStateManager manager)
@@ -108,6 +109,7 @@ namespace Example
             entry.SetActive(true);
             rewards.EventRewardEntries = Entries(rewards.EventEntriesScrollview.gameObject, "Entries", entry);
             loot.EventReward = rewards;
+            loot.RaidReward = RaidRewardWindow(lootObject);
             lootObject.SetActive(true);
         }
 

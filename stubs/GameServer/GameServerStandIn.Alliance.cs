@@ -932,22 +932,31 @@ namespace GameServer
         }
 
         // The loot ships of the raids won that the player took part in, one a raid: its target
-        // and end.
+        // and end, and the chest it brings (kept, so that the chest once opened is no more brought).
         RaidLootCommon[] RaidLoot()
         {
             return _raids.Where(r => r.IsCompleted && r.Progress == 100 && _raidParticipants.TryGetValue(r.AllianceRaidId, out var players) && players.Contains(_state.Player.Id))
                 .Select(r =>
                 {
-                    var target = _alliances[r.TargetAllianceId];
-                    var station = target.Stations.First(s => s.Id == r.TargetId);
-                    var reward = new RaidRewardCommon
+                    if (!_raidRewards.TryGetValue(r.AllianceRaidId, out var reward))
                     {
-                        RaidId = r.AllianceRaidId, TargetAllianceName = target.Alliance.Name, TargetAllianceLevel = target.Alliance.Level, TargetSubType = station.SubType,
-                        TargetType = (int)SubServerCommon.Types.RaidTargetType.AllianceBuilding, Won = true, RaidEndTime = r.EndTime, PlanetLevel = PlanetLevel()
-                    };
-                    return new RaidLootCommon { LootShip = new SocialAttackLootShipCommon { LootShipId = r.AllianceRaidId, StartTime = r.EndTime }, RaidRewards = new[] { reward } };
-                }).ToArray();
+                        var target = _alliances[r.TargetAllianceId];
+                        var station = target.Stations.First(s => s.Id == r.TargetId);
+                        reward = _raidRewards[r.AllianceRaidId] = new RaidRewardCommon
+                        {
+                            RaidId = r.AllianceRaidId, TargetAllianceName = target.Alliance.Name, TargetAllianceLevel = target.Alliance.Level, TargetSubType = station.SubType,
+                            TargetType = (int)SubServerCommon.Types.RaidTargetType.AllianceBuilding, Won = true, RaidEndTime = r.EndTime, PlanetLevel = PlanetLevel(), ChestId = Guid.NewGuid()
+                        };
+                    }
+                    return reward;
+                })
+                .Where(reward => !reward.IsRedeemed)
+                .Select(reward => new RaidLootCommon { LootShip = new SocialAttackLootShipCommon { LootShipId = reward.RaidId, StartTime = reward.RaidEndTime }, RaidRewards = new[] { reward } })
+                .ToArray();
         }
+
+        // Each won raid's reward by raid id (its loot ship's id), as RaidLoot first gave it.
+        readonly Dictionary<Guid, RaidRewardCommon> _raidRewards = new Dictionary<Guid, RaidRewardCommon>();
 
         object SetEditor(Guid playerId)
         {

@@ -1,6 +1,8 @@
 // Part of the game-server stand-in: the loot that the player's captured planets yield over time, which
 // a loot ship of each resource brings to the station (RedeemCaptureLoot): the loot of the captures of
 // that resource since its ship last came, by the game's own loot rule, up to the station's storage.
+// A won raid's loot ship brings the raid's chest (GameServerStandIn.Alliance.cs, RaidLoot), opened once
+// for the contents the client's chest rules give it (RedeemChest of the raid source).
 using System;
 using System.Linq;
 using Common.Logic;
@@ -16,6 +18,28 @@ namespace GameServer
         partial void RegisterLootDeliveryOperations()
         {
             _operations[MessageSubCode.RedeemCaptureLoot] = r => RedeemCaptureLoot(DateTimeToStringConverter.GetDateTime((string)r.Parameters[(byte)ParameterCode.GameDay]), (LootShipType)(byte)r.Parameters[(byte)ParameterCode.LootShipType]);
+            // A raid's chest; other chests are the events' and the rewards'.
+            var redeemChest = _operations[MessageSubCode.RedeemChest];
+            _operations[MessageSubCode.RedeemChest] = r => (ChestSourceType)(int)r.Parameters[(byte)ParameterCode.ChestSourceType] == ChestSourceType.Raid
+                ? RedeemRaidChest((Guid)r.Parameters[(byte)ParameterCode.LootShipId], (Guid)r.Parameters[(byte)ParameterCode.ChestId], (bool)r.Parameters[(byte)ParameterCode.RedeemChestDonations])
+                : redeemChest(r);
+        }
+
+        object RedeemRaidChest(Guid lootShipId, Guid chestId, bool donateToAlliance)
+        {
+            if (!_raidRewards.TryGetValue(lootShipId, out var reward) || reward.ChestId != chestId || reward.IsRedeemed)
+            {
+                throw new RefusedException(ErrorCode.OperationInvalid);
+            }
+            if (!donateToAlliance)
+            {
+                foreach (var content in new ChestLogic(reward.ChestId, reward.PlanetLevel, reward.Won ? ChestType.RaidWinner : ChestType.RaidLoser).RewardsData)
+                {
+                    GrantReward(content.RewardType, content.Amount);
+                }
+            }
+            reward.IsRedeemed = true;
+            return true;
         }
 
         object RedeemCaptureLoot(DateTime redeemTime, LootShipType type)

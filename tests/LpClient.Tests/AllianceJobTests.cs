@@ -434,10 +434,32 @@ namespace LpClient.Tests
                 && LootDelivery.LootDeliveryController.Instance.RaidLootData.Keys.Any(s => s.LootShipId == raid.AllianceRaidId), 150), "no loot ship fetched");
             EventDelegate.Execute(end.HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
+            ClaimRaidReward(raid.AllianceRaidId);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             LeaveAlliance();
+        }
+
+        // At the station the won raid's loot ship stands; delivered, its window lists the raid's
+        // reward, whose claim opens the raid's chest for its contents, on both sides.
+        static void ClaimRaidReward(Guid raidId)
+        {
+            LootDelivery.LootDeliveryButton ship = null;
+            Assert.True(ExampleStart.TickUntil(() => (ship = UnityEngine.Object.FindObjectsOfType<LootDelivery.LootDeliveryButton>().FirstOrDefault(b => b.Ship != null && b.Ship.ShipType == LootDelivery.LootDeliveryShipType.Raid && b.gameObject.activeInHierarchy)) != null, 600), "no raid loot ship at the station");
+            ship.Deliver();
+            UIRevamped.RaidReward.RaidRewardEntry entry = null;
+            Assert.True(ExampleStart.TickUntil(() => (entry = UnityEngine.Object.FindObjectsOfType<UIRevamped.RaidReward.RaidRewardEntry>().SingleOrDefault(e => e.gameObject.activeInHierarchy)) != null, 30), "no raid reward listed");
+            var reward = LootDelivery.LootDeliveryController.Instance.RaidLootData.Values.SelectMany(l => l.RaidRewards).Single(r => r.RaidId == raidId);
+            var contents = new Common.Logic.ChestLogic(reward.ChestId, reward.PlanetLevel, CommonData.TypeEnums.ChestType.RaidWinner).RewardsData.Where(r => r.RewardType == CommonData.TypeEnums.RewardType.Credit).Sum(r => r.Amount);
+            Assert.True(contents > 0);
+            var credits = ClientCache.OwnPlayer.Credit;
+            var serverCredits = ExampleStart.Server.State.Player.Credit;
+            entry.ClaimReward();
+            UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+            Assert.True(ExampleStart.TickUntil(() => LootDelivery.LootDeliveryManager.Instance.GetComponentsInChildren<LootDelivery.LootDeliveryShip>().All(s => s.ShipType != LootDelivery.LootDeliveryShipType.Raid), 90), "the raid's chest was not opened");
+            Assert.Equal(credits + contents, ClientCache.OwnPlayer.Credit);
+            Assert.Equal(serverCredits + contents, ExampleStart.Server.State.Player.Credit);
         }
 
         // After a raid attack retreated from, the end screen's button goes back to the station's

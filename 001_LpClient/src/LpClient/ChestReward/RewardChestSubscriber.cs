@@ -219,7 +219,7 @@ namespace LpClient.ChestReward
                         e.CallBack(s == 0);
                     }));
             }
-            else if (e.Source == ChestSourceType.LootShip || e.Source == ChestSourceType.Event)
+            else if (e.Source == ChestSourceType.LootShip || e.Source == ChestSourceType.Event || e.Source == ChestSourceType.Raid)
             {
                 MessageHandler.Instance.SendOperation(new RedeemChestRequest(e.LootShipId, e.Chest.ChestId, e.Source,
                 e.DonateToAlliance, (s) =>
