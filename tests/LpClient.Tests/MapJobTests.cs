@@ -157,6 +157,9 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
+            // A camera move still under way (a search's focus on what it found) ends first: a move
+            // asked for while another runs waits behind it.
+            CameraWrapper.Instance.CancelCurrentLerp(true);
             var camera = Camera.main.transform.position;
             var others = OtherPlayersOnTheMap().Take(2).ToArray();
             var spotted = new List<Guid>();
