@@ -448,18 +448,23 @@ namespace LpClient.Tests
             LootDelivery.LootDeliveryButton ship = null;
             Assert.True(ExampleStart.TickUntil(() => (ship = UnityEngine.Object.FindObjectsOfType<LootDelivery.LootDeliveryButton>().FirstOrDefault(b => b.Ship != null && b.Ship.ShipType == LootDelivery.LootDeliveryShipType.Raid && b.gameObject.activeInHierarchy)) != null, 600), "no raid loot ship at the station");
             ship.Deliver();
+            // The window lists every won raid's reward not yet claimed: this raid's entry is claimed.
+            var data = typeof(UIRevamped.RaidReward.RaidRewardEntry).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             UIRevamped.RaidReward.RaidRewardEntry entry = null;
-            Assert.True(ExampleStart.TickUntil(() => (entry = UnityEngine.Object.FindObjectsOfType<UIRevamped.RaidReward.RaidRewardEntry>().SingleOrDefault(e => e.gameObject.activeInHierarchy)) != null, 30), "no raid reward listed");
-            var reward = LootDelivery.LootDeliveryController.Instance.RaidLootData.Values.SelectMany(l => l.RaidRewards).Single(r => r.RaidId == raidId);
+            Assert.True(ExampleStart.TickUntil(() => (entry = UnityEngine.Object.FindObjectsOfType<UIRevamped.RaidReward.RaidRewardEntry>().SingleOrDefault(e => e.gameObject.activeInHierarchy && ((RaidRewardCommon)data.GetValue(e)).RaidId == raidId)) != null, 30), "no raid reward listed");
+            var reward = (RaidRewardCommon)data.GetValue(entry);
             var contents = new Common.Logic.ChestLogic(reward.ChestId, reward.PlanetLevel, CommonData.TypeEnums.ChestType.RaidWinner).RewardsData.Where(r => r.RewardType == CommonData.TypeEnums.RewardType.Credit).Sum(r => r.Amount);
             Assert.True(contents > 0);
             var credits = ClientCache.OwnPlayer.Credit;
             var serverCredits = ExampleStart.Server.State.Player.Credit;
             entry.ClaimReward();
             UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
-            Assert.True(ExampleStart.TickUntil(() => LootDelivery.LootDeliveryManager.Instance.GetComponentsInChildren<LootDelivery.LootDeliveryShip>().All(s => s.ShipType != LootDelivery.LootDeliveryShipType.Raid), 90), "the raid's chest was not opened");
-            Assert.Equal(credits + contents, ClientCache.OwnPlayer.Credit);
-            Assert.Equal(serverCredits + contents, ExampleStart.Server.State.Player.Credit);
+            // Both add the credits up to the station's storage.
+            var gained = Math.Min(contents, CollectorCalculator.GetMaxPlayerStorage(ExampleStart.Server.State.Buildings).Credit - serverCredits);
+            Assert.True(gained > 0);
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.Credit == serverCredits + gained, 90), "the raid's chest was not opened");
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.OwnPlayer.Credit == credits + gained, 30), "the client did not add the chest's credits");
+            Assert.DoesNotContain(reward, LootDelivery.LootDeliveryController.Instance.RaidLootData.Values.SelectMany(l => l.RaidRewards));
         }
 
         // After a raid attack retreated from, the end screen's button goes back to the station's
