@@ -57,7 +57,9 @@ namespace Example
             }
             var build = manager.BuildStateController.GetComponent<BuildStateController>();
             build.MainCamera = Camera.main;
-            build.CameraGestureInputHandler = Camera.main.GetComponent<CameraGestureInputHandler>();
+            // The station scene's own gesture input, as the view's: the bounds it sets for a station or a
+            // relic stay off the map's.
+            build.CameraGestureInputHandler = new GameObject("BuildGestureInput").AddComponent<CameraGestureInputHandler>();
             build.MainUiRoot = new GameObject("BuildUiRoot").transform;
             build.UiContainer = new GameObject("BuildUi");
             build.UiContainer.SetActive(false);
