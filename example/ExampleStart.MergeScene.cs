@@ -352,9 +352,17 @@ namespace Example
             var extraObject = new GameObject("ExtraDisplayer");
             extraObject.SetActive(false);
             log.ExtraDisplayer = extraObject.AddComponent<ActivityLogExtraDisplayer>();
-            // An attack's details: the attacker's name and its replay button.
+            // An attack's details: the attacker's name and level, how long ago, the loot, its replay and
+            // close buttons.
             log.ExtraDisplayer.AttackerName = Child(extraObject, "AttackerName").AddComponent<UILabel>();
+            log.ExtraDisplayer.AttackerLevel = Child(extraObject, "AttackerLevel").AddComponent<UILabel>();
+            log.ExtraDisplayer.Time = Child(extraObject, "Time").AddComponent<UILabel>();
+            log.ExtraDisplayer.CreditLoot = Child(extraObject, "CreditLoot").AddComponent<UILabel>();
+            log.ExtraDisplayer.AlloyLoot = Child(extraObject, "AlloyLoot").AddComponent<UILabel>();
+            log.ExtraDisplayer.PlasticLoot = Child(extraObject, "PlasticLoot").AddComponent<UILabel>();
+            log.ExtraDisplayer.ExoLoot = Child(extraObject, "ExoLoot").AddComponent<UILabel>();
             log.ExtraDisplayer.ReplayButton = Child(extraObject, "ReplayButton").AddComponent<UIButton>();
+            log.ExtraDisplayer.CloseButton = Child(extraObject, "CloseButton").AddComponent<UIButton>();
             log.Header = new GameObject("Header").AddComponent<UILabel>();
             var toggle = new GameObject("ActivityLogSlider").AddComponent<LpClient.GUI.Generic.ToggleSlidingButton>();
             toggle.SlidingTarget = logObject;

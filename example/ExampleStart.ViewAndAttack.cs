@@ -306,7 +306,8 @@ namespace Example
             end.NoCasualtiesLabel = Child(endObject, "NoCasualties").AddComponent<UILabel>();
             end.ButtonsTable = Child(endObject, "Buttons").AddComponent<UITable>();
             end.HomeButton = Child(end.ButtonsTable.gameObject, "HomeButton").AddComponent<UIButton>();
-            Child(end.HomeButton.gameObject, "Label").AddComponent<UILabel>();
+            // No code sets the home button's label: the prefab's own text.
+            Child(end.HomeButton.gameObject, "Label").AddComponent<UILabel>().text = "Home";
             end.AttackAgainButton = Child(end.ButtonsTable.gameObject, "AttackAgainButton").AddComponent<UIButton>();
             Child(end.AttackAgainButton.gameObject, "Label").AddComponent<UILabel>();
             end.ResultLabel = Child(endObject, "Result").AddComponent<UILabel>();

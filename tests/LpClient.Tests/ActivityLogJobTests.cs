@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Example;
 using GameServer;
 using LpClient.GameState;
@@ -32,6 +33,8 @@ namespace LpClient.Tests
                 .First(r => { r.ShowMoreClick(); return Log.ExtraDisplayer.AttackerName.text == attackerName; });
         }
 
+        internal static readonly Regex Ago = new Regex(@"^\d+ (d|h|min|s) (\d+ (h|min|s) )?ago$");
+
         // The log's button opens it (a second press while it slides is ignored) and clears its count;
         // its rows read the attack and the invite with how long ago they came, the invite's join button.
         [Fact]
@@ -54,6 +57,8 @@ namespace LpClient.Tests
             Assert.Contains(rows, r => r.TextLabel.text == "Your station held off an attack.");
             Assert.Contains(rows, r => r.TextLabel.text == "Nova invites you to join Star Wardens." && r.ActionButtonLabel.text == "Join");
             Assert.All(rows, r => Assert.EndsWith(" ago", r.TimeLabel.text));
+            // In the time units, the two largest: "2539 d 3 h ago", "4 min 57 s ago".
+            Assert.All(rows, r => Assert.Matches(Ago, r.TimeLabel.text));
             EventDelegate.Execute(Log.ActivityLogButton.onClick);
             ExampleStart.Tick(30);
             Assert.Equal(open, slider.State);
@@ -81,6 +86,15 @@ namespace LpClient.Tests
 
             AttackRow("Vega");
             Assert.False(Log.ExtraDisplayer.ReplayButton.gameObject.activeSelf);
+            // Its details: the attacker's level, how long ago (a day before the state's time), the
+            // loot; the close button closes them.
+            var vega = ExampleStart.Server.State.PlayerActivity.Attacks.Single(a => a.AttackerId == PlayerStateBuilder.VegaId);
+            Assert.True(int.Parse(Log.ExtraDisplayer.AttackerLevel.text) > 0);
+            Assert.Matches(@"^\d+ d (\d+ h )?ago$", Log.ExtraDisplayer.Time.text);
+            Assert.Equal(vega.CreditLoot.ToString(), Log.ExtraDisplayer.CreditLoot.text);
+            Assert.Equal(vega.ExoLoot.ToString(), Log.ExtraDisplayer.ExoLoot.text);
+            EventDelegate.Execute(Log.ExtraDisplayer.CloseButton.onClick);
+            Assert.False(Log.ExtraDisplayer.gameObject.activeSelf);
             AttackRow(attack.AttackerName);
             Assert.True(Log.ExtraDisplayer.ReplayButton.gameObject.activeSelf);
             EventDelegate.Execute(Log.ExtraDisplayer.ReplayButton.onClick);
