@@ -33,7 +33,9 @@ namespace LpClient.Tests
                 .First(r => { r.ShowMoreClick(); return Log.ExtraDisplayer.AttackerName.text == attackerName; });
         }
 
-        internal static readonly Regex Ago = new Regex(@"^\d+ (d|h|min|s) (\d+ (h|min|s) )?ago$");
+        // A time as the client writes it (the two largest units), and how long ago.
+        internal static readonly Regex Time = new Regex(@"^\d+ (d|h|min|s) (\d+ (h|min|s) )?$");
+        static readonly Regex Ago = new Regex(@"^\d+ (d|h|min|s) (\d+ (h|min|s) )?ago$");
 
         // The log's button opens it (a second press while it slides is ignored) and clears its count;
         // its rows read the attack and the invite with how long ago they came, the invite's join button.

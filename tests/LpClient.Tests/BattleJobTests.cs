@@ -203,6 +203,8 @@ namespace LpClient.Tests
             Assert.Contains(end.RewardEntries.GetComponentsInChildren<Combat.UI.RewardEntry>(), e => e.Type == CommonData.TypeEnums.RewardType.Credit && e.Amount == loot.Credit);
             Assert.True(ClientCache.OwnPlayer.Credit >= credits - cost + loot.Credit);
             Assert.Equal(serverCredits - cost + loot.Credit, ExampleStart.Server.State.Player.Credit);
+            Assert.Equal(("Victory", "Rewards", "Units lost", "No units lost"), (end.ResultLabel.text, end.RewardLabel.text, end.CasualtyLabel.text, end.NoCasualtyLabel.text));
+            Assert.Equal("Home", end.HomeButton.GetComponentInChildren<UILabel>().text);
             // Home goes to the station.
             var attackId = ClientCache.AiAttackStartCommon.AttackId;
             EventDelegate.Execute(end.HomeButton.onClick);
@@ -222,6 +224,7 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => Combat.UI.CombatUiManager.Instance != null && Combat.UI.CombatUiManager.Instance.RestartUi.activeSelf, 1800), "the replay did not end");
             var headquarters = BuildingSystem.Building.BuildingManager.instance.BuildingVisualMap.Single(b => b.Key.Type == (byte)CommonData.TypeEnums.BuildingType.BotHQ).Value;
             Assert.True(headquarters.GetComponent<Combat.Buildings.BuildingHealthComponent>().CurrentHealth <= 0);
+            Assert.Equal("Play again", Combat.UI.CombatUiManager.Instance.RestartUi.GetComponentInChildren<UILabel>().text);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             AtGalaxyMap(_start);
         }
@@ -261,6 +264,7 @@ namespace LpClient.Tests
             Assert.Equal(credits - cost, ClientCache.OwnPlayer.Credit);
             Assert.Equal(serverCredits - cost, ExampleStart.Server.State.Player.Credit);
             Assert.Equal(rivalCredits, ExampleStart.Server.Rival.Credit);
+            Assert.Equal(("Defeat", "Back to view"), (end.ResultLabel.text, end.AttackAgainButton.GetComponentInChildren<UILabel>().text));
             EventDelegate.Execute(end.HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.Equal(exceptions, _start.Exceptions.Count);
@@ -316,6 +320,8 @@ namespace LpClient.Tests
                     ExampleStart.StationUnitButton.ShowTrainUi();
                     NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
                     var window = UnityEngine.Object.FindObjectOfType<UIRevamped.UnitTrain.UnitTrainDisplayer>();
+                    Assert.Equal(("Train units", "Remove the units of this portal?"), (window.HeaderLabel.text, window.ClearUnitMessage.text));
+                    Assert.Contains(window.UnitTrainEntries, e => e.UnitName.text == "Fighter" && ActivityLogJobTests.Time.IsMatch(e.Time.text));
                     window.ClearUnits();
                     window.gameObject.SetActive(false);
                 }
@@ -332,6 +338,7 @@ namespace LpClient.Tests
                 ExampleStart.Tick(10);
 
                 Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+                Assert.Contains(UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>(), t => t.GetComponent<UILabel>().text == "Train units before you attack.");
                 Assert.Equal(GameState.GameState.View, GameStateManager.Instance.CurrentState());
                 Assert.Equal(credits, ClientCache.OwnPlayer.Credit);
                 Assert.Equal(serverCredits, ExampleStart.Server.State.Player.Credit);

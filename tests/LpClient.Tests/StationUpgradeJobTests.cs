@@ -75,7 +75,14 @@ namespace LpClient.Tests
             foreach (var (id, other) in new[] { (Storage, Collector), (Collector, Storage) })
             {
                 var level = ServerBuilding(id).Level;
-                OpenUpgradePanel(id).StartUpgrade();
+                var panel = OpenUpgradePanel(id);
+                // Its texts: the building's name and next level, the stats' names, the time in units.
+                Assert.Equal((id == Storage ? "Credit storage" : "Credit collector") + " level " + (level + 1), panel.UpgradeTitleLabel.text);
+                Assert.Equal(("Instant", "Upgrade"), (panel.InstantLabel.text, panel.UpgradeLabel.text));
+                Assert.Contains(panel.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => e.PreLabel.text == "Health");
+                Assert.All(panel.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => Assert.NotEmpty(e.PreLabel.text));
+                Assert.Matches(ActivityLogJobTests.Time, panel.UpgradeTimeLabel.text);
+                panel.StartUpgrade();
                 Assert.False(ExampleStart.BuildingUpgrade.gameObject.activeSelf);
                 Assert.True(ExampleStart.TickUntil(() => ServerBuilding(id).IsUpgrading, 60), "the server did not start the upgrade");
                 // One construction at a time: the other's upgrade button offers this one's speed-up;
@@ -88,6 +95,7 @@ namespace LpClient.Tests
                 Assert.Equal(gems, Gems());
                 // Accepted, the construction completes for its gems.
                 OpenUpgradePanel(other).StartUpgrade();
+                Assert.Equal("Finish " + (id == Storage ? "Credit storage" : "Credit collector") + " now?", Popup().MessageLabel.text);
                 Popup().Confirm();
                 Assert.True(ExampleStart.TickUntil(() => !ServerBuilding(id).IsUpgrading, 60), "the server did not complete the upgrade");
                 Assert.Equal(level + 1, ServerBuilding(id).Level);
@@ -153,7 +161,12 @@ namespace LpClient.Tests
                 var level = ServerUpgrade(type).Level;
                 var credit = ExampleStart.Server.State.Player.Credit;
                 var clientCredit = ClientCache.OwnPlayer.Credit;
-                OpenUnitUpgrade(type).StartUpgrade();
+                var window = OpenUnitUpgrade(type);
+                Assert.Equal("Research lab", ExampleStart.ResearchLab.HeaderLabel.text);
+                Assert.Equal((type == UnitType.Healer ? "Healer" : "Barrier projector") + " level " + (level + 1), window.Name.text);
+                Assert.All(window.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => Assert.NotEmpty(e.PreLabel.text));
+                Assert.Matches(ActivityLogJobTests.Time, window.UpgradeTimeLabel.text);
+                window.StartUpgrade();
                 Assert.False(ExampleStart.ResearchLab.gameObject.activeSelf);
                 Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(type).IsUpgrading, 60), "the server did not start the upgrade");
                 Assert.Equal(credit - Common.Constants.Conf.Instance.GetUnitConstant(type).UpgradeCost[level].Credit, ExampleStart.Server.State.Player.Credit);
@@ -168,6 +181,7 @@ namespace LpClient.Tests
                 Assert.Equal(gems, Gems());
                 // The research lab's speed-up button, accepted.
                 ExampleStart.ResearchLab.SpeedupCurrentUpgrade();
+                Assert.Equal("Finish the upgrade of " + (type == UnitType.Healer ? "Healer" : "Barrier projector") + " now?", Popup().MessageLabel.text);
                 Popup().Confirm();
                 Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(type).Level == level + 1, 60), "the server did not complete the upgrade");
                 Assert.False(ServerUpgrade(type).IsUpgrading);
