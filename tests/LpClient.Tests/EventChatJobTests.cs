@@ -35,6 +35,7 @@ namespace LpClient.Tests
 
                 Assert.True(chat.EventChat.activeSelf);
                 Assert.False(chat.NormalChat.activeSelf);
+                Assert.Equal("Event chat", chat.EventChannelDisplayer.EventChatHeader.text);
                 // The player's message goes out on the event's channel, which the server keeps.
                 var channelName = PusherChannelResolver.GetEventInstanceChatChannelName(big.Event.EventId);
                 var sent = ExampleStart.Server.ChatMessages(channelName).Length;

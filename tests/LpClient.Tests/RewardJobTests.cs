@@ -414,6 +414,7 @@ namespace LpClient.Tests
                 // The global tab opens on its all-time board; then its daily board, the local tab's
                 // boards and the friend tab, each through its tab's button.
                 AssertShowsRanked(view.GlobalList, players, true);
+                Assert.Equal("Leaderboard", view.HeaderLabel.text);
                 var ownEntry = view.GlobalList.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Single(e => e.Name.text == server.State.Player.Name);
                 Assert.Equal(new PlayerLevelLogic().ResolveLevel(server.State.Player.TotalXP).ToString(), ownEntry.Level.text);
                 view.Dailies[0].SelectSelf();

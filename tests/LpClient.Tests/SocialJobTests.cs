@@ -129,6 +129,7 @@ namespace LpClient.Tests
             var chat = Chat;
             var friendRow = chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.NameLabel.text == "Nova");
             Assert.NotNull(friendRow);
+            Assert.Equal("Friends", chat.FriendListDisplayer.FriendManageButton.GetComponentInChildren<UILabel>().text);
             Assert.True(friendRow.NameLabel.gameObject.activeSelf);
             var friend = ChatSystem.FriendList.FriendList.Instance.CurrentFriends.Single(f => f.Id == PlayerStateBuilder.FriendId);
             var channelName = PusherChannelResolver.GetPlayerChatChannelName(ExampleStart.Server.State.Player.Id, friend.Id);
@@ -227,6 +228,7 @@ namespace LpClient.Tests
                 ExampleStart.Tick(10);
                 Assert.True(panel.QueryStringTooShort.gameObject.activeSelf);
                 Assert.False(panel.NoneFoundContainer.activeSelf);
+                Assert.Equal("No player found", panel.NoneFoundLabel.text);
             }
             finally
             {
