@@ -24,7 +24,13 @@ namespace Example
             // The view's own attack button, shown while the event's main building stands.
             eventHandler.AttackButton = ((LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)view.SceneStarter).AttackButton;
             eventHandler.EventCompleted = Child(view.UiContainer, "EventCompleted").transform;
-            eventHandler.EventInviteButton = Child(view.UiContainer, "EventInviteButton").transform;
+            // The invite button, among the view's event parts, opens the event's friend invite dialog
+            // (in the chat).
+            var viewStart = (LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)view.SceneStarter;
+            var inviteButton = Child(viewStart.EventSystems[0].gameObject, "EventInviteButton").AddComponent<UIButton>();
+            var inviteDialog = Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GetComponentInChildren<LpClient.Event.EventFriendInvitation.EventFriendInviteController>(true);
+            inviteButton.onClick.Add(new EventDelegate(() => inviteDialog.gameObject.SetActive(true)));
+            eventHandler.EventInviteButton = inviteButton.transform;
             Child(eventHandler.EventInviteButton.gameObject, "Label").AddComponent<UILabel>();
             eventHandlerObject.SetActive(true);
             // The event's main building in the view's building manager, with its combat parts.

@@ -50,8 +50,12 @@ namespace Example
             root.FriendListDisplayer = FriendListView(root.NormalChat);
             root.CurrentFriendManagement = CurrentFriendPanel(rootObject);
             root.NewFriendManagement = NewFriendPanel(rootObject);
+            // The friend list's manage button opens the panel to search players and answer requests.
+            root.FriendListDisplayer.FriendManageButton.onClick.Add(new EventDelegate(() => root.NewFriendManagement.gameObject.SetActive(true)));
 
-            // The feed beside the chat, and the event's friend invite dialog; closed until opened.
+            // The feed beside the chat, shown with its container while the chat is extended, and the
+            // event's friend invite dialog; closed until opened.
+            root.ChatToggler.ExtendedChatContainer.gameObject.SetActive(false);
             FeedView(root.ChatToggler.ExtendedChatContainer.gameObject);
             EventFriendInviteView(rootObject);
             // The chat follows the game's state.
@@ -65,7 +69,6 @@ namespace Example
         static void FeedView(GameObject parent)
         {
             var feedObject = Child(parent, "ExtendedChat");
-            feedObject.SetActive(false);
             var feed = feedObject.AddComponent<ExtendedChatDisplay>();
             var prefab = (GameObject)Resources.Load("Prefabs/Chat/FeedPostEntry");
             var post = prefab.AddComponent<FeedPostEntry>();

@@ -96,20 +96,24 @@ namespace LpClient.Tests
             }
         }
 
-        // The feed opens beside the chat; two posts go out from its input, the first is liked, and
-        // the feed read again lists both as fresh (newest first) and hot (the liked first) and the
+        // The feed opens beside the chat as the swipes open them (the chat, then the feed); two
+        // posts go out from its input, the first is liked, and the feed closed and opened again
+        // reads its lists again: both as fresh (newest first) and hot (the liked first) and the
         // liked one as trending, as the server counts them; an empty post is not sent.
         [Fact]
         public void PostingAndLikingInTheFeed()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var feed = Chat.ChatToggler.ExtendedChatContainer.GetComponentInChildren<ExtendedChatDisplay>(true);
+            var toggler = Chat.ChatToggler;
+            var feed = toggler.ExtendedChatContainer.GetComponentInChildren<ExtendedChatDisplay>(true);
             var input = feed.GetComponentInChildren<NewPostInputContainer>(true);
             var posts = ExampleStart.Server.Feed().Length;
-            feed.gameObject.SetActive(true);
             try
             {
+                toggler.SetChat(true);
+                toggler.SetExtendedChat(true);
+                Assert.True(feed.gameObject.activeInHierarchy, "the feed did not show");
                 input.PostInputLabel.text = string.Empty;
                 input.SubmitPost();
                 ExampleStart.Tick(30);
@@ -128,8 +132,10 @@ namespace LpClient.Tests
                 Assert.True(ExampleStart.TickUntil(() => first.PostScoreLabel.text == "1", 150), "the like did not count");
                 Assert.True(first.UnVoteContainer.gameObject.activeSelf);
 
-                feed.gameObject.SetActive(false);
-                feed.gameObject.SetActive(true);
+                toggler.SetExtendedChat(false);
+                Assert.False(feed.gameObject.activeInHierarchy);
+                ExampleStart.Tick(30);
+                toggler.SetExtendedChat(true);
                 Assert.True(ExampleStart.TickUntil(() => Texts(feed.TrendPostEntries).Count == 1, 150), "the feed was not read again");
                 Assert.Equal(new[] { "Anyone for a raid?", "First light over cluster one" }, Texts(feed.FreshPostEntries).Take(2));
                 Assert.Equal("First light over cluster one", Texts(feed.HotPostEntries).First());
@@ -142,7 +148,9 @@ namespace LpClient.Tests
             }
             finally
             {
-                feed.gameObject.SetActive(false);
+                toggler.SetExtendedChat(false);
+                toggler.SetChat(false);
+                ExampleStart.Tick(30);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
@@ -166,8 +174,7 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             var news = Utility.Generic.Singleton<Transmission.TransmissionController>.Instance;
             var personal = ExampleStart.Server.PersonalNewsBox().Length;
-            var panel = Chat.NewFriendManagement;
-            panel.gameObject.SetActive(true);
+            var panel = ChatJobTests.OpenFriendManagement();
             try
             {
                 var request = panel.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Lyra");
@@ -212,8 +219,12 @@ namespace LpClient.Tests
                 Assert.False(chat.NormalChat.activeSelf);
                 Assert.True(chat.EventChat.activeSelf);
 
+                // The view's invite button opens the event's invite dialog.
                 var dialog = chat.GetComponentInChildren<EventFriendInviteController>(true);
-                dialog.gameObject.SetActive(true);
+                var inviteButton = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.EventInteractionHandler>().EventInviteButton;
+                Assert.True(inviteButton.gameObject.activeInHierarchy);
+                EventDelegate.Execute(inviteButton.GetComponent<UIButton>().onClick);
+                Assert.True(dialog.gameObject.activeInHierarchy);
                 try
                 {
                     // A search for a name that no friend has lists none.

@@ -156,70 +156,27 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // Inviting a player found by the friend search: the invite waits in the friend list and the
-        // server holds it.
-        [Fact]
-        public void AFriendInviteFromTheSearchWaitsForConfirmation()
+        // The friend panel, as the friend list's manage button opens it.
+        internal static ChatSystem.FriendList.NewFriendManagement OpenFriendManagement()
         {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            var orion = GameServerStandIn.ChatPlayers[1];
             var panel = Chat.NewFriendManagement;
-            panel.gameObject.SetActive(true);
-            try
-            {
-                panel.SearchInputLabel.text = "ori";
-                panel.SearchByName();
-                Assert.True(ExampleStart.TickUntil(() => panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Any(), 150));
-                var found = panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Single();
-                Assert.Equal("Orion.1", found.NameLabel.text);
-                found.Request();
-            }
-            finally
-            {
-                panel.gameObject.SetActive(false);
-            }
-            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.Any(f => f.FriendPlayerId == orion.PlayerId), 150));
-
-            Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == orion.PlayerId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.OutgoingInvite);
-            var row = Chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.CancelNameLabel.text == orion.Name);
-            Assert.NotNull(row);
-            Assert.True(row.CancelContainer.gameObject.activeSelf);
-
-            // Withdrawn again, so the list stands as it was.
-            row.CancelRequest();
-            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.All(f => f.FriendPlayerId != orion.PlayerId), 150));
-            Assert.Equal(exceptions, _start.Exceptions.Count);
+            EventDelegate.Execute(Chat.FriendListDisplayer.FriendManageButton.onClick);
+            Assert.True(panel.gameObject.activeInHierarchy, "the manage button did not open the friend panel");
+            return panel;
         }
 
-        // Accepting Vega's friend request from the friend panel: he joins the friend list, and his
-        // private channel opens with the message he left (fetched as the channel's history).
+        // The friend panel opened from the friend list's manage button: a search shorter than the
+        // configured minimum is not sent (the panel says so); Orion, found by the search, is invited
+        // and waits in the friend list, and Vega's request is accepted: he joins the friend list
+        // with the message he left (fetched as his channel's history). The server holds both.
         [Fact]
-        public void AcceptingAFriendRequestOpensHisChannel()
+        public void FriendManagementFromTheFriendListsButton()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             var chat = Chat;
-            chat.NewFriendManagement.gameObject.SetActive(true);
-            var request = chat.NewFriendManagement.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Vega");
-            Assert.NotNull(request);
-
-            request.Accept();
-            chat.NewFriendManagement.gameObject.SetActive(false);
-            Assert.True(ExampleStart.TickUntil(() => chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>()
-                .Any(e => e.NameLabel.text == "Vega" && e.MessageLabel.text == "Vega: Shall we be friends?"), 150));
-            Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == PlayerStateBuilder.VegaId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.Friends);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-        }
-
-        // A friend search shorter than the configured minimum is not sent: the panel says so.
-        [Fact]
-        public void ATooShortFriendSearchIsNotSent()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            var panel = Chat.NewFriendManagement;
-            panel.gameObject.SetActive(true);
+            var orion = GameServerStandIn.ChatPlayers[1];
+            var panel = OpenFriendManagement();
             try
             {
                 panel.SearchInputLabel.text = "ab";
@@ -227,11 +184,36 @@ namespace LpClient.Tests
                 ExampleStart.Tick(10);
                 Assert.True(panel.QueryStringTooShort.gameObject.activeSelf);
                 Assert.False(panel.NoneFoundContainer.activeSelf);
+                Assert.Empty(panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>());
+
+                panel.SearchInputLabel.text = "ori";
+                panel.SearchByName();
+                Assert.True(ExampleStart.TickUntil(() => panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Any(), 150));
+                Assert.False(panel.QueryStringTooShort.gameObject.activeSelf);
+                var found = panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Single();
+                Assert.Equal("Orion.1", found.NameLabel.text);
+                found.Request();
+
+                var request = panel.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Vega");
+                Assert.NotNull(request);
+                request.Accept();
             }
             finally
             {
                 panel.gameObject.SetActive(false);
             }
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.Any(f => f.FriendPlayerId == orion.PlayerId), 150));
+            Assert.True(ExampleStart.TickUntil(() => chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>()
+                .Any(e => e.NameLabel.text == "Vega" && e.MessageLabel.text == "Vega: Shall we be friends?"), 150));
+            Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == orion.PlayerId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.OutgoingInvite);
+            Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == PlayerStateBuilder.VegaId && f.Status == (byte)CommonData.TypeEnums.FriendStatus.Friends);
+            var row = chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.CancelNameLabel.text == orion.Name);
+            Assert.NotNull(row);
+            Assert.True(row.CancelContainer.gameObject.activeSelf);
+
+            // Orion's invite withdrawn again, so the list stands as it was.
+            row.CancelRequest();
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.All(f => f.FriendPlayerId != orion.PlayerId), 150));
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
     }

@@ -170,6 +170,8 @@ namespace LpClient.UIRevamped
             localOffset = IsExtendedChatEnabled ? -localOffset : localOffset;
             
             IsExtendedChatEnabled = !IsExtendedChatEnabled;
+            // The feed shows while extended; it reads its lists each time it is shown.
+            ExtendedChatContainer.SetState(IsExtendedChatEnabled);
             
             // Each call starts a new tween from the current position, so toggling mid-slide shifts
             // the final resting point.

@@ -82,13 +82,11 @@ namespace LpClient.GalaxyMap.Objects.Event
             int slotIndexInOrbit = slotNumber;
             // Example: with orbits of 5 and 7 slots, number 8 becomes index 7, which is index 2 in
             // orbit 1.
-            while (slotIndexInOrbit >= _orbits[currOrbitIndex].Count)
+            // Slots not built yet (no orbits) return null as well.
+            while (currOrbitIndex < _orbits.Count && slotIndexInOrbit >= _orbits[currOrbitIndex].Count)
             {
                 slotIndexInOrbit -= _orbits[currOrbitIndex].Count;
                 ++currOrbitIndex;
-
-                if (currOrbitIndex >= _orbits.Count)
-                    break;
             }
 
             if (_orbits.Count <= currOrbitIndex) return null;
