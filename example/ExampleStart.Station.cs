@@ -26,7 +26,7 @@ namespace Example
         // The building types the station shows with a prefab of their own (the town hall is the planet).
         static readonly BuildingType[] StationBuildingTypes =
         {
-            BuildingType.Planet, BuildingType.CreditCollector, BuildingType.CreditStorage, BuildingType.Turret, BuildingType.Barracks, BuildingType.Headquarters,
+            BuildingType.Planet, BuildingType.CreditCollector, BuildingType.CreditStorage, BuildingType.Turret, BuildingType.Barracks, BuildingType.Headquarters, BuildingType.ResearchLab,
         };
 
         // The portal's button that opens the unit-training window.
@@ -184,6 +184,11 @@ namespace Example
             {
                 prefab.AddComponent<UnitTrainProgress>().TimerDisplayPrefab = TimerPrefab().transform;
             }
+            if (type == BuildingType.ResearchLab)
+            {
+                Child(prefab, "Shield");
+                prefab.AddComponent<ResearchLabProgress>().TimerDisplayPrefab = TimerPrefab().transform;
+            }
             if (type == BuildingType.CreditCollector)
             {
                 var collector = prefab.AddComponent<ResourceCollector>();
@@ -221,7 +226,7 @@ namespace Example
 
         // The station's windows, closed until opened: the building upgrade panel (title, icon, the
         // level's stats, unlocks, cost, time, instant cost and the level requirements), the research
-        // lab's window and the unit upgrade window.
+        // lab's window and the unit upgrade window; the research lab's buttons open them.
         static void StationUpgradeWindows(GameObject container)
         {
             var upgrade = Child(container, "BuildingUpgrade");
@@ -283,7 +288,13 @@ namespace Example
             entry.UpgradingContainer = Child(entryObject, "Upgrading").transform;
             entry.UpgradingLabel = entry.UpgradingContainer.gameObject.AddComponent<UILabel>();
             entry.UpgradeButton = Child(entryObject, "UpgradeButton").AddComponent<UIButton>();
+            entry.UpgradeButton.onClick.Add(new EventDelegate(entry.ShowUnitUpgrade));
             ResearchLab.ResearchEntries.EntryPrefab = entryObject;
+
+            // The selected lab's buttons: its lab button opens the window, its speed-up button speeds up
+            // the running upgrade.
+            StationBuildingActions.ResearchLabButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => LpClient.Utility.GameObjectUtilsExtension.SetState(ResearchLab, true)));
+            StationBuildingActions.ResearchSpeedupButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(ResearchLab.SpeedupCurrentUpgrade));
         }
 
         // A list of an upgrade's stat lines, each its name, value, increase (with its sign) and icon.

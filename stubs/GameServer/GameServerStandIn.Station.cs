@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: the own station's operations (create, instantly complete, upgrade
 // and move a building, gather from a collector; train, complete and clear units, upgrade a unit type
-// and complete its upgrade) on the one player's buildings, units and resources, by the
+// as far as the research lab allows and complete its upgrade) on the one player's buildings, units and resources, by the
 // game's own rules in Common.Logic under the configuration the server hands out.
 using System;
 using System.Linq;
@@ -248,12 +248,15 @@ namespace GameServer
             return upgrade;
         }
 
-        // Starts a unit type's upgrade to its next level, paid by its upgrade cost; one at a time.
+        // Starts a unit type's upgrade to its next level, paid by its upgrade cost; one at a time, up to
+        // the level that the research lab's level allows (no lab, level 0).
         object UpgradeUnitType(OperationRequest request)
         {
             var upgrade = UnitUpgrade(request);
             var constant = Conf.Instance.GetUnitConstant(upgrade.UnitType);
-            if (_state.UnitUpgrades.Any(u => u.IsUpgrading) || upgrade.Level >= constant.MaxLevel)
+            var lab = _state.Buildings.LastOrDefault(b => b.Type == (byte)BuildingType.ResearchLab);
+            var allowed = constant.UpgradeLevelLimit[Math.Min(lab == null ? 0 : lab.Level, constant.UpgradeLevelLimit.Length - 1)];
+            if (_state.UnitUpgrades.Any(u => u.IsUpgrading) || upgrade.Level >= constant.MaxLevel || upgrade.Level >= allowed)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }

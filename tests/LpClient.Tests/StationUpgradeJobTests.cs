@@ -16,8 +16,9 @@ using Xunit;
 namespace LpClient.Tests
 {
     // The station's upgrade windows and speed-ups through their buttons: the building upgrade panel,
-    // the speed-up button of a building under construction and the research lab's unit upgrade
-    // window; the client takes the gems that the server takes.
+    // the speed-up button of a building under construction and the research lab's window (its lab
+    // button), its rows' unit upgrade window and its speed-up; the client takes the gems that the
+    // server takes.
     [Collection("Start")]
     public class StationUpgradeJobTests
     {
@@ -127,13 +128,33 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
         }
 
-        // Opens the research lab's window and the unit upgrade window of the type's row.
-        static UnitUpgradeDisplayer OpenUnitUpgrade(UnitType type)
+        // The state's research lab.
+        static readonly Guid Lab = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a27");
+
+        // Selects the research lab and opens its window with the lab button that its actions show: a
+        // row a unit type.
+        static ResearchLabUnitEntry[] OpenResearchLab()
         {
-            ExampleStart.ResearchLab.gameObject.SetActive(true);
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = BuildingManager.instance.GetBuildingWithId(Lab);
+            ExampleStart.Tick(1);
+            var button = ExampleStart.StationBuildingActions.ResearchLabButton;
+            Assert.True(button.gameObject.activeSelf);
+            EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
+            Assert.True(ExampleStart.ResearchLab.gameObject.activeSelf);
             var rows = ExampleStart.ResearchLab.ResearchEntries.GetComponentsInChildren<ResearchLabUnitEntry>();
             Assert.Equal(UnitUpgrades.UnitTypes.Length, rows.Length);
-            rows[Array.IndexOf(UnitUpgrades.UnitTypes, type)].ShowUnitUpgrade();
+            return rows;
+        }
+
+        static ResearchLabUnitEntry Row(ResearchLabUnitEntry[] rows, UnitType type)
+        {
+            return rows[Array.IndexOf(UnitUpgrades.UnitTypes, type)];
+        }
+
+        // Opens the research lab's window and the unit upgrade window with the type's row's button.
+        static UnitUpgradeDisplayer OpenUnitUpgrade(UnitType type)
+        {
+            Row(OpenResearchLab(), type).UpgradeButton.SendMessage("OnClick");
             Assert.True(ExampleStart.ResearchLab.UpgradeDisplayer.gameObject.activeSelf);
             return ExampleStart.ResearchLab.UpgradeDisplayer;
         }
@@ -148,7 +169,8 @@ namespace LpClient.Tests
         {
             var exceptions = _start.Exceptions.Count;
             DailyRewardJobTests.EnterStation(_start);
-            foreach (var (type, other) in new[] { (UnitType.Healer, UnitType.BarrierProjector), (UnitType.BarrierProjector, UnitType.Healer) })
+            // A type once upgraded waits for the lab's next level: the other is a third type.
+            foreach (var (type, other) in new[] { (UnitType.Healer, UnitType.DamageDealerTierTwo), (UnitType.BarrierProjector, UnitType.DamageDealerTierTwo) })
             {
                 var level = ServerUpgrade(type).Level;
                 var credit = ExampleStart.Server.State.Player.Credit;
@@ -166,15 +188,29 @@ namespace LpClient.Tests
                 ExampleStart.Tick(10);
                 Assert.False(ServerUpgrade(other).IsUpgrading);
                 Assert.Equal(gems, Gems());
-                // The research lab's speed-up button, accepted.
-                ExampleStart.ResearchLab.SpeedupCurrentUpgrade();
+                // The selected lab's research speed-up button, accepted.
+                ExampleStart.ResearchLab.UpgradeDisplayer.gameObject.SetActive(false);
+                ExampleStart.ResearchLab.gameObject.SetActive(false);
+                var speedup = ExampleStart.StationBuildingActions.ResearchSpeedupButton;
+                Assert.True(speedup.gameObject.activeSelf);
+                EventDelegate.Execute(speedup.GetComponent<UIButton>().onClick);
                 Popup().Confirm();
                 Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(type).Level == level + 1, 60), "the server did not complete the upgrade");
                 Assert.False(ServerUpgrade(type).IsUpgrading);
                 Assert.Equal(level + 1, Singleton<UnitUpgradeController>.Instance.GetUpgradeStatus(type).Level);
                 SpentAlike(gems);
-                ExampleStart.ResearchLab.UpgradeDisplayer.gameObject.SetActive(false);
+                Assert.True(ExampleStart.TickUntil(() => !speedup.gameObject.activeSelf, 30), "the research speed-up is still offered");
+                // The next level needs the lab's next level: the row offers no upgrade, its button opens nothing.
+                var row = Row(OpenResearchLab(), type);
+                Assert.True(row.ResearchLabLevelRequired.gameObject.activeSelf);
+                Assert.False(row.UpgradeButton.isEnabled);
+                row.UpgradeButton.SendMessage("OnClick");
+                Assert.False(ExampleStart.ResearchLab.UpgradeDisplayer.gameObject.activeSelf);
+                ExampleStart.Tick(10);
+                Assert.Equal(level + 1, ServerUpgrade(type).Level);
+                Assert.False(ServerUpgrade(type).IsUpgrading);
                 ExampleStart.ResearchLab.gameObject.SetActive(false);
+                BuildingManagementHandler.Instance.CancelSelectingBuilding();
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
