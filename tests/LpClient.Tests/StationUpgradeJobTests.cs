@@ -203,6 +203,7 @@ namespace LpClient.Tests
                 // The next level needs the lab's next level: the row offers no upgrade, its button opens nothing.
                 var row = Row(OpenResearchLab(), type);
                 Assert.True(row.ResearchLabLevelRequired.gameObject.activeSelf);
+                Assert.Equal("Research lab level " + (ServerBuilding(Lab).Level + 1) + " required", row.ResearchLabLevelRequired.text);
                 Assert.False(row.UpgradeButton.isEnabled);
                 row.UpgradeButton.SendMessage("OnClick");
                 Assert.False(ExampleStart.ResearchLab.UpgradeDisplayer.gameObject.activeSelf);
