@@ -14,8 +14,10 @@ namespace Example
         static partial void BuildEventObjects(GameStateManager manager)
         {
             var view = manager.ViewStateController.GetComponent<ViewStateController>();
-            // An event's view: its building handler with the event's active players and its buttons.
-            var eventHandlerObject = Child(view.SceneContainers[0].gameObject, "EventInteractionHandler");
+            // An event's view: its building handler with the event's active players and its buttons,
+            // among the view's event parts (woken with its invite button when an event is viewed).
+            var viewStart = (LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)view.SceneStarter;
+            var eventHandlerObject = Child(viewStart.EventSystems[0].gameObject, "EventInteractionHandler");
             eventHandlerObject.SetActive(false);
             var eventHandler = eventHandlerObject.AddComponent<LpClient.NewInputSystem.SceneHandlers.EventInteractionHandler>();
             // The event's push channels are followed from the switch into the view or attack on, so
@@ -26,7 +28,6 @@ namespace Example
             eventHandler.EventCompleted = Child(view.UiContainer, "EventCompleted").transform;
             // The invite button, among the view's event parts, opens the event's friend invite dialog
             // (in the chat).
-            var viewStart = (LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)view.SceneStarter;
             var inviteButton = Child(viewStart.EventSystems[0].gameObject, "EventInviteButton").AddComponent<UIButton>();
             var inviteDialog = Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GetComponentInChildren<LpClient.Event.EventFriendInvitation.EventFriendInviteController>(true);
             inviteButton.onClick.Add(new EventDelegate(() => inviteDialog.gameObject.SetActive(true)));
