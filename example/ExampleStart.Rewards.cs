@@ -16,29 +16,42 @@ namespace Example
     // The rewards, leaderboards and shop screens of "_MergeScene", closed until the player opens them.
     public static partial class ExampleStart
     {
-        // The gem shop (the user info bar's GemShop), opened by setting it active.
+        // The gem shop (the user info bar's GemShop), opened by the info bar's gem display.
         public static GemShopDisplayer GemShop { get; private set; }
 
-        // The leaderboard screen, opened by setting it active.
+        // The leaderboard screen, opened by the map's leaderboard button.
         public static LeaderboardView Leaderboard { get; private set; }
 
-        // The daily reward window, opened by setting it active (the station's daily reward button).
+        // The map's leaderboard button.
+        public static UIButton LeaderboardButton { get; private set; }
+
+        // The daily reward window, opened by the station's daily reward button.
         public static LpClient.GUI.DailyRewardUI.DailyRewardDisplayer DailyReward { get; private set; }
 
         // The achievements' button: its Display spawns the achievement window.
         public static LpClient.Achievement.AchievementButton AchievementButton { get; private set; }
 
-        // The daily tasks' window, opened by setting it active.
+        // The daily tasks' window, opened by the daily tasks' button.
         public static LpClient.DailyTasks.DailyTaskDisplayer DailyTasks { get; private set; }
+
+        // The daily tasks' button, standing where the achievements' button stands.
+        public static LpClient.DailyTasks.DailyTaskButton DailyTaskButton { get; private set; }
 
         static partial void BuildRewardObjects(GameStateManager manager)
         {
             GemShop = BuildGemShop();
             // The player info bar's gem shop, opened where gems run short.
             var build = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>();
-            build.SceneContainers[0].GetComponentInChildren<UserInfoDisplayer>(true).GemShop = GemShop;
+            var userInfo = build.SceneContainers[0].GetComponentInChildren<UserInfoDisplayer>(true);
+            userInfo.GemShop = GemShop;
+            // The info bar's gem display: its click list opens the gem shop, as the client opens it.
+            userInfo.ResourceInfoDisplayer.GemAmountContainer.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => UserInfoDisplayer.Instance.GemShop.gameObject.SetActive(true)));
             UiPrefabs.Add(CompensatePrefab());
             Leaderboard = BuildLeaderboard();
+            // The map's leaderboard button: its click list opens the leaderboard screen.
+            var map = manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>();
+            LeaderboardButton = Child(map.UiContainer, "LeaderboardButton").AddComponent<UIButton>();
+            LeaderboardButton.onClick.Add(new EventDelegate(() => Leaderboard.gameObject.SetActive(true)));
             // A created player's chest subscriber (the tutorial's own shows the tutorial's chests).
             Child(LpClient.GameEvents.Subscribers.SubscribersManager.Instance.Normal, "RewardChestSubscriber").AddComponent<RewardChestSubscriber>().ChestRedeemDisplayerPrefab = RedeemChestPrefab();
             // The currency icon that a claimed chest's contents send flying to the resource bars.
@@ -52,6 +65,18 @@ namespace Example
             AchievementButton.TotalCountContainer = AchievementButton.TotalCountLabel.transform;
             achievementButton.SetActive(true);
             DailyTasks = BuildDailyTasks();
+            // The daily tasks' button (its unredeemed chests' count, the new completion's notice): its
+            // click list marks the tasks checked and opens their window.
+            var dailyTaskButton = new GameObject("DailyTaskButton");
+            dailyTaskButton.SetActive(false);
+            DailyTaskButton = dailyTaskButton.AddComponent<LpClient.DailyTasks.DailyTaskButton>();
+            DailyTaskButton.ChestUnredeemedContainer = Child(dailyTaskButton, "ChestUnredeemed").transform;
+            DailyTaskButton.ChestUnredeemedAmount = DailyTaskButton.ChestUnredeemedContainer.gameObject.AddComponent<UILabel>();
+            DailyTaskButton.NewCompletionNotice = Child(dailyTaskButton, "NewCompletion").transform;
+            var dailyTaskClick = dailyTaskButton.AddComponent<UIButton>().onClick;
+            dailyTaskClick.Add(new EventDelegate(DailyTaskButton.CheckTask));
+            dailyTaskClick.Add(new EventDelegate(() => DailyTasks.gameObject.SetActive(true)));
+            dailyTaskButton.SetActive(true);
             // The session's play time, which the play time task counts.
             new GameObject("GameSessionTimer").AddComponent<LpClient.GameSystems.GameSessionTimer.GameSessionTimer>();
             // The relics' requests (activate, deactivate, sell, a relic's raid).

@@ -90,6 +90,10 @@ namespace Example
             dailyReward.ChestIcon = Child(dailyReward.gameObject, "ChestIcon").AddComponent<LpClient.UIRevamped.ChestTypeIcons>();
             dailyReward.ChestIcon.ChestIcons = new LpClient.UIRevamped.ChestTypeIcons.EventChestRewardIcon[0];
             sceneStart.DailyRewardButton = dailyReward;
+            // Its click list marks the day's reward viewed and opens the daily reward window.
+            var dailyRewardClick = dailyReward.gameObject.AddComponent<UIButton>().onClick;
+            dailyRewardClick.Add(new EventDelegate(dailyReward.SetRewardViewed));
+            dailyRewardClick.Add(new EventDelegate(() => DailyReward.gameObject.SetActive(true)));
             var speedup = Child(build.UiContainer, "AllianceSpeedup");
             speedup.SetActive(false);
             speedup.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
@@ -215,6 +219,8 @@ namespace Example
             actions.UnitTrainSpeedupButton = Child(actionsObject, "UnitTrainSpeedupButton").transform;
             actions.ResearchSpeedupButton = Child(actionsObject, "ResearchSpeedupButton").transform;
             actions.UpgradeButton = Child(actionsObject, "UpgradeButton").transform;
+            // Its click list opens the upgrade panel, which shows the selected building.
+            actions.UpgradeButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => BuildingUpgrade.gameObject.SetActive(true)));
             actionsObject.SetActive(true);
             StationBuildingActions = actions;
         }

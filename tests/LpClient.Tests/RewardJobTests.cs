@@ -217,8 +217,7 @@ namespace LpClient.Tests
             var price = GemCalculator.Instance.GetGemUpgradeUseGem(building, ClientCache.OwnPlayer);
             Assert.True(price > 0);
 
-            NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
-            ExampleStart.BuildingUpgrade.StartUpgrade();
+            StationUpgradeJobTests.OpenUpgradePanel(building.Id).StartUpgrade();
             var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemCompensateDisplayer>();
             Assert.Equal(price.ToString(), popup.CostLabel.text);
             popup.Confirm();
@@ -252,8 +251,7 @@ namespace LpClient.Tests
             player.Gems = 0;
             try
             {
-                NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
-                ExampleStart.BuildingUpgrade.StartUpgrade();
+                StationUpgradeJobTests.OpenUpgradePanel(building.Id).StartUpgrade();
                 UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemCompensateDisplayer>().Confirm();
                 ExampleStart.Tick(10);
 
@@ -266,6 +264,7 @@ namespace LpClient.Tests
             {
                 (player.Credit, player.Gems) = (credit, gems);
                 ExampleStart.GemShop.gameObject.SetActive(false);
+                ExampleStart.BuildingUpgrade.gameObject.SetActive(false);
                 NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
@@ -329,13 +328,22 @@ namespace LpClient.Tests
             _start = start;
         }
 
+        // Opens the gem shop with the station's info bar's gem display.
+        static GemShopDisplayer OpenShop(GalaxyMapStart start)
+        {
+            DailyRewardJobTests.EnterStation(start);
+            var gems = UIRevamped.UserInfoDisplayer.Instance.ResourceInfoDisplayer.GemAmountContainer;
+            Assert.True(gems.gameObject.activeInHierarchy);
+            EventDelegate.Execute(gems.GetComponent<UIButton>().onClick);
+            Assert.True(ExampleStart.GemShop.gameObject.activeSelf);
+            return ExampleStart.GemShop;
+        }
+
         [Fact]
         public void TheShopListsThePacksAndAnUnpaidPurchaseGrantsNothing()
         {
-            _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var shop = ExampleStart.GemShop;
-            shop.gameObject.SetActive(true);
+            var shop = OpenShop(_start);
             try
             {
                 var entries = shop.ShopEntries.GetAllEntries().Cast<GemShopEntry>().ToArray();
@@ -356,14 +364,13 @@ namespace LpClient.Tests
                 shop.gameObject.SetActive(false);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
         }
         // A purchase left unconfirmed by an earlier session blocks a new one: the store is not asked.
         [Fact]
         public void APurchaseWhileAnotherAwaitsTheServerIsNotStarted()
         {
-            _start.AtGalaxyMap();
-            var shop = ExampleStart.GemShop;
-            shop.gameObject.SetActive(true);
+            var shop = OpenShop(_start);
             Utility.Generic.PersistentData.SaveData("UnfinishedTransaction", true);
             try
             {
@@ -383,6 +390,7 @@ namespace LpClient.Tests
                 Utility.Generic.PersistentData.SaveData("UnfinishedTransaction", false);
                 shop.gameObject.SetActive(false);
             }
+            _start.AtGalaxyMap();
         }
     }
 
@@ -408,7 +416,9 @@ namespace LpClient.Tests
             var players = new[] { server.State.Player }.Concat(server.OtherPlayers.Where(p => p.Id != server.State.Player.Id)).ToArray();
             var friends = server.State.Friends.Where(f => f.Status == (byte)FriendStatus.Friends)
                 .Select(f => players.FirstOrDefault(p => p.Id == f.FriendPlayerId) ?? new PlayerCommon { Id = f.FriendPlayerId, Name = f.FriendName });
-            view.gameObject.SetActive(true);
+            Assert.True(ExampleStart.LeaderboardButton.gameObject.activeInHierarchy);
+            EventDelegate.Execute(ExampleStart.LeaderboardButton.onClick);
+            Assert.True(view.gameObject.activeSelf);
             try
             {
                 // The global tab opens on its all-time board; then its daily board, the local tab's

@@ -40,7 +40,7 @@ namespace LpClient.Tests
                 {
                     var daily = ExampleStart.Server.State.DailyReward;
                     var claimedBefore = daily.RewardsClaimed.Count(c => c);
-                    window.gameObject.SetActive(true);
+                    OpenDailyReward();
                     Assert.True(window.ClaimButton.isEnabled);
 
                     window.RedeemReward();
@@ -59,7 +59,7 @@ namespace LpClient.Tests
                 DailyRewardJobTests.NextDay();
             }
             // The mistake: the window opened again on a claimed day offers no claim.
-            window.gameObject.SetActive(true);
+            OpenDailyReward();
             Assert.False(window.ClaimButton.isEnabled);
             window.gameObject.SetActive(false);
             Assert.Equal(exceptions, _start.Exceptions.Count);
@@ -155,8 +155,13 @@ namespace LpClient.Tests
             Assert.Equal(ClientCache.OwnPlayer.Score - score, server.State.Player.Score - serverScore);
             Assert.True(server.State.Player.Score > serverScore);
 
+            // The task button's notice of the new completions, off once its window is opened.
+            var button = ExampleStart.DailyTaskButton;
+            Assert.True(button.NewCompletionNotice.gameObject.activeSelf);
+            EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
+            Assert.False(button.NewCompletionNotice.gameObject.activeSelf);
             var window = ExampleStart.DailyTasks;
-            window.gameObject.SetActive(true);
+            Assert.True(window.gameObject.activeSelf);
             Assert.True(window.ChestEntries[0].RedeemButton.isEnabled);
             Assert.False(window.ChestEntries[1].RedeemButton.isEnabled);
             var chest = controller.ChestCommons.Single(c => c.ChestType == ChestType.DailyTaskBronze);
@@ -173,6 +178,16 @@ namespace LpClient.Tests
             window.gameObject.SetActive(false);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
+        }
+
+        // Opens the daily reward window with the station's daily reward button, which marks the
+        // day's reward viewed.
+        static void OpenDailyReward()
+        {
+            var button = UnityEngine.Object.FindObjectOfType<LpClient.GUI.DailyRewardUI.DailyRewardButton>();
+            EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
+            Assert.True(ExampleStart.DailyReward.gameObject.activeSelf);
+            Assert.False(button.NewRewardContainer.gameObject.activeSelf);
         }
 
         static int Client(RewardType type)

@@ -52,12 +52,14 @@ namespace LpClient.Tests
         }
 
         // Selects the building and opens its upgrade panel with the upgrade button that its actions show.
-        static BuildingUpgradeDisplayer OpenUpgradePanel(Guid id)
+        internal static BuildingUpgradeDisplayer OpenUpgradePanel(Guid id)
         {
             BuildingManagementHandler.Instance.CurrentSelectedBuilding = BuildingManager.instance.GetBuildingWithId(id);
             ExampleStart.Tick(1);
-            Assert.True(ExampleStart.StationBuildingActions.UpgradeButton.gameObject.activeSelf);
-            ExampleStart.BuildingUpgrade.gameObject.SetActive(true);
+            var button = ExampleStart.StationBuildingActions.UpgradeButton;
+            Assert.True(button.gameObject.activeSelf);
+            EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
+            Assert.True(ExampleStart.BuildingUpgrade.gameObject.activeSelf);
             return ExampleStart.BuildingUpgrade;
         }
 
