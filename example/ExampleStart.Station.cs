@@ -68,6 +68,8 @@ namespace Example
             var container = new GameObject("BuildContainer");
             container.SetActive(false);
             build.SceneContainers = new[] { container.transform };
+            // The station's UI, shown with the build scene's container (as the view's is with its own).
+            build.UiContainer.transform.SetParent(container.transform);
             StationBuildingManager(container.transform);
             var handlerObject = Child(container, "BuildingManagementHandler");
             var handler = handlerObject.AddComponent<BuildingManagementHandler>();
@@ -111,6 +113,7 @@ namespace Example
             var unitButton = Child(build.UiContainer, "UnitManageButton").AddComponent<LpClient.UIRevamped.UnitTrain.UnitManageButton>();
             unitButton.UnitTrainDisplayerPrefab = UnitTrainPrefab();
             StationUnitButton = unitButton;
+            build.UiContainer.SetActive(true);
 
             // The station's request senders, in the normal subscribers' group.
             var subscribers = Child(SubscribersManager.Instance.Normal, "StationSubscribers");

@@ -185,6 +185,7 @@ namespace LpClient.Tests
         static void OpenDailyReward()
         {
             var button = UnityEngine.Object.FindObjectOfType<LpClient.GUI.DailyRewardUI.DailyRewardButton>();
+            Assert.True(button.gameObject.activeInHierarchy);
             EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
             Assert.True(ExampleStart.DailyReward.gameObject.activeSelf);
             Assert.False(button.NewRewardContainer.gameObject.activeSelf);
