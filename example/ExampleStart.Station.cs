@@ -68,6 +68,8 @@ namespace Example
             var container = new GameObject("BuildContainer");
             container.SetActive(false);
             build.SceneContainers = new[] { container.transform };
+            // The station's UI, shown with the build scene's container (as the view's is with its own).
+            build.UiContainer.transform.SetParent(container.transform);
             StationBuildingManager(container.transform);
             var handlerObject = Child(container, "BuildingManagementHandler");
             var handler = handlerObject.AddComponent<BuildingManagementHandler>();
@@ -90,6 +92,10 @@ namespace Example
             dailyReward.ChestIcon = Child(dailyReward.gameObject, "ChestIcon").AddComponent<LpClient.UIRevamped.ChestTypeIcons>();
             dailyReward.ChestIcon.ChestIcons = new LpClient.UIRevamped.ChestTypeIcons.EventChestRewardIcon[0];
             sceneStart.DailyRewardButton = dailyReward;
+            // Its click list marks the day's reward viewed and opens the daily reward window.
+            var dailyRewardClick = dailyReward.gameObject.AddComponent<UIButton>().onClick;
+            dailyRewardClick.Add(new EventDelegate(dailyReward.SetRewardViewed));
+            dailyRewardClick.Add(new EventDelegate(() => DailyReward.gameObject.SetActive(true)));
             var speedup = Child(build.UiContainer, "AllianceSpeedup");
             speedup.SetActive(false);
             speedup.AddComponent<LpClient.WorldSpaceUI.TransformFollowing>();
@@ -107,6 +113,7 @@ namespace Example
             var unitButton = Child(build.UiContainer, "UnitManageButton").AddComponent<LpClient.UIRevamped.UnitTrain.UnitManageButton>();
             unitButton.UnitTrainDisplayerPrefab = UnitTrainPrefab();
             StationUnitButton = unitButton;
+            build.UiContainer.SetActive(true);
 
             // The station's request senders, in the normal subscribers' group.
             var subscribers = Child(SubscribersManager.Instance.Normal, "StationSubscribers");
@@ -220,6 +227,8 @@ namespace Example
             actions.UnitTrainSpeedupButton = Child(actionsObject, "UnitTrainSpeedupButton").transform;
             actions.ResearchSpeedupButton = Child(actionsObject, "ResearchSpeedupButton").transform;
             actions.UpgradeButton = Child(actionsObject, "UpgradeButton").transform;
+            // Its click list opens the upgrade panel, which shows the selected building.
+            actions.UpgradeButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => BuildingUpgrade.gameObject.SetActive(true)));
             actionsObject.SetActive(true);
             StationBuildingActions = actions;
         }
