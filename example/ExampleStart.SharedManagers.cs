@@ -102,6 +102,9 @@ namespace Example
             popup.MessageLabel = Child(prefab, "Message").AddComponent<UILabel>();
             popup.AcceptButton = Child(prefab, "AcceptButton").AddComponent<UIButton>();
             popup.AcceptButtonLabel = Child(popup.AcceptButton.gameObject, "Label").AddComponent<UILabel>();
+            // The accept button closes the popup too, as the cancel button does (an accepted popup
+            // stayed up with its accept action beside the next one).
+            popup.AcceptButton.onClick.Add(new EventDelegate(popup.DestroyPopup));
             popup.ClosingOverlay = Child(prefab, "ClosingOverlay").transform;
             return popup;
         }

@@ -34,6 +34,9 @@ namespace LpClient.Tests
             var allianceId = AllianceJobTests.OwnAlliance();
             var relics = ExampleStart.Server.State.Relics;
 
+            // After a visit to a relic's manage scene, whose confirmation was accepted.
+            Manage(PlayerStateBuilder.RelicId, handler => handler.DeactivateStation(), true);
+            _start.AtGalaxyMap();
             var credit = AllianceCredit(allianceId);
             foreach (var relicId in new[] { PlayerStateBuilder.RelicId, PlayerStateBuilder.SecondRelicId })
             {
