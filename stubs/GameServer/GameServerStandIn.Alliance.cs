@@ -81,6 +81,9 @@ namespace GameServer
         // back there on leaving.
         int? _homeAreaId;
         int _homeSlot;
+        // The alliance that holds the player state's relics: the first that he enters (as the
+        // state's builder says); cleared, the next that he enters takes them.
+        public Guid RelicsAllianceId;
 
         partial void RegisterAllianceOperations()
         {
@@ -304,13 +307,16 @@ namespace GameServer
         void MoveIntoAlliance(AllianceRecord alliance)
         {
             var player = _state.Player;
+            if (RelicsAllianceId == Guid.Empty)
+            {
+                RelicsAllianceId = alliance.Alliance.Id;
+            }
             if (_homeAreaId == null)
             {
                 _homeAreaId = player.AreaId;
                 _homeSlot = player.GalaxySlotNumber;
             }
-            // The stations that the player's state holds stand with his alliance (as its relics
-            // do).
+            // The stations that the player's state holds stand with his alliance.
             foreach (var station in _state.Stations ?? new AllianceStationCommon[0])
             {
                 station.AllianceId = alliance.Alliance.Id;
@@ -966,7 +972,7 @@ namespace GameServer
 
         RelicCommon[] AllianceRelics(Guid allianceId)
         {
-            return allianceId == _state.Player.AllianceId && _state.Relics != null ? _state.Relics : new RelicCommon[0];
+            return allianceId != Guid.Empty && allianceId == RelicsAllianceId && _state.Relics != null ? _state.Relics : new RelicCommon[0];
         }
 
         HashSet<int> SlotsTaken(AllianceRecord alliance)
@@ -1016,13 +1022,10 @@ namespace GameServer
             var level = alliance.Alliance.Level;
             objects.Add(new NewGalaxyObjectContainerCommon { Slot = 255, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = alliance.Alliance.Id, Name = alliance.Alliance.Name, Type = (byte)GalaxyObjectType.Alliance, Level = level } });
             objects.Add(new NewGalaxyObjectContainerCommon { Slot = 253, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = alliance.Alliance.Id, Name = alliance.Alliance.Name, Type = (byte)GalaxyObjectType.Station, SubType = (byte)AllianceStationType.Relic, Level = level } });
-            // Relics: the player's alliance's (the player state's), one a relic slot that its level
-            // opens, from slot 0, and the next one in the overflow slot (254).
-            if (alliance.Alliance.Id == _state.Player.AllianceId && _state.Relics != null)
-            {
-                var slots = Conf.Instance.AllianceConstant.RelicSlots[level];
-                objects.AddRange(_state.Relics.Take(slots + 1).Select((relic, slot) => new NewGalaxyObjectContainerCommon { Slot = slot < slots ? (byte)slot : AreaConstant.RELIC_OVERFLOW_SLOT, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = relic.RelicId, Type = (byte)GalaxyObjectType.Relic, SubType = (byte)relic.RelicType, Level = (byte)relic.Level } }));
-            }
+            // Relics: those that the alliance holds, one a relic slot that its level opens, from
+            // slot 0, and the next one in the overflow slot (254).
+            var slots = Conf.Instance.AllianceConstant.RelicSlots[level];
+            objects.AddRange(AllianceRelics(alliance.Alliance.Id).Take(slots + 1).Select((relic, slot) => new NewGalaxyObjectContainerCommon { Slot = slot < slots ? (byte)slot : AreaConstant.RELIC_OVERFLOW_SLOT, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = relic.RelicId, Type = (byte)GalaxyObjectType.Relic, SubType = (byte)relic.RelicType, Level = (byte)relic.Level } }));
             foreach (var station in alliance.Stations)
             {
                 objects.Add(new NewGalaxyObjectContainerCommon { Slot = (byte)station.GalaxySlotNumber, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = station.Id, Type = (byte)GalaxyObjectType.Station, SubType = (byte)station.SubType, Level = (byte)station.Level } });

@@ -276,7 +276,7 @@ namespace GameServer
         // A relic of the player's alliance that is not raided nor in a raid.
         RelicCommon OwnRelic(Guid relicId)
         {
-            var relic = _state.Player.AllianceId == Guid.Empty || _state.Relics == null ? null : _state.Relics.FirstOrDefault(r => r.RelicId == relicId);
+            var relic = AllianceRelics(_state.Player.AllianceId).FirstOrDefault(r => r.RelicId == relicId);
             if (relic == null || relic.State == (int)RelicState.Raided || relic.State == (int)RelicState.InRaid)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);

@@ -31,7 +31,7 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var allianceId = AllianceJobTests.OwnAlliance();
+            var allianceId = RelicsAlliance();
             var relics = ExampleStart.Server.State.Relics;
 
             // After a visit to a relic's manage scene, whose confirmation was accepted.
@@ -53,6 +53,7 @@ namespace LpClient.Tests
                 Assert.Equal(credit, ClientCache.AllianceCache.OwnAllianceData.Alliance.AllianceCredit);
                 Assert.Equal(credit, AllianceCredit(allianceId));
                 Assert.DoesNotContain(ExampleStart.Server.State.Relics, r => r.RelicId == relicId);
+                Assert.DoesNotContain(RelicJobTests.Relics(ClientCache.AllianceCache.OwnAllianceData), r => r.RelicId == relicId);
             }
             var raided = InfoPanel(PlayerStateBuilder.RaidedRelicId);
             Assert.True(raided.SellButton.gameObject.activeSelf);
@@ -83,7 +84,7 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            AllianceJobTests.OwnAlliance();
+            RelicsAlliance();
             var states = ExampleStart.Server.State.Relics.ToDictionary(r => r, r => r.State);
             try
             {
@@ -114,6 +115,18 @@ namespace LpClient.Tests
                 _start.AtGalaxyMap();
                 AllianceJobTests.LeaveAlliance();
             }
+        }
+
+        // The own alliance, led by the player, that holds the player state's relics: one founded
+        // afresh takes them when he is not in it (an alliance that he left holds them still).
+        internal static Guid RelicsAlliance()
+        {
+            if (ClientCache.OwnPlayer.AllianceId != ExampleStart.Server.RelicsAllianceId)
+            {
+                AllianceJobTests.LeaveAlliance();
+                ExampleStart.Server.RelicsAllianceId = Guid.Empty;
+            }
+            return AllianceJobTests.OwnAlliance();
         }
 
         // The own alliance's relic selected on the map and its manage button pressed; once its scene

@@ -284,32 +284,25 @@ namespace LpClient.Tests
             _start = start;
         }
 
+        // The alliance that the player enters holds the relics; one that he founds after leaving
+        // it holds none.
         [Fact]
         public void OnceInAnAllianceItsRelicsAreRead()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var joined = ClientCache.OwnPlayer.AllianceId == Guid.Empty;
-            if (joined)
-            {
-                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceJoinEvent(GameServer.GameServerStandIn.NovaAllianceId, false, success => { })));
-            }
-            try
-            {
-                Assert.Equal(ExampleStart.Server.State.Relics.Select(r => r.RelicId), Relics(ClientCache.AllianceCache.OwnAllianceData).Select(r => r.RelicId));
-                Assert.Contains(Relics(ClientCache.AllianceCache.OwnAllianceData), r => r.RelicId == new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a30") && r.Boost == 10);
-            }
-            finally
-            {
-                if (joined)
-                {
-                    GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
-                }
-            }
+            var allianceId = RelicInfoJobTests.RelicsAlliance();
+            Assert.Equal(ExampleStart.Server.State.Relics.Select(r => r.RelicId), Relics(ClientCache.AllianceCache.OwnAllianceData).Select(r => r.RelicId));
+            Assert.Contains(Relics(ClientCache.AllianceCache.OwnAllianceData), r => r.RelicId == new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a30") && r.Boost == 10);
+            AllianceJobTests.LeaveAlliance();
+            AllianceJobTests.OwnAlliance();
+            Assert.Empty(Relics(ClientCache.AllianceCache.OwnAllianceData));
+            Assert.Equal(ExampleStart.Server.State.Relics.Select(r => r.RelicId), Relics(ClientCache.AllianceCache.GetAllianceData(allianceId)).Select(r => r.RelicId));
+            AllianceJobTests.LeaveAlliance();
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        static RelicCommon[] Relics(Alliance.AllianceDataCache alliance)
+        internal static RelicCommon[] Relics(Alliance.AllianceDataCache alliance)
         {
             RelicCommon[] relics = null;
             alliance.GetRelics(r => relics = r);
