@@ -24,8 +24,9 @@ namespace LpClient.Tests
 
         // The leader of his alliance selects its relics on the map and opens their info panel: the
         // raided one can't be sold (its button disabled, its handler shows why and sends nothing);
-        // the two others are sold through the panel's sell button and its confirmation, each adding
-        // its type's compensation to the alliance's credits, on the client as on the server.
+        // the two others, each after a visit to its manage scene, are sold through the panel's sell
+        // button and its confirmation, each adding its type's compensation to the alliance's
+        // credits, on the client as on the server.
         [Fact]
         public void SellingRelicsThroughTheirInfoPanel()
         {
@@ -34,12 +35,13 @@ namespace LpClient.Tests
             var allianceId = RelicsAlliance();
             var relics = ExampleStart.Server.State.Relics;
 
-            // After a visit to a relic's manage scene, whose confirmation was accepted.
-            Manage(PlayerStateBuilder.RelicId, handler => handler.DeactivateStation(), true);
-            _start.AtGalaxyMap();
             var credit = AllianceCredit(allianceId);
             foreach (var relicId in new[] { PlayerStateBuilder.RelicId, PlayerStateBuilder.SecondRelicId })
             {
+                // After a visit to the relic's manage scene (the second's after the first's sale),
+                // whose confirmation was accepted.
+                Manage(relicId, handler => handler.DeactivateStation(), true);
+                _start.AtGalaxyMap();
                 var type = (RelicType)ExampleStart.Server.State.Relics.Single(r => r.RelicId == relicId).RelicType;
                 var panel = InfoPanel(relicId);
                 Assert.Equal(LocalizationManager.Instance.GetRelicLocalizationData(type).RelicName, panel.BuildingName.text);
@@ -54,8 +56,10 @@ namespace LpClient.Tests
                 Assert.Equal(credit, AllianceCredit(allianceId));
                 Assert.DoesNotContain(ExampleStart.Server.State.Relics, r => r.RelicId == relicId);
                 Assert.DoesNotContain(RelicJobTests.Relics(ClientCache.AllianceCache.OwnAllianceData), r => r.RelicId == relicId);
+                Assert.True(ExampleStart.TickUntil(() => !UnityEngine.Object.FindObjectsOfType<GalaxyObject>().Any(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId), 150), "the sold relic is still on the map");
             }
             var raided = InfoPanel(PlayerStateBuilder.RaidedRelicId);
+            Assert.Equal(LocalizationManager.Instance.GetRelicLocalizationData((RelicType)relics.Single(r => r.RelicId == PlayerStateBuilder.RaidedRelicId).RelicType).RelicName, raided.BuildingName.text);
             Assert.True(raided.SellButton.gameObject.activeSelf);
             Assert.False(raided.SellButton.isEnabled);
             raided.SellRelic();
@@ -117,11 +121,11 @@ namespace LpClient.Tests
             }
         }
 
-        // The own alliance, led by the player, that holds the player state's relics: one founded
-        // afresh takes them when he is not in it (an alliance that he left holds them still).
+        // The own alliance, led by the player, that holds the player state's relics: unless he
+        // leads it, one founded afresh takes them (they are handed on from the alliance holding them).
         internal static Guid RelicsAlliance()
         {
-            if (ClientCache.OwnPlayer.AllianceId != ExampleStart.Server.RelicsAllianceId)
+            if (ClientCache.OwnPlayer.AllianceId != ExampleStart.Server.RelicsAllianceId || ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole != AllianceRoleType.Leader)
             {
                 AllianceJobTests.LeaveAlliance();
                 ExampleStart.Server.RelicsAllianceId = Guid.Empty;
