@@ -24,19 +24,24 @@ namespace LpClient.Tests
 
         // The leader of his alliance selects its relics on the map and opens their info panel: the
         // raided one can't be sold (its button disabled, its handler shows why and sends nothing);
-        // the two others are sold through the panel's sell button and its confirmation, each adding
-        // its type's compensation to the alliance's credits, on the client as on the server.
+        // the two others, each after a visit to its manage scene, are sold through the panel's sell
+        // button and its confirmation, each adding its type's compensation to the alliance's
+        // credits, on the client as on the server.
         [Fact]
         public void SellingRelicsThroughTheirInfoPanel()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var allianceId = AllianceJobTests.OwnAlliance();
+            var allianceId = RelicsAlliance();
             var relics = ExampleStart.Server.State.Relics;
 
             var credit = AllianceCredit(allianceId);
             foreach (var relicId in new[] { PlayerStateBuilder.RelicId, PlayerStateBuilder.SecondRelicId })
             {
+                // After a visit to the relic's manage scene (the second's after the first's sale),
+                // whose confirmation was accepted.
+                Manage(relicId, handler => handler.DeactivateStation(), true);
+                _start.AtGalaxyMap();
                 var type = (RelicType)ExampleStart.Server.State.Relics.Single(r => r.RelicId == relicId).RelicType;
                 var panel = InfoPanel(relicId);
                 Assert.Equal(LocalizationManager.Instance.GetRelicLocalizationData(type).RelicName, panel.BuildingName.text);
@@ -50,8 +55,11 @@ namespace LpClient.Tests
                 Assert.Equal(credit, ClientCache.AllianceCache.OwnAllianceData.Alliance.AllianceCredit);
                 Assert.Equal(credit, AllianceCredit(allianceId));
                 Assert.DoesNotContain(ExampleStart.Server.State.Relics, r => r.RelicId == relicId);
+                Assert.DoesNotContain(RelicJobTests.Relics(ClientCache.AllianceCache.OwnAllianceData), r => r.RelicId == relicId);
+                Assert.True(ExampleStart.TickUntil(() => !UnityEngine.Object.FindObjectsOfType<GalaxyObject>().Any(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId), 150), "the sold relic is still on the map");
             }
             var raided = InfoPanel(PlayerStateBuilder.RaidedRelicId);
+            Assert.Equal(LocalizationManager.Instance.GetRelicLocalizationData((RelicType)relics.Single(r => r.RelicId == PlayerStateBuilder.RaidedRelicId).RelicType).RelicName, raided.BuildingName.text);
             Assert.True(raided.SellButton.gameObject.activeSelf);
             Assert.False(raided.SellButton.isEnabled);
             raided.SellRelic();
@@ -80,7 +88,7 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            AllianceJobTests.OwnAlliance();
+            RelicsAlliance();
             var states = ExampleStart.Server.State.Relics.ToDictionary(r => r, r => r.State);
             try
             {
@@ -111,6 +119,18 @@ namespace LpClient.Tests
                 _start.AtGalaxyMap();
                 AllianceJobTests.LeaveAlliance();
             }
+        }
+
+        // The own alliance, led by the player, that holds the player state's relics: unless he
+        // leads it, one founded afresh takes them (they are handed on from the alliance holding them).
+        internal static Guid RelicsAlliance()
+        {
+            if (ClientCache.OwnPlayer.AllianceId != ExampleStart.Server.RelicsAllianceId || ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole != AllianceRoleType.Leader)
+            {
+                AllianceJobTests.LeaveAlliance();
+                ExampleStart.Server.RelicsAllianceId = Guid.Empty;
+            }
+            return AllianceJobTests.OwnAlliance();
         }
 
         // The own alliance's relic selected on the map and its manage button pressed; once its scene
