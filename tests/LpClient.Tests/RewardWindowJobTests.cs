@@ -111,26 +111,7 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
             var server = ExampleStart.Server;
-            DailyRewardJobTests.EnterStation(_start);
-            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
-            // The day's reset, nothing done yet.
-            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
-            foreach (var record in server.DailyTasks.Where(t => t.Date == today).ToArray())
-            {
-                server.DailyTasks.Remove(record);
-            }
-            foreach (var earned in server.DailyTaskChestsEarned.Keys.Where(k => k.StartsWith(today)).ToArray())
-            {
-                server.DailyTaskChestsEarned.Remove(earned);
-            }
-            foreach (var record in server.UniqueDailyTasks.Where(t => t.Key == today).ToArray())
-            {
-                server.UniqueDailyTasks.Remove(record);
-            }
-            _start.AtGalaxyMap();
-            DailyTaskTimer.Instance.RaiseTimerFinished();
-            DailyRewardJobTests.EnterStation(_start, true);
-            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the day's tasks did not start");
+            var today = NewTaskDay(_start);
             var (score, serverScore) = (ClientCache.OwnPlayer.Score, server.State.Player.Score);
             Func<DailyTaskType, bool> done = type => controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == type).IsCompleted;
             Func<DailyTaskType, int> counted = type => server.DailyTasks.Where(t => t.Date == today && t.TaskType == (int)type).Sum(t => t.CompletionCount);
@@ -178,6 +159,34 @@ namespace LpClient.Tests
             window.gameObject.SetActive(false);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
+        }
+
+        // The day's reset in the station, nothing done yet: the day's tasks started anew on both
+        // sides (returns the game day).
+        internal static string NewTaskDay(GalaxyMapStart start)
+        {
+            var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
+            var server = ExampleStart.Server;
+            DailyRewardJobTests.EnterStation(start);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
+            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
+            foreach (var record in server.DailyTasks.Where(t => t.Date == today).ToArray())
+            {
+                server.DailyTasks.Remove(record);
+            }
+            foreach (var earned in server.DailyTaskChestsEarned.Keys.Where(k => k.StartsWith(today)).ToArray())
+            {
+                server.DailyTaskChestsEarned.Remove(earned);
+            }
+            foreach (var record in server.UniqueDailyTasks.Where(t => t.Key == today).ToArray())
+            {
+                server.UniqueDailyTasks.Remove(record);
+            }
+            start.AtGalaxyMap();
+            DailyTaskTimer.Instance.RaiseTimerFinished();
+            DailyRewardJobTests.EnterStation(start, true);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5, 90), "the day's tasks did not start");
+            return today;
         }
 
         // Opens the daily reward window with the station's daily reward button, which marks the
