@@ -53,6 +53,8 @@ namespace Example
             BuildStationView(manager);
             // The stations' donation panel and its map button (ExampleStart.AllianceStations.cs).
             BuildStationDonation(manager);
+            // The build mode's station build menu (ExampleStart.AllianceStationBuild.cs).
+            BuildStationBuildMenu();
         }
 
         // The view's systems of an alliance station (another alliance's, a raid's target): its

@@ -113,7 +113,7 @@ namespace GameServer
             // buildings.
             _operations.Add(MessageSubCode.CreateAllianceStation, r => CreateStation((byte)r.Parameters[(byte)ParameterCode.SubType], (short)r.Parameters[(byte)ParameterCode.GalaxySlotNumber]));
             _operations.Add(MessageSubCode.GetAllianceStation, r => AllianceOf(r).Stations.FirstOrDefault(s => s.Id == (Guid)r.Parameters[(byte)ParameterCode.StationId]));
-            _operations.Add(MessageSubCode.ContributeToStationUpgrade, r => Contribute((Guid)r.Parameters[(byte)ParameterCode.StationId], (int)r.Parameters[(byte)ParameterCode.ResourceAmount], (CurrencyType)(int)r.Parameters[(byte)ParameterCode.Type], (int)r.Parameters[(byte)ParameterCode.Gems]));
+            _operations.Add(MessageSubCode.ContributeToStationUpgrade, r => Contribute((Guid)r.Parameters[(byte)ParameterCode.StationId], (int)r.Parameters[(byte)ParameterCode.ResourceAmount], (CurrencyType)(int)r.Parameters[(byte)ParameterCode.Type], (ResourceUseType)(int)r.Parameters[(byte)ParameterCode.ResourceUseType], (int)r.Parameters[(byte)ParameterCode.Gems]));
             _operations.Add(MessageSubCode.GetContribution, r => new ContributionCommon { LastContributed = _lastContributed.TryGetValue((Guid)r.Parameters[(byte)ParameterCode.ObjectId], out var last) ? last : DateTime.MinValue });
             _operations.Add(MessageSubCode.UpgradeAllianceStation, r => StartUpgrade(OwnStation((Guid)r.Parameters[(byte)ParameterCode.StationId])));
             _operations.Add(MessageSubCode.ActivateAllianceStation, r => SetStationState(OwnStation((Guid)r.Parameters[139]), StationState.Active));
@@ -523,7 +523,18 @@ namespace GameServer
             var constant = Conf.Instance.AllianceConstant;
             var orbit = AllianceOrbitCalculator.GetOrbitIndex(slot);
             if (OwnMember(alliance).RoleType == (byte)AllianceRoleType.Member || orbit == 0 || orbit >= constant.Orbits[alliance.Alliance.Level]
-                || SlotsTaken(alliance).Contains(slot) || alliance.Stations.Count >= constant.StationSlots[alliance.Alliance.Level])
+                || SlotsTaken(alliance).Contains(slot))
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            // The area with the new station keeps the level's limits and its orbit's (stations,
+            // players, all), as the client's build mode checks them.
+            var objects = new List<NewGalaxyObjectContainerCommon>();
+            AddAllianceAreaObjects(alliance.Alliance.ClusterId, (byte)alliance.Alliance.AreaId, objects);
+            var area = objects.ToDictionary(o => (byte)o.Slot, o => o.GalaxyObjectCommon);
+            area[(byte)_state.Player.GalaxySlotNumber] = new NewGalaxyObjectCommon { TargetId = _state.Player.Id, Type = (byte)GalaxyObjectType.Player };
+            area[(byte)slot] = new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.Station, SubType = subType };
+            if (!AllianceOrbitCalculator.CheckThatAreaIsValid(area, alliance.Alliance.Level, new[] { (byte)slot }))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
@@ -537,26 +548,40 @@ namespace GameServer
             return new NewGalaxyObjectCommon { TargetId = station.Id, Type = (byte)GalaxyObjectType.Station, SubType = subType, Level = 0 };
         }
 
-        // A contribution of the player's plastic, alloy or exo (gems cover what it lacks) to a
-        // station's construction or upgrade: the level is reached once the contributions fill the
-        // level's capacity (BaseCapacityForStationUpgrade a level).
-        object Contribute(Guid stationId, int amount, CurrencyType currency, int gems)
+        // A contribution to a station's construction or upgrade, counted as the client's donation
+        // panel counts it: each adds the level's single donation of its resource, however paid
+        // (the resource, the resource the player has and gems for the rest, or gems alone), and
+        // the level is reached once the bars cover the level's upgrade cost.
+        object Contribute(Guid stationId, int amount, CurrencyType currency, ResourceUseType useType, int gems)
         {
             var alliance = OwnAlliance();
             var station = alliance.Stations.FirstOrDefault(s => s.Id == stationId);
             var player = _state.Player;
             var owned = currency == CurrencyType.Plastic ? player.Plastic : currency == CurrencyType.Alloy ? player.Alloy : currency == CurrencyType.Exo ? player.Exo : -1;
-            if (station == null || !station.IsUpgrading || amount <= 0 || owned < 0 || gems < 0 || gems > player.Gems || owned + gems < amount)
+            if (station == null || !station.IsUpgrading || owned < 0)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            var spent = Math.Min(owned, amount);
-            if (currency == CurrencyType.Plastic) { player.Plastic -= spent; station.PlasticContributed += amount; }
-            else if (currency == CurrencyType.Alloy) { player.Alloy -= spent; station.AlloyContributed += amount; }
-            else { player.Exo -= spent; station.ExoContributed += amount; }
+            var logic = new StationContributionLogic(station);
+            var single = logic.GetSingleContributionCostForType(currency);
+            var gemsDue = useType == ResourceUseType.BuyWithGems ? logic.SolveGemsForContribution(currency)
+                : useType == ResourceUseType.BuyMissingResourcesWithGems ? new Common.Logic.GemConversion.GemConversionLogic().MaterialToGem(single - amount) : 0;
+            var paid = useType == ResourceUseType.BuyWithGems ? amount == 0 : useType == ResourceUseType.BuyMissingResourcesWithGems ? amount < single : amount >= single;
+            if (!paid || amount < 0 || amount > owned || gems < gemsDue || gems > player.Gems)
+            {
+                throw new RefusedException(ErrorCode.OperationDenied);
+            }
+            if (currency == CurrencyType.Plastic) { player.Plastic -= amount; }
+            else if (currency == CurrencyType.Alloy) { player.Alloy -= amount; }
+            else { player.Exo -= amount; }
             player.Gems -= gems;
-            _lastContributed[stationId] = DateTime.UtcNow;
-            if (station.PlasticContributed + station.AlloyContributed + station.ExoContributed >= Conf.Instance.AllianceConstant.BaseCapacityForStationUpgrade * (station.Level + 1))
+            logic.IncreaseContributed(currency, single);
+            // Only a donation of resources starts the panel's cooldown.
+            if (useType != ResourceUseType.BuyWithGems)
+            {
+                _lastContributed[stationId] = DateTime.UtcNow;
+            }
+            if (logic.IsUpgradeDone)
             {
                 station.Level++;
                 station.IsUpgrading = false;

@@ -23,9 +23,11 @@ namespace LpClient.Tests
         }
 
         // The leader of a new alliance founds a booster station (then, in another, a warp gate),
-        // selects it on the map, presses its donate button and, in the donation panel, contributes
-        // plastic and confirms: the server takes the plastic and holds the station's build as the
-        // panel shows it. Once contributed, the panel's resource buttons wait for their cooldown.
+        // selects it on the map, presses its donate button and, in the donation panel, donates a
+        // resource that he lacks (gems top it up) and confirms, then alloy at once for gems: the
+        // server takes the resource and the gems and holds the station's build and contributions
+        // as the panel counts them (still under construction). Once resources are donated, the
+        // panel's resource buttons wait for their cooldown.
         [Fact]
         public void DonatingToStationsThroughTheDonationPanel()
         {
@@ -37,29 +39,39 @@ namespace LpClient.Tests
                 AllianceStationCommon station = null;
                 Events.Fire(new AllianceCreateStationEvent { AllianceStationType = type, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => station = created });
                 Assert.True(ExampleStart.TickUntil(() => station != null, 150));
-                var mapStation = MapStation(station.Id);
-                GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(mapStation.transform);
-                ExampleStart.Tick(2);
-                var button = UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().DonateUpgradeButton.GetComponent<GalaxyMap.UI.MapDonateUpgradeButton>();
-                Assert.True(button.gameObject.activeInHierarchy, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(700, x.ToString().Length)))));
-                button.OnClick();
-                var panel = button.DonationDisplayer;
-                Assert.True(panel.gameObject.activeInHierarchy);
+                var panel = DonationPanel(station.Id);
+                var player = ExampleStart.Server.State.Player;
+                var logic = UIRevamped.StationUpgrade.DonationController.Instance.GetCurrentDonationLogic();
 
-                var plastic = ExampleStart.Server.State.Player.Plastic;
-                var cost = UIRevamped.StationUpgrade.DonationController.Instance.GetCurrentDonationLogic().GetSingleContributionCostForType(CurrencyType.Plastic);
-                panel.PlasticResource.Contribute();
+                // A resource short of a donation: gems top it up.
+                var lacking = new[] { CurrencyType.Exo, CurrencyType.Alloy, CurrencyType.Plastic }.First(t => Held(player, t) < logic.GetSingleContributionCostForType(t));
+                var resource = lacking == CurrencyType.Exo ? panel.ExoResource : lacking == CurrencyType.Alloy ? panel.AlloyResource : panel.PlasticResource;
+                var gems = player.Gems;
+                resource.Contribute();
+                Assert.True(panel.ConfirmPopup.SpendGemOkButton.gameObject.activeSelf, "no gem top-up offered");
                 panel.ConfirmPopup.Confirm();
-                Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Player.Plastic == plastic - cost, 150), "the server took no plastic");
-                ExampleStart.Tick(5);
-                Assert.Equal(ExampleStart.Server.State.Player.Plastic, ClientCache.OwnPlayer.Plastic);
-                var server = Stations(allianceId).Single(s => s.Id == station.Id);
-                var client = ClientCache.AllianceCache.OwnAllianceData.GetStationById(station.Id);
-                Assert.Equal(server.Level, client.Level);
-                Assert.Equal(server.IsUpgrading, client.IsUpgrading);
-                Assert.Equal(cost, server.PlasticContributed);
+                Assert.True(ExampleStart.TickUntil(() => player.Gems < gems && Held(player, lacking) == 0, 150), "the server took no gems");
                 // On its cooldown: the resource buttons stand hidden.
                 Assert.False(panel.AlloyResource.ContributeResourceButton.gameObject.activeSelf);
+
+                // Alloy at once for gems.
+                gems = player.Gems;
+                panel.AlloyResource.ContributeUseGem();
+                panel.ConfirmPopup.Confirm();
+                Assert.True(ExampleStart.TickUntil(() => player.Gems < gems, 150), "the server took no gems for the instant donation");
+                ExampleStart.Tick(5);
+                Assert.Equal(player.Gems, ClientCache.OwnPlayer.Gems);
+                Assert.Equal(Held(player, lacking), ClientCache.OwnPlayer.GetResources().GetResource(lacking));
+                var server = Stations(allianceId).Single(s => s.Id == station.Id);
+                var client = ClientCache.AllianceCache.OwnAllianceData.GetStationById(station.Id);
+                Assert.Equal(0, server.Level);
+                Assert.True(server.IsUpgrading);
+                Assert.Equal(server.Level, client.Level);
+                Assert.Equal(server.IsUpgrading, client.IsUpgrading);
+                var bars = new Common.Logic.StationContributionLogic(server).GetResourcesConvertedToBarValues();
+                var panelBars = UIRevamped.StationUpgrade.DonationController.Instance.GetCurrentDonationLogic().GetResourcesConvertedToBarValues();
+                Assert.Equal(new[] { bars.Plastic, bars.Alloy, bars.Exo }, new[] { panelBars.Plastic, panelBars.Alloy, panelBars.Exo });
+                Assert.Equal(logic.GetSingleContributionCostForType(CurrencyType.Alloy) + (lacking == CurrencyType.Alloy ? logic.GetSingleContributionCostForType(lacking) : 0), server.AlloyContributed);
                 panel.gameObject.SetActive(false);
                 GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
                 LeaveAlliance();
@@ -168,6 +180,26 @@ namespace LpClient.Tests
             AllianceStationCommon[] stations = null;
             ClientCache.AllianceCache.OwnAllianceData.GetStations(s => stations = s);
             Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
+        }
+
+        // The player's plastic, alloy or exo as the server holds it.
+        static int Held(PlayerCommon player, CurrencyType type)
+        {
+            return new ResourceGroupCommon { Plastic = player.Plastic, Alloy = player.Alloy, Exo = player.Exo }.GetResource(type);
+        }
+
+        // A station of the own alliance selected on the map, its donate button pressed: the
+        // donation panel.
+        internal static UIRevamped.StationUpgrade.StationUpgradeDonationDisplayer DonationPanel(Guid stationId)
+        {
+            var mapStation = MapStation(stationId);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(mapStation.transform);
+            ExampleStart.Tick(2);
+            var button = UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().DonateUpgradeButton.GetComponent<GalaxyMap.UI.MapDonateUpgradeButton>();
+            Assert.True(button.gameObject.activeInHierarchy, "no donate button");
+            button.OnClick();
+            Assert.True(button.DonationDisplayer.gameObject.activeInHierarchy);
+            return button.DonationDisplayer;
         }
 
         // A station of the own alliance as the map shows it (its area read again).

@@ -10,8 +10,10 @@ namespace CommonData.TypeEnums {
         Reset,
         Working,
         Building,
-        NONE,
-        INSTANT,
-        COMPENSATE,
+        // The donation panel's plain contribution, its instant gem contribution and its gem
+        // top-up of a missing resource.
+        NONE = BuyWithResources,
+        INSTANT = BuyWithGems,
+        COMPENSATE = BuyMissingResourcesWithGems,
     }
 }

@@ -1,0 +1,116 @@
+using System;
+using System.Linq;
+using CommonData.TypeEnums;
+using Example;
+using LpClient.GalaxyMap.Manager;
+using LpClient.GameEvents;
+using LpClient.UIRevamped.BuildStationMenu;
+using Xunit;
+using static LpClient.Tests.AllianceJobTests;
+
+namespace LpClient.Tests
+{
+    [Collection("Start")]
+    public class AllianceStationBuildJobTests
+    {
+        readonly GalaxyMapStart _start;
+
+        public AllianceStationBuildJobTests(GalaxyMapStart start)
+        {
+            _start = start;
+        }
+
+        // The leader of a new alliance presses the map's build mode button and its build station
+        // button, picks a station in the build menu and confirms it where the build mode places
+        // it: the server and the map hold the station under construction there (a trading post,
+        // then, in another new alliance, a shield). Once the shield is built, the orbit holds no
+        // slot for another station: the menu's pick shows that no slot is left and places none,
+        // and the server holds no other station.
+        [Fact]
+        public void FoundingStationsFromTheBuildMode()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var buildMode = MapAllianceBuildModeManager.Instance;
+            Guid allianceId = Guid.Empty;
+            CommonData.EntityCommons.AllianceStationCommon station = null;
+            foreach (var type in new[] { AllianceStationType.TradingPost, AllianceStationType.RepublicShield })
+            {
+                LeaveAlliance();
+                allianceId = OwnAlliance();
+                var stations = Stations(allianceId).Length;
+                EnterBuildMode();
+                Pick(type);
+                Assert.NotNull(buildMode.CurrentPlacing);
+                var placing = buildMode.CurrentPlacingObject;
+                var slot = placing.Data.SlotIndex;
+                EventDelegate.Execute(buildMode.StationBuildConfirmButton.onClick);
+                Assert.True(ExampleStart.TickUntil(() => placing.Data.TargetId != Guid.Empty, 150), "the station was not founded");
+                station = Stations(allianceId).Single(s => s.Id == placing.Data.TargetId);
+                Assert.Equal(stations + 1, Stations(allianceId).Length);
+                Assert.Equal((int)type, station.SubType);
+                Assert.Equal(slot, station.GalaxySlotNumber);
+                Assert.Equal(0, station.Level);
+                Assert.True(station.IsUpgrading);
+                Assert.Equal(station.Id, placing.Data.StationCommon.Id);
+                Assert.Same(placing, GalaxyMap.Manager.MapSystem.MapManager.Instance.ObjectRepositoryExtensionOwn.OwnAllianceSlotManager.GetSlotAt(slot).OccupyingObject);
+                ExitBuildMode();
+            }
+
+            // The shield built by a donation of plastic through its donation panel.
+            var panel = AllianceStationJobTests.DonationPanel(station.Id);
+            panel.PlasticResource.Contribute();
+            panel.ConfirmPopup.Confirm();
+            Assert.True(ExampleStart.TickUntil(() => Stations(allianceId).Single(s => s.Id == station.Id).Level == 1, 150), "the station was not built");
+            ExampleStart.Tick(5);
+            Assert.Equal(1, ClientCache.AllianceCache.OwnAllianceData.GetStationById(station.Id).Level);
+            panel.gameObject.SetActive(false);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+
+            // No slot left: the pick places nothing and shows so.
+            var count = Stations(allianceId).Length;
+            EnterBuildMode();
+            Pick(AllianceStationType.AllianceContactStation);
+            Assert.Null(buildMode.CurrentPlacing);
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
+            Assert.NotNull(popup);
+            EventDelegate.Execute(popup.AcceptButton.onClick);
+            ExitBuildMode();
+            Assert.Equal(count, Stations(allianceId).Length);
+
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
+            LeaveAlliance();
+        }
+
+        static void EnterBuildMode()
+        {
+            var buildMode = MapAllianceBuildModeManager.Instance;
+            ShowArea((byte)ClientCache.OwnPlayer.AreaId);
+            Assert.True(buildMode.StartBuildModeButton.gameObject.activeSelf);
+            buildMode.RegisterBuildMode();
+            Assert.True(ExampleStart.TickUntil(() => buildMode.BuildModeDisplay.gameObject.activeSelf, 300), "the build mode did not show");
+        }
+
+        static void ExitBuildMode()
+        {
+            var buildMode = MapAllianceBuildModeManager.Instance;
+            buildMode.UnregisterBuildMode();
+            Assert.True(ExampleStart.TickUntil(() => !buildMode.BuildModeDisplay.gameObject.activeSelf, 150), "the build mode did not end");
+        }
+
+        // The build station button pressed, the type's entry of the build menu picked.
+        static void Pick(AllianceStationType type)
+        {
+            var buildMode = MapAllianceBuildModeManager.Instance;
+            EventDelegate.Execute(buildMode.BuildStationButton.onClick);
+            ExampleStart.Tick(2);
+            var menu = BuildStationMenuDisplayer.Instance;
+            Assert.True(menu.gameObject.activeInHierarchy);
+            var entry = (BuildStationMenuEntry)menu.Tab1.GetEntry(Array.IndexOf(BuildStationMenuDisplayer.Tab1Types, type));
+            Assert.True(entry.BuildSelectButton.isEnabled, "the menu offers no " + type);
+            EventDelegate.Execute(entry.BuildSelectButton.onClick);
+            ExampleStart.Tick(2);
+            Assert.False(menu.gameObject.activeSelf);
+        }
+    }
+}
