@@ -50,9 +50,11 @@ namespace LpClient.Tests
             buildMode.UnregisterBuildMode();
             Assert.True(ExampleStart.TickUntil(() => !buildMode.BuildModeDisplay.gameObject.activeSelf, 150), "the build mode did not end");
             Assert.True(buildMode.StartBuildModeButton.gameObject.activeSelf);
-            // The area read again (its cache dropped): the planet stands at its new slot.
+            // The area read again (its cache dropped): the planet stands at its new slot (the
+            // slot's object goes back to the pool with the build mode's rings).
+            var target = ExampleStart.Server.State.Player.GalaxySlotNumber;
             GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.RecycleArea(ClientCache.OwnPlayer.ClusterId, ClientCache.OwnPlayer.AreaId);
-            Assert.Contains(AllianceJobTests.ShowArea((byte)ClientCache.OwnPlayer.AreaId), o => o.Data.TargetId == ClientCache.OwnPlayer.Id && o.Data.SlotIndex == slot.GalaxySlotNumber);
+            Assert.Contains(AllianceJobTests.ShowArea((byte)ClientCache.OwnPlayer.AreaId), o => o.Data.TargetId == ClientCache.OwnPlayer.Id && o.Data.SlotIndex == target);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             AllianceJobTests.LeaveAlliance();
         }
