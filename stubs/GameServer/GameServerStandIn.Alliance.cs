@@ -211,7 +211,7 @@ namespace GameServer
             nova.Stations.Add(destroyed);
             nova.StationBuildings.Add(destroyed.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = destroyed.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
             // A second station like the first, on the second normal orbit (the first one's last
-            // slot stays for the station that a player who joins brings).
+            // slots stay for the station that a player who joins brings and his planet).
             var second = new AllianceStationCommon { Id = NovaSecondStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + AllianceOrbitCalculator.MaxSlotsInNormalOrbit, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(second);
             nova.StationBuildings.Add(second.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = second.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
@@ -430,13 +430,15 @@ namespace GameServer
         }
 
         // Moves the player's planet or a station of the alliance to a free slot of a normal orbit
-        // that the alliance's level opens.
+        // that the alliance's level opens, where its orbit has room for it.
         object MoveInAlliance(Guid objectId, short slot)
         {
             var alliance = OwnAlliance();
             var constant = Conf.Instance.AllianceConstant;
             var orbit = AllianceOrbitCalculator.GetOrbitIndex(slot);
-            if (orbit == 0 || orbit >= constant.Orbits[alliance.Alliance.Level] || SlotsTaken(alliance).Contains(slot))
+            var station = alliance.Stations.FirstOrDefault(s => s.Id == objectId);
+            if (orbit == 0 || orbit >= constant.Orbits[alliance.Alliance.Level] || SlotsTaken(alliance).Contains(slot)
+                || !AreaAllows(alliance, slot, new NewGalaxyObjectCommon { TargetId = objectId, Type = (byte)(station == null ? GalaxyObjectType.Player : GalaxyObjectType.Station), SubType = (byte)(station == null ? 0 : station.SubType) }))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
@@ -446,7 +448,6 @@ namespace GameServer
                 _state.Player.LastRingChangedTime = DateTime.UtcNow;
                 return true;
             }
-            var station = alliance.Stations.FirstOrDefault(s => s.Id == objectId);
             if (station == null)
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
@@ -517,6 +518,19 @@ namespace GameServer
             return station;
         }
 
+        // Whether the alliance's area with the object in the slot (moved there, if it stood in
+        // the area) keeps the level's limits and its orbit's (stations, players, all), as the
+        // client's build mode checks them.
+        bool AreaAllows(AllianceRecord alliance, short slot, NewGalaxyObjectCommon placed)
+        {
+            var objects = new List<NewGalaxyObjectContainerCommon>();
+            AddAllianceAreaObjects(alliance.Alliance.ClusterId, (byte)alliance.Alliance.AreaId, objects);
+            objects.Add(new NewGalaxyObjectContainerCommon { Slot = (byte)_state.Player.GalaxySlotNumber, GalaxyObjectCommon = new NewGalaxyObjectCommon { TargetId = _state.Player.Id, Type = (byte)GalaxyObjectType.Player } });
+            var area = objects.Where(o => placed.TargetId == Guid.Empty || o.GalaxyObjectCommon.TargetId != placed.TargetId).ToDictionary(o => o.Slot, o => o.GalaxyObjectCommon);
+            area[(byte)slot] = placed;
+            return AllianceOrbitCalculator.CheckThatAreaIsValid(area, alliance.Alliance.Level, new[] { (byte)slot });
+        }
+
         NewGalaxyObjectCommon CreateStation(byte subType, short slot)
         {
             var alliance = OwnAlliance();
@@ -527,14 +541,7 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            // The area with the new station keeps the level's limits and its orbit's (stations,
-            // players, all), as the client's build mode checks them.
-            var objects = new List<NewGalaxyObjectContainerCommon>();
-            AddAllianceAreaObjects(alliance.Alliance.ClusterId, (byte)alliance.Alliance.AreaId, objects);
-            var area = objects.ToDictionary(o => (byte)o.Slot, o => o.GalaxyObjectCommon);
-            area[(byte)_state.Player.GalaxySlotNumber] = new NewGalaxyObjectCommon { TargetId = _state.Player.Id, Type = (byte)GalaxyObjectType.Player };
-            area[(byte)slot] = new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.Station, SubType = subType };
-            if (!AllianceOrbitCalculator.CheckThatAreaIsValid(area, alliance.Alliance.Level, new[] { (byte)slot }))
+            if (!AreaAllows(alliance, slot, new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.Station, SubType = subType }))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }

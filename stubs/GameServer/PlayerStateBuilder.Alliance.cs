@@ -1,8 +1,8 @@
 // Part of the game-server stand-in's player state: what the alliance jobs need in it. The player
 // starts in no alliance; the activity log (which a join updates) starts empty. The state holds a
 // station of his alliance that a lost raid destroyed (it stands with whichever alliance he leads or
-// joins, in slot 10: the last of the first normal orbit, as the configuration's five relic slots
-// and six slots an orbit have it), and heal drones.
+// joins, in slot 10: on the first normal orbit, as the configuration's five relic slots and seven
+// slots an orbit have it), and heal drones.
 using System;
 using System.Linq;
 using CommonData.EntityCommons;

@@ -73,7 +73,7 @@ namespace LpClient.Tests
             Pick(AllianceStationType.AllianceContactStation);
             Assert.Null(buildMode.CurrentPlacing);
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
-            Assert.NotNull(popup);
+            Assert.Equal("Your alliance's orbits have no slot left for another station.", popup.MessageLabel.text);
             EventDelegate.Execute(popup.AcceptButton.onClick);
             ExitBuildMode();
             Assert.Equal(count, Stations(allianceId).Length);
