@@ -34,13 +34,13 @@ namespace LpClient.Tests
             var buildMode = MapAllianceBuildModeManager.Instance;
             Guid allianceId = Guid.Empty;
             CommonData.EntityCommons.AllianceStationCommon station = null;
-            foreach (var type in new[] { AllianceStationType.TradingPost, AllianceStationType.RepublicShield })
+            foreach (var (type, name) in new[] { (AllianceStationType.TradingPost, "Trading post"), (AllianceStationType.RepublicShield, "Shield") })
             {
                 LeaveAlliance();
                 allianceId = OwnAlliance();
                 var stations = Stations(allianceId).Length;
                 EnterBuildMode();
-                Pick(type);
+                Pick(name);
                 Assert.NotNull(buildMode.CurrentPlacing);
                 var placing = buildMode.CurrentPlacingObject;
                 var slot = placing.Data.SlotIndex;
@@ -53,6 +53,7 @@ namespace LpClient.Tests
                 Assert.Equal(0, station.Level);
                 Assert.True(station.IsUpgrading);
                 Assert.Equal(station.Id, placing.Data.StationCommon.Id);
+                Assert.NotNull(ClientCache.AllianceCache.OwnAllianceData.GetStationById(station.Id));
                 Assert.Same(placing, GalaxyMap.Manager.MapSystem.MapManager.Instance.ObjectRepositoryExtensionOwn.OwnAllianceSlotManager.GetSlotAt(slot).OccupyingObject);
                 ExitBuildMode();
             }
@@ -70,7 +71,7 @@ namespace LpClient.Tests
             // No slot left: the pick places nothing and shows so.
             var count = Stations(allianceId).Length;
             EnterBuildMode();
-            Pick(AllianceStationType.AllianceContactStation);
+            Pick("Contact station");
             Assert.Null(buildMode.CurrentPlacing);
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
             Assert.Equal("Your alliance's orbits have no slot left for another station.", popup.MessageLabel.text);
@@ -98,16 +99,16 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => !buildMode.BuildModeDisplay.gameObject.activeSelf, 150), "the build mode did not end");
         }
 
-        // The build station button pressed, the type's entry of the build menu picked.
-        static void Pick(AllianceStationType type)
+        // The build station button pressed, the build menu's entry of the named station picked.
+        static void Pick(string name)
         {
             var buildMode = MapAllianceBuildModeManager.Instance;
             EventDelegate.Execute(buildMode.BuildStationButton.onClick);
             ExampleStart.Tick(2);
             var menu = BuildStationMenuDisplayer.Instance;
             Assert.True(menu.gameObject.activeInHierarchy);
-            var entry = (BuildStationMenuEntry)menu.Tab1.GetEntry(Array.IndexOf(BuildStationMenuDisplayer.Tab1Types, type));
-            Assert.True(entry.BuildSelectButton.isEnabled, "the menu offers no " + type);
+            var entry = Enumerable.Range(0, BuildStationMenuDisplayer.Tab1Types.Length).Select(i => (BuildStationMenuEntry)menu.Tab1.GetEntry(i)).Single(e => e.NameLabel.text == name);
+            Assert.True(entry.BuildSelectButton.isEnabled, "the menu offers no " + name);
             EventDelegate.Execute(entry.BuildSelectButton.onClick);
             ExampleStart.Tick(2);
             Assert.False(menu.gameObject.activeSelf);
