@@ -537,11 +537,7 @@ namespace GameServer
             var constant = Conf.Instance.AllianceConstant;
             var orbit = AllianceOrbitCalculator.GetOrbitIndex(slot);
             if (OwnMember(alliance).RoleType == (byte)AllianceRoleType.Member || orbit == 0 || orbit >= constant.Orbits[alliance.Alliance.Level]
-                || SlotsTaken(alliance).Contains(slot))
-            {
-                throw new RefusedException(ErrorCode.OperationDenied);
-            }
-            if (!AreaAllows(alliance, slot, new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.Station, SubType = subType }))
+                || SlotsTaken(alliance).Contains(slot) || !AreaAllows(alliance, slot, new NewGalaxyObjectCommon { Type = (byte)GalaxyObjectType.Station, SubType = subType }))
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
