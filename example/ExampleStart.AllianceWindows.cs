@@ -37,7 +37,7 @@ namespace Example
         }
 
         // The info window: its controller and its tabs, the member list (tab 0) and a member's
-        // management (tab 1); the about part above them.
+        // management (tab 1); the about part above them, with the leave button.
         static GameObject AllianceInfoWindow()
         {
             var window = (GameObject)Resources.Load("Prefabs/UI/AllianceInfoContainer");
@@ -52,6 +52,9 @@ namespace Example
             view.AllianceAboutDisplayer.AlliancePoints = Child(view.AllianceAboutDisplayer.gameObject, "Points").AddComponent<UILabel>();
             view.AllianceAboutDisplayer.AllianceCredits = Child(view.AllianceAboutDisplayer.gameObject, "Credits").AddComponent<UILabel>();
             view.AllianceAboutDisplayer.MemberCount = Child(view.AllianceAboutDisplayer.gameObject, "MemberCount").AddComponent<UILabel>();
+            // Its leave button (shown on the player's own alliance): the leave popup.
+            view.AllianceAboutDisplayer.LeaveButton = Button(view.AllianceAboutDisplayer.gameObject, "LeaveButton");
+            view.AllianceAboutDisplayer.LeaveButton.onClick.Add(new EventDelegate(view.AllianceAboutDisplayer.LeaveAlliance));
 
             var membersTab = Tab(window, "MembersTab", tabs);
             view.AllianceMembersDisplayer = membersTab.TabContentContainer.gameObject.AddComponent<AllianceMembersDisplayer>();

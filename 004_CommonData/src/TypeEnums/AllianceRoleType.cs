@@ -15,13 +15,7 @@ namespace CommonData.TypeEnums {
         Defender,
         NotSet,
         LeaveAlliance,
-        CEO,
-        Harvester,
-        Negotiator,
-        CoLeader,
         NotInAlliance,
-        Commander,
-        MajorGeneral,
         KickMember,
         // Other names of the roles above, from the alliance windows' ranks (Founder 5, SupremeCommander 4,
         // Diplomat 3, Marshal 2, Member 1) and the roles that may build (all but the Member).
@@ -29,5 +23,14 @@ namespace CommonData.TypeEnums {
         SupremeCommander = TemporaryLeader,
         Diplomat = Officer,
         Marshal = Constructor,
+        // Other names that the map's role pushes (a new Commander, the old one a MajorGeneral), the
+        // role badges' tooltips (Harvester a member's, Negotiator and CoLeader a leader's) and the
+        // daily tasks (an alliance's creator a CEO) read.
+        CEO = Leader,
+        Commander = Leader,
+        Negotiator = Leader,
+        MajorGeneral = Officer,
+        Harvester = Member,
+        CoLeader = TemporaryLeader,
     }
 }

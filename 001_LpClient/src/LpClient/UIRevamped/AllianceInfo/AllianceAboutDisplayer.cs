@@ -1,12 +1,15 @@
+using Common.Enum;
 using CommonData.EntityCommons;
+using LpClient.GalaxyMap.GameEvent;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
+using LpClient.GameEvents;
 using UnityEngine;
 
 namespace LpClient.UIRevamped.AllianceInfo
 {
 	/// <summary>
 	/// "About" tab of the alliance info screen: name, level, points, credits and member count of
-	/// the selected alliance.
+	/// the selected alliance, and the leave button on the player's own.
 	/// </summary>
 	public class AllianceAboutDisplayer : MonoBehaviour
 	{
@@ -15,6 +18,7 @@ namespace LpClient.UIRevamped.AllianceInfo
 		public UILabel AlliancePoints;
 		public UILabel AllianceCredits;
 		public UILabel MemberCount;
+		public UIButton LeaveButton;
 
 		private GalaxyObject _selectedObject;
 
@@ -44,6 +48,23 @@ namespace LpClient.UIRevamped.AllianceInfo
 			SetText(AlliancePoints, alliance.AlliancePoints.ToString());
 			SetText(AllianceCredits, alliance.AllianceCredit.ToString());
 			SetText(MemberCount, members != null ? members.Length.ToString() : "0");
+			if (LeaveButton != null)
+			{
+				LeaveButton.gameObject.SetActive(alliance.Id == ClientCache.OwnPlayer.AllianceId);
+			}
+		}
+
+		/// <summary>
+		/// The leave button: its popup's accept closes the window and leaves the alliance.
+		/// </summary>
+		public void LeaveAlliance()
+		{
+			var popup = PopupSpawner.Instance.SpawnTwoButtonPopup(PopupType.LeaveAlliance);
+			popup.AcceptButton.onClick.Add(new EventDelegate(() =>
+			{
+				GetComponentInParent<AllianceInfoView>().gameObject.SetActive(false);
+				Events.Fire(new AllianceLeaveEvent { CallBack = success => { } });
+			}));
 		}
 
 		private static void SetText(UILabel label, string text)
