@@ -3,6 +3,7 @@ using LpClient.GameState.GalaxyMapState;
 using LpClient.GUI.Generic;
 using LpClient.UIRevamped._Generic;
 using LpClient.UIRevamped.AllianceInfo;
+using System.Linq;
 using UnityEngine;
 
 namespace Example
@@ -34,6 +35,18 @@ namespace Example
             allianceButtonObject.SetActive(true);
 
             Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>().AllianceInfoContainer = AllianceInfoWindow();
+
+            // The map's info bar, as the station's, with the badge of the player's alliance role
+            // (the alliance's role pushes draw it anew).
+            UserInfo(galaxyMap.UiContainer);
+            var user = galaxyMap.UiContainer.GetComponentInChildren<LpClient.UIRevamped.UserInfoDisplayer>(true);
+            var badge = Child(user.gameObject, "RoleBadge");
+            badge.AddComponent<UIWidget>();
+            user.RoleBadgeDisplay = badge.AddComponent<LpClient.UIRevamped.RoleBadgeIcon>();
+            user.RoleBadgeDisplay.Sprite = badge.AddComponent<UI2DSprite>();
+            user.RoleBadgeDisplay.RoleBadgeToolTip = Child(badge, "ToolTip").AddComponent<UILabel>();
+            user.RoleBadgeDisplay.RoleBadges = new[] { CommonData.TypeEnums.AllianceRoleType.Leader, CommonData.TypeEnums.AllianceRoleType.TemporaryLeader, CommonData.TypeEnums.AllianceRoleType.Officer, CommonData.TypeEnums.AllianceRoleType.Constructor, CommonData.TypeEnums.AllianceRoleType.Member }
+                .Select(role => new LpClient.UIRevamped.RoleBadgeIcon.RoleBadge { Role = role }).ToArray();
         }
 
         // The info window: its controller and its tabs, the member list (tab 0) and a member's

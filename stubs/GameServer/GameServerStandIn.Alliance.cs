@@ -326,7 +326,7 @@ namespace GameServer
         }
 
         // The player leaves; a leader hands the lead to the longest member. An alliance left empty
-        // stands in no area (its reads answer empty). The planet goes back to its home slot.
+        // is dropped. The planet goes back to its home slot.
         object LeaveAlliance()
         {
             var alliance = OwnAlliance();
@@ -342,6 +342,7 @@ namespace GameServer
             {
                 alliance.Members.OrderBy(m => m.MemberJoinedTime).First().RoleType = (byte)AllianceRoleType.Leader;
             }
+            DropIfEmpty(alliance);
             _state.Player.AllianceId = Guid.Empty;
             _state.Player.AreaId = _homeAreaId.Value;
             _state.Player.GalaxySlotNumber = _homeSlot;
@@ -368,8 +369,25 @@ namespace GameServer
             {
                 own.RoleType = (byte)AllianceRoleType.Officer;
             }
+            var promoted = RoleRank((AllianceRoleType)target.RoleType) < RoleRank(role);
             target.RoleType = (byte)role;
+            PublishRoleChanged(alliance, _state.Player.Id, playerId, role, promoted);
             return true;
+        }
+
+        // The roles from the lowest: Member, Constructor, Officer, TemporaryLeader, Leader.
+        static int RoleRank(AllianceRoleType role)
+        {
+            return Array.IndexOf(new[] { AllianceRoleType.Member, AllianceRoleType.Constructor, AllianceRoleType.Officer, AllianceRoleType.TemporaryLeader, AllianceRoleType.Leader }, role);
+        }
+
+        // An alliance that no member is left in is no more.
+        void DropIfEmpty(AllianceRecord alliance)
+        {
+            if (alliance.Members.Count == 0)
+            {
+                _alliances.Remove(alliance.Alliance.Id);
+            }
         }
 
         object Kick(Guid playerId)

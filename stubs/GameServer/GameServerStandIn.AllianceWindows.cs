@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: what the alliance's windows read besides the alliance
 // operations: the info window's member board, and the word on the alliance's channel that a player
-// joined it or was kicked, which its members' maps and member lists follow.
+// joined it, was kicked, left it or has a new role, which its members' maps and member lists follow.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,6 +39,42 @@ namespace GameServer
         void PublishPlayerKicked(AllianceRecord alliance, Guid playerId)
         {
             Publish(alliance, "alliance:player_kicked", new Dictionary<string, object> { { "PlayerId", playerId.ToString() }, { "Name", _otherPlayers[playerId].Name } });
+        }
+
+        // A member's new role that another gave him, as its promotion or demotion (a new leader's
+        // members make the old one an officer).
+        void PublishRoleChanged(AllianceRecord alliance, Guid byPlayerId, Guid playerId, CommonData.TypeEnums.AllianceRoleType role, bool promoted)
+        {
+            Publish(alliance, promoted ? "alliance:player_promote" : "alliance:player_demote", new Dictionary<string, object>
+            {
+                { "Name", NameOf(byPlayerId) }, { "TargetPlayerId", playerId.ToString() }, { "TargetName", NameOf(playerId) }, { "Role", (int)role }
+            });
+        }
+
+        string NameOf(Guid playerId)
+        {
+            return playerId == _state.Player.Id ? _state.Player.Name : _otherPlayers[playerId].Name;
+        }
+
+        // Another player of the player's alliance leaves it; a leader hands the lead to the longest
+        // member. Its members hear of both; an alliance that he leaves empty is no more.
+        public void LeaveAlliance(Guid playerId)
+        {
+            var other = _otherPlayers[playerId];
+            var alliance = _alliances[other.AllianceId];
+            var member = alliance.Members.First(m => m.PlayerId == playerId);
+            alliance.Members.Remove(member);
+            if (alliance.Members.Count > 0 && member.RoleType == (byte)CommonData.TypeEnums.AllianceRoleType.Leader)
+            {
+                var next = alliance.Members.OrderBy(m => m.MemberJoinedTime).First();
+                next.RoleType = (byte)CommonData.TypeEnums.AllianceRoleType.Leader;
+                PublishRoleChanged(alliance, playerId, next.PlayerId, CommonData.TypeEnums.AllianceRoleType.Leader, true);
+            }
+            other.AllianceId = Guid.Empty;
+            other.Slot = 0;
+            KnownPlayerAlliance(playerId, Guid.Empty);
+            Publish(alliance, "alliance:player_leave", new Dictionary<string, object> { { "PlayerId", playerId.ToString() }, { "Name", other.Name } });
+            DropIfEmpty(alliance);
         }
 
         void Publish(AllianceRecord alliance, string eventName, Dictionary<string, object> message)

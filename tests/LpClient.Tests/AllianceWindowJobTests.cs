@@ -114,6 +114,90 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // A member leaves his alliance from its info window: the leave button's popup, cancelled,
+        // keeps him in it; accepted, he leaves Nova (joined through the finder), then his own
+        // alliance, which he led alone.
+        [Fact]
+        public void LeavingTheAllianceFromItsInfoWindow()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceJobTests.LeaveAlliance();
+            JoinThroughTheFinder();
+            Assert.True(ExampleStart.TickUntil(() => Badge() == "You are a member of the alliance.", 60), Badge());
+            var view = OpenInfo();
+            Assert.True(view.AllianceAboutDisplayer.LeaveButton.gameObject.activeSelf);
+            EventDelegate.Execute(view.AllianceAboutDisplayer.LeaveButton.onClick);
+            Assert.Equal("Leave alliance", Popup().TitleLabel.text);
+            EventDelegate.Execute(Popup().CancelButton.onClick);
+            ExampleStart.Tick(30);
+            Assert.Equal(GameServerStandIn.NovaAllianceId, ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(GameServerStandIn.NovaAllianceId, ExampleStart.Server.State.Player.AllianceId);
+
+            LeaveThroughTheInfoWindow(view);
+            Assert.DoesNotContain(AllianceJobTests.Members(GameServerStandIn.NovaAllianceId), m => m.PlayerId == ClientCache.OwnPlayer.Id);
+
+            AllianceJobTests.OwnAlliance();
+            LeaveThroughTheInfoWindow(OpenInfo());
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The leader hands the lead on to a member from his management (accepted in its popup):
+        // the map shows one leader, the new one, as the server holds it, and the player's badge an
+        // officer's. The new leader leaves: the lead comes back to him.
+        [Fact]
+        public void HandingTheLeadOn()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var allianceId = AllianceJobTests.OwnAlliance();
+            Invite();
+            Assert.True(ExampleStart.TickUntil(() => Badge() == "You lead the alliance.", 60), Badge());
+            var view = OpenInfo();
+            Rows(view).Single(r => r.NameLabel.text == "wanderer").ManageMember();
+            var manage = view.GetComponentInChildren<AllianceMemberManageDisplayer>();
+            Assert.True(manage.SetLeaderButton.isEnabled);
+            manage.SetLeader();
+            Accept();
+            Assert.True(ExampleStart.TickUntil(() => !view.gameObject.activeSelf, 150));
+            Assert.Equal((byte)AllianceRoleType.Leader, Member(allianceId).RoleType);
+            Assert.Equal((byte)AllianceRoleType.Officer, AllianceJobTests.Members(allianceId).Single(m => m.PlayerId == ClientCache.OwnPlayer.Id).RoleType);
+            Assert.True(ExampleStart.TickUntil(() => Leaders().SequenceEqual(new[] { GameServerStandIn.LonePlayerId }), 150), "not one leader on the map");
+            Assert.True(ExampleStart.TickUntil(() => Badge() == "You are an officer of the alliance.", 60), Badge());
+
+            // The new leader (not online) leaves: the lead comes back to the player.
+            ExampleStart.Server.LeaveAlliance(GameServerStandIn.LonePlayerId);
+            Assert.True(ExampleStart.TickUntil(() => Badge() == "You lead the alliance.", 60), Badge());
+            AllianceJobTests.LeaveAlliance();
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // The tooltip of the player's role badge in the map's info bar.
+        static string Badge()
+        {
+            return UnityEngine.Object.FindObjectOfType<RoleBadgeIcon>().RoleBadgeToolTip.text;
+        }
+
+        // The players that the map shows as leaders in the player's alliance area.
+        static Guid[] Leaders()
+        {
+            return AllianceJobTests.ShowArea((byte)ClientCache.OwnPlayer.AreaId)
+                .Where(o => o.Data.Type == (int)GalaxyObjectType.Player && o.Data.AllianceMemberCommon != null && o.Data.AllianceMemberCommon.RoleType == (byte)AllianceRoleType.Leader)
+                .Select(o => o.Data.TargetId).ToArray();
+        }
+
+        // The open info window's leave button and its popup's accept, until the map shows again:
+        // the player in no alliance on both sides.
+        static void LeaveThroughTheInfoWindow(AllianceInfoView view)
+        {
+            EventDelegate.Execute(view.AllianceAboutDisplayer.LeaveButton.onClick);
+            GalaxyMapStart.ReloadingTheMap(Accept);
+            Assert.False(view.gameObject.activeSelf);
+            Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(Guid.Empty, ExampleStart.Server.State.Player.AllianceId);
+            Assert.False(ClientCache.AllianceCache.OwnAllianceData.IsInAlliance);
+        }
+
         // The map's alliance button, out of any alliance: the finder; its find button and the join
         // popup's accept, until the map shows again.
         static void JoinThroughTheFinder()
@@ -137,14 +221,15 @@ namespace LpClient.Tests
         }
 
         // The map's alliance button, in an alliance: its info window, once it shows a row for each
-        // member that the server holds.
+        // member that the server holds, with his role (not the rows that it showed before).
         static AllianceInfoView OpenInfo()
         {
             var members = AllianceJobTests.Members(ClientCache.OwnPlayer.AllianceId);
+            var roles = members.Select(m => Localization.LocalizationManager.Instance.GetAllianceRoleLocalizationData((AllianceRoleType)m.RoleType).RoleName).OrderBy(r => r).ToArray();
             UnityEngine.Object.FindObjectOfType<UIRevamped.GalaxyMap.AllianceInfoButton>().DisplayAllianceInfo();
             var view = UnityEngine.Object.FindObjectOfType<AllianceInfoView>();
             Assert.NotNull(view);
-            Assert.True(ExampleStart.TickUntil(() => Rows(view).Select(r => r.NameLabel.text).Count() == members.Length && view.AllianceAboutDisplayer.MemberCount.text == members.Length.ToString(), 150), "the members not shown");
+            Assert.True(ExampleStart.TickUntil(() => Rows(view).Select(r => r.RoleLabel.text).OrderBy(r => r).SequenceEqual(roles) && view.AllianceAboutDisplayer.MemberCount.text == members.Length.ToString(), 150), "the members not shown");
             return view;
         }
 
