@@ -36,10 +36,11 @@ namespace Example
 
             Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>().AllianceInfoContainer = AllianceInfoWindow();
 
-            // The map's info bar, as the station's, with the badge of the player's alliance role
-            // (the alliance's role pushes draw it anew).
+            // The map's info bar, as the station's (its gem shop the same), with the badge of the
+            // player's alliance role (the alliance's role pushes draw it anew).
             UserInfo(galaxyMap.UiContainer);
             var user = galaxyMap.UiContainer.GetComponentInChildren<LpClient.UIRevamped.UserInfoDisplayer>(true);
+            user.GemShop = GemShop;
             var badge = Child(user.gameObject, "RoleBadge");
             badge.AddComponent<UIWidget>();
             user.RoleBadgeDisplay = badge.AddComponent<LpClient.UIRevamped.RoleBadgeIcon>();
