@@ -36,9 +36,10 @@ namespace Example
 
             Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>().AllianceInfoContainer = AllianceInfoWindow();
 
-            // The map's info bar, as the station's (its gem shop the same), with the badge of the
-            // player's alliance role (the alliance's role pushes draw it anew).
-            UserInfo(galaxyMap.UiContainer);
+            // The map's info bar, as the station's (its gem shop the same; gathered resources fly to
+            // the station's bars), with the badge of the player's alliance role (the alliance's role
+            // pushes draw it anew).
+            UserInfo(galaxyMap.UiContainer, false);
             var user = galaxyMap.UiContainer.GetComponentInChildren<LpClient.UIRevamped.UserInfoDisplayer>(true);
             user.GemShop = GemShop;
             var badge = Child(user.gameObject, "RoleBadge");

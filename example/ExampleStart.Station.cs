@@ -334,7 +334,7 @@ namespace Example
 
         // The player's info bar in the station's scene: level, name, alliance, gems and the resource
         // bars (where gathered resources fly to), shown anew in the build state.
-        static void UserInfo(GameObject container)
+        static void UserInfo(GameObject container, bool resourcesFlyHere = true)
         {
             var info = Child(container, "UserInfo");
             info.SetActive(false);
@@ -358,7 +358,10 @@ namespace Example
             resources.GemAmountContainer = Child(bars, "GemAmount").transform;
             resources.GemAmountLabel = resources.GemAmountContainer.gameObject.AddComponent<UILabel>();
             resources.AllianceCreditAmountContainer = Child(bars, "AllianceCreditAmount").transform;
-            bars.AddComponent<LpClient.ResourceBarPositionSolver>();
+            if (resourcesFlyHere)
+            {
+                bars.AddComponent<LpClient.ResourceBarPositionSolver>();
+            }
             user.ResourceInfoDisplayer = resources;
             info.SetActive(true);
         }
