@@ -3,6 +3,7 @@ using LpClient.GameState.GalaxyMapState;
 using LpClient.GUI.Generic;
 using LpClient.UIRevamped._Generic;
 using LpClient.UIRevamped.AllianceInfo;
+using System.Linq;
 using UnityEngine;
 
 namespace Example
@@ -34,10 +35,24 @@ namespace Example
             allianceButtonObject.SetActive(true);
 
             Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>().AllianceInfoContainer = AllianceInfoWindow();
+
+            // The map's info bar, as the station's (its gem shop the same; gathered resources fly to
+            // the station's bars), with the badge of the player's alliance role (the alliance's role
+            // pushes draw it anew).
+            UserInfo(galaxyMap.UiContainer, false);
+            var user = galaxyMap.UiContainer.GetComponentInChildren<LpClient.UIRevamped.UserInfoDisplayer>(true);
+            user.GemShop = GemShop;
+            var badge = Child(user.gameObject, "RoleBadge");
+            badge.AddComponent<UIWidget>();
+            user.RoleBadgeDisplay = badge.AddComponent<LpClient.UIRevamped.RoleBadgeIcon>();
+            user.RoleBadgeDisplay.Sprite = badge.AddComponent<UI2DSprite>();
+            user.RoleBadgeDisplay.RoleBadgeToolTip = Child(badge, "ToolTip").AddComponent<UILabel>();
+            user.RoleBadgeDisplay.RoleBadges = new[] { CommonData.TypeEnums.AllianceRoleType.Leader, CommonData.TypeEnums.AllianceRoleType.TemporaryLeader, CommonData.TypeEnums.AllianceRoleType.Officer, CommonData.TypeEnums.AllianceRoleType.Constructor, CommonData.TypeEnums.AllianceRoleType.Member }
+                .Select(role => new LpClient.UIRevamped.RoleBadgeIcon.RoleBadge { Role = role }).ToArray();
         }
 
         // The info window: its controller and its tabs, the member list (tab 0) and a member's
-        // management (tab 1); the about part above them.
+        // management (tab 1); the about part above them, with the leave button.
         static GameObject AllianceInfoWindow()
         {
             var window = (GameObject)Resources.Load("Prefabs/UI/AllianceInfoContainer");
@@ -52,6 +67,9 @@ namespace Example
             view.AllianceAboutDisplayer.AlliancePoints = Child(view.AllianceAboutDisplayer.gameObject, "Points").AddComponent<UILabel>();
             view.AllianceAboutDisplayer.AllianceCredits = Child(view.AllianceAboutDisplayer.gameObject, "Credits").AddComponent<UILabel>();
             view.AllianceAboutDisplayer.MemberCount = Child(view.AllianceAboutDisplayer.gameObject, "MemberCount").AddComponent<UILabel>();
+            // Its leave button (shown on the player's own alliance): the leave popup.
+            view.AllianceAboutDisplayer.LeaveButton = Button(view.AllianceAboutDisplayer.gameObject, "LeaveButton");
+            view.AllianceAboutDisplayer.LeaveButton.onClick.Add(new EventDelegate(view.AllianceAboutDisplayer.LeaveAlliance));
 
             var membersTab = Tab(window, "MembersTab", tabs);
             view.AllianceMembersDisplayer = membersTab.TabContentContainer.gameObject.AddComponent<AllianceMembersDisplayer>();
