@@ -51,8 +51,8 @@ public static class LootCalculator {
         // first, or an all-zero constant never ends. It also never ends if every non-zero type is
         // locked for this planet level.
         while (chosenLootAmount == 0) {
-            int chosenTypeIndex = rnd.Next(0, Enum.GetValues(typeof(LootShipType)).Length);
-            // Assumes the LootShipType values are exactly 0..Count-1.
+            // The resources' loot ship types are the values 0 to Credit; the others have no unlock level.
+            int chosenTypeIndex = rnd.Next(0, (int)LootShipType.Credit + 1);
             chosenLootType = (LootShipType)chosenTypeIndex;
             var resourceUnlockLevel = LevelLimitLogic.SolveResourceUnlockLevel(chosenLootType.Value);
             if (planetLevel < resourceUnlockLevel) {

@@ -1,7 +1,7 @@
 // Part of the game-server stand-in: scouting, attacks and their replays. Another player (a rival in a
 // planet slot of the one player's home area) stands on the map to be scouted and attacked, as does
 // each other player with a station here; scouts, the drones they use, attack costs, lost units, the
-// loot taken and the recorded battles are kept so that a later read shows them.
+// loot taken, a won player attack's capture and the recorded battles are kept so that a later read shows them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -73,7 +73,7 @@ namespace GameServer
             _operations[MessageSubCode.StartBotsAttack] = r => StartBotsAttack((string)r.Parameters[(byte)ParameterCode.LayoutId], (int)r.Parameters[(byte)ParameterCode.Gems]);
             _operations[MessageSubCode.StartPlayerAttack] = r => StartPlayerAttack((Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId], (int)r.Parameters[(byte)ParameterCode.Gems]);
             _operations[MessageSubCode.EndAiBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.AttackId], (bool)r.Parameters[(byte)ParameterCode.AttackerWon], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAiAttackResultCommon();
-            _operations[MessageSubCode.EndBattle] = r => EndBattle((Guid)r.Parameters[(byte)ParameterCode.BattleId], (bool)r.Parameters[(byte)ParameterCode.AttackerWon], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]) == null ? null : new EndAttackResponseCommon();
+            _operations[MessageSubCode.EndBattle] = r => EndPlayerAttack((Guid)r.Parameters[(byte)ParameterCode.BattleId], (bool)r.Parameters[(byte)ParameterCode.AttackerWon], (byte[][])r.Parameters[(byte)ParameterCode.TargetUnitIds], (byte[])r.Parameters[(byte)ParameterCode.BattleInput]);
             _operations[MessageSubCode.GetReplay] = r => GetReplay((Guid)r.Parameters[(byte)ParameterCode.BattleId]);
 
         }
@@ -238,6 +238,62 @@ namespace GameServer
             }
             battle.Inputs = inputs ?? new byte[0];
             return battle;
+        }
+
+        // Each points chance's percentage (the chance constants' rule) and when it was last worked out.
+        readonly Dictionary<string, KeyValuePair<int, DateTime>> _pointsChances = new Dictionary<string, KeyValuePair<int, DateTime>>();
+        readonly Random _pointsRandom = new Random();
+
+        // A player attack's end: a won attack captures the player it attacked (his loot over time
+        // by the game's capture loot rule, which the loot ship of its resource brings), and may win
+        // the player achievement points and his alliance credit, each by its chance.
+        EndAttackResponseCommon EndPlayerAttack(Guid attackId, bool won, byte[][] killedUnitIds, byte[] inputs)
+        {
+            EndBattle(attackId, won, killedUnitIds, inputs);
+            var response = new EndAttackResponseCommon();
+            PlayerCommon defender;
+            if (!won || !_defenders.TryGetValue(attackId, out defender))
+            {
+                return response;
+            }
+            var now = DateTime.UtcNow;
+            var player = _state.Player;
+            var loot = LootCalculator.GetPlayerCaptureLoot(defender.Level, PlanetLevel());
+            response.PlayerCaptured = new PlayerCapturedCommon { PlayerId = player.Id, BattleId = attackId, CapturedPlayerId = defender.Id, CaptureTime = now, CaptureLoot = loot.LootAmount, CaptureLootType = (int)loot.LootType };
+            _state.Captured.PlayerCaptureds = (_state.Captured.PlayerCaptureds ?? new PlayerCapturedCommon[0]).Concat(new[] { response.PlayerCaptured }).ToArray();
+            defender.LastCapturedTime = now;
+            if (WinsPoints("AchievementPoints", Conf.Instance.PlayerConstant.AchievementPointsFromAttackChance, now))
+            {
+                response.AchivementPointsWon = true;
+                player.Score += Conf.Instance.PlayerConstant.AchievementPointsFromAttack;
+            }
+            if (player.AllianceId != Guid.Empty && WinsPoints("AllianceCredit", Conf.Instance.AllianceConstant.AllianceCreditFromAttackChance, now))
+            {
+                response.AllianceCreditWon = true;
+                OwnAlliance().Alliance.AllianceCredit += Conf.Instance.AllianceConstant.AllianceCreditFromAttack[new Common.Logic.PlayerLevelLogic().ResolveLevel(player.TotalXP)];
+            }
+            return response;
+        }
+
+        // Whether points are won by their chance: its percentage renews by its renewal each interval
+        // up to its base, and falls by its reduction with each win.
+        bool WinsPoints(string name, Common.Constants.ChanceConstant chance, DateTime now)
+        {
+            if (chance == null)
+            {
+                return false;
+            }
+            var percentage = chance.BasePercentageForWinningPoints;
+            KeyValuePair<int, DateTime> last;
+            if (_pointsChances.TryGetValue(name, out last))
+            {
+                var intervals = chance.PercentageRenewalIntervalSeconds > 0 ? (int)((now - last.Value).TotalSeconds / chance.PercentageRenewalIntervalSeconds) : 0;
+                percentage = Math.Min(percentage, last.Key + intervals * chance.PercentageRenewal);
+                now = intervals > 0 ? last.Value.AddSeconds(intervals * chance.PercentageRenewalIntervalSeconds) : last.Value;
+            }
+            var won = _pointsRandom.Next(100) < percentage;
+            _pointsChances[name] = new KeyValuePair<int, DateTime>(won ? percentage - chance.PercentageReductionForWinningPoints : percentage, now);
+            return won;
         }
 
         ReplayCommon GetReplay(Guid battleId)

@@ -1,6 +1,6 @@
 // Part of the game-server stand-in's player state: two bots planets that the player captured, one
-// yielding credits and one alloy over time, and the loot ship of each resource, which last came when
-// they were captured.
+// yielding credits and one alloy over time, and the loot ship of each resource (a won player attack's
+// capture yields plastic or alloy), which last came when they were captured.
 using System;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
@@ -21,6 +21,7 @@ namespace GameServer
             {
                 new LootShipCommon { LootShipType = (int)LootShipType.Credit, LastDelivered = now },
                 new LootShipCommon { LootShipType = (int)LootShipType.Alloy, LastDelivered = now },
+                new LootShipCommon { LootShipType = (int)LootShipType.Plastic, LastDelivered = now },
             };
         }
     }

@@ -61,7 +61,7 @@ namespace LpClient.Tests
         }
 
         // The map's home button: the station shows.
-        static void GoHome()
+        internal static void GoHome()
         {
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
             ExampleStart.StationHomeButton.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();

@@ -53,13 +53,17 @@ namespace LpClient.Tests
         }
 
         // A player's view, its attack pressed, the squad deployed on the ring: the battle runs until
-        // his command center falls (EndBattle); the loot goes from him to the player. Two players on
-        // the map not below the player's level, so that the attack yields loot (the rival's station
-        // is built as theirs; his loot stays for the battle tests' view).
+        // his command center falls (EndBattle); the loot goes from him to the player, who captures
+        // him and wins the attack's points, and the day's WinAttack task is done on both sides. Two
+        // players on the map not below the player's level, so that the attack yields loot (the
+        // rival's station is built as theirs; his loot stays for the battle tests' view). The
+        // capture's loot comes later by the loot ship of its resource.
         [Fact]
         public void AttackingAPlayerToTheEndWinsHisLoot()
         {
             WithSquadsAtGalaxyMap();
+            var tasks = Utility.Generic.Singleton<DailyTasks.DailyTaskController>.Instance;
+            Assert.True(ExampleStart.TickUntil(() => tasks.CurrentDailyTasks.Length == 5, 90), "the daily tasks did not start");
             foreach (var defender in ExampleStart.Server.MapPlayerCommons.Where(p => p.Level >= ClientCache.OwnPlayer.Level).Take(2))
             {
                 var exceptions = _start.Exceptions.Count;
@@ -89,11 +93,57 @@ namespace LpClient.Tests
                 // The client's credits hold the loot too (and may hold a daily task's reward as well).
                 Assert.True(ClientCache.OwnPlayer.Credit >= credits - cost + loot.Credit);
                 Assert.Equal(defenderCredits - loot.Credit, defender.Credit);
+                var captured = ClientCache.EndAttackResponse.PlayerCaptured;
+                Assert.Equal(defender.Id, captured.CapturedPlayerId);
+                Assert.True(ClientCache.OwnCapturedPlanets.IsPlayerCaptured(defender.Id));
+                Assert.Contains(LootDelivery.LootDeliveryController.Instance.CapturedData.PlayerCaptureds, c => c.BattleId == captured.BattleId);
+                Assert.Contains(ExampleStart.Server.State.Captured.PlayerCaptureds, c => c.BattleId == captured.BattleId && c.CaptureLoot == captured.CaptureLoot && c.CaptureLootType == captured.CaptureLootType);
+                Assert.Contains(end.RewardEntries.GetComponentsInChildren<Combat.UI.RewardEntry>(), e => e.Type == CommonData.TypeEnums.RewardType.AchievementPoint && e.Amount == Common.Constants.Conf.Instance.PlayerConstant.AchievementPointsFromAttack);
+                Assert.Equal(ClientCache.OwnPlayer.AllianceId != Guid.Empty, ClientCache.EndAttackResponse.AllianceCreditWon);
+                Assert.True(tasks.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == CommonData.TypeEnums.DailyTasks.DailyTaskType.WinAttack).IsCompleted);
+                Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.DailyTasks.Any(t => t.Date == Common.Logic.DailiesLogic.GetGameDay(DateTime.UtcNow) && t.TaskType == (int)CommonData.TypeEnums.DailyTasks.DailyTaskType.WinAttack && t.CompletionCount > 0), 30), "the server did not count the won attack");
                 EventDelegate.Execute(end.HomeButton.onClick);
                 Assert.True(Shown(GameState.GameState.Build), "the station did not show");
                 Assert.Equal(exceptions, _start.Exceptions.Count);
                 BattleJobTests.AtGalaxyMap(_start);
             }
+            RedeemingTheLastCapturesLoot();
+        }
+
+        // The captures' duration later (their times set back on both sides), the loot ship of the last
+        // capture's resource comes to the station; its button brings the loot, the server adding the same.
+        void RedeemingTheLastCapturesLoot()
+        {
+            var exceptions = _start.Exceptions.Count;
+            var capture = ClientCache.EndAttackResponse.PlayerCaptured;
+            var type = (CommonData.TypeEnums.LootShipType)capture.CaptureLootType;
+            var past = DateTime.UtcNow.AddHours(-Common.Constants.Conf.Instance.LootSystemConstant.CaptureDuration);
+            var controller = LootDelivery.LootDeliveryController.Instance;
+            var server = ExampleStart.Server.State.Captured;
+            foreach (var c in controller.CapturedData.PlayerCaptureds.Concat(server.PlayerCaptureds).Where(c => c.BattleId == capture.BattleId))
+            {
+                c.CaptureTime = past;
+            }
+            foreach (var ship in controller.CapturedLootShips.Concat(server.LootShips).Where(s => s.LootShipType == (int)type))
+            {
+                ship.LastDelivered = past;
+            }
+            ActivityLogJobTests.GoHome();
+            var manager = LootDelivery.LootDeliveryManager.Instance;
+            Assert.True(ExampleStart.TickUntil(() => manager.GetLootShip(type) != null, 150), "no " + type + " ship");
+            var before = ResourceLogic.GetResource(ClientCache.OwnPlayer.GetResources(), type);
+            var serverBefore = ResourceLogic.GetResource(ExampleStart.Server.State.Player.GetResources(), type);
+            var room = ResourceLogic.GetResource(ClientCache.OwnBuildingManager.OwnPlayerMaxStorage, type) - before;
+
+            manager.GetLootShip(type).GetComponent<LootDelivery.LootDeliveryShip>().DeliveryButton.Deliver();
+            ExampleStart.Tick(10);
+
+            Assert.Null(manager.GetLootShip(type));
+            var gained = ResourceLogic.GetResource(ClientCache.OwnPlayer.GetResources(), type) - before;
+            Assert.True(gained >= Math.Min(capture.CaptureLoot, room));
+            Assert.Equal(gained, ResourceLogic.GetResource(ExampleStart.Server.State.Player.GetResources(), type) - serverBefore);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BattleJobTests.AtGalaxyMap(_start);
         }
 
         [Fact]

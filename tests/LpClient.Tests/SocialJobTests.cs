@@ -278,6 +278,8 @@ namespace LpClient.Tests
             });
             Assert.True(ExampleStart.TickUntil(() => Rows.Count == rows + 2, 150));
             Assert.False(Rows[0].ActionButton.gameObject.activeSelf);
+            // The loot taken reads as lost.
+            Assert.Equal("Your station was raided.", Rows[0].TextLabel.text);
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
