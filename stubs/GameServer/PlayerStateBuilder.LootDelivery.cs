@@ -1,6 +1,6 @@
 // Part of the game-server stand-in's player state: two bots planets that the player captured, one
 // yielding credits and one alloy over time, and the loot ship of each resource (a won player attack's
-// capture yields plastic or alloy), which last came when they were captured.
+// capture yields plastic), which last came when they were captured.
 using System;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;

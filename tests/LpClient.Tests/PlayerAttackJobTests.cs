@@ -110,8 +110,9 @@ namespace LpClient.Tests
             RedeemingTheLastCapturesLoot();
         }
 
-        // The captures' duration later (their times set back on both sides), the loot ship of the last
-        // capture's resource comes to the station; its button brings the loot, the server adding the same.
+        // The captures' duration later (their times set back on both sides; the captured players are
+        // free again), the loot ship of the last capture's resource comes to the station; its button
+        // brings the loot, the server adding the same.
         void RedeemingTheLastCapturesLoot()
         {
             var exceptions = _start.Exceptions.Count;
@@ -120,7 +121,7 @@ namespace LpClient.Tests
             var past = DateTime.UtcNow.AddHours(-Common.Constants.Conf.Instance.LootSystemConstant.CaptureDuration);
             var controller = LootDelivery.LootDeliveryController.Instance;
             var server = ExampleStart.Server.State.Captured;
-            foreach (var c in controller.CapturedData.PlayerCaptureds.Concat(server.PlayerCaptureds).Where(c => c.BattleId == capture.BattleId))
+            foreach (var c in controller.CapturedData.PlayerCaptureds.Concat(server.PlayerCaptureds))
             {
                 c.CaptureTime = past;
             }
