@@ -1,7 +1,8 @@
 // Part of the game-server stand-in: scouting, attacks and their replays. Another player (a rival in a
 // planet slot of the one player's home area) stands on the map to be scouted and attacked, as does
 // each other player with a station here; scouts, the drones they use, attack costs, lost units, the
-// loot taken, a won player attack's capture and the recorded battles are kept so that a later read shows them.
+// loot taken, a won player attack's capture and the recorded battles are kept so that a later read
+// shows them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
