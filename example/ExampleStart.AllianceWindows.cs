@@ -38,9 +38,9 @@ namespace Example
 
             // The map's info bar, as the station's (its gem shop the same; gathered resources fly to
             // the station's bars), with the badge of the player's alliance role (the alliance's role
-            // pushes draw it anew).
-            UserInfo(galaxyMap.UiContainer, false);
-            var user = galaxyMap.UiContainer.GetComponentInChildren<LpClient.UIRevamped.UserInfoDisplayer>(true);
+            // pushes draw it anew), among the map's scene objects: shown in the map's state only.
+            UserInfo(galaxyMap.SceneContainers[0].gameObject, false);
+            var user = galaxyMap.SceneContainers[0].GetComponentInChildren<LpClient.UIRevamped.UserInfoDisplayer>(true);
             user.GemShop = GemShop;
             var badge = Child(user.gameObject, "RoleBadge");
             badge.AddComponent<UIWidget>();

@@ -44,8 +44,6 @@ namespace Example
             var build = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>();
             var userInfo = build.SceneContainers[0].GetComponentInChildren<UserInfoDisplayer>(true);
             userInfo.GemShop = GemShop;
-            // The info bar's gem display: its click list opens the gem shop, as the client opens it.
-            userInfo.ResourceInfoDisplayer.GemAmountContainer.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => UserInfoDisplayer.Instance.GemShop.gameObject.SetActive(true)));
             UiPrefabs.Add(CompensatePrefab());
             Leaderboard = BuildLeaderboard();
             // The map's leaderboard button: its click list opens the leaderboard screen.

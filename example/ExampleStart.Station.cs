@@ -377,6 +377,8 @@ namespace Example
             resources.ResourceBarsEntries.EntryPrefab = entry;
             resources.GemAmountContainer = Child(bars, "GemAmount").transform;
             resources.GemAmountLabel = resources.GemAmountContainer.gameObject.AddComponent<UILabel>();
+            // The gem display: its click list opens the gem shop, as the client opens it.
+            resources.GemAmountContainer.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => LpClient.UIRevamped.UserInfoDisplayer.Instance.GemShop.gameObject.SetActive(true)));
             resources.AllianceCreditAmountContainer = Child(bars, "AllianceCreditAmount").transform;
             if (resourcesFlyHere)
             {

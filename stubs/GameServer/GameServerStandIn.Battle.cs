@@ -60,7 +60,7 @@ namespace GameServer
                 Alloy = 1000,
                 Level = player.Level,
                 TotalXP = player.TotalXP,
-                Score = 300,
+                Score = 301,
                 LastBoonUpdateTime = player.LastBoonUpdateTime,
                 LastCapturedTime = player.LastCapturedTime,
                 LastRingChangedTime = player.LastRingChangedTime,

@@ -59,7 +59,7 @@ namespace GameServer
                     Plastic = 1500,
                     Alloy = 500,
                     Level = player.Level + i % 2,
-                    Score = 100 * (i + 1),
+                    Score = 100 * (i + 1) + 1,
                     TotalXP = player.TotalXP,
                     LastBoonUpdateTime = player.LastBoonUpdateTime,
                     LastCapturedTime = player.LastCapturedTime,
