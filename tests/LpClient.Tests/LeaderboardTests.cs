@@ -9,8 +9,8 @@ using Xunit;
 
 namespace LpClient.Tests
 {
-    // The controller's refetch rule, on the controller alone (no screen). The own score applied as
-    // the screen opens again is in LeaderboardJobTests.
+    // The controller's rules, on the controller alone (no screen): a board fetched once and the own
+    // score gained since applied as the screen (its controller) is enabled again; the refetch rule.
     [Collection("Conf")]
     public class LeaderboardTests
     {
@@ -26,6 +26,22 @@ namespace LpClient.Tests
         }
 
         static LeaderboardEntryCommon Entry(Guid id, int score) => new LeaderboardEntryCommon { Id = id, Score = score };
+
+        [Fact]
+        public void ABoardIsFetchedOnceAndTheOwnScoreGainedSinceIsAppliedWhenTheScreenOpensAgain()
+        {
+            Assert.Null(_controller.GetGlobalBoard());
+            _requests.Sent.Last().CallTheCallBack(0, new LeaderboardDataCommon { Top = new[] { Entry(A, 1200), Entry(Me, 1000), Entry(B, 900) } });
+            var global = _controller.GetGlobalBoard();
+
+            ClientCache.OwnPlayer.Score = 1250;
+            _controller.enabled = false;
+            _controller.enabled = true;
+
+            Assert.Equal(new[] { (Me, 1250), (A, 1200), (B, 900) }, global.Top.Select(e => (e.Id, e.Score)));
+            Assert.Same(global, _controller.GetGlobalBoard());
+            Assert.Single(_requests.Sent);
+        }
 
         [Fact]
         public void APlayerOnlyAmongTheSurroundingEntriesRefetchesTheBoardWhenPassingTheSecond()

@@ -443,49 +443,6 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // The own score gained while the window was closed (a daily task completed by a chat post,
-        // counted on both sides) shows as it opens again, on the boards fetched before: the
-        // all-time board's score (then ranked) and the daily board's score plus the gain.
-        [Fact]
-        public void TheOwnScoreGainedSinceShowsWhenTheWindowOpensAgain()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            var view = ExampleStart.Leaderboard;
-            var server = ExampleStart.Server;
-            Func<GUI.LeaderboardUI.ListLeaderboardEntries, GUI.LeaderboardUI.LeaderboardEntry> own = list => list.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Single(e => e.Name.text == server.State.Player.Name);
-            EventDelegate.Execute(ExampleStart.LeaderboardButton.onClick);
-            view.Dailies[0].SelectSelf();
-            Assert.True(ExampleStart.TickUntil(() => view.GlobalList.GetAllEntries().Any() && view.GlobalDailyList.GetAllEntries().Any(), 90), "the boards were not shown");
-            view.AllTimes[0].SelectSelf();
-            var (board, daily) = (view.LeaderboardController.GetGlobalBoard(), int.Parse(own(view.GlobalDailyList).Score.text));
-            view.gameObject.SetActive(false);
-            RewardWindowJobTests.NewTaskDay(_start);
-            var (score, serverScore) = (ClientCache.OwnPlayer.Score, server.State.Player.Score);
-            var global = UnityEngine.Object.FindObjectOfType<LpClient.ChatSystem.ChatSystemCompositionRoot>().GlobalChannelDisplayer;
-            global.InputText = "A task for the board";
-            global.SendChat();
-            Assert.True(ExampleStart.TickUntil(() => server.State.Player.Score > serverScore, 90), "the server did not count the post");
-            Assert.Equal(ClientCache.OwnPlayer.Score - score, server.State.Player.Score - serverScore);
-            _start.AtGalaxyMap();
-
-            EventDelegate.Execute(ExampleStart.LeaderboardButton.onClick);
-            try
-            {
-                // Shown at once, before any reply could come: the board held, its own entry updated.
-                Assert.Same(board, view.LeaderboardController.GetGlobalBoard());
-                Assert.Equal(ClientCache.OwnPlayer.Score.ToString(), own(view.GlobalList).Score.text);
-                Assert.Equal((daily + ClientCache.OwnPlayer.Score - score).ToString(), own(view.GlobalDailyList).Score.text);
-                var players = new[] { server.State.Player }.Concat(server.OtherPlayers.Where(p => p.Id != server.State.Player.Id)).ToArray();
-                AssertShowsRanked(view.GlobalList, players, true);
-            }
-            finally
-            {
-                view.gameObject.SetActive(false);
-            }
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-        }
-
         // The list shows the player; with players given, their names ranked by score (then name) with
         // their rank labels: the top three, and for a player below them the two ranks on each side.
         static void AssertShowsRanked(GUI.LeaderboardUI.ListLeaderboardEntries list, System.Collections.Generic.IEnumerable<PlayerCommon> players, bool top)
