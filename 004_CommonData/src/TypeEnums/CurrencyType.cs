@@ -16,7 +16,6 @@ namespace CommonData.TypeEnums {
         Crystal,
         Tylium,
         Deuterium,
-        Exotic,
         ry,
         Premium,
         Eden,
@@ -36,5 +35,7 @@ namespace CommonData.TypeEnums {
         Alloys = Alloy,
         // The donation panel's third bar: exo.
         HeavyMetals = Exo,
+        // The station's fourth resource bar: exo.
+        Exotic = Exo,
     }
 }
