@@ -7,8 +7,8 @@ using Shapes = LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes;
 namespace Example
 {
     // "_MergeScene"'s alliance objects: the map's background plane, the alliance station events'
-    // subscriber, the create alliance popup and its button, the repair button; the alliance area's
-    // shapes.
+    // subscriber, the create alliance popup (its confirm button) and its button, the repair button;
+    // the alliance area's shapes.
     public static partial class ExampleStart
     {
         static partial void BuildAllianceObjects(GameStateManager manager)
@@ -35,6 +35,8 @@ namespace Example
             invalid.AddComponent<UILabel>();
             popup.InvalidLabel = invalid.AddComponent<LpClient.BuildingSystem.UI.AutoFadeText>();
             popup.SpendGemUpgradeContainer = Child(createAlliance, "SpendGemUpgradeContainer");
+            // Its confirm button: the name checked, the alliance created.
+            Child(createAlliance, "ConfirmButton").AddComponent<UIButton>().onClick.Add(new EventDelegate(popup.CreateAllianceConfirm));
             createAlliance.SetActive(true);
             UiPrefabs.Add(createAlliance);
 
@@ -53,6 +55,8 @@ namespace Example
             BuildStationView(manager);
             // The stations' donation panel and its map button (ExampleStart.AllianceStations.cs).
             BuildStationDonation(manager);
+            // The map's info windows of a station and a warp gate (ExampleStart.AllianceStations.cs).
+            BuildStationInfo();
             // The build mode's station build menu (ExampleStart.AllianceStationBuild.cs).
             BuildStationBuildMenu();
         }

@@ -8,8 +8,9 @@ namespace Example
 {
     // "_MergeScene"'s alliance station objects: the map's donate button on a station of the own
     // alliance under construction and the donation panel that it opens (its three resource bars,
-    // their buttons and the confirm popup); the station's alliance boost button; the map's donate
-    // repair button and its repair panel.
+    // their buttons and the confirm popup); the station's alliance boost button and its building
+    // move notifier; the map's donate repair button and its repair panel; the map's info windows of
+    // a station and a warp gate.
     public static partial class ExampleStart
     {
         static void BuildStationDonation(GameStateManager manager)
@@ -43,6 +44,9 @@ namespace Example
             confirm.NormalOkButton = Child(confirmObject, "NormalOkButton").transform;
             confirm.SpendGemOkButton = Child(confirmObject, "SpendGemOkButton").transform;
             confirm.GemAmount = Child(confirmObject, "GemAmount").AddComponent<UILabel>();
+            // Both OK buttons confirm the contribution shown.
+            confirm.NormalOkButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(confirm.Confirm));
+            confirm.SpendGemOkButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(confirm.Confirm));
             donation.ConfirmPopup = confirm;
 
             // The station's alliance boost button (the station's file builds its container): it speeds
@@ -50,6 +54,12 @@ namespace Example
             var build = (LpClient.GameEvents.Subscribers.Scene.BuildSceneStart)manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneStarter;
             var speedUp = build.AllianceSpeedupController.speedUpButtonContainer.gameObject.AddComponent<UIButton>();
             speedUp.onClick.Add(new EventDelegate(() => LpClient.NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.ConfirmAllianceBoostSpeedupBuilding()));
+
+            // The station's scene: a pan on its selected building that may not move shows why.
+            var container = manager.BuildStateController.GetComponent<LpClient.GameState.BuildState.BuildStateController>().SceneContainers[0];
+            var notifier = Child(container.gameObject, "StationBuildingMoveNotifier").AddComponent<LpClient.AllianceStation.StationBuildingMoveNotifier>();
+            notifier.BuildingManagementHandler = container.Find("BuildingManagementHandler").GetComponent<LpClient.NewInputSystem.BuildingManagementHandler>();
+            notifier.ProcessingWrapper = Object.FindObjectOfType<LpClient.NewInputSystem.InputProcessingWrapper.GestureProcessingWrapper>();
 
             // The selection's donate button (the map's actions take it among their buttons).
             var button = new GameObject("MapDonateUpgradeButton").AddComponent<LpClient.GalaxyMap.UI.MapDonateUpgradeButton>();
@@ -112,7 +122,72 @@ namespace Example
             resource.ResourceCost = Child(resource.ContributeResourceButton.gameObject, "Cost").AddComponent<UILabel>();
             resource.ContributeGemButton = Child(resource.ButtonContainer.gameObject, "ContributeGem").AddComponent<UIButton>();
             resource.GemCost = Child(resource.ContributeGemButton.gameObject, "Cost").AddComponent<UILabel>();
+            resource.ContributeResourceButton.onClick.Add(new EventDelegate(resource.Contribute));
+            resource.ContributeGemButton.onClick.Add(new EventDelegate(resource.ContributeUseGem));
             return resource;
+        }
+
+        // The map's info windows that the station shape's info button spawns: a station's (its
+        // name, icon, descriptions and lines) and the own alliance's warp gate's (its charging and
+        // charged views); the bubble that a tap on an own alliance slot shows.
+        static void BuildStationInfo()
+        {
+            var shape = Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>();
+            var info = (GameObject)Resources.Load("Prefabs/UI/StationBuildingInfoDisplayer");
+            info.SetActive(false);
+            var station = info.AddComponent<LpClient.UIRevamped.StationBuildingInfo.StationBuildingInfoDisplayer>();
+            station.BuildingName = Child(info, "BuildingName").AddComponent<UILabel>();
+            station.IconSprite = Child(info, "Icon").AddComponent<LpClient.UIRevamped.StationBuildingIcon>();
+            station.IconSprite.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationBuildingIconSprite>();
+            station.IconSprite.Sprites3D = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationIcon3D>();
+            station.IconSprite.Sprite = Child(station.IconSprite.gameObject, "Sprite").AddComponent<UI2DSprite>();
+            station.IconSprite.SpriteMasked = Child(station.IconSprite.gameObject, "SpriteMasked").AddComponent<UI2DSprite>();
+            station.ShortDescription = Child(info, "ShortDescription").AddComponent<UILabel>();
+            station.LongDescription = Child(info, "LongDescription").AddComponent<UILabel>();
+            station.InfoEntries = Child(info, "InfoEntries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            var entryObject = (GameObject)Resources.Load("Prefabs/UI/InfoLineEntry");
+            var entry = entryObject.AddComponent<LpClient.UIRevamped.InfoLineEntry>();
+            entry.PreLabel = Child(entryObject, "Pre").AddComponent<UILabel>();
+            entry.InfoLabel = Child(entryObject, "Info").AddComponent<UILabel>();
+            entry.AdditionalInfoLabel = Child(entryObject, "AdditionalInfo").AddComponent<UILabel>();
+            entry.ExplainLabel = Child(entryObject, "Explain").AddComponent<UILabel>();
+            entry.Icon = Child(entryObject, "Icon").AddComponent<LpClient.UIRevamped.LineIcon>();
+            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.LineIcon.LineIconSprite>();
+            entry.Icon.Sprite = entry.Icon.gameObject.AddComponent<UI2DSprite>();
+            station.InfoEntries.EntryPrefab = entryObject;
+            info.SetActive(true);
+            shape.AllianceStationInfoContainer = info;
+
+            var gateObject = (GameObject)Resources.Load("Prefabs/UI/WarpGateInfoDisplayer");
+            gateObject.SetActive(false);
+            var gate = gateObject.AddComponent<LpClient.UIRevamped.WarpGate.WarpGateInfoDisplayer>();
+            gate.Header = Child(gateObject, "Header").AddComponent<UILabel>();
+            gate.WarpGateChargedViewDisplayer = Child(gateObject, "ChargedView").AddComponent<LpClient.UIRevamped.WarpGate.WarpGateChargedViewDisplayer>();
+            gate.WarpGateChargedHeader = Child(gate.WarpGateChargedViewDisplayer.gameObject, "Header").AddComponent<UILabel>();
+            gate.WarpGateChargedContent = Child(gate.WarpGateChargedViewDisplayer.gameObject, "Content").AddComponent<UILabel>();
+            var charging = Child(gateObject, "ChargingView").AddComponent<LpClient.UIRevamped.WarpGate.WarpGateChargingViewDisplayer>();
+            charging.ChargeStatusHeader = Child(charging.gameObject, "Header").AddComponent<UILabel>();
+            charging.ChargeStatusInfo = Child(charging.gameObject, "Info").AddComponent<UILabel>();
+            charging.ChargeTimeLeftLabel = Child(charging.gameObject, "TimeLeftLabel").AddComponent<UILabel>();
+            charging.CountDownTimer = Child(charging.gameObject, "CountDownTimer").AddComponent<UILabel>();
+            charging.CountDownBar = Child(charging.gameObject, "CountDownBar").AddComponent<UI2DSprite>();
+            charging.CountDownBar.width = 200;
+            gate.WarpGateChargingViewDisplayer = charging;
+            gate.WarpGateChargedViewDisplayer.gameObject.SetActive(false);
+            charging.gameObject.SetActive(false);
+            gateObject.SetActive(true);
+            shape.WarpGateInfoContainer = gateObject;
+        }
+
+        static GameObject ExtraInfoPopup()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/UI/PopupExtraInfo");
+            var popup = prefab.AddComponent<LpClient.UIRevamped.EventInfo.PopupExtraInfo>();
+            popup.Message = Child(prefab, "Message").AddComponent<UILabel>();
+            popup.UiSprite = Child(prefab, "Background").AddComponent<UISprite>();
+            prefab.AddComponent<LpClient.GUI.Generic.TouchClose>();
+            prefab.AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.UIBuildingFollowing>();
+            return prefab;
         }
 
         static ColorChangeEffect ColorEffect(GameObject target)

@@ -69,6 +69,8 @@ namespace Example
             actions.FindNewTargetButton = findNewTarget.transform;
             actions.LootInfoPopup = Child(actions.Follower.gameObject, "LootInfoPopup").transform;
             actions.DroneIcon = Child(actions.Follower.gameObject, "DroneIcon").transform;
+            // The bubble that a tap on an own alliance slot shows (the alliance stations' file builds it).
+            actions.ExtraInfoPopupPrefab = ExtraInfoPopup();
             actionsObject.SetActive(true);
         }
     }

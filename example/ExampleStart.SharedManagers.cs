@@ -80,6 +80,16 @@ namespace Example
             // Hidden until the build mode starts, its start button until the alliance's members show a builder.
             buildMode.BuildModeDisplay.gameObject.SetActive(false);
             buildMode.StartBuildModeButton.gameObject.SetActive(false);
+            // Its start and exit buttons enter and leave the build mode; the confirm and cancel
+            // buttons stand in the display's confirmer, which shows them while a station is placed
+            // (following it).
+            buildMode.StartBuildModeButton.onClick.Add(new EventDelegate(buildMode.RegisterBuildMode));
+            buildMode.ExitBuildModeButton.onClick.Add(new EventDelegate(buildMode.UnregisterBuildMode));
+            var confirmer = Child(buildMode.BuildModeDisplay.gameObject, "BuildConfirmer");
+            confirmer.AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.UIBuildingFollowing>();
+            confirmer.AddComponent<LpClient.GalaxyMap.UI.MapBuildConfirmer>();
+            buildMode.StationBuildConfirmButton.transform.SetParent(confirmer.transform);
+            buildMode.StationBuildCancelButton.transform.SetParent(confirmer.transform);
             buildModeObject.SetActive(true);
 
             // Touch input, handed to the scene's gesture wrapper; world positions on the default layer.

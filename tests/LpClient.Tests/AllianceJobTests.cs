@@ -22,8 +22,9 @@ namespace LpClient.Tests
             _start = start;
         }
 
-        // Creating an alliance through the popup on a free alliance area's seed, twice: the player
-        // leads it, its name shows in the own alliance's data, its area holds the player.
+        // Creating an alliance through the popup on a free alliance area's seed and its confirm
+        // button, twice: the player leads it, its name shows in the own alliance's data, its area
+        // holds the player.
         [Fact]
         public void CreatingAnAllianceThroughItsPopup()
         {
@@ -33,8 +34,9 @@ namespace LpClient.Tests
             {
                 LeaveAlliance();
                 var popup = CreateAlliancePopup();
+                Assert.Equal("Create an alliance", popup.TitleLabel.text);
                 popup.AllianceNameInput.value = name;
-                GalaxyMapStart.ReloadingTheMap(popup.CreateAllianceConfirm);
+                GalaxyMapStart.ReloadingTheMap(() => Confirm(popup));
                 Assert.NotEqual(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
                 var own = ClientCache.AllianceCache.OwnAllianceData;
                 Assert.Equal(name, own.Alliance.Name);
@@ -47,20 +49,24 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // An empty name: the name filter refuses it, the popup shows why and nothing is sent.
+        // A name too short, confirmed: the name filter refuses it, the popup shows why and nothing
+        // is sent.
         [Fact]
-        public void AnEmptyAllianceNameIsRefused()
+        public void ATooShortAllianceNameIsRefused()
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
             var popup = CreateAlliancePopup();
-            popup.AllianceNameInput.value = string.Empty;
-            popup.CreateAllianceConfirm();
+            popup.AllianceNameInput.value = "ab";
+            Confirm(popup);
             ExampleStart.Tick(30);
             Assert.True(popup.InvalidLabel.gameObject.activeSelf);
+            Assert.Equal("That name is too short.", popup.InvalidLabel.GetComponent<UILabel>().text);
             Assert.True(popup.gameObject.activeSelf);
             Assert.Equal(Guid.Empty, ClientCache.OwnPlayer.AllianceId);
+            Assert.Equal(Guid.Empty, ExampleStart.Server.State.Player.AllianceId);
+            UnityEngine.Object.Destroy(popup.gameObject);
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
@@ -622,9 +628,15 @@ namespace LpClient.Tests
                 LeaveAlliance();
                 var popup = CreateAlliancePopup();
                 popup.AllianceNameInput.value = "own";
-                GalaxyMapStart.ReloadingTheMap(popup.CreateAllianceConfirm);
+                GalaxyMapStart.ReloadingTheMap(() => Confirm(popup));
             }
             return ClientCache.OwnPlayer.AllianceId;
+        }
+
+        // The create alliance popup's confirm button pressed.
+        static void Confirm(UIRevamped.CreateAlliancePopupDisplayer popup)
+        {
+            EventDelegate.Execute(popup.transform.Find("ConfirmButton").GetComponent<UIButton>().onClick);
         }
 
         // The invite that the friend list's button sends.
