@@ -459,6 +459,7 @@ namespace LpClient.Tests
             UIRevamped.RaidReward.RaidRewardEntry entry = null;
             Assert.True(ExampleStart.TickUntil(() => (entry = UnityEngine.Object.FindObjectsOfType<UIRevamped.RaidReward.RaidRewardEntry>().SingleOrDefault(e => e.gameObject.activeInHierarchy && ((RaidRewardCommon)data.GetValue(e)).RaidId == raidId)) != null, 30), "no raid reward listed");
             var reward = (RaidRewardCommon)data.GetValue(entry);
+            Assert.Equal("Alliance boost", entry.TypeLabel.text);
             var contents = new Common.Logic.ChestLogic(reward.ChestId, reward.PlanetLevel, CommonData.TypeEnums.ChestType.RaidWinner).RewardsData.Where(r => r.RewardType == CommonData.TypeEnums.RewardType.Credit).Sum(r => r.Amount);
             Assert.True(contents > 0);
             var credits = ClientCache.OwnPlayer.Credit;

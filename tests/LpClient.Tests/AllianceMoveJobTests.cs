@@ -83,7 +83,7 @@ namespace LpClient.Tests
         // The selected planet dragged to a place: the build mode's pan handlers, as the gesture
         // wrapper calls them. No touch reaches the stand-in's physics, so the pan is taken as begun
         // on the selection, as the touch handler finds it under a finger.
-        static void Drag(UnityEngine.Vector3 destination)
+        internal static void Drag(UnityEngine.Vector3 destination)
         {
             MapTouchHandler.Instance.PanInProgress = true;
             MapTouchHandler.Instance.PanTouched = true;

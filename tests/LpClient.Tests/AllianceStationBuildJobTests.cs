@@ -22,7 +22,8 @@ namespace LpClient.Tests
 
         // The leader of a new alliance presses the map's build mode button and its build station
         // button, picks a station in the build menu and confirms it where the build mode places
-        // it: the server and the map hold the station under construction there (a trading post,
+        // it (its confirm button shows once a station is placed, enabled on a free slot only):
+        // the server and the map hold the station under construction there (a trading post,
         // then, in another new alliance, a shield). Once the shield is built, the orbit holds no
         // slot for another station: the menu's pick shows that no slot is left and places none,
         // and the server holds no other station.
@@ -40,10 +41,18 @@ namespace LpClient.Tests
                 allianceId = OwnAlliance();
                 var stations = Stations(allianceId).Length;
                 EnterBuildMode();
+                Assert.False(buildMode.StationBuildConfirmButton.gameObject.activeInHierarchy);
                 Pick(name);
                 Assert.NotNull(buildMode.CurrentPlacing);
                 var placing = buildMode.CurrentPlacingObject;
                 var slot = placing.Data.SlotIndex;
+                ExampleStart.Tick(2);
+                Assert.True(buildMode.StationBuildConfirmButton.gameObject.activeInHierarchy && buildMode.StationBuildConfirmButton.isEnabled);
+                // Dragged onto the player's planet, the confirm waits for a free slot; back on its slot.
+                AllianceMoveJobTests.Drag(UnityEngine.Object.FindObjectsOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObject>().First(o => o.Data.TargetId == ClientCache.OwnPlayer.Id).transform.position);
+                Assert.False(buildMode.StationBuildConfirmButton.isEnabled);
+                AllianceMoveJobTests.Drag(GalaxyMap.Manager.MapSystem.MapManager.Instance.ObjectRepositoryExtensionOwn.OwnAllianceSlotManager.GetSlotAt(slot).transform.position);
+                Assert.True(buildMode.StationBuildConfirmButton.isEnabled);
                 EventDelegate.Execute(buildMode.StationBuildConfirmButton.onClick);
                 Assert.True(ExampleStart.TickUntil(() => placing.Data.TargetId != Guid.Empty, 150), "the station was not founded");
                 station = Stations(allianceId).Single(s => s.Id == placing.Data.TargetId);
@@ -60,8 +69,8 @@ namespace LpClient.Tests
 
             // The shield built by a donation of plastic through its donation panel.
             var panel = AllianceStationJobTests.DonationPanel(station.Id);
-            panel.PlasticResource.Contribute();
-            panel.ConfirmPopup.Confirm();
+            EventDelegate.Execute(panel.PlasticResource.ContributeResourceButton.onClick);
+            EventDelegate.Execute(panel.ConfirmPopup.NormalOkButton.GetComponent<UIButton>().onClick);
             Assert.True(ExampleStart.TickUntil(() => Stations(allianceId).Single(s => s.Id == station.Id).Level == 1, 150), "the station was not built");
             ExampleStart.Tick(5);
             Assert.Equal(1, ClientCache.AllianceCache.OwnAllianceData.GetStationById(station.Id).Level);
@@ -88,14 +97,14 @@ namespace LpClient.Tests
             var buildMode = MapAllianceBuildModeManager.Instance;
             ShowArea((byte)ClientCache.OwnPlayer.AreaId);
             Assert.True(buildMode.StartBuildModeButton.gameObject.activeSelf);
-            buildMode.RegisterBuildMode();
+            EventDelegate.Execute(buildMode.StartBuildModeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => buildMode.BuildModeDisplay.gameObject.activeSelf, 300), "the build mode did not show");
         }
 
         static void ExitBuildMode()
         {
             var buildMode = MapAllianceBuildModeManager.Instance;
-            buildMode.UnregisterBuildMode();
+            EventDelegate.Execute(buildMode.ExitBuildModeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => !buildMode.BuildModeDisplay.gameObject.activeSelf, 150), "the build mode did not end");
         }
 
@@ -107,6 +116,7 @@ namespace LpClient.Tests
             ExampleStart.Tick(2);
             var menu = BuildStationMenuDisplayer.Instance;
             Assert.True(menu.gameObject.activeInHierarchy);
+            Assert.Equal("Build a station", menu.Header.text);
             var entry = Enumerable.Range(0, BuildStationMenuDisplayer.Tab1Types.Length).Select(i => (BuildStationMenuEntry)menu.Tab1.GetEntry(i)).Single(e => e.NameLabel.text == name);
             Assert.True(entry.BuildSelectButton.isEnabled, "the menu offers no " + name);
             EventDelegate.Execute(entry.BuildSelectButton.onClick);

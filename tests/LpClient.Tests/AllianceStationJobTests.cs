@@ -23,11 +23,12 @@ namespace LpClient.Tests
         }
 
         // The leader of a new alliance founds a booster station (then, in another, a warp gate),
-        // selects it on the map, presses its donate button and, in the donation panel, donates a
-        // resource that he lacks (gems top it up) and confirms, then alloy at once for gems: the
-        // server takes the resource and the gems and holds the station's build and contributions
-        // as the panel counts them (still under construction). Once resources are donated, the
-        // panel's resource buttons wait for their cooldown.
+        // selects it on the map, presses its donate button and, in the donation panel, presses a
+        // resource's contribute button for one that he lacks (gems top it up) and the popup's OK,
+        // then alloy's gem button (at once for gems) and OK: the server takes the resource and the
+        // gems and holds the station's build and contributions as the panel counts them (still
+        // under construction). Once resources are donated, the panel's resource buttons wait for
+        // their cooldown.
         [Fact]
         public void DonatingToStationsThroughTheDonationPanel()
         {
@@ -47,17 +48,19 @@ namespace LpClient.Tests
                 var lacking = new[] { CurrencyType.Exo, CurrencyType.Alloy, CurrencyType.Plastic }.First(t => Held(player, t) < logic.GetSingleContributionCostForType(t));
                 var resource = lacking == CurrencyType.Exo ? panel.ExoResource : lacking == CurrencyType.Alloy ? panel.AlloyResource : panel.PlasticResource;
                 var gems = player.Gems;
-                resource.Contribute();
+                Assert.Equal("Build " + (type == AllianceStationType.Warpgate ? "Warp gate" : "Booster station"), panel.HeaderLabel.text);
+                EventDelegate.Execute(resource.ContributeResourceButton.onClick);
                 Assert.True(panel.ConfirmPopup.SpendGemOkButton.gameObject.activeSelf, "no gem top-up offered");
-                panel.ConfirmPopup.Confirm();
+                Assert.Equal("You lack resources for this. Buy them with gems and contribute?", panel.ConfirmPopup.Message.text);
+                EventDelegate.Execute(panel.ConfirmPopup.SpendGemOkButton.GetComponent<UIButton>().onClick);
                 Assert.True(ExampleStart.TickUntil(() => player.Gems < gems && Held(player, lacking) == 0, 150), "the server took no gems");
                 // On its cooldown: the resource buttons stand hidden.
                 Assert.False(panel.AlloyResource.ContributeResourceButton.gameObject.activeSelf);
 
                 // Alloy at once for gems.
                 gems = player.Gems;
-                panel.AlloyResource.ContributeUseGem();
-                panel.ConfirmPopup.Confirm();
+                EventDelegate.Execute(panel.AlloyResource.ContributeGemButton.onClick);
+                EventDelegate.Execute(panel.ConfirmPopup.SpendGemOkButton.GetComponent<UIButton>().onClick);
                 Assert.True(ExampleStart.TickUntil(() => player.Gems < gems, 150), "the server took no gems for the instant donation");
                 ExampleStart.Tick(5);
                 Assert.Equal(player.Gems, ClientCache.OwnPlayer.Gems);
@@ -167,6 +170,46 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             LeaveAlliance();
+        }
+
+        // The leader of an alliance with its warp gate taps its bank on the map and presses its
+        // info button: the station's info window shows its name and health; then his warp gate:
+        // its info window shows the gate charged (the configuration charges it at once).
+        [Fact]
+        public void ReadingAStationsAndAWarpGatesInfoOnTheMap()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            var allianceId = OwnAlliance();
+            BuildWarpGate();
+            var stations = Stations(allianceId);
+            var bank = Info<UIRevamped.StationBuildingInfo.StationBuildingInfoDisplayer>(MapStation(stations.Single(s => s.SubType == (int)AllianceStationType.AllianceBank).Id), w => w.BuildingName.text != "");
+            Assert.Equal("Bank", bank.BuildingName.text);
+            Assert.Contains(bank.InfoEntries.GetComponentsInChildren<UIRevamped.InfoLineEntry>(true), e => e.PreLabel.text == "Health" && e.InfoLabel.text == "1000");
+            UnityEngine.Object.Destroy(bank.gameObject);
+
+            var gate = Info<UIRevamped.WarpGate.WarpGateInfoDisplayer>(MapStation(stations.Single(s => s.SubType == (int)AllianceStationType.Warpgate).Id), w => w.WarpGateChargedViewDisplayer.gameObject.activeSelf);
+            Assert.Equal("Warp gate", gate.Header.text);
+            Assert.Equal("Charged", gate.WarpGateChargedHeader.text);
+            Assert.False(gate.WarpGateChargingViewDisplayer.gameObject.activeSelf);
+            UnityEngine.Object.Destroy(gate.gameObject);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
+            LeaveAlliance();
+        }
+
+        // A station tapped on the map and its info button pressed: the info window once it shows.
+        static T Info<T>(GalaxyMap.Objects.GalaxyObject.GalaxyObject station, Func<T, bool> shown) where T : UnityEngine.Component
+        {
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(station.transform);
+            ExampleStart.Tick(2);
+            var button = UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapInfoButton>();
+            Assert.True(button.gameObject.activeInHierarchy, "no info button");
+            button.OnClick();
+            T window = null;
+            Assert.True(ExampleStart.TickUntil(() => (window = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(w => w.transform.parent != null && shown(w))) != null, 150), "no info window");
+            return window;
         }
 
         // A station of the own alliance built up to its first level (a contribution as the
