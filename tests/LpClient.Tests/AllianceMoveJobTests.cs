@@ -34,7 +34,7 @@ namespace LpClient.Tests
             var buildMode = MapAllianceBuildModeManager.Instance;
             var planet = AllianceJobTests.ShowArea((byte)ClientCache.OwnPlayer.AreaId).Single(o => o.Data.TargetId == ClientCache.OwnPlayer.Id);
             Assert.True(buildMode.StartBuildModeButton.gameObject.activeSelf);
-            buildMode.RegisterBuildMode();
+            EventDelegate.Execute(buildMode.StartBuildModeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => buildMode.BuildModeDisplay.gameObject.activeSelf, 300), "the build mode did not show");
 
             var slots = GalaxyMap.Manager.MapSystem.MapManager.Instance.ObjectRepositoryExtensionOwn.OwnAllianceSlotManager;
@@ -47,7 +47,7 @@ namespace LpClient.Tests
             Assert.Equal(slot.GalaxySlotNumber, planet.Data.SlotIndex);
             Assert.Same(planet, slot.OccupyingObject);
 
-            buildMode.UnregisterBuildMode();
+            EventDelegate.Execute(buildMode.ExitBuildModeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => !buildMode.BuildModeDisplay.gameObject.activeSelf, 150), "the build mode did not end");
             Assert.True(buildMode.StartBuildModeButton.gameObject.activeSelf);
             // The area read again (its cache dropped): the planet stands at its new slot (the
