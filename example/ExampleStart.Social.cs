@@ -290,7 +290,8 @@ namespace Example
             return fit;
         }
 
-        // An activity log row: its text and time, its action and show-more buttons.
+        // An activity log row: its text and time, its action button (its click list the row's
+        // ActionClick, which a disabled button answers too) and show-more button.
         static GameObject ActivityLogEntryPrefab()
         {
             var prefab = (GameObject)Resources.Load("Prefabs/UI/ActivityLogEntry");
@@ -299,6 +300,7 @@ namespace Example
             row.TimeLabel = Label(prefab, "Time");
             row.ActionButton = Child(prefab, "ActionButton").AddComponent<UIButton>();
             row.ActionButtonLabel = Label(row.ActionButton.gameObject, "Label");
+            row.ActionButton.onClick.Add(new EventDelegate(row.ActionClick));
             row.ShowMoreButton = Child(prefab, "ShowMoreButton").transform;
             return prefab;
         }

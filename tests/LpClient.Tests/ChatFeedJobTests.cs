@@ -223,6 +223,7 @@ namespace LpClient.Tests
                 var dialog = chat.GetComponentInChildren<EventFriendInviteController>(true);
                 var inviteButton = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.EventInteractionHandler>().EventInviteButton;
                 Assert.True(inviteButton.gameObject.activeInHierarchy);
+                Assert.Equal("Invite friends", inviteButton.GetComponentInChildren<UILabel>().text);
                 EventDelegate.Execute(inviteButton.GetComponent<UIButton>().onClick);
                 Assert.True(dialog.gameObject.activeInHierarchy);
                 try

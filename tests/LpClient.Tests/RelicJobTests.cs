@@ -150,6 +150,7 @@ namespace LpClient.Tests
             press(handler);
             ExampleStart.Tick(1);
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
+            Assert.Contains(popup.TitleLabel.text, new[] { "Activate", "Deactivate" });
             if (!accept)
             {
                 EventDelegate.Execute(popup.CancelButton.onClick);

@@ -418,6 +418,7 @@ namespace LpClient.Tests
                 // boards and the friend tab, each through its tab's button.
                 AssertShowsRanked(view.GlobalList, players, true);
                 Assert.Equal("Leaderboard", view.HeaderLabel.text);
+                Assert.Equal("Global", view.GlobalTab.ActiveHeader.GetComponentInChildren<UILabel>().text);
                 var ownEntry = view.GlobalList.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Single(e => e.Name.text == server.State.Player.Name);
                 Assert.Equal(new PlayerLevelLogic().ResolveLevel(server.State.Player.TotalXP).ToString(), ownEntry.Level.text);
                 view.Dailies[0].SelectSelf();

@@ -42,6 +42,7 @@ namespace LpClient.Tests
                     var claimedBefore = daily.RewardsClaimed.Count(c => c);
                     OpenDailyReward();
                     Assert.True(window.ClaimButton.isEnabled);
+                    Assert.Equal("Daily reward", window.Header.text);
 
                     window.RedeemReward();
 
@@ -143,6 +144,7 @@ namespace LpClient.Tests
             Assert.False(button.NewCompletionNotice.gameObject.activeSelf);
             var window = ExampleStart.DailyTasks;
             Assert.True(window.gameObject.activeSelf);
+            Assert.Contains(window.TaskEntries, e => e.TaskDescription.text == "Win 2 attacks in a row");
             Assert.True(window.ChestEntries[0].RedeemButton.isEnabled);
             Assert.False(window.ChestEntries[1].RedeemButton.isEnabled);
             var chest = controller.ChestCommons.Single(c => c.ChestType == ChestType.DailyTaskBronze);

@@ -52,6 +52,7 @@ namespace LpClient.Tests
             var global = Chat.GlobalChannelDisplayer;
             var channelName = PusherChannelResolver.GetGlobalChannelName();
             var sent = ExampleStart.Server.ChatMessages(channelName).Length;
+            Assert.Equal("Global", global.TabController.ActiveHeader.GetComponent<UILabel>().text);
 
             Send(global, "Hello from the map");
             Send(global, "Anyone near cluster one?");
@@ -180,6 +181,7 @@ namespace LpClient.Tests
             var panel = OpenFriendManagement();
             try
             {
+                Assert.Equal("Manage friends", panel.Header.text);
                 panel.SearchInputLabel.text = "ab";
                 panel.SearchByName();
                 ExampleStart.Tick(10);
@@ -279,10 +281,12 @@ namespace LpClient.Tests
             var toasts = UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;
             var alliance = GameEvents.ClientCache.OwnPlayer.AllianceId;
 
-            invite.ActionClick();
+            EventDelegate.Execute(invite.ActionButton.onClick);
             ExampleStart.Tick(5);
 
             Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+            var why = alliance == Guid.Empty ? "Your radar's level is too low to join an alliance." : "You are already in an alliance.";
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>(), t => t.GetComponent<UILabel>().text == why);
             Assert.Equal(alliance, GameEvents.ClientCache.OwnPlayer.AllianceId);
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
