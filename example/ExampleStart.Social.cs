@@ -143,6 +143,12 @@ namespace Example
             notification.FriendSummedContainer = notification.FriendSummedCount.transform;
             notification.RequestCountLabel = Label(togglerObject, "RequestCount");
             notification.RequestCountContainer = notification.RequestCountLabel.transform;
+            // The button slides the chat in and out; a swipe right that starts on it (its sprite's
+            // size at the screen's left edge) opens the chat, and while the chat shows extends it
+            // with the feed.
+            togglerObject.AddComponent<UISprite>();
+            togglerObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(toggler.ToggleChat));
+            Child(root, "ChatSwipeHandler").AddComponent<ChatSwipeHandler>().ToggleHandler = toggler;
             togglerObject.SetActive(true);
             return toggler;
         }

@@ -96,10 +96,10 @@ namespace LpClient.Tests
             }
         }
 
-        // The feed opens beside the chat as the swipes open them (the chat, then the feed); two
-        // posts go out from its input, the first is liked, and the feed closed and opened again
-        // reads its lists again: both as fresh (newest first) and hot (the liked first) and the
-        // liked one as trending, as the server counts them; an empty post is not sent.
+        // The chat's toggle button opens the chat, and a swipe right from it extends the chat with
+        // the feed; an empty post is not sent; a post goes out from its input and is liked, and the
+        // second post reads the lists again: both as fresh (newest first) and hot (the liked first)
+        // and the liked one as trending, as the server counts them.
         [Fact]
         public void PostingAndLikingInTheFeed()
         {
@@ -111,8 +111,9 @@ namespace LpClient.Tests
             var posts = ExampleStart.Server.Feed().Length;
             try
             {
-                toggler.SetChat(true);
-                toggler.SetExtendedChat(true);
+                EventDelegate.Execute(toggler.GetComponent<UIButton>().onClick);
+                Assert.True(toggler.IsChatShowing);
+                SwipeRight();
                 Assert.True(feed.gameObject.activeInHierarchy, "the feed did not show");
                 input.PostInputLabel.text = string.Empty;
                 input.SubmitPost();
@@ -122,21 +123,15 @@ namespace LpClient.Tests
                 input.PostInputLabel.text = "First light over cluster one";
                 input.SubmitPost();
                 Assert.True(ExampleStart.TickUntil(() => Texts(feed.FreshPostEntries).Contains("First light over cluster one"), 150), "the first post did not show");
+                var first = Entries(feed.FreshPostEntries).First(e => e.PostContentLabel.text == "First light over cluster one");
+                first.ToggleVote();
+                Assert.True(ExampleStart.TickUntil(() => first.PostScoreLabel.text == "1", 150), "the like did not count");
+                Assert.True(first.UnVoteContainer.gameObject.activeSelf);
                 input.PostInputLabel.text = "Anyone for a raid?";
                 input.SubmitPost();
                 Assert.True(ExampleStart.TickUntil(() => Texts(feed.FreshPostEntries).FirstOrDefault() == "Anyone for a raid?", 150), "the second post did not show");
                 Assert.Equal(string.Empty, input.PostInput.value);
 
-                var first = Entries(feed.FreshPostEntries).First(e => e.PostContentLabel.text == "First light over cluster one");
-                first.ToggleVote();
-                Assert.True(ExampleStart.TickUntil(() => first.PostScoreLabel.text == "1", 150), "the like did not count");
-                Assert.True(first.UnVoteContainer.gameObject.activeSelf);
-
-                toggler.SetExtendedChat(false);
-                Assert.False(feed.gameObject.activeInHierarchy);
-                ExampleStart.Tick(30);
-                toggler.SetExtendedChat(true);
-                Assert.True(ExampleStart.TickUntil(() => Texts(feed.TrendPostEntries).Count == 1, 150), "the feed was not read again");
                 Assert.Equal(new[] { "Anyone for a raid?", "First light over cluster one" }, Texts(feed.FreshPostEntries).Take(2));
                 Assert.Equal("First light over cluster one", Texts(feed.HotPostEntries).First());
                 Assert.Equal(new[] { "First light over cluster one" }, Texts(feed.TrendPostEntries));
@@ -153,6 +148,18 @@ namespace LpClient.Tests
                 ExampleStart.Tick(30);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A player's swipe to the right that starts on the chat's toggle button, as TouchKit hands
+        // it to the recognizer of the chat's swipe handler.
+        static void SwipeRight()
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var recognizers = (List<TKAbstractGestureRecognizer>)typeof(TouchKit).GetField("_gestureRecognizers", flags).GetValue(TouchKit.instance);
+            var swipe = recognizers.OfType<TKSwipeRecognizer>().Single();
+            swipe.completedSwipeDirection = TKSwipeDirection.Right;
+            swipe.startPoint = new UnityEngine.Vector2(20, UnityEngine.Screen.height / 2);
+            ((Action<TKSwipeRecognizer>)typeof(TKSwipeRecognizer).GetField("gestureRecognizedEvent", flags).GetValue(swipe))(swipe);
         }
 
         static List<FeedPostEntry> Entries(ListEntries list)

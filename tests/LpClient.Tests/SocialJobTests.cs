@@ -135,7 +135,7 @@ namespace LpClient.Tests
             var channelName = PusherChannelResolver.GetPlayerChatChannelName(ExampleStart.Server.State.Player.Id, friend.Id);
             var sent = ExampleStart.Server.ChatMessages(channelName).Length;
 
-            chat.ChatToggler.ToggleChat();
+            EventDelegate.Execute(chat.ChatToggler.GetComponent<UIButton>().onClick);
             friendRow.DisplayChatChannel();
             try
             {
@@ -151,7 +151,7 @@ namespace LpClient.Tests
             }
             finally
             {
-                chat.ChatToggler.ToggleChat();
+                EventDelegate.Execute(chat.ChatToggler.GetComponent<UIButton>().onClick);
                 ExampleStart.Tick(30);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
