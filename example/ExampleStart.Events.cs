@@ -34,6 +34,16 @@ namespace Example
             eventHandler.EventInviteButton = inviteButton.transform;
             Child(eventHandler.EventInviteButton.gameObject, "Label").AddComponent<UILabel>();
             eventHandlerObject.SetActive(true);
+            // The players attacking the event (its instance's presence channel, as the event's
+            // controller follows it), among the view's event parts.
+            var activeObject = Child(viewStart.EventSystems[0].gameObject, "EventActivePlayers");
+            activeObject.SetActive(false);
+            var activePlayers = activeObject.AddComponent<LpClient.UIRevamped.EventActivePlayersDisplayer>();
+            activePlayers.AttackingContainer = Child(activeObject, "Attacking").transform;
+            activePlayers.AttackingCount = Label(activePlayers.AttackingContainer.gameObject, "AttackingCount");
+            activePlayers.AttackingPlayerNames = Label(activeObject, "AttackingPlayerNames");
+            activePlayers.Controller = eventHandler.EventActiveController;
+            activeObject.SetActive(true);
             // The event's main building in the view's building manager, with its combat parts.
             var target = view.SceneContainers[1].Find("BuildingManager").GetComponent<LpClient.BuildingSystem.Building.BuildingManager>();
             var main = BuildingPrefab(CommonData.TypeEnums.BuildingType.EventMainBuildingExposedShipment);
@@ -44,6 +54,10 @@ namespace Example
             ((LpClient.GameEvents.Subscribers.Scene.ViewSceneStart)view.SceneStarter).SquadButtonManager.EventSquadButton = eventSquadButton;
             manager.AttackStateController.GetComponent<LpClient.GameState.AttackState.AttackStateController>().AttackScene
                 .GetComponentInChildren<LpClient.Combat.UI.SquadButtonManager>(true).EventSquadButton = eventSquadButton;
+            // The event tutorial's attack times its toasts and the other players' damage through the
+            // attack scene's trigger handler.
+            Child(manager.AttackStateController.GetComponent<LpClient.GameState.AttackState.AttackStateController>().AttackScene.gameObject, "EventTutorialTriggerHandler")
+                .AddComponent<LpClient.Event.EventTutorialTriggerHandler>();
             // The event attack's end: the medal and rewards the damage earned, the casualties, claim.
             var progress = (GameObject)Resources.Load("Prefabs/UI/EventAttackProgressUi");
             progress.SetActive(false);
@@ -155,7 +169,7 @@ namespace Example
                 .Select(type => new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape.EventGraphics { SubType = type, Graphics = new[] { Graphics(0) } })
                 .ToArray();
             shape.DoneGraphics = new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape.EventDoneGraphics[0];
-            shape.EventInfoContainer = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventInfoContainer");
+            shape.EventInfoContainer = EventInfoPrefab();
             // The event's portals are player objects of sub type 1.
             var player = shifter.GetComponentInChildren<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape>(true);
             player.Graphics = player.Graphics.Concat(new[] { new LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.PlayerShape.PlayerGraphics { SubType = 1, Graphics = new[] { Graphics(0) } } }).ToArray();
@@ -172,6 +186,80 @@ namespace Example
                 beaconObject.OverseerIcon = Child(beacon, "OverseerIcon");
                 beaconObject.PlayerIcon = Child(beacon, "PlayerIcon");
             }
+        }
+
+        // The event's info window that the map's info button spawns: the event's name and
+        // description, its participants (a row each, which opens the add-as-friend popup), its chest
+        // track (a row a chest, which opens the chest's bubble; the dividers and the progress bar)
+        // and, once the event ended, its final chest.
+        static GameObject EventInfoPrefab()
+        {
+            var prefab = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventInfoContainer");
+            prefab.SetActive(false);
+            var window = prefab.AddComponent<LpClient.UIRevamped.EventInfo.EventInfoDisplayerRevamped>();
+            window.ParticipantLabel = Label(prefab, "ParticipantLabel");
+            window.RewardEndedLabel = Label(prefab, "RewardEndedLabel");
+            window.RewardOnGoingLabel = Label(prefab, "RewardOnGoingLabel");
+            window.EventStatusLabel = Label(prefab, "EventStatus");
+            window.EventLostLabel = Label(prefab, "EventLostLabel");
+            window.EventNameLabel = Label(prefab, "EventName");
+            window.EventDescriptionLabel = Label(prefab, "EventDescription");
+            window.ParticipantsInfo = Label(prefab, "ParticipantsInfo");
+            window.ParticipantEntries = Child(prefab, "ParticipantEntries").AddComponent<LpClient.GUI.Generic.CollectionEntries.TableEntries>();
+            window.ParticipantEntries.ColumnCount = 1;
+            window.ParticipantEntries.CellHeight = 60;
+            window.ParticipantEntries.IsVerticallyInversed = true;
+            window.ParticipantEntries.EntryPrefab = EventParticipantEntryPrefab();
+
+            var chestPopup = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventChestPopup");
+            chestPopup.AddComponent<LpClient.GUI.Generic.TouchClose>();
+            chestPopup.AddComponent<LpClient.UIRevamped.EventInfo.PopupExtraInfo>().Message = Label(chestPopup, "Message");
+            var chestRow = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventChestRewardEntry");
+            EventChestReward(chestRow, chestPopup);
+            window.EventOnGoingRewardsContainer = Child(prefab, "OnGoingRewards");
+            window.ChestRewardEntries = Entries(window.EventOnGoingRewardsContainer, "ChestRewardEntries", chestRow);
+            window.ChestRewardEntries.gameObject.AddComponent<UIWidget>().width = 600;
+            window.ChestRewardEntries.Interval = new Vector3(200, 0, 0);
+            window.ChestRewardDividers = Entries(window.EventOnGoingRewardsContainer, "ChestRewardDividers", (GameObject)Resources.Load("Prefabs/GalaxyMap/EventChestDivider"));
+            window.ChestRewardProgressBar = Bar(window.EventOnGoingRewardsContainer, "ProgressBar");
+            window.EventEndedRewardsContainer = Child(prefab, "EndedRewards");
+            window.EventFinalChestReward = EventChestReward(Child(window.EventEndedRewardsContainer, "FinalChest"), chestPopup);
+            window.EventWinContainer = Child(prefab, "Win").transform;
+            window.EventLostContainer = Child(prefab, "Lost").transform;
+            prefab.SetActive(true);
+            return prefab;
+        }
+
+        static LpClient.UIRevamped.EventInfo.EventChestRewardEntry EventChestReward(GameObject row, GameObject popup)
+        {
+            var entry = row.AddComponent<LpClient.UIRevamped.EventInfo.EventChestRewardEntry>();
+            entry.ChestIcon = ChestIcon(row, "ChestIcon");
+            entry.CurrentChestEffect = Child(row, "CurrentChestEffect").transform;
+            entry.PopupPrefab = popup;
+            row.AddComponent<UIButton>().onClick.Add(new EventDelegate(entry.ShowChestPopup));
+            return entry;
+        }
+
+        // A participant's row (name, level, achievement points), whose press opens the popup that
+        // adds him as a friend (or says how he stands to the player).
+        static GameObject EventParticipantEntryPrefab()
+        {
+            var popup = (GameObject)Resources.Load("Prefabs/GalaxyMap/PopupAddParticipantAsFriend");
+            popup.AddComponent<LpClient.GUI.Generic.TouchClose>();
+            var friend = popup.AddComponent<LpClient.UIRevamped.EventInfo.PopupAddParticipantAsFriendDisplayer>();
+            friend.FriendshipStatus = Label(popup, "FriendshipStatus");
+            friend.AddFriendButton = Child(popup, "AddFriendButton");
+            friend.AddFriendButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(friend.AddFriend));
+            Label(friend.AddFriendButton, "Label");
+
+            var row = (GameObject)Resources.Load("Prefabs/GalaxyMap/EventParticipantEntry");
+            var participant = row.AddComponent<LpClient.UIRevamped.EventInfo.SharedEventParticipantEntry>();
+            participant.NameLabel = Label(row, "Name");
+            participant.LevelLabel = Label(row, "Level");
+            participant.AchievementPointsLabel = Label(row, "AchievementPoints");
+            participant.PopupPrefab = popup;
+            row.AddComponent<UIButton>().onClick.Add(new EventDelegate(participant.ShowParticipantPopup));
+            return row;
         }
 
         // The map object's event timer and health bar prefabs (their labels and bars) and its event slots.

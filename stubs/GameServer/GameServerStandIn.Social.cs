@@ -162,12 +162,12 @@ namespace GameServer
             return justInvited ? friends.Where(f => f.Status == (byte)FriendStatus.IncomingInvite).ToArray() : friends;
         }
 
-        // A friend operation of the player on another player: an invite adds the player as an
+        // A friend operation of the player on another player that this server knows: an invite adds him as an
         // outgoing invite, an answer or block changes the status, a cancel or remove drops him.
         object FriendOperation(Guid playerId, FriendOperationType operation)
         {
-            var other = ChatPlayers.FirstOrDefault(p => p.PlayerId == playerId);
-            if (other == null)
+            PlayerCommon other;
+            if (!_players.TryGetValue(playerId, out other))
             {
                 throw new RefusedException(ErrorCode.NotFound);
             }

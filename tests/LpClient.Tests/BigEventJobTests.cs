@@ -60,6 +60,11 @@ namespace LpClient.Tests
                 Assert.Contains(big.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
                 Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
                 Assert.Equal(big.Event.EventId, ClientCache.AttackCache.GalaxyObject.TargetId);
+                // The view's event parts show who attacks the event: the player, on the presence
+                // channel of the event's instance.
+                var active = UnityEngine.Object.FindObjectOfType<UIRevamped.EventActivePlayersDisplayer>();
+                Assert.True(ExampleStart.TickUntil(() => active.AttackingPlayerNames.text == "Attacking: Commander", 60), "the view shows no active players");
+                Assert.Equal("1 attacking", active.AttackingCount.text);
                 // The view shows the damage done to the event's main building so far.
                 var main = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(big.Damages.Single().Key).GetComponent<BuildingSystem.Building.BuildingProperties>();
                 Assert.Equal(main.BuildingConstantData.MaxHealth[main.BuildingCommon.Level] - big.Damages.Single().Value, main.CurrentHealth);

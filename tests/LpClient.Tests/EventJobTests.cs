@@ -112,6 +112,79 @@ namespace LpClient.Tests
             }
         }
 
+        // The FFA event selected on the map and its info button pressed: the info window shows the
+        // event's chest track (a row a chest of its sub type, the first reached) and its
+        // participants. Nova's popup says that he is a friend already and offers no add button;
+        // Drifter's adds him as a friend, a request that client and server hold.
+        [Fact]
+        public void AnEventsInfoWindowShowsItsChestsAndAddsAParticipantAsFriend()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var ffa = ExampleStart.Server.FfaEvent;
+            var drifter = ExampleStart.Server.MapPlayerCommons[0];
+            var shape = (GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape)GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter.Instance.GetShapeShifter(CommonData.TypeEnums.GalaxyObjectType.Event);
+            var radar = AddRadar();
+            UIRevamped.EventInfo.EventInfoDisplayerRevamped window = null;
+            try
+            {
+                var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
+                var target = BattleJobTests.InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
+                GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(target.transform);
+                ExampleStart.Tick(2);
+                UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapInfoButton>().OnClick();
+                Assert.True(ExampleStart.TickUntil(() => (window = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.EventInfoDisplayerRevamped>().FirstOrDefault(w => w.gameObject != shape.EventInfoContainer && w.gameObject.activeInHierarchy)) != null
+                    && Participant(window, drifter.Name) != null, 150), "the info window did not show the participants");
+                var chests = window.ChestRewardEntries.GetComponentsInChildren<UIRevamped.EventInfo.EventChestRewardEntry>();
+                Assert.Equal(new[] { CommonData.TypeEnums.ChestType.EventNormal, CommonData.TypeEnums.ChestType.EventRare, CommonData.TypeEnums.ChestType.EventUnique }, chests.Select(c => c.ChestIcon.CurrentType));
+                Assert.True(chests[0].CurrentChestEffect.gameObject.activeSelf);
+                Assert.Equal("Participants", window.ParticipantLabel.text);
+                // The chest reached, pressed, says that it is the reward so far.
+                EventDelegate.Execute(chests[0].GetComponent<UIButton>().onClick);
+                var bubble = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.PopupExtraInfo>().Single(p => p.gameObject != chests[0].PopupPrefab);
+                Assert.Equal("Your reward so far", bubble.Message.text);
+                bubble.GetComponent<GUI.Generic.TouchClose>().Close();
+
+                var nova = Popup(Participant(window, "Nova"));
+                Assert.False(nova.AddFriendButton.activeSelf);
+                Assert.Equal("Friend", nova.FriendshipStatus.text);
+                nova.GetComponent<GUI.Generic.TouchClose>().Close();
+                var popup = Popup(Participant(window, drifter.Name));
+                Assert.True(popup.AddFriendButton.activeSelf);
+                EventDelegate.Execute(popup.AddFriendButton.GetComponent<UIButton>().onClick);
+                Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.Any(f => f.FriendPlayerId == drifter.Id && f.Status == (byte)CommonData.TypeEnums.FriendStatus.OutgoingInvite), 150), "the server holds no request");
+                Assert.Equal(CommonData.TypeEnums.FriendStatus.OutgoingInvite, ChatSystem.FriendList.FriendList.Instance.Friendstatus(drifter.Id));
+                Assert.Null(UnityEngine.Object.FindObjectOfType<UIRevamped.EventInfo.PopupAddParticipantAsFriendDisplayer>());
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                if (ChatSystem.FriendList.FriendList.Instance.HasFriendWithId(drifter.Id))
+                {
+                    ChatSystem.FriendList.FriendList.Instance.CancelFriendRequest(drifter.Id, ok => { });
+                }
+                if (window != null)
+                {
+                    UnityEngine.Object.Destroy(window.gameObject);
+                }
+                GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+            }
+        }
+
+        static UIRevamped.EventInfo.SharedEventParticipantEntry Participant(UIRevamped.EventInfo.EventInfoDisplayerRevamped window, string name)
+        {
+            return window.ParticipantEntries.GetComponentsInChildren<UIRevamped.EventInfo.SharedEventParticipantEntry>().FirstOrDefault(e => e.NameLabel.text == name);
+        }
+
+        // A participant's row pressed: the popup that it opens.
+        static UIRevamped.EventInfo.PopupAddParticipantAsFriendDisplayer Popup(UIRevamped.EventInfo.SharedEventParticipantEntry row)
+        {
+            EventDelegate.Execute(row.GetComponent<UIButton>().onClick);
+            return row.GetComponentInChildren<UIRevamped.EventInfo.PopupAddParticipantAsFriendDisplayer>();
+        }
+
         // A friend's invitation to an event that is no longer in its area (it ended): joining it
         // shows that the event ended, and the map stays.
         [Fact]

@@ -428,8 +428,7 @@ namespace LpClient.UIRevamped.EventInfo
 
         private int GetMaxParticipationCount()
         {
-            // The current selected galaxy object is read here, not _selectedObject.
-            EventSubType eventSubType = (EventSubType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.SubType;
+            EventSubType eventSubType = (EventSubType)_selectedObject.Data.SubType;
             EventType eventType = EventLogic.ConvertToEventType(eventSubType);
             EventSubTypeConstant eventSubTypeData = Conf.Instance.GetEventSubTypeConstant(eventSubType);
 
