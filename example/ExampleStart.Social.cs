@@ -143,6 +143,12 @@ namespace Example
             notification.FriendSummedContainer = notification.FriendSummedCount.transform;
             notification.RequestCountLabel = Label(togglerObject, "RequestCount");
             notification.RequestCountContainer = notification.RequestCountLabel.transform;
+            // The button slides the chat in and out; a swipe right that starts on it (its sprite's
+            // size at the screen's left edge) opens the chat, and while the chat shows extends it
+            // with the feed.
+            togglerObject.AddComponent<UISprite>();
+            togglerObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(toggler.ToggleChat));
+            Child(root, "ChatSwipeHandler").AddComponent<ChatSwipeHandler>().ToggleHandler = toggler;
             togglerObject.SetActive(true);
             return toggler;
         }
@@ -290,7 +296,8 @@ namespace Example
             return fit;
         }
 
-        // An activity log row: its text and time, its action and show-more buttons.
+        // An activity log row: its text and time, its action button (its click list the row's
+        // ActionClick, which a disabled button answers too) and show-more button.
         static GameObject ActivityLogEntryPrefab()
         {
             var prefab = (GameObject)Resources.Load("Prefabs/UI/ActivityLogEntry");
@@ -299,6 +306,7 @@ namespace Example
             row.TimeLabel = Label(prefab, "Time");
             row.ActionButton = Child(prefab, "ActionButton").AddComponent<UIButton>();
             row.ActionButtonLabel = Label(row.ActionButton.gameObject, "Label");
+            row.ActionButton.onClick.Add(new EventDelegate(row.ActionClick));
             row.ShowMoreButton = Child(prefab, "ShowMoreButton").transform;
             return prefab;
         }
