@@ -113,6 +113,7 @@ namespace Example
             var unitButton = Child(build.UiContainer, "UnitManageButton").AddComponent<LpClient.UIRevamped.UnitTrain.UnitManageButton>();
             unitButton.UnitTrainDisplayerPrefab = UnitTrainPrefab();
             StationUnitButton = unitButton;
+            StationActions(build, container);
             build.UiContainer.SetActive(true);
 
             // The station's request senders, in the normal subscribers' group.

@@ -64,6 +64,8 @@ namespace Example
             start.ViewSquadButtonManager = viewSquads;
             start.AsteroidRingGenerator = AsteroidRing(persistent);
             start.PlayerSystems = new[] { Child(view.UiContainer, "PlayerSystems").transform };
+            // The viewed player's boon bar, which the scene start fills.
+            BoonBar(start.PlayerSystems[0].gameObject);
             start.StationSystems = new[] { Child(view.UiContainer, "StationSystems").transform };
             start.EventSystems = new[] { Child(view.UiContainer, "EventSystems").transform };
             view.SceneStarter = start;

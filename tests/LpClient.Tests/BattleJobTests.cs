@@ -317,7 +317,7 @@ namespace LpClient.Tests
                 foreach (var portal in units.Select(u => u.DropshipId).Distinct())
                 {
                     NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(portal);
-                    ExampleStart.StationUnitButton.ShowTrainUi();
+                    EventDelegate.Execute(ExampleStart.StationUnitButton.GetComponent<UIButton>().onClick);
                     NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
                     var window = UnityEngine.Object.FindObjectOfType<UIRevamped.UnitTrain.UnitTrainDisplayer>();
                     Assert.Equal(("Train units", "Remove the units of this portal?"), (window.HeaderLabel.text, window.ClearUnitMessage.text));
@@ -330,6 +330,8 @@ namespace LpClient.Tests
                 AtGalaxyMap(_start);
                 PressView(Bots(false));
                 Assert.True(Loaded(GameState.GameState.View), "the view did not load");
+                // The viewed player's boon bar: a unit a boon, a divider at each of its slots' edges.
+                Assert.True(ExampleStart.TickUntil(() => GUI.BoonBarManager.Instance.gameObject.activeInHierarchy && GUI.BoonBarManager.Instance.transform.childCount == ClientCache.CurrentSelectedPlayer.CurrentBoonLevel + Common.Constants.Conf.Instance.BoonSystemConstant.BoonCap + 1, 10), "the boon bar is not filled");
                 var credits = ClientCache.OwnPlayer.Credit;
                 var serverCredits = ExampleStart.Server.State.Player.Credit;
                 var toasts = UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;

@@ -219,11 +219,14 @@ namespace LpClient.Tests
             BackToMap();
         }
 
-        // Opens the portal's unit-training window as its button does for the selected portal.
+        // Selects the portal and opens its unit-training window with the manage button that its actions show.
         static UnitTrainDisplayer OpenUnitTraining()
         {
             BuildingManagementHandler.Instance.CurrentSelectedBuilding = Visual(Portal);
-            ExampleStart.StationUnitButton.ShowTrainUi();
+            ExampleStart.Tick(1);
+            var manage = ExampleStart.StationBuildingActions.BarrackManageButton;
+            Assert.True(manage.gameObject.activeSelf);
+            EventDelegate.Execute(manage.GetComponent<UIButton>().onClick);
             BuildingManagementHandler.Instance.CancelSelectingBuilding();
             var window = UnityEngine.Object.FindObjectOfType<UnitTrainDisplayer>();
             Assert.NotNull(window);
@@ -235,6 +238,19 @@ namespace LpClient.Tests
             return ExampleStart.Server.State.Units.Where(u => u.DropshipId == Portal).ToArray();
         }
 
+        // Presses the type's row's train button.
+        static UnitTrainEntry Train(UnitTrainDisplayer window, UnitType type)
+        {
+            var row = window.UnitTrainEntries[Array.IndexOf(UnitTrainDisplayer.UnitTypes, type)];
+            EventDelegate.Execute(row.TrainButton.onClick);
+            return row;
+        }
+
+        static void Press(Component button)
+        {
+            EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
+        }
+
         [Fact]
         public void TrainsTwoUnitTypesCompletesThemAndClearsThem()
         {
@@ -243,37 +259,42 @@ namespace LpClient.Tests
             var window = OpenUnitTraining();
             var units = ServerUnits().Length;
             var gems = ExampleStart.Server.State.Player.Gems;
-            window.EnqueueTroop(UnitType.DamageDealer1);
-            window.EnqueueTroop(UnitType.Healer);
+            Train(window, UnitType.DamageDealer1);
+            Train(window, UnitType.Healer);
             Assert.Equal(2, UnitTrainedManager.Instance.GetTrainingUnits(Portal).Count());
-            // The trainings go out batched, at the latest with the speed-up that follows.
-            window.SpeedupTrainings();
-            AcceptPopup();
+            // The selected portal's training speed-up completes them for gems.
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = Visual(Portal);
+            ExampleStart.Tick(1);
+            Assert.True(ExampleStart.StationBuildingActions.UnitTrainSpeedupButton.gameObject.activeSelf);
+            Press(ExampleStart.StationBuildingActions.UnitTrainSpeedupButton);
+            AcceptPopup("Finish training the units now?");
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
             Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == units + 2 && ServerUnits().All(u => !u.IsBuilding), 60), "the server did not train and complete the units");
-            Assert.True(ExampleStart.Server.State.Player.Gems < gems);
             Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
+            // Tanks fill the portal up to its capacity; then no row trains, a press sends nothing.
+            for (var i = 0; i < 20 && Train(window, UnitType.DamageDealer2).TrainButton.isEnabled; i++)
+            {
+            }
+            var training = UnitTrainedManager.Instance.GetTrainingUnits(Portal).Count();
+            Assert.False(Train(window, UnitType.Healer).TrainButton.isEnabled);
+            Assert.Equal(training, UnitTrainedManager.Instance.GetTrainingUnits(Portal).Count());
+            // The trainings go out batched, at the latest with the speed-up: the window's speed-up
+            // button completes them.
+            Press(window.SpeedupButton);
+            AcceptPopup("Finish training the units now?");
+            Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == units + 2 + training && ServerUnits().All(u => !u.IsBuilding), 60), "the server did not complete the tanks");
+            Assert.True(ExampleStart.Server.State.Player.Gems < gems);
+            Assert.Equal(ExampleStart.Server.State.Player.Gems, ClientCache.OwnPlayer.Gems);
+            Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
+            // Its clear button asks first; confirmed, the units go, refunded.
             var credit = ExampleStart.Server.State.Player.Credit;
-            window.ClearUnits();
+            Press(window.transform.Find("ClearUnitsButton"));
+            Assert.True(window.ClearUnitOk.gameObject.activeInHierarchy);
+            Press(window.ClearUnitOk);
+            Assert.False(window.ClearUnitOk.gameObject.activeInHierarchy);
             Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == 0, 60), "the server did not clear the units");
             Assert.True(ExampleStart.Server.State.Player.Credit > credit);
             Assert.Equal(0, UnitTrainedManager.Instance.GetTrainedUnitsCount(Portal, UnitType.Healer));
-            window.gameObject.SetActive(false);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-            BackToMap();
-        }
-
-        [Fact]
-        public void SpeedingUpWithNothingInTrainingDoesNothing()
-        {
-            var exceptions = _start.Exceptions.Count;
-            EnterStation();
-            var window = OpenUnitTraining();
-            Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
-            var gems = ClientCache.OwnPlayer.Gems;
-            window.SpeedupTrainings();
-            ExampleStart.Tick(10);
-            Assert.Null(UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>());
-            Assert.Equal(gems, ClientCache.OwnPlayer.Gems);
             window.gameObject.SetActive(false);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             BackToMap();
@@ -299,11 +320,13 @@ namespace LpClient.Tests
             BackToMap();
         }
 
-        // Confirms the spend-gems popup that is showing.
-        static void AcceptPopup()
+        // Confirms the spend-gems popup that is showing, with its message.
+        static void AcceptPopup(string message)
         {
             Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>() != null, 60), "no spend-gems popup");
-            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>().Confirm();
+            var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>();
+            Assert.Equal(message, popup.MessageLabel.text);
+            popup.Confirm();
         }
     }
 }

@@ -16,7 +16,7 @@ using Xunit;
 namespace LpClient.Tests
 {
     // The station's upgrade windows and speed-ups through their buttons: the building upgrade panel,
-    // the speed-up button of a building under construction and the research lab's window (its lab
+    // the info and speed-up buttons of a building under construction and the research lab's window (its lab
     // button), its rows' unit upgrade window and its speed-up; the client takes the gems that the
     // server takes.
     [Collection("Start")]
@@ -116,6 +116,8 @@ namespace LpClient.Tests
         {
             var exceptions = _start.Exceptions.Count;
             DailyRewardJobTests.EnterStation(_start);
+            // The boon bar: a unit a boon, a divider at each of its slots' edges.
+            Assert.Equal(ClientCache.OwnPlayer.CurrentBoonLevel + Common.Constants.Conf.Instance.BoonSystemConstant.BoonCap + 1, GUI.BoonBarManager.Instance.transform.childCount);
             var button = ExampleStart.StationBuildingActions.SpeedUpButton;
             foreach (var type in new[] { BuildingType.CreditCollector, BuildingType.Turret })
             {
@@ -124,12 +126,22 @@ namespace LpClient.Tests
                 BuildingManagementHandler.Instance.CurrentSelectedBuilding = visual;
                 ExampleStart.Tick(1);
                 Assert.True(button.gameObject.activeSelf);
+                // Its info button opens its info window, titled with its name and first level.
+                var name = type == BuildingType.Turret ? "Turret" : "Credit collector";
+                EventDelegate.Execute(ExampleStart.StationBuildingActions.InfoButton.GetComponent<UIButton>().onClick);
+                Assert.Equal(name + " level 1", ExampleStart.BuildingInfoWindow.BuildingName.text);
+                Assert.Contains(ExampleStart.BuildingInfoWindow.InfoEntries.GetAllEntries().OfType<InfoLineEntry>(), e => e.PreLabel.text == "Health");
+                ExampleStart.BuildingInfoWindow.gameObject.SetActive(false);
                 var gems = Gems();
-                button.GetComponent<BuildingUpgradeSpeedUpButton>().ShowSpeedupConfirm();
+                EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
+                Assert.Equal("Finish " + name + " now?", Popup().MessageLabel.text);
                 Popup().Confirm();
                 Assert.True(ExampleStart.TickUntil(() => !ServerBuilding(id).IsUpgrading, 60), "the server did not complete the " + type);
                 Assert.Equal(1, ServerBuilding(id).Level);
                 SpentAlike(gems);
+                // Its floating info shows its name and level.
+                Assert.True(ExampleStart.TickUntil(() => ExampleStart.StationBuildingInfo.LevelText.text == "Level 1", 30), "the floating info shows no level");
+                Assert.Equal(name, ExampleStart.StationBuildingInfo.NameText.text);
                 // Built, the building offers no speed-up any more.
                 Assert.True(ExampleStart.TickUntil(() => !button.gameObject.activeSelf, 30), "the speed-up is still offered");
                 BuildingManagementHandler.Instance.CancelSelectingBuilding();
@@ -218,6 +230,7 @@ namespace LpClient.Tests
                 Assert.True(ExampleStart.TickUntil(() => !speedup.gameObject.activeSelf, 30), "the research speed-up is still offered");
                 // The next level needs the lab's next level: the row offers no upgrade, its button opens nothing.
                 var row = Row(OpenResearchLab(), type);
+                Assert.Equal(type == UnitType.Healer ? "Healer" : "Barrier projector", row.UnitName.text);
                 Assert.True(row.ResearchLabLevelRequired.gameObject.activeSelf);
                 Assert.Equal("Research lab level " + (ServerBuilding(Lab).Level + 1) + " required", row.ResearchLabLevelRequired.text);
                 Assert.False(row.UpgradeButton.isEnabled);

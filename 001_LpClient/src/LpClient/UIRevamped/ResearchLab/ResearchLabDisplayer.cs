@@ -90,6 +90,7 @@ namespace LpClient.UIRevamped.ResearchLab
                     PlanetLevelRequired = unitConstant.UnlockAtPlanetLevel,
                     ResearchLabLevelRequired = maxLevelAllowedByReactor,
                     FinalMaxLevel = finalMaxLevel,
+                    Name = LocalizationManager.Instance.GetUnitLocalizationData(type).Name,
                 };
 
                 entries.Add(data);

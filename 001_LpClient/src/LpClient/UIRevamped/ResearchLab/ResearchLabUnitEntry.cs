@@ -103,7 +103,7 @@ namespace LpClient.UIRevamped.ResearchLab
         public IResourceGroup Cost;
         public int TimeInSeconds;
         /// <summary>
-        /// Name is not set in ResearchLabDisplayer, so rows built there show a null name.
+        /// The unit type's name, as ResearchLabDisplayer reads it from the localization.
         /// </summary>
         public string Name;
         public int CurrentMaxLevelAllowed;
