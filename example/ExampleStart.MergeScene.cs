@@ -21,6 +21,7 @@ namespace Example
     {
         static partial void BuildSharedManagers(GameStateManager manager);
         static partial void BuildStationObjects(GameStateManager manager);
+        static partial void BuildBuildMenuObjects(GameStateManager manager);
         static partial void BuildViewAndAttackObjects(GameStateManager manager);
         static partial void BuildAllianceObjects(GameStateManager manager);
         static partial void BuildSocialObjects(GameStateManager manager);
@@ -102,6 +103,7 @@ namespace Example
             BuildBigEventObjects(manager);
             BuildAllianceWindowObjects(manager);
             BuildActivityLogObjects(manager);
+            BuildBuildMenuObjects(manager);
             FinishSharedManagers();
             managerObject.SetActive(true);
 

@@ -116,6 +116,56 @@ namespace LpClient.Tests
             BackToMap();
         }
 
+        // Presses the station's build button, then the select button of the type's row in the
+        // menu's first tab.
+        static LpClient.UIRevamped.BuildMenu.BuildMenuEntry PickFromBuildMenu(BuildingType type)
+        {
+            EventDelegate.Execute(ExampleStart.StationBuildButton.GetComponent<UIButton>().onClick);
+            ExampleStart.Tick(1);
+            var row = LpClient.UIRevamped.BuildMenu.BuildMenuDisplayer.Instance.Tab1.GetAllEntries().Cast<LpClient.UIRevamped.BuildMenu.BuildMenuEntry>().First(e => e.BuildingType == type);
+            EventDelegate.Execute(row.BuildSelectButton.onClick);
+            Assert.False(LpClient.UIRevamped.BuildMenu.BuildMenuDisplayer.Instance.gameObject.activeSelf);
+            return row;
+        }
+
+        // Presses a button of the placement's confirm UI.
+        static void PressPlacement(string button)
+        {
+            ExampleStart.Tick(2);
+            EventDelegate.Execute(PlayerOwnManagementHandler.instance.PlacementConfirmUI.Find(button).GetComponent<UIButton>().onClick);
+        }
+
+        [Fact]
+        public void BuildsTwoTypesFromTheBuildMenu()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var count = ExampleStart.Server.State.Buildings.Length;
+            Assert.Equal("Built 0/4", PickFromBuildMenu(BuildingType.DefensiveRocket).BuiltAmountLabel.text);
+            PressPlacement("ConfirmButton");
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Buildings.Length == count + 1, 60), "the server did not create the first building");
+            var rocket = ExampleStart.Server.State.Buildings.Last();
+            // A second type while the first is under construction: the offer to finish it now.
+            PickFromBuildMenu(BuildingType.DefensiveIon);
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>() != null, 60), "no offer to finish the first building");
+            Assert.Equal("Finish Rocket defense now?", UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>().MessageLabel.text);
+            AcceptPopup();
+            PressPlacement("ConfirmButton");
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Buildings.Length == count + 2 && !rocket.IsUpgrading, 60), "the server did not complete the first building and create the second");
+            var ion = ExampleStart.Server.State.Buildings.Last();
+            Assert.Equal((byte)BuildingType.DefensiveIon, ion.Type);
+            // The next pick finishes the second; the cancel button drops the placement.
+            PickFromBuildMenu(BuildingType.DefensiveRocket);
+            AcceptPopup();
+            PressPlacement("CancelButton");
+            Assert.Null(BuildingManagementHandler.Instance.CurrentPlacingBuilding);
+            Assert.True(ExampleStart.TickUntil(() => !ion.IsUpgrading, 60), "the server did not complete the second building");
+            Assert.Equal(count + 2, ExampleStart.Server.State.Buildings.Length);
+            Assert.False(BuildingManager.instance.Buildings.First(b => b.Id == ion.Id).IsUpgrading);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
         // The state's credit collector, credit storage and portal.
         static readonly Guid Collector = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20");
         static readonly Guid Storage = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21");
@@ -186,12 +236,11 @@ namespace LpClient.Tests
             PlayerOwnManagementHandler.instance.SpawnBuildingPlacement(BuildingType.CreditCollector);
             var placing = BuildingManagementHandler.Instance.CurrentPlacingBuilding;
             placing.position = Visual(Storage).position;
-            ExampleStart.Tick(2);
-            PlayerOwnManagementHandler.instance.ConfirmPlacingBuilding();
+            PressPlacement("ConfirmButton");
             ExampleStart.Tick(10);
             Assert.Same(placing, BuildingManagementHandler.Instance.CurrentPlacingBuilding);
             Assert.Equal(count, ExampleStart.Server.State.Buildings.Length);
-            PlayerOwnManagementHandler.instance.CancelPlacingBuilding();
+            PressPlacement("CancelButton");
             Assert.Null(BuildingManagementHandler.Instance.CurrentPlacingBuilding);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             BackToMap();

@@ -193,11 +193,9 @@ namespace CommonData.TypeEnums
         AllianceStationTechLab,
         BonusMining,
         ConstructionCenter,
-        DefensiveLaser,
         MetalRefinery,
         CrystalRefinery,
         ResourceImprovement,
-        MapRadar,
         DefensiveRocket,
         DefensiveIon,
         DefensivePlasma,
@@ -283,5 +281,7 @@ namespace CommonData.TypeEnums
         StoragePlastic = PlasticStorage,
         StorageAlloy = AlloyStorage,
         StorageExo = ExoStorage,
+        DefensiveLaser = Turret,
+        MapRadar = Radar,
     }
 }

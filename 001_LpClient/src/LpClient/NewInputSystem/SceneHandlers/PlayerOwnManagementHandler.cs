@@ -74,7 +74,7 @@ namespace LpClient.NewInputSystem.SceneHandlers
                 int speedUpCost = BuildingConstructionLogic.GetSpeedUpCost(constructingBuildingCommon, timestamp);
                 var localizationData = LocalizationManager.Instance.GetPopupLocalizationData(PopupType.SpeedupConstrucingBuilding);
                 
-                var e = new ShowSpendGemPopupEvent(localizationData.Content, speedUpCost,() =>
+                var e = new ShowSpendGemPopupEvent(localizationData.Content.Process("BuildingName", buildingLocalizationData.BuildingName), speedUpCost,() =>
                 {
                     ConfirmSpeedupConstructingBuilding(timestamp);
                     TrySpawnBuildingPlacement(type);
