@@ -24,12 +24,12 @@ namespace Example
             var build = manager.BuildStateController.GetComponent<BuildStateController>();
             var container = build.SceneContainers[0].gameObject;
 
-            // A prefab for each of the menu's types that the station has none for (after the other
-            // areas gave theirs).
+            // A prefab for each of the menu's types that the station has none for (the radar's comes
+            // with the events' station objects).
             var buildings = container.transform.Find("BuildingManager").GetComponent<BuildingManager>();
             var shown = buildings.BuildingVisualPrefabArray.Select(prefab => prefab.GetComponent<BuildingProperties>().Type).ToArray();
             buildings.BuildingVisualPrefabArray = buildings.BuildingVisualPrefabArray.Concat(BuildMenuDisplayer.Tab1Types.Concat(BuildMenuDisplayer.Tab2Types).Concat(BuildMenuDisplayer.Tab3Types)
-                .Where(type => !shown.Contains(type)).Select(type => BuildingPrefab(type).transform)).ToArray();
+                .Where(type => !shown.Contains(type) && type != CommonData.TypeEnums.BuildingType.MapRadar).Select(type => BuildingPrefab(type).transform)).ToArray();
 
             var menuObject = Child(build.UiContainer, "BuildMenu");
             menuObject.SetActive(false);
@@ -54,10 +54,13 @@ namespace Example
             menu.Tab2UnbuiltCount = Label(tabs[1].gameObject, "UnbuiltCount");
             menu.Tab3UnbuiltCount = Label(tabs[2].gameObject, "UnbuiltCount");
 
-            var buttonObject = Child(build.UiContainer, "BuildButton");
+            // The build button stands under the UI root (its badge follows the switches to the station).
+            var buttonObject = Child(Object.FindObjectOfType<UIRoot>().gameObject, "BuildButton");
             buttonObject.SetActive(false);
             StationBuildButton = buttonObject.AddComponent<BuildButton>();
             StationBuildButton.TotalUnbuiltCountLabel = Label(buttonObject, "TotalUnbuiltCount");
+            // Its widget, where the tutorial's arrow points.
+            buttonObject.AddComponent<UIWidget>();
             buttonObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => menuObject.SetActive(true)));
             buttonObject.SetActive(true);
 

@@ -93,6 +93,7 @@ namespace Example
             // The objects of each area, one file an area (ExampleStart.<Area>.cs).
             BuildSharedManagers(manager);
             BuildStationObjects(manager);
+            BuildBuildMenuObjects(manager);
             BuildViewAndAttackObjects(manager);
             BuildAllianceObjects(manager);
             BuildSocialObjects(manager);
@@ -103,7 +104,6 @@ namespace Example
             BuildBigEventObjects(manager);
             BuildAllianceWindowObjects(manager);
             BuildActivityLogObjects(manager);
-            BuildBuildMenuObjects(manager);
             FinishSharedManagers();
             managerObject.SetActive(true);
 

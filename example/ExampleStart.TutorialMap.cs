@@ -133,7 +133,15 @@ namespace Example
             checker.SettleIn = settleIn;
 
             var teach = TutorialManager(checkerObject, "TeachBaseBuilding", arrow);
-            Message(Step<MessageStep>(teach, "BuildTurret", null), SiniHelp.TutorialBuildTurret, TutorialCheckpoint.TaughtBaseBuilding);
+            var buildTurret = Message(Step<MessageStep>(teach, "BuildTurret", null), SiniHelp.TutorialBuildTurret, TutorialCheckpoint.Invalid);
+            // The player then opens the build menu through the station's build button.
+            var buildButton = Step<TUT_BuildButton>(teach, "TapBuildButton", buildTurret);
+            buildButton.CheckpointOnSuccess = TutorialCheckpoint.TaughtBaseBuilding;
+            buildButton.BuildButton = StationBuildButton;
+            buildButton.BuildingToBuild = CommonData.TypeEnums.BuildingType.DefensiveLaser;
+            buildButton.NGUITarget = StationBuildButton.GetComponent<UIWidget>();
+            buildButton.KeepTargetVisibleAfterStepDone = true;
+            buildButton.KeepTargetEnabledAfterStepDone = true;
             checker.TeachBaseBuilding = teach;
         }
 
@@ -215,7 +223,7 @@ namespace Example
                 && Seen("the new station holds " + string.Join(", ", System.Linq.Enumerable.Select(ClientCache.OwnBuildings, b => (CommonData.TypeEnums.BuildingType)b.Type + " level " + b.Level)))
                 && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick)
                 && GoTo(GameState.Build, () => { home.GetComponent<LpClient.GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject(); home.GetComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick(); })
-                && TutorialPart(GameState.Build, "TeachBaseBuilding", TutorialCheckpoint.TaughtBaseBuilding, null, exceptions)
+                && TutorialPart(GameState.Build, "TeachBaseBuilding", TutorialCheckpoint.TaughtBaseBuilding, StationBuildButton.GetComponent<UIButton>(), exceptions)
                 && GoTo(GameState.GalaxyMap, s_StationMapButton.GalaxyMapButtonOnClick)
                 && TutorialPart(GameState.GalaxyMap, "BrowseMapForSecondOverseer", TutorialCheckpoint.BrowsedMapForSecondOverseer, null, exceptions)
                 && Seen(SecondOverseer())
