@@ -21,8 +21,9 @@ using Xunit;
 namespace LpClient.Tests
 {
     // The own station's jobs from the galaxy map: the home button enters the build state, whose
-    // station shows the player's buildings; buildings are placed, completed, upgraded, moved and
-    // gathered from through the player's own management handler.
+    // station shows the player's buildings; buildings are picked from the build menu and placed
+    // through the placement's buttons, and completed, upgraded, moved and gathered from through
+    // the player's own management handler.
     [Collection("Start")]
     public class StationJobTests
     {
@@ -145,6 +146,8 @@ namespace LpClient.Tests
             PressPlacement("ConfirmButton");
             Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Buildings.Length == count + 1, 60), "the server did not create the first building");
             var rocket = ExampleStart.Server.State.Buildings.Last();
+            Assert.Equal((byte)BuildingType.DefensiveRocket, rocket.Type);
+            Assert.Contains(BuildingManager.instance.Buildings, b => b.Id == rocket.Id);
             // A second type while the first is under construction: the offer to finish it now.
             PickFromBuildMenu(BuildingType.DefensiveIon);
             Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>() != null, 60), "no offer to finish the first building");
