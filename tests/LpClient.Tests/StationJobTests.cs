@@ -150,16 +150,14 @@ namespace LpClient.Tests
             Assert.Contains(BuildingManager.instance.Buildings, b => b.Id == rocket.Id);
             // A second type while the first is under construction: the offer to finish it now.
             PickFromBuildMenu(BuildingType.DefensiveIon);
-            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>() != null, 60), "no offer to finish the first building");
-            Assert.Equal("Finish Rocket defense now?", UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>().MessageLabel.text);
-            AcceptPopup();
+            AcceptPopup("Finish Rocket defense now?");
             PressPlacement("ConfirmButton");
             Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Buildings.Length == count + 2 && !rocket.IsUpgrading, 60), "the server did not complete the first building and create the second");
             var ion = ExampleStart.Server.State.Buildings.Last();
             Assert.Equal((byte)BuildingType.DefensiveIon, ion.Type);
             // The next pick finishes the second; the cancel button drops the placement.
             PickFromBuildMenu(BuildingType.DefensiveRocket);
-            AcceptPopup();
+            AcceptPopup("Finish Ion defense now?");
             PressPlacement("CancelButton");
             Assert.Null(BuildingManagementHandler.Instance.CurrentPlacingBuilding);
             Assert.True(ExampleStart.TickUntil(() => !ion.IsUpgrading, 60), "the server did not complete the second building");
