@@ -247,7 +247,9 @@ namespace GameServer
 
         // A player attack's end: a won attack captures the player it attacked (his loot over time
         // by the game's capture loot rule, which the loot ship of its resource brings), and may win
-        // the player achievement points and his alliance credit, each by its chance.
+        // the player achievement points and his alliance credit, each by its chance. The points are
+        // the end screen's: the player's score, as the client keeps it, counts only the points of
+        // the daily tasks and chests.
         EndAttackResponseCommon EndPlayerAttack(Guid attackId, bool won, byte[][] killedUnitIds, byte[] inputs)
         {
             EndBattle(attackId, won, killedUnitIds, inputs);
@@ -263,11 +265,7 @@ namespace GameServer
             response.PlayerCaptured = new PlayerCapturedCommon { PlayerId = player.Id, BattleId = attackId, CapturedPlayerId = defender.Id, CaptureTime = now, CaptureLoot = loot.LootAmount, CaptureLootType = (int)loot.LootType };
             _state.Captured.PlayerCaptureds = (_state.Captured.PlayerCaptureds ?? new PlayerCapturedCommon[0]).Concat(new[] { response.PlayerCaptured }).ToArray();
             defender.LastCapturedTime = now;
-            if (WinsPoints("AchievementPoints", Conf.Instance.PlayerConstant.AchievementPointsFromAttackChance, now))
-            {
-                response.AchivementPointsWon = true;
-                player.Score += Conf.Instance.PlayerConstant.AchievementPointsFromAttack;
-            }
+            response.AchivementPointsWon = WinsPoints("AchievementPoints", Conf.Instance.PlayerConstant.AchievementPointsFromAttackChance, now);
             if (player.AllianceId != Guid.Empty && WinsPoints("AllianceCredit", Conf.Instance.AllianceConstant.AllianceCreditFromAttackChance, now))
             {
                 response.AllianceCreditWon = true;

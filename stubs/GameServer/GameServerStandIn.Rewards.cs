@@ -41,7 +41,7 @@ namespace GameServer
             _operations.Add(MessageSubCode.RedeemDailyReward, r => RedeemDailyReward(DateTime.UtcNow));
 
             // Today's daily tasks as far as the server counted them, and the chests their completions earn.
-            _operations.Add(MessageSubCode.GetPlayerDailyTasks, r => TodaysDailyTasks(DateTime.UtcNow));
+            _operations.Add(MessageSubCode.GetPlayerDailyTasks, r => StartTaskDay(DateTime.UtcNow));
             _operations.Add(MessageSubCode.GetUniqueDailyTasks, r => _uniqueDailyTasks.Where(u => u.Key == DailiesLogic.GetGameDay(DateTime.UtcNow)).Select(u => u.Value).ToArray());
             _operations.Add(MessageSubCode.CompleteDailyTask, r => CompleteDailyTasks(DateTime.UtcNow, (int)r.Parameters[(byte)ParameterCode.DailyTaskType]));
             _operations.Add(MessageSubCode.CompleteTutorialDailyTasks, r => CompleteDailyTasks(DateTime.UtcNow, (int[])r.Parameters[(byte)ParameterCode.Type]));
@@ -66,25 +66,39 @@ namespace GameServer
             get { return _dailyTasks; }
         }
 
-        // A request whose Task flag says it advanced a daily task counts a completion of each
-        // configured task that such a request advances; a collector gathered from counts its
-        // unique harvest once a day; the minutes played since the login count the play time task.
+        // As the client counts its daily tasks, only those that it holds today (StartTaskDay): the
+        // minutes played before a request count first; a request whose Task flag says it advanced a
+        // daily task counts a completion of each task that such a request advances, but an attack's
+        // end counts by the attack (CountAttackTasks); a collector gathered from counts its unique
+        // harvest once a day.
         partial void CountDailyTasks(MessageSubCode subCode, OperationRequest request)
         {
             var now = DateTime.UtcNow;
-            object flag;
-            if (request.Parameters.TryGetValue((byte)ParameterCode.Task, out flag) && (bool)flag)
-            {
-                var advanced = LpClient.DailyTasks.DailyTasksForRequests.GetDailyTaskTypesForRequest(subCode).Select(t => (int)t);
-                CompleteDailyTasks(now, advanced.Intersect(DailiesLogic.GetAllTasks().Select(t => (int)t.DailyTaskType)).ToArray());
-            }
-            if (_loginTime == default(DateTime))
+            var today = DailiesLogic.GetGameDay(now);
+            var held = _dailyTasks.Where(t => t.Date == today).Select(t => t.TaskType).ToArray();
+            if (_loginTime == default(DateTime) || held.Length == 0)
             {
                 return;
             }
-            var configured = DailiesLogic.GetAllTasks();
-            var today = DailiesLogic.GetGameDay(now);
-            if (subCode == MessageSubCode.GatherResources && configured.Any(t => t.DailyTaskType == DailyTaskType.UniqueBuildingHarvest))
+            var playTime = DailiesLogic.GetAllTasks().FirstOrDefault(t => t.DailyTaskType == DailyTaskType.PlayXMinutes);
+            if (playTime != null && held.Contains((int)playTime.DailyTaskType) && DailiesLogic.SolvePlayTimeMinutes(_loginTime, DateTime.Now, 0) >= playTime.X)
+            {
+                CompleteDailyTasks(now, (int)DailyTaskType.PlayXMinutes);
+            }
+            object flag;
+            if (subCode == MessageSubCode.EndBattle || subCode == MessageSubCode.EndAiBattle)
+            {
+                var battleId = (Guid)request.Parameters[(byte)(subCode == MessageSubCode.EndBattle ? ParameterCode.BattleId : ParameterCode.AttackId)];
+                PlayerCommon defender;
+                var levelDifference = _defenders.TryGetValue(battleId, out defender) ? defender.Level - _state.Player.Level : 0;
+                CountAttackTasks(now, held, (AttackType)_battles[battleId].AttackType, levelDifference, (bool)request.Parameters[(byte)ParameterCode.AttackerWon]);
+            }
+            else if (request.Parameters.TryGetValue((byte)ParameterCode.Task, out flag) && (bool)flag)
+            {
+                var advanced = LpClient.DailyTasks.DailyTasksForRequests.GetDailyTaskTypesForRequest(subCode).Select(t => (int)t);
+                CompleteDailyTasks(now, advanced.Intersect(held).ToArray());
+            }
+            if (subCode == MessageSubCode.GatherResources && held.Contains((int)DailyTaskType.UniqueBuildingHarvest))
             {
                 var target = request.Parameters[(byte)ParameterCode.TargetBuildingId].ToString();
                 if (!_uniqueDailyTasks.Any(u => u.Key == today && u.Value.TaskTargetId == target))
@@ -93,11 +107,30 @@ namespace GameServer
                     CompleteDailyTasks(now, (int)DailyTaskType.UniqueBuildingHarvest);
                 }
             }
-            var playTime = configured.FirstOrDefault(t => t.DailyTaskType == DailyTaskType.PlayXMinutes);
-            if (playTime != null && DailiesLogic.SolvePlayTimeMinutes(_loginTime, DateTime.Now, 0) >= playTime.X)
+        }
+
+        // An attack that yields rewards at its level difference, as the client's daily task
+        // subscriber counts its end: won, it advances the wins in a row, and a player attack the
+        // attack wins; lost, it breaks the wins in a row not completed yet.
+        void CountAttackTasks(DateTime now, int[] held, AttackType type, int levelDifference, bool won)
+        {
+            if (!new PlayerLevelLogic().CheckIfYieldsRewards(type, levelDifference))
             {
-                CompleteDailyTasks(now, (int)DailyTaskType.PlayXMinutes);
+                return;
             }
+            if (!won)
+            {
+                var streak = DailiesLogic.GetAllTasks().FirstOrDefault(t => t.DailyTaskType == DailyTaskType.ConsecutiveCombatWins);
+                var today = DailiesLogic.GetGameDay(now);
+                var record = _dailyTasks.FirstOrDefault(t => t.Date == today && t.TaskType == (int)DailyTaskType.ConsecutiveCombatWins);
+                if (streak != null && record != null && record.CompletionCount < streak.CompletionsNeeded)
+                {
+                    record.CompletionCount = 0;
+                }
+                return;
+            }
+            var advanced = type == AttackType.Player ? new[] { DailyTaskType.ConsecutiveCombatWins, DailyTaskType.AttackWin } : new[] { DailyTaskType.ConsecutiveCombatWins };
+            CompleteDailyTasks(now, advanced.Select(t => (int)t).Intersect(held).ToArray());
         }
 
         public IList<KeyValuePair<string, UniqueDailyTaskCommon>> UniqueDailyTasks
@@ -123,15 +156,27 @@ namespace GameServer
             return _dailyTasks.Where(t => t.Date == today).ToArray();
         }
 
-        // Counts a step of each task not completed yet; a task that completes adds its points to the
-        // player's score (the first three of the day multiplied), as the client adds them, and
-        // advances the daily task and points achievements.
+        // Today's tasks answered: from then on the client's handler holds them and counts them, so
+        // each of the day's tasks that the server holds no record of is recorded (no completion yet).
+        PlayerDailyTaskCommon[] StartTaskDay(DateTime now)
+        {
+            var tasks = TodaysDailyTasks(now);
+            foreach (var constant in DailiesLogic.GetAllTasks().Where(c => !tasks.Any(t => t.TaskType == (int)c.DailyTaskType)))
+            {
+                _dailyTasks.Add(new PlayerDailyTaskCommon { Date = DailiesLogic.GetGameDay(now), TaskType = (int)constant.DailyTaskType, RewardCategory = (int)constant.RewardCategory });
+            }
+            return tasks;
+        }
+
+        // Counts a step of each task not completed yet; a task that completes (a day's or the
+        // tutorial's) adds its points to the player's score (the first three of the day
+        // multiplied), as the client adds them, and advances the daily task and points achievements.
         object CompleteDailyTasks(DateTime now, params int[] taskTypes)
         {
             var today = DailiesLogic.GetGameDay(now);
             foreach (var taskType in taskTypes)
             {
-                var constant = Conf.Instance.DailyTasksConstant.DailyTasks.FirstOrDefault(t => (int)t.DailyTaskType == taskType);
+                var constant = Conf.Instance.DailyTasksConstant.DailyTasks.Concat(Conf.Instance.DailyTasksConstant.TutorialDailyTasks ?? new DailyTaskConstant[0]).FirstOrDefault(t => (int)t.DailyTaskType == taskType);
                 var task = _dailyTasks.FirstOrDefault(t => t.Date == today && t.TaskType == taskType);
                 if (task == null)
                 {

@@ -111,10 +111,14 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             var controller = Utility.Generic.Singleton<DailyTaskController>.Instance;
             var server = ExampleStart.Server;
-            var today = NewTaskDay(_start);
-            var (score, serverScore) = (ClientCache.OwnPlayer.Score, server.State.Player.Score);
+            var today = DailiesLogic.GetGameDay(DateTime.UtcNow);
             Func<DailyTaskType, bool> done = type => controller.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == type).IsCompleted;
             Func<DailyTaskType, int> counted = type => server.DailyTasks.Where(t => t.Date == today && t.TaskType == (int)type).Sum(t => t.CompletionCount);
+            // The day's play time alike on both sides, the scores before the reset.
+            DailyRewardJobTests.EnterStation(_start);
+            Assert.True(ExampleStart.TickUntil(() => controller.CurrentDailyTasks.Length == 5 && done(DailyTaskType.PlayXMinutes) == counted(DailyTaskType.PlayXMinutes) > 0, 2400));
+            var (score, serverScore) = (ClientCache.OwnPlayer.Score, server.State.Player.Score);
+            NewTaskDay(_start);
 
             Assert.True(ExampleStart.TickUntil(() => done(DailyTaskType.PlayXMinutes), 2400), "the play time did not count");
             var collector = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20"));
@@ -135,6 +139,11 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => counted(DailyTaskType.PostToChat) == 1 && controller.ChestCommons.Any(c => c.ChestType == ChestType.DailyTaskBronze), 90), "no bronze chest");
             Assert.Equal(ClientCache.OwnPlayer.Score - score, server.State.Player.Score - serverScore);
             Assert.True(server.State.Player.Score > serverScore);
+            // The achievements of the tasks done and of their points show the server's progress.
+            foreach (var a in server.State.Achievements.Where(a => a.Type == AchievementType.DoDailyTask || a.Type == AchievementType.GainAchievementPoints))
+            {
+                Assert.Equal(new AchievementLogic((int)a.ClaimedTiers, a.Progress, a.Type).GetCurrentProress(), ClientCache.AchievementController.GetAchievements().Single(e => e.Type == a.Type).CurrentProgress);
+            }
 
             // The task button's notice of the new completions, off once its window is opened.
             var button = ExampleStart.DailyTaskButton;
