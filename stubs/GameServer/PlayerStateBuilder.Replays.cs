@@ -22,9 +22,8 @@ namespace GameServer
         // The seconds after which the recorded attacker retreats.
         const int RetreatAfterSeconds = 8;
 
-        // The attack's battle against the station the state holds, recorded: its start, the inputs and
-        // who won (the attack's result and the replay version are set from it).
-        public static ReplayCommon RecordAttack(InitialDataCommon state, AttackCommon attack)
+        // The shipped configuration, where the state is written with none loaded.
+        static Configuration LoadConfiguration()
         {
             if (!Conf.IsConfigLoaded)
             {
@@ -33,6 +32,14 @@ namespace GameServer
                     Conf.SetConfiguration((Configuration)new XmlSerializer(typeof(Configuration)).Deserialize(file));
                 }
             }
+            return Conf.Instance;
+        }
+
+        // The attack's battle against the station the state holds, recorded: its start, the inputs and
+        // who won (the attack's result and the replay version are set from it).
+        public static ReplayCommon RecordAttack(InitialDataCommon state, AttackCommon attack)
+        {
+            LoadConfiguration();
             // The attacker's squad: three of each of two unit types in his portal.
             var portalId = new Guid(attack.AttackerId.ToByteArray().Take(8).Concat(attack.BattleId.ToByteArray().Take(8)).ToArray());
             var units = Enumerable.Range(0, 6).Select(i => new UnitCommon

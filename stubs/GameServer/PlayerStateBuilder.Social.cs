@@ -99,7 +99,9 @@ namespace GameServer
             return new AttackCommon
             {
                 PlayerId = playerId, AttackerId = attackerId, AttackerName = attackerName, AttackerWon = attackerWon,
-                BattleId = new Guid(BitConverter.GetBytes(time.Ticks).Concat(attackerId.ToByteArray().Take(8)).ToArray()), AttackEntityUpdatedTime = time, CreditLoot = creditLoot, AttackerXp = 100,
+                BattleId = new Guid(BitConverter.GetBytes(time.Ticks).Concat(attackerId.ToByteArray().Take(8)).ToArray()), AttackEntityUpdatedTime = time, CreditLoot = creditLoot,
+                // The attacker's XP at his level, which the client reads from it.
+                AttackerXp = LoadConfiguration().PlayerConstant.LevelThreshold[SocialPlayerLevel(attackerId)],
             };
         }
     }

@@ -91,7 +91,7 @@ namespace LpClient.Tests
             // Its details: the attacker's level, how long ago (a day before the state's time), the
             // loot; the close button closes them.
             var vega = ExampleStart.Server.State.PlayerActivity.Attacks.Single(a => a.AttackerId == PlayerStateBuilder.VegaId);
-            Assert.True(int.Parse(Log.ExtraDisplayer.AttackerLevel.text) > 0);
+            Assert.Equal(PlayerStateBuilder.SocialPlayerLevel(vega.AttackerId).ToString(), Log.ExtraDisplayer.AttackerLevel.text);
             Assert.Matches(@"^\d+ d (\d+ h )?ago$", Log.ExtraDisplayer.Time.text);
             Assert.Equal(vega.CreditLoot.ToString(), Log.ExtraDisplayer.CreditLoot.text);
             Assert.Equal(vega.ExoLoot.ToString(), Log.ExtraDisplayer.ExoLoot.text);
