@@ -19,6 +19,8 @@ namespace Example
             panel.AddComponent<LpClient.Combat.UI.RestartUi>().RestartButton = restart;
             var home = Child(panel, "HomeButton");
             home.AddComponent<LpClient.GUI.SceneFlow.HomeButton>();
+            // No code sets the home button's label: the prefab's own text.
+            Child(home, "Label").AddComponent<UILabel>().text = "Home";
             home.AddComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().scene = new LpClient.Utility.UnityDataClasses.UnityScene { sceneName = "SpaceBodyBuild" };
             // A replay of an attack on the player shows his own station in the view's station: its
             // building types that the view lacks, with their combat parts, and the world-space UI root

@@ -54,7 +54,8 @@ namespace Example
             var attackButton = Child(view.UiContainer, "AttackButton");
             attackButton.AddComponent<UIButton>();
             attackButton.AddComponent<LpClient.BuildingSystem.UI.AttackButton>().AttackCostLabel = Child(attackButton, "Cost").AddComponent<UILabel>();
-            Child(attackButton, "Label").AddComponent<UILabel>();
+            // No code sets the attack button's label: the prefab's own text.
+            Child(attackButton, "Label").AddComponent<UILabel>().text = "Attack";
             start.AttackButton = attackButton.transform;
             start.EventInviteFriendButton = Child(view.UiContainer, "EventInviteFriendButton").transform;
             start.HomeButton = Child(view.UiContainer, "HomeButton").transform;
@@ -68,6 +69,24 @@ namespace Example
             start.EventSystems = new[] { Child(view.UiContainer, "EventSystems").transform };
             view.SceneStarter = start;
             startObject.SetActive(true);
+            ViewLootAndDrones(view.UiContainer);
+        }
+
+        // The view's victory loot (the labels that its scene start fills) and the scout drones left.
+        static void ViewLootAndDrones(GameObject viewUi)
+        {
+            var loot = Child(viewUi, "VictoryLoot").AddComponent<LpClient.GUI.ResourceGroupLabels>();
+            loot.CreditLabel = Child(loot.gameObject, "Credit").AddComponent<UILabel>();
+            loot.PlasticLabel = Child(loot.gameObject, "Plastic").AddComponent<UILabel>();
+            loot.AlloyLabel = Child(loot.gameObject, "Alloy").AddComponent<UILabel>();
+            loot.ExoLabel = Child(loot.gameObject, "Exo").AddComponent<UILabel>();
+            var dronesObject = Child(viewUi, "ScoutDrones");
+            var drones = dronesObject.AddComponent<LpClient.UIRevamped.DroneAmountContainer.DroneAmountDisplayer>();
+            drones.DroneType = CommonData.TypeEnums.DroneType.Scout;
+            drones.DroneIcon = Child(dronesObject, "Icon").AddComponent<UI2DSprite>();
+            drones.AmountLabel = Child(dronesObject, "Amount").AddComponent<UILabel>();
+            drones.BubbleExplaination = Child(dronesObject, "Bubble").AddComponent<UILabel>();
+            drones.DroneTypeIcons = new System.Collections.Generic.List<LpClient.UIRevamped.DroneAmountContainer.DroneTypeIcon> { new LpClient.UIRevamped.DroneAmountContainer.DroneTypeIcon { Type = drones.DroneType } };
         }
 
         // A building's combat parts: its view in the battle, its health with shake and impacts.
@@ -284,7 +303,7 @@ namespace Example
             ui.RestartUi = Child(uiObject, "RestartUi");
             ui.DebugRestartUi = Child(uiObject, "DebugRestartUi");
             ui.PlayerResources = Child(uiObject, "PlayerResources");
-            ui.LootInfo = Child(uiObject, "LootInfo");
+            ui.LootInfo = BattleLootInfo(uiObject);
             ui.MoveHereButton = Child(uiObject, "MoveHereButton");
             // Shown only when called for: the restart after a replay, the move-here button.
             ui.RestartUi.SetActive(false);
@@ -331,7 +350,37 @@ namespace Example
             replay.PlayReplayAgainLabel = Child(replayObject, "PlayAgainLabel").AddComponent<UILabel>();
             ui.ReplayUiManager = replay;
             replayObject.SetActive(true);
+            // The target's name in the battle.
+            var enemyName = Child(ui.NormalUi, "EnemyName");
+            enemyName.AddComponent<LpClient.Combat.UI.EnemyNameSetter>().EnemyNameLabel = enemyName.AddComponent<UILabel>();
             return ui;
+        }
+
+        // The battle's loot info, hidden until the attack shows it: the victory loot, the attack's
+        // achievement points and alliance credit, and an event's or an overseer's chest.
+        static GameObject BattleLootInfo(GameObject parent)
+        {
+            var lootInfo = Child(parent, "LootInfo");
+            lootInfo.SetActive(false);
+            var info = lootInfo.AddComponent<LpClient.UIRevamped.LootInfoDisplayer>();
+            info.NormalRewardWrapper = Child(lootInfo, "NormalReward").transform;
+            info.LootGroupDisplayer = CurrencyGroup(info.NormalRewardWrapper.gameObject, "Loot");
+            info.ChanceGettingContainer = Child(info.NormalRewardWrapper.gameObject, "ChanceToGet").transform;
+            info.APReward = Child(info.ChanceGettingContainer.gameObject, "AchievementPoints").AddComponent<UILabel>();
+            info.AllianceCreditReward = Child(info.ChanceGettingContainer.gameObject, "AllianceCredit").AddComponent<UILabel>();
+            info.EventRewardWrapper = Child(lootInfo, "EventReward").transform;
+            info.EventChest = ChestIcon(info.EventRewardWrapper.gameObject, "EventChest");
+            info.OverseerRewardWrapper = Child(lootInfo, "OverseerReward").transform;
+            info.OverseerChest = ChestIcon(info.OverseerRewardWrapper.gameObject, "OverseerChest");
+            info.VictoryRewardLabel = Child(info.NormalRewardWrapper.gameObject, "VictoryRewardLabel").AddComponent<UILabel>();
+            info.ChanceToGetLabel = Child(info.ChanceGettingContainer.gameObject, "Label").AddComponent<UILabel>();
+            info.EventRewardLabel = Child(info.EventRewardWrapper.gameObject, "Label").AddComponent<UILabel>();
+            info.OverseerRewardLabel = Child(info.OverseerRewardWrapper.gameObject, "Label").AddComponent<UILabel>();
+            info.AchievementPointBubbleLabel = Child(info.APReward.gameObject, "Bubble").AddComponent<UILabel>();
+            info.AllianceCreditBubbleLabel = Child(info.AllianceCreditReward.gameObject, "Bubble").AddComponent<UILabel>();
+            info.EventBubbleLabel = Child(info.EventChest.gameObject, "Bubble").AddComponent<UILabel>();
+            info.OverseerBubbleLabel = Child(info.OverseerChest.gameObject, "Bubble").AddComponent<UILabel>();
+            return lootInfo;
         }
 
         static LpClient.GUI.Generic.CollectionEntries.ListEntries Entries(GameObject parent, string name, GameObject entry)

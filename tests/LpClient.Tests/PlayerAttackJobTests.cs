@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Example;
+using LpClient.GalaxyMap.Manager.MapCameraHandler;
 using LpClient.GameEvents;
 using LpClient.GameState;
 using UnityEngine;
@@ -75,12 +76,22 @@ namespace LpClient.Tests
                 var defenderCredits = defender.Credit;
                 var cost = Common.Constants.Conf.Instance.CombatConstant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
                 Assert.True(loot.Credit > 0);
+                // The view shows his victory loot and the scout drones left.
+                Assert.Equal(loot.Credit.ToString("0"), UnityEngine.Object.FindObjectOfType<GUI.ResourceGroupLabels>().CreditLabel.text);
+                Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<UIRevamped.DroneAmountContainer.DroneAmountDisplayer>().AmountLabel.text
+                    == Drone.DroneController.Instance.GetCount(CommonData.TypeEnums.DroneType.Scout).ToString(), 60), "the view did not show the drones left");
 
                 BattleJobTests.ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
 
                 Combat.AttackScene scene = null;
                 Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
                 ExampleStart.Tick(5);
+                // Before the squad lands, the battle shows its loot info (his victory loot) and his name.
+                var lootInfo = Combat.UI.CombatUiManager.Instance.LootInfo.GetComponent<UIRevamped.LootInfoDisplayer>();
+                Assert.True(lootInfo.gameObject.activeSelf);
+                Assert.Equal("Victory reward", lootInfo.VictoryRewardLabel.text);
+                Assert.Contains(lootInfo.LootGroupDisplayer.GetComponentsInChildren<UIRevamped.Currency.CurrencyInfoEntry>(), e => e.Icon.CurrentType == CommonData.TypeEnums.CurrencyType.Credit && e.AmountLabel.text == loot.Credit.ToString("0"));
+                Assert.Equal(defender.Name, scene.GetComponentInChildren<Combat.UI.EnemyNameSetter>().EnemyNameLabel.text);
                 BattleJobTests.Tap(new Vector3(26f, 0f, 0f));
                 ClientCache.EndAttackResponse = null;
                 Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAttackResponse != null, 3600), "the battle did not end");
@@ -104,8 +115,16 @@ namespace LpClient.Tests
                 Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.DailyTasks.Any(t => t.Date == Common.Logic.DailiesLogic.GetGameDay(DateTime.UtcNow) && t.TaskType == (int)CommonData.TypeEnums.DailyTasks.DailyTaskType.WinAttack && t.CompletionCount > 0), 30), "the server did not count the won attack");
                 EventDelegate.Execute(end.HomeButton.onClick);
                 Assert.True(Shown(GameState.GameState.Build), "the station did not show");
-                Assert.Equal(exceptions, _start.Exceptions.Count);
                 BattleJobTests.AtGalaxyMap(_start);
+                // Tapped on the map, the captured player shows his capture's loot a second in its currency.
+                MapTouchHandler.Instance.Select(Drawn(defender).transform);
+                ExampleStart.Tick(2);
+                var popup = UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapLootInfoPopup>();
+                Assert.True(popup != null && popup.gameObject.activeInHierarchy, "no loot popup on the captured player");
+                Assert.Equal((defender.Name, "+" + (int)(captured.CaptureLoot / Common.Constants.Conf.Instance.LootSystemConstant.CaptureDuration)), (popup.NameLabel.text, popup.LootAmountLabel.text));
+                Assert.Equal(Utility.EnumUtils.ToCurrencyType((CommonData.TypeEnums.LootShipType)captured.CaptureLootType), popup.CurrencyIcon.CurrentType);
+                MapTouchHandler.Instance.CancelSelecting();
+                Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             RedeemingTheLastCapturesLoot();
         }

@@ -2,6 +2,7 @@ using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GameEvents;
 using LpClient.NewInputSystem.InputProcessingWrapper.UI;
 using LpClient.UIRevamped.Currency;
+using LpClient.Utility;
 using System;
 using CommonData.TypeEnums;
 using UnityEngine;
@@ -40,25 +41,7 @@ namespace LpClient.GalaxyMap.UI
             // Example: 600 capture loot over a capture duration of 60 shows "+10"; the int cast
             // drops any fraction.
             LootAmountLabel.text = "+" + lootCountInDisplay;
-            CurrencyIcon.SetIcon(GetCurrencyTypeFromLootshipType((LootShipType)capturedPlanet.CaptureLootType));
-        }
-
-        private CurrencyType GetCurrencyTypeFromLootshipType(LootShipType lootShipType)
-        {
-            switch (lootShipType)
-            {
-                case LootShipType.Metal:
-                    return CurrencyType.Metal;
-                case LootShipType.Worker:
-                    return CurrencyType.Workers;
-                case LootShipType.Crystal:
-                    return CurrencyType.Crystal;
-                case LootShipType.Food:
-                    return CurrencyType.Food;
-                default:
-                    // Loot types with no currency mapping throw here, not showing a wrong icon.
-                    throw new ArgumentOutOfRangeException("lootShipType", lootShipType, null);
-            }
+            CurrencyIcon.SetIcon(((LootShipType)capturedPlanet.CaptureLootType).ToCurrencyType());
         }
     }
 }
