@@ -53,9 +53,9 @@ namespace Example
             var start = startObject.AddComponent<LpClient.GameEvents.Subscribers.Scene.ViewSceneStart>();
             var attackButton = Child(view.UiContainer, "AttackButton");
             attackButton.AddComponent<UIButton>();
+            // Its label first, which the scene start names as the button's first label, then its cost.
+            Child(attackButton, "Label").AddComponent<UILabel>();
             attackButton.AddComponent<LpClient.BuildingSystem.UI.AttackButton>().AttackCostLabel = Child(attackButton, "Cost").AddComponent<UILabel>();
-            // No code sets the attack button's label: the prefab's own text.
-            Child(attackButton, "Label").AddComponent<UILabel>().text = "Attack";
             start.AttackButton = attackButton.transform;
             start.EventInviteFriendButton = Child(view.UiContainer, "EventInviteFriendButton").transform;
             start.HomeButton = Child(view.UiContainer, "HomeButton").transform;

@@ -112,6 +112,7 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
 
             var home = Combat.UI.CombatUiManager.Instance.RestartUi.transform.Find("HomeButton");
+            Assert.Equal("Home", home.GetComponentInChildren<UILabel>().text);
             home.GetComponent<GUI.SceneFlow.HomeButton>().SetHomeGalaxyObject();
             home.GetComponent<GUI.SceneFlow.LoadSceneOnClickGUI>().OnClick();
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 900), "the station did not show");

@@ -53,9 +53,11 @@ namespace LpClient.Tests
             BattleJobTests.AtGalaxyMap(_start);
         }
 
-        // A player's view, its attack pressed, the squad deployed on the ring: the battle runs until
+        // A player's view (his victory loot, the scout drones left), its attack pressed (the battle's
+        // loot info and his name shown), the squad deployed on the ring: the battle runs until
         // his command center falls (EndBattle); the loot goes from him to the player, who captures
-        // him and wins the attack's points, and the day's WinAttack task is done on both sides. Two
+        // him and wins the attack's points, and the day's WinAttack task is done on both sides;
+        // tapped on the map, the captured player shows his capture's loot. Two
         // players on the map not below the player's level, so that the attack yields loot (the
         // rival's station is built as theirs; his loot stays for the battle tests' view). The
         // capture's loot comes later by the loot ship of its resource.
