@@ -67,7 +67,16 @@ namespace Example
             Child(findNewTarget, "Text").AddComponent<UnityEngine.UI.Text>();
             findNewTarget.AddComponent<LpClient.GalaxyMap.UI.MapFindNewPlayerButton>();
             actions.FindNewTargetButton = findNewTarget.transform;
-            actions.LootInfoPopup = Child(actions.Follower.gameObject, "LootInfoPopup").transform;
+            // The popup on a captured player: his level, name, loot a second and its currency's icon,
+            // following his planet.
+            var lootInfo = Child(actions.Follower.gameObject, "LootInfoPopup");
+            lootInfo.AddComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.UIBuildingFollowing>();
+            var lootPopup = lootInfo.AddComponent<LpClient.GalaxyMap.UI.MapLootInfoPopup>();
+            lootPopup.LevelLabel = Child(lootInfo, "Level").AddComponent<UILabel>();
+            lootPopup.NameLabel = Child(lootInfo, "Name").AddComponent<UILabel>();
+            lootPopup.LootAmountLabel = Child(lootInfo, "LootAmount").AddComponent<UILabel>();
+            lootPopup.CurrencyIcon = CurrencyIcon(lootInfo, "CurrencyIcon");
+            actions.LootInfoPopup = lootInfo.transform;
             actions.DroneIcon = Child(actions.Follower.gameObject, "DroneIcon").transform;
             // The bubble that a tap on an own alliance slot shows (the alliance stations' file builds it).
             actions.ExtraInfoPopupPrefab = ExtraInfoPopup();

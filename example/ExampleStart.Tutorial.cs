@@ -345,7 +345,9 @@ namespace Example
                 return false;
             }
             Tick(SettleFrames);
-            Log("tutorial: the view of " + (GalaxyObjectType)ClientCache.AttackCache.GalaxyObject.Type + " level " + ClientCache.AttackCache.GalaxyObject.Level + " loaded, exceptions " + exceptions);
+            var attackButton = Object.FindObjectOfType<LpClient.GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton;
+            Log("tutorial: the view of " + (GalaxyObjectType)ClientCache.AttackCache.GalaxyObject.Type + " level " + ClientCache.AttackCache.GalaxyObject.Level + " loaded, its attack button \"" + attackButton.Find("Label").GetComponent<UILabel>().text
+                + "\" costing \"" + attackButton.GetComponent<LpClient.BuildingSystem.UI.AttackButton>().AttackCostLabel.text + "\", exceptions " + exceptions);
             if (checker.NextCheckpoint != TutorialCheckpoint.AttackedBotsLab || exceptions != 0)
             {
                 return false;

@@ -43,7 +43,7 @@ namespace LpClient.Tests
                 Assert.Contains("GameServer: request CreateLogin", output);
                 Assert.Contains("tutorial: Prologue waits at PrologueStep with Sini's message \"This is the galaxy. The Bots alliance holds our home.\", next checkpoint IntroducedBotsAlliance", output);
                 Assert.Contains("tutorial: skipped on to the view, next checkpoint AttackedBotsLab", output);
-                Assert.Contains("tutorial: the view of Bot level 1 loaded, exceptions 0", output);
+                Assert.Contains("tutorial: the view of Bot level 1 loaded, its attack button \"Attack\" costing \"Free\", exceptions 0", output);
                 Assert.Contains("tutorial: the attack on the first overseer began in mode TutorialFirstOverseer, its tutorial started, exceptions 0", output);
                 // The attack's tutorial, each step's message as the player follows it, to its end.
                 Assert.Contains("tutorial: the attack's step Deploy with Sini's message \"Tap the ring around the station to send in your troops.\"", output);
