@@ -209,12 +209,13 @@ namespace GameServer
             // Its core building, the station's main building.
             nova.StationBuildings.Add(station.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = station.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
             // And a station of Nova's that a raid it lost destroyed, awaiting its repair (its core
-            // building stands, as a won raid leaves it).
-            var destroyed = new AllianceStationCommon { Id = NovaDestroyedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
+            // building stands, as a won raid leaves it), on the second normal orbit's second slot
+            // (the first orbit's last slots stay for the stations that a player who joins brings).
+            var destroyed = new AllianceStationCommon { Id = NovaDestroyedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + AllianceOrbitCalculator.MaxSlotsInNormalOrbit + 1, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(destroyed);
             nova.StationBuildings.Add(destroyed.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = destroyed.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
-            // A second station like the first, on the second normal orbit (the first one's last
-            // slots stay for the station that a player who joins brings and his planet).
+            // A second station like the first, on the second normal orbit's first slot (a player
+            // who joins has his planet on that orbit's first slot left).
             var second = new AllianceStationCommon { Id = NovaSecondStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + AllianceOrbitCalculator.MaxSlotsInNormalOrbit, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(second);
             nova.StationBuildings.Add(second.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = second.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });

@@ -1,8 +1,10 @@
 // Part of the game-server stand-in's player state: what the alliance jobs need in it. The player
-// starts in no alliance; the activity log (which a join updates) starts empty. The state holds a
-// station of his alliance that a lost raid destroyed (it stands with whichever alliance he leads or
-// joins, in slot 10: on the first normal orbit, as the configuration's five relic slots and seven
-// slots an orbit have it), and heal drones.
+// starts in no alliance; the activity log (which a join updates) starts empty. The state holds the
+// stations of his alliance (they stand with whichever alliance he leads or joins, as the client
+// reads an alliance's stations from the state, in slots 9 to 11: on the first normal orbit, as the
+// configuration's five relic slots and seven slots an orbit have it): a booster station and a warp
+// gate, built (the boost of his planet's construction, raids on other alliances' stations), and one
+// that a lost raid destroyed; and heal drones.
 using System;
 using System.Linq;
 using CommonData.EntityCommons;
@@ -13,6 +15,8 @@ namespace GameServer
     public static partial class PlayerStateBuilder
     {
         public static readonly Guid DestroyedStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b08");
+        public static readonly Guid BoosterStationId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b0d");
+        public static readonly Guid WarpGateId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5b0e");
 
         static partial void AddAlliance(InitialDataCommon state, DateTime now)
         {
@@ -26,7 +30,9 @@ namespace GameServer
             state.AllianceGemDonationRedeems = new AllianceGemDonationRedeemCommon[0];
             state.Stations = new[]
             {
-                new AllianceStationCommon { Id = DestroyedStationId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = 10, LastRingChangedTime = now }
+                new AllianceStationCommon { Id = BoosterStationId, SubType = (int)AllianceStationType.BoosterStation, Level = 1, State = (int)StationState.AllianceOwned, GalaxySlotNumber = 9, LastRingChangedTime = now },
+                new AllianceStationCommon { Id = DestroyedStationId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = 10, LastRingChangedTime = now },
+                new AllianceStationCommon { Id = WarpGateId, SubType = (int)AllianceStationType.WarpGateStation, Level = 1, State = (int)StationState.Active, GalaxySlotNumber = 11, LastRingChangedTime = now },
             };
         }
     }

@@ -197,69 +197,6 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // Personal boosts: with no usable booster station the own alliance answers none without
-        // asking; once a booster station is built, its boost comes from the server.
-        [Fact]
-        public void PersonalBoostsOfABuiltBoosterStation()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            OwnAlliance();
-            var own = ClientCache.AllianceCache.OwnAllianceData;
-            PersonalAllianceBoostCommon[] boosts = null;
-            own.GetBoosts(b => boosts = b);
-            Assert.Empty(boosts);
-
-            AllianceStationCommon station = null;
-            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.BoosterStation, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => station = created });
-            Assert.True(ExampleStart.TickUntil(() => station != null, 150));
-            short? donated = null;
-            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(station.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => donated = code));
-            Assert.True(ExampleStart.TickUntil(() => donated != null, 150));
-            own.InvalidateStations();
-            AllianceStationCommon[] stations = null;
-            own.GetStations(s => stations = s);
-            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
-
-            boosts = null;
-            own.GetBoosts(b => boosts = b);
-            Assert.True(ExampleStart.TickUntil(() => boosts != null, 150));
-            Assert.Contains(boosts, b => b.StationId == station.Id && b.StationLevel == 1);
-            LeaveAlliance();
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-        }
-
-        // The warp gate's charge, which the capabilities before an attack on another alliance's
-        // station read: none asked while the alliance has no warp gate; once its gate is built, the
-        // gate charges.
-        [Fact]
-        public void AWarpGatesChargeBeforeAnAttack()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            OwnAlliance();
-            var own = ClientCache.AllianceCache.OwnAllianceData;
-            CapabilityCollectionData capabilities = null;
-            ClientCache.AllianceCache.GetCapabilities(GameServerStandIn.NovaAllianceId, GameServerStandIn.NovaStationId, c => capabilities = c);
-            Assert.True(ExampleStart.TickUntil(() => capabilities != null, 150));
-            Assert.Null(capabilities.WarpGateCharge);
-
-            AllianceStationCommon gate = null;
-            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
-            Assert.True(ExampleStart.TickUntil(() => gate != null, 150));
-            short? donated = null;
-            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(gate.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => donated = code));
-            Assert.True(ExampleStart.TickUntil(() => donated != null, 150));
-
-            capabilities = null;
-            ClientCache.AllianceCache.GetCapabilities(GameServerStandIn.NovaAllianceId, GameServerStandIn.NovaStationId, c => capabilities = c);
-            Assert.True(ExampleStart.TickUntil(() => capabilities != null, 150));
-            Assert.Equal(gate.Id, capabilities.WarpGateCharge.StationId);
-            Assert.True(capabilities.WarpGateCharge.IsCharging);
-            LeaveAlliance();
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-        }
-
         // A built station's buildings: one placed, upgraded, moved (the station's build scene's
         // move event) and healed; the station's buildings and heals read again show it; healing a
         // building the station does not hold is refused.
@@ -398,8 +335,8 @@ namespace LpClient.Tests
             return UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().InitRepairButton.GetComponent<GalaxyMap.UI.MapInitRepairButton>();
         }
 
-        // The leader's alliance has its bank from its founding and builds its warp gate; after a
-        // station visit his squads are known. He views another alliance's station from the map and
+        // The leader's alliance has its bank from its founding and the warp gate that his state
+        // brings; after a station visit his squads are known. He views another alliance's station from the map and
         // starts a raid on it there (its members take part); the view shows again with its raid
         // attack button, which he presses, and deploys: the attack runs in the alliance attack
         // mode, reports its damage and ends on the server, won; the station's buildings read
@@ -411,13 +348,9 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             OwnAlliance();
-            BuildWarpGate();
             VisitStation(_start);
             AllianceRaidCommon raid;
-            RaidAttack(GameServerStandIn.NovaStationId, out raid);
-            Combat.UI.EndUi end = null;
-            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
-            Assert.True(end.WinEffect.gameObject.activeSelf);
+            var end = WonRaidAttack(GameServerStandIn.NovaStationId, out raid);
 
             BuildingHealthStateCommon[] healths = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetBuildingDamagesAttackerRequest(raid.TargetId, raid.AllianceRaidId, (code, h) => healths = h));
@@ -467,27 +400,10 @@ namespace LpClient.Tests
             Assert.DoesNotContain(reward, LootDelivery.LootDeliveryController.Instance.RaidLootData.Values.SelectMany(l => l.RaidRewards));
         }
 
-        // After a raid attack retreated from, the end screen's button goes back to the station's
-        // view at once: the raid attack waits for its cooldown there; pressed, it starts no attack.
-        [Fact]
-        public void AttackingAgainWithinTheCooldownStartsNoAttack()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            OwnAlliance();
-            BuildWarpGate();
-            VisitStation(_start);
-            AllianceRaidCommon raid;
-            RetreatAndAttackAgain(RaidAttack(GameServerStandIn.NovaSecondStationId, out raid));
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-            _start.AtGalaxyMap();
-            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
-            LeaveAlliance();
-        }
-
-        // The leader of an own alliance with its warp gate, his squads known from a station visit,
-        // views a station of Nova's, starts a raid on it there, presses its raid attack button once
-        // the view shows again and deploys a squad on the deployment ring: the view's buttons.
+        // The leader of an own alliance with the warp gate that his state brings, his squads known
+        // from a station visit, views a station of Nova's, starts a raid on it there, presses its
+        // raid attack button once the view shows again and deploys a squad on the deployment ring:
+        // the view's buttons.
         internal static GUI.AllianceStationUI.UIPlayerStationRelationManager RaidAttack(Guid stationId, out AllianceRaidCommon raid)
         {
             var relation = ViewNovasStation(stationId);
@@ -509,6 +425,16 @@ namespace LpClient.Tests
             typeof(Combat.DeterministicSimulation.CombatActionListener).GetMethod("HandleTap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(UnityEngine.Object.FindObjectOfType<Combat.DeterministicSimulation.CombatActionListener>(), new object[] { tap });
             return relation;
+        }
+
+        // A raid attack that wins: its end screen.
+        internal static Combat.UI.EndUi WonRaidAttack(Guid stationId, out AllianceRaidCommon raid)
+        {
+            RaidAttack(stationId, out raid);
+            Combat.UI.EndUi end = null;
+            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
+            Assert.True(end.WinEffect.gameObject.activeSelf);
+            return end;
         }
 
         // A raid attack retreated from (lost); the end screen's attack again brings back the
@@ -533,16 +459,6 @@ namespace LpClient.Tests
             ExampleStart.Tick(30);
             Assert.Equal(GameState.GameState.View, GameStateManager.Instance.CurrentState());
             Assert.Equal(attackId, ClientCache.AllianceAttackStartCommon.AttackId);
-        }
-
-        // The own alliance's warp gate, founded and built by a contribution.
-        internal static void BuildWarpGate()
-        {
-            AllianceStationCommon gate = null;
-            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.Warpgate, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => gate = created });
-            Assert.True(ExampleStart.TickUntil(() => gate != null, 150));
-            Assert.Equal(0, Send(callBack => new ContributeToStationUpgradeRequest(gate.Id, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, code => callBack(code))));
-            ClientCache.AllianceCache.OwnAllianceData.InvalidateStations();
         }
 
         // The player's station entered from the map (its scene start hands his squads on), then

@@ -79,11 +79,11 @@ namespace LpClient.Tests
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
         }
 
-        // The leader of an alliance with its warp gate raids a station of Nova's from its view and
-        // wins; then he raids a second station: its view offers the raid attack, which he presses
-        // and deploys, then retreats; the end screen's attack again brings him back to the view,
-        // where the attack waits for its cooldown and, pressed, starts none. The alliance's raids
-        // as the server holds them: the first won, the second running.
+        // The leader of an alliance with the warp gate that his state brings raids a station of
+        // Nova's from its view and wins; then he raids a second station: its view offers the raid
+        // attack, which he presses and deploys, then retreats; the end screen's attack again brings
+        // him back to the view, where the attack waits for its cooldown and, pressed, starts none.
+        // The alliance's raids as the server holds them: the first won, the second running.
         [Fact]
         public void ASecondRaidAfterAWonRaid()
         {
@@ -91,14 +91,9 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
             var allianceId = OwnAlliance();
-            BuildWarpGate();
             VisitStation(_start);
             AllianceRaidCommon first;
-            RaidAttack(GameServerStandIn.NovaThirdStationId, out first);
-            Combat.UI.EndUi end = null;
-            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
-            Assert.True(end.WinEffect.gameObject.activeSelf);
-            EventDelegate.Execute(end.HomeButton.onClick);
+            EventDelegate.Execute(WonRaidAttack(GameServerStandIn.NovaThirdStationId, out first).HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             _start.AtGalaxyMap();
@@ -119,10 +114,10 @@ namespace LpClient.Tests
             LeaveAlliance();
         }
 
-        // The leader of an alliance with a built booster station starts his planet's upgrade in
-        // his station; its alliance boost button, pressed, has the booster station's
-        // boost cut the construction's time on the server as in the client. Pressed again before
-        // the boost is ready, nothing changes.
+        // The leader of a new alliance, which holds the booster station that his state brings,
+        // starts his planet's upgrade in his station; its alliance boost button shows over the
+        // planet and, pressed, has the booster station's boost cut the construction's time on the
+        // server as in the client. Pressed again before the boost is ready, nothing changes.
         [Fact]
         public void BoostingThePlanetsConstruction()
         {
@@ -130,11 +125,6 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
             OwnAlliance();
-            AllianceStationCommon booster = null;
-            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.BoosterStation, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => booster = created });
-            Assert.True(ExampleStart.TickUntil(() => booster != null, 150));
-            Contribute(booster.Id);
-
             VisitStation(_start, false);
             var planet = ExampleStart.Server.State.Buildings.First(b => b.Type == (byte)BuildingType.Planet);
             var visual = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(planet.Id);
@@ -142,13 +132,10 @@ namespace LpClient.Tests
             NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.StartUpgradeBuilding();
             NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
             Assert.True(ExampleStart.TickUntil(() => planet.IsUpgrading, 60), "the server did not start the upgrade");
-            // The boost looked for over the planet under construction, as the station's start has
-            // its speed up controller do once the station's buildings are loaded (the start's build
-            // UI stands inactive, so the controller's own listener never runs).
-            var start = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.BuildSceneStart>();
-            start.AllianceSpeedupController.TryShowBoost();
-            Assert.True(ExampleStart.TickUntil(() => ClientCache.AllianceCache.OwnAllianceData.Boosts != null && ClientCache.AllianceCache.OwnAllianceData.Boosts.Any(b => b.StationId == booster.Id && b.Type == Common.Enum.BoostType.PlanetCultivator), 150), "no boost offered");
-            var button = start.AllianceSpeedupController.speedUpButtonContainer.GetComponent<UIButton>();
+            var speedup = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.BuildSceneStart>().AllianceSpeedupController;
+            Assert.True(ExampleStart.TickUntil(() => speedup.speedUpButtonContainer.gameObject.activeInHierarchy, 150), "no boost offered");
+            Assert.Contains(ClientCache.AllianceCache.OwnAllianceData.Boosts, b => b.StationId == PlayerStateBuilder.BoosterStationId && b.Type == Common.Enum.BoostType.PlanetCultivator);
+            var button = speedup.speedUpButtonContainer.GetComponent<UIButton>();
             var started = planet.UpdateTimeStamp;
             EventDelegate.Execute(button.onClick);
             Assert.True(ExampleStart.TickUntil(() => planet.UpdateTimeStamp < started, 150), "the server did not boost the construction");
@@ -167,19 +154,6 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             LeaveAlliance();
-        }
-
-        // A station of the own alliance built up to its first level (a contribution as the
-        // donation panel sends it), the alliance's stations read again.
-        static void Contribute(Guid stationId)
-        {
-            short? code = null;
-            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(stationId, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, c => code = c));
-            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
-            ClientCache.AllianceCache.OwnAllianceData.InvalidateStations();
-            AllianceStationCommon[] stations = null;
-            ClientCache.AllianceCache.OwnAllianceData.GetStations(s => stations = s);
-            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
         }
 
         // The player's plastic, alloy or exo as the server holds it.

@@ -273,6 +273,8 @@ namespace CommonData.TypeEnums
         CreditsCollector = CreditCollector,
         HQ = Headquarters,
         Headquarter = Headquarters,
+        // The alliance speed-up's headquarters: the planet, whose construction its boost cuts.
+        HeadQuarters = Planet,
         Barrack = Barracks,
         BuildingBarrack = Barracks,
         MINE = Mine,

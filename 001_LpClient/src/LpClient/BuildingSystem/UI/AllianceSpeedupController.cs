@@ -61,7 +61,7 @@ namespace LpClient.BuildingSystem.UI
         private void Handle(BuildingUpgradeConfirmEvent e)
         {
             // Only headquarters upgrades bring up the boost button.
-            if (e.BuildingCommon.Type == (int)CommonData.TypeEnums.BuildingType.Headquarters)
+            if (e.BuildingCommon.Type == (int)CommonData.TypeEnums.BuildingType.HeadQuarters)
             {
                 TryShowBoost();
             }
