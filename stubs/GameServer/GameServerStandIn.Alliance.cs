@@ -90,7 +90,9 @@ namespace GameServer
             _operations.Add(MessageSubCode.CreateAlliance, r => CreateAlliance((string)r.Parameters[100], (byte)r.Parameters[130], (Guid)r.Parameters[141], (int)r.Parameters[221]));
             _operations.Add(MessageSubCode.GetAlliance, r => AllianceOf(r).Alliance);
             _operations.Add(MessageSubCode.GetAllianceMembers, r => AllianceOf(r).Members.ToArray());
-            _operations.Add(MessageSubCode.GetAllianceStations, r => AllianceOf(r).Stations.ToArray());
+            // An alliance's stations as its area shows them, its core (slot 253) among them: the
+            // client drops its cached stations when its area shows one that they lack.
+            _operations.Add(MessageSubCode.GetAllianceStations, r => AllianceOf(r).Stations.Concat(new[] { Core(AllianceOf(r)) }).ToArray());
             _operations.Add(MessageSubCode.GetRelics, r => AllianceRelics((Guid)r.Parameters[(byte)ParameterCode.TargetAllianceId]));
             _operations.Add(MessageSubCode.JoinAlliance, r => JoinAlliance((Guid)r.Parameters[131]));
             _operations.Add(MessageSubCode.LeaveAlliance, r => LeaveAlliance());
@@ -111,8 +113,8 @@ namespace GameServer
             _operations.Add(MessageSubCode.GetRaidsDefender, r => _raids.Where(raid => raid.TargetAllianceId == (Guid)r.Parameters[131]).OrderByDescending(raid => raid.StartTime).ToArray());
             _operations.Add(MessageSubCode.GetRaidLootShipRewards, r => RaidLoot());
             _operations.Add(MessageSubCode.ActivatePlanetCultivator, r => ActivatePlanetCultivator((Guid)r.Parameters[139]));
-            // Stations: founded on a free normal orbit slot at level 0, built and upgraded by
-            // contributions, activated and deactivated, repaired once destroyed in a raid; their
+            // Stations: founded on a free normal orbit slot at level 0 (active, as the client's
+            // founding has it, while it is built), built and upgraded by contributions, activated and deactivated, repaired once destroyed in a raid; their
             // buildings.
             _operations.Add(MessageSubCode.CreateAllianceStation, r => CreateStation((byte)r.Parameters[(byte)ParameterCode.SubType], (short)r.Parameters[(byte)ParameterCode.GalaxySlotNumber]));
             _operations.Add(MessageSubCode.GetAllianceStation, r => AllianceOf(r).Stations.FirstOrDefault(s => s.Id == (Guid)r.Parameters[(byte)ParameterCode.StationId]));
@@ -569,7 +571,7 @@ namespace GameServer
             var station = new AllianceStationCommon
             {
                 Id = Guid.NewGuid(), AllianceId = alliance.Alliance.Id, ClusterId = alliance.Alliance.ClusterId, SubType = subType, Level = 0,
-                IsUpgrading = true, State = (int)BuildingState(subType), GalaxySlotNumber = slot, LastRingChangedTime = DateTime.UtcNow
+                IsUpgrading = true, State = (int)StationState.Active, GalaxySlotNumber = slot, LastRingChangedTime = DateTime.UtcNow
             };
             alliance.Stations.Add(station);
             alliance.StationBuildings.Add(station.Id, new List<BuildingCommon>());
@@ -614,7 +616,6 @@ namespace GameServer
                 station.Level++;
                 station.IsUpgrading = false;
                 station.PlasticContributed = station.AlloyContributed = station.ExoContributed = 0;
-                station.State = (int)(station.SubType == (int)AllianceStationType.BoosterStation ? StationState.AllianceOwned : StationState.Active);
                 _gateChargeStarts[station.Id] = DateTime.UtcNow;
             }
             return true;
@@ -627,15 +628,7 @@ namespace GameServer
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
             station.IsUpgrading = true;
-            station.State = (int)BuildingState(station.SubType);
             return true;
-        }
-
-        // A station's state while it is built or upgraded: a booster station's states are those
-        // that its boosts' use reads (owned, defended, being upgraded or repaired, destroyed).
-        static StationState BuildingState(int subType)
-        {
-            return subType == (int)AllianceStationType.BoosterStation ? StationState.BeingUpgraded : StationState.Constructing;
         }
 
         // A built station's state: active or inactive; a destroyed one only goes to repair.
@@ -1054,6 +1047,12 @@ namespace GameServer
                 }
             }
             throw new RefusedException(ErrorCode.OperationDenied);
+        }
+
+        // The alliance's core, as its area shows it at slot 253.
+        static AllianceStationCommon Core(AllianceRecord alliance)
+        {
+            return new AllianceStationCommon { Id = alliance.Alliance.Id, AllianceId = alliance.Alliance.Id, ClusterId = alliance.Alliance.ClusterId, SubType = (int)AllianceStationType.Relic, Level = alliance.Alliance.Level, State = (int)StationState.Active, GalaxySlotNumber = 253 };
         }
 
         // GetAreas: an alliance's area holds the alliance (slot 255), its relic station (253), its

@@ -24,10 +24,11 @@ namespace LpClient.Tests
 
         // The leader of a new alliance founds a booster station (then, in another, a warp gate),
         // selects it on the map, presses its donate button and, in the donation panel, donates a
-        // resource that he lacks (gems top it up) and confirms, then alloy at once for gems: the
-        // server takes the resource and the gems and holds the station's build and contributions
-        // as the panel counts them (still under construction). Once resources are donated, the
-        // panel's resource buttons wait for their cooldown.
+        // resource that he lacks (gems top it up) and confirms, then alloy and plastic at once for
+        // gems, which build it: the server takes the resource and the gems and holds the station's
+        // build and contributions as the panel counts them, and the client's cached station is the
+        // server's after each donation (built, active or the booster's own). Once resources are
+        // donated, the panel's resource buttons wait for their cooldown.
         [Fact]
         public void DonatingToStationsThroughTheDonationPanel()
         {
@@ -51,32 +52,44 @@ namespace LpClient.Tests
                 Assert.True(panel.ConfirmPopup.SpendGemOkButton.gameObject.activeSelf, "no gem top-up offered");
                 panel.ConfirmPopup.Confirm();
                 Assert.True(ExampleStart.TickUntil(() => player.Gems < gems && Held(player, lacking) == 0, 150), "the server took no gems");
+                SameStation(allianceId, station.Id);
                 // On its cooldown: the resource buttons stand hidden.
                 Assert.False(panel.AlloyResource.ContributeResourceButton.gameObject.activeSelf);
 
-                // Alloy at once for gems.
-                gems = player.Gems;
-                panel.AlloyResource.ContributeUseGem();
-                panel.ConfirmPopup.Confirm();
-                Assert.True(ExampleStart.TickUntil(() => player.Gems < gems, 150), "the server took no gems for the instant donation");
-                ExampleStart.Tick(5);
+                // Alloy, then plastic at once for gems: the plastic builds the station.
+                foreach (var instant in new[] { panel.AlloyResource, panel.PlasticResource })
+                {
+                    gems = player.Gems;
+                    instant.ContributeUseGem();
+                    panel.ConfirmPopup.Confirm();
+                    Assert.True(ExampleStart.TickUntil(() => player.Gems < gems, 150), "the server took no gems for the instant donation");
+                    SameStation(allianceId, station.Id);
+                }
                 Assert.Equal(player.Gems, ClientCache.OwnPlayer.Gems);
                 Assert.Equal(Held(player, lacking), ClientCache.OwnPlayer.GetResources().GetResource(lacking));
-                var server = Stations(allianceId).Single(s => s.Id == station.Id);
-                var client = ClientCache.AllianceCache.OwnAllianceData.GetStationById(station.Id);
-                Assert.Equal(0, server.Level);
-                Assert.True(server.IsUpgrading);
-                Assert.Equal(server.Level, client.Level);
-                Assert.Equal(server.IsUpgrading, client.IsUpgrading);
+                var server = SameStation(allianceId, station.Id);
+                Assert.Equal(1, server.Level);
+                Assert.Equal((int)StationState.Active, server.State);
                 var bars = new Common.Logic.StationContributionLogic(server).GetResourcesConvertedToBarValues();
                 var panelBars = UIRevamped.StationUpgrade.DonationController.Instance.GetCurrentDonationLogic().GetResourcesConvertedToBarValues();
                 Assert.Equal(new[] { bars.Plastic, bars.Alloy, bars.Exo }, new[] { panelBars.Plastic, panelBars.Alloy, panelBars.Exo });
-                Assert.Equal(logic.GetSingleContributionCostForType(CurrencyType.Alloy) + (lacking == CurrencyType.Alloy ? logic.GetSingleContributionCostForType(lacking) : 0), server.AlloyContributed);
                 panel.gameObject.SetActive(false);
                 GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
                 LeaveAlliance();
             }
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
+        }
+
+        // A station of the own alliance as the server holds it, which the client's cache holds the
+        // same.
+        static AllianceStationCommon SameStation(Guid allianceId, Guid stationId)
+        {
+            ExampleStart.Tick(5);
+            var server = Stations(allianceId).Single(s => s.Id == stationId);
+            var client = ClientCache.AllianceCache.OwnAllianceData.GetStationById(stationId);
+            Func<AllianceStationCommon, string> held = s => $"level {s.Level}, state {(StationState)s.State}, upgrading {s.IsUpgrading}, contributed {s.PlasticContributed}/{s.AlloyContributed}/{s.ExoContributed}";
+            Assert.Equal(held(server), held(client));
+            return server;
         }
 
         // The leader of an alliance with the warp gate that his state brings raids a station of

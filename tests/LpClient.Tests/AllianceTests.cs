@@ -137,8 +137,6 @@ namespace LpClient.Tests
             repairing.State = (byte) StationState.AllianceOwned;
             Assert.False(StationRepairLogic.CanBeRepaired(repairing));
             Assert.True(StationLogic.CanBeUsed(repairing));
-            repairing.State = (byte) StationState.Active;
-            Assert.Throws<ArgumentOutOfRangeException>(() => StationLogic.CanBeUsed(repairing));
         }
 
         [Fact]

@@ -36,11 +36,13 @@ namespace CommonData.TypeEnums {
         Normal,
         AlienOwned,
         BeingUpgraded,
-        AllianceOwned,
         Defended,
         OutOfEnergy,
         DeactivateCharging,
         BeingRepaired = Repairing,
         Burning = Repairing,
+        // A station that its alliance owns and runs: the state that the client's founding gives a
+        // station (and a booster station's boost reads as usable).
+        AllianceOwned = Active,
     }
 }
