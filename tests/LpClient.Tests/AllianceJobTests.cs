@@ -233,31 +233,6 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // Raiding another alliance's station: the raid stands among the own alliance's attacker
-        // raids and the target's defender raids; a second raid on the same station is refused.
-        [Fact]
-        public void RaidingAnotherAlliancesStation()
-        {
-            _start.AtGalaxyMap();
-            var exceptions = _start.Exceptions.Count;
-            var allianceId = OwnAlliance();
-            var target = new AllianceStationCommon { Id = GameServerStandIn.NovaStationId, AllianceId = GameServerStandIn.NovaAllianceId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1 };
-            var raid = new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target };
-            Assert.True(Fire(raid));
-            Assert.Equal(GameServerStandIn.NovaStationId, raid.callBackRaidCommon.TargetId);
-
-            AllianceRaidCommon[] attacking = null;
-            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetRaidsAttackerRequest(allianceId, (code, raids) => attacking = raids));
-            AllianceRaidCommon[] defending = null;
-            ClientCache.AllianceCache.GetAllianceData(GameServerStandIn.NovaAllianceId).GetDefenderRaids(raids => defending = raids);
-            Assert.True(ExampleStart.TickUntil(() => attacking != null && defending != null, 150));
-            Assert.Contains(attacking, r => r.AllianceRaidId == raid.callBackRaidCommon.AllianceRaidId);
-            Assert.Contains(defending, r => r.AllianceRaidId == raid.callBackRaidCommon.AllianceRaidId && r.AttackerAllianceId == allianceId);
-            Assert.False(Fire(new GameEvents.InheritedGameEvents.AllianceStationEvents.StationRaidStartEvent(0, AllianceStationType.AllianceBoost, 1) { StationCommon = target }));
-            LeaveAlliance();
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-        }
-
         // The leader selects his alliance's station that a lost raid destroyed on the map, presses
         // its repair button and accepts: the map shows the station under repair, as do the
         // alliance's stations read again.

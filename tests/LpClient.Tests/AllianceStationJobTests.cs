@@ -96,7 +96,8 @@ namespace LpClient.Tests
         // Nova's from its view and wins; then he raids a second station: its view offers the raid
         // attack, which he presses and deploys, then retreats; the end screen's attack again brings
         // him back to the view, where the attack waits for its cooldown and, pressed, starts none.
-        // The alliance's raids as the server holds them: the first won, the second running.
+        // The alliance's raids as the server holds them: the first won, the second running, which
+        // Nova's defender raids hold.
         [Fact]
         public void ASecondRaidAfterAWonRaid()
         {
@@ -115,11 +116,13 @@ namespace LpClient.Tests
             AllianceRaidCommon second;
             RetreatAndAttackAgain(RaidAttack(GameServerStandIn.NovaSecondStationId, out second));
 
-            AllianceRaidCommon[] raids = null;
+            AllianceRaidCommon[] raids = null, defending = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetRaidsAttackerRequest(allianceId, (code, r) => raids = r));
-            Assert.True(ExampleStart.TickUntil(() => raids != null, 150));
+            ClientCache.AllianceCache.GetAllianceData(GameServerStandIn.NovaAllianceId).GetDefenderRaids(r => defending = r);
+            Assert.True(ExampleStart.TickUntil(() => raids != null && defending != null, 150));
             Assert.Contains(raids, r => r.AllianceRaidId == first.AllianceRaidId && r.IsCompleted);
             Assert.Contains(raids, r => r.AllianceRaidId == second.AllianceRaidId && !r.IsCompleted);
+            Assert.Contains(defending, r => r.AllianceRaidId == second.AllianceRaidId && r.AttackerAllianceId == allianceId);
             Assert.Equal(second.AllianceRaidId, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid.AllianceRaidId);
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
             _start.AtGalaxyMap();
