@@ -21,6 +21,7 @@ namespace Example
     {
         static partial void BuildSharedManagers(GameStateManager manager);
         static partial void BuildStationObjects(GameStateManager manager);
+        static partial void BuildBuildMenuObjects(GameStateManager manager);
         static partial void BuildViewAndAttackObjects(GameStateManager manager);
         static partial void BuildAllianceObjects(GameStateManager manager);
         static partial void BuildSocialObjects(GameStateManager manager);
@@ -92,6 +93,7 @@ namespace Example
             // The objects of each area, one file an area (ExampleStart.<Area>.cs).
             BuildSharedManagers(manager);
             BuildStationObjects(manager);
+            BuildBuildMenuObjects(manager);
             BuildViewAndAttackObjects(manager);
             BuildAllianceObjects(manager);
             BuildSocialObjects(manager);

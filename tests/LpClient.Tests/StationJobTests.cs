@@ -21,8 +21,9 @@ using Xunit;
 namespace LpClient.Tests
 {
     // The own station's jobs from the galaxy map: the home button enters the build state, whose
-    // station shows the player's buildings; buildings are placed, completed, upgraded, moved and
-    // gathered from through the player's own management handler.
+    // station shows the player's buildings; buildings are picked from the build menu and placed
+    // through the placement's buttons, and completed, upgraded, moved and gathered from through
+    // the player's own management handler.
     [Collection("Start")]
     public class StationJobTests
     {
@@ -116,6 +117,56 @@ namespace LpClient.Tests
             BackToMap();
         }
 
+        // Presses the station's build button, then the select button of the type's row in the
+        // menu's first tab.
+        static LpClient.UIRevamped.BuildMenu.BuildMenuEntry PickFromBuildMenu(BuildingType type)
+        {
+            EventDelegate.Execute(ExampleStart.StationBuildButton.GetComponent<UIButton>().onClick);
+            ExampleStart.Tick(1);
+            var row = LpClient.UIRevamped.BuildMenu.BuildMenuDisplayer.Instance.Tab1.GetAllEntries().Cast<LpClient.UIRevamped.BuildMenu.BuildMenuEntry>().First(e => e.BuildingType == type);
+            EventDelegate.Execute(row.BuildSelectButton.onClick);
+            Assert.False(LpClient.UIRevamped.BuildMenu.BuildMenuDisplayer.Instance.gameObject.activeSelf);
+            return row;
+        }
+
+        // Presses a button of the placement's confirm UI.
+        static void PressPlacement(string button)
+        {
+            ExampleStart.Tick(2);
+            EventDelegate.Execute(PlayerOwnManagementHandler.instance.PlacementConfirmUI.Find(button).GetComponent<UIButton>().onClick);
+        }
+
+        [Fact]
+        public void BuildsTwoTypesFromTheBuildMenu()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var count = ExampleStart.Server.State.Buildings.Length;
+            Assert.Equal("Built 0/4", PickFromBuildMenu(BuildingType.DefensiveRocket).BuiltAmountLabel.text);
+            PressPlacement("ConfirmButton");
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Buildings.Length == count + 1, 60), "the server did not create the first building");
+            var rocket = ExampleStart.Server.State.Buildings.Last();
+            Assert.Equal((byte)BuildingType.DefensiveRocket, rocket.Type);
+            Assert.Contains(BuildingManager.instance.Buildings, b => b.Id == rocket.Id);
+            // A second type while the first is under construction: the offer to finish it now.
+            PickFromBuildMenu(BuildingType.DefensiveIon);
+            AcceptPopup("Finish Rocket defense now?");
+            PressPlacement("ConfirmButton");
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Buildings.Length == count + 2 && !rocket.IsUpgrading, 60), "the server did not complete the first building and create the second");
+            var ion = ExampleStart.Server.State.Buildings.Last();
+            Assert.Equal((byte)BuildingType.DefensiveIon, ion.Type);
+            // The next pick finishes the second; the cancel button drops the placement.
+            PickFromBuildMenu(BuildingType.DefensiveRocket);
+            AcceptPopup("Finish Ion defense now?");
+            PressPlacement("CancelButton");
+            Assert.Null(BuildingManagementHandler.Instance.CurrentPlacingBuilding);
+            Assert.True(ExampleStart.TickUntil(() => !ion.IsUpgrading, 60), "the server did not complete the second building");
+            Assert.Equal(count + 2, ExampleStart.Server.State.Buildings.Length);
+            Assert.False(BuildingManager.instance.Buildings.First(b => b.Id == ion.Id).IsUpgrading);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
         // The state's credit collector, credit storage and portal.
         static readonly Guid Collector = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a20");
         static readonly Guid Storage = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a21");
@@ -186,12 +237,11 @@ namespace LpClient.Tests
             PlayerOwnManagementHandler.instance.SpawnBuildingPlacement(BuildingType.CreditCollector);
             var placing = BuildingManagementHandler.Instance.CurrentPlacingBuilding;
             placing.position = Visual(Storage).position;
-            ExampleStart.Tick(2);
-            PlayerOwnManagementHandler.instance.ConfirmPlacingBuilding();
+            PressPlacement("ConfirmButton");
             ExampleStart.Tick(10);
             Assert.Same(placing, BuildingManagementHandler.Instance.CurrentPlacingBuilding);
             Assert.Equal(count, ExampleStart.Server.State.Buildings.Length);
-            PlayerOwnManagementHandler.instance.CancelPlacingBuilding();
+            PressPlacement("CancelButton");
             Assert.Null(BuildingManagementHandler.Instance.CurrentPlacingBuilding);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             BackToMap();
@@ -219,11 +269,14 @@ namespace LpClient.Tests
             BackToMap();
         }
 
-        // Opens the portal's unit-training window as its button does for the selected portal.
+        // Selects the portal and opens its unit-training window with the manage button that its actions show.
         static UnitTrainDisplayer OpenUnitTraining()
         {
             BuildingManagementHandler.Instance.CurrentSelectedBuilding = Visual(Portal);
-            ExampleStart.StationUnitButton.ShowTrainUi();
+            ExampleStart.Tick(1);
+            var manage = ExampleStart.StationBuildingActions.BarrackManageButton;
+            Assert.True(manage.gameObject.activeSelf);
+            EventDelegate.Execute(manage.GetComponent<UIButton>().onClick);
             BuildingManagementHandler.Instance.CancelSelectingBuilding();
             var window = UnityEngine.Object.FindObjectOfType<UnitTrainDisplayer>();
             Assert.NotNull(window);
@@ -235,6 +288,19 @@ namespace LpClient.Tests
             return ExampleStart.Server.State.Units.Where(u => u.DropshipId == Portal).ToArray();
         }
 
+        // Presses the type's row's train button.
+        static UnitTrainEntry Train(UnitTrainDisplayer window, UnitType type)
+        {
+            var row = window.UnitTrainEntries[Array.IndexOf(UnitTrainDisplayer.UnitTypes, type)];
+            EventDelegate.Execute(row.TrainButton.onClick);
+            return row;
+        }
+
+        static void Press(Component button)
+        {
+            EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
+        }
+
         [Fact]
         public void TrainsTwoUnitTypesCompletesThemAndClearsThem()
         {
@@ -243,37 +309,42 @@ namespace LpClient.Tests
             var window = OpenUnitTraining();
             var units = ServerUnits().Length;
             var gems = ExampleStart.Server.State.Player.Gems;
-            window.EnqueueTroop(UnitType.DamageDealer1);
-            window.EnqueueTroop(UnitType.Healer);
+            Train(window, UnitType.DamageDealer1);
+            Train(window, UnitType.Healer);
             Assert.Equal(2, UnitTrainedManager.Instance.GetTrainingUnits(Portal).Count());
-            // The trainings go out batched, at the latest with the speed-up that follows.
-            window.SpeedupTrainings();
-            AcceptPopup();
+            // The selected portal's training speed-up completes them for gems.
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = Visual(Portal);
+            ExampleStart.Tick(1);
+            Assert.True(ExampleStart.StationBuildingActions.UnitTrainSpeedupButton.gameObject.activeSelf);
+            Press(ExampleStart.StationBuildingActions.UnitTrainSpeedupButton);
+            AcceptPopup("Finish training the units now?");
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
             Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == units + 2 && ServerUnits().All(u => !u.IsBuilding), 60), "the server did not train and complete the units");
-            Assert.True(ExampleStart.Server.State.Player.Gems < gems);
             Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
+            // Tanks fill the portal up to its capacity; then no row trains, a press sends nothing.
+            for (var i = 0; i < 20 && Train(window, UnitType.DamageDealer2).TrainButton.isEnabled; i++)
+            {
+            }
+            var training = UnitTrainedManager.Instance.GetTrainingUnits(Portal).Count();
+            Assert.False(Train(window, UnitType.Healer).TrainButton.isEnabled);
+            Assert.Equal(training, UnitTrainedManager.Instance.GetTrainingUnits(Portal).Count());
+            // The trainings go out batched, at the latest with the speed-up: the window's speed-up
+            // button completes them.
+            Press(window.SpeedupButton);
+            AcceptPopup("Finish training the units now?");
+            Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == units + 2 + training && ServerUnits().All(u => !u.IsBuilding), 60), "the server did not complete the tanks");
+            Assert.True(ExampleStart.Server.State.Player.Gems < gems);
+            Assert.Equal(ExampleStart.Server.State.Player.Gems, ClientCache.OwnPlayer.Gems);
+            Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
+            // Its clear button asks first; confirmed, the units go, refunded.
             var credit = ExampleStart.Server.State.Player.Credit;
-            window.ClearUnits();
+            Press(window.transform.Find("ClearUnitsButton"));
+            Assert.True(window.ClearUnitOk.gameObject.activeInHierarchy);
+            Press(window.ClearUnitOk);
+            Assert.False(window.ClearUnitOk.gameObject.activeInHierarchy);
             Assert.True(ExampleStart.TickUntil(() => ServerUnits().Length == 0, 60), "the server did not clear the units");
             Assert.True(ExampleStart.Server.State.Player.Credit > credit);
             Assert.Equal(0, UnitTrainedManager.Instance.GetTrainedUnitsCount(Portal, UnitType.Healer));
-            window.gameObject.SetActive(false);
-            Assert.Equal(exceptions, _start.Exceptions.Count);
-            BackToMap();
-        }
-
-        [Fact]
-        public void SpeedingUpWithNothingInTrainingDoesNothing()
-        {
-            var exceptions = _start.Exceptions.Count;
-            EnterStation();
-            var window = OpenUnitTraining();
-            Assert.False(UnitTrainedManager.Instance.IsTraining(Portal));
-            var gems = ClientCache.OwnPlayer.Gems;
-            window.SpeedupTrainings();
-            ExampleStart.Tick(10);
-            Assert.Null(UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>());
-            Assert.Equal(gems, ClientCache.OwnPlayer.Gems);
             window.gameObject.SetActive(false);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             BackToMap();
@@ -299,11 +370,13 @@ namespace LpClient.Tests
             BackToMap();
         }
 
-        // Confirms the spend-gems popup that is showing.
-        static void AcceptPopup()
+        // Confirms the spend-gems popup that is showing, with its message.
+        static void AcceptPopup(string message)
         {
             Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>() != null, 60), "no spend-gems popup");
-            UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>().Confirm();
+            var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemDisplayer>();
+            Assert.Equal(message, popup.MessageLabel.text);
+            popup.Confirm();
         }
     }
 }
