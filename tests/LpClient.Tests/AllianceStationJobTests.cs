@@ -25,10 +25,11 @@ namespace LpClient.Tests
         // The leader of a new alliance founds a booster station (then, in another, a warp gate),
         // selects it on the map, presses its donate button and, in the donation panel, presses a
         // resource's contribute button for one that he lacks (gems top it up) and the popup's OK,
-        // then alloy's gem button (at once for gems) and OK: the server takes the resource and the
-        // gems and holds the station's build and contributions as the panel counts them (still
-        // under construction). Once resources are donated, the panel's resource buttons wait for
-        // their cooldown.
+        // then alloy's and plastic's gem buttons (at once for gems) and OK, which build it: the
+        // server takes the resource and the gems and holds the station's build and contributions
+        // as the panel counts them, and the client's cached station is the server's after each
+        // donation (built and active). Once resources are donated, the panel's resource buttons
+        // wait for their cooldown.
         [Fact]
         public void DonatingToStationsThroughTheDonationPanel()
         {
@@ -54,27 +55,27 @@ namespace LpClient.Tests
                 Assert.Equal("You lack resources for this. Buy them with gems and contribute?", panel.ConfirmPopup.Message.text);
                 EventDelegate.Execute(panel.ConfirmPopup.SpendGemOkButton.GetComponent<UIButton>().onClick);
                 Assert.True(ExampleStart.TickUntil(() => player.Gems < gems && Held(player, lacking) == 0, 150), "the server took no gems");
+                SameStation(allianceId, station.Id);
                 // On its cooldown: the resource buttons stand hidden.
                 Assert.False(panel.AlloyResource.ContributeResourceButton.gameObject.activeSelf);
 
-                // Alloy at once for gems.
-                gems = player.Gems;
-                EventDelegate.Execute(panel.AlloyResource.ContributeGemButton.onClick);
-                EventDelegate.Execute(panel.ConfirmPopup.SpendGemOkButton.GetComponent<UIButton>().onClick);
-                Assert.True(ExampleStart.TickUntil(() => player.Gems < gems, 150), "the server took no gems for the instant donation");
-                ExampleStart.Tick(5);
+                // Alloy, then plastic at once for gems: the plastic builds the station.
+                foreach (var instant in new[] { panel.AlloyResource, panel.PlasticResource })
+                {
+                    gems = player.Gems;
+                    EventDelegate.Execute(instant.ContributeGemButton.onClick);
+                    EventDelegate.Execute(panel.ConfirmPopup.SpendGemOkButton.GetComponent<UIButton>().onClick);
+                    Assert.True(ExampleStart.TickUntil(() => player.Gems < gems, 150), "the server took no gems for the instant donation");
+                    SameStation(allianceId, station.Id);
+                }
                 Assert.Equal(player.Gems, ClientCache.OwnPlayer.Gems);
                 Assert.Equal(Held(player, lacking), ClientCache.OwnPlayer.GetResources().GetResource(lacking));
-                var server = Stations(allianceId).Single(s => s.Id == station.Id);
-                var client = ClientCache.AllianceCache.OwnAllianceData.GetStationById(station.Id);
-                Assert.Equal(0, server.Level);
-                Assert.True(server.IsUpgrading);
-                Assert.Equal(server.Level, client.Level);
-                Assert.Equal(server.IsUpgrading, client.IsUpgrading);
+                var server = SameStation(allianceId, station.Id);
+                Assert.Equal(1, server.Level);
+                Assert.Equal((int)StationState.Active, server.State);
                 var bars = new Common.Logic.StationContributionLogic(server).GetResourcesConvertedToBarValues();
                 var panelBars = UIRevamped.StationUpgrade.DonationController.Instance.GetCurrentDonationLogic().GetResourcesConvertedToBarValues();
                 Assert.Equal(new[] { bars.Plastic, bars.Alloy, bars.Exo }, new[] { panelBars.Plastic, panelBars.Alloy, panelBars.Exo });
-                Assert.Equal(logic.GetSingleContributionCostForType(CurrencyType.Alloy) + (lacking == CurrencyType.Alloy ? logic.GetSingleContributionCostForType(lacking) : 0), server.AlloyContributed);
                 panel.gameObject.SetActive(false);
                 GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
                 LeaveAlliance();
@@ -82,11 +83,24 @@ namespace LpClient.Tests
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
         }
 
-        // The leader of an alliance with its warp gate raids a station of Nova's from its view and
-        // wins; then he raids a second station: its view offers the raid attack, which he presses
-        // and deploys, then retreats; the end screen's attack again brings him back to the view,
-        // where the attack waits for its cooldown and, pressed, starts none. The alliance's raids
-        // as the server holds them: the first won, the second running.
+        // A station of the own alliance as the server holds it, which the client's cache holds the
+        // same.
+        static AllianceStationCommon SameStation(Guid allianceId, Guid stationId)
+        {
+            ExampleStart.Tick(5);
+            var server = Stations(allianceId).Single(s => s.Id == stationId);
+            var client = ClientCache.AllianceCache.OwnAllianceData.GetStationById(stationId);
+            Func<AllianceStationCommon, string> held = s => $"level {s.Level}, state {(StationState)s.State}, upgrading {s.IsUpgrading}, contributed {s.PlasticContributed}/{s.AlloyContributed}/{s.ExoContributed}";
+            Assert.Equal(held(server), held(client));
+            return server;
+        }
+
+        // The leader of an alliance with the warp gate that his state brings raids a station of
+        // Nova's from its view and wins; then he raids a second station: its view offers the raid
+        // attack, which he presses and deploys, then retreats; the end screen's attack again brings
+        // him back to the view, where the attack waits for its cooldown and, pressed, starts none.
+        // The alliance's raids as the server holds them: the first won, the second running, which
+        // Nova's defender raids hold.
         [Fact]
         public void ASecondRaidAfterAWonRaid()
         {
@@ -94,14 +108,9 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
             var allianceId = OwnAlliance();
-            BuildWarpGate();
             VisitStation(_start);
             AllianceRaidCommon first;
-            RaidAttack(GameServerStandIn.NovaThirdStationId, out first);
-            Combat.UI.EndUi end = null;
-            Assert.True(ExampleStart.TickUntil(() => !Combat.UI.CombatUiManager.Instance.CombatUi.activeSelf && (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 1800), "the attack did not end");
-            Assert.True(end.WinEffect.gameObject.activeSelf);
-            EventDelegate.Execute(end.HomeButton.onClick);
+            EventDelegate.Execute(WonRaidAttack(GameServerStandIn.NovaThirdStationId, out first).HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             _start.AtGalaxyMap();
@@ -110,11 +119,13 @@ namespace LpClient.Tests
             AllianceRaidCommon second;
             RetreatAndAttackAgain(RaidAttack(GameServerStandIn.NovaSecondStationId, out second));
 
-            AllianceRaidCommon[] raids = null;
+            AllianceRaidCommon[] raids = null, defending = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetRaidsAttackerRequest(allianceId, (code, r) => raids = r));
-            Assert.True(ExampleStart.TickUntil(() => raids != null, 150));
+            ClientCache.AllianceCache.GetAllianceData(GameServerStandIn.NovaAllianceId).GetDefenderRaids(r => defending = r);
+            Assert.True(ExampleStart.TickUntil(() => raids != null && defending != null, 150));
             Assert.Contains(raids, r => r.AllianceRaidId == first.AllianceRaidId && r.IsCompleted);
             Assert.Contains(raids, r => r.AllianceRaidId == second.AllianceRaidId && !r.IsCompleted);
+            Assert.Contains(defending, r => r.AllianceRaidId == second.AllianceRaidId && r.AttackerAllianceId == allianceId);
             Assert.Equal(second.AllianceRaidId, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid.AllianceRaidId);
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
             _start.AtGalaxyMap();
@@ -122,10 +133,10 @@ namespace LpClient.Tests
             LeaveAlliance();
         }
 
-        // The leader of an alliance with a built booster station starts his planet's upgrade in
-        // his station; its alliance boost button, pressed, has the booster station's
-        // boost cut the construction's time on the server as in the client. Pressed again before
-        // the boost is ready, nothing changes.
+        // The leader of a new alliance, which holds the booster station that his state brings,
+        // starts his planet's upgrade in his station; its alliance boost button shows over the
+        // planet and, pressed, has the booster station's boost cut the construction's time on the
+        // server as in the client. Pressed again before the boost is ready, nothing changes.
         [Fact]
         public void BoostingThePlanetsConstruction()
         {
@@ -133,11 +144,6 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
             OwnAlliance();
-            AllianceStationCommon booster = null;
-            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.BoosterStation, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => booster = created });
-            Assert.True(ExampleStart.TickUntil(() => booster != null, 150));
-            Contribute(booster.Id);
-
             VisitStation(_start, false);
             var planet = ExampleStart.Server.State.Buildings.First(b => b.Type == (byte)BuildingType.Planet);
             var visual = BuildingSystem.Building.BuildingManager.instance.GetBuildingWithId(planet.Id);
@@ -145,13 +151,10 @@ namespace LpClient.Tests
             NewInputSystem.SceneHandlers.PlayerOwnManagementHandler.instance.StartUpgradeBuilding();
             NewInputSystem.BuildingManagementHandler.Instance.CancelSelectingBuilding();
             Assert.True(ExampleStart.TickUntil(() => planet.IsUpgrading, 60), "the server did not start the upgrade");
-            // The boost looked for over the planet under construction, as the station's start has
-            // its speed up controller do once the station's buildings are loaded (the start's build
-            // UI stands inactive, so the controller's own listener never runs).
-            var start = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.BuildSceneStart>();
-            start.AllianceSpeedupController.TryShowBoost();
-            Assert.True(ExampleStart.TickUntil(() => ClientCache.AllianceCache.OwnAllianceData.Boosts != null && ClientCache.AllianceCache.OwnAllianceData.Boosts.Any(b => b.StationId == booster.Id && b.Type == Common.Enum.BoostType.PlanetCultivator), 150), "no boost offered");
-            var button = start.AllianceSpeedupController.speedUpButtonContainer.GetComponent<UIButton>();
+            var speedup = UnityEngine.Object.FindObjectOfType<GameEvents.Subscribers.Scene.BuildSceneStart>().AllianceSpeedupController;
+            Assert.True(ExampleStart.TickUntil(() => speedup.speedUpButtonContainer.gameObject.activeInHierarchy, 150), "no boost offered");
+            Assert.Contains(ClientCache.AllianceCache.OwnAllianceData.Boosts, b => b.StationId == PlayerStateBuilder.BoosterStationId && b.Type == Common.Enum.BoostType.PlanetCultivator);
+            var button = speedup.speedUpButtonContainer.GetComponent<UIButton>();
             var started = planet.UpdateTimeStamp;
             EventDelegate.Execute(button.onClick);
             Assert.True(ExampleStart.TickUntil(() => planet.UpdateTimeStamp < started, 150), "the server did not boost the construction");
@@ -172,9 +175,10 @@ namespace LpClient.Tests
             LeaveAlliance();
         }
 
-        // The leader of an alliance with its warp gate taps its bank on the map and presses its
-        // info button: the station's info window shows its name and health; then his warp gate:
-        // its info window shows the gate charged (the configuration charges it at once).
+        // The leader of an alliance with the warp gate that his state brings taps its bank on the
+        // map and presses its info button: the station's info window shows its name and health;
+        // then his warp gate: its info window shows the gate charged (the configuration charges it
+        // at once).
         [Fact]
         public void ReadingAStationsAndAWarpGatesInfoOnTheMap()
         {
@@ -182,7 +186,6 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             LeaveAlliance();
             var allianceId = OwnAlliance();
-            BuildWarpGate();
             var stations = Stations(allianceId);
             var bank = Info<UIRevamped.StationBuildingInfo.StationBuildingInfoDisplayer>(MapStation(stations.Single(s => s.SubType == (int)AllianceStationType.AllianceBank).Id), w => w.BuildingName.text != "");
             Assert.Equal("Bank", bank.BuildingName.text);
@@ -210,19 +213,6 @@ namespace LpClient.Tests
             T window = null;
             Assert.True(ExampleStart.TickUntil(() => (window = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(w => w.transform.parent != null && shown(w))) != null, 150), "no info window");
             return window;
-        }
-
-        // A station of the own alliance built up to its first level (a contribution as the
-        // donation panel sends it), the alliance's stations read again.
-        static void Contribute(Guid stationId)
-        {
-            short? code = null;
-            Network.PhotonEngine.MessageHandler.Instance.SendOperation(new ContributeToStationUpgradeRequest(stationId, 100, CurrencyType.Plastic, ResourceUseType.BuyWithResources, 0, PusherChannelWrapper.PusherWrapper.Instance.SocketId, c => code = c));
-            Assert.True(ExampleStart.TickUntil(() => code != null, 150));
-            ClientCache.AllianceCache.OwnAllianceData.InvalidateStations();
-            AllianceStationCommon[] stations = null;
-            ClientCache.AllianceCache.OwnAllianceData.GetStations(s => stations = s);
-            Assert.True(ExampleStart.TickUntil(() => stations != null, 150));
         }
 
         // The player's plastic, alloy or exo as the server holds it.
