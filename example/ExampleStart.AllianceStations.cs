@@ -145,16 +145,7 @@ namespace Example
             station.ShortDescription = Child(info, "ShortDescription").AddComponent<UILabel>();
             station.LongDescription = Child(info, "LongDescription").AddComponent<UILabel>();
             station.InfoEntries = Child(info, "InfoEntries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
-            var entryObject = (GameObject)Resources.Load("Prefabs/UI/InfoLineEntry");
-            var entry = entryObject.AddComponent<LpClient.UIRevamped.InfoLineEntry>();
-            entry.PreLabel = Child(entryObject, "Pre").AddComponent<UILabel>();
-            entry.InfoLabel = Child(entryObject, "Info").AddComponent<UILabel>();
-            entry.AdditionalInfoLabel = Child(entryObject, "AdditionalInfo").AddComponent<UILabel>();
-            entry.ExplainLabel = Child(entryObject, "Explain").AddComponent<UILabel>();
-            entry.Icon = Child(entryObject, "Icon").AddComponent<LpClient.UIRevamped.LineIcon>();
-            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.LineIcon.LineIconSprite>();
-            entry.Icon.Sprite = entry.Icon.gameObject.AddComponent<UI2DSprite>();
-            station.InfoEntries.EntryPrefab = entryObject;
+            station.InfoEntries.EntryPrefab = InfoLineEntryPrefab();
             info.SetActive(true);
             shape.AllianceStationInfoContainer = info;
 

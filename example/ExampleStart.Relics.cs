@@ -94,6 +94,18 @@ namespace Example
             displayer.BoostDescription = Child(displayer.Content, "BoostDescription").AddComponent<UILabel>();
             displayer.CurrencyIcon = CurrencyIcon(displayer.Content, "CurrencyIcon");
             displayer.InfoEntries = Child(displayer.Content, "InfoEntries").AddComponent<ListEntries>();
+            displayer.InfoEntries.EntryPrefab = InfoLineEntryPrefab();
+            displayer.SellButton = Child(displayer.Content, "SellButton").AddComponent<UIButton>();
+            displayer.SellButton.onClick.Add(new EventDelegate(displayer.SellRelic));
+            displayer.SellPrice = Child(displayer.SellButton.gameObject, "Price").AddComponent<UILabel>();
+            prefab.SetActive(true);
+            return prefab;
+        }
+
+        // An info window's line (its pre, info, additional and explain labels and icon), the entry prefab
+        // of the relic, station and building info windows.
+        static GameObject InfoLineEntryPrefab()
+        {
             var entryObject = (GameObject)Resources.Load("Prefabs/UI/InfoLineEntry");
             var entry = entryObject.AddComponent<InfoLineEntry>();
             entry.PreLabel = Child(entryObject, "Pre").AddComponent<UILabel>();
@@ -103,12 +115,7 @@ namespace Example
             entry.Icon = Child(entryObject, "Icon").AddComponent<LineIcon>();
             entry.Icon.Sprites = new System.Collections.Generic.List<LineIcon.LineIconSprite>();
             entry.Icon.Sprite = entry.Icon.gameObject.AddComponent<UI2DSprite>();
-            displayer.InfoEntries.EntryPrefab = entryObject;
-            displayer.SellButton = Child(displayer.Content, "SellButton").AddComponent<UIButton>();
-            displayer.SellButton.onClick.Add(new EventDelegate(displayer.SellRelic));
-            displayer.SellPrice = Child(displayer.SellButton.gameObject, "Price").AddComponent<UILabel>();
-            prefab.SetActive(true);
-            return prefab;
+            return entryObject;
         }
     }
 }

@@ -28,16 +28,7 @@ namespace Example
             BuildingInfoWindow.BuildingName = Child(info, "Name").AddComponent<UILabel>();
             BuildingInfoWindow.IconSprite = BuildingIcon(info);
             BuildingInfoWindow.InfoEntries = Child(info, "InfoEntries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
-            var line = (GameObject)Resources.Load("Prefabs/UI/InfoLineEntry");
-            var entry = line.AddComponent<LpClient.UIRevamped.InfoLineEntry>();
-            entry.PreLabel = Child(line, "Pre").AddComponent<UILabel>();
-            entry.InfoLabel = Child(line, "Info").AddComponent<UILabel>();
-            entry.AdditionalInfoLabel = Child(line, "AdditionalInfo").AddComponent<UILabel>();
-            entry.ExplainLabel = Child(line, "Explain").AddComponent<UILabel>();
-            entry.Icon = Child(line, "Icon").AddComponent<LpClient.UIRevamped.LineIcon>();
-            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.LineIcon.LineIconSprite>();
-            entry.Icon.Sprite = entry.Icon.gameObject.AddComponent<UI2DSprite>();
-            BuildingInfoWindow.InfoEntries.EntryPrefab = line;
+            BuildingInfoWindow.InfoEntries.EntryPrefab = InfoLineEntryPrefab();
             BuildingInfoWindow.ShortDescription = Child(info, "ShortDescription").AddComponent<UILabel>();
             BuildingInfoWindow.LongDescription = Child(info, "LongDescription").AddComponent<UILabel>();
             Click(actions.InfoButton, () => info.SetActive(true));
