@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Example
 {
     // "_MergeScene": the galaxy map's shapes of browsed areas' objects, its camera's (absent) bounds, its
-    // search manager and the campaign's dialogs, the mark that a player search's targets wear, and the
+    // search manager and the campaign's dialogs and events, the mark that a player search's targets wear, and the
     // map UI's actions on the selected object (its buttons, which follow the selection).
     public static partial class ExampleStart
     {
@@ -35,6 +35,8 @@ namespace Example
             new GameObject("MapSearchManager").AddComponent<MapSearchManager>();
             // The campaign's dialogs, which a player search's spotted target asks for.
             new GameObject("DialogSystem").AddComponent<LpClient.GameSystems.Campaign.DialogSystem>();
+            // The campaign's events (a campaign target scouted, won or lost): its dialogs and steps.
+            new GameObject("CampaignEventHandler").AddComponent<LpClient.GameSystems.Campaign.CampaignEventHandler>();
             Mesh(Child(Object.FindObjectOfType<PlayerShape>().CampaignPlayerTargetIndicatorPrefab, "Mesh"));
 
             var actionsObject = Child(galaxyMap.UiContainer, "GalaxyObjectActions");

@@ -442,6 +442,7 @@ namespace Example
         {
             LpClient.GameEvents.InheritedGameEvents.SceneEvents.AttackSceneEndEvent ended = null;
             LpClient.GameEvents.Events.AddListener<LpClient.GameEvents.InheritedGameEvents.SceneEvents.AttackSceneEndEvent>(e => ended = e);
+            var campaignStep = LpClient.GameSystems.Campaign.CampaignCache.CurrentCampaignStep;
             Object.FindObjectOfType<LpClient.GameEvents.Subscribers.Scene.ViewSceneStart>().AttackButton.GetComponent<LpClient.BuildingSystem.UI.AttackButton>().AttackButtonPress();
             LpClient.Combat.Tutorial.CombatTutorial.SecondOverseerCombatTutorial tutorial = null;
             var started = TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.Attack
@@ -497,7 +498,8 @@ namespace Example
                 + (ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.FinishedSecondOverseerAttack) ? " with " : " without ") + TutorialCheckpoint.FinishedSecondOverseerAttack
                 + ", the overseer's chest " + (chest != null ? ClientCache.EndAiAttackResult.OverseerChest.ChestType + " level " + ClientCache.EndAiAttackResult.OverseerChest.PlanetLevel + " shown" : "not shown")
                 + ", the tutorial's arrow " + (follower != null && redeem != null && follower.TargetWidget == redeem.transform ? "on its redeem button" : "elsewhere")
-                + ", the end panel " + (tutorial.AttackEndingPanel.gameObject.activeInHierarchy ? "shown" : "hidden") + ", exceptions " + exceptions());
+                + ", the end panel " + (tutorial.AttackEndingPanel.gameObject.activeInHierarchy ? "shown" : "hidden") + ", the campaign on from step " + campaignStep + " to "
+                + LpClient.GameSystems.Campaign.CampaignCache.CurrentCampaignStep + ", exceptions " + exceptions());
             return won && ended.DidAttackerWin && follower != null && exceptions() == 0;
         }
 

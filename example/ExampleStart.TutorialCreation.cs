@@ -50,7 +50,7 @@ namespace Example
             var shown = TickUntil(() => (chest = Object.FindObjectOfType<RedeemChestDisplayer>()) != null && RedeemArrow(tutorial) != null && RedeemArrow(tutorial).activeSelf, 600);
             Tick(SettleFrames);
             var claim = chest != null ? chest.NoAllianceContainer.GetComponentInChildren<UIButton>() : null;
-            Log("tutorial: the second overseer's chest " + (shown ? "shown" : "not shown") + ", rewards " + (chest != null ? string.Join(", ", chest.RewardList.GetComponentsInChildren<LpClient.Combat.UI.RewardEntry>().Select(e => e.Amount + " " + e.Type)) : "none")
+            Log("tutorial: the second overseer's chest " + (shown ? "shown" : "not shown") + ", rewards " + (chest != null ? string.Join(", ", chest.RewardList.GetAllEntries().Cast<LpClient.Combat.UI.RewardEntry>().Select(e => e.Amount + " " + e.Type)) : "none")
                 + (shown && RedeemArrow(tutorial).GetComponent<LpClient.NewInputSystem.InputProcessingWrapper.UI.NGUIWidgetFollowing>().TargetWidget == claim.transform ? ", the arrow on its claim button" : ", no arrow on its claim button")
                 + ", the end panel " + (tutorial.AttackEndingPanel.gameObject.activeInHierarchy ? "shown" : "not shown") + ", " + TutorialCheckpoint.FinishedSecondOverseerAttack
                 + (ClientCache.CheckpointManager.CheckpointIsReached(TutorialCheckpoint.FinishedSecondOverseerAttack) ? " reached" : " not reached") + ", exceptions " + exceptions());
@@ -112,7 +112,8 @@ namespace Example
             var player = ClientCache.OwnPlayer;
             var planet = LpClient.GalaxyMap.Manager.MapSystem.MapManager.Instance.ObjectRepository.GetMapObject(player.ClusterId, player.AreaId, player.GalaxySlotNumber);
             Log("tutorial: the created player on the map" + (toMap ? "" : " not") + ", his planet named \"" + (planet != null ? planet.NameText.text : "") + "\", the server's checkpoints "
-                + string.Join(", ", Server.State.TutorialCheckpoints.Select(c => (TutorialCheckpoint)c)) + ", next checkpoint " + (next.HasValue ? next.Value.ToString() : "none") + ", exceptions " + exceptions());
+                + string.Join(", ", Server.State.TutorialCheckpoints.Select(c => (TutorialCheckpoint)c)) + ", next checkpoint " + (next.HasValue ? next.Value.ToString() : "none") + ", his campaign at step " + player.CurrentCampaignStep
+                + " (the server's " + Server.State.Player.CurrentCampaignStep + "), exceptions " + exceptions());
             return toMap && exceptions() == 0;
         }
     }

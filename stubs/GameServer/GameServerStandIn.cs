@@ -62,6 +62,8 @@ namespace GameServer
             // After the battles' operations: the replays of attacks on the player answer through their GetReplay.
             RegisterReplayOperations();
             RegisterLootDeliveryOperations();
+            // After the battles' and the rewards' operations: an attack on the campaign's overseer.
+            RegisterCampaignOperations();
         }
 
         partial void RegisterStationOperations();
@@ -75,6 +77,7 @@ namespace GameServer
         partial void RegisterBigEventOperations();
         partial void RegisterReplayOperations();
         partial void RegisterLootDeliveryOperations();
+        partial void RegisterCampaignOperations();
         // Other objects that an area's data adds to the map's areas.
         partial void AddBattleObjects(Guid clusterId, byte areaId, List<NewGalaxyObjectContainerCommon> objects);
         // A done request that tells the server (its Task flag) that it advanced the player's daily tasks.

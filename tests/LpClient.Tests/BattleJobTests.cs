@@ -229,6 +229,53 @@ namespace LpClient.Tests
             AtGalaxyMap(_start);
         }
     
+        // The campaign at its overseer step on both sides (where its last player target won leaves
+        // it): the overseer stands where the campaign's finder puts it; its view's attack, won, moves
+        // the campaign on to its next step on both sides (EndAiBattle), and the step's chest that the
+        // win brings is opened on the server.
+        [Fact]
+        public void WinningTheCampaignsOverseerMovesTheCampaignOn()
+        {
+            var overseerStep = GameSystems.Campaign.CampaignCache.CurrentCampaignStepConstant.NextStepId;
+            ExampleStart.Server.State.Player.CurrentCampaignStep = overseerStep;
+            ClientCache.OwnPlayer.CurrentCampaignStep = overseerStep;
+            WithSquadsAtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var step = GameSystems.Campaign.CampaignCache.CurrentCampaignStepConstant;
+            Assert.Equal(Common.Constants.Campaign.Enum.CampaignTargetType.Overseer, step.TargetType);
+            var finder = ((GalaxyMap.Manager.MapSystem.Handler.AreaType.NormalAreaHandler)MapManager.Instance.AreaHandler.GetAreaTypeHandler(CommonData.TypeEnums.AreaType.Normal)).CampaignOverseerFinder;
+            var at = finder.GetTargetLocation(ClientCache.OwnPlayer.GalaxyPositionData);
+            // The overseer's area, drawn before the step came, is drawn anew once the player panned away from it.
+            Camera.main.transform.position += new Vector3(10 * Common.Configurations.GalaxyMapConfig.Instance.AreaSize_UnityUnit, 0f, 0f);
+            Assert.True(ExampleStart.TickUntil(() => !MapManager.Instance.ObjectRepository.GetAllClusters()[at.ClusterId].ContainsKey((byte)at.AreaId), 300), "the overseer's area stayed");
+            PressView(InArea(at.ClusterId, (byte)at.AreaId, o => GameSystems.Campaign.CampaignCache.IsOverseer(o.Data.NewGalaxyObjectCommon)));
+            Assert.True(Loaded(GameState.GameState.View), "the overseer's view did not load");
+            ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+            Combat.AttackScene scene = null;
+            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+            ExampleStart.Tick(5);
+            Tap(new Vector3(26f, 0f, 0f));
+            ClientCache.EndAiAttackResult = null;
+            Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAiAttackResult != null, 1800), "the battle did not end");
+
+            // Won: the campaign's dialog over, the step's chest shows; claimed, home to the station.
+            UIRevamped.RedeemChest.RedeemChestDisplayer chest = null;
+            Assert.True(ExampleStart.TickUntil(() => (chest = UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>()) != null && chest.gameObject.activeInHierarchy, 300), "no chest shown");
+            var won = ClientCache.EndAiAttackResult.OverseerChest;
+            Assert.Equal(step.OverseerTarget.Reward, won.ChestType);
+            var credits = ClientCache.OwnPlayer.Credit;
+            var serverCredits = ExampleStart.Server.State.Player.Credit;
+            chest.Confirm();
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build && won.IsRedeemed, 600), "the chest was not opened");
+            Assert.Equal(step.NextStepId, GameSystems.Campaign.CampaignCache.CurrentCampaignStep);
+            Assert.Equal(step.NextStepId, ExampleStart.Server.State.Player.CurrentCampaignStep);
+            Assert.True(ExampleStart.Server.Chests.Single(c => c.ChestId == won.ChestId).IsRedeemed);
+            Assert.True(ClientCache.OwnPlayer.Credit > credits);
+            Assert.Equal(ClientCache.OwnPlayer.Credit - credits, ExampleStart.Server.State.Player.Credit - serverCredits);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            AtGalaxyMap(_start);
+        }
+
         // Attacking the rival: his station comes into the battle (StartPlayerAttack); after the
         // squad is down, retreat (pressed and confirmed) ends it lost (EndBattle), the cost paid.
         [Fact]

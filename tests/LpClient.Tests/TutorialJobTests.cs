@@ -77,7 +77,7 @@ namespace LpClient.Tests
                 Assert.Contains("tutorial: the second overseer's attack step SecondOverseerDeploy with Sini's message \"Another overseer. Deploy your troops on the ring.\", its arrow at (25.5, 0.0)", output);
                 Assert.Contains("tutorial: the second overseer's attack step SecondOverseerTapTurret with Sini's message \"\", its arrow at (20.0, 0.0)", output);
                 Assert.Contains("tutorial: the second overseer's attack step SecondOverseerTapPlanet with Sini's message \"\", its arrow at (16.0, 0.0)", output);
-                Assert.Contains("tutorial: the attack on the second overseer ended won with FinishedSecondOverseerAttack, the overseer's chest OverseerChest level 1 shown, the tutorial's arrow on its redeem button, the end panel hidden, exceptions 0", output);
+                Assert.Contains("tutorial: the attack on the second overseer ended won with FinishedSecondOverseerAttack, the overseer's chest OverseerChest level 1 shown, the tutorial's arrow on its redeem button, the end panel hidden, the campaign on from step 2 to 1, exceptions 0", output);
                 // The second overseer's attack won: the player claims its chest where the arrow
                 // points, taps on past Sini's praise and names himself (a name too short first, which
                 // the popup refuses and sends nowhere); the created player comes home and his name
@@ -89,6 +89,7 @@ namespace LpClient.Tests
                 Assert.Contains("tutorial: the player created as \"newcommander\" on the server (creation requests 1), home in Build", output);
                 Assert.Contains("own player \"newcommander\", popup closed, exceptions 0", output);
                 Assert.Contains("tutorial: the created player on the map, his planet named \"newcommander\"", output);
+                Assert.Contains("his campaign at step 1 (the server's 1)", output);
                 Assert.DoesNotContain("Exception:", output);
                 // The map's shapes start their coroutines in every state (a level-up in the
                 // station updates the bots).

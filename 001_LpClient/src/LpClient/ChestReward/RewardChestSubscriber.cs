@@ -199,8 +199,8 @@ namespace LpClient.ChestReward
             {
                 MetricsWrapper.LogMetrics("chest:donation:notDonated");
             }
-            // Daily sources send only the chest id and source.
-            if (e.Source == ChestSourceType.DailyTask || e.Source == ChestSourceType.DailyChest)
+            // Daily and campaign sources send only the chest id and source.
+            if (e.Source == ChestSourceType.DailyTask || e.Source == ChestSourceType.DailyChest || e.Source == ChestSourceType.Campaign)
             {
                 MessageHandler.Instance.SendOperation(new RedeemChestRequest(e.Chest.ChestId, e.Source,
                 e.DonateToAlliance, (s) =>
