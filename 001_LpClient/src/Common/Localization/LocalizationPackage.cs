@@ -103,7 +103,9 @@ namespace Common.Localization
         }
         
         public DialogLocalizationData GetDialogLocalizationData(string type) {
-            return GetLocalizationOfType(type, DialogMessages, t => t.Type == type);
+            // Null when the package holds no dialog of that type, as each caller reads a missing dialog.
+            var dialog = GetLocalizationOfType(type, DialogMessages, t => t.Type == type);
+            return dialog.Type == type ? dialog : null;
         }
 
         /// <summary>
