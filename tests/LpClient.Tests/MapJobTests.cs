@@ -88,6 +88,7 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
             // As the campaign's beacon on the own planet does.
+            _start.NoCampaignPlayerSuggested();
             new GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.CampaignPlayerBeaconHandler().ActivateNavigation();
             var search = MapSearchManager.Instance.GetSearch("CampaignPlayerSearch");
             try

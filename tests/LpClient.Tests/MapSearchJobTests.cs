@@ -40,6 +40,7 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             var actions = Object.FindObjectOfType<GalaxyObjectActions>();
             var camera = Camera.main.transform.position;
+            _start.NoCampaignPlayerSuggested();
             new GalaxyMap.Objects.GalaxyObject.Module.BeaconHandler.CampaignPlayerBeaconHandler().ActivateNavigation();
             var search = MapSearchManager.Instance.GetSearch("CampaignPlayerSearch");
             var dropped = new System.Collections.Generic.List<Guid>();

@@ -49,6 +49,16 @@ namespace LpClient.Tests
             }
         }
 
+        // As on a device where the campaign suggested no player yet: no campaign player search left
+        // running (each alliance created, joined or left starts one, and suggests two players it
+        // never suggests again within the day) nor suggestion kept, where a job reads a new search.
+        public void NoCampaignPlayerSuggested()
+        {
+            GalaxyMap.SearchSystem.MapSearchManager.Instance.DestroySearch("CampaignPlayerSearch");
+            GalaxyMap.SearchSystem.PlayerSuggestionManager.ClearPlayerSuggestionDatabase();
+            typeof(GalaxyMap.SearchSystem.PlayerSuggestionManager).GetField("_suggestedPlayerDatabase", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+
         // Does what ends in the map's reload and ticks until the map finished loading again and its
         // loading cover is gone.
         public static void ReloadingTheMap(Action action)
