@@ -51,10 +51,16 @@ namespace LpClient.Tests
 
         // As on a device where the campaign suggested no player yet: no campaign player search left
         // running (each alliance created, joined or left starts one, and suggests two players it
-        // never suggests again within the day) nor suggestion kept, where a job reads a new search.
+        // never suggests again within the day) nor suggestion or target's bookmark kept, where a job
+        // reads a new search.
         public void NoCampaignPlayerSuggested()
         {
             GalaxyMap.SearchSystem.MapSearchManager.Instance.DestroySearch("CampaignPlayerSearch");
+            foreach (var mark in GalaxyMap.Manager.GalaxyBookmarkManager.Instance.GetBooksMarksOfType(Common.Enum.GalaxyBookmarkType.Rogue))
+            {
+                GalaxyMap.Manager.GalaxyBookmarkManager.Instance.RemoveGalaxyBookmark(mark.TargetId);
+            }
+            ExampleStart.Tick(2);
             GalaxyMap.SearchSystem.PlayerSuggestionManager.ClearPlayerSuggestionDatabase();
             typeof(GalaxyMap.SearchSystem.PlayerSuggestionManager).GetField("_suggestedPlayerDatabase", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
