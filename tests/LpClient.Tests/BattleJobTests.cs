@@ -230,9 +230,10 @@ namespace LpClient.Tests
         }
     
         // The campaign at its overseer step on both sides (where its last player target won leaves
-        // it): the overseer stands where the campaign's finder puts it; its view's attack, won, moves
-        // the campaign on to its next step on both sides (EndAiBattle), and the step's chest that the
-        // win brings is opened on the server.
+        // it): the overseer stands where the campaign's finder puts it; its view's attack, retreated
+        // from, is lost and leaves the campaign at its step; attacked again and won, it moves the
+        // campaign on to its next step on both sides (EndAiBattle), and the step's chest that the win
+        // brings is opened on the server.
         [Fact]
         public void WinningTheCampaignsOverseerMovesTheCampaignOn()
         {
@@ -248,15 +249,39 @@ namespace LpClient.Tests
             // The overseer's area, drawn before the step came, is drawn anew once the player panned away from it.
             Camera.main.transform.position += new Vector3(10 * Common.Configurations.GalaxyMapConfig.Instance.AreaSize_UnityUnit, 0f, 0f);
             Assert.True(ExampleStart.TickUntil(() => !MapManager.Instance.ObjectRepository.GetAllClusters()[at.ClusterId].ContainsKey((byte)at.AreaId), 300), "the overseer's area stayed");
-            PressView(InArea(at.ClusterId, (byte)at.AreaId, o => GameSystems.Campaign.CampaignCache.IsOverseer(o.Data.NewGalaxyObjectCommon)));
-            Assert.True(Loaded(GameState.GameState.View), "the overseer's view did not load");
-            ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
-            Combat.AttackScene scene = null;
-            Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
-            ExampleStart.Tick(5);
-            Tap(new Vector3(26f, 0f, 0f));
-            ClientCache.EndAiAttackResult = null;
-            Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAiAttackResult != null, 1800), "the battle did not end");
+            void AttackTheOverseer(bool retreat)
+            {
+                PressView(InArea(at.ClusterId, (byte)at.AreaId, o => GameSystems.Campaign.CampaignCache.IsOverseer(o.Data.NewGalaxyObjectCommon)));
+                Assert.True(Loaded(GameState.GameState.View), "the overseer's view did not load");
+                ViewAttackButton().GetComponent<BuildingSystem.UI.AttackButton>().AttackButtonPress();
+                Combat.AttackScene scene = null;
+                Assert.True(ExampleStart.TickUntil(() => (scene = UnityEngine.Object.FindObjectOfType<Combat.AttackScene>()) != null && scene.AttackComponentInitializerComponent.SquadButtonManager.SquadButtons.Count > 0, 600), "the attack did not load");
+                ExampleStart.Tick(5);
+                Tap(new Vector3(26f, 0f, 0f));
+                ClientCache.EndAiAttackResult = null;
+                if (retreat)
+                {
+                    ExampleStart.Tick(30);
+                    var button = Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>();
+                    button.OnButtonPress();
+                    ExampleStart.Tick(5);
+                    button.OnButtonPress();
+                }
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAiAttackResult != null, 1800), "the battle did not end");
+            }
+
+            AttackTheOverseer(true);
+            Assert.Null(ClientCache.EndAiAttackResult.OverseerChest);
+            Assert.Equal((step.StepId, overseerStep), (GameSystems.Campaign.CampaignCache.CurrentCampaignStep, ExampleStart.Server.State.Player.CurrentCampaignStep));
+            Combat.UI.EndUi end = null;
+            Assert.True(ExampleStart.TickUntil(() => (end = UnityEngine.Object.FindObjectOfType<Combat.UI.EndUi>()) != null, 300), "no end panel");
+            Assert.Equal("Defeat", end.ResultLabel.text);
+            EventDelegate.Execute(end.HomeButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
+            AtGalaxyMap(_start);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+
+            AttackTheOverseer(false);
 
             // Won: the campaign's dialog over, the step's chest shows; claimed, home to the station.
             UIRevamped.RedeemChest.RedeemChestDisplayer chest = null;
