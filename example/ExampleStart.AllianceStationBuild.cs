@@ -30,11 +30,7 @@ namespace Example
         {
             var prefab = (GameObject)Resources.Load("Prefabs/UI/BuildStationMenuEntry");
             var entry = prefab.AddComponent<BuildStationMenuEntry>();
-            entry.Icon = Child(prefab, "Icon").AddComponent<LpClient.UIRevamped.StationBuildingIcon>();
-            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationBuildingIconSprite>();
-            entry.Icon.Sprites3D = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationIcon3D>();
-            entry.Icon.Sprite = Child(entry.Icon.gameObject, "Sprite").AddComponent<UI2DSprite>();
-            entry.Icon.SpriteMasked = Child(entry.Icon.gameObject, "SpriteMasked").AddComponent<UI2DSprite>();
+            entry.Icon = StationBuildingIcon(prefab, "Icon");
             entry.NameLabel = Child(prefab, "Name").AddComponent<UILabel>();
             entry.CountLabel = Child(prefab, "Count").AddComponent<UILabel>();
             entry.LimitLabel = Child(prefab, "Limit").AddComponent<UILabel>();

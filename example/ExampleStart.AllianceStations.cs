@@ -137,11 +137,7 @@ namespace Example
             info.SetActive(false);
             var station = info.AddComponent<LpClient.UIRevamped.StationBuildingInfo.StationBuildingInfoDisplayer>();
             station.BuildingName = Child(info, "BuildingName").AddComponent<UILabel>();
-            station.IconSprite = Child(info, "Icon").AddComponent<LpClient.UIRevamped.StationBuildingIcon>();
-            station.IconSprite.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationBuildingIconSprite>();
-            station.IconSprite.Sprites3D = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationIcon3D>();
-            station.IconSprite.Sprite = Child(station.IconSprite.gameObject, "Sprite").AddComponent<UI2DSprite>();
-            station.IconSprite.SpriteMasked = Child(station.IconSprite.gameObject, "SpriteMasked").AddComponent<UI2DSprite>();
+            station.IconSprite = StationBuildingIcon(info, "Icon");
             station.ShortDescription = Child(info, "ShortDescription").AddComponent<UILabel>();
             station.LongDescription = Child(info, "LongDescription").AddComponent<UILabel>();
             station.InfoEntries = Child(info, "InfoEntries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();

@@ -25,11 +25,7 @@ namespace Example
             rewardEntry.ChestTypeIcon.ChestIcons = new LpClient.UIRevamped.ChestTypeIcons.EventChestRewardIcon[0];
             rewardEntry.ChestTypeIcon.Sprite = rewardEntry.ChestTypeIcon.gameObject.AddComponent<UI2DSprite>();
             rewardEntry.TypeLabel = Child(entry, "Type").AddComponent<UILabel>();
-            rewardEntry.StationIcon = Child(entry, "StationIcon").AddComponent<LpClient.UIRevamped.StationBuildingIcon>();
-            rewardEntry.StationIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationBuildingIconSprite>();
-            rewardEntry.StationIcon.Sprites3D = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationIcon3D>();
-            rewardEntry.StationIcon.Sprite = Child(rewardEntry.StationIcon.gameObject, "Sprite").AddComponent<UI2DSprite>();
-            rewardEntry.StationIcon.SpriteMasked = Child(rewardEntry.StationIcon.gameObject, "SpriteMasked").AddComponent<UI2DSprite>();
+            rewardEntry.StationIcon = StationBuildingIcon(entry, "StationIcon");
             rewardEntry.RelicIcon = Child(entry, "RelicIcon").AddComponent<LpClient.UIRevamped.RelicBuildingIcon>();
             rewardEntry.RelicIcon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.RelicBuildingIcon.RelicBuildingIconSprite>();
             rewardEntry.RelicIcon.Sprite = rewardEntry.RelicIcon.gameObject.AddComponent<UI2DSprite>();

@@ -345,6 +345,18 @@ namespace Example
             return icon;
         }
 
+        // An alliance station's icon (its sprite and masked sprite), in the station info window, the
+        // station build menu's rows and the raid reward rows.
+        static LpClient.UIRevamped.StationBuildingIcon StationBuildingIcon(GameObject parent, string name)
+        {
+            var icon = Child(parent, name).AddComponent<LpClient.UIRevamped.StationBuildingIcon>();
+            icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationBuildingIconSprite>();
+            icon.Sprites3D = new System.Collections.Generic.List<LpClient.UIRevamped.StationBuildingIcon.StationIcon3D>();
+            icon.Sprite = Child(icon.gameObject, "Sprite").AddComponent<UI2DSprite>();
+            icon.SpriteMasked = Child(icon.gameObject, "SpriteMasked").AddComponent<UI2DSprite>();
+            return icon;
+        }
+
         static LpClient.UIRevamped.UnitIcon UnitIcon(GameObject parent)
         {
             var icon = Child(parent, "Icon").AddComponent<LpClient.UIRevamped.UnitIcon>();
