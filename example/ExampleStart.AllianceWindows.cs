@@ -92,12 +92,13 @@ namespace Example
             return window;
         }
 
-        // A tab of the window and its content.
+        // A tab of the window, its content and its button.
         static TabController Tab(GameObject window, string name, MultiTabController tabs)
         {
             var tab = Child(window, name).AddComponent<TabController>();
             tab.multiTabController = tabs;
             tab.TabContentContainer = Child(tab.gameObject, "Content").transform;
+            tab.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(tab.SelectSelf));
             return tab;
         }
 

@@ -313,7 +313,8 @@ namespace Example
             return view;
         }
 
-        // A tab bar: its MultiTabController over one tab a content, the tabs its children.
+        // A tab bar: its MultiTabController over one tab a content, the tabs its children, each
+        // with its button.
         static TabController[] LeaderboardTabs(GameObject parent, string name, string[] tabNames, params GameObject[] contents)
         {
             var bar = Child(parent, name).AddComponent<MultiTabController>();
@@ -325,6 +326,7 @@ namespace Example
                 tab.InactiveHeader = Child(tab.gameObject, "InactiveHeader").transform;
                 Child(tab.InactiveHeader.gameObject, "Label").AddComponent<UILabel>();
                 tab.TabContentContainer = contents[i].transform;
+                tab.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(tab.SelectSelf));
                 return tab;
             }).ToArray();
             return bar.tabs;

@@ -283,6 +283,10 @@ namespace Example
             panel.Header = Label(panelObject, "Header");
             panel.SearchTab = Tab(panelObject, "SearchTab");
             panel.RequestTab = Tab(panelObject, "RequestTab");
+            // The tabs' bar: the search's rows or the requests' rows shown.
+            panel.SearchTab.TabContentContainer = panel.SearchEntries.transform;
+            panel.RequestTab.TabContentContainer = panel.RequestEntries.transform;
+            panelObject.AddComponent<MultiTabController>().tabs = new[] { panel.SearchTab, panel.RequestTab };
             panel.QueryStringTooShort = Child(panelObject, "QueryStringTooShort").transform;
             panel.QueryStringTooShortLabel = Label(panel.QueryStringTooShort.gameObject, "Label");
             return panel;
@@ -333,6 +337,7 @@ namespace Example
             var tab = Child(parent, name).AddComponent<TabController>();
             tab.ActiveHeader = Label(tab.gameObject, "ActiveHeader").transform;
             tab.InactiveHeader = Label(tab.gameObject, "InactiveHeader").transform;
+            tab.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(tab.SelectSelf));
             return tab;
         }
 

@@ -90,6 +90,12 @@ namespace LpClient.Tests
             Invite();
             var view = OpenInfo();
             Rows(view).Single(r => r.NameLabel.text == "wanderer").ManageMember();
+            // The members tab's button shows the members again, in place of his management.
+            var tabs = view.AllianceInfoController.MultiTabController.tabs;
+            EventDelegate.Execute(tabs[0].GetComponent<UIButton>().onClick);
+            Assert.True(view.AllianceMembersDisplayer.gameObject.activeInHierarchy);
+            Assert.False(tabs[1].TabContentContainer.gameObject.activeSelf);
+            Rows(view).Single(r => r.NameLabel.text == "wanderer").ManageMember();
             var manage = view.GetComponentInChildren<AllianceMemberManageDisplayer>();
             Assert.False(manage.SetMemberButton.isEnabled);
 

@@ -184,12 +184,16 @@ namespace LpClient.Tests
             var panel = ChatJobTests.OpenFriendManagement();
             try
             {
+                // The requests tab's button shows the requests in place of the search's rows.
+                EventDelegate.Execute(panel.RequestTab.GetComponent<UIButton>().onClick);
+                Assert.True(panel.RequestEntries.gameObject.activeSelf && !panel.SearchEntries.gameObject.activeSelf);
                 var request = panel.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Lyra");
                 Assert.NotNull(request);
                 request.Refuse();
             }
             finally
             {
+                EventDelegate.Execute(panel.SearchTab.GetComponent<UIButton>().onClick);
                 panel.gameObject.SetActive(false);
             }
             Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.Any(f => f.FriendPlayerId == PlayerStateBuilder.LyraId && f.Status == (byte)FriendStatus.RejectedFriend), 150));

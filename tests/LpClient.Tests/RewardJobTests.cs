@@ -421,27 +421,32 @@ namespace LpClient.Tests
                 Assert.Equal("Global", view.GlobalTab.ActiveHeader.GetComponentInChildren<UILabel>().text);
                 var ownEntry = view.GlobalList.GetAllEntries().Cast<GUI.LeaderboardUI.LeaderboardEntry>().Single(e => e.Name.text == server.State.Player.Name);
                 Assert.Equal(new PlayerLevelLogic().ResolveLevel(server.State.Player.TotalXP).ToString(), ownEntry.Level.text);
-                view.Dailies[0].SelectSelf();
+                Press(view.Dailies[0]);
                 AssertShowsRanked(view.GlobalDailyList, null, true);
-                view.LocalTab.SelectSelf();
+                Press(view.LocalTab);
                 AssertShowsRanked(view.LocalList, players.Where(p => p.ClusterId == server.State.Player.ClusterId), true);
-                view.Dailies[1].SelectSelf();
+                Press(view.Dailies[1]);
                 AssertShowsRanked(view.LocalDailyList, null, true);
-                view.FriendTab.SelectSelf();
+                Press(view.FriendTab);
                 AssertShowsRanked(view.FriendList, new[] { server.State.Player }.Concat(friends), false);
 
                 // The selected tab pressed again stays the one shown.
-                view.FriendTab.SelectSelf();
+                Press(view.FriendTab);
                 Assert.True(view.FriendList.gameObject.activeInHierarchy);
                 Assert.False(view.GlobalList.gameObject.activeInHierarchy || view.LocalList.gameObject.activeInHierarchy);
             }
             finally
             {
-                view.GlobalTab.SelectSelf();
-                view.AllTimes[0].SelectSelf();
+                Press(view.GlobalTab);
+                Press(view.AllTimes[0]);
                 view.gameObject.SetActive(false);
             }
             Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        static void Press(GUI.Generic.TabController tab)
+        {
+            EventDelegate.Execute(tab.GetComponent<UIButton>().onClick);
         }
 
         // The list shows the player; with players given, their names ranked by score (then name) with
