@@ -142,6 +142,15 @@ namespace LpClient.Tests
             var exceptions = _start.Exceptions.Count;
             EnterStation();
             var count = ExampleStart.Server.State.Buildings.Length;
+            // The economy tab's button shows its rows with their descriptions; the defense tab's its own again.
+            EventDelegate.Execute(ExampleStart.StationBuildButton.GetComponent<UIButton>().onClick);
+            var menu = LpClient.UIRevamped.BuildMenu.BuildMenuDisplayer.Instance;
+            var tabs = menu.GetComponentInChildren<LpClient.GUI.Generic.MultiTabController>().tabs;
+            EventDelegate.Execute(tabs[1].GetComponent<UIButton>().onClick);
+            Assert.False(menu.Tab1.gameObject.activeSelf);
+            Assert.Equal("Builds fighters.", menu.Tab2.GetAllEntries().Cast<LpClient.UIRevamped.BuildMenu.BuildMenuEntry>().Single(e => e.BuildingType == BuildingType.FighterFactory).ShortDescription.text);
+            EventDelegate.Execute(tabs[0].GetComponent<UIButton>().onClick);
+            Assert.True(menu.Tab1.gameObject.activeSelf && !menu.Tab2.gameObject.activeSelf);
             Assert.Equal("Built 0/4", PickFromBuildMenu(BuildingType.DefensiveRocket).BuiltAmountLabel.text);
             PressPlacement("ConfirmButton");
             Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Buildings.Length == count + 1, 60), "the server did not create the first building");

@@ -130,6 +130,8 @@ namespace LpClient.Tests
                 var name = type == BuildingType.Turret ? "Turret" : "Credit collector";
                 EventDelegate.Execute(ExampleStart.StationBuildingActions.InfoButton.GetComponent<UIButton>().onClick);
                 Assert.Equal(name + " level 1", ExampleStart.BuildingInfoWindow.BuildingName.text);
+                Assert.Equal(type == BuildingType.Turret ? "A laser defense." : "Produces credits.", ExampleStart.BuildingInfoWindow.ShortDescription.text);
+                Assert.NotEqual("", ExampleStart.BuildingInfoWindow.LongDescription.text);
                 Assert.Contains(ExampleStart.BuildingInfoWindow.InfoEntries.GetAllEntries().OfType<InfoLineEntry>(), e => e.PreLabel.text == "Health");
                 ExampleStart.BuildingInfoWindow.gameObject.SetActive(false);
                 var gems = Gems();
