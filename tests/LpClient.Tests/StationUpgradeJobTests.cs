@@ -84,6 +84,9 @@ namespace LpClient.Tests
                 Assert.Equal(("Instant", "Upgrade"), (panel.InstantLabel.text, panel.UpgradeLabel.text));
                 Assert.Contains(panel.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => e.PreLabel.text == "Health");
                 Assert.All(panel.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => Assert.NotEmpty(e.PreLabel.text));
+                // Its capacity row: this level's and the next level's gain.
+                var capacity = Common.Constants.Conf.Instance.GetBuildingConstant(ServerBuilding(id).Type).Capacity;
+                Assert.Contains(panel.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => e.PreLabel.text == "Capacity" && e.InfoLabel.text == capacity[level].ToString() && e.NextValueLabel.text == (capacity[level + 1] - capacity[level]).ToString());
                 Assert.Matches(ActivityLogJobTests.Time, panel.UpgradeTimeLabel.text);
                 panel.StartUpgrade();
                 Assert.False(ExampleStart.BuildingUpgrade.gameObject.activeSelf);

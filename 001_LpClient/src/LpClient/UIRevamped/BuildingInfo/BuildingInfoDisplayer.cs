@@ -165,6 +165,7 @@ namespace LpClient.UIRevamped.BuildingInfo
                         break;
 
                     case BuildingType.Garage:
+                    case BuildingType.Barracks:
                         this.DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.UnitCapacity, buildingConstant.Capacity[tempBuildingLevelIndex]);
                         break;
 
@@ -187,6 +188,7 @@ namespace LpClient.UIRevamped.BuildingInfo
                         break;
 
                     case BuildingType.Bunker:
+                    case BuildingType.Headquarters:
                     {
                         var consts = Conf.Instance.PlanetConstant;
 
@@ -206,6 +208,7 @@ namespace LpClient.UIRevamped.BuildingInfo
                     }
 
                     case BuildingType.DroneStation:
+                    case BuildingType.Drone:
 
                         var healerDroneConst = Conf.Instance.GetDroneConstant(DroneType.Healer);
                         var scoutDroneConst  = Conf.Instance.GetDroneConstant(DroneType.Scout);

@@ -210,46 +210,55 @@ namespace LpClient.UIRevamped.BuildingUpgrade
                                 buildingConstant.ShieldHp[upgradeLevel]);
                             break;
                         case BuildingType.CreditMine:
+                        case BuildingType.CreditCollector:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Production, LineIconType.Credit, 
                                 buildingConstant.CollectionRate[nextLevel], buildingConstant.CollectionRate[upgradeLevel]);
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.Credit,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
                         case BuildingType.PlasticMine:
+                        case BuildingType.PlasticCollector:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Production, LineIconType.Plastic, 
                                 buildingConstant.CollectionRate[nextLevel], buildingConstant.CollectionRate[upgradeLevel]);
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.Plastic,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
                         case BuildingType.AlloyMine:
+                        case BuildingType.AlloyCollector:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Production, LineIconType.Alloy, 
                                 buildingConstant.CollectionRate[nextLevel], buildingConstant.CollectionRate[upgradeLevel]);
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.Alloy,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
                         case BuildingType.ExoMine:
+                        case BuildingType.ExoCollector:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Production, LineIconType.Exo, 
                                 buildingConstant.CollectionRate[nextLevel], buildingConstant.CollectionRate[upgradeLevel]);
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.Exo,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
                         case BuildingType.CreditVault:
+                        case BuildingType.CreditStorage:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.Credit,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
                         case BuildingType.PlasticVault:
+                        case BuildingType.PlasticStorage:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.Plastic,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
                         case BuildingType.AlloyVault:
+                        case BuildingType.AlloyStorage:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.Alloy,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
                         case BuildingType.ExoVault:
+                        case BuildingType.ExoStorage:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.Exo,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
                         case BuildingType.UnitStorage:
+                        case BuildingType.Barracks:
                             DisplayProperty(LocalizationManager.Instance.GenericBuilding.Capacity, LineIconType.UnitCapacity,
                                 buildingConstant.Capacity[nextLevel], buildingConstant.Capacity[upgradeLevel]);
                             break;
@@ -278,6 +287,7 @@ namespace LpClient.UIRevamped.BuildingUpgrade
                             break;
 
                         case BuildingType.DroneBase:
+                        case BuildingType.Drone:
                             DroneConstant healerConst = Conf.Instance.GetDroneConstant(DroneType.Healer);
                             DroneConstant scoutConst = Conf.Instance.GetDroneConstant(DroneType.Scout);
                             // Drones built per hour, truncated; e.g. a 900 second build time gives
