@@ -204,6 +204,9 @@ namespace LpClient.Tests
                 Assert.Equal("Research lab", ExampleStart.ResearchLab.HeaderLabel.text);
                 Assert.Equal((type == UnitType.Healer ? "Healer" : "Barrier projector") + " level " + (level + 1), window.Name.text);
                 Assert.All(window.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => Assert.NotEmpty(e.PreLabel.text));
+                // Its damage line (a healer's heal line): per second and the next level's gain, both positive.
+                var unit = Common.Constants.Conf.Instance.GetUnitConstant(type);
+                Assert.Contains(window.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => e.PreLabel.text == (type == UnitType.Healer ? "Heal" : "Damage") && e.InfoLabel.text == Math.Abs(unit.Damage[level] * unit.FireRate).ToString("0") && e.NextValueLabel.text == Math.Abs((unit.Damage[level + 1] - unit.Damage[level]) * unit.FireRate).ToString("0"));
                 Assert.Matches(ActivityLogJobTests.Time, window.UpgradeTimeLabel.text);
                 window.StartUpgrade();
                 Assert.False(ExampleStart.ResearchLab.gameObject.activeSelf);

@@ -231,6 +231,11 @@ namespace LpClient.UIRevamped.UnitUpgrade
 					switch(unitConstant.Type)
 					{
 						case UnitType.Cannon:
+						case UnitType.DamageDealer1:
+						case UnitType.DamageDealer2:
+						case UnitType.DamageDealerTierTwo:
+						case UnitType.BarrierProjector:
+						case UnitType.DamageDealerDroid:
 							displayProperty(_panelLocalization.Damage, LineIconType.Damage, 
 								unitConstant.Damage[topLevel] * unitConstant.FireRate, 
 								unitConstant.Damage[nextLevel] * unitConstant.FireRate);
@@ -260,6 +265,7 @@ namespace LpClient.UIRevamped.UnitUpgrade
 							break;
 						
 						case UnitType.Cleric:					
+						case UnitType.Healer:
 							// Cleric damage is stored negative for healing, so it is negated to
 							// show a positive heal.
 							displayProperty(_panelLocalization.Heal, LineIconType.Heal, 
