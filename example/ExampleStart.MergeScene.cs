@@ -314,6 +314,8 @@ namespace Example
             galaxyObject.NameText = Text(galaxyObject.InfoContainer, "NameText");
             galaxyObject.NameTextShadow = Text(galaxyObject.InfoContainer, "NameTextShadow");
             galaxyObject.LevelText = Text(galaxyObject.InfoContainer, "LevelText");
+            // A friend's name and highlight take the friend colour.
+            galaxyObject.FriendPlayerColor = Color.green;
             galaxyObject.InfoContainer.GetComponent<LpClient.GUI.Generic.AutoScripts.AutoCenterMeshes>().renderers = new Renderer[]
             {
                 galaxyObject.NameText.GetComponent<MeshRenderer>(), galaxyObject.LevelText.GetComponent<MeshRenderer>()

@@ -229,8 +229,12 @@ namespace Example
             row.OnlineStatusSprite = Child(prefab, "OnlineStatus").AddComponent<UISprite>();
             row.JoinEventButton = Child(prefab, "JoinEventButton").AddComponent<UIButton>();
             Label(row.JoinEventButton.gameObject, "Label");
+            row.JoinEventButton.onClick.Add(new EventDelegate(row.JoinEvent));
             row.CancelContainer = Child(prefab, "Cancel").transform;
             row.CancelNameLabel = Label(row.CancelContainer.gameObject, "Name");
+            var cancel = Child(row.CancelContainer.gameObject, "CancelButton").AddComponent<UIButton>();
+            Label(cancel.gameObject, "Label");
+            cancel.onClick.Add(new EventDelegate(row.CancelRequest));
             row.OnlineColor = Color.green;
             row.OfflineColor = Color.gray;
             entries.EntryPrefab = prefab;
@@ -276,6 +280,7 @@ namespace Example
             search.NameLabel = Label(searchRow, "Name");
             search.RequestButton = Child(searchRow, "RequestButton").AddComponent<UIButton>();
             Label(search.RequestButton.gameObject, "Label");
+            search.RequestButton.onClick.Add(new EventDelegate(search.Request));
             panel.SearchEntries.EntryPrefab = searchRow;
             panel.SearchInputLabel = Label(panelObject, "SearchInput");
             panel.SearchLoadingContainer = Child(panelObject, "SearchLoading").transform;
@@ -311,7 +316,8 @@ namespace Example
             return prefab;
         }
 
-        // A friend request row: the player's name with accept, reject and block buttons.
+        // A friend request row: the player's name with accept, reject (their click lists the row's
+        // Accept and Refuse) and block buttons.
         static GameObject FriendRequestPrefab()
         {
             var prefab = (GameObject)Resources.Load("Prefabs/Chat/FriendRequestEntry");
@@ -319,8 +325,10 @@ namespace Example
             row.NameLabel = Label(prefab, "Name");
             row.AcceptButtonLabel = Label(prefab, "AcceptButton");
             row.AcceptButton = row.AcceptButtonLabel.transform;
+            row.AcceptButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(row.Accept));
             row.RejectButtonLabel = Label(prefab, "RejectButton");
             row.RejectButton = row.RejectButtonLabel.transform;
+            row.RejectButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(row.Refuse));
             row.BlockButtonLabel = Label(prefab, "BlockButton");
             row.BlockButton = row.BlockButtonLabel.transform;
             row.AcceptedContainer = Child(prefab, "Accepted").transform;

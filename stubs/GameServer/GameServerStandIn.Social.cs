@@ -201,6 +201,18 @@ namespace GameServer
             return true;
         }
 
+        // Another player that this server knows asks the one player to be friends: the request waits
+        // among the player's friends and is pushed on the player's own channel.
+        public void RequestFriendship(Guid playerId)
+        {
+            var friends = (_state.Friends ?? new FriendCommon[0]).Where(f => f.FriendPlayerId != playerId).ToList();
+            friends.Add(new FriendCommon { FriendPlayerId = playerId, FriendName = _players[playerId].Name, Status = (byte)FriendStatus.IncomingInvite });
+            _state.Friends = friends.ToArray();
+            PusherBroker.Publish(PusherChannelResolver.GetPlayerPersonalChannelName(_state.Player.Id),
+                PusherChannelResolver.GetEventName(NetworkEventType.FriendsUpdate),
+                MiniJSON.Json.Serialize(new Dictionary<string, object> { { "FriendId", playerId.ToString() }, { "OperationType", (int)FriendOperationType.NewInvite } }));
+        }
+
         // Another player invites the one player into his alliance: the invite joins the player's
         // activity and is pushed on the player's own channel.
         public void InviteToAlliance(Guid allianceId, string allianceName, Guid inviterId, string inviterName)

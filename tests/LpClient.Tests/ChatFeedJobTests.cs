@@ -172,7 +172,7 @@ namespace LpClient.Tests
             return Entries(list).Select(e => e.PostContentLabel.text).ToList();
         }
 
-        // Lyra's friend request refused from the friend panel: the personal news fetched next holds
+        // Lyra's friend request refused from its row's reject button: the personal news fetched next holds
         // one item fewer, as the server counts them at each fetch.
         [Fact]
         public void PersonalNewsFollowTheFriendRequests()
@@ -186,7 +186,7 @@ namespace LpClient.Tests
             {
                 var request = panel.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Lyra");
                 Assert.NotNull(request);
-                request.Refuse();
+                EventDelegate.Execute(request.RejectButton.GetComponent<UIButton>().onClick);
             }
             finally
             {
@@ -218,7 +218,7 @@ namespace LpClient.Tests
             {
                 ExampleStart.Server.InviteToEvent(PlayerStateBuilder.FriendId, "Nova", big.Event, big.ClusterId, areaId);
                 Assert.True(ExampleStart.TickUntil(() => FriendRow("Nova").JoinEventButton.gameObject.activeSelf, 150), "the invitation did not come");
-                FriendRow("Nova").JoinEvent();
+                EventDelegate.Execute(FriendRow("Nova").JoinEventButton.onClick);
                 Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the event's view did not load");
                 Assert.Contains(big.Participants, p => p.PlayerId == ClientCache.OwnPlayer.Id);
                 Assert.True(ClientCache.EventCache.IsPlayerParticipatingInEvent(big.Event.EventId));

@@ -169,8 +169,9 @@ namespace LpClient.Tests
 
         // The friend panel opened from the friend list's manage button: a search shorter than the
         // configured minimum is not sent (the panel says so); Orion, found by the search, is invited
-        // and waits in the friend list, and Vega's request is accepted: he joins the friend list
-        // with the message he left (fetched as his channel's history). The server holds both.
+        // from his row's add button and waits in the friend list, and Vega's request is accepted
+        // from its row's accept button: he joins the friend list with the message he left (fetched
+        // as his channel's history). The server holds both.
         [Fact]
         public void FriendManagementFromTheFriendListsButton()
         {
@@ -196,11 +197,11 @@ namespace LpClient.Tests
                 Assert.False(panel.QueryStringTooShort.gameObject.activeSelf);
                 var found = panel.SearchEntries.GetAllEntries().OfType<FriendSearchEntry>().Single();
                 Assert.Equal("Orion.1", found.NameLabel.text);
-                found.Request();
+                EventDelegate.Execute(found.RequestButton.onClick);
 
                 var request = panel.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().FirstOrDefault(e => e.NameLabel.text == "Vega");
                 Assert.NotNull(request);
-                request.Accept();
+                EventDelegate.Execute(request.AcceptButton.GetComponent<UIButton>().onClick);
             }
             finally
             {
@@ -215,10 +216,54 @@ namespace LpClient.Tests
             Assert.NotNull(row);
             Assert.True(row.CancelContainer.gameObject.activeSelf);
 
-            // Orion's invite withdrawn again, so the list stands as it was.
-            row.CancelRequest();
+            // Orion's invite withdrawn again from his row's cancel button, so the list stands as it was.
+            EventDelegate.Execute(row.CancelContainer.GetComponentInChildren<UIButton>().onClick);
             Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Friends.All(f => f.FriendPlayerId != orion.PlayerId), 150));
             Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
+        // A player on the map asks to be friends: the chat button's badge counts his request, which
+        // its row's accept button accepts; both sides hold him as a friend, and his planet, tapped on
+        // the map, shows him in the friend colour.
+        [Fact]
+        public void AFriendRequestCountsOnTheChatButtonAndTheFriendIsMarkedOnTheMap()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var badge = Chat.ChatToggler.GetComponent<UIRevamped.ChatToggleButtonNotification>().RequestCountLabel;
+            Func<int> requests = () => int.TryParse(badge.text, out var count) ? count : 0;
+            var before = requests();
+            var ranger = ExampleStart.Server.MapPlayerCommons.Last();
+            var friends = ChatSystem.FriendList.FriendList.Instance;
+            ExampleStart.Server.RequestFriendship(ranger.Id);
+            try
+            {
+                Assert.True(ExampleStart.TickUntil(() => requests() == before + 1, 150), "the badge does not count the request");
+                var panel = OpenFriendManagement();
+                var request = panel.RequestEntries.GetAllEntries().OfType<FriendRequestEntry>().Single(e => e.NameLabel.text == ranger.Name);
+                EventDelegate.Execute(request.AcceptButton.GetComponent<UIButton>().onClick);
+                panel.gameObject.SetActive(false);
+                Assert.True(ExampleStart.TickUntil(() => friends.Friendstatus(ranger.Id) == CommonData.TypeEnums.FriendStatus.Friends, 150), "the request was not accepted");
+                Assert.Contains(ExampleStart.Server.State.Friends, f => f.FriendPlayerId == ranger.Id && f.Status == (byte)CommonData.TypeEnums.FriendStatus.Friends);
+                Assert.Equal(before, requests());
+
+                var drawn = BattleJobTests.InArea(ranger.ClusterId, (byte)ranger.AreaId, o => o.Data.TargetId == ranger.Id);
+                GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(drawn.transform);
+                ExampleStart.Tick(2);
+                Assert.Equal(drawn.FriendPlayerColor, drawn.HighlightGraphics.GetComponent<SpriteRenderer>().color);
+                var name = drawn.NameText.color;
+                Assert.Equal(drawn.FriendPlayerColor, new Color(name.r, name.g, name.b));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+                if (friends.HasFriendWithId(ranger.Id))
+                {
+                    friends.RemoveFriendRequest(ranger.Id, ok => { });
+                    ExampleStart.Tick(30);
+                }
+            }
         }
     }
 }

@@ -61,15 +61,17 @@ namespace LpClient
             {
                 return;
             }
+            // Only the alpha fades: a colour that a shape sets later (a friend's, the own player's)
+            // stays.
             for (int i = 0; i < _texts.Length; i++)
             {
-                Color c = _textColors[i];
-                _texts[i].color = new Color(c.r, c.g, c.b, c.a * factor);
+                Color c = _texts[i].color;
+                _texts[i].color = new Color(c.r, c.g, c.b, _textColors[i].a * factor);
             }
             for (int i = 0; i < _sprites.Length; i++)
             {
-                Color c = _spriteColors[i];
-                _sprites[i].color = new Color(c.r, c.g, c.b, c.a * factor);
+                Color c = _sprites[i].color;
+                _sprites[i].color = new Color(c.r, c.g, c.b, _spriteColors[i].a * factor);
             }
         }
     }

@@ -19,7 +19,7 @@ namespace CommonData.TypeEnums {
         RejectedByFriend,
         RejectedFriend,
         OutgoingInvite,
-        Accepted,
         Friends = Friend,
+        Accepted = Friend,
     }
 }

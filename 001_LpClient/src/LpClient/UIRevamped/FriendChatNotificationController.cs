@@ -133,7 +133,7 @@ namespace LpClient.UIRevamped
 
         private int GetNewRequestCount(Friend friend)
         {
-            if (friend.Status == FriendStatus.Pending && !GetRequestSeen(friend.Id))
+            if (friend.Status == FriendStatus.IncomingInvite && !GetRequestSeen(friend.Id))
             {
                 return 1;
             }

@@ -91,7 +91,7 @@ namespace LpClient.ChatSystem.FriendList
             var newStatus = (FriendStatus)status;
             // The channel is released only when a pending status changes to some other status. The
             // first assignment from null never unsubscribes.
-            if (Status == FriendStatus.Pending && Status != null && newStatus != FriendStatus.Pending)
+            if (Status == FriendStatus.IncomingInvite && Status != null && newStatus != FriendStatus.IncomingInvite)
             {
                 Unsubscribe();
             }
