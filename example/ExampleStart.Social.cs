@@ -148,6 +148,8 @@ namespace Example
             // with the feed.
             togglerObject.AddComponent<UISprite>();
             togglerObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(toggler.ToggleChat));
+            // The chat's feed button folds the feed in and out again.
+            Child(toggler.ChatClientContainer.gameObject, "ExtendedChatButton").AddComponent<UIButton>().onClick.Add(new EventDelegate(toggler.ToggleExtendedChat));
             Child(root, "ChatSwipeHandler").AddComponent<ChatSwipeHandler>().ToggleHandler = toggler;
             togglerObject.SetActive(true);
             return toggler;

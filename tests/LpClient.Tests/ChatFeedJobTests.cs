@@ -99,7 +99,8 @@ namespace LpClient.Tests
         // The chat's toggle button opens the chat, and a swipe right from it extends the chat with
         // the feed; an empty post is not sent; a post goes out from its input and is liked, and the
         // second post reads the lists again: both as fresh (newest first) and hot (the liked first)
-        // and the liked one as trending, as the server counts them.
+        // and the liked one as trending, as the server counts them. The feed's button closes the
+        // feed and opens it again.
         [Fact]
         public void PostingAndLikingInTheFeed()
         {
@@ -140,6 +141,18 @@ namespace LpClient.Tests
                 Assert.Equal(posts + 2, server.Length);
                 Assert.Equal(1, server.Single(p => p.Text == "First light over cluster one").LikeCount);
                 Assert.Equal(0, server.Single(p => p.Text == "Anyone for a raid?").LikeCount);
+
+                // The chat's feed button folds the feed in and, pressed again, shows it with its
+                // lists read again as the server holds them.
+                var feedButton = toggler.ChatClientContainer.GetComponentInChildren<UIButton>(true);
+                EventDelegate.Execute(feedButton.onClick);
+                Assert.False(feed.gameObject.activeInHierarchy);
+                Assert.False(toggler.IsExtendedChatEnabled);
+                EventDelegate.Execute(feedButton.onClick);
+                Assert.True(feed.gameObject.activeInHierarchy);
+                Assert.True(ExampleStart.TickUntil(() => Texts(feed.TrendPostEntries).Count == 1, 150), "the feed did not read its lists again");
+                Assert.Equal(server.Select(p => p.Text).Take(Texts(feed.FreshPostEntries).Count), Texts(feed.FreshPostEntries));
+                Assert.True(Entries(feed.HotPostEntries).First().UnVoteContainer.gameObject.activeSelf);
             }
             finally
             {
