@@ -46,9 +46,10 @@ namespace LpClient.Tests
             return end;
         }
 
-        // The FFA event stands in its event area; selecting it and pressing view joins it and shows
-        // it; its attack destroys its main building, wins it and earns the medal's rewards, and the
-        // event's chest comes by loot ship to the station, where it is collected.
+        // The FFA event stands in its event area, where the radar's search finds it; selecting it
+        // and pressing view joins it and shows it; its attack destroys its main building, wins it
+        // and earns the medal's rewards, and the event's chest comes by loot ship to the station,
+        // where it is collected.
         [Fact]
         public void AnFfaEventIsJoinedAttackedAndWon()
         {
@@ -58,6 +59,11 @@ namespace LpClient.Tests
             var radar = AddRadar();
             try
             {
+                // The map loaded again with the radar: its event search finds the FFA.
+                GalaxyMapStart.ReloadingTheMap(() => GameState.GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true));
+                GalaxyMap.SearchSystem.MapSearch search = null;
+                Assert.True(ExampleStart.TickUntil(() => (search = GalaxyMap.SearchSystem.MapSearchManager.Instance.GetSearch("RadarEventSearch")) != null && search.IsSearchDone, 300), "the radar's search did not finish");
+                Assert.Equal(ffa.EventId, Assert.Single(search.GetFoundTargets()).TargetId);
                 var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
                 var target = BattleJobTests.InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
                 Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
@@ -109,6 +115,7 @@ namespace LpClient.Tests
             {
                 ClientCache.OwnBuildings.Remove(radar);
                 _start.AtGalaxyMap();
+                GalaxyMap.SearchSystem.MapSearchManager.Instance.DestroySearch("RadarEventSearch");
             }
         }
 
@@ -139,6 +146,7 @@ namespace LpClient.Tests
                 Assert.Equal(new[] { CommonData.TypeEnums.ChestType.EventNormal, CommonData.TypeEnums.ChestType.EventRare, CommonData.TypeEnums.ChestType.EventUnique }, chests.Select(c => c.ChestIcon.CurrentType));
                 Assert.True(chests[0].CurrentChestEffect.gameObject.activeSelf);
                 Assert.Equal("Participants", window.ParticipantLabel.text);
+                Assert.Equal("Exposed shipment", window.EventNameLabel.text);
                 // The chest reached, pressed, says that it is the reward so far.
                 EventDelegate.Execute(chests[0].GetComponent<UIButton>().onClick);
                 var bubble = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.PopupExtraInfo>().Single(p => p.gameObject != chests[0].PopupPrefab);

@@ -169,6 +169,47 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // Out of any alliance, the finder's seed search without a radar searches nothing (the
+        // finder stays); with one, it finds a free alliance area near the player's, one that the map
+        // holds with no object.
+        [Fact]
+        public void TheFindersSeedSearchFindsAFreeAllianceAreaWithARadar()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var camera = Camera.main.transform.position;
+            if (ClientCache.OwnPlayer.AllianceId != Guid.Empty)
+            {
+                GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
+            }
+            Object.FindObjectOfType<UIRevamped.GalaxyMap.AllianceInfoButton>().DisplayAllianceInfo();
+            var finder = Object.FindObjectOfType<UIRevamped.AllianceInfo.FindAllianceDisplayer>();
+            finder.FindSeeds();
+            Assert.Null(MapSearchManager.Instance.GetSearch("AllianceSeedSearch"));
+            Assert.True(finder.gameObject.activeSelf);
+            var radar = EventJobTests.AddRadar();
+            try
+            {
+                finder.FindSeeds();
+                var search = MapSearchManager.Instance.GetSearch("AllianceSeedSearch");
+                Assert.True(ExampleStart.TickUntil(() => search.IsSearchDone, 300), "the seed search did not finish");
+                var seed = Assert.Single(search.GetFoundTargets());
+                Assert.Equal(ClientCache.OwnPlayer.ClusterId, seed.ClusterId);
+                Assert.Contains((byte)seed.AreaId, Common.Logic.ClusterLogic.GetReservedAreaIds(seed.ClusterId, AreaType.Alliance));
+                var area = MapManager.Instance.CacheRepository.GetAreaCache(seed.ClusterId, seed.AreaId);
+                Assert.True(area == null || area.Count == 0);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ClientCache.OwnBuildings.Remove(radar);
+                MapSearchManager.Instance.DestroySearch("AllianceSeedSearch");
+                CameraWrapper.Instance.CancelCurrentLerp(true);
+                Camera.main.transform.position = camera;
+                ExampleStart.Tick(2);
+            }
+        }
+
         // The first free alliance area's seed selected and its create alliance button clicked: its popup.
         static UIRevamped.CreateAlliancePopupDisplayer CreateAlliancePopup()
         {

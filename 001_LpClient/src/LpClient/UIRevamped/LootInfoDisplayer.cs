@@ -81,7 +81,7 @@ namespace LpClient.UIRevamped
                 // Only one reward section is shown. Event stations come first, then overseers,
                 // then normal targets that are not the own alliance's. An own-alliance target
                 // shows no section.
-                if (target.Type == (int)GalaxyObjectType.EventStation)
+                if (target.Type == (int)GalaxyObjectType.Event)
                 {
                     HandleEventRewards(target);
                 }

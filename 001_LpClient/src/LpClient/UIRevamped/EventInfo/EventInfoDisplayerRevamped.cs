@@ -440,7 +440,7 @@ namespace LpClient.UIRevamped.EventInfo
                     return Conf.Instance.AllianceConstant.MaxPlayerPerOrbit * lastOrbitParticipantCount;
                 case EventType.Big:
                     return Conf.Instance.EventConstant.MaxBigEventChestParticipantThreshold;
-                case EventType.Instance:
+                case EventType.Ffa:
                     return eventSubTypeData.InstanceMaxPlayerCount;
             }
 

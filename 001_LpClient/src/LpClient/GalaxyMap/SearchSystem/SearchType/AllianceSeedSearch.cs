@@ -11,7 +11,7 @@ using UnityEngine;
 namespace LpClient.GalaxyMap.SearchSystem.SearchType
 {
     /// <summary>
-    /// Finds nearby space temple areas with no objects, where an alliance can still be founded.
+    /// Finds nearby alliance areas with no objects, where an alliance can still be founded.
     /// </summary>
     public class AllianceSeedSearch: MapSearch
     {
@@ -39,7 +39,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                 },
                 IncludeSearchedAreas = false,
                 IncludeOriginArea = false,
-                TargetAreas = new[] { CommonData.TypeEnums.AreaType.SpaceTemple },
+                TargetAreas = new[] { CommonData.TypeEnums.AreaType.Alliance },
                 OriginClusterId = ClientCache.OwnPlayer.ClusterId,
                 OriginAreaId = ClientCache.OwnPlayer.AreaId
             };

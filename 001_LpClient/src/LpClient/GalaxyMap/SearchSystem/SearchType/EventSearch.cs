@@ -17,7 +17,7 @@ using UnityEngine;
 namespace LpClient.GalaxyMap.SearchSystem.SearchType
 {
     /// <summary>
-    /// Finds visible, unfinished events in gas cloud areas within radar range; it searches again
+    /// Finds visible, unfinished events in event areas within radar range; it searches again
     /// when the player moves or a target moves.
     /// </summary>
     public class EventSearch : MapSearch
@@ -72,7 +72,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                 },
                 IncludeSearchedAreas = false,
                 IncludeOriginArea = false,
-                TargetAreas = new[] { CommonData.TypeEnums.AreaType.GasCloud },
+                TargetAreas = new[] { CommonData.TypeEnums.AreaType.Event },
                 OriginClusterId = ClientCache.OwnPlayer.ClusterId,
                 OriginAreaId = ClientCache.OwnPlayer.AreaId
             };
@@ -134,7 +134,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
 
         IEnumerator ProcessAreasAsync(Dictionary<Guid, Dictionary<byte, Dictionary<byte, NewGalaxyObjectCommon>>> searchDomain, Action onProcessingDone)
         {
-            // Slot 0 of a gas cloud area holds the event object.
+            // Slot 0 of an event area holds the event object.
             const byte EVENT_GALAXY_SLOT_NUMBER = 0;
 
             foreach (var cluster in searchDomain)
