@@ -59,7 +59,9 @@ namespace LpClient.Tests
             var radar = AddRadar();
             try
             {
-                // The map loaded again with the radar: its event search finds the FFA.
+                // The map loaded again with the radar: its event search (none left from before) finds
+                // the FFA.
+                GalaxyMap.SearchSystem.MapSearchManager.Instance.DestroySearch("RadarEventSearch");
                 GalaxyMapStart.ReloadingTheMap(() => GameState.GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true));
                 GalaxyMap.SearchSystem.MapSearch search = null;
                 Assert.True(ExampleStart.TickUntil(() => (search = GalaxyMap.SearchSystem.MapSearchManager.Instance.GetSearch("RadarEventSearch")) != null && search.IsSearchDone, 300), "the radar's search did not finish");
