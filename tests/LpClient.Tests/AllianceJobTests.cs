@@ -331,7 +331,11 @@ namespace LpClient.Tests
             OwnAlliance();
             VisitStation(_start);
             AllianceRaidCommon raid;
+            Func<int> raidsWon = () => ClientCache.AchievementController.GetAchievements().Single(a => a.Type == AchievementType.Raids).CurrentProgress;
+            var won = raidsWon();
             var end = WonRaidAttack(GameServerStandIn.NovaStationId, out raid);
+            // The won raid advances the raids achievement.
+            Assert.Equal(won + 1, raidsWon());
 
             BuildingHealthStateCommon[] healths = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetBuildingDamagesAttackerRequest(raid.TargetId, raid.AllianceRaidId, (code, h) => healths = h));
@@ -373,7 +377,10 @@ namespace LpClient.Tests
             var credits = ClientCache.OwnPlayer.Credit;
             var serverCredits = ExampleStart.Server.State.Player.Credit;
             entry.ClaimReward();
-            UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>();
+            // The won raid's chest shows its victory effect.
+            Assert.True(popup.VictoryAnimation.gameObject.activeSelf);
+            popup.Confirm();
             // Both add the credits up to the station's storage.
             var gained = Math.Min(contents, CollectorCalculator.GetMaxPlayerStorage(ExampleStart.Server.State.Buildings).Credit - serverCredits);
             Assert.True(gained > 0);

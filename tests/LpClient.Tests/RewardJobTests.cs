@@ -28,21 +28,24 @@ namespace LpClient.Tests
             _start = start;
         }
 
-        // The batch's chest, on its day, opened from the station's daily reward for the contents its
-        // chest rules give; the claimed contents fly to the station's resource bars.
+        // The sixth batch's chest (the unique one, of credits and gems), on its day, opened with the
+        // station's daily reward window's claim for the contents its chest rules give; the claimed
+        // contents fly to the station's resource bars and gem amount.
         [Fact]
         public void TheDailyRewardChestIsOpenedForItsContents()
         {
             var exceptions = _start.Exceptions.Count;
             EnterStation(_start);
-            var chest = ToChestDay();
+            var chest = ToChestDay(ChestType.Unique);
             var contents = new ChestLogic(chest.ChestId, chest.PlanetLevel, chest.ChestType).RewardsData;
             var credit = contents.Where(r => r.RewardType == RewardType.Credit).Sum(r => r.Amount);
-            Assert.True(credit > 0);
+            var gems = contents.Where(r => r.RewardType == RewardType.Gem).Sum(r => r.Amount);
+            Assert.True(credit > 0 && gems > 0);
             var serverCredit = ExampleStart.Server.State.Player.Credit;
             var clientCredit = ClientCache.OwnPlayer.Credit;
+            var (serverGems, clientGems) = (ExampleStart.Server.State.Player.Gems, ClientCache.OwnPlayer.Gems);
 
-            ClientCache.DailyRewardController.RedeemChest();
+            ExampleStart.DailyReward.RedeemReward();
             var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>();
             Assert.Equal(contents.Length, popup.RewardList.GetAllEntries().Count());
             popup.Confirm();
@@ -51,6 +54,8 @@ namespace LpClient.Tests
             ExampleStart.Tick(2);
             Assert.Equal(serverCredit + credit, ExampleStart.Server.State.Player.Credit);
             Assert.Equal(clientCredit + credit, ClientCache.OwnPlayer.Credit);
+            Assert.Equal(serverGems + gems, ExampleStart.Server.State.Player.Gems);
+            Assert.Equal(clientGems + gems, ClientCache.OwnPlayer.Gems);
             Assert.Equal(DailyRewardStatus.CurrentDayRedeemed, ClientCache.DailyRewardController.GetCurrentDayReward().Status);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             NextDay();
@@ -112,18 +117,26 @@ namespace LpClient.Tests
             Relogin();
         }
 
-        // Each day's reward claimed up to the batch's chest day: the server's chest of the batch.
-        static ChestCommon ToChestDay()
+        // Each day's reward claimed up to the batch's chest day (of the type asked: the chests before
+        // it opened): the server's chest of the batch.
+        static ChestCommon ToChestDay(ChestType? type = null)
         {
             var daily = ExampleStart.Server.State.DailyReward;
-            for (int day = 0; day <= DailyRewardLogic.BatchSize; day++)
+            for (int day = 0; day <= DailyRewardLogic.BatchSize * DailyRewardLogic.BatchCount; day++)
             {
                 var today = ClientCache.DailyRewardController.GetCurrentDayReward();
+                var chest = daily.RewardChest;
                 if (today is DailyChestRewardData && today.Status == DailyRewardStatus.CurrentlyAvailable)
                 {
-                    return daily.RewardChest;
+                    if (type == null || chest.ChestType == type)
+                    {
+                        return chest;
+                    }
+                    ClientCache.DailyRewardController.RedeemChest();
+                    UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+                    Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
                 }
-                if (today.Status == DailyRewardStatus.CurrentlyAvailable)
+                else if (today.Status == DailyRewardStatus.CurrentlyAvailable)
                 {
                     var claimedDay = daily.CurrentDay % DailyRewardLogic.BatchSize;
                     ClientCache.DailyRewardController.RedeemResources();

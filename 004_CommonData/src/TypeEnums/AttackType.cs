@@ -10,7 +10,6 @@ namespace CommonData.TypeEnums {
         Annihilation,
         SocialAttack,
         SimpleAttack,
-        ResourceStationAttack,
         // Other names of the attacks above, as their readers use them: an attack on a player's
         // station, on bots, on an alliance's station or raid.
         Base = Player,
@@ -23,5 +22,6 @@ namespace CommonData.TypeEnums {
         AiAttack = Bots,
         EventAttack = Event,
         AllianceAttack = Alliance,
+        ResourceStationAttack = Alliance,
     }
 }

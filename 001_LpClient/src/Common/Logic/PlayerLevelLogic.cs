@@ -80,6 +80,8 @@ namespace Common.Logic
                     }
                     var targetType = MapTargetSystemLogic.GetPlayerTargetType(levelDifference);
                     return targetType != MapTargetType.None;
+                // A raid on an alliance's station, as an attack on bots, always gives rewards.
+                case AttackType.Alliance:
                 case AttackType.Bots:
                     return true;
                 default:

@@ -26,7 +26,7 @@ namespace LpClient.Utility
             {RewardType.Plastic, CurrencyType.Plastic},
             {RewardType.Exo, CurrencyType.Exo},
             {RewardType.TimerSkip, CurrencyType.TimerSkips},
-            {RewardType.Golden, CurrencyType.Golden},
+            {RewardType.Gem, CurrencyType.Gem},
         };
 
         /// <summary>

@@ -94,7 +94,7 @@ namespace LpClient.UIRevamped.RedeemChest
             DisplayChestContent(chestRewards);
             HasAllianceContainer.SetState(isInAlliance);
             NoAllianceContainer.SetState(!isInAlliance);
-            VictoryAnimation.SetState(chest.ChestType == ChestType.AllianceBuildingVictory);
+            VictoryAnimation.SetState(chest.ChestType == ChestType.RaidWinner);
             
             _confirmCallBack = callBack;
             gameObject.SetState(true);
@@ -102,9 +102,8 @@ namespace LpClient.UIRevamped.RedeemChest
 
         public virtual void Confirm()
         {
-            // For alliance building victory chests, the fly-to-resource-bar effect is skipped on
-            // claim.
-            if (_chest.ChestType != ChestType.AllianceBuildingVictory)
+            // For a won raid's chests, the fly-to-resource-bar effect is skipped on claim.
+            if (_chest.ChestType != ChestType.RaidWinner)
             {
                 foreach (ICollectionEntry rewardCollectionEntry in RewardList.GetAllEntries())
                 {
