@@ -320,7 +320,7 @@ namespace LpClient.Tests
         // brings; after a station visit his squads are known. He views another alliance's station from the map and
         // starts a raid on it there (its members take part); the view shows again with its raid
         // attack button, which he presses, and deploys: the attack runs in the alliance attack
-        // mode, reports its damage and ends on the server, won; the station's buildings read
+        // mode, reports its damage and ends on the server, won (the raids achievement advanced); the station's buildings read
         // again show the damage, the raid stands won and the station destroyed; its loot ship is
         // fetched.
         [Fact]
@@ -360,7 +360,7 @@ namespace LpClient.Tests
         }
 
         // At the station the won raid's loot ship stands; delivered, its window lists the raid's
-        // reward, whose claim opens the raid's chest for its contents, on both sides.
+        // reward, whose claim opens the raid's chest (with its victory effect) for its contents, on both sides.
         static void ClaimRaidReward(Guid raidId)
         {
             LootDelivery.LootDeliveryButton ship = null;
