@@ -320,7 +320,7 @@ namespace LpClient.Tests
         // brings; after a station visit his squads are known. He views another alliance's station from the map and
         // starts a raid on it there (its members take part); the view shows again with its raid
         // attack button, which he presses, and deploys: the attack runs in the alliance attack
-        // mode, reports its damage and ends on the server, won; the station's buildings read
+        // mode, reports its damage and ends on the server, won (the raids achievement advanced); the station's buildings read
         // again show the damage, the raid stands won and the station destroyed; its loot ship is
         // fetched.
         [Fact]
@@ -331,7 +331,11 @@ namespace LpClient.Tests
             OwnAlliance();
             VisitStation(_start);
             AllianceRaidCommon raid;
+            Func<int> raidsWon = () => ClientCache.AchievementController.GetAchievements().Single(a => a.Type == AchievementType.Raids).CurrentProgress;
+            var won = raidsWon();
             var end = WonRaidAttack(GameServerStandIn.NovaStationId, out raid);
+            // The won raid advances the raids achievement.
+            Assert.Equal(won + 1, raidsWon());
 
             BuildingHealthStateCommon[] healths = null;
             Network.PhotonEngine.MessageHandler.Instance.SendOperation(new GetBuildingDamagesAttackerRequest(raid.TargetId, raid.AllianceRaidId, (code, h) => healths = h));
@@ -356,7 +360,7 @@ namespace LpClient.Tests
         }
 
         // At the station the won raid's loot ship stands; delivered, its window lists the raid's
-        // reward, whose claim opens the raid's chest for its contents, on both sides.
+        // reward, whose claim opens the raid's chest (with its victory effect) for its contents, on both sides.
         static void ClaimRaidReward(Guid raidId)
         {
             LootDelivery.LootDeliveryButton ship = null;
@@ -373,7 +377,10 @@ namespace LpClient.Tests
             var credits = ClientCache.OwnPlayer.Credit;
             var serverCredits = ExampleStart.Server.State.Player.Credit;
             entry.ClaimReward();
-            UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>().Confirm();
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>();
+            // The won raid's chest shows its victory effect.
+            Assert.True(popup.VictoryAnimation.gameObject.activeSelf);
+            popup.Confirm();
             // Both add the credits up to the station's storage.
             var gained = Math.Min(contents, CollectorCalculator.GetMaxPlayerStorage(ExampleStart.Server.State.Buildings).Credit - serverCredits);
             Assert.True(gained > 0);
