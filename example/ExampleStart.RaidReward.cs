@@ -31,6 +31,7 @@ namespace Example
             rewardEntry.RelicIcon.Sprite = rewardEntry.RelicIcon.gameObject.AddComponent<UI2DSprite>();
             rewardEntry.ExpiringLabel = Child(entry, "ExpiringLabel").AddComponent<UILabel>();
             rewardEntry.ClaimLabel = Child(entry, "ClaimLabel").AddComponent<UILabel>();
+            rewardEntry.ClaimLabel.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(rewardEntry.ClaimReward));
             rewardEntry.SucceededLabel = Child(entry, "SucceededLabel").AddComponent<UILabel>();
             rewardEntry.FailedLabel = Child(entry, "FailedLabel").AddComponent<UILabel>();
             entry.SetActive(true);

@@ -112,6 +112,7 @@ namespace Example
             window.ProgressBar = Bar(windowObject, "ProgressBar");
             window.ProgressBar.gameObject.AddComponent<UIWidget>();
             window.ClaimButton = Child(windowObject, "ClaimButton").AddComponent<UIButton>();
+            window.ClaimButton.onClick.Add(new EventDelegate(window.RedeemReward));
             Child(window.ClaimButton.gameObject, "Label").AddComponent<UILabel>();
             window.BarExplainationText = Child(windowObject, "BarExplanation").AddComponent<UILabel>();
             window.Header = Child(windowObject, "Header").AddComponent<UILabel>();
@@ -227,11 +228,14 @@ namespace Example
             displayer.RewardList.EntryPrefab = entry;
             displayer.HasAllianceContainer = Child(prefab, "HasAllianceContainer").transform;
             displayer.NoAllianceContainer = Child(prefab, "NoAllianceContainer").transform;
-            displayer.ClaimLabel = Child(displayer.HasAllianceContainer.gameObject, "ClaimLabel").AddComponent<UILabel>();
-            displayer.DonateLabel = Child(displayer.HasAllianceContainer.gameObject, "DonateLabel").AddComponent<UILabel>();
-            // The claim button of a player in no alliance, its label on it.
+            // The claim and donate buttons of a player in an alliance and the claim button of a
+            // player in none, each its label on it.
+            displayer.ClaimLabel = Child(Child(displayer.HasAllianceContainer.gameObject, "ClaimButton"), "ClaimLabel").AddComponent<UILabel>();
+            displayer.ClaimLabel.transform.parent.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(displayer.Confirm));
+            displayer.DonateLabel = Child(Child(displayer.HasAllianceContainer.gameObject, "DonateButton"), "DonateLabel").AddComponent<UILabel>();
+            displayer.DonateLabel.transform.parent.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(displayer.ConfirmDonation));
             displayer.ClaimLabelNoAlliance = Child(Child(displayer.NoAllianceContainer.gameObject, "ClaimButton"), "ClaimLabel").AddComponent<UILabel>();
-            displayer.ClaimLabelNoAlliance.transform.parent.gameObject.AddComponent<UIButton>();
+            displayer.ClaimLabelNoAlliance.transform.parent.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(displayer.Confirm));
             displayer.RewardLabel = Child(prefab, "RewardLabel").AddComponent<UILabel>();
             var donate = Child(prefab, "DonateChestEffect");
             donate.SetActive(false);

@@ -376,11 +376,11 @@ namespace LpClient.Tests
             Assert.True(contents > 0);
             var credits = ClientCache.OwnPlayer.Credit;
             var serverCredits = ExampleStart.Server.State.Player.Credit;
-            entry.ClaimReward();
+            EventDelegate.Execute(entry.ClaimLabel.GetComponent<UIButton>().onClick);
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>();
             // The won raid's chest shows its victory effect.
             Assert.True(popup.VictoryAnimation.gameObject.activeSelf);
-            popup.Confirm();
+            DailyRewardJobTests.PressClaim(popup);
             // Both add the credits up to the station's storage.
             var gained = Math.Min(contents, CollectorCalculator.GetMaxPlayerStorage(ExampleStart.Server.State.Buildings).Credit - serverCredits);
             Assert.True(gained > 0);

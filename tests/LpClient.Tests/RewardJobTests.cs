@@ -45,10 +45,10 @@ namespace LpClient.Tests
             var clientCredit = ClientCache.OwnPlayer.Credit;
             var (serverGems, clientGems) = (ExampleStart.Server.State.Player.Gems, ClientCache.OwnPlayer.Gems);
 
-            ExampleStart.DailyReward.RedeemReward();
+            EventDelegate.Execute(ExampleStart.DailyReward.ClaimButton.onClick);
             var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.RedeemChest.RedeemChestDisplayer>();
             Assert.Equal(contents.Length, popup.RewardList.GetAllEntries().Count());
-            popup.Confirm();
+            PressClaim(popup);
 
             Assert.True(ExampleStart.TickUntil(() => chest.IsRedeemed, 90), "the server did not open the chest");
             ExampleStart.Tick(2);
@@ -107,6 +107,12 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
             NextDay();
             _start.AtGalaxyMap();
+        }
+
+        // The chest popup's claim button that it shows (a player's in an alliance or in none).
+        internal static void PressClaim(UIRevamped.RedeemChest.RedeemChestDisplayer popup)
+        {
+            EventDelegate.Execute(popup.GetComponentsInChildren<UIButton>().Single(b => b.name == "ClaimButton").onClick);
         }
 
         // The day after the chest's: a new batch's first reward, as the other tests begin from.
