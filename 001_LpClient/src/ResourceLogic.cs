@@ -63,7 +63,7 @@ public static class ResourceLogic
 	}
 
     /// <summary>
-    /// Storage and protected buildings of the same resource read the same field.
+    /// Storage, protected buildings and collectors of the same resource read the same field.
     /// </summary>
     public static int GetResource(this IResourceGroup t, BuildingType type)
     {
@@ -73,15 +73,19 @@ public static class ResourceLogic
             switch (type)
             {
                 case BuildingType.StorageCredit:
+                case BuildingType.CreditCollector:
                     amount = t.Credit;
                     break;
                 case BuildingType.StoragePlastic:
+                case BuildingType.PlasticCollector:
                     amount = t.Plastic;
                     break;
                 case BuildingType.StorageAlloy:
+                case BuildingType.AlloyCollector:
                     amount = t.Alloy;
                     break;
                 case BuildingType.StorageExo:
+                case BuildingType.ExoCollector:
                     amount = t.Exo;
                     break;
 

@@ -213,6 +213,31 @@ namespace LpClient.Tests
             BackToMap();
         }
 
+        // The collector moved out and back: each move banks what it gathered, the same amount on
+        // both sides.
+        [Fact]
+        public void MovesTheCollectorWithItsHold()
+        {
+            var exceptions = _start.Exceptions.Count;
+            EnterStation();
+            var collector = Visual(Collector);
+            var building = collector.GetComponent<BuildingProperties>().BuildingCommon;
+            Assert.True(ExampleStart.TickUntil(() => CollectorCalculator.GetCurrentAccumulated(building, LpClient.Network.ServerTime.UtcNow) >= 1, 900), "the collector gathered nothing");
+            var hold = building.CurrentAmount + (int)CollectorCalculator.GetCurrentAccumulated(building, LpClient.Network.ServerTime.UtcNow);
+            foreach (var (x, y) in new[] { (12f, 6f), (building.PositionX, building.PositionY) })
+            {
+                var others = BuildingManager.instance.Buildings.Where(b => b.Id != Collector).ToArray();
+                var spot = BuildingPlacementLogic.GetBestPlacementPosition(others, BuildingType.CreditCollector, x, y);
+                collector.position = new Vector3(spot.PositionX, spot.PositionY, 0f);
+                BuildingManager.instance.MoveBuilding(collector, () => { });
+                Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Collector).PositionX == spot.PositionX && ServerBuilding(Collector).PositionY == spot.PositionY, 60), "the server did not move the collector");
+                Assert.Equal(building.CurrentAmount, ServerBuilding(Collector).CurrentAmount);
+            }
+            Assert.True(building.CurrentAmount >= hold);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            BackToMap();
+        }
+
         [Fact]
         public void GathersFromTheCollector()
         {

@@ -46,7 +46,11 @@ namespace Common.Logic
             BuildingType.PowerCollector,
             BuildingType.GemCollector,
             BuildingType.Refinery,
-            BuildingType.Collector
+            BuildingType.Collector,
+            BuildingType.CreditCollector,
+            BuildingType.PlasticCollector,
+            BuildingType.AlloyCollector,
+            BuildingType.ExoCollector
         };
 
         private static readonly BuildingType[] ResourceContainerTypes = new[] {

@@ -127,7 +127,7 @@ namespace LpClient.BuildingSystem
 
                         AllianceDataCache allianceDataCache = ClientCache.AllianceCache.OwnAllianceData;
                         int stationLevel = BuildingInfoDisplayer.GetStationBonusLevel(
-                            ClientCache.CurrentSelectedPlayer, allianceDataCache.Stations, AllianceStationType.Collector);
+                            ClientCache.CurrentSelectedPlayer, allianceDataCache.Stations, AllianceStationType.CollectorBoost);
                         // stationLevel is used as an index into BoostPercentages, so it must lie
                         // within that array.
                         float resourceBoostPercentage = ResourceLogic.GetResource(Conf.Instance.BoostConstant.ResourceBoostConstant.BoostPercentages[stationLevel], properties.Type);

@@ -548,14 +548,16 @@ namespace LpClient.BuildingSystem.Building
 			}
 			else
 			{
+				var bm = new BuildingMoveConfirmEvent(building, (success, building1) => {});
 				if (BuildingHelpers.IsCollector((BuildingType)building.Type))
 				{
 					// A collector's accumulated amount is captured before the move, so the
-					// relocation does not lose resources that were already gathered.
+					// relocation does not lose resources that were already gathered; the server
+					// banks the same amount.
 					var currentAmount = (int)CollectorCalculator.GetCurrentAccumulated(building, ServerTime.UtcNow);
 					CollectorCalculator.Move(building, ServerTime.UtcNow, currentAmount);
+					bm.AmountInHold = currentAmount;
 				}
-				var bm = new BuildingMoveConfirmEvent(building, (success, building1) => {});
 				Events.Fire(bm);
 			}
 		}
