@@ -232,6 +232,12 @@ namespace LpClient.Tests
                 BuildingManager.instance.MoveBuilding(collector, () => { });
                 Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Collector).PositionX == spot.PositionX && ServerBuilding(Collector).PositionY == spot.PositionY, 60), "the server did not move the collector");
                 Assert.Equal(building.CurrentAmount, ServerBuilding(Collector).CurrentAmount);
+                // Selected, it shows its line to the asteroid ring with its yield there.
+                BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
+                ExampleStart.Tick(1);
+                var yield = (CollectorCalculator.GetCollectingEfficiency(spot.PositionX, spot.PositionY) * 100).ToString("0");
+                Assert.Equal("Yield <color=#F97640FF>" + yield + "%</color>", UnityEngine.Object.FindObjectOfType<CollectorDistanceIndicator>().ProductionRate.text);
+                BuildingManagementHandler.Instance.CurrentSelectedBuilding = null;
             }
             Assert.True(building.CurrentAmount >= hold);
             Assert.Equal(exceptions, _start.Exceptions.Count);
