@@ -178,8 +178,8 @@ namespace GameServer
             CollectorCalculator.Collect(building, amount, now);
             // The bonus is what the client's collector info reads: the player's alliance's collector
             // boost station on his orbit, at its level's percentage in BoostConstant's
-            // ResourceBoostConstant. The stand-in's alliances hold no collector boost station, so no
-            // gathering earns a bonus.
+            // ResourceBoostConstant. The client only shows the bonus and adds it to no resources, so
+            // the stand-in grants none and both sides hold the same resources.
             return new GatherResourcesResultCommon { BonusAmount = 0 };
         }
 
