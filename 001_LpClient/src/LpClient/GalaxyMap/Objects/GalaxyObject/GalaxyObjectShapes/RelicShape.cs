@@ -138,6 +138,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes
             {
                 // A raided relic is both greyed out and bookmarked.
                 case CommonData.TypeEnums.RelicState.UnderRaid:
+                case CommonData.TypeEnums.RelicState.Raided:
                     ToggleDisabledGraphics(view, true);
                     SingletonMonoBehaviourSimple<GalaxyMap.Manager.GalaxyBookmarkManager>.Instance
                         .AddGalaxyBookmark(type, view.Data.ClusterId, view.Data.AreaIndex, relicCommon.RelicId);
