@@ -121,6 +121,7 @@ namespace LpClient.ViewState
                             station.State = (int)AllianceStationState.IdleRelic;
                             break;
                         case RelicState.Deactivated:
+                        case RelicState.Closed:
                             station.State = (int)AllianceStationState.DeactivatedRelic;
                             break;
                         case RelicState.Deactivating:

@@ -116,6 +116,9 @@ namespace LpClient.AllianceStation.Access
                                                                                                                                      }
                                                                                                      },
                                                                                                      {
+                                                                                                         StationState.Deactivated, new List<Permission>()
+                                                                                                     },
+                                                                                                     {
                                                                                                          StationState.Destroyed, new List<Permission>()
                                                                                                      }
                                                                                                  };
