@@ -26,7 +26,8 @@ namespace LpClient.Tests
         // raided one can't be sold (its button disabled, its handler shows why and sends nothing);
         // the two others, each after a visit to its manage scene, are sold through the panel's sell
         // button and its confirmation, each adding its type's compensation to the alliance's
-        // credits, on the client as on the server.
+        // credits, on the client as on the server. The raided one stands greyed and bookmarked on
+        // the map, and the panel names its rarity.
         [Fact]
         public void SellingRelicsThroughTheirInfoPanel()
         {
@@ -59,6 +60,11 @@ namespace LpClient.Tests
                 Assert.True(ExampleStart.TickUntil(() => !UnityEngine.Object.FindObjectsOfType<GalaxyObject>().Any(o => o.Data.Type == (int)GalaxyObjectType.Relic && o.Data.TargetId == relicId), 150), "the sold relic is still on the map");
             }
             var raided = InfoPanel(PlayerStateBuilder.RaidedRelicId);
+            // The raided relic greyed and bookmarked on the map; the panel's rarity line names its rarity.
+            var raidedOnMap = UnityEngine.Object.FindObjectsOfType<GalaxyObject>().Single(o => o.Data.TargetId == PlayerStateBuilder.RaidedRelicId);
+            Assert.Equal(GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter.Instance.GetShapeShifter(GalaxyObjectType.Relic).DisabledColor, raidedOnMap.SpriteRenderer.color);
+            Assert.NotNull(GalaxyMap.Manager.GalaxyBookmarkManager.Instance.GetGalaxyBookmark(PlayerStateBuilder.RaidedRelicId));
+            Assert.Contains(raided.InfoEntries.GetAllEntries().OfType<UIRevamped.InfoLineEntry>(), e => e.PreLabel.text == "Rarity" && e.InfoLabel.text == "Neutral");
             Assert.Equal(LocalizationManager.Instance.GetRelicLocalizationData((RelicType)relics.Single(r => r.RelicId == PlayerStateBuilder.RaidedRelicId).RelicType).RelicName, raided.BuildingName.text);
             Assert.True(raided.SellButton.gameObject.activeSelf);
             Assert.False(raided.SellButton.isEnabled);
@@ -82,7 +88,8 @@ namespace LpClient.Tests
         // slot shows and the one that circles it from the overflow slot) and presses the selection's
         // manage button, which takes a leader to the relic's scene: each is activated through the
         // scene's activate button and its confirmation, then deactivated; an activation whose
-        // confirmation is closed sends nothing. The map's relics as the server's.
+        // confirmation is closed sends nothing. The map's relics as the server's. Held by another
+        // alliance, each is viewed from the map: its scene draws it deactivated or running.
         [Fact]
         public void ActivatingAndDeactivatingRelicsFromTheirScene()
         {
@@ -107,6 +114,15 @@ namespace LpClient.Tests
                 Assert.Equal((int)RelicState.Closed, relics[0].State);
                 _start.AtGalaxyMap();
                 Assert.All(relics, relic => Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State));
+
+                // Held by Nova (the map's copy of its area, fetched before, dropped), each viewed
+                // from the map by a player of no alliance: the scene draws the deactivated one as
+                // deactivated, the activated one as running.
+                ExampleStart.Server.RelicsAllianceId = GameServerStandIn.NovaAllianceId;
+                Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+                AllianceJobTests.LeaveAlliance();
+                GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.RecycleArea(ClientCache.OwnPlayer.ClusterId, NovaArea());
+                Assert.Equal(new[] { (int)StationState.Deactivated, (int)StationState.Active }, relics.Select(relic => ViewedState(relic.RelicId)));
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
@@ -118,7 +134,30 @@ namespace LpClient.Tests
                 }
                 _start.AtGalaxyMap();
                 AllianceJobTests.LeaveAlliance();
+                ExampleStart.Server.RelicsAllianceId = Guid.Empty;
+                GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.RecycleArea(ClientCache.OwnPlayer.ClusterId, NovaArea());
             }
+        }
+
+        // Nova's relic selected on the map and its view button pressed: the state that its scene
+        // draws it in.
+        int ViewedState(Guid relicId)
+        {
+            Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            SelectOnMap(relicId, NovaArea());
+            var view = UnityEngine.Object.FindObjectOfType<GalaxyObjectActions>().ViewButton;
+            Assert.True(view.gameObject.activeSelf);
+            view.GetComponent<GalaxyMap.UI.MapViewButton>().OnClick();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.View, 600), "the view did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            var state = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler>().StationCommon.State;
+            _start.AtGalaxyMap();
+            return state;
+        }
+
+        static byte NovaArea()
+        {
+            return (byte)Common.Logic.ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
         }
 
         // The own alliance, led by the player, that holds the player state's relics: unless he
@@ -164,11 +203,11 @@ namespace LpClient.Tests
             Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
         }
 
-        // The own alliance's relic selected on the map.
-        static GalaxyObject SelectOnMap(Guid relicId)
+        // The own alliance's relic (or one in the area given) selected on the map.
+        static GalaxyObject SelectOnMap(Guid relicId, byte? area = null)
         {
             var clusterId = ClientCache.OwnPlayer.ClusterId;
-            var areaId = (byte)ClientCache.OwnPlayer.AreaId;
+            var areaId = area ?? (byte)ClientCache.OwnPlayer.AreaId;
             var centre = GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.GetCoordinatePosition(clusterId, areaId, 253).Value;
             var camera = UnityEngine.Camera.main.transform;
             camera.position = new UnityEngine.Vector3(centre.x, centre.y, camera.position.z);
