@@ -88,6 +88,7 @@ namespace LpClient.AllianceStation
 					}
 					break;
 				case StationState.Deactivated:
+				case StationState.Inactive:
 					StationProperties.BuildingGraphic.SetState(true);
 					if (_brokenGraphic != null)
 					{

@@ -34,6 +34,7 @@ namespace LpClient.AllianceStation
 						break;
 					case StationState.BecomingBroken:
 					case StationState.Deactivated:
+					case StationState.Inactive:
 						// Only the owning alliance sees the hourly alliance point cost for a
 						// broken or deactivated station.
 						int currentHourCost = AlliancePointReducingLogic.GetAlliancePointsCostForCurrentHour(station);
@@ -59,6 +60,7 @@ namespace LpClient.AllianceStation
 							LocalizationManager.Instance.UITexts.StationUnderAttackToolTip);
 						break;
 					case StationState.Deactivated:
+					case StationState.Inactive:
 						_view.SetDeactivated(
 							LocalizationManager.Instance.UITexts.StationInactive,
 							LocalizationManager.Instance.UITexts.StationInactiveToolTip);

@@ -45,10 +45,10 @@ namespace LpClient.AllianceStation.Access
                     rolePermissions.Add(Permission.Attack, new List<AllianceRoleType>()
                                                                {
                                                                    AllianceRoleType.Leader,
-                                                                   AllianceRoleType.Pilot,
-                                                                   AllianceRoleType.Engineer,
-                                                                   AllianceRoleType.Miner,
-                                                                   AllianceRoleType.Defender,
+                                                                   AllianceRoleType.TemporaryLeader,
+                                                                   AllianceRoleType.Constructor,
+                                                                   AllianceRoleType.Member,
+                                                                   AllianceRoleType.Officer,
                                                                });
                     // Assigned only after every entry has been added, so a partly built map is
                     // never cached. If Conf.Instance or one of its arrays is null, the exception
@@ -86,7 +86,7 @@ namespace LpClient.AllianceStation.Access
                                                                                                                                   }
                                                                                                      },
                                                                                                      {
-                                                                                                         StationState.ContinuousHeal, new List<Permission>()
+                                                                                                         StationState.Repairing, new List<Permission>()
                                                                                                                                           {
                                                                                                                                               Permission.Attack,
                                                                                                                                               Permission.ContributeHeal,

@@ -79,13 +79,13 @@ namespace LpClient.UIRevamped.StationBuildingInfo
             
             switch (stationType)
             {
-                case AllianceStationType.Vault:
+                case AllianceStationType.AllianceBank:
                     // Rendered with the "0" format, so a configured protection of 22 shows as
                     // "22%".
                     var vaultProtection = stationConstant.ProtectionPercentage[station.Data.Level];
                     displayProperty(LocalizationManager.Instance.GenericStation.Protection, LineIconType.VaultProtection, vaultProtection.ToString("0")+"%", string.Empty, explainText: LocalizationManager.Instance.UITexts.BubbleTexts.StationVaultProtection);
                     break;
-                case AllianceStationType.PlanetCultivatorBooster:
+                case AllianceStationType.BoosterStation:
                     PlanetCultivatorBoostConstant planetCultivatorBoostConstant = Conf.Instance.BoostConstant.PlanetCultivatorBoostConstant;
                     displayProperty(LocalizationManager.Instance.GenericStation.BoostActivationTime, LineIconType.Timer, TimeFormatter.ConvertTimeSpan(TimeSpan.FromSeconds(planetCultivatorBoostConstant.LoadTimeSeconds)), string.Empty, explainText: LocalizationManager.Instance.UITexts.BubbleTexts.StationBoostActivationTime);
                     // Shows the boost percentage under the construction time label, with a leading

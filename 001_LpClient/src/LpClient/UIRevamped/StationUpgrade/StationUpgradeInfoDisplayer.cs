@@ -87,7 +87,7 @@ namespace LpClient.UIRevamped.StationUpgrade
                 
                 switch ((AllianceStationType)_galaxyObjectCommon.SubType)
                 {
-                    case AllianceStationType.Vault:
+                    case AllianceStationType.AllianceBank:
                     {
                         // Per-level tables are indexed directly by level, so each must have at
                         // least MaxUpgradeLevel + 1 entries.
@@ -97,7 +97,7 @@ namespace LpClient.UIRevamped.StationUpgrade
                         break;
                     }
 
-                    case AllianceStationType.PlanetCultivator:
+                    case AllianceStationType.BoosterStation:
                     {
                         var planetCultivatorBoostConstant = Conf.Instance.BoostConstant.PlanetCultivatorBoostConstant;
                         var currentTimeValue = planetCultivatorBoostConstant.LoadTimeSeconds;

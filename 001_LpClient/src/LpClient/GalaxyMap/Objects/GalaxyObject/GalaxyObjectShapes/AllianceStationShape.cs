@@ -152,9 +152,9 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes
                 // A burning station shows the repair icon in place of the construction marker.
                 view.UnderContruction.gameObject.SetActive(isUnderUpgrade && !isUnderRaid);
 
-                var withoutPower = stationCommon.State == (byte)StationState.Disabled || stationCommon.State == (byte)StationState.Broken;
+                var withoutPower = stationCommon.State == (byte)StationState.Inactive || stationCommon.State == (byte)StationState.Broken;
 
-                // The construction icon also needs power; Disabled and Broken stations do not show
+                // The construction icon also needs power; Inactive and Broken stations do not show
                 // it.
                 ToggleConstructionIcon(view, isUnderUpgrade && !isUnderRaid && !withoutPower);
 
@@ -164,7 +164,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes
 
                 switch ((StationState)stationCommon.State)
                 {
-                    case StationState.Disabled:
+                    case StationState.Inactive:
                         ToggleDisabledGraphics(view, true);
                         GalaxyBookmarkManager.Instance.AddGalaxyBookmark(targetType, view.Data.ClusterId, view.Data.AreaIndex, stationCommon.Id);
                         break;
@@ -235,14 +235,14 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes
         }
 
         /// <summary>
-        /// Level 0, or any of the Burning, Destroyed, Broken or Disabled states, means the station
+        /// Level 0, or any of the Burning, Destroyed, Broken or Inactive states, means the station
         /// shows no effect.
         /// </summary>
         private bool IsStationInactive(GalaxyObject view)
         {
             return view.Data.StationCommon.Level == 0 || view.Data.StationCommon.State == (byte)StationState.Burning ||
                    view.Data.StationCommon.State == (byte)StationState.Destroyed ||
-                   view.Data.StationCommon.State == (byte)StationState.Broken || view.Data.StationCommon.State == (byte)StationState.Disabled;
+                   view.Data.StationCommon.State == (byte)StationState.Broken || view.Data.StationCommon.State == (byte)StationState.Inactive;
         }
 
         public override void Reset(GalaxyObject view)
