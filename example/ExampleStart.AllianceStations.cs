@@ -8,9 +8,9 @@ namespace Example
 {
     // "_MergeScene"'s alliance station objects: the map's donate button on a station of the own
     // alliance under construction and the donation panel that it opens (its three resource bars,
-    // their buttons and the confirm popup); the station's alliance boost button and its building
+    // their buttons and the confirm popup); the map's upgrade button and its upgrade panel; the station's alliance boost button and its building
     // move notifier; the map's donate repair button and its repair panel; the map's info windows of
-    // a station and a warp gate.
+    // a station and a warp gate; an inactive station's icon.
     public static partial class ExampleStart
     {
         static void BuildStationDonation(GameStateManager manager)
@@ -64,6 +64,34 @@ namespace Example
             // The selection's donate button (the map's actions take it among their buttons).
             var button = new GameObject("MapDonateUpgradeButton").AddComponent<LpClient.GalaxyMap.UI.MapDonateUpgradeButton>();
             button.DonationDisplayer = donation;
+
+            // The selection's upgrade button on a built station of the own alliance and the upgrade
+            // panel that it opens (what the next level brings, its cost, the upgrade button).
+            var upgrade = Child(galaxyMap.UiContainer, "StationUpgradeInfo");
+            upgrade.SetActive(false);
+            var info = upgrade.AddComponent<StationUpgradeInfoDisplayer>();
+            info.UpgradeTitleLabel = Child(upgrade, "Title").AddComponent<UILabel>();
+            info.IconSprite = StationBuildingIcon(upgrade, "Icon");
+            info.UpgradeInfoEntries = Child(upgrade, "UpgradeInfoEntries").AddComponent<LpClient.GUI.Generic.CollectionEntries.ListEntries>();
+            var line = (GameObject)Resources.Load("Prefabs/UI/UpgradeInfoLineStationEntry");
+            var entry = line.AddComponent<LpClient.UIRevamped.UpgradeInfoLineStationEntry>();
+            entry.PreLabel = Child(line, "Pre").AddComponent<UILabel>();
+            entry.InfoLabel = Child(line, "Info").AddComponent<UILabel>();
+            entry.NextValueLabel = Child(line, "NextValue").AddComponent<UILabel>();
+            entry.Icon = Child(line, "Icon").AddComponent<LpClient.UIRevamped.LineIcon>();
+            entry.Icon.Sprites = new System.Collections.Generic.List<LpClient.UIRevamped.LineIcon.LineIconSprite>();
+            entry.Icon.Sprite = entry.Icon.gameObject.AddComponent<UI2DSprite>();
+            info.UpgradeInfoEntries.EntryPrefab = line;
+            info.UpgradeUnlockContainer = Child(upgrade, "UpgradeUnlock").transform;
+            info.UpgradeUnlockEntries = Child(info.UpgradeUnlockContainer.gameObject, "Entries").AddComponent<LpClient.GUI.Generic.CollectionEntries.TableEntries>();
+            info.CostEntries = CurrencyGroup(upgrade, "Cost");
+            info.UpgradableContainer = Child(upgrade, "Upgradable").transform;
+            info.AllianceLevelRequireContainer = Child(upgrade, "AllianceLevelRequire").transform;
+            info.AllianceLevelRequireLabel = info.AllianceLevelRequireContainer.gameObject.AddComponent<UILabel>();
+            info.UpgradeButton = Child(upgrade, "UpgradeButton").AddComponent<UIButton>();
+            Label(info.UpgradeButton.gameObject, "Label");
+            info.UpgradeCostLabel = Child(upgrade, "UpgradeCost").AddComponent<UILabel>();
+            new GameObject("MapInitUpgradeButton").AddComponent<LpClient.GalaxyMap.UI.MapInitUpgradeButton>().AllianceStationUpgradeInfo = info;
             BuildStationRepair(galaxyMap);
         }
 
@@ -133,6 +161,8 @@ namespace Example
         static void BuildStationInfo()
         {
             var shape = Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>();
+            // The icon that an inactive station wears is a sprite, greyed with the station.
+            shape.DisabledPrefab.AddComponent<SpriteRenderer>();
             var info = (GameObject)Resources.Load("Prefabs/UI/StationBuildingInfoDisplayer");
             info.SetActive(false);
             var station = info.AddComponent<LpClient.UIRevamped.StationBuildingInfo.StationBuildingInfoDisplayer>();

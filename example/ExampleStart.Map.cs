@@ -55,7 +55,9 @@ namespace Example
             // The repair button of the own alliance's destroyed stations (the alliance's file builds it).
             actions.InitRepairButton = GameObject.Find("MapInitRepairButton").transform;
             actions.InitRepairButton.SetParent(actions.ButtonContainer.transform);
-            actions.InitUpgradeButton = Child(actions.ButtonContainer, "InitUpgradeButton").transform;
+            // The upgrade button of the own alliance's built stations (the alliance stations' file builds it).
+            actions.InitUpgradeButton = GameObject.Find("MapInitUpgradeButton").transform;
+            actions.InitUpgradeButton.SetParent(actions.ButtonContainer.transform);
             // The donate repair button of the own alliance's stations under repair (the alliance stations' file builds it).
             actions.DonateRepairButton = GameObject.Find("MapDonateRepairButton").transform;
             actions.DonateRepairButton.SetParent(actions.ButtonContainer.transform);

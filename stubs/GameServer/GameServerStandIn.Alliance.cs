@@ -319,13 +319,14 @@ namespace GameServer
                 _homeAreaId = player.AreaId;
                 _homeSlot = player.GalaxySlotNumber;
             }
-            // The stations that the player's state holds stand with his alliance.
+            // The stations that the player's state holds stand with his alliance, each with its core
+            // in its scene (as Nova's stations).
             foreach (var station in _state.Stations ?? new AllianceStationCommon[0])
             {
                 station.AllianceId = alliance.Alliance.Id;
                 station.ClusterId = alliance.Alliance.ClusterId;
                 alliance.Stations.Add(station);
-                alliance.StationBuildings[station.Id] = new List<BuildingCommon>();
+                alliance.StationBuildings[station.Id] = new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = station.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } };
             }
             player.GalaxySlotNumber = FreeSlot(alliance);
             player.AllianceId = alliance.Alliance.Id;

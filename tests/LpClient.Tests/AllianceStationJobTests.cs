@@ -100,7 +100,9 @@ namespace LpClient.Tests
         // attack, which he presses and deploys, then retreats; the end screen's attack again brings
         // him back to the view, where the attack waits for its cooldown and, pressed, starts none.
         // The alliance's raids as the server holds them: the first won, the second running, which
-        // Nova's defender raids hold.
+        // Nova's defender raids hold. Once he has handed the lead to a member that he invited, the
+        // station's view offers him, an officer now, the raid attack too, waiting for its cooldown
+        // (the member leaves after).
         [Fact]
         public void ASecondRaidAfterAWonRaid()
         {
@@ -127,6 +129,17 @@ namespace LpClient.Tests
             Assert.Contains(raids, r => r.AllianceRaidId == second.AllianceRaidId && !r.IsCompleted);
             Assert.Contains(defending, r => r.AllianceRaidId == second.AllianceRaidId && r.AttackerAllianceId == allianceId);
             Assert.Equal(second.AllianceRaidId, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid.AllianceRaidId);
+
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            Invite(PlayerStateBuilder.LyraId);
+            Assert.True(SetRole(PlayerStateBuilder.LyraId, AllianceRoleType.Leader));
+            Assert.Equal(AllianceRoleType.Officer, ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRole);
+            var relation = ViewNovasStation(GameServerStandIn.NovaSecondStationId);
+            Assert.True(ExampleStart.TickUntil(() => relation.AttackRaidButton.Button.gameObject.activeSelf, 150), "no raid attack offered to the officer");
+            Assert.True(relation.AttackRaidButton.AttackCooldownContainer.gameObject.activeSelf);
+            // The member leaves: the lead comes back to the player.
+            ExampleStart.Server.LeaveAlliance(PlayerStateBuilder.LyraId);
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
@@ -176,9 +189,12 @@ namespace LpClient.Tests
         }
 
         // The leader of an alliance with the warp gate that his state brings taps its bank on the
-        // map and presses its info button: the station's info window shows its name and health;
-        // then his warp gate: its info window shows the gate charged (the configuration charges it
-        // at once).
+        // map and presses its info button: the station's info window shows its name, health and
+        // protection, as its upgrade button's panel does; the booster station's upgrade panel its
+        // boost's activation and construction time; then his warp gate: its info window shows the gate charged (the configuration charges it
+        // at once). He deactivates the booster station from its manage scene (first closing the
+        // confirmation, which leaves it active): the scene shows its hourly cost, the map shows it
+        // greyed, on both sides inactive; he activates it again.
         [Fact]
         public void ReadingAStationsAndAWarpGatesInfoOnTheMap()
         {
@@ -190,7 +206,12 @@ namespace LpClient.Tests
             var bank = Info<UIRevamped.StationBuildingInfo.StationBuildingInfoDisplayer>(MapStation(stations.Single(s => s.SubType == (int)AllianceStationType.AllianceBank).Id), w => w.BuildingName.text != "");
             Assert.Equal("Bank", bank.BuildingName.text);
             Assert.Contains(bank.InfoEntries.GetComponentsInChildren<UIRevamped.InfoLineEntry>(true), e => e.PreLabel.text == "Health" && e.InfoLabel.text == "1000");
+            Assert.Contains(bank.InfoEntries.GetComponentsInChildren<UIRevamped.InfoLineEntry>(true), e => e.PreLabel.text == "Protection" && e.InfoLabel.text == "50%");
             UnityEngine.Object.Destroy(bank.gameObject);
+            Assert.Contains(UpgradeLines(stations.Single(s => s.SubType == (int)AllianceStationType.AllianceBank).Id), e => e.PreLabel.text == "Protection");
+            var lines = UpgradeLines(PlayerStateBuilder.BoosterStationId);
+            Assert.Contains(lines, e => e.PreLabel.text == "Boost activation time");
+            Assert.Contains(lines, e => e.PreLabel.text == "Construction time");
 
             var gate = Info<UIRevamped.WarpGate.WarpGateInfoDisplayer>(MapStation(stations.Single(s => s.SubType == (int)AllianceStationType.Warpgate).Id), w => w.WarpGateChargedViewDisplayer.gameObject.activeSelf);
             Assert.Equal("Warp gate", gate.Header.text);
@@ -198,6 +219,19 @@ namespace LpClient.Tests
             Assert.False(gate.WarpGateChargingViewDisplayer.gameObject.activeSelf);
             UnityEngine.Object.Destroy(gate.gameObject);
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+
+            Manage(h => h.DeactivateStation(), false);
+            var info = Manage(h => h.DeactivateStation(), true).GetComponent<AllianceStation.StationStateInfoView>();
+            Assert.True(info.DeactivatedContainer.gameObject.activeSelf);
+            Assert.Equal("Alliance points lost this hour", info.DeactivatedLabel.text);
+            Assert.Equal("10", info.DeactivatedCostLabel.text);
+            Assert.Equal((int)StationState.Inactive, SameStation(allianceId, PlayerStateBuilder.BoosterStationId).State);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => MapStation(PlayerStateBuilder.BoosterStationId).SpriteRenderer.color == UnityEngine.Color.gray, 150), "the map shows it not greyed");
+            Manage(h => h.ActivateStation(), true);
+            Assert.Equal((int)StationState.Active, SameStation(allianceId, PlayerStateBuilder.BoosterStationId).State);
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
             LeaveAlliance();
         }
@@ -213,6 +247,50 @@ namespace LpClient.Tests
             T window = null;
             Assert.True(ExampleStart.TickUntil(() => (window = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(w => w.transform.parent != null && shown(w))) != null, 150), "no info window");
             return window;
+        }
+
+        // A station of the own alliance selected on the map, its upgrade button pressed: the lines
+        // of the upgrade panel that it opens.
+        static UIRevamped.UpgradeInfoLineStationEntry[] UpgradeLines(Guid stationId)
+        {
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(MapStation(stationId).transform);
+            ExampleStart.Tick(2);
+            var button = UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().InitUpgradeButton.GetComponent<GalaxyMap.UI.MapInitUpgradeButton>();
+            Assert.True(button.gameObject.activeInHierarchy, "no upgrade button");
+            button.OnClick();
+            var lines = button.AllianceStationUpgradeInfo.UpgradeInfoEntries.GetComponentsInChildren<UIRevamped.UpgradeInfoLineStationEntry>(true);
+            button.AllianceStationUpgradeInfo.gameObject.SetActive(false);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+            return lines;
+        }
+
+        // The booster station selected on the map and its manage button pressed; once its scene
+        // has loaded, the scene's station handler pressed as given and its confirmation accepted
+        // (the scene loads again) or closed: the handler.
+        NewInputSystem.SceneHandlers.AllianceStationInteractionHandler Manage(Action<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler> press, bool accept)
+        {
+            _start.AtGalaxyMap();
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(MapStation(PlayerStateBuilder.BoosterStationId).transform);
+            ExampleStart.Tick(2);
+            UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().ManageButton.GetComponent<GalaxyMap.UI.MapViewButton>().OnClick();
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station's scene did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            var handler = UnityEngine.Object.FindObjectOfType<NewInputSystem.SceneHandlers.AllianceStationInteractionHandler>();
+            Assert.Equal(PlayerStateBuilder.BoosterStationId, handler.StationCommon.Id);
+            press(handler);
+            ExampleStart.Tick(1);
+            var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
+            if (!accept)
+            {
+                EventDelegate.Execute(popup.CancelButton.onClick);
+                ExampleStart.Tick(30);
+                Assert.Equal((int)StationState.Active, SameStation(ClientCache.OwnPlayer.AllianceId, PlayerStateBuilder.BoosterStationId).State);
+                return handler;
+            }
+            EventDelegate.Execute(popup.AcceptButton.onClick);
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.Build, 600), "the station's scene did not load again");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            return handler;
         }
 
         // The player's plastic, alloy or exo as the server holds it.

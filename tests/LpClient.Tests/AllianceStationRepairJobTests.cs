@@ -23,6 +23,7 @@ namespace LpClient.Tests
         // lost raid), presses its donate repair button and, in the repair panel, contributes
         // credits: the server takes them and moves the repair on by the time they buy, as the
         // client holds it. Opened again, the panel offers no second contribution to the repair.
+        // Viewed from the map, the station shows the time left of its repair.
         [Fact]
         public void ContributingToARepairThroughTheRepairPanel()
         {
@@ -58,6 +59,10 @@ namespace LpClient.Tests
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
             Assert.Equal(credit - amount, ExampleStart.Server.State.Player.Credit);
             Assert.Equal(started.AddSeconds(-bought), Station().RepairStartedTime);
+            AllianceJobTests.ViewNovasStation(GameServerStandIn.NovaRepairingStationId);
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<AllianceStation.AllianceStationStateDisplay>().Timer.gameObject.activeSelf, 150), "no repair time shown");
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
             AllianceJobTests.LeaveAlliance();
         }

@@ -8,7 +8,7 @@ namespace CommonData.TypeEnums {
     public enum AllianceStationState {
         Active = (int)StationState.Active,
         Inactive = (int)StationState.Inactive,
-        Deactivated = (int)StationState.Inactive,
+        Deactivated = (int)StationState.Deactivated,
         Complete = (int)StationState.Operational,
         Ready = (int)StationState.Operational,
         IdleRelic = (int)StationState.Idle,

@@ -13,7 +13,7 @@ namespace Common.Logic
 			var constant = Constants.Conf.Instance.AllianceConstant;
 			var moneyMap = constant.AlliancePointsLostPerHour;
 
-			if (station.State == (byte)AllianceStationState.Deactivated
+			if ((station.State == (byte)AllianceStationState.Deactivated || station.State == (byte)AllianceStationState.Inactive)
 				&& station.DeactivationTime != DateTime.MinValue)
 			{
 				// Whole hours since deactivation, rounded down, index the cost table; 0 to 59
