@@ -8,9 +8,10 @@ namespace Example
 {
     // "_MergeScene"'s alliance station objects: the map's donate button on a station of the own
     // alliance under construction and the donation panel that it opens (its three resource bars,
-    // their buttons and the confirm popup); the map's upgrade button and its upgrade panel; the station's alliance boost button and its building
-    // move notifier; the map's donate repair button and its repair panel; the map's info windows of
-    // a station and a warp gate; an inactive station's icon.
+    // their buttons and the confirm popup); the map's upgrade button and its upgrade panel; the
+    // station's alliance boost button and its building move notifier; the map's donate repair
+    // button and its repair panel; the map's info windows of a station and a warp gate; an inactive
+    // station's icon.
     public static partial class ExampleStart
     {
         static void BuildStationDonation(GameStateManager manager)

@@ -191,10 +191,11 @@ namespace LpClient.Tests
         // The leader of an alliance with the warp gate that his state brings taps its bank on the
         // map and presses its info button: the station's info window shows its name, health and
         // protection, as its upgrade button's panel does; the booster station's upgrade panel its
-        // boost's activation and construction time; then his warp gate: its info window shows the gate charged (the configuration charges it
-        // at once). He deactivates the booster station from its manage scene (first closing the
-        // confirmation, which leaves it active): the scene shows its hourly cost, the map shows it
-        // greyed, on both sides inactive; he activates it again.
+        // boost's activation and construction time; then his warp gate: its info window shows the
+        // gate charged (the configuration charges it at once). He deactivates the booster station
+        // from its manage scene (first closing the confirmation, which leaves it active): the scene
+        // shows its hourly cost, the map shows it greyed, on both sides inactive; he activates it
+        // again.
         [Fact]
         public void ReadingAStationsAndAWarpGatesInfoOnTheMap()
         {
