@@ -190,8 +190,8 @@ namespace LpClient.Tests
 
         // The leader of an alliance with the warp gate that his state brings taps its bank on the
         // map and presses its info button: the station's info window shows its name, health and
-        // protection, as its upgrade button's panel does; the booster station's upgrade panel its
-        // boost's activation and construction time; then his warp gate: its info window shows the
+        // protection, as its upgrade button's panel does; the booster station's info window and
+        // upgrade panel its boost's activation and construction time; then his warp gate: its info window shows the
         // gate charged (the configuration charges it at once). He deactivates the booster station
         // from its manage scene (first closing the confirmation, which leaves it active): the scene
         // shows its hourly cost, the map shows it greyed, on both sides inactive; he activates it
@@ -209,6 +209,9 @@ namespace LpClient.Tests
             Assert.Contains(bank.InfoEntries.GetComponentsInChildren<UIRevamped.InfoLineEntry>(true), e => e.PreLabel.text == "Health" && e.InfoLabel.text == "1000");
             Assert.Contains(bank.InfoEntries.GetComponentsInChildren<UIRevamped.InfoLineEntry>(true), e => e.PreLabel.text == "Protection" && e.InfoLabel.text == "50%");
             UnityEngine.Object.Destroy(bank.gameObject);
+            var booster = Info<UIRevamped.StationBuildingInfo.StationBuildingInfoDisplayer>(MapStation(PlayerStateBuilder.BoosterStationId), w => w.InfoEntries.GetComponentsInChildren<UIRevamped.InfoLineEntry>(true).Any(e => e.PreLabel.text == "Boost activation time"));
+            Assert.Contains(booster.InfoEntries.GetComponentsInChildren<UIRevamped.InfoLineEntry>(true), e => e.PreLabel.text == "Construction time");
+            UnityEngine.Object.Destroy(booster.gameObject);
             Assert.Contains(UpgradeLines(stations.Single(s => s.SubType == (int)AllianceStationType.AllianceBank).Id), e => e.PreLabel.text == "Protection");
             var lines = UpgradeLines(PlayerStateBuilder.BoosterStationId);
             Assert.Contains(lines, e => e.PreLabel.text == "Boost activation time");
