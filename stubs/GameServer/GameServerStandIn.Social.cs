@@ -245,14 +245,15 @@ namespace GameServer
         const int FeedPostsToGet = 20;
         readonly List<FeedPost> _feedPosts = new List<FeedPost>();
 
-        // The player's post, at the head of the fresh feed; an empty post is refused.
-        object PostFeed(string message)
+        // The player's post (or that of another player that this server knows), at the head of the
+        // fresh feed; an empty post is refused.
+        public object PostFeed(string message, Guid? playerId = null)
         {
             if (string.IsNullOrEmpty(message))
             {
                 return null;
             }
-            var player = _state.Player;
+            var player = playerId.HasValue ? _players[playerId.Value] : _state.Player;
             _feedPosts.Insert(0, new FeedPost
             {
                 Post = new FeedPostCommon { FeedPostId = Guid.NewGuid(), PostTimestamp = DateTime.UtcNow, PlayerId = player.Id, PlayerName = player.Name, Text = message, ClusterId = player.ClusterId, AllianceId = player.AllianceId }

@@ -100,7 +100,7 @@ namespace LpClient.Tests
         // the feed; an empty post is not sent; a post goes out from its input and is liked, and the
         // second post reads the lists again: both as fresh (newest first) and hot (the liked first)
         // and the liked one as trending, as the server counts them. The feed's button closes the
-        // feed and opens it again.
+        // feed and opens it again, which reads another player's post made meanwhile.
         [Fact]
         public void PostingAndLikingInTheFeed()
         {
@@ -142,16 +142,19 @@ namespace LpClient.Tests
                 Assert.Equal(1, server.Single(p => p.Text == "First light over cluster one").LikeCount);
                 Assert.Equal(0, server.Single(p => p.Text == "Anyone for a raid?").LikeCount);
 
-                // The chat's feed button folds the feed in and, pressed again, shows it with its
-                // lists read again as the server holds them.
+                // The chat's feed button folds the feed in; another player posts meanwhile, and the
+                // button, pressed again, shows the feed with its lists read again as the server
+                // holds them, his post at the head.
                 var feedButton = toggler.ChatClientContainer.GetComponentInChildren<UIButton>(true);
                 EventDelegate.Execute(feedButton.onClick);
                 Assert.False(feed.gameObject.activeInHierarchy);
                 Assert.False(toggler.IsExtendedChatEnabled);
+                ExampleStart.Server.PostFeed("Cluster two is quiet", ExampleStart.Server.MapPlayerCommons.Last().Id);
                 EventDelegate.Execute(feedButton.onClick);
                 Assert.True(feed.gameObject.activeInHierarchy);
-                Assert.True(ExampleStart.TickUntil(() => Texts(feed.TrendPostEntries).Count == 1, 150), "the feed did not read its lists again");
-                Assert.Equal(server.Select(p => p.Text).Take(Texts(feed.FreshPostEntries).Count), Texts(feed.FreshPostEntries));
+                Assert.True(ExampleStart.TickUntil(() => Texts(feed.FreshPostEntries).FirstOrDefault() == "Cluster two is quiet", 150), "the feed did not read its lists again");
+                Assert.Equal(ExampleStart.Server.Feed().Select(p => p.Text).Take(Texts(feed.FreshPostEntries).Count), Texts(feed.FreshPostEntries));
+                Assert.Equal(new[] { "First light over cluster one" }, Texts(feed.TrendPostEntries));
                 Assert.True(Entries(feed.HotPostEntries).First().UnVoteContainer.gameObject.activeSelf);
             }
             finally
