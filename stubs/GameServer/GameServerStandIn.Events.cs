@@ -31,8 +31,8 @@ namespace GameServer
                 EventSubType = (int)CommonData.TypeEnums.Events.EventSubType.ExposedShipment,
             };
             _ffaInstanceId = new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c02");
-            // Nova (a friend of the player) and the map's first other player took part in it already.
-            foreach (var other in new[] { _players[PlayerStateBuilder.FriendId], _players[MapPlayerIds[0]] })
+            // Nova (a friend of the player) and the map's first two other players took part in it already.
+            foreach (var other in new[] { _players[PlayerStateBuilder.FriendId], _players[MapPlayerIds[0]], _players[MapPlayerIds[1]] })
             {
                 _ffaParticipants.Add(new SharedEventParticipantCommon { PlayerId = other.Id, PlayerName = other.Name, Level = other.Level, AchievementPoints = other.Score });
             }

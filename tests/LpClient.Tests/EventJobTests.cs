@@ -122,8 +122,8 @@ namespace LpClient.Tests
         }
 
         // The FFA event selected on the map and its info button pressed: the info window shows the
-        // event's chest track (a row a chest of its sub type, the first reached) and its
-        // participants. Nova's popup says that he is a friend already and offers no add button;
+        // event's chest track (a row a chest of its sub type, all reached, the last current, its
+        // bar past the last chest toward the instance's room) and its participants. Nova's popup says that he is a friend already and offers no add button;
         // Drifter's adds him as a friend, a request that client and server hold.
         [Fact]
         public void AnEventsInfoWindowShowsItsChestsAndAddsAParticipantAsFriend()
@@ -146,12 +146,16 @@ namespace LpClient.Tests
                     && Participant(window, drifter.Name) != null, 150), "the info window did not show the participants");
                 var chests = window.ChestRewardEntries.GetComponentsInChildren<UIRevamped.EventInfo.EventChestRewardEntry>();
                 Assert.Equal(new[] { CommonData.TypeEnums.ChestType.EventNormal, CommonData.TypeEnums.ChestType.EventRare, CommonData.TypeEnums.ChestType.EventUnique }, chests.Select(c => c.ChestIcon.CurrentType));
-                Assert.True(chests[0].CurrentChestEffect.gameObject.activeSelf);
+                Assert.True(chests[2].CurrentChestEffect.gameObject.activeSelf);
+                // The participants past the last chest's 2 fill its third of the bar out of the 8
+                // more that the FFA's instance (10 players) holds.
+                var participants = window.ParticipantEntries.GetComponentsInChildren<UIRevamped.EventInfo.SharedEventParticipantEntry>().Length;
+                Assert.Equal((2 + (participants - 2) / 8f) / 3, window.ChestRewardProgressBar.FillRate, 4);
                 Assert.Equal("Participants", window.ParticipantLabel.text);
                 Assert.Equal("Exposed shipment", window.EventNameLabel.text);
-                // The chest reached, pressed, says that it is the reward so far.
-                EventDelegate.Execute(chests[0].GetComponent<UIButton>().onClick);
-                var bubble = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.PopupExtraInfo>().Single(p => p.gameObject != chests[0].PopupPrefab);
+                // The current chest, pressed, says that it is the reward so far.
+                EventDelegate.Execute(chests[2].GetComponent<UIButton>().onClick);
+                var bubble = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.PopupExtraInfo>().Single(p => p.gameObject != chests[2].PopupPrefab);
                 Assert.Equal("Your reward so far", bubble.Message.text);
                 bubble.GetComponent<GUI.Generic.TouchClose>().Close();
 
