@@ -1,5 +1,5 @@
 // Part of the game-server stand-in: the big event and the alliance events. A big event (its cluster sub
-// type) stands in the first event area of the cluster east of the player's, an alliance event (an
+// type) stands in the second event area of the player's cluster (the FFA in its first), an alliance event (an
 // invasion) in the first event area of the cluster north of his, each for a day. Joining one (JoinBigEvent,
 // JoinAllianceEvent: the latter only for a player in an alliance) makes the player a participant of the
 // event's one instance; a participant attacks it (StartEventAttack, DoEventDamage, EndEventAttack; an
@@ -69,7 +69,7 @@ namespace GameServer
         partial void RegisterBigEventOperations()
         {
             _bigEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c11", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c12", "Cluster", EventType.BigEvent, EventSubType.Cluster, "cluster",
-                new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a03"), 0);
+                _state.Player.ClusterId, 1);
             _allianceEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c21", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c22", "Invasion", EventType.Alliance, EventSubType.Invasion, "invasion",
                 new Guid("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5a04"), 0);
             _formerAllianceEvent = NewStandingEvent("5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c31", "5f0c6a52-2d3e-4b8e-9a61-0c2f3d4e5c32", "Warzone", EventType.Alliance, EventSubType.Warzone, "warzone",

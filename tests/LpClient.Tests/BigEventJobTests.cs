@@ -40,7 +40,7 @@ namespace LpClient.Tests
             }
         }
 
-        // The big event stands in the neighbouring cluster; pressing view joins it, its view shows the
+        // The big event stands in the player's cluster; pressing view joins it, its view shows the
         // damage done to it so far, and its attack from there adds to that damage.
         [Fact]
         public void PressingViewOnTheBigEventJoinsIt()

@@ -46,7 +46,8 @@ namespace LpClient.Tests
             return end;
         }
 
-        // The FFA event stands in its event area, where the radar's search finds it; selecting it
+        // The FFA event stands in its event area, where the radar's search finds it (and the big
+        // event in the cluster's other event area, the two that it looks for); selecting it
         // and pressing view joins it and shows it; its attack destroys its main building, wins it
         // and earns the medal's rewards, and the event's chest comes by loot ship to the station,
         // where it is collected.
@@ -60,12 +61,12 @@ namespace LpClient.Tests
             try
             {
                 // The map loaded again with the radar: its event search (none left from before) finds
-                // the FFA.
+                // the FFA and the big event.
                 GalaxyMap.SearchSystem.MapSearchManager.Instance.DestroySearch("RadarEventSearch");
                 GalaxyMapStart.ReloadingTheMap(() => GameState.GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true));
                 GalaxyMap.SearchSystem.MapSearch search = null;
                 Assert.True(ExampleStart.TickUntil(() => (search = GalaxyMap.SearchSystem.MapSearchManager.Instance.GetSearch("RadarEventSearch")) != null && search.IsSearchDone, 300), "the radar's search did not finish");
-                Assert.Equal(ffa.EventId, Assert.Single(search.GetFoundTargets()).TargetId);
+                Assert.Equal(new[] { ffa.EventId, ExampleStart.Server.BigEvent.Event.EventId }.OrderBy(id => id), search.GetFoundTargets().Select(t => t.TargetId).OrderBy(id => id));
                 var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
                 var target = BattleJobTests.InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
                 Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
@@ -206,10 +207,12 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][1];
+            // The second event area of the alliance event's cluster, which holds no event.
+            var clusterId = ExampleStart.Server.AllianceEvent.ClusterId;
+            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(clusterId)[CommonData.TypeEnums.AreaType.Event][1];
             var failed = false;
 
-            Event.JoinEventLogic.JoinEventThroughFriendInvitation(Guid.NewGuid(), ClientCache.OwnPlayer.ClusterId, areaId, () => failed = true);
+            Event.JoinEventLogic.JoinEventThroughFriendInvitation(Guid.NewGuid(), clusterId, areaId, () => failed = true);
 
             Assert.True(ExampleStart.TickUntil(() => failed, 150), "the invitation was not refused");
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
