@@ -46,7 +46,8 @@ namespace LpClient.Tests
             return end;
         }
 
-        // The FFA event stands in its event area, where the radar's search finds it; selecting it
+        // The FFA event stands in its event area, where the radar's search finds it (and the big
+        // event in the cluster's other event area, the two that it looks for); selecting it
         // and pressing view joins it and shows it; its attack destroys its main building, wins it
         // and earns the medal's rewards, and the event's chest comes by loot ship to the station,
         // where it is collected.
@@ -60,12 +61,12 @@ namespace LpClient.Tests
             try
             {
                 // The map loaded again with the radar: its event search (none left from before) finds
-                // the FFA.
+                // the FFA and the big event.
                 GalaxyMap.SearchSystem.MapSearchManager.Instance.DestroySearch("RadarEventSearch");
                 GalaxyMapStart.ReloadingTheMap(() => GameState.GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true));
                 GalaxyMap.SearchSystem.MapSearch search = null;
                 Assert.True(ExampleStart.TickUntil(() => (search = GalaxyMap.SearchSystem.MapSearchManager.Instance.GetSearch("RadarEventSearch")) != null && search.IsSearchDone, 300), "the radar's search did not finish");
-                Assert.Equal(ffa.EventId, Assert.Single(search.GetFoundTargets()).TargetId);
+                Assert.Equal(new[] { ffa.EventId, ExampleStart.Server.BigEvent.Event.EventId }.OrderBy(id => id), search.GetFoundTargets().Select(t => t.TargetId).OrderBy(id => id));
                 var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
                 var target = BattleJobTests.InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
                 Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(ffa.EventId));
@@ -122,8 +123,8 @@ namespace LpClient.Tests
         }
 
         // The FFA event selected on the map and its info button pressed: the info window shows the
-        // event's chest track (a row a chest of its sub type, the first reached) and its
-        // participants. Nova's popup says that he is a friend already and offers no add button;
+        // event's chest track (a row a chest of its sub type, all reached, the last current, its
+        // bar past the last chest toward the instance's room) and its participants. Nova's popup says that he is a friend already and offers no add button;
         // Drifter's adds him as a friend, a request that client and server hold.
         [Fact]
         public void AnEventsInfoWindowShowsItsChestsAndAddsAParticipantAsFriend()
@@ -146,12 +147,16 @@ namespace LpClient.Tests
                     && Participant(window, drifter.Name) != null, 150), "the info window did not show the participants");
                 var chests = window.ChestRewardEntries.GetComponentsInChildren<UIRevamped.EventInfo.EventChestRewardEntry>();
                 Assert.Equal(new[] { CommonData.TypeEnums.ChestType.EventNormal, CommonData.TypeEnums.ChestType.EventRare, CommonData.TypeEnums.ChestType.EventUnique }, chests.Select(c => c.ChestIcon.CurrentType));
-                Assert.True(chests[0].CurrentChestEffect.gameObject.activeSelf);
+                Assert.True(chests[2].CurrentChestEffect.gameObject.activeSelf);
+                // The participants past the last chest's 2 fill its third of the bar out of the 8
+                // more that the FFA's instance (10 players) holds.
+                var participants = window.ParticipantEntries.GetComponentsInChildren<UIRevamped.EventInfo.SharedEventParticipantEntry>().Length;
+                Assert.Equal((2 + (participants - 2) / 8f) / 3, window.ChestRewardProgressBar.FillRate, 4);
                 Assert.Equal("Participants", window.ParticipantLabel.text);
                 Assert.Equal("Exposed shipment", window.EventNameLabel.text);
-                // The chest reached, pressed, says that it is the reward so far.
-                EventDelegate.Execute(chests[0].GetComponent<UIButton>().onClick);
-                var bubble = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.PopupExtraInfo>().Single(p => p.gameObject != chests[0].PopupPrefab);
+                // The current chest, pressed, says that it is the reward so far.
+                EventDelegate.Execute(chests[2].GetComponent<UIButton>().onClick);
+                var bubble = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.PopupExtraInfo>().Single(p => p.gameObject != chests[2].PopupPrefab);
                 Assert.Equal("Your reward so far", bubble.Message.text);
                 bubble.GetComponent<GUI.Generic.TouchClose>().Close();
 
@@ -202,10 +207,12 @@ namespace LpClient.Tests
         {
             _start.AtGalaxyMap();
             var exceptions = _start.Exceptions.Count;
-            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][1];
+            // The second event area of the alliance event's cluster, which holds no event.
+            var clusterId = ExampleStart.Server.AllianceEvent.ClusterId;
+            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(clusterId)[CommonData.TypeEnums.AreaType.Event][1];
             var failed = false;
 
-            Event.JoinEventLogic.JoinEventThroughFriendInvitation(Guid.NewGuid(), ClientCache.OwnPlayer.ClusterId, areaId, () => failed = true);
+            Event.JoinEventLogic.JoinEventThroughFriendInvitation(Guid.NewGuid(), clusterId, areaId, () => failed = true);
 
             Assert.True(ExampleStart.TickUntil(() => failed, 150), "the invitation was not refused");
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupOneButton>();
