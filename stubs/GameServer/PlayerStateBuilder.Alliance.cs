@@ -3,8 +3,9 @@
 // stations of his alliance (they stand with whichever alliance he leads or joins, as the client
 // reads an alliance's stations from the state, in slots 9 to 11: on the first normal orbit, as the
 // configuration's five relic slots and seven slots an orbit have it): a booster station and a warp
-// gate, built (the boost of his planet's construction, raids on other alliances' stations), and one
-// that a lost raid destroyed; and heal drones.
+// gate, built (the boost of his planet's construction, raids on other alliances' stations), and a
+// resource boost station that a lost raid destroyed (its level still boosts his collectors, as the
+// collector's info reads it); and heal drones.
 using System;
 using System.Linq;
 using CommonData.EntityCommons;
@@ -31,7 +32,7 @@ namespace GameServer
             state.Stations = new[]
             {
                 new AllianceStationCommon { Id = BoosterStationId, SubType = (int)AllianceStationType.BoosterStation, Level = 1, State = (int)StationState.AllianceOwned, GalaxySlotNumber = 9, LastRingChangedTime = now },
-                new AllianceStationCommon { Id = DestroyedStationId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = 10, LastRingChangedTime = now },
+                new AllianceStationCommon { Id = DestroyedStationId, SubType = (int)AllianceStationType.ResourceBoostStation, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = 10, LastRingChangedTime = now },
                 new AllianceStationCommon { Id = WarpGateId, SubType = (int)AllianceStationType.WarpGateStation, Level = 1, State = (int)StationState.Active, GalaxySlotNumber = 11, LastRingChangedTime = now },
             };
         }
