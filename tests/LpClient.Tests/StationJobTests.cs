@@ -222,35 +222,78 @@ namespace LpClient.Tests
             BackToMap();
         }
 
-        // The collector moved out and back: each move banks what it gathered, the same amount on
-        // both sides.
+        // In his alliance, whose resource boost station stands on his orbit, the collector's info
+        // window shows the station's boost on its production. The collector dragged out and back:
+        // each move banks what it gathered, the same amount on both sides; dropped onto the
+        // storage, it is not moved.
         [Fact]
         public void MovesTheCollectorWithItsHold()
         {
             var exceptions = _start.Exceptions.Count;
+            _start.AtGalaxyMap();
+            AllianceJobTests.OwnAlliance();
+            // The alliance's booster station managed first (its manage button selects the alliance),
+            // so that the station loads again for the home button.
+            GalaxyMap.Objects.GalaxyObject.GalaxyObject booster = null;
+            Assert.True(ExampleStart.TickUntil(() => (booster = AllianceJobTests.ShowArea((byte)ClientCache.OwnPlayer.AreaId).FirstOrDefault(o => o.Data.TargetId == GameServer.PlayerStateBuilder.BoosterStationId && o.Data.StationCommon != null)) != null, 300), "the map shows no booster station");
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(booster.transform);
+            ExampleStart.Tick(2);
+            UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().ManageButton.GetComponent<GalaxyMap.UI.MapViewButton>().OnClick();
+            Assert.True(ExampleStart.TickUntilLoaded(LpClient.GameState.GameState.Build, 600), "the booster station's scene did not load");
+            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
+            BackToMap();
             EnterStation();
             var collector = Visual(Collector);
             var building = collector.GetComponent<BuildingProperties>().BuildingCommon;
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
+            ExampleStart.Tick(1);
+            EventDelegate.Execute(ExampleStart.StationBuildingActions.InfoButton.GetComponent<UIButton>().onClick);
+            var rate = Common.Constants.Conf.Instance.GetBuildingConstant(BuildingType.CreditCollector).CollectionRate[building.Level] * CollectorCalculator.GetCollectingEfficiency(building.PositionX, building.PositionY);
+            Assert.Contains(ExampleStart.BuildingInfoWindow.InfoEntries.GetAllEntries().OfType<LpClient.UIRevamped.InfoLineEntry>(), e => e.PreLabel.text == "Production" && e.InfoLabel.text == rate.ToString("0") && e.AdditionalInfoLabel.text == "+" + (rate * 0.1f).ToString("0"));
+            ExampleStart.BuildingInfoWindow.gameObject.SetActive(false);
+            BuildingManagementHandler.Instance.CurrentSelectedBuilding = null;
             Assert.True(ExampleStart.TickUntil(() => CollectorCalculator.GetCurrentAccumulated(building, LpClient.Network.ServerTime.UtcNow) >= 1, 900), "the collector gathered nothing");
             var hold = building.CurrentAmount + (int)CollectorCalculator.GetCurrentAccumulated(building, LpClient.Network.ServerTime.UtcNow);
             foreach (var (x, y) in new[] { (12f, 6f), (building.PositionX, building.PositionY) })
             {
                 var others = BuildingManager.instance.Buildings.Where(b => b.Id != Collector).ToArray();
                 var spot = BuildingPlacementLogic.GetBestPlacementPosition(others, BuildingType.CreditCollector, x, y);
-                collector.position = new Vector3(spot.PositionX, spot.PositionY, 0f);
-                BuildingManager.instance.MoveBuilding(collector, () => { });
+                Drop(collector, new Vector3(spot.PositionX, spot.PositionY, 0f));
                 Assert.True(ExampleStart.TickUntil(() => ServerBuilding(Collector).PositionX == spot.PositionX && ServerBuilding(Collector).PositionY == spot.PositionY, 60), "the server did not move the collector");
                 Assert.Equal(building.CurrentAmount, ServerBuilding(Collector).CurrentAmount);
-                // Selected, it shows its line to the asteroid ring with its yield there.
+                // Selected, it shows its line to the asteroid ring with its yield there and the station's boost.
                 BuildingManagementHandler.Instance.CurrentSelectedBuilding = collector;
                 ExampleStart.Tick(1);
                 var yield = (CollectorCalculator.GetCollectingEfficiency(spot.PositionX, spot.PositionY) * 100).ToString("0");
-                Assert.Equal("Yield <color=#F97640FF>" + yield + "%</color>", UnityEngine.Object.FindObjectOfType<CollectorDistanceIndicator>().ProductionRate.text);
+                Assert.Equal("Yield <color=#F97640FF>" + yield + "% + 10%</color>", UnityEngine.Object.FindObjectOfType<CollectorDistanceIndicator>().ProductionRate.text);
                 BuildingManagementHandler.Instance.CurrentSelectedBuilding = null;
             }
             Assert.True(building.CurrentAmount >= hold);
+            // Dropped onto the storage, the move is not saved: the cancelled selection puts the
+            // collector back where both sides hold it.
+            Drop(collector, Visual(Storage).position);
+            Assert.True(collector.GetComponentInChildren<BuildingOverlapDetector>().HasCollision);
+            BuildingManagementHandler.Instance.CancelSelectingBuilding();
+            ExampleStart.Tick(10);
+            Assert.Equal((building.PositionX, building.PositionY), (collector.position.x, collector.position.y));
+            Assert.Equal((building.PositionX, building.PositionY), (ServerBuilding(Collector).PositionX, ServerBuilding(Collector).PositionY));
             Assert.Equal(exceptions, _start.Exceptions.Count);
             BackToMap();
+            AllianceJobTests.LeaveAlliance();
+        }
+
+        // The building selected and dragged to the place: the pan's end, as the gesture wrapper
+        // calls it. No touch reaches the stand-in's physics, so the pan is taken as begun on the
+        // building.
+        static void Drop(Transform visual, Vector3 place)
+        {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var handler = BuildingManagementHandler.Instance;
+            typeof(BuildingManagementHandler).GetMethod("SelectBuilding", flags).Invoke(handler, new object[] { visual });
+            visual.position = place;
+            ExampleStart.Tick(2);
+            typeof(BuildingManagementHandler).GetField("_panTouchedBuilding", flags).SetValue(handler, true);
+            typeof(BuildingManagementHandler).GetMethod("HandleOnPanFinished", flags).Invoke(handler, new object[] { new LpClient.NewInputSystem.InputProcessingWrapper.GestureInfo() });
         }
 
         [Fact]
