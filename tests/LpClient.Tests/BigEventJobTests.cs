@@ -165,7 +165,7 @@ namespace LpClient.Tests
 
                 Assert.False(ClientCache.EventCache.IsPlayerParticipatingInEvent(warzone.Event.EventId));
                 Assert.Null(GalaxyMap.Manager.GalaxyBookmarkManager.Instance.GetGalaxyBookmark(warzone.Event.EventId));
-                Assert.Equal(exceptions, _start.Exceptions.Count);
+                Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions)));
             }
             finally
             {
