@@ -209,27 +209,27 @@ namespace GameServer
             var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(station);
             // Its core building, the station's main building.
-            nova.StationBuildings.Add(station.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = station.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            nova.StationBuildings.Add(station.Id, StationCore(station.Id));
             // And a station of Nova's that a raid it lost destroyed, awaiting its repair (its core
             // building stands, as a won raid leaves it), on the second normal orbit's second slot
             // (the first orbit's last slots stay for the stations that a player who joins brings).
             var destroyed = new AllianceStationCommon { Id = NovaDestroyedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Destroyed, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + AllianceOrbitCalculator.MaxSlotsInNormalOrbit + 1, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(destroyed);
-            nova.StationBuildings.Add(destroyed.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = destroyed.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            nova.StationBuildings.Add(destroyed.Id, StationCore(destroyed.Id));
             // A second station like the first, on the second normal orbit's first slot (a player
             // who joins has his planet on that orbit's first slot left).
             var second = new AllianceStationCommon { Id = NovaSecondStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + AllianceOrbitCalculator.MaxSlotsInNormalOrbit, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(second);
-            nova.StationBuildings.Add(second.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = second.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            nova.StationBuildings.Add(second.Id, StationCore(second.Id));
             // A third, at the second normal orbit's last slot: an alliance's first raid of two.
             var third = new AllianceStationCommon { Id = NovaThirdStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = Conf.Instance.AllianceConstant.MaxRelic + 2 * AllianceOrbitCalculator.MaxSlotsInNormalOrbit - 1, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(third);
-            nova.StationBuildings.Add(third.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = third.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            nova.StationBuildings.Add(third.Id, StationCore(third.Id));
             // And one that a raid destroyed whose repair its leader started, at the slot before the
             // third's: its members contribute to it.
             var repairing = new AllianceStationCommon { Id = NovaRepairingStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Repairing, RepairId = Guid.NewGuid(), RepairStartedTime = DateTime.UtcNow, GalaxySlotNumber = third.GalaxySlotNumber - 1, LastRingChangedTime = DateTime.UtcNow };
             nova.Stations.Add(repairing);
-            nova.StationBuildings.Add(repairing.Id, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = repairing.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+            nova.StationBuildings.Add(repairing.Id, StationCore(repairing.Id));
             // And one under another alliance's raid, at the slot before that: the raid damaged its
             // core building, whose heal its leader started; its members send their drones to it.
             var raided = new AllianceStationCommon { Id = NovaRaidedStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = repairing.GalaxySlotNumber - 1, LastRingChangedTime = DateTime.UtcNow };
@@ -326,7 +326,7 @@ namespace GameServer
                 station.AllianceId = alliance.Alliance.Id;
                 station.ClusterId = alliance.Alliance.ClusterId;
                 alliance.Stations.Add(station);
-                alliance.StationBuildings[station.Id] = new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = station.Id, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } };
+                alliance.StationBuildings[station.Id] = StationCore(station.Id);
             }
             player.GalaxySlotNumber = FreeSlot(alliance);
             player.AllianceId = alliance.Alliance.Id;
@@ -711,7 +711,7 @@ namespace GameServer
             // Relics (issue 29): a relic of the player's alliance stands in its scene as its core.
             if (_alliances.TryGetValue(allianceId, out alliance) && !alliance.StationBuildings.ContainsKey(stationId) && AllianceRelics(allianceId).Any(r => r.RelicId == stationId))
             {
-                alliance.StationBuildings.Add(stationId, new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = stationId, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } });
+                alliance.StationBuildings.Add(stationId, StationCore(stationId));
             }
             if (!_alliances.TryGetValue(allianceId, out alliance) || !alliance.StationBuildings.TryGetValue(stationId, out buildings))
             {
@@ -1048,6 +1048,12 @@ namespace GameServer
                 }
             }
             throw new RefusedException(ErrorCode.OperationDenied);
+        }
+
+        // A station's buildings as it is built: its core building, the station's main building.
+        static List<BuildingCommon> StationCore(Guid stationId)
+        {
+            return new List<BuildingCommon> { new BuildingCommon { Id = Guid.NewGuid(), PlayerId = stationId, Type = (byte)BuildingType.CommandCenter1, Level = 1, UpdateTimeStamp = DateTime.UtcNow, LastGatheredTimeStamp = DateTime.UtcNow } };
         }
 
         // The alliance's core, as its area shows it at slot 253.
