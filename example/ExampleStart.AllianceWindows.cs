@@ -25,13 +25,16 @@ namespace Example
             finder.FindAllianceButtonText = Child(finderPrefab, "FindAllianceButtonText").AddComponent<UILabel>();
             finder.CreateAllianceButtonText = Child(finderPrefab, "CreateAllianceButtonText").AddComponent<UILabel>();
 
-            // The map's alliance button (shown to a player who may join an alliance).
+            // The map's alliance button (shown to a player who may join an alliance, read as it is
+            // enabled), among the map's scene objects: enabled again each time the map's state shows.
+            // Its wrapper's click list opens the finder (or the player's alliance's info).
             var galaxyMap = manager.GalaxyMapStateController.GetComponent<GalaxyMapStateController>();
-            var allianceButtonObject = Child(galaxyMap.UiContainer, "AllianceInfoButton");
+            var allianceButtonObject = Child(galaxyMap.SceneContainers[0].gameObject, "AllianceInfoButton");
             allianceButtonObject.SetActive(false);
             var allianceButton = allianceButtonObject.AddComponent<LpClient.UIRevamped.GalaxyMap.AllianceInfoButton>();
             allianceButton.FindAllianceDisplayerPrefab = finderPrefab;
             allianceButton.ButtonWrapper = Child(allianceButtonObject, "ButtonWrapper");
+            allianceButton.ButtonWrapper.AddComponent<UIButton>().onClick.Add(new EventDelegate(allianceButton.DisplayAllianceInfo));
             allianceButtonObject.SetActive(true);
 
             Object.FindObjectOfType<LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.AllianceStationShape>().AllianceInfoContainer = AllianceInfoWindow();

@@ -169,9 +169,10 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
-        // Out of any alliance, the finder's seed search without a radar searches nothing (the
-        // finder stays); with one, it finds a free alliance area near the player's, one that the map
-        // holds with no object.
+        // Out of any alliance, his radar built at the station: back on the map through the station's
+        // map button, the map's alliance button shows and opens the finder, whose seed search finds a
+        // free alliance area near the player's, one that the map holds with no object. Without the
+        // radar the seed search searches nothing and a toast says why (the finder stays).
         [Fact]
         public void TheFindersSeedSearchFindsAFreeAllianceAreaWithARadar()
         {
@@ -182,14 +183,18 @@ namespace LpClient.Tests
             {
                 GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new GalaxyMap.GameEvent.AllianceLeaveEvent { CallBack = success => { } }));
             }
-            Object.FindObjectOfType<UIRevamped.GalaxyMap.AllianceInfoButton>().DisplayAllianceInfo();
-            var finder = Object.FindObjectOfType<UIRevamped.AllianceInfo.FindAllianceDisplayer>();
-            finder.FindSeeds();
-            Assert.Null(MapSearchManager.Instance.GetSearch("AllianceSeedSearch"));
-            Assert.True(finder.gameObject.activeSelf);
+            var allianceButton = Object.FindObjectOfType<UIRevamped.GalaxyMap.AllianceInfoButton>();
+            DailyRewardJobTests.EnterStation(_start);
             var radar = EventJobTests.AddRadar();
             try
             {
+                EventDelegate.Execute(Object.FindObjectOfType<GUI.GalaxyMap.GalaxyMapButton>().GetComponent<UIButton>().onClick);
+                Assert.True(ExampleStart.TickUntil(() => GameState.GameStateManager.Instance.CurrentState() == GameState.GameState.GalaxyMap && !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 600), "the map did not show");
+                Assert.True(allianceButton.ButtonWrapper.activeInHierarchy, "the alliance button is hidden");
+                Assert.Null(Object.FindObjectOfType<UIRevamped.AllianceInfo.FindAllianceDisplayer>());
+                EventDelegate.Execute(allianceButton.ButtonWrapper.GetComponent<UIButton>().onClick);
+                var finder = Object.FindObjectOfType<UIRevamped.AllianceInfo.FindAllianceDisplayer>();
+                Assert.Equal("Find alliance seed", finder.CreateAllianceButtonText.text);
                 finder.FindSeeds();
                 var search = MapSearchManager.Instance.GetSearch("AllianceSeedSearch");
                 Assert.True(ExampleStart.TickUntil(() => search.IsSearchDone, 300), "the seed search did not finish");
@@ -198,12 +203,24 @@ namespace LpClient.Tests
                 Assert.Contains((byte)seed.AreaId, Common.Logic.ClusterLogic.GetReservedAreaIds(seed.ClusterId, AreaType.Alliance));
                 var area = MapManager.Instance.CacheRepository.GetAreaCache(seed.ClusterId, seed.AreaId);
                 Assert.True(area == null || area.Count == 0);
+
+                MapSearchManager.Instance.DestroySearch("AllianceSeedSearch");
+                ClientCache.OwnBuildings.Remove(radar);
+                EventDelegate.Execute(allianceButton.ButtonWrapper.GetComponent<UIButton>().onClick);
+                var toasts = Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;
+                finder.FindSeeds();
+                ExampleStart.Tick(5);
+                Assert.Null(MapSearchManager.Instance.GetSearch("AllianceSeedSearch"));
+                Assert.True(finder.gameObject.activeSelf);
+                Assert.Equal(toasts + 1, Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+                Assert.Contains(Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>(), t => t.GetComponent<UILabel>().text == "Build a radar to find alliance seeds.");
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
             finally
             {
                 ClientCache.OwnBuildings.Remove(radar);
                 MapSearchManager.Instance.DestroySearch("AllianceSeedSearch");
+                Object.FindObjectOfType<UIRevamped.AllianceInfo.FindAllianceDisplayer>()?.gameObject.SetActive(false);
                 CameraWrapper.Instance.CancelCurrentLerp(true);
                 Camera.main.transform.position = camera;
                 ExampleStart.Tick(2);
