@@ -16,7 +16,7 @@ namespace Example
         static partial void BuildAllianceWindowObjects(GameStateManager manager)
         {
             // The finder: its texts, those of its two search buttons (for alliances, for alliance seeds)
-            // among them.
+            // among them, and the buttons' click lists.
             var finderPrefab = (GameObject)Resources.Load("Prefabs/UI/FindAllianceDisplayer");
             var finder = finderPrefab.AddComponent<FindAllianceDisplayer>();
             finder.HeaderText = Child(finderPrefab, "Header").AddComponent<UILabel>();
@@ -24,6 +24,8 @@ namespace Example
             finder.DescriptionText = Child(finderPrefab, "Description").AddComponent<UILabel>();
             finder.FindAllianceButtonText = Child(finderPrefab, "FindAllianceButtonText").AddComponent<UILabel>();
             finder.CreateAllianceButtonText = Child(finderPrefab, "CreateAllianceButtonText").AddComponent<UILabel>();
+            Child(finderPrefab, "FindAllianceButton").AddComponent<UIButton>().onClick.Add(new EventDelegate(finder.FindAlliances));
+            Child(finderPrefab, "FindSeedsButton").AddComponent<UIButton>().onClick.Add(new EventDelegate(finder.FindSeeds));
 
             // The map's alliance button (shown to a player who may join an alliance, read as it is
             // enabled), among the map's scene objects: enabled again each time the map's state shows.
