@@ -14,8 +14,9 @@ namespace LpClient.GUI.SceneFlow
     {
         public void SetHomeGalaxyObject()
         {
-            // The selected object and its coordinate are set together; other code reading one
-            // expects the other to match.
+            // The selected object, its alliance and its coordinate are set together; other code
+            // reading one expects the others to match.
+            ClientCache.CurrentSelectedGalaxyObjectAllianceId = ClientCache.OwnPlayer.AllianceId;
             ClientCache.CurrentSelectedNewGalaxyObjectCommon = new NewGalaxyObjectCommon
             {
                 TargetId = ClientCache.OwnPlayer.Id,
