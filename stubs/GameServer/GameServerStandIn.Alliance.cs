@@ -204,6 +204,12 @@ namespace GameServer
             _otherPlayers.Add(LonePlayerId, new OtherPlayer { Name = "wanderer", Level = 2 });
             _otherPlayers[NovaLeaderId].Slot = FreeSlot(nova);
             _otherPlayers[NovaMemberId].Slot = FreeSlot(nova);
+            // Its players viewed from the map as the map's other players are: a record and a station each.
+            foreach (var id in new[] { NovaLeaderId, NovaMemberId })
+            {
+                _players[id] = new PlayerCommon { Id = id, Name = _otherPlayers[id].Name, Level = _otherPlayers[id].Level, ClusterId = clusterId, AreaId = areaId, GalaxySlotNumber = _otherPlayers[id].Slot, AllianceId = NovaAllianceId };
+                _stations[id] = PlayerStateBuilder.Station(id, DateTime.UtcNow);
+            }
             // Nova's built boost station, which raids can aim at (attackable, the state of a running
             // station that other alliances may raid).
             var station = new AllianceStationCommon { Id = NovaStationId, AllianceId = NovaAllianceId, ClusterId = clusterId, SubType = (int)AllianceStationType.AllianceBoost, Level = 1, State = (int)StationState.Attackable, GalaxySlotNumber = FreeSlot(nova), LastRingChangedTime = DateTime.UtcNow };
