@@ -134,11 +134,12 @@ namespace Example
             spendGemDisplayer.AutoCenter.Rects = new UIRect[0];
             UiPrefabs.Add(spendGem);
 
-            // The map's home button: selects the own planet, then loads the build scene.
+            // The map's home button: its click list selects the own planet, then its OnClick loads
+            // the build scene.
             var map = manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>();
             var home = Child(map.UiContainer, "HomeButton");
             StationHomeButton = home;
-            home.AddComponent<HomeButton>();
+            home.AddComponent<UIButton>().onClick.Add(new EventDelegate(home.AddComponent<HomeButton>().SetHomeGalaxyObject));
             home.AddComponent<LpClient.GUI.SceneFlow.LoadSceneOnClickGUI>().scene = new UnityScene { sceneName = "SpaceBodyBuild" };
         }
 

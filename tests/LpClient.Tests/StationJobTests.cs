@@ -8,7 +8,6 @@ using Example;
 using LpClient.BuildingSystem.Building;
 using LpClient.GameState;
 using LpClient.GameEvents;
-using LpClient.GUI.SceneFlow;
 using LpClient.NewInputSystem;
 using LpClient.BuildingSystem;
 using LpClient.UIRevamped.UnitTrain;
@@ -38,8 +37,7 @@ namespace LpClient.Tests
         void EnterStation()
         {
             _start.AtGalaxyMap();
-            ExampleStart.StationHomeButton.GetComponent<HomeButton>().SetHomeGalaxyObject();
-            ExampleStart.StationHomeButton.GetComponent<LoadSceneOnClickGUI>().OnClick();
+            ExampleStart.StationHomeButton.SendMessage("OnClick");
             // The station loads the first time; later it is shown again at once, without loading.
             Assert.True(GameStateManager.Instance.CurrentState() == LpClient.GameState.GameState.Build
                 || ExampleStart.TickUntilLoaded(LpClient.GameState.GameState.Build, 600), "the station did not load");
@@ -223,24 +221,20 @@ namespace LpClient.Tests
         }
 
         // In his alliance, whose resource boost station stands on his orbit, the collector's info
-        // window shows the station's boost on its production. The collector dragged out and back:
-        // each move banks what it gathered, the same amount on both sides; dropped onto the
-        // storage, it is not moved.
+        // window shows the station's boost on its production, also when the home button follows
+        // the view of another alliance's planet. The collector dragged out and back: each move
+        // banks what it gathered, the same amount on both sides; dropped onto the storage, it is
+        // not moved.
         [Fact]
         public void MovesTheCollectorWithItsHold()
         {
             var exceptions = _start.Exceptions.Count;
             _start.AtGalaxyMap();
             AllianceJobTests.OwnAlliance();
-            // The alliance's booster station managed first (its manage button selects the alliance),
-            // so that the station loads again for the home button.
-            GalaxyMap.Objects.GalaxyObject.GalaxyObject booster = null;
-            Assert.True(ExampleStart.TickUntil(() => (booster = AllianceJobTests.ShowArea((byte)ClientCache.OwnPlayer.AreaId).FirstOrDefault(o => o.Data.TargetId == GameServer.PlayerStateBuilder.BoosterStationId && o.Data.StationCommon != null)) != null, 300), "the map shows no booster station");
-            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(booster.transform);
-            ExampleStart.Tick(2);
-            UnityEngine.Object.FindObjectOfType<GalaxyMap.Objects.GalaxyObject.GalaxyObjectActions>().ManageButton.GetComponent<GalaxyMap.UI.MapViewButton>().OnClick();
-            Assert.True(ExampleStart.TickUntilLoaded(LpClient.GameState.GameState.Build, 600), "the booster station's scene did not load");
-            Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stayed");
+            // Nova's leader viewed first (the view's button selects Nova's alliance).
+            var novaArea = (byte)ClusterLogic.GetReservedAreaIds(ClientCache.OwnPlayer.ClusterId, AreaType.Alliance).Last();
+            BattleJobTests.PressView(AllianceJobTests.ShowArea(novaArea).First(o => o.Data.TargetId == GameServer.GameServerStandIn.NovaLeaderId));
+            Assert.True(BattleJobTests.Loaded(LpClient.GameState.GameState.View), "the view did not load");
             BackToMap();
             EnterStation();
             var collector = Visual(Collector);
