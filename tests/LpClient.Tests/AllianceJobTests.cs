@@ -254,6 +254,7 @@ namespace LpClient.Tests
             button.OnClick();
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.GenericPopupTwoButton>();
             Assert.NotNull(popup);
+            Assert.Equal(("Repair station", "Start repairing this station?"), (popup.TitleLabel.text, popup.MessageLabel.text));
             EventDelegate.Execute(popup.AcceptButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => station.Data.StationCommon.State == (int)StationState.Repairing, 150));
             Assert.Equal((int)StationState.Repairing, Stations(allianceId).Single(s => s.Id == PlayerStateBuilder.DestroyedStationId).State);

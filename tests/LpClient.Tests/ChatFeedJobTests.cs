@@ -67,6 +67,7 @@ namespace LpClient.Tests
             var toasts = Toasts;
             EventDelegate.Execute(card.DisabledInviteToAllianceButton.onClick);
             Assert.Equal(toasts + 1, Toasts);
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Any(t => t.GetComponent<UILabel>().text == "You are not in an alliance."), 5), "the toast shows no text");
 
             var allianceId = AllianceJobTests.OwnAlliance();
             try
@@ -309,6 +310,7 @@ namespace LpClient.Tests
                 var toasts = Toasts;
                 late.ActionDisabledClick();
                 Assert.Equal(toasts + 1, Toasts);
+                Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Any(t => t.GetComponent<UILabel>().text == "This event is over."), 5), "the toast shows no text");
                 Assert.Equal(GameState.GameState.GalaxyMap, GameState.GameStateManager.Instance.CurrentState());
                 Assert.Equal(exceptions, _start.Exceptions.Count);
             }
