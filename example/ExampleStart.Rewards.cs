@@ -121,7 +121,7 @@ namespace Example
 
         // The achievement window that the achievement button spawns: its header, the platform's
         // achievements button and the list, an entry an achievement (name, description, reward,
-        // progress and its bar, stars, the claim button).
+        // progress and its bar, stars, the claim button, whose click list claims the entry's tier).
         static GameObject AchievementPrefab()
         {
             var prefab = (GameObject)Resources.Load("Prefabs/UI/AchievementDisplayer");
@@ -138,6 +138,7 @@ namespace Example
             entry.CurrentProgress = Child(entryObject, "CurrentProgress").AddComponent<UILabel>();
             entry.ProgressBar = Bar(entryObject, "ProgressBar");
             entry.ClaimButton = Child(entryObject, "ClaimButton").AddComponent<UIButton>();
+            entry.ClaimButton.onClick.Add(new EventDelegate(entry.ClaimReward));
             entry.ClaimButtonLabel = Child(entry.ClaimButton.gameObject, "Label").AddComponent<UILabel>();
             entry.Claimable = Child(entryObject, "Claimable").transform;
             entry.NonClaimable = Child(entryObject, "NonClaimable").transform;

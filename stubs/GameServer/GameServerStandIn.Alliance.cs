@@ -607,6 +607,9 @@ namespace GameServer
             else { player.Exo -= amount; }
             player.Gems -= gems;
             logic.IncreaseContributed(currency, single);
+            // The donation achievement of the resource advances by a single donation's cost, as the
+            // client's achievements count a donation whatever part of it the gems paid.
+            AdvanceAchievement(currency == CurrencyType.Plastic ? AchievementType.DonatePlastic : currency == CurrencyType.Alloy ? AchievementType.DonateAlloy : AchievementType.DonateExo, single);
             // Only a donation of resources starts the panel's cooldown.
             if (useType != ResourceUseType.BuyWithGems)
             {
@@ -945,6 +948,12 @@ namespace GameServer
                 }
                 health.Health = Math.Max(0, health.Health - damage.Damage);
                 health.IsDestroyed = damage.IsDestroyed || health.Health == 0;
+            }
+            // A won attack's last report counts a raid, as the client's achievements count its won
+            // end; the loot that they count with it is the station view's, none.
+            if (isWon && isLast)
+            {
+                AdvanceAchievement(AchievementType.Raids, 1);
             }
             if (isWon && isLast && !raid.IsCompleted)
             {

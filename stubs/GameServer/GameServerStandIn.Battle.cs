@@ -261,6 +261,12 @@ namespace GameServer
             }
             var now = DateTime.UtcNow;
             var player = _state.Player;
+            // A won attack that yields rewards at its level difference counts a base defence, as
+            // the client's achievements count it.
+            if (new Common.Logic.PlayerLevelLogic().CheckIfYieldsRewards(CommonData.TypeEnums.AttackType.Player, defender.Level - player.Level))
+            {
+                AdvanceAchievement(AchievementType.BaseDefence, 1);
+            }
             var loot = LootCalculator.GetPlayerCaptureLoot(defender.Level, PlanetLevel());
             response.PlayerCaptured = new PlayerCapturedCommon { PlayerId = player.Id, BattleId = attackId, CapturedPlayerId = defender.Id, CaptureTime = now, CaptureLoot = loot.LootAmount, CaptureLootType = (int)loot.LootType };
             _state.Captured.PlayerCaptureds = (_state.Captured.PlayerCaptureds ?? new PlayerCapturedCommon[0]).Concat(new[] { response.PlayerCaptured }).ToArray();

@@ -282,6 +282,7 @@ namespace GameServer
             upgrade.IsUpgrading = false;
             upgrade.Level++;
             _state.Player.TotalXP += constant.UpgradeXPReward[upgrade.Level];
+            AdvanceAchievement(AchievementType.UpgradedStats, 1);
             return upgrade;
         }
     }

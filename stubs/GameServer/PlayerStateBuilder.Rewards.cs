@@ -13,12 +13,14 @@ namespace GameServer
 
         static partial void AddRewards(InitialDataCommon state, DateTime now)
         {
-            // Credits, plastic and alloy looted so far: the first tier of each is reached and not yet claimed.
+            // Credits, plastic and alloy looted so far: the first tier of each is reached and not yet
+            // claimed; raids won so far: one short of their first tier.
             state.Achievements = new[]
             {
                 new AchievementCommon { Type = AchievementType.LootXCredit, Progress = 1500, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
                 new AchievementCommon { Type = AchievementType.LootXPlastic, Progress = 1200, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
                 new AchievementCommon { Type = AchievementType.LootXAlloy, Progress = 1100, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
+                new AchievementCommon { Type = AchievementType.Raids, Progress = 4, ClaimedTiers = AchievementClaimStatus.NoneClaimed },
             };
             // The relics that the player's alliance holds, once he is in one: two closed, one raided.
             state.Relics = new[]

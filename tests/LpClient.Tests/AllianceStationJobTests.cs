@@ -28,8 +28,8 @@ namespace LpClient.Tests
         // then alloy's and plastic's gem buttons (at once for gems) and OK, which build it: the
         // server takes the resource and the gems and holds the station's build and contributions
         // as the panel counts them, and the client's cached station is the server's after each
-        // donation (built and active). Once resources are donated, the panel's resource buttons
-        // wait for their cooldown.
+        // donation (built and active), and the donation achievements as the client counts them.
+        // Once resources are donated, the panel's resource buttons wait for their cooldown.
         [Fact]
         public void DonatingToStationsThroughTheDonationPanel()
         {
@@ -76,6 +76,10 @@ namespace LpClient.Tests
                 var bars = new Common.Logic.StationContributionLogic(server).GetResourcesConvertedToBarValues();
                 var panelBars = UIRevamped.StationUpgrade.DonationController.Instance.GetCurrentDonationLogic().GetResourcesConvertedToBarValues();
                 Assert.Equal(new[] { bars.Plastic, bars.Alloy, bars.Exo }, new[] { panelBars.Plastic, panelBars.Alloy, panelBars.Exo });
+                foreach (var donated in new[] { AchievementType.DonatePlastic, AchievementType.DonateAlloy, AchievementType.DonateExo })
+                {
+                    RewardWindowJobTests.SameAchievement(donated);
+                }
                 panel.gameObject.SetActive(false);
                 GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
                 LeaveAlliance();
@@ -96,9 +100,11 @@ namespace LpClient.Tests
         }
 
         // The leader of an alliance with the warp gate that his state brings raids a station of
-        // Nova's from its view and wins; then he raids a second station: its view offers the raid
-        // attack, which he presses and deploys, then retreats; the end screen's attack again brings
-        // him back to the view, where the attack waits for its cooldown and, pressed, starts none.
+        // Nova's from its view and wins: the raids achievement, counted alike on both sides, reaches
+        // its first tier, which the achievement window's claim button claims on both sides; then he
+        // raids a second station: its view offers the raid attack, which he presses and deploys,
+        // then retreats; the end screen's attack again brings him back to the view, where the
+        // attack waits for its cooldown and, pressed, starts none.
         // The alliance's raids as the server holds them: the first won, the second running, which
         // Nova's defender raids hold. Once he has handed the lead to a member that he invited, the
         // station's view offers him, an officer now, the raid attack too, waiting for its cooldown
@@ -115,6 +121,17 @@ namespace LpClient.Tests
             EventDelegate.Execute(WonRaidAttack(GameServerStandIn.NovaThirdStationId, out first).HomeButton.onClick);
             Assert.True(ExampleStart.TickUntil(() => GameStateManager.Instance.CurrentState() == GameState.GameState.Build, 600), "the station did not show");
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            RewardWindowJobTests.SameAchievement(AchievementType.Raids);
+            ExampleStart.AchievementButton.Display();
+            var window = UnityEngine.Object.FindObjectOfType<Achievement.AchievementDisplayer>();
+            var entry = window.Collection.GetAllEntries().Cast<Achievement.AchievementEntry>().Single(e => e.GetData().Type == AchievementType.Raids);
+            Assert.True(entry.ClaimButton.gameObject.activeSelf, "the reached tier offers no claim");
+            var (reward, gems, serverGems) = (entry.GetData().RewardAmount, ClientCache.OwnPlayer.Gems, ExampleStart.Server.State.Player.Gems);
+            EventDelegate.Execute(entry.ClaimButton.onClick);
+            Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.State.Achievements.Single(a => a.Type == AchievementType.Raids).ClaimedTiers == AchievementClaimStatus.Tier1Claimed, 90), "the server did not grant the reached tier");
+            Assert.Equal((gems + reward, serverGems + reward), (ClientCache.OwnPlayer.Gems, ExampleStart.Server.State.Player.Gems));
+            RewardWindowJobTests.SameAchievement(AchievementType.Raids);
+            window.gameObject.SetActive(false);
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
 

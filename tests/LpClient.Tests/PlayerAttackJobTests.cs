@@ -115,8 +115,10 @@ namespace LpClient.Tests
                 Assert.Equal(ClientCache.OwnPlayer.AllianceId != Guid.Empty, ClientCache.EndAttackResponse.AllianceCreditWon);
                 Assert.True(tasks.CurrentDailyTasks.Single(t => t.TaskConstant.DailyTaskType == CommonData.TypeEnums.DailyTasks.DailyTaskType.WinAttack).IsCompleted);
                 Assert.True(ExampleStart.TickUntil(() => ExampleStart.Server.DailyTasks.Any(t => t.Date == Common.Logic.DailiesLogic.GetGameDay(DateTime.UtcNow) && t.TaskType == (int)CommonData.TypeEnums.DailyTasks.DailyTaskType.WinAttack && t.CompletionCount > 0), 30), "the server did not count the won attack");
-                // The attack's tasks and points counted alike: the client's score is the server's.
+                // The attack's tasks and points counted alike: the client's score is the server's; the
+                // base defence achievement alike.
                 Assert.Equal(ExampleStart.Server.State.Player.Score, ClientCache.OwnPlayer.Score);
+                RewardWindowJobTests.SameAchievement(CommonData.TypeEnums.AchievementType.BaseDefence);
                 EventDelegate.Execute(end.HomeButton.onClick);
                 Assert.True(Shown(GameState.GameState.Build), "the station did not show");
                 BattleJobTests.AtGalaxyMap(_start);

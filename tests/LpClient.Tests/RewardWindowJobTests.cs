@@ -86,7 +86,7 @@ namespace LpClient.Tests
                 Assert.True(entry.ClaimButton.gameObject.activeSelf);
                 var reward = entry.GetData().RewardAmount;
 
-                entry.ClaimReward();
+                EventDelegate.Execute(entry.ClaimButton.onClick);
 
                 var achievement = server.Achievements.Single(a => a.Type == type);
                 Assert.True(ExampleStart.TickUntil(() => achievement.ClaimedTiers != AchievementClaimStatus.NoneClaimed, 90), "the server did not take the claim");
@@ -101,6 +101,16 @@ namespace LpClient.Tests
             window.gameObject.SetActive(false);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
+        }
+
+        // An achievement as the achievement window shows it from the client's cache (its tier, its
+        // progress toward the next, whether it may be claimed), as the server's state holds it.
+        internal static void SameAchievement(AchievementType type)
+        {
+            var client = ClientCache.AchievementController.GetAchievements().Single(a => a.Type == type);
+            var server = ExampleStart.Server.State.Achievements.FirstOrDefault(a => a.Type == type) ?? new CommonData.EntityCommons.AchievementCommon { Type = type };
+            var logic = new AchievementLogic((int)server.ClaimedTiers, server.Progress, type);
+            Assert.Equal(((int)type, logic.GetCurrentTierBasedOnClaimed(), logic.GetCurrentProress(), logic.CanClaim()), ((int)type, client.CurrentTier, client.CurrentProgress, client.IsClaimable));
         }
 
         // A new day's tasks advanced by play in the station: the session's minute, a collector

@@ -235,6 +235,7 @@ namespace LpClient.Tests
                 Assert.False(ServerUpgrade(type).IsUpgrading);
                 Assert.Equal(level + 1, Singleton<UnitUpgradeController>.Instance.GetUpgradeStatus(type).Level);
                 SpentAlike(gems);
+                RewardWindowJobTests.SameAchievement(AchievementType.UpgradedStats);
                 Assert.True(ExampleStart.TickUntil(() => !speedup.gameObject.activeSelf, 30), "the research speed-up is still offered");
                 // The next level needs the lab's next level: the row offers no upgrade, its button opens nothing.
                 var row = Row(OpenResearchLab(), type);

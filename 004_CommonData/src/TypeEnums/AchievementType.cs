@@ -19,10 +19,7 @@ namespace CommonData.TypeEnums {
         DoDailyTask = 12,
         SuccesfullyCompeleteEvent = 14,
         DefeatOverseer = 15,
-        Raids,
-        BaseDefence,
         BottaniumCrops,
-        UpgradedStats,
         Credit = LootXCredit,
         Plastic = LootXPlastic,
         Alloy = LootXAlloy,
@@ -33,6 +30,11 @@ namespace CommonData.TypeEnums {
         OverseersKilled = DefeatOverseer,
         AchievementPoints = GainAchievementPoints,
         DailyTask = DoDailyTask,
+        // The client's names of contract members that it counts (a raid won, a player's base
+        // defeated, a unit type's upgrade finished): the contract's numbers carry them.
+        Raids = SuccesfullyCompeleteEvent,
+        BaseDefence = DefeatPlayer,
+        UpgradedStats = ResearchUpgrade,
         Dummy = LootXCredit,
         ResourceProduction = LootXPlastic,
         ResourceTax = LootXAlloy,
