@@ -380,6 +380,9 @@ namespace LpClient.Tests
             var popup = UnityEngine.Object.FindObjectOfType<UIRevamped.RedeemChest.RedeemChestDisplayer>();
             // The won raid's chest shows its victory effect.
             Assert.True(popup.VictoryAnimation.gameObject.activeSelf);
+            // In an alliance, the chest may be donated to it instead.
+            Assert.True(popup.HasAllianceContainer.gameObject.activeSelf);
+            Assert.Equal("Donate", popup.DonateLabel.text);
             DailyRewardJobTests.PressClaim(popup);
             // Both add the credits up to the station's storage.
             var gained = Math.Min(contents, CollectorCalculator.GetMaxPlayerStorage(ExampleStart.Server.State.Buildings).Credit - serverCredits);
@@ -402,6 +405,7 @@ namespace LpClient.Tests
             AllianceRaidCommon started = null;
             Assert.True(ExampleStart.TickUntil(() => (started = ClientCache.AllianceCache.OwnAllianceData.OwnAllianceRaidCache.AttackerRaid) != null && started.TargetId == stationId && relation.AttackRaidButton.Button.isEnabled, 450), "no raid attack offered");
             Assert.Equal(stationId, started.TargetId);
+            Assert.Equal(("Start raid", "Attack"), (relation.StartRaidButton.ButtonLabel.text, relation.AttackRaidButton.ButtonLabel.text));
             raid = started;
             relation.AttackRaidButton.Button.SendMessage("OnClick");
             Combat.AttackScene scene = null;

@@ -39,6 +39,8 @@ namespace LpClient.Tests
             BuildingSystem.Building.BuildingProperties core = null;
             Assert.True(ExampleStart.TickUntil(() => (core = UnityEngine.Object.FindObjectsOfType<BuildingSystem.Building.BuildingProperties>()
                 .FirstOrDefault(p => p.BuildingCommon != null && p.BuildingCommon.PlayerId == GameServerStandIn.NovaRaidedStationId)) != null && core.HealData != null && core.HealthState != null, 300), "no heal shown");
+            var progress = relation.GetComponentInChildren<GUI.RaidProgressUI.RaidEntryDisplayer>();
+            Assert.Equal(("Raids", "Your station is being raided"), (progress.HeaderLabel.text, progress.CenterStatusText.text));
             NewInputSystem.BuildingManagementHandler.Instance.CurrentSelectedBuilding = core.transform;
             ExampleStart.Tick(2);
             var heal = relation.stationBuildingActions.HealButton.GetComponent<GUI.AllianceStationUI.HealButton>();

@@ -225,9 +225,12 @@ namespace LpClient.Tests
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
 
             Manage(h => h.DeactivateStation(), false);
-            var info = Manage(h => h.DeactivateStation(), true).GetComponent<AllianceStation.StationStateInfoView>();
+            var manage = Manage(h => h.DeactivateStation(), true);
+            var info = manage.GetComponent<AllianceStation.StationStateInfoView>();
             Assert.True(info.DeactivatedContainer.gameObject.activeSelf);
             Assert.Equal("Alliance points lost this hour", info.DeactivatedLabel.text);
+            Assert.Equal("An inactive station costs alliance points every hour.", info.DeactivatedToolTipText.text);
+            Assert.Equal(("Activate", "Deactivate"), (manage.UIHandler.ActivateButton.GetComponent<UILabel>().text, manage.UIHandler.DeactivateButton.GetComponent<UILabel>().text));
             Assert.Equal("10", info.DeactivatedCostLabel.text);
             Assert.Equal((int)StationState.Inactive, SameStation(allianceId, PlayerStateBuilder.BoosterStationId).State);
             _start.AtGalaxyMap();

@@ -34,6 +34,9 @@ namespace LpClient.Tests
             var station = AllianceJobTests.DestroyedStation(GameServerStandIn.NovaRepairingStationId);
             var panel = DonateRepair(station);
             Assert.True(ExampleStart.TickUntil(() => panel.ContributionUi.activeSelf, 150), "no contribution offered");
+            Assert.Equal(("Repair Alliance boost", "Alliance boost is broken. Contribute to repair it sooner."), (panel.PanelHeader.text, panel.ExplanationText.text));
+            Assert.Matches("^Cuts .+ off the repair$", panel.RepairAmount.text);
+            Assert.Matches("^.+ left$", panel.Timeleft.text);
 
             var credit = ExampleStart.Server.State.Player.Credit;
             var started = Station().RepairStartedTime;

@@ -325,8 +325,12 @@ namespace LpClient.Tests
             Tap(new Vector3(26f, 0f, 0f));
             ExampleStart.Tick(30);
             var retreat = Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>();
+            var retreatLabel = retreat.GetComponent<Combat.UI.RetreatButton>().RetreatLabel;
+            Assert.Equal("Retreat", retreatLabel.text);
             retreat.OnButtonPress();
             ExampleStart.Tick(5);
+            // The first press asks for confirmation on the button itself; the second retreats.
+            Assert.Equal("Confirm", retreatLabel.text);
             retreat.OnButtonPress();
             ClientCache.EndAttackResponse = null;
             Assert.True(ExampleStart.TickUntil(() => ClientCache.EndAttackResponse != null, 1800), "the battle did not end");
@@ -364,7 +368,10 @@ namespace LpClient.Tests
             ExampleStart.Tick(10);
 
             Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>(), t => t.GetComponent<UILabel>().text == "Deploy your squads on the deployment ring.");
             Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Combat.Units.Squad.SquadComponent>(), q => q.gameObject.activeInHierarchy);
+            // Before any squad is down the retreat button reads cancel.
+            Assert.Equal("Cancel", Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.RetreatButton>().RetreatLabel.text);
             Combat.UI.CombatUiManager.Instance.RetreatButton.GetComponent<Combat.UI.GenericButton>().OnButtonPress();
             Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the attack was not cancelled");
             Assert.Equal(exceptions, _start.Exceptions.Count);

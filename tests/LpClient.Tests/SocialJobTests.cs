@@ -215,6 +215,7 @@ namespace LpClient.Tests
             var row = chat.FriendListDisplayer.EntriesDisplay.GetAllEntries().OfType<FriendEntry>().FirstOrDefault(e => e.CancelNameLabel.text == orion.Name);
             Assert.NotNull(row);
             Assert.True(row.CancelContainer.gameObject.activeSelf);
+            Assert.Equal("Cancel", row.CancelContainer.GetComponentInChildren<UIButton>().GetComponentInChildren<UILabel>().text);
 
             // Orion's invite withdrawn again from his row's cancel button, so the list stands as it was.
             EventDelegate.Execute(row.CancelContainer.GetComponentInChildren<UIButton>().onClick);
