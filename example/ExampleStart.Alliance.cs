@@ -84,7 +84,8 @@ namespace Example
             var relation = Child(handlerObject, "Relation").AddComponent<LpClient.GUI.AllianceStationUI.UIPlayerStationRelationManager>();
             relation.ActivateButton = Child(relation.gameObject, "ActivateButton").transform;
             relation.DeactivateButton = Child(relation.gameObject, "DeactivateButton").transform;
-            relation.DeactivateButton.gameObject.AddComponent<UIButton>();
+            relation.DeactivateButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(handler.DeactivateStation));
+            relation.ActivateButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(handler.ActivateStation));
             relation.ActivateButton.gameObject.AddComponent<UILabel>();
             relation.DeactivateButton.gameObject.AddComponent<UILabel>();
             relation.ProgressButton = Child(relation.gameObject, "ProgressButton").transform;
