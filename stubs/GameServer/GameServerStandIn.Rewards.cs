@@ -28,10 +28,12 @@ namespace GameServer
 
         partial void RegisterRewardOperations()
         {
-            // A login on a later day than the last claimed reward finds the next day's reward.
+            // A login on a later day than the last claimed reward finds the next day's reward; the unit
+            // upgrades whose time has run out are finished.
             _operations[MessageSubCode.GetInitialData] = r =>
             {
                 AdvanceDailyReward(DateTime.UtcNow);
+                FinishUnitUpgrades(DateTime.UtcNow);
                 if (_loginTime == default(DateTime))
                 {
                     _loginTime = DateTime.Now;
@@ -47,8 +49,9 @@ namespace GameServer
             _operations.Add(MessageSubCode.CompleteTutorialDailyTasks, r => CompleteDailyTasks(DateTime.UtcNow, (int[])r.Parameters[(byte)ParameterCode.Type]));
             _operations.Add(MessageSubCode.GetDailyTasksChests, r => DailyTaskChests(DateTime.UtcNow));
             _operations.Add(MessageSubCode.RedeemChest, r => RedeemChest((Guid)r.Parameters[(byte)ParameterCode.ChestId], (bool)r.Parameters[(byte)ParameterCode.RedeemChestDonations], DateTime.UtcNow));
-            _operations.Add(MessageSubCode.GetAchievements, r => _state.Achievements);
-            _operations.Add(MessageSubCode.RedeemAchievementReward, r => RedeemAchievementReward((AchievementType)(int)r.Parameters[101]));
+            // The achievements as of now: the unit upgrades whose time has run out finished (their upgraded stats).
+            _operations.Add(MessageSubCode.GetAchievements, r => { FinishUnitUpgrades(DateTime.UtcNow); return _state.Achievements; });
+            _operations.Add(MessageSubCode.RedeemAchievementReward, r => { FinishUnitUpgrades(DateTime.UtcNow); return RedeemAchievementReward((AchievementType)(int)r.Parameters[101]); });
 
             // The relics of the player's alliance: opened, closed or sold for alliance credits.
             _operations.Add(MessageSubCode.ActivateRelic, r => SetRelicState((Guid)r.Parameters[(byte)ParameterCode.RelicId], RelicState.Open));

@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: the own station's operations (create, instantly complete, upgrade
 // and move a building, gather from a collector; train, complete and clear units, upgrade a unit type
-// as far as the research lab allows and complete its upgrade) on the one player's buildings, units and resources, by the
+// as far as the research lab allows and complete its upgrade, at once or when its time has run out) on the one player's buildings, units and resources, by the
 // game's own rules in Common.Logic under the configuration the server hands out.
 using System;
 using System.Linq;
@@ -252,6 +252,7 @@ namespace GameServer
         // the level that the research lab's level allows (no lab, level 0).
         object UpgradeUnitType(OperationRequest request)
         {
+            FinishUnitUpgrades(DateTime.UtcNow);
             var upgrade = UnitUpgrade(request);
             var constant = Conf.Instance.GetUnitConstant(upgrade.UnitType);
             var lab = _state.Buildings.LastOrDefault(b => b.Type == (byte)BuildingType.ResearchLab);
@@ -279,11 +280,22 @@ namespace GameServer
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
             _state.Player.Gems -= gems;
-            upgrade.IsUpgrading = false;
-            upgrade.Level++;
-            _state.Player.TotalXP += constant.UpgradeXPReward[upgrade.Level];
-            AdvanceAchievement(AchievementType.UpgradedStats, 1);
+            FinishUnitUpgrades(time, upgrade);
             return upgrade;
+        }
+
+        // Finishes the named unit type's upgrade and those whose time has run out by the given time (their
+        // start plus their level's upgrade time: the client's research lab timer finishes them and sends no
+        // request), as the client's FinishUpgrading does: the next level, its XP reward and an upgraded stat.
+        void FinishUnitUpgrades(DateTime time, UnitUpgradeCommon named = null)
+        {
+            foreach (var upgrade in _state.UnitUpgrades.Where(u => u == named || u.IsUpgrading && u.StartTime.AddSeconds(Conf.Instance.GetUnitConstant(u.UnitType).UpgradeTime[u.Level]) <= time).ToArray())
+            {
+                upgrade.IsUpgrading = false;
+                upgrade.Level++;
+                _state.Player.TotalXP += Conf.Instance.GetUnitConstant(upgrade.UnitType).UpgradeXPReward[upgrade.Level];
+                AdvanceAchievement(AchievementType.UpgradedStats, 1);
+            }
         }
     }
 }

@@ -41,7 +41,8 @@ namespace GameServer
                 { MessageSubCode.LoginWithDeviceId, r => Login((string)r.Parameters[(byte)ParameterCode.DeviceId]) },
                 { MessageSubCode.GetConfigVersion, r => new GetConfigResponseCommon { ConfigUrl = _http.ConfigUrl, LocalizationUrl = _http.LocalizationUrlFor(new Common.Localization.LanguageCode.OneSignalLanguageConverter().GetCode(r.Parameters.ContainsKey(185) ? (Common.Enum.Language)(byte)r.Parameters[185] : Common.Enum.Language.English)), Language = r.Parameters.ContainsKey(185) ? (byte)r.Parameters[185] : (byte)0 } },
                 { MessageSubCode.GetInitialData, r => _state },
-                { MessageSubCode.GetPlayer, r => r.Parameters.ContainsKey((byte)ParameterCode.TargetPlayerId) && (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId] != _state.Player.Id ? _players[(Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId]] : _state.Player },
+                // The own player as of now: the unit upgrades whose time has run out finished (their XP).
+                { MessageSubCode.GetPlayer, r => { FinishUnitUpgrades(DateTime.UtcNow); return r.Parameters.ContainsKey((byte)ParameterCode.TargetPlayerId) && (Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId] != _state.Player.Id ? _players[(Guid)r.Parameters[(byte)ParameterCode.TargetPlayerId]] : _state.Player; } },
                 { MessageSubCode.GetAllClusters, r => _state.Clusters },
                 { MessageSubCode.GetBuildings, r => _state.Buildings },
                 { MessageSubCode.GetAreas, r => GetAreas((Guid)r.Parameters[(byte)ParameterCode.ClusterId], (byte[])r.Parameters[(byte)ParameterCode.AreaIds]) },

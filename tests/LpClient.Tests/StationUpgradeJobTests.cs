@@ -17,8 +17,8 @@ namespace LpClient.Tests
 {
     // The station's upgrade windows and speed-ups through their buttons: the building upgrade panel,
     // the info and speed-up buttons of a building under construction and the research lab's window (its lab
-    // button), its rows' unit upgrade window and its speed-up; the client takes the gems that the
-    // server takes.
+    // button), its rows' unit upgrade window and its speed-up or its time run out; the client takes the
+    // gems that the server takes.
     [Collection("Start")]
     public class StationUpgradeJobTests
     {
@@ -251,8 +251,34 @@ namespace LpClient.Tests
                 ExampleStart.ResearchLab.gameObject.SetActive(false);
                 BuildingManagementHandler.Instance.CancelSelectingBuilding();
             }
+            // A third type's upgrade left to its time: the lab's timer finishes it on the client, which
+            // sends no request; the server finishes it too, accepts the next type's upgrade (one at a
+            // time) and holds the same level and upgraded stats. The next one is left to its time too.
+            var (timed, next) = (UnitType.DamageDealerTierTwo, UnitType.DamageDealerDroid);
+            var timedLevel = ServerUpgrade(timed).Level;
+            OpenUnitUpgrade(timed).StartUpgrade();
+            RunsOut(timed);
+            Assert.Equal(timedLevel + 1, Singleton<UnitUpgradeController>.Instance.GetUpgradeStatus(timed).Level);
+            OpenUnitUpgrade(next).StartUpgrade();
+            Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(next).IsUpgrading, 60), "the server did not start the next upgrade");
+            Assert.Equal((timedLevel + 1, false), (ServerUpgrade(timed).Level, ServerUpgrade(timed).IsUpgrading));
+            RewardWindowJobTests.SameAchievement(AchievementType.UpgradedStats);
+            RunsOut(next);
             Assert.Equal(exceptions, _start.Exceptions.Count);
             _start.AtGalaxyMap();
+        }
+
+        // The type's started upgrade, its upgrade time later (its start set back on both sides) and the
+        // station loaded again: the lab's timer, set from the upgrade's start, has finished it on the client.
+        void RunsOut(UnitType type)
+        {
+            var client = Singleton<UnitUpgradeController>.Instance.GetUpgradeStatus(type);
+            Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(type).IsUpgrading && client.IsUpgrading, 60), "the upgrade did not start");
+            var time = TimeSpan.FromSeconds(Common.Constants.Conf.Instance.GetUnitConstant(type).UpgradeTime[client.Level]);
+            ServerUpgrade(type).StartTime -= time;
+            client.StartTime -= time;
+            DailyRewardJobTests.EnterStation(_start, true);
+            Assert.True(ExampleStart.TickUntil(() => !client.IsUpgrading, 60), "the lab's timer did not finish the upgrade");
         }
     }
 }
