@@ -35,7 +35,7 @@ namespace Example
         // The selected building's action buttons (the speed-up of a building under construction).
         public static LpClient.BuildingSystem.UI.BuildingAction.BuildingActionsContainer StationBuildingActions { get; private set; }
 
-        // The station's building upgrade panel, closed: its upgrade button's handler (StartUpgrade)
+        // The station's building upgrade panel, closed: its upgrade button (StartUpgrade)
         // asks for gems in place of missing resources, or offers the speed-up of the building under
         // construction.
         public static LpClient.UIRevamped.BuildingUpgrade.BuildingUpgradeDisplayer BuildingUpgrade { get; private set; }
@@ -258,6 +258,7 @@ namespace Example
             panel.UpgradeTimeLabel = Child(upgrade, "UpgradeTime").AddComponent<UILabel>();
             panel.InstantLabel = Child(upgrade, "InstantLabel").AddComponent<UILabel>();
             panel.UpgradeLabel = Child(upgrade, "UpgradeLabel").AddComponent<UILabel>();
+            Child(upgrade, "UpgradeButton").AddComponent<UIButton>().onClick.Add(new EventDelegate(panel.StartUpgrade));
             panel.InstantCostAmount = Child(upgrade, "InstantCost").AddComponent<UILabel>();
             panel.InstantIcon = CurrencyIcon(upgrade, "InstantIcon");
             panel.UpgradableContainer = Child(upgrade, "Upgradable").transform;
@@ -280,6 +281,7 @@ namespace Example
             window.InstantIcon = CurrencyIcon(unitUpgrade, "InstantIcon");
             window.InstantLabel = Child(unitUpgrade, "InstantLabel").AddComponent<UILabel>();
             window.UpgradeLabel = Child(unitUpgrade, "UpgradeLabel").AddComponent<UILabel>();
+            Child(unitUpgrade, "UpgradeButton").AddComponent<UIButton>().onClick.Add(new EventDelegate(window.StartUpgrade));
 
             var lab = Child(container, "ResearchLab");
             lab.SetActive(false);

@@ -236,7 +236,7 @@ namespace LpClient.Tests
             var price = GemCalculator.Instance.GetGemUpgradeUseGem(building, ClientCache.OwnPlayer);
             Assert.True(price > 0);
 
-            StationUpgradeJobTests.OpenUpgradePanel(building.Id).StartUpgrade();
+            StationUpgradeJobTests.PressUpgrade(StationUpgradeJobTests.OpenUpgradePanel(building.Id));
             var popup = UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemCompensateDisplayer>();
             Assert.Equal(price.ToString(), popup.CostLabel.text);
             popup.Confirm();
@@ -270,7 +270,7 @@ namespace LpClient.Tests
             player.Gems = 0;
             try
             {
-                StationUpgradeJobTests.OpenUpgradePanel(building.Id).StartUpgrade();
+                StationUpgradeJobTests.PressUpgrade(StationUpgradeJobTests.OpenUpgradePanel(building.Id));
                 UnityEngine.Object.FindObjectOfType<LpClient.UIRevamped.SpendGemCompensateDisplayer>().Confirm();
                 ExampleStart.Tick(10);
 

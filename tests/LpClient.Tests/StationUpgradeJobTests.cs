@@ -52,6 +52,12 @@ namespace LpClient.Tests
             Assert.Equal(before.server - server, before.client - client);
         }
 
+        // A building upgrade panel's or the unit upgrade window's upgrade button pressed.
+        internal static void PressUpgrade(UnityEngine.Component window)
+        {
+            EventDelegate.Execute(window.transform.Find("UpgradeButton").GetComponent<UIButton>().onClick);
+        }
+
         // Selects the building and opens its upgrade panel with the upgrade button that its actions show.
         internal static BuildingUpgradeDisplayer OpenUpgradePanel(Guid id)
         {
@@ -88,19 +94,19 @@ namespace LpClient.Tests
                 var capacity = Common.Constants.Conf.Instance.GetBuildingConstant(ServerBuilding(id).Type).Capacity;
                 Assert.Contains(panel.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => e.PreLabel.text == "Capacity" && e.InfoLabel.text == capacity[level].ToString() && e.NextValueLabel.text == (capacity[level + 1] - capacity[level]).ToString());
                 Assert.Matches(ActivityLogJobTests.Time, panel.UpgradeTimeLabel.text);
-                panel.StartUpgrade();
+                PressUpgrade(panel);
                 Assert.False(ExampleStart.BuildingUpgrade.gameObject.activeSelf);
                 Assert.True(ExampleStart.TickUntil(() => ServerBuilding(id).IsUpgrading, 60), "the server did not start the upgrade");
                 // One construction at a time: the other's upgrade button offers this one's speed-up;
                 // declined, nothing happens.
                 var gems = Gems();
-                OpenUpgradePanel(other).StartUpgrade();
+                PressUpgrade(OpenUpgradePanel(other));
                 SpendGemDisplayer.DismissActivePopup();
                 ExampleStart.Tick(10);
                 Assert.False(ServerBuilding(other).IsUpgrading);
                 Assert.Equal(gems, Gems());
                 // Accepted, the construction completes for its gems.
-                OpenUpgradePanel(other).StartUpgrade();
+                PressUpgrade(OpenUpgradePanel(other));
                 Assert.Equal("Finish " + (id == Storage ? "Credit storage" : "Credit collector") + " now?", Popup().MessageLabel.text);
                 Popup().Confirm();
                 Assert.True(ExampleStart.TickUntil(() => !ServerBuilding(id).IsUpgrading, 60), "the server did not complete the upgrade");
@@ -210,7 +216,7 @@ namespace LpClient.Tests
                 var unit = Common.Constants.Conf.Instance.GetUnitConstant(type);
                 Assert.Contains(window.UpgradeInfoEntries.GetAllEntries().OfType<UpgradeInfoLineEntry>(), e => e.PreLabel.text == (type == UnitType.Healer ? "Heal" : "Damage") && e.InfoLabel.text == Math.Abs(unit.Damage[level] * unit.FireRate).ToString("0") && e.NextValueLabel.text == Math.Abs((unit.Damage[level + 1] - unit.Damage[level]) * unit.FireRate).ToString("0"));
                 Assert.Matches(ActivityLogJobTests.Time, window.UpgradeTimeLabel.text);
-                window.StartUpgrade();
+                PressUpgrade(window);
                 Assert.False(ExampleStart.ResearchLab.gameObject.activeSelf);
                 Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(type).IsUpgrading, 60), "the server did not start the upgrade");
                 Assert.Equal(credit - Common.Constants.Conf.Instance.GetUnitConstant(type).UpgradeCost[level].Credit, ExampleStart.Server.State.Player.Credit);
@@ -218,7 +224,7 @@ namespace LpClient.Tests
                 // One upgrade at a time: the other type's upgrade button offers this one's speed-up;
                 // declined, the other does not start.
                 var gems = Gems();
-                OpenUnitUpgrade(other).StartUpgrade();
+                PressUpgrade(OpenUnitUpgrade(other));
                 SpendGemDisplayer.DismissActivePopup();
                 ExampleStart.Tick(10);
                 Assert.False(ServerUpgrade(other).IsUpgrading);
@@ -256,10 +262,10 @@ namespace LpClient.Tests
             // time) and holds the same level and upgraded stats. The next one is left to its time too.
             var (timed, next) = (UnitType.DamageDealerTierTwo, UnitType.DamageDealerDroid);
             var timedLevel = ServerUpgrade(timed).Level;
-            OpenUnitUpgrade(timed).StartUpgrade();
+            PressUpgrade(OpenUnitUpgrade(timed));
             RunsOut(timed);
             Assert.Equal(timedLevel + 1, Singleton<UnitUpgradeController>.Instance.GetUpgradeStatus(timed).Level);
-            OpenUnitUpgrade(next).StartUpgrade();
+            PressUpgrade(OpenUnitUpgrade(next));
             Assert.True(ExampleStart.TickUntil(() => ServerUpgrade(next).IsUpgrading, 60), "the server did not start the next upgrade");
             Assert.Equal((timedLevel + 1, false), (ServerUpgrade(timed).Level, ServerUpgrade(timed).IsUpgrading));
             RewardWindowJobTests.SameAchievement(AchievementType.UpgradedStats);
