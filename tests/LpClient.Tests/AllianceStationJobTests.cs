@@ -241,8 +241,8 @@ namespace LpClient.Tests
             UnityEngine.Object.Destroy(gate.gameObject);
             GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
 
-            Manage(h => EventDelegate.Execute(h.UIHandler.DeactivateButton.GetComponent<UIButton>().onClick), false);
-            var manage = Manage(h => EventDelegate.Execute(h.UIHandler.DeactivateButton.GetComponent<UIButton>().onClick), true);
+            Manage(h => StationJobTests.Press(h.UIHandler.DeactivateButton), false);
+            var manage = Manage(h => StationJobTests.Press(h.UIHandler.DeactivateButton), true);
             var info = manage.GetComponent<AllianceStation.StationStateInfoView>();
             Assert.True(info.DeactivatedContainer.gameObject.activeSelf);
             Assert.Equal("Alliance points lost this hour", info.DeactivatedLabel.text);
@@ -252,7 +252,7 @@ namespace LpClient.Tests
             Assert.Equal((int)StationState.Inactive, SameStation(allianceId, PlayerStateBuilder.BoosterStationId).State);
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => MapStation(PlayerStateBuilder.BoosterStationId).SpriteRenderer.color == UnityEngine.Color.gray, 150), "the map shows it not greyed");
-            Manage(h => EventDelegate.Execute(h.UIHandler.ActivateButton.GetComponent<UIButton>().onClick), true);
+            Manage(h => StationJobTests.Press(h.UIHandler.ActivateButton), true);
             Assert.Equal((int)StationState.Active, SameStation(allianceId, PlayerStateBuilder.BoosterStationId).State);
             _start.AtGalaxyMap();
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));

@@ -212,7 +212,7 @@ namespace LpClient.Tests
             var finder = UnityEngine.Object.FindObjectOfType<FindAllianceDisplayer>();
             Assert.Equal("Find alliance", finder.FindAllianceButtonText.text);
             var earlier = Popup();
-            EventDelegate.Execute(finder.transform.Find("FindAllianceButton").GetComponent<UIButton>().onClick);
+            StationJobTests.Press(finder.transform.Find("FindAllianceButton"));
             GenericPopupTwoButton popup = null;
             Assert.True(ExampleStart.TickUntil(() => (popup = Popup()) != null && !ReferenceEquals(popup, earlier), 600), "no alliance offered");
             Assert.Equal("Join alliance", popup.TitleLabel.text);

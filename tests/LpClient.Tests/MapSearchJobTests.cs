@@ -195,7 +195,7 @@ namespace LpClient.Tests
                 EventDelegate.Execute(allianceButton.ButtonWrapper.GetComponent<UIButton>().onClick);
                 var finder = Object.FindObjectOfType<UIRevamped.AllianceInfo.FindAllianceDisplayer>();
                 Assert.Equal("Find alliance seed", finder.CreateAllianceButtonText.text);
-                EventDelegate.Execute(finder.transform.Find("FindSeedsButton").GetComponent<UIButton>().onClick);
+                StationJobTests.Press(finder.transform.Find("FindSeedsButton"));
                 var search = MapSearchManager.Instance.GetSearch("AllianceSeedSearch");
                 Assert.True(ExampleStart.TickUntil(() => search.IsSearchDone, 300), "the seed search did not finish");
                 var seed = Assert.Single(search.GetFoundTargets());
@@ -208,7 +208,7 @@ namespace LpClient.Tests
                 ClientCache.OwnBuildings.Remove(radar);
                 EventDelegate.Execute(allianceButton.ButtonWrapper.GetComponent<UIButton>().onClick);
                 var toasts = Object.FindObjectsOfType<GUI.ErrorMessage.ErrorMessage>().Length;
-                EventDelegate.Execute(finder.transform.Find("FindSeedsButton").GetComponent<UIButton>().onClick);
+                StationJobTests.Press(finder.transform.Find("FindSeedsButton"));
                 ExampleStart.Tick(5);
                 Assert.Null(MapSearchManager.Instance.GetSearch("AllianceSeedSearch"));
                 Assert.True(finder.gameObject.activeSelf);

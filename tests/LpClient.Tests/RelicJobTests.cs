@@ -41,7 +41,7 @@ namespace LpClient.Tests
             {
                 // After a visit to the relic's manage scene (the second's after the first's sale),
                 // whose confirmation was accepted.
-                Manage(relicId, handler => EventDelegate.Execute(handler.UIHandler.DeactivateButton.GetComponent<UIButton>().onClick), true);
+                Manage(relicId, handler => StationJobTests.Press(handler.UIHandler.DeactivateButton), true);
                 _start.AtGalaxyMap();
                 var type = (RelicType)ExampleStart.Server.State.Relics.Single(r => r.RelicId == relicId).RelicType;
                 var panel = InfoPanel(relicId);
@@ -103,14 +103,14 @@ namespace LpClient.Tests
                 Assert.Equal(2, relics.Length);
                 foreach (var relic in relics)
                 {
-                    Manage(relic.RelicId, handler => EventDelegate.Execute(handler.UIHandler.ActivateButton.GetComponent<UIButton>().onClick), true);
+                    Manage(relic.RelicId, handler => StationJobTests.Press(handler.UIHandler.ActivateButton), true);
                     Assert.Equal((int)RelicState.Open, relic.State);
                     _start.AtGalaxyMap();
                     Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State);
                 }
-                Manage(relics[0].RelicId, handler => EventDelegate.Execute(handler.UIHandler.DeactivateButton.GetComponent<UIButton>().onClick), true);
+                Manage(relics[0].RelicId, handler => StationJobTests.Press(handler.UIHandler.DeactivateButton), true);
                 Assert.Equal((int)RelicState.Closed, relics[0].State);
-                Manage(relics[0].RelicId, handler => EventDelegate.Execute(handler.UIHandler.ActivateButton.GetComponent<UIButton>().onClick), false);
+                Manage(relics[0].RelicId, handler => StationJobTests.Press(handler.UIHandler.ActivateButton), false);
                 Assert.Equal((int)RelicState.Closed, relics[0].State);
                 _start.AtGalaxyMap();
                 Assert.All(relics, relic => Assert.Equal(relic.State, SelectOnMap(relic.RelicId).Data.RelicCommon.State));

@@ -373,7 +373,7 @@ namespace LpClient.Tests
             return row;
         }
 
-        static void Press(Component button)
+        internal static void Press(Component button)
         {
             EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
         }

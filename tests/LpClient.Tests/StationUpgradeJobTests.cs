@@ -55,7 +55,7 @@ namespace LpClient.Tests
         // A building upgrade panel's or the unit upgrade window's upgrade button pressed.
         internal static void PressUpgrade(UnityEngine.Component window)
         {
-            EventDelegate.Execute(window.transform.Find("UpgradeButton").GetComponent<UIButton>().onClick);
+            StationJobTests.Press(window.transform.Find("UpgradeButton"));
         }
 
         // Selects the building and opens its upgrade panel with the upgrade button that its actions show.
