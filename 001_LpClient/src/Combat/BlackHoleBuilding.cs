@@ -68,6 +68,8 @@ namespace Combat
                     TryReset();
                     return;
                 }
+
+                UpdateActiveState(deltaTime);
             }
         }
 
