@@ -33,8 +33,8 @@ namespace Combat
         {
             var success = CheckIfSuccess(chancePercentage);
 
-            // A failed roll changes nothing. A new corrosion sets stacks to 1, and extending then
-            // raises it to 2.
+            // A failed roll changes nothing. A new corrosion sets stacks to 0, and extending then
+            // raises it to 1.
             if (success)
             {
                 if (!_isOn)
@@ -45,7 +45,7 @@ namespace Combat
                     _isOn = true;
                     _view.AddToColorController();
                     _currentDuration = new FInt(0);
-                    _stackedCorrosions = 1;
+                    _stackedCorrosions = 0;
                 }
 
                 ExtendCorrosion();
