@@ -104,11 +104,11 @@ namespace Combat
                 foreach (var unit in units)
                 {
                     // Tracks the nearest visible unit overall, but only picks it when it is inside
-                    // Range. MinRange is not checked here.
+                    // MinRange..Range.
                     FInt distance = FVector.Distance(unit.UnitData.Position, BuildingModel.CenterPosition);
                     if (distance < distanceAhead && unit.IsVisible)
                     {
-                        if (distance <= BuildingModel.Range)
+                        if (distance <= BuildingModel.Range && distance >= BuildingModel.MinRange)
                         {
                             unitAhead = unit;
                         }
