@@ -72,11 +72,11 @@ namespace Combat
             {
                 if (loops % 2 == 0)
                 {
-                    targetToCurrent = targetToCurrent.Rotate(currentAngleOffset);
+                    targetToCurrent = vectorToTarget.Rotate(angleOffset + currentAngleOffset);
                 }
                 else
                 {
-                    targetToCurrent = targetToCurrent.Rotate(currentAngleOffset * new FInt(-1));
+                    targetToCurrent = vectorToTarget.Rotate(angleOffset - currentAngleOffset);
                     currentAngleOffset += 0.1f;
                 }
                 loops++;
@@ -93,7 +93,14 @@ namespace Combat
                     }
                     else
                     {
-                        angleOffset += CombatSettings.MaxAngleForFormationAroundWaypoint * 2;
+                        if (angleOffset < 0)
+                        {
+                            angleOffset -= CombatSettings.MaxAngleForFormationAroundWaypoint * 2;
+                        }
+                        else
+                        {
+                            angleOffset += CombatSettings.MaxAngleForFormationAroundWaypoint * 2;
+                        }
                         angleOffset *= -1;
                         return GetPathToShootingTarget(currentPosition, angleOffset);
                     }
