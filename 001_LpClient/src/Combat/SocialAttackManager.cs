@@ -116,9 +116,9 @@ namespace Combat
                 if (healthState != null)
                 {
                     healthState.Health -= localDamage.Value.Damage;
-                    // Overwrites the server flag, so a building the server marked destroyed shows
-                    // as not destroyed if it was only damaged locally since the last send.
-                    healthState.IsDestroyed = localDamage.Value.IsDestroyed;
+                    // Keeps the server flag and also marks buildings destroyed locally since the
+                    // last send.
+                    healthState.IsDestroyed = healthState.IsDestroyed || localDamage.Value.IsDestroyed;
                 }
                 else
                 {
