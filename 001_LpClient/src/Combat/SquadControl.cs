@@ -148,6 +148,8 @@ namespace Combat
                 }
                 if (_waypointId != null)
                 {
+                    _waypointId = null;
+                    CurrentWaypointDestination = null;
                     OnWaypointReached(_squadData.SquadId);
                 }
                 _waitingTarget = target;
@@ -161,6 +163,8 @@ namespace Combat
             }
             if (_waypointId != null)
             {
+                _waypointId = null;
+                CurrentWaypointDestination = null;
                 OnWaypointReached(_squadData.SquadId);
             }
             // An existing manual target is swapped only for one closer to the squad centre.
@@ -259,12 +263,13 @@ namespace Combat
 
         /// <summary>
         /// Enemy targets in Targets come first and are set as manual. A building is used as the
-        /// automatic target only when none exist. Closeness is measured against
-        /// _currentManualTarget, not against the running best.
+        /// automatic target only when none exist. Closeness is measured from the squad centre
+        /// against the running best.
         /// </summary>
         public void FindAndSetNewTarget(CombatBuilding buildingToExclude)
         {
             UnitShootTarget closestUnit = null;
+            FVector centerPosition = GetCenterPosition();
             foreach (var target in _armyData.Targets)
             {
                 if (buildingToExclude != null && target.Building == buildingToExclude)
@@ -276,7 +281,7 @@ namespace Combat
                     closestUnit = target;
                     continue;
                 }
-                if (CheckIfTargetCloserThanExistingManualTarget(target))
+                if (FVector.Distance(centerPosition, target.Position) < FVector.Distance(centerPosition, closestUnit.Position))
                 {
                     closestUnit = target;
                 }
