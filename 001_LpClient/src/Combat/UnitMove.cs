@@ -130,7 +130,11 @@ namespace Combat
                 // stays true, so the same delay is waited again before retrying.
                 if (_isGettingNewPathToTarget)
                 {
+                    _timeWaitedForNewPath = 0;
+                    _isGettingNewPath = false;
+                    _isGettingNewPathToTarget = false;
                     GetNewPathToTarget();
+                    return;
                 }
                 else
                 {
@@ -368,6 +372,7 @@ namespace Combat
                 if (newPath.Length == 0)
                 {
                     GetNewPathWithDelay(destinationPosition);
+                    return false;
                 }
                 else
                 {
