@@ -363,8 +363,8 @@ namespace Combat
         }
 
         /// <summary>
-        /// Assumes the last entry is a bare end marker: timestamp plus four false flags after a
-        /// 4-byte offset, 12 bytes from the end.
+        /// Assumes the last entry is a bare end marker: timestamp plus six false flags, 14 bytes
+        /// from the end.
         /// </summary>
         public float ReadLastTimeStamp()
         {
@@ -372,7 +372,7 @@ namespace Combat
             var position = _inputStream.Position;
             // Works only while the final entry has no tap, buttons or states, as the ones
             // StopRecording and GetRangeFromReplayStream write.
-            _inputStream.Position = _inputStream.Length - 4 - 8;
+            _inputStream.Position = _inputStream.Length - 6 - 8;
             var reader = new BinaryReader(_inputStream);
 
             var timestamp = reader.ReadInt64();
