@@ -77,16 +77,29 @@ namespace Common.Constants
         public static System.Collections.IEnumerator SetConfigurationAsync(byte[] compressedXml, Action onDone)
         {
             bool done = false;
+            Exception error = null;
             var thre = new System.Threading.Thread(() =>
             {
-                // If parsing throws here, done is never set, so the coroutine keeps yielding and
-                // onDone never runs.
-                SetConfiguration(compressedXml);
-                done = true;
+                // If parsing throws here, the error is kept and rethrown on the main thread once
+                // the worker finishes, and onDone does not run.
+                try
+                {
+                    SetConfiguration(compressedXml);
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+                finally
+                {
+                    done = true;
+                }
             });
             thre.Start();
             while (!done)
                 yield return null;
+            if (error != null)
+                throw new Exception("Configuration could not be loaded", error);
             onDone();
         }
 
