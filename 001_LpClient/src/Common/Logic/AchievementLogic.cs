@@ -46,11 +46,10 @@ namespace Common.Logic {
         }
 
         /// <summary>
-        /// Indexes TierMarks at claimedTiers + 1, so claimedTiers must stay below TierMarks.Length
-        /// - 1.
+        /// Indexes TierMarks at claimedTiers + 1, capped at the last index of TierMarks.
         /// </summary>
         public int GetTierCompletionProgress() {
-            int currentCompletedTier = GetNextTier();
+            int currentCompletedTier = Math.Min(GetNextTier(), AchievementConstant.TierMarks.Length - 1);
             
             return AchievementConstant.TierMarks[currentCompletedTier];
         }
