@@ -126,7 +126,7 @@ namespace Common.Logic
 
             // Pops exactly areaCount entries, or empties the list if fewer remain. With a count of
             // zero the loop does not run.
-            int endIndex = reservedAreaPositions.Count - areaCount;
+            int endIndex = Math.Max(0, reservedAreaPositions.Count - areaCount);
             while (reservedAreaPositions.Count > endIndex)
             {
                 // As in trimming, the upper bound excludes the last index, so the last list entry
@@ -238,9 +238,9 @@ namespace Common.Logic
 
         private static int ConvertCartesianCoordinateToIndex(Point2 cartesianCoordinate, int squareWidth)
         {
-            // The cast to byte wraps any index above 255, which also affects slot and planet
-            // indices returned as int. Example with width 10: (3, 4) gives 43.
-            return (byte) (cartesianCoordinate.x + cartesianCoordinate.y * squareWidth);
+            // Area ids are narrowed to byte by their caller; slot and planet indices keep the
+            // full int range. Example with width 10: (3, 4) gives 43.
+            return cartesianCoordinate.x + cartesianCoordinate.y * squareWidth;
         }
 
         private static Point2 ConvertIndexToCartesianCoordinate(int index, int squareWidth)
