@@ -265,12 +265,11 @@ namespace Common.Logic
 
 
         /// <summary>
-        /// Row-major index: with width 10, (3, 2) becomes 3 + 2*10 = 23. The result is cast to
-        /// byte, so indices above 255 wrap.
+        /// Row-major index: with width 10, (3, 2) becomes 3 + 2*10 = 23.
         /// </summary>
         private int ConvertCartesianCoordinateToIndex(Point2 cartesianCoordinate, int squareWidth)
         {
-            return (byte)(cartesianCoordinate.x + cartesianCoordinate.y * squareWidth);
+            return (cartesianCoordinate.x + cartesianCoordinate.y * squareWidth);
         }
         /// <summary>
         /// Inverse of the row-major index: with width 10, 23 becomes (3, 2).
