@@ -238,11 +238,11 @@ namespace Common.Logic
             if (loginTime < now.Date)
             {
                 // player logged in before this Date.At so the seconds of this Date needs to be determined by now
-                totalPlayTime = (DateTime.Now - now.Date).TotalSeconds;
+                totalPlayTime = (now - now.Date).TotalSeconds;
             }
             else
             {
-                totalPlayTime = (DateTime.Now - loginTime).TotalSeconds + loggedInSeconds;
+                totalPlayTime = (now - loginTime).TotalSeconds + loggedInSeconds;
             }
             // Truncates toward zero, so 119 seconds give 1 minute.
             return (int)TimeSpan.FromSeconds(totalPlayTime).TotalMinutes;
