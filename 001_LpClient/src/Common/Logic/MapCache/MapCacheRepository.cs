@@ -24,6 +24,8 @@ namespace Common.Logic.MapCache {
 
         private readonly object _queueLock = new object();
 
+        private readonly object _tableLock = new object();
+
         private readonly Queue<Point2> _initQueue = new Queue<Point2>(1024);
 
         public MapCacheRepository() {
@@ -213,7 +215,7 @@ namespace Common.Logic.MapCache {
         }
 
         /// <summary>
-        /// The lock guards only getting the reference. Enqueue and Dequeue run outside it, on both
+        /// The lock guards getting the reference. Enqueue and Dequeue also take _queueLock, on both
         /// the caller's thread and the worker.
         /// </summary>
         private Queue<Point2> InitQueue {
@@ -229,7 +231,9 @@ namespace Common.Logic.MapCache {
             // Begin by queueing clusters this cluster is calling for.
             for (int i = 0; i < AdjacentCount; i++) {
                 var relativeCoordinate = centerClusterCoordinate.GetRelativeCoordinate(i);
-                InitQueue.Enqueue(relativeCoordinate);
+                lock (_queueLock) {
+                    InitQueue.Enqueue(relativeCoordinate);
+                }
             }
             
             // One worker thread serves all requests. It polls every 100 ms and never exits once
@@ -238,12 +242,23 @@ namespace Common.Logic.MapCache {
                 // Thread does not exist or has been aborted => Start thread
                 _backgroundThread = new Thread(() => {
                     while (true) {
-                        while (InitQueue.Count > 0) {
-                            var c = InitQueue.Dequeue();
-                            ClusterCache clusterCache;
-                            // The worker reads the coordinate table with no lock while other
-                            // threads may write to it.
-                            _clusterCoordinateTable.TryGetValue(c, out clusterCache);
+                        while (true) {
+                            Point2 c;
+                            lock (_queueLock) {
+                                if (_initQueue.Count == 0) {
+                                    break;
+                                }
+                                c = _initQueue.Dequeue();
+                            }
+                            ClusterCache clusterCache = null;
+                            // The worker reads the coordinate table under _tableLock, which
+                            // inserts also take.
+                            lock (_tableLock) {
+                                var table = _clusterCoordinateTable;
+                                if (table != null) {
+                                    table.TryGetValue(c, out clusterCache);
+                                }
+                            }
             
                             if (clusterCache != null) {
                                 clusterCache.TryInitialize();
@@ -253,6 +268,7 @@ namespace Common.Logic.MapCache {
                         Thread.Sleep(100);
                     }
                 });
+                _backgroundThread.IsBackground = true;
                 _backgroundThread.Start();
             }
         }
@@ -316,7 +332,9 @@ namespace Common.Logic.MapCache {
             ClusterCache cluster = new ClusterCache(newClusterId, coordinate);
             // Each id and coordinate may be inserted only once. A duplicate throws from Add.
             _clusterIdTable.Add(newClusterId, cluster);
-            _clusterCoordinateTable.Add(coordinate, cluster);
+            lock (_tableLock) {
+                _clusterCoordinateTable.Add(coordinate, cluster);
+            }
             _requestedClustersTable.Add(newClusterId, false);
             _hashTable.Add(CommonMathUtils.GetHashInt(newClusterId), newClusterId);
         }
