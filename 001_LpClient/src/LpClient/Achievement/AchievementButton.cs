@@ -88,14 +88,12 @@ namespace LpClient.Achievement
         }
 
         /// <summary>
-        /// One claim means exactly one reward fewer, so the cached count is decremented instead of
-        /// being recounted.
+        /// Recounts from the controller, since a claimed achievement whose next tier is complete
+        /// stays claimable.
         /// </summary>
         void AchievementClaimed()
         {
-            _cachedAmount--;
-            this.TotalCountLabel.text = FormatNumber(_cachedAmount);
-            this.TotalCountContainer.SetState( _cachedAmount > 0);
+            UpdateUnclaimedAchievementCount();
         }
 
         //FUNCTIONAL
