@@ -175,7 +175,7 @@ namespace LpClient.Alliance
             CapabilityCollectionData newCapabilityCollectionData = new CapabilityCollectionData();
 
             // Also request own alliance
-            if (_ownAllianceData.AllianceId != targetAllianceId) {
+            if (OwnAllianceData.AllianceId != targetAllianceId) {
                 HandleNotOwnAlliance(targetAllianceId, targetId, callBack, newCapabilityCollectionData);
             }
             else {
