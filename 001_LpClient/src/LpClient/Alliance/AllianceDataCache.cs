@@ -321,8 +321,14 @@ namespace LpClient.Alliance
                                                                                          AllianceStationCommon
                                                                                              refreshedStation)
                                                   {
-                                                      // refreshedStation is used without a null check, so
-                                                      // a failed reply with no station throws here.
+                                                      // A failed reply with no station leaves the cached list
+                                                      // as it is and passes null on.
+                                                      if (refreshedStation == null)
+                                                      {
+                                                          callBack(null);
+                                                          return;
+                                                      }
+
                                                       List<AllianceStationCommon> newStationList = new List<AllianceStationCommon>();
                                                       if (Stations != null)
                                                       {
@@ -513,9 +519,8 @@ namespace LpClient.Alliance
                 CachedRelics.NoteFetching();
                 requestAggregator.Add(new GetRelicsRequest(_allianceId, delegate(short errorCode, RelicCommon[] relics)
                 {
-                    // ToList throws on a null array, so this assumes the server always sends a
-                    // relic array, even an empty one.
-                    CachedRelics.Set(relics.ToList());
+                    // A null array is stored as null, so the next Get will request again.
+                    CachedRelics.Set(relics != null ? relics.ToList() : null);
                     requestAggregator.Completed(MessageSubCode.GetRelics);
                 }));
             }
@@ -530,7 +535,7 @@ namespace LpClient.Alliance
                                                                      delegate(short errorCode,
                                                                               AllianceStationCommon[] stations)
                                                                      {
-                                                                         CachedStations.Set(stations.ToList());
+                                                                         CachedStations.Set(stations != null ? stations.ToList() : null);
                                                                          requestAggregator.Completed(
                                                                              MessageSubCode.GetAllianceStations);
                                                                      }));
@@ -547,7 +552,7 @@ namespace LpClient.Alliance
                                                                     {
                                                                         // The members event fires after the cache is set, so
                                                                         // listeners that read Members see the new list.
-                                                                        CachedMembers.Set(members.ToList());
+                                                                        CachedMembers.Set(members != null ? members.ToList() : null);
                                                                         Events.Fire(new AllianceMembersReceivedEvent());
                                                                         requestAggregator
                                                                             .Completed(MessageSubCode.GetAllianceMembers
