@@ -214,6 +214,7 @@ namespace LpClient.AllianceStation.Access
                     return CapabilityStatus.WarpGateInactive;
                 }
 
+                if (bank == null) return CapabilityStatus.Invalid;
                 if (bank.State == (byte)CommonData.TypeEnums.StationState.Broken ||
                     bank.State == (byte)CommonData.TypeEnums.StationState.OutOfEnergy)
                 {
@@ -288,6 +289,7 @@ namespace LpClient.AllianceStation.Access
                     return CapabilityStatus.WarpGateInactive;
                 }
 
+                if (bank == null) return CapabilityStatus.Invalid;
                 if (bank.State == (byte)CommonData.TypeEnums.StationState.Broken ||
                     bank.State == (byte)CommonData.TypeEnums.StationState.OutOfEnergy)
                 {
@@ -365,6 +367,7 @@ namespace LpClient.AllianceStation.Access
 
         private CapabilityStatus SolveStartHealStatus()
         {
+            if (Data.OwnStations == null) return CapabilityStatus.Invalid;
             AllianceStationCommon bank = null;
             foreach (var ownStation in Data.OwnStations)
             {
@@ -374,6 +377,7 @@ namespace LpClient.AllianceStation.Access
                 }
             }
 
+            if (bank == null) return CapabilityStatus.Invalid;
             if (bank.State == (byte)CommonData.TypeEnums.StationState.Broken ||
                 bank.State == (byte) CommonData.TypeEnums.StationState.OutOfEnergy)
             {
