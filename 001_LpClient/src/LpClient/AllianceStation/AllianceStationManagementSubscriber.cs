@@ -75,14 +75,14 @@ namespace LpClient.AllianceStation
 
         private void HandleBuildingAllianceSpeedUpEvent(BuildingAllianceSpeedUpEvent e) 
         {
-            // The result code is ignored; the callback always reports success and passes along
+            // The callback reports success only for a zero result code and passes along
             // whatever building the server returned.
             MessageHandler.Instance.SendOperation(new ActivatePlanetCultivatorRequest(e.BoostStationId, (short resultCode, BuildingCommon buildingCommon) =>
             {
                 MetricsWrapper.LogMetricsWithPlanetLevel("station:action:speedUpBoost");
                 MetricsWrapper.LogMetricsWithAllianceRole("station:action:speedUpBoost");
 
-                e.CallBack(true, buildingCommon);
+                e.CallBack(resultCode == 0, buildingCommon);
             }));
         }
 
@@ -230,11 +230,13 @@ namespace LpClient.AllianceStation
 					stationType: stationType, 
 					stationId: e.StationCommon.Id)));
 
-				// The local state and map repository are set to Active even when the status is
-				// non-zero, so on failure the client copy can differ from the server until it is
-				// refreshed.
-				e.StationCommon.State = (byte)TypeEnums.AllianceStationState.Active;
-				MapManager.Instance.ObjectRepositoryExtensionOwn.UpdateOwnStation(e.StationCommon);
+				// The local state and map repository are set to Active only when the status is
+				// zero.
+				if (s == 0)
+				{
+					e.StationCommon.State = (byte)TypeEnums.AllianceStationState.Active;
+					MapManager.Instance.ObjectRepositoryExtensionOwn.UpdateOwnStation(e.StationCommon);
+				}
 
 				e.callBack(s == 0);
 			}));
@@ -257,10 +259,13 @@ namespace LpClient.AllianceStation
 					stationType: stationType, 
 					stationId: e.StationCommon.Id)));
 
-                // As with activation, the state is set to Inactive whatever the status, before the
-                // caller learns whether the request succeeded.
-                e.StationCommon.State = (byte)TypeEnums.AllianceStationState.Inactive;
-                MapManager.Instance.ObjectRepositoryExtensionOwn.UpdateOwnStation(e.StationCommon);
+                // As with activation, the state is set to Inactive only when the status is zero,
+                // before the caller learns whether the request succeeded.
+                if (s == 0)
+                {
+                    e.StationCommon.State = (byte)TypeEnums.AllianceStationState.Inactive;
+                    MapManager.Instance.ObjectRepositoryExtensionOwn.UpdateOwnStation(e.StationCommon);
+                }
 
                 e.callBack(s == 0);
 			}));
