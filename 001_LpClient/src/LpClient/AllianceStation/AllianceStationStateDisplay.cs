@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LpClient.BuildingSystem.Building;
 using LpClient.GameState;
 using UnityEngine;
@@ -62,6 +63,7 @@ namespace LpClient.AllianceStation
 		}
 
 		private GameObject _brokenGraphic;
+		private readonly Dictionary<Renderer, Color> _originalColors = new Dictionary<Renderer, Color>();
 		public Transform BecomingInactiveIcon;
 		public GameObject BrokenPrefab;
 		public TimerDisplay Timer;
@@ -81,6 +83,8 @@ namespace LpClient.AllianceStation
 			switch ((StationState) station.State)
 			{
 				case StationState.Operational:
+					RestoreTint();
+					ToggleAllowUpdateAttackState(true);
 					StationProperties.BuildingGraphic.SetState(true);
 					if (_brokenGraphic != null)
 					{
@@ -105,6 +109,10 @@ namespace LpClient.AllianceStation
 							var tmpMaterial = new Material(r.material);
 							r.material = tmpMaterial;
 						}
+						if (!_originalColors.ContainsKey(r))
+						{
+							_originalColors[r] = r.material.color;
+						}
 						r.material.color = col;
 					}
 					ToggleAllowUpdateAttackState(false);
@@ -124,6 +132,8 @@ namespace LpClient.AllianceStation
 						_brokenGraphic.SetState(false);
 					}
 					UnderAttackIcon.SetState(true);
+					RestoreTint();
+					ToggleAllowUpdateAttackState(true);
 					break;
 				case StationState.BecomingBroken:
 					StationProperties.BuildingGraphic.SetState(false);
@@ -152,9 +162,22 @@ namespace LpClient.AllianceStation
 					break;
 			}
 
-			// Runs after the switch, so it overrides the ConstructionGraphic turned on by
+			// Runs after the switch; the ConstructionGraphic stays on while upgrading or
 			// Repairing.
-			StationProperties.ConstructionGraphic.SetState(station.IsUpgrading);
+			StationProperties.ConstructionGraphic.SetState(station.IsUpgrading ||
+				(StationState) station.State == StationState.Repairing);
+		}
+
+		private void RestoreTint()
+		{
+			foreach (KeyValuePair<Renderer, Color> entry in _originalColors)
+			{
+				if (entry.Key != null)
+				{
+					entry.Key.material.color = entry.Value;
+				}
+			}
+			_originalColors.Clear();
 		}
 
 		private void ToggleAllowUpdateAttackState(bool allow)
