@@ -290,6 +290,7 @@ namespace LpClient.AssetStreaming.AssetLoader
 			if (SceneBundle == null || textureArrayBundle == null)
             {
 				AssetLog.LogError("Cannot load scene bundle, restarting the process");
+				if (textureArrayBundle != null) textureArrayBundle.Unload(true);
                 HandleDiskFull();
             }
 			else
