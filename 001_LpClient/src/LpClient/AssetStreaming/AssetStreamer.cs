@@ -24,6 +24,8 @@ namespace LpClient.AssetStreaming
 
         AbstractAssetLoader _assetLoader = null;
 
+        private static AssetStreamer _loadingStreamer;
+
 
         // need to expose the 2 asset downloading percentages on an object derived from MonoBehaviour for TextLabel
         // such that we can simply follow parent hierarchy from AssetStreamer to the UILabel that outputs the DownloadProgress percentage
@@ -92,10 +94,10 @@ namespace LpClient.AssetStreaming
 
             // Check for multiple asset streamers and only take the first one ever awoken.
             var assetStreamers = FindObjectsOfType<AssetStreamer>();
-            assetStreamers = assetStreamers.Where(a => a != this).ToArray();
+            assetStreamers = assetStreamers.Where(a => a != this && a == _loadingStreamer).ToArray();
 
 
-            // The first other streamer found starts loading with this instance's label, and this
+            // The streamer that is already loading starts loading with this instance's label, and this
             // object is destroyed.
             if (assetStreamers.Length > 0)
             {
@@ -106,6 +108,7 @@ namespace LpClient.AssetStreaming
             }
             else
             {
+                _loadingStreamer = this;
                 StartLoadingAssets(InfoLabel);
             }
             
