@@ -57,8 +57,9 @@ namespace LpClient
             }
 
 
-            // The current object may be null here, and DisplayGraphic reads its Type.
-            DisplayGraphic(ClientCache.CurrentSelectedNewGalaxyObjectCommon);
+            // The current object may be null here, and DisplayGraphic reads its Type, so it runs only when one is set.
+            if (ClientCache.CurrentSelectedNewGalaxyObjectCommon != null)
+                DisplayGraphic(ClientCache.CurrentSelectedNewGalaxyObjectCommon);
         }
 
 
