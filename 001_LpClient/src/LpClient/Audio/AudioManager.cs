@@ -209,9 +209,11 @@ namespace LpClient.Audio
         public void PlayMusic(MusicName type, float secondDelay)
         {
             // A delayed request for music that is already current does nothing. A second pending
-            // request replaces _musicDelay, and the earlier coroutine can still run.
+            // request replaces _musicDelay, and the earlier coroutine is stopped.
             if (_currentPlayingMusic != type)
             {
+                if (_musicDelay != null)
+                    StopCoroutine(_musicDelay);
                 _musicDelay = StartCoroutine(PlayMusicDelay(type, secondDelay, 0f));
             }
             _currentPlayingMusic = type;
@@ -227,6 +229,8 @@ namespace LpClient.Audio
         {
             if (_currentPlayingMusic != type)
             {
+                if (_musicDelay != null)
+                    StopCoroutine(_musicDelay);
                 _musicDelay = StartCoroutine(PlayMusicDelay(type, secondDelay, secondOffset));
             }
             _currentPlayingMusic = type;
@@ -236,6 +240,8 @@ namespace LpClient.Audio
         {
             if (_currentPlayingMusic != type)
             {
+                if (_musicDelay != null)
+                    StopCoroutine(_musicDelay);
                 _musicDelay = StartCoroutine(PlayMusicDelay(type, secondDelay, offsetSamples));
             }
             _currentPlayingMusic = type;
