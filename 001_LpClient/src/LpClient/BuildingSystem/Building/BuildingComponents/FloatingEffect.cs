@@ -129,7 +129,7 @@ namespace LpClient.BuildingSystem.Building.BuildingComponents
                     var offsetShake = ShakeCurve.Evaluate(timer / Duration) * Angle;
                     // Writes a raw quaternion component, not an Euler angle, so the tilt is only
                     // roughly proportional to Angle.
-                    nextRotation.z = _originRotation.y + offsetShake;
+                    nextRotation.z = _originRotation.z + offsetShake;
                     target.localRotation = nextRotation;
 
                     timer += Time.deltaTime;
