@@ -129,14 +129,14 @@ namespace LpClient.BuildingSystem.Building
 
         /// <summary>
         /// This updates _lastTargetLevel as a side effect, so one level change reports true only
-        /// once. It assumes BuildingCommon is non-null whenever properties exist.
+        /// once. A building whose BuildingCommon is still null reports no change.
         /// </summary>
         private bool HasTargetInfoChanged()
         {
             if (_buildingFollower.Target != null)
             {
                 BuildingProperties properties = _buildingFollower.Target.GetComponent<BuildingProperties>();
-                if (properties != null && properties.BuildingCommon.Level != _lastTargetLevel)
+                if (properties != null && properties.BuildingCommon != null && properties.BuildingCommon.Level != _lastTargetLevel)
                 {
                     _lastTargetLevel = properties.BuildingCommon.Level;
                     return true;
