@@ -515,9 +515,8 @@ namespace LpClient.BuildingSystem.Building
 						Loading.SetState(true);
 						layoutChangedCallBack();
 						var buildingList = new List<BuildingCommon>(stationBuildings);
-						// First throws if the moved building is not in the server list, so the
-						// null check never guards anything.
-						var b = buildingList.First(b1 => b1.Id == building.Id);
+						// b is null if the moved building is not in the server list.
+						var b = buildingList.FirstOrDefault(b1 => b1.Id == building.Id);
 						if (b != null)
 						{
 							buildingList.Remove(b);
@@ -525,7 +524,7 @@ namespace LpClient.BuildingSystem.Building
 						// The server copy is updated, and the event fired, only when the new spot
 						// does not overlap the other station buildings. A reload then follows only
 						// if the layouts differ.
-						if (!BuildingPlacementLogic.IsOverlap(building, buildingList.ToArray()))
+						if (b != null && !BuildingPlacementLogic.IsOverlap(building, buildingList.ToArray()))
 						{
 							b.PositionX = building.PositionX;
 							b.PositionY = building.PositionY;
