@@ -104,9 +104,10 @@ namespace LpClient.BuildingSystem.Building.BuildingSpriteAnimation
 
         private void OnDisable()
         {
-            // Disabling ends a turn in progress, but the running flag stays set, so later
-            // ForceSetDirection calls start no new turn.
+            // Disabling ends a turn in progress and clears the running flag, so a later
+            // ForceSetDirection call starts a new turn.
             StopAllCoroutines();
+            ContinuousApplyingFacing = false;
         }
 
         protected override void CalculateCurrentFacing()
