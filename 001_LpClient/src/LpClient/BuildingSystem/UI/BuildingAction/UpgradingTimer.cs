@@ -39,7 +39,8 @@ namespace LpClient.BuildingSystem.UI.BuildingAction
 			{
 				// Clamped at zero so the exact comparison with zero above is reached.
 				_timer = Mathf.Max(0, _timer - Time.deltaTime);
-				_timerText.text = _timer.ToString("00:00");
+				int seconds = Mathf.CeilToInt(_timer);
+				_timerText.text = (seconds / 60).ToString("00") + ":" + (seconds % 60).ToString("00");
 			}
 		}
 
