@@ -200,6 +200,10 @@ namespace LpClient
                 if (Math.Abs(speed) < 0.000001f)
                 {
                     TryAdjustingCamera(_camera.transform.position, targetZoom);
+                    if (callBack != null)
+                    {
+                        callBack();
+                    }
                     TryDequeueNextFocus();
                 }
                 else
@@ -223,9 +227,9 @@ namespace LpClient
 
             float time = 0f;
             float originalZoom = _camera.orthographicSize;
-            // Ends only when the zoom reaches the target, so the curve must end at 1. If the
-            // bounds check rejects a step, this loop never exits and the queue stalls.
-            while (Mathf.Abs(_camera.orthographicSize - targetZoom) > 0.000001f)
+            float endTime = zoomCurve.length > 0 ? zoomCurve[zoomCurve.length - 1].time : 0f;
+            // Ends when the zoom reaches the target or once the curve's last key time has passed.
+            while (Mathf.Abs(_camera.orthographicSize - targetZoom) > 0.000001f && time < endTime)
             {
                 time += Time.deltaTime;
                 float progress = zoomCurve.Evaluate(time);
@@ -255,9 +259,8 @@ namespace LpClient
                 RaycastHit raycastHit;
                 Ray ray = new Ray(new Vector3(targetCoordinate.x, targetCoordinate.y, 0f),
                     _quad.transform.forward);
-                // The mask is passed in the maxDistance slot of Physics.Raycast, so it acts as a
-                // distance and the ray tests every layer.
-                if (Physics.Raycast(ray, out raycastHit, 1 << RayCastingLayer))
+                // Only the quad's layer is tested, with no distance limit.
+                if (Physics.Raycast(ray, out raycastHit, Mathf.Infinity, 1 << RayCastingLayer))
                 {
                     Vector3 worldTargetCoordinate = raycastHit.point;
                     TryAdjustingCamera(worldTargetCoordinate, targetZoom);
@@ -342,8 +345,8 @@ namespace LpClient
         {
             CheckIfLerping(() =>
             {
-                // Duration is clamped to at least 1. It is then handed to DoLerp as a per-second
-                // rate, so larger values finish faster.
+                // Duration is clamped to at least 1. It is then converted to a per-second rate
+                // for DoLerp, so larger values finish slower.
                 time = Math.Max(1.0f, time);
                 StartCoroutine(LerpToTargetWithTime(targetCoordinate, time, zoom, false, callBack));
             });
@@ -355,7 +358,7 @@ namespace LpClient
             Vector3? destinationCameraPos = SolveDestinationCameraPos(targetCoordinate, allowLerpCanceling);
             if (destinationCameraPos != null)
             {
-                yield return StartCoroutine(DoLerp(destinationCameraPos.Value, time, zoom, forceZoomOut, callBack));
+                yield return StartCoroutine(DoLerp(destinationCameraPos.Value, 1f / time, zoom, forceZoomOut, callBack));
             }
         }
 
@@ -430,7 +433,7 @@ namespace LpClient
             RaycastHit raycastHit;
             Ray ray = new Ray(new Vector3(targetCoordinate.x, targetCoordinate.y, 0f),
                 _quad.transform.forward);
-            if (Physics.Raycast(ray, out raycastHit, 1 << RayCastingLayer))
+            if (Physics.Raycast(ray, out raycastHit, Mathf.Infinity, 1 << RayCastingLayer))
             {
                 // Normal gestures are detached during the lerp so user input cannot fight the
                 // animation. The canceller is attached only when cancelling is allowed.
