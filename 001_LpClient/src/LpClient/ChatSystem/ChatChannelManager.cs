@@ -142,16 +142,14 @@ namespace LpClient.ChatSystem
 
 	    public void ClearAllianceChannel(bool isInAlliance = false)
 	    {
-            if (isInAlliance == false)
+            ChatChannel chatChannel = _chatChannels.FirstOrDefault(c => c is AllianceChatChannel &&
+                (isInAlliance == false || c.TargetId != ClientCache.OwnPlayer.AllianceId));
+            if (chatChannel != null)
             {
-                ChatChannel chatChannel = _chatChannels.FirstOrDefault(c => c is AllianceChatChannel);
-                if (chatChannel != null)
-                {
-                    _chatChannels.Remove(chatChannel);
-                    // The channel is removed from the list before it is unsubscribed, so later
-                    // lookups no longer find it.
-                    chatChannel.Unsubscribe();
-                }
+                _chatChannels.Remove(chatChannel);
+                // The channel is removed from the list before it is unsubscribed, so later
+                // lookups no longer find it.
+                chatChannel.Unsubscribe();
             }
 
             //create new one if in alliance or remove the notification comments
