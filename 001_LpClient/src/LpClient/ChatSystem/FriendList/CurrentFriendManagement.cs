@@ -150,7 +150,10 @@ namespace LpClient.ChatSystem.FriendList
                         // The cache is keyed by the returned player Id, while HandlePlayer looks
                         // up the requested playerId, so the two must match.
                         ClientCache.CachedFriends[playerCommon.Id] = new FriendCacheData(playerCommon, DateTime.UtcNow);
-                        HandlePlayer(playerId);
+                        if (playerId == _playerId)
+                        {
+                            HandlePlayer(playerId);
+                        }
                     }
                 }));
         }
