@@ -149,7 +149,7 @@ namespace LpClient.ChatSystem.UiEntries
 				return;
 			}
 
-			if (_msg != null)
+			if (_msg != null && _msg.Timestamp != default(System.DateTime))
 			{
 				TimeAgoLabel.text = TimeFormatter.ConvertTimeSpanWithoutSeconds(
 					ServerTime.UtcNow - _msg.Timestamp
