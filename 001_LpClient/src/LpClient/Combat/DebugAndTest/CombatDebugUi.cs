@@ -38,14 +38,15 @@ namespace LpClient.Combat.DebugAndTest
 
         private void OnEnable()
         {
-            // Subscribed on every enable but never removed in OnDisable, so each disable/enable
-            // cycle adds another handler and one press starts several attacks.
+            // Subscribed on every enable and removed in OnDisable, so at most one handler
+            // is attached and one press starts one attack.
             StartButton.OnButtonPressed += HandleStartButton;
             ChooseUnitUi.Load();
         }
 
         private void OnDisable()
         {
+            StartButton.OnButtonPressed -= HandleStartButton;
             ChooseUnitUi.Save();
         }
 
