@@ -38,7 +38,7 @@ namespace LpClient.Combat
         private void CreatePoints()
         {
             //for each point in the circle
-            for (int i = 0; i < ((360 / degreesPerSegment) + 1); i++)
+            for (int i = 0; i < (int)((360 / degreesPerSegment) + 1); i++)
             {
                 //x equals the sin of the angle in radians
                 float x = Mathf.Sin(Mathf.Deg2Rad * _curAngle);
