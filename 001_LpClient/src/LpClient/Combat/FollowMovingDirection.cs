@@ -7,7 +7,7 @@ namespace LpClient.Combat
         public enum FacingDirection
         {
             /// <summary>
-            /// Values are whole-degree offsets subtracted from the velocity angle in Update, which
+            /// Values are whole-degree offsets added to the velocity angle in Update, which
             /// relies on the int cast.
             /// </summary>
             UP = 270, DOWN = 90, LEFT = 180, RIGHT = 0
@@ -24,7 +24,7 @@ namespace LpClient.Combat
             {
                 Vector2 lookDir = GetComponent<Rigidbody2D>().velocity;
                 float angle = Mathf.Atan2(lookDir.y, lookDir.x) * Mathf.Rad2Deg;
-                angle -= (int)facing;// get the angle offset based on the facing of the sprite
+                angle += (int)facing;// get the angle offset based on the facing of the sprite
                 transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
             }
         }
