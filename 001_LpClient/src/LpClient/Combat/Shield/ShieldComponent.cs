@@ -29,6 +29,7 @@ public class ShieldComponent : MonoBehaviour, IShieldView
 
     private float _startHealth;
     private float _lastCombinedHeath;
+    private bool _shieldAnimationEnabled;
 
     public void DestroyTrail(Guid shieldBuildingsId)
     {
@@ -117,6 +118,11 @@ public class ShieldComponent : MonoBehaviour, IShieldView
         {
             _shieldObject = (GameObject)Instantiate(CombatPrefabContainer.Instance.ShieldObject, transform.position, Quaternion.identity);
             var controller = _shieldObject.GetComponent<ShieldAnimationController>();
+            _shieldAnimationEnabled = false;
+            controller.OnEnabled += () =>
+            {
+                _shieldAnimationEnabled = true;
+            };
 
             controller.SetTarget(buildingSize, type, level);
             
@@ -162,6 +168,9 @@ public class ShieldComponent : MonoBehaviour, IShieldView
             {
                 trailEffect.SetState(true);
             };
+            // A trail added after the animation has already raised OnEnabled is shown at once.
+            if (_shieldAnimationEnabled)
+                trailEffect.SetState(true);
         }
         else
         {
