@@ -26,11 +26,13 @@ namespace LpClient.Combat.Tutorial.CombatTutorial
         private void HandleAttackSceneEndEvent(AttackSceneEndEvent e)
         {
             CleanUpRedundantTutorialArrow();
+            RestoreTurretDamage();
         }
 
         private void OnDestroy()
         {
             Events.RemoveListener<AttackSceneEndEvent>(HandleAttackSceneEndEvent);
+            RestoreTurretDamage();
         }
 
         /// <summary>
@@ -94,8 +96,8 @@ namespace LpClient.Combat.Tutorial.CombatTutorial
                 CombatBuildingManager, MetricCategoryName);
             yield return StartCoroutine(planet.DoStep());
 
-            // Restored only if every step completes; if the scene ends early, the shared turret
-            // constant stays at 1.
+            // Restored here when every step completes; if the scene ends early, the scene end
+            // handler or OnDestroy restores the shared turret constant.
             RestoreTurretDamage();
             
             // The checkpoint is saved before leaving, so the tutorial is marked done when the
@@ -104,8 +106,12 @@ namespace LpClient.Combat.Tutorial.CombatTutorial
             GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, false);
         }
 
+        private bool _turretDamageNerfed;
+
         private void RestoreTurretDamage()
         {
+            if (!_turretDamageNerfed) return;
+            _turretDamageNerfed = false;
             // This writes to the shared turret constant, so the change reaches every later read of
             // Damage[1].
             Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] = _savedTurretDamage;
@@ -116,6 +122,7 @@ namespace LpClient.Combat.Tutorial.CombatTutorial
             // Only entry 1 of the damage array is changed; the other entries keep their values.
             _savedTurretDamage = Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1];
             Conf.Instance.GetBuildingConstant(BuildingType.TurretT1).Damage[1] = 1;
+            _turretDamageNerfed = true;
         }
     }
 }
