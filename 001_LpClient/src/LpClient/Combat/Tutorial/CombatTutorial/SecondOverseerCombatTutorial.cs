@@ -31,6 +31,8 @@ namespace LpClient.Combat.Tutorial.CombatTutorial
     /// </summary>
     public class SecondOverseerCombatTutorial : CombatTutorialManager
     {
+        bool redeemHandlerAdded;
+
         void HandleAttackSceneEndEvent(AttackSceneEndEvent e)
         {
             // Coroutines are stopped before the home button is hidden, so the guidance sequence
@@ -48,6 +50,10 @@ namespace LpClient.Combat.Tutorial.CombatTutorial
             if (e.DidAttackerWin)
             {
                 ClientCache.CheckpointManager.MarkCheckpointAsReached(Common.Tutorial.TutorialCheckpoint.FinishedSecondOverseerAttack);
+                if (!redeemHandlerAdded && !LpClient.Tutorial.TutorialAutoplayConstant.AutoplayTutorial)
+                {
+                    StartCoroutine(HandleEndingTutorialArrow());
+                }
             }
         }
 
@@ -230,6 +236,7 @@ namespace LpClient.Combat.Tutorial.CombatTutorial
             var redeemButton = redeemChestDisplayer.NoAllianceContainer.GetComponentInChildren<UIButton>();
             // Clicking redeem also starts the praise message and the name creation that follows.
             redeemButton.onClick.Add(new EventDelegate(HandleHomeButtonOnClick));
+            redeemHandlerAdded = true;
             tutorialArrowFollower.TargetWidget = redeemButton.transform;
             tutorialArrowFollower.Offset = new UnityEngine.Vector3(0f, -20f);
             yield return new WaitForSeconds(1f);
