@@ -387,11 +387,14 @@ namespace Example
                 () => CombatTap(at(BuildingType.OverseerHQ)),
             };
             var steps = new[] { "Deploy", "Waypoint", "TapCollector", "TapTurret", "TapEmpModifier", "PlaceEmpModifier", "ExplainPower", "TapPlanet" };
+            var parts = tutorial.GetComponents<LpClient.Combat.Tutorial.CombatTutorialStepBase>();
             var said = "";
             for (var i = 0; i < steps.Length; i++)
             {
+                // The step's own message, which comes once the camera has reached the step's place.
                 LpClient.Tutorial.PopupSystem.CharacterPopup popup = null;
-                if (!TickUntil(() => (popup = Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>()) != null && popup.Message.text != said, 1800))
+                if (!TickUntil(() => (popup = Object.FindObjectOfType<LpClient.Tutorial.PopupSystem.CharacterPopup>()) != null && popup.Message.text != said
+                    && LpClient.Localization.LocalizationManager.Instance.GetSiniHelpLocalizationData(parts[i].TutorialMessage).Messages.Contains(popup.Message.text), 1800))
                 {
                     Log("tutorial: the attack's step " + steps[i] + " did not come, exceptions " + exceptions());
                     return false;

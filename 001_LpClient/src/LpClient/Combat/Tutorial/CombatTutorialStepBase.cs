@@ -130,8 +130,8 @@ namespace LpClient.Combat.Tutorial
                     Conf.Instance.ZoomConstant.DefaultAttackSceneZoom, true,
                     () => { isDone = true; });
 
-                // The loop runs while isDone is true, so the camera lerp is not awaited here.
-                while (isDone)
+                // The loop runs while isDone is false, so the camera lerp is awaited here.
+                while (!isDone)
                 {
                     yield return null;
                 }
