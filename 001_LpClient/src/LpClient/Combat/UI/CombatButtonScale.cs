@@ -53,9 +53,9 @@ namespace LpClient.Combat.UI
 				}
 				else
 				{
-					// On release this resets this object to scale 1, not TweenTarget to its stored
-					// scale.
-					transform.localScale = new Vector3(1f, 1f, 1f);
+					// On release this tweens TweenTarget back to its stored scale.
+					TweenScale tc = TweenScale.Begin(TweenTarget.gameObject, Duration, _mScale);
+					tc.method = UITweener.Method.EaseInOut;
 				}
 			}
 		}
