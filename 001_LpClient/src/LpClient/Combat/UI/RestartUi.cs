@@ -10,8 +10,7 @@ namespace LpClient.Combat.UI
 
 		void OnEnable ()
 		{
-			// The handler is added on every enable and never removed, so each re-enable adds
-			// another subscription.
+			// The handler is added on every enable and removed again on disable.
 			RestartButton.OnButtonPressed += HandleRestartButton;
 			
 			UILabel label = GetComponentInChildren<UILabel>();
@@ -19,6 +18,11 @@ namespace LpClient.Combat.UI
 			{
 				label.text = LocalizationManager.Instance.Attack.ReplayPlayAgain;
 			}
+		}
+
+		void OnDisable ()
+		{
+			RestartButton.OnButtonPressed -= HandleRestartButton;
 		}
 
 		void HandleRestartButton ()
