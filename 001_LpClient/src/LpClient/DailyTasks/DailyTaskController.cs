@@ -149,7 +149,7 @@ namespace LpClient.DailyTasks
             var redeemingTime = ServerTime.UtcNow;
             // During the introductory day the chest is redeemed against the start date instead of
             // the current server time.
-            if (IsTutorialDailyTask)
+            if (_dailyTaskHandler is TutorialDailyTaskHandler)
             {
                 redeemingTime = PlayerStartDate;
             }
