@@ -140,9 +140,9 @@ namespace LpClient.DailyTasks
             {
                 taskData.IncreaseCount(progress);
                 int newCount = GetCompletedCount();
-                // A change in the completed count means this call finished the task, since
-                // progress only goes up on unfinished tasks.
-                if (newCount != _lastCompletionCount)
+                // The task being completed now means this call finished it, since progress
+                // only goes up on unfinished tasks.
+                if (taskData.IsCompleted)
                 {
                     CompleteDailyTask(type, taskData, newCount);
                 }
@@ -156,7 +156,7 @@ namespace LpClient.DailyTasks
             {
                 taskData.IncreaseCount(1);
                 int newCount = GetCompletedCount();
-                if (newCount != _lastCompletionCount)
+                if (taskData.IsCompleted)
                 {
                     CompleteDailyTask(type, taskData, newCount);
                 }
