@@ -391,12 +391,11 @@ namespace LpClient.DailyTasks
                     // Adds the completion count already stored for the Playtime task to the
                     // session minutes, e.g. 10 stored plus 5 played gives 15, and compares that
                     // total against the task's X.
-                    minutesCount = taskData.TaskCommon.CompletionCount + minutesCount;
-                    if (minutesCount >= taskData.TaskConstant.X)
+                    int totalMinutes = taskData.TaskCommon.CompletionCount + minutesCount;
+                    if (totalMinutes >= taskData.TaskConstant.X)
                         _handler.TaskCompleteAddProgress(DailyTaskType.Playtime);
                 }
-                // Stores the combined value when a Playtime task exists, and the raw session
-                // minutes otherwise, so the next tick compares against whichever was stored here.
+                // Stores the raw session minutes, so the next tick compares against them.
                 _lastMinuteCount = minutesCount;
             }
         }
