@@ -34,6 +34,7 @@ namespace LpClient.Drone
         public void Initialize(DroneBuildProcessCommon[] commons)
         {
             _droneBuildProcesses = commons;
+            _droneLogic = null;
         }
 
         /// <summary>
