@@ -62,19 +62,7 @@ namespace LpClient.Event
 			// event target subscribes them.
 			if ( e.ToState != GameState.GameState.Attack && e.ToState != GameState.GameState.View )
 			{
-				if ( ActiveChannel != null )
-				{
-					ActiveChannel.OnActivePlayersUpdated -= ActiveChannelOnOnActivePlayersUpdated;
-					// Only the presence channel is disposed and cleared; the private channel keeps
-					// its reference and just loses these handlers.
-					ActiveChannel.Dispose();
-					ActiveChannel = null;
-				}
-				if ( InstancePrivatePushChannel != null )
-				{
-					InstancePrivatePushChannel.OnPlayerJoined -= HandleOnPlayerJoinedEvent;
-					InstancePrivatePushChannel.OnPlayerStartedAttack -= HandleOnPlayerStartedAttack;
-				}
+				ReleaseChannels();
 			}
 			else if ( ClientCache.AttackCache.CurrentGalaxyObjectType == TypeEnums.GalaxyObjectType.Event )
 			{
@@ -85,7 +73,10 @@ namespace LpClient.Event
 				if ( commonData != null )
 				{
 					Guid instanceId = commonData.InstanceId;
-					InstancePrivatePushChannel = PushChannelContainer.Instance.GetEventInstancePrivateChannel( instanceId );
+					EventInstancePrivatePushChannel privateChannel = PushChannelContainer.Instance.GetEventInstancePrivateChannel( instanceId );
+					if ( privateChannel != InstancePrivatePushChannel )
+						ReleaseChannels();
+					InstancePrivatePushChannel = privateChannel;
 					ActiveChannel = PushChannelContainer.Instance.GetEventInstancePresenceChannel( instanceId );
 					// Listeners get the current player list at once rather than waiting for the
 					// next presence update.
@@ -99,6 +90,31 @@ namespace LpClient.Event
 					InstancePrivatePushChannel.OnPlayerStartedAttack -= HandleOnPlayerStartedAttack;
 					InstancePrivatePushChannel.OnPlayerStartedAttack += HandleOnPlayerStartedAttack;
 				}
+				else
+				{
+					ReleaseChannels();
+				}
+			}
+			else
+			{
+				ReleaseChannels();
+			}
+		}
+
+		private void ReleaseChannels()
+		{
+			if ( ActiveChannel != null )
+			{
+				ActiveChannel.OnActivePlayersUpdated -= ActiveChannelOnOnActivePlayersUpdated;
+				// Only the presence channel is disposed and cleared; the private channel keeps
+				// its reference and just loses these handlers.
+				ActiveChannel.Dispose();
+				ActiveChannel = null;
+			}
+			if ( InstancePrivatePushChannel != null )
+			{
+				InstancePrivatePushChannel.OnPlayerJoined -= HandleOnPlayerJoinedEvent;
+				InstancePrivatePushChannel.OnPlayerStartedAttack -= HandleOnPlayerStartedAttack;
 			}
 		}
 
