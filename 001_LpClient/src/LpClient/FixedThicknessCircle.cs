@@ -19,6 +19,7 @@ namespace LpClient
 			_line                       = gameObject.GetComponent<LineRenderer>();
 			_line.SetVertexCount (Segments + 1);
 			_line.useWorldSpace         = false;
+			CreatePoints ();
 		}
 
 		void CreatePoints ()
