@@ -106,9 +106,9 @@ namespace LpClient.GUI.Generic.CollectionEntries
 
         public override void ClearEntries()
         {
-            // This iterates only this transform's direct children, while new entries are created
+            // This iterates the table's direct children, where new entries are created
             // under Table.gameObject.
-            foreach (Transform child in transform)
+            foreach (Transform child in Table.transform)
             {
                 if (child.gameObject.activeSelf)
                 {
