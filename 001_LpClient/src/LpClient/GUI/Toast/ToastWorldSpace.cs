@@ -59,9 +59,9 @@ namespace LpClient.GUI.Toast
             // Since this component gets disabled, we should destroy... or call for destruction/remove from list.
             else if (_onToastDestroy != null)
             {
-                // In this branch the owner's callback runs but the toast is not destroyed, and the
-                // callback can run again later from DestroyToast.
-                _onToastDestroy();
+                // In this branch the toast is destroyed and the owner's callback runs once,
+                // through DestroyToast.
+                DestroyToast();
             }
             else 
             {
