@@ -121,6 +121,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                         // On failure the requested area is refreshed from the server so the map
                         // does not keep showing an outdated state for it.
                         MapManager.Instance.AreaHandler.ForceAreaUpdate(e.ClusterId, e.AreaId);
+                        e.CallBack.Invoke(false);
                     }));
         }
 
@@ -224,7 +225,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                             MapManager.Instance.AreaHandler.ForceAreaUpdate(e.TargetClusterId.Value, e.TargetAreaIndex.Value);
                         }
 
-                        // Unlike the create flow's error handler, this one reports failure to the
+                        // Like the create flow's error handler, this one reports failure to the
                         // caller.
                         e.CallBack.Invoke(false);
                     }));
