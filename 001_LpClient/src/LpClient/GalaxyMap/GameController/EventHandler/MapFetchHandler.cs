@@ -47,8 +47,8 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
         protected virtual Queue<KeyValuePair<MapFetchAreasEvent, AreaContainerCommon[]>> AreasToDeserializeQueue
         {
-            // The lock covers only fetching the queue reference. Enqueue, Dequeue and Count run
-            // after it is released.
+            // The lock covers only fetching the queue reference; callers hold it around Enqueue,
+            // Dequeue and Count.
             get { lock (AreasToDeserializeLock) { return _areasToDeserializeQueue; } }
         }
 
@@ -94,11 +94,15 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
             {
                 // At most one callback runs per frame. For example, ten queued area batches take
                 // ten frames to apply, which spreads the scene work out.
-                if(DeserializedAreasCallBackQueue.Count > 0)
+                Action currentCallBack = null;
+                lock(DeserializedAreasCallBackLock)
                 {
-                    var currentCallBack = DeserializedAreasCallBackQueue.Dequeue();
-                    currentCallBack();
+                    if(DeserializedAreasCallBackQueue.Count > 0)
+                        currentCallBack = DeserializedAreasCallBackQueue.Dequeue();
                 }
+
+                if(currentCallBack != null)
+                    currentCallBack();
 
                 yield return null;
             }
@@ -132,7 +136,15 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
             {
                 // The response callback only queues the raw data and starts the worker.
                 // Deserializing the galaxy object bytes happens off this thread.
-                AreasToDeserializeQueue.Enqueue(new KeyValuePair<MapFetchAreasEvent, AreaContainerCommon[]>(e, areasData));
+                if(resultCode != 0)
+                {
+                    lock(DeserializedAreasCallBackLock)
+                        DeserializedAreasCallBackQueue.Enqueue(() => OnAreasDataReceived(e, false, clusterId, areaIds.Distinct().ToDictionary(id => id, id => new Dictionary<byte, NewGalaxyObjectCommon>())));
+                    return;
+                }
+
+                lock(AreasToDeserializeLock)
+                    AreasToDeserializeQueue.Enqueue(new KeyValuePair<MapFetchAreasEvent, AreaContainerCommon[]>(e, areasData));
                 HandleBackgroundSerializer();
             });
         }
@@ -153,9 +165,15 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                                               {
                                                   while(true)
                                                   {
-                                                      while(AreasToDeserializeQueue.Count > 0)
+                                                      while(true)
                                                       {
-                                                          var currentAreasData = AreasToDeserializeQueue.Dequeue();
+                                                          KeyValuePair<MapFetchAreasEvent, AreaContainerCommon[]> currentAreasData;
+                                                          lock(AreasToDeserializeLock)
+                                                          {
+                                                              if(AreasToDeserializeQueue.Count == 0)
+                                                                  break;
+                                                              currentAreasData = AreasToDeserializeQueue.Dequeue();
+                                                          }
                                                           var areasRequestEvent = currentAreasData.Key;
                                                           var areasData = currentAreasData.Value;
 
@@ -198,7 +216,8 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                                                           // the map cache and scene objects.
                                                           // ProcessReceivedData runs it on the Unity main
                                                           // thread.
-                                                          DeserializedAreasCallBackQueue.Enqueue(() => OnAreasDataReceived(areasRequestEvent, true, receivedClusterId, callBackDictionary));
+                                                          lock(DeserializedAreasCallBackLock)
+                                                              DeserializedAreasCallBackQueue.Enqueue(() => OnAreasDataReceived(areasRequestEvent, true, receivedClusterId, callBackDictionary));
                                                       }
 
                                                       Thread.Sleep(50);
@@ -491,6 +510,12 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
             {
                 // On failure the requested mark is cleared, so the areas can be requested again.
                 MapManager.Instance.CacheRepository.GetClusterCacheById(clusterId).SetAreaRequestedState(areas.Keys.ToArray(), false);
+
+                if(e.CallBack != null)
+                    e.CallBack(false, clusterId, areas);
+
+                if(!e.IsAsynchronous)
+                    PendingNetworkRequestHandler.SignalDataReceived(MessageSubCode.GetAreas);
             }
         }
 
