@@ -90,6 +90,11 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
                     AreaIndex = areaIndex,
                     CallBack = (success1, eventCommon) =>
                     {
+                        if (!success1 || eventCommon == null)
+                        {
+                            return;
+                        }
+
                         // The callback looks the object up again by the stored coordinate, because
                         // the area may have been recycled or rebuilt while the request was
                         // pending.
