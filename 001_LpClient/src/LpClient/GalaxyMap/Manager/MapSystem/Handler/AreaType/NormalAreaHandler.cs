@@ -73,6 +73,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
             // The overseer goes in before the planets; if its slot is also a planet index, adding
             // that planet throws on the duplicate key.
             HandleOverseer(clusterId, areaIndex, areaSeed, objectsInArea);
+            _offsetRand.Initialize(areaSeed);
             
             foreach (int index in MapRepositoryAccess.CacheRepository.GetPlanetIndices(areaSeed))
             {
