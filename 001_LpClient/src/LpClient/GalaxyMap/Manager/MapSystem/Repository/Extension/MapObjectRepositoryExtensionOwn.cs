@@ -82,8 +82,8 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Repository.Extension
         public GalaxyObject GetGalaxyObjectFromAllianceArea(System.Guid targetId)
         {
             var ownAllianceArea = GetChildrenOfOwnAllianceObject();
-            // Throws when the player has no alliance, since the area map is null and is used
-            // without a check.
+            // Gives null when the player has no alliance, since the area map is then null.
+            if (ownAllianceArea == null) return null;
             return ownAllianceArea.Values.FirstOrDefault(g => g.Data.TargetId == targetId);
         }
 
@@ -185,9 +185,10 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Repository.Extension
         {
             get
             {
-                // Throws when the player has no alliance, since the children map is null here.
+                // Gives false when the player has no alliance, since the children map is null here.
                 // Stations without StationCommon are skipped.
                 var allianceChildrenArea = _mapRepositoryAccess.ObjectRepositoryExtensionOwn.GetChildrenOfOwnAllianceObject();
+                if (allianceChildrenArea == null) return false;
 
                 foreach (var children in allianceChildrenArea.Values)
                 {
@@ -232,8 +233,8 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Repository.Extension
         public void UpdateOwnRelic(System.Guid relicId, RelicState relicState)
         {
             var allianceChildrenArea = _mapRepositoryAccess.ObjectRepositoryExtensionOwn.GetChildrenOfOwnAllianceObject();
-            // Without an alliance this throws, because the null from
-            // GetChildrenOfOwnAllianceObject is not checked.
+            // Without an alliance this does nothing.
+            if (allianceChildrenArea == null) return;
             foreach (var ownAllianceObject in allianceChildrenArea.Values.Where(
                 ownAllianceObject => ownAllianceObject.Data.RelicCommon != null && ownAllianceObject.Data.RelicCommon.RelicId == relicId))
             {
