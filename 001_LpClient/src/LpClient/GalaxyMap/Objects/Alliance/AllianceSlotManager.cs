@@ -208,8 +208,8 @@ namespace LpClient.GalaxyMap.Objects.Alliance
 
         public void DestroyNextLevelRing()
         {
-            // Does nothing once the ring count reaches the last Orbits entry.
-            if (_rings.Count >= AllianceConstant.Orbits.Last())
+            // Does nothing when no preview ring has been added.
+            if (_nextLevelSlots == null)
                 return;
 
             var ring = _rings.Last();
