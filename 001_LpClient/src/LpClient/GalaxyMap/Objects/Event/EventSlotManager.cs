@@ -110,10 +110,10 @@ namespace LpClient.GalaxyMap.Objects.Event
                     continue;
 
                 Vector2 pos = new Vector2(orbitRadius * cos, orbitRadius * sin) + (Vector2)transform.localPosition;
-                // Numbering continues from the slot count of the previous orbit only, so the
-                // counts add up across orbits 0 and 1 alone, not all earlier ones.
+                // Numbering continues from the slot counts of all earlier orbits combined.
                 int totalSlotIterator = slotIterator++;
-                totalSlotIterator += orbitIndex > 0 ? _orbits[orbitIndex - 1].Count : 0;
+                for (int k = 0; k < orbitIndex; k++)
+                    totalSlotIterator += _orbits[k].Count;
 
                 OrbitSlot slot = GenerateSlot(pos, totalSlotIterator, orbitIndex);
                 slots.Add(slot);
