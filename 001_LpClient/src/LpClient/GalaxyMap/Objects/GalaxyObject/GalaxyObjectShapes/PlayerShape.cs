@@ -203,7 +203,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes
                 yield break;
             }
 
-            if (view.Data.IsPartOfOwnAlliance && IsOwnFriend(view.Data.TargetId))
+            if (view.Data.IsPartOfOwnAlliance || IsOwnFriend(view.Data.TargetId))
             {
                 yield break;
             }
