@@ -69,6 +69,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.Module.RelicIntroduction
 		/// </summary>
 		public void StartIntroduction (Action onIntroductionDone) {
 			_onIntroductionDone = onIntroductionDone;
+			_originalRelicGraphicsSettings = GetRelicGraphicsSetting(_mainGraphics);
 
 			ToggleInputBlocker(true);
 			StartCoroutine(ToggleMainUi(false));
@@ -93,6 +94,8 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.Module.RelicIntroduction
 					}, false);
 			}
 			else {
+				_introductionManager.TryDequeueIntroduction();
+				ToggleRelicGraphics(true);
 				OnRelicIntroductionEnd();
 			}
 		}
@@ -175,7 +178,9 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.Module.RelicIntroduction
 			CleanUpTrash();
 
 			if (_onIntroductionDone != null) {
-				_onIntroductionDone.Invoke();
+				Action onDone = _onIntroductionDone;
+				_onIntroductionDone = null;
+				onDone.Invoke();
 			}
 		}
 
