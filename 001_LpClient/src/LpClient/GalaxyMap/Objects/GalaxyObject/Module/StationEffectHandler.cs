@@ -108,13 +108,15 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.Module
 			if (isAreaRefreshed) {
 				// This may return null if the station is gone.
 				GalaxyObject newView = GetNewView(targetId);
-				DisplayStationEffect(newView);
+				if (newView != null) {
+					DisplayStationEffect(newView);
+				}
 			}
 		}
 
 		private GalaxyObject GetNewView (Guid targetId) {
 			var children = MapManager.Instance.ObjectRepositoryExtensionOwn.GetChildrenOfOwnAllianceObject();
-			return children.Values.FirstOrDefault(galaxyObject => galaxyObject.Data.TargetId == targetId);
+			return children == null ? null : children.Values.FirstOrDefault(galaxyObject => galaxyObject.Data.TargetId == targetId);
 		}
 
 		private IEnumerator DisplayStationRingEffectCoroutine (Transform container, Texture[] effectTexture, Color particleTint,
