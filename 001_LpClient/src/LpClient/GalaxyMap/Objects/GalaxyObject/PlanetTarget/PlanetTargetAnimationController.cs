@@ -160,7 +160,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.PlanetTarget
         /// </summary>
         public void SetLevelDiffHighlightColor(Color color)
         {
-            if (ShouldUseTargetAnimation)
+            if (ShouldUseTargetAnimation && ActivePlanetTargetAnimator != null)
             {
                 var renderers = ActivePlanetTargetAnimator.PlanetTargetAnimationLayers[0].Renderers;
                 var materialPropertyBlock = new MaterialPropertyBlock();
