@@ -514,8 +514,15 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem
         IEnumerator SpawnOverridenGraphicsCoroutine(GalaxyObject view, GameObject graphicsPrefab)
         {
             // Early exit if same graphics prefab.
-            if (view.OverriddenGraphics != null && view.OverriddenGraphics.name.Contains(graphicsPrefab.name))
+            if (view.OverriddenGraphics != null && graphicsPrefab != null && view.OverriddenGraphics.name.Contains(graphicsPrefab.name))
             {
+                view.SpriteRenderer.gameObject.SetActive(false);
+                var existingBuildingProperties = view.OverriddenGraphics.GetComponent<MapSubBuildingProperties>();
+                if (existingBuildingProperties != null)
+                {
+                    view.BuildingProperties.SetSubBuildingProperties(existingBuildingProperties);
+                    view.BuildingProperties.SetGraphics(view.Data.Level);
+                }
                 yield break;
             }
 
