@@ -210,9 +210,10 @@ namespace LpClient.GalaxyMap.SearchSystem
 							else
 							{
 								MapSearchLog.Log("Failed to retrieve areas data, retrying");
-								// On failure this clusterId is left pending, so the wait keeps
-								// going. The re-armed flag runs the fetch again after the wait
+								// On failure this clusterId stops being pending, so the wait can
+								// end. The re-armed flag runs the fetch again after the wait
 								// ends.
+								_pendingClusterData.Remove(clusterId);
 								GetAreasAsync(_onAreasReceived);
 							}
 						}});
@@ -220,6 +221,8 @@ namespace LpClient.GalaxyMap.SearchSystem
 						{
 							yield return null;
 						}
+						if (_callGetAreas)
+							continue;
 						#endregion
 					}
 
