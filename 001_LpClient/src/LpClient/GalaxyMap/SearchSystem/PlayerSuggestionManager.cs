@@ -21,8 +21,8 @@ namespace LpClient.GalaxyMap.SearchSystem
         static DeserializedSuggestedPlayerDatabase _suggestedPlayerDatabase;
 
         /// <summary>
-        /// Loads lazily once per process; later reads and writes go through the cached lists, so
-        /// the stored string is only read on first access.
+        /// Loads lazily on first access and again after a clear; later reads and writes go through
+        /// the cached lists, so the stored string is only read when the cache is empty.
         /// </summary>
         static DeserializedSuggestedPlayerDatabase SuggestedPlayerDatabase
         {
@@ -155,12 +155,13 @@ namespace LpClient.GalaxyMap.SearchSystem
         }
 
         /// <summary>
-        /// Clears only the stored string; the in-memory cache is kept, and the next mutator writes
-        /// its lists back.
+        /// Clears the stored string and drops the in-memory cache, so the next access starts from
+        /// empty lists.
         /// </summary>
         public static void ClearPlayerSuggestionDatabase()
         {
             PersistentData.SaveData(SuggestedPlayerKey, string.Empty);
+            _suggestedPlayerDatabase = null;
         }
 
         public static void AddCurrentTargetPlayer(Guid clusterId, int areaId, Guid playerId)
