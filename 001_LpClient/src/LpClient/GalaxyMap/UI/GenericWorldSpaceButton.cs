@@ -44,7 +44,7 @@ namespace LpClient.GalaxyMap.UI
             //It needs to be refresh.
             //Else leave it alone, multiple objects can each spawn it's own button panel
             //and they do not need to refresh each other.
-            if (SelectedObject == MapTouchHandler.Instance.CurrentSelectedObject)
+            if (SelectedObject != null && SelectedObject == MapTouchHandler.Instance.CurrentSelectedObject)
             {
                 // Cancel and select again rebuild the panel, so it shows the new state after the
                 // action.
