@@ -32,27 +32,32 @@ namespace LpClient.GameEvents
 
         public void Fire(GameEvent e)
         {
-            // The flag is reset only if every handler returns; an exception from a handler leaves
-            // it set and later adds and removes stay queued.
+            // The flag is reset and queued adds and removes are applied even if a handler throws.
             _isFiring = true;
-            foreach (var @delegate in _delegates)
+            try
             {
-                @delegate.DynamicInvoke(e);
+                foreach (var @delegate in _delegates)
+                {
+                    @delegate.DynamicInvoke(e);
+                }
             }
-            _isFiring = false;
+            finally
+            {
+                _isFiring = false;
 
-            //clear the delegates that were removed while firing
-            foreach (var @delegate in _toBeRemoved)
-            {
-                _delegates.Remove(@delegate);
+                //clear the delegates that were removed while firing
+                foreach (var @delegate in _toBeRemoved)
+                {
+                    _delegates.Remove(@delegate);
+                }
+                _toBeRemoved.Clear();
+                //add the delegates that were added while firing
+                foreach (var @delegate in _toBeAdded)
+                {
+                    _delegates.Add(@delegate);
+                }
+                _toBeAdded.Clear();
             }
-            _toBeRemoved.Clear();
-            //add the delegates that were added while firing
-            foreach (var @delegate in _toBeAdded)
-            {
-                _delegates.Add(@delegate);
-            }
-            _toBeAdded.Clear();
         }
     }
 }
