@@ -43,15 +43,20 @@ namespace LpClient.GameEvents.Subscribers.Alliance
 
         private void HandleRelicActivate(RelicActivateEvent e)
         {
-            // The reply callback runs whatever the status is, so metrics, the chat line and the
-            // Open state are applied even when status is nonzero; only the callback argument
-            // reports failure.
+            // The reply callback runs whatever the status is, so metrics are always logged; the
+            // chat line and the Open state are applied only when status is zero, and the callback
+            // argument reports failure.
             SynchronousMessageHandler.Instance.SendSynchronousOperation(new ActivateRelicRequest(e.RelicId,
                 PusherWrapper.Instance.SocketId, (status) =>
                 {
                     MetricsWrapper.LogMetrics("relic:action:activate:target:" + e.Relic);
                     MetricsWrapper.LogMetricsWithPlanetLevel("relic:action:activate");
                     MetricsWrapper.LogMetricsWithAllianceRole("relic:action:activate");
+                    if (status != 0)
+                    {
+                        e.callBack(false);
+                        return;
+                    }
 
                     // The chat message is added only on this client, using the player's own
                     // alliance channel.
@@ -70,14 +75,19 @@ namespace LpClient.GameEvents.Subscribers.Alliance
 
         private void HandleRelicDeactivate(RelicDeactivateEvent e)
         {
-            // This mirrors activation. Here the local relic is set to Closed, again without
-            // checking the status.
+            // This mirrors activation. Here the local relic is set to Closed, again only when
+            // the status is zero.
             SynchronousMessageHandler.Instance.SendSynchronousOperation(new DeactivateRelicRequest(e.RelicId,
                 PusherWrapper.Instance.SocketId, (status) =>
                 {
                     MetricsWrapper.LogMetrics("relic:action:deactivate:target:" + e.Relic);
                     MetricsWrapper.LogMetricsWithPlanetLevel("relic:action:deactivate");
                     MetricsWrapper.LogMetricsWithAllianceRole("relic:action:deactivate");
+                    if (status != 0)
+                    {
+                        e.callBack(false);
+                        return;
+                    }
 
                     AlliancePushChannel channel =
                         PushChannelContainer.Instance.GetAlliancePushChannel(ClientCache.OwnPlayer.AllianceId, string.Empty);
