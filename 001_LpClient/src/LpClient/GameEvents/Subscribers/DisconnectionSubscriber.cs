@@ -26,6 +26,15 @@ namespace LpClient.GameEvents.Subscribers
 			PhotonEngine.Instance.OnConnectionEstablished += HandleOnConnectionEstablished;
 		}
 
+		private void OnDestroy()
+		{
+			if (PhotonEngine.Instance != null)
+			{
+				PhotonEngine.Instance.OnDisconnectByServer -= HandleOnDisconnection;
+				PhotonEngine.Instance.OnConnectionEstablished -= HandleOnConnectionEstablished;
+			}
+		}
+
 		private void HandleOnConnectionEstablished()
 		{
 			// A successful reconnect closes any retry popup left open by an earlier disconnect.
