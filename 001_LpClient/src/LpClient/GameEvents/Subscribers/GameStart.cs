@@ -70,8 +70,7 @@ namespace LpClient.GameEvents.Subscribers
 
 			MessageHandler.Instance.SendOperation(new LoginWithDeviceIdRequest(Device.UID, (loginResult, playerIdString) =>
 			{
-				// On a failed login nothing happens, so loading stays stuck at the bar's current
-				// point.
+				// On a failed login an error popup offers to reload the game.
 				if (loginResult == (short) RequestResult.Success)
 				{
 					// Facebook logic
@@ -104,6 +103,11 @@ namespace LpClient.GameEvents.Subscribers
 							StartGameNormally();
 						}
 					}
+				}
+				else
+				{
+					GenericPopupOneButton oneButtonPopup = SingletonMonoBehaviourSimple<PopupSpawner>.Instance.SpawnOneButtonPopup(Common.Enum.PopupType.UnableToConnectServer);
+					oneButtonPopup.AcceptButton.onClick.Add(new EventDelegate(GameInitializer.Instance.ReloadGame));
 				}
 			}));
 		}
