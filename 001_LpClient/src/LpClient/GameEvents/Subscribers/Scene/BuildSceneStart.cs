@@ -133,7 +133,6 @@ namespace LpClient.GameEvents.Subscribers.Scene
             }
             _ownPlayerManager = ClientCache.OwnPlayerManager;
             _ownBuildingManager = ClientCache.OwnBuildingManager;
-            var targetId = ClientCache.CurrentSelectedNewGalaxyObjectCommon.TargetId;
             var allianceCache = ClientCache.AllianceCache;
             BuildStateBase buildState;
             // A player who has not been created yet always gets the tutorial base, no matter what
@@ -160,6 +159,7 @@ namespace LpClient.GameEvents.Subscribers.Scene
             if (ClientCache.CurrentSelectedNewGalaxyObjectCommon != null)
             {
                 var type = (GalaxyObjectType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type;
+                var targetId = ClientCache.CurrentSelectedNewGalaxyObjectCommon.TargetId;
                 switch (type)
                 {
                     case GalaxyObjectType.Player:
@@ -247,9 +247,11 @@ namespace LpClient.GameEvents.Subscribers.Scene
         /// </summary>
         private void HandleLoadingPlayerComplete(PlayerCommon playerCommon)
         {
-            // This reads the Type of the selected object, not a bool, so it would throw if nothing
-            // is selected. The own-player branch below is written to handle that case.
-            var isAllianceStation = (GalaxyObjectType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type;
+            // This reads the Type of the selected object, not a bool, and falls back to Player if
+            // nothing is selected. The own-player branch below is written to handle that case.
+            var isAllianceStation = ClientCache.CurrentSelectedNewGalaxyObjectCommon != null
+                ? (GalaxyObjectType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type
+                : GalaxyObjectType.Player;
 
             if (playerCommon.Id == ClientCache.OwnPlayer.Id)
             {
