@@ -260,10 +260,10 @@ namespace LpClient.GameEvents.Subscribers.Scene
                 PlayerSystems.SetState(true);
 
                 var boonBarManager = BoonBarManager.Instance;
-                if (boonBarManager != null)
+                if (boonBarManager != null && ClientCache.CurrentSelectedPlayer != null)
                 {
-                    // Runs even when CurrentSelectedPlayer is null, which throws if the bar
-                    // manager exists.
+                    // Skipped when CurrentSelectedPlayer is null, as there is no boon level to
+                    // show.
                     boonBarManager.DisplayBoonBar(ClientCache.CurrentSelectedPlayer.CurrentBoonLevel, Conf.Instance.BoonSystemConstant.BoonCap);
                 }
                 ToggleEventInviteFriendButton(false);
