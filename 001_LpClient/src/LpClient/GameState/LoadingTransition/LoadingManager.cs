@@ -20,6 +20,7 @@ namespace LpClient.GameState.LoadingTransition
 		public GameObject LoadingWrapper;
 		private GameObject _beginLoadingContainer;
 		private readonly BeginLoadingController _beginLoading = new BeginLoadingController();
+		private Coroutine _stopRoutine;
 
         public bool IsShowingLoading()
         {
@@ -37,9 +38,16 @@ namespace LpClient.GameState.LoadingTransition
 		{
 			LoadingWrapper.SetState(true);
 
-		    // The start trigger is set only when not already showing, avoiding a restart of a
-		    // running animation.
-		    if (!IsShowingLoading())
+		    bool stopPending = _stopRoutine != null;
+		    if (stopPending)
+		    {
+		        StopCoroutine(_stopRoutine);
+		        _stopRoutine = null;
+		    }
+
+		    // The start trigger is set only when not already showing or while stopping, avoiding
+		    // a restart of a running animation.
+		    if (!IsShowingLoading() || stopPending)
 		    {
 		        LoadingAnimator.SetTrigger(StartAnimationTrigger);
 		        // Clears a pending stop so it cannot cancel the start just requested.
@@ -52,7 +60,7 @@ namespace LpClient.GameState.LoadingTransition
 			LoadingAnimator.SetTrigger(StopAnimationTrigger);
 			_beginLoading.Disable();
 
-			StartCoroutine(PrepareLoadingFinished(callBack));
+			_stopRoutine = StartCoroutine(PrepareLoadingFinished(callBack));
 		}
 		
 		private IEnumerator PrepareLoadingFinished(Action callBack)
@@ -64,6 +72,7 @@ namespace LpClient.GameState.LoadingTransition
 				yield return null;
 			}
 
+			_stopRoutine = null;
 			LoadingWrapper.SetState(false);
 			if(callBack != null)
 			{
