@@ -170,10 +170,13 @@ namespace LpClient.GameSystems
         void LinkNewFb()
         {
             FbAccountOptionsContainer.SetState(false);
-            // The result code is ignored; any response marks the account linked.
+            // Only a result code of zero marks the account linked.
             MessageHandler.Instance.SendOperation(new global::Combat.Network.Requests.Login.ConnectCurrentAccountFacebookRequest(Facebook.Unity.AccessToken.CurrentAccessToken.TokenString, resultCode =>
             {
-                ConnectedToFB = true;
+                if (resultCode == 0)
+                {
+                    ConnectedToFB = true;
+                }
             }));
         }
 
