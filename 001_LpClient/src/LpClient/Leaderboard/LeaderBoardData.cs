@@ -269,7 +269,10 @@ namespace LpClient.Leaderboard
             }
 
             var entry = entries.FirstOrDefault(e => e.Id == playerId);
-            entry.Score = score;
+            if (entry != null)
+            {
+                entry.Score = score;
+            }
             return entries.OrderByDescending(p => p.Score).ToArray();
         }
     }
