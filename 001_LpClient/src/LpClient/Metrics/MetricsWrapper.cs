@@ -160,8 +160,8 @@ namespace LpClient.Metrics
         }
 
         /// <summary>
-        /// Lowers the first letter of every category and the name; an empty token makes
-        /// ToLowerCaseFirstLetter throw.
+        /// Lowers the first letter of every category and of a non-empty name; an empty category
+        /// makes ToLowerCaseFirstLetter throw.
         /// </summary>
         private static void LogMetrics(string[] categories, string name, float? value)
         {
@@ -181,7 +181,8 @@ namespace LpClient.Metrics
                 }
             }
 
-            name = ConvertToLowerCaseFirstLetter(name);
+            if (!string.IsNullOrEmpty(name))
+                name = ConvertToLowerCaseFirstLetter(name);
 
             string eventString = string.Empty;
 
