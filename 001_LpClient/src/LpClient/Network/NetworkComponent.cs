@@ -30,6 +30,7 @@ namespace LpClient.Network
             if (objs.Length > 1)
             {
                 Destroy(gameObject);
+                return;
             }
 
             // Without DontDestroyOnLoad the connection object would be lost on every scene change.
