@@ -87,6 +87,7 @@ public class PhotonEngine : MonoBehaviour, IPhotonPeerListener, Common.Photon.IP
         // State is set before connecting so CheckForTimeout can tell whether encryption finished
         // within 15 seconds.
         State = new WaitingForConnection(Instance);
+        _disconnectedByServer = false;
         Peer = new PhotonPeer(this, ConnectionProtocol.Tcp);
         // Peer disconnect timeout in milliseconds, 60000 is 60 seconds.
         Peer.DisconnectTimeout = 60000;
@@ -118,8 +119,8 @@ public class PhotonEngine : MonoBehaviour, IPhotonPeerListener, Common.Photon.IP
 
     public void StartReconnect()
     {
-        // A server-initiated drop sets a flag that is never cleared here, so every later reconnect
-        // attempt is skipped.
+        // A server-initiated drop sets a flag that skips reconnect attempts until the next
+        // Connect clears it.
         if (State.GetType() != typeof(Disconnected) && !_disconnectedByServer)
         {
             var currentState = GameStateManager.Instance.CurrentState();
@@ -217,6 +218,14 @@ public class PhotonEngine : MonoBehaviour, IPhotonPeerListener, Common.Photon.IP
         case StatusCode.EncryptionEstablished:
             State = new Connected(Instance);
             GetServerTimeAndFireConnectionEstablished();
+            break;
+        case StatusCode.QueueOutgoingReliableWarning:
+        case StatusCode.QueueOutgoingUnreliableWarning:
+        case StatusCode.QueueOutgoingAcksWarning:
+        case StatusCode.QueueIncomingReliableWarning:
+        case StatusCode.QueueIncomingUnreliableWarning:
+        case StatusCode.QueueSentWarning:
+            MessageHandler.OnUnexpectedStatusCode(statusCode);
             break;
         default:
             MessageHandler.OnUnexpectedStatusCode(statusCode);
