@@ -96,10 +96,10 @@ public class RequestBatcher : MonoBehaviour, IRequestHandler
         // A move flagged almost over flushes the batch and is sent as is.
         if (moveStationBuildingRequest.IsAlmostOver)
         {
-            SendBatch(s =>
+            SendBatch(s => SendBatch(s2 =>
             {
                 _requestHandler.Send(moveStationBuildingRequest);
-            });
+            }));
         }
         else if (_currentStationrRelicId.HasValue)
         {
@@ -107,10 +107,10 @@ public class RequestBatcher : MonoBehaviour, IRequestHandler
             // holds only one station id.
             if (_currentStationrRelicId.Value != moveStationBuildingRequest.StationId)
             {
-                SendBatch(s =>
+                SendBatch(s => SendBatch(s2 =>
                 {
                     AddToBuildingMovementBatch(moveStationBuildingRequest);
-                });
+                }));
             }
             else
             {
