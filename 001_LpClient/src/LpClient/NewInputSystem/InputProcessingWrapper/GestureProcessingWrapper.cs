@@ -142,6 +142,10 @@ namespace LpClient.NewInputSystem.InputProcessingWrapper
             _pinchRecognizer.gestureCompleteEvent +=
                 obj =>
                 {
+                    // Pinch completion turns pan and tap back on.
+                    _panRecognizer.enabled = true;
+                    _tapRecognizer.enabled = true;
+
                     if (!AllowProcessing())
                         return;
 
@@ -150,10 +154,6 @@ namespace LpClient.NewInputSystem.InputProcessingWrapper
                     pinchgesture.OriginalTouchLocation = pinchgesture.touchLocation;
                     pinchgesture.deltaScale = obj.deltaScale;
                     OnPinchFinished(pinchgesture);
-
-                    // Pinch completion turns pan and tap back on.
-                    _panRecognizer.enabled = true;
-                    _tapRecognizer.enabled = true;
                 };
             _panRecognizer.GestureRecognizedEvent +=
                 obj =>
