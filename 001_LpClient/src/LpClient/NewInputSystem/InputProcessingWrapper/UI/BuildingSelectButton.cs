@@ -105,7 +105,10 @@ namespace LpClient.NewInputSystem.InputProcessingWrapper.UI
                     buildingNameLabel.text = bld.BuildingName;
                     ShortDescription.text = bld.BuildButtonDescription;
                 }
-                CostLabels.DisplayGroup(bc.UpgradeCost[0]);
+                if (bc != null)
+                {
+                    CostLabels.DisplayGroup(bc.UpgradeCost[0]);
+                }
             }
         }
 
