@@ -35,11 +35,11 @@ namespace LpClient.NewInputSystem
         {
             if (Input.touchCount > 0)
             {
-                // Stationary counts as Moving; Ended is not passed as a release, so only Canceled
-                // moves the phase to End.
+                // Stationary counts as Moving; both Ended and Canceled are passed as a release and
+                // move the phase to End.
                 resolveInputPhase(Input.GetTouch(0).phase == TouchPhase.Began,
                     (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Stationary),
-                    Input.GetTouch(0).phase == TouchPhase.Canceled);
+                    Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled);
                 processInputPhase();
             }
         }
@@ -67,7 +67,7 @@ namespace LpClient.NewInputSystem
             }
 
             // Goes back to Uninitialized only from End and only when no flag is set, which the
-            // shown Update allows only through an Ended touch.
+            // shown Update does not pass while a touch is present.
             if (!inputStart && !inputStay && !inputRelease && _inputPhase == InputPhase.End)
             {
                 _inputPhase = InputPhase.Uninitialized;
