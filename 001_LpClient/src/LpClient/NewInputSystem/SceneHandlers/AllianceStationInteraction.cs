@@ -112,8 +112,8 @@ namespace LpClient.NewInputSystem.SceneHandlers
             var credit = Conf.Instance.AllianceRaidConstant.RaidCost;
             var raidEvent = new StationRaidStartEvent(credit, (AllianceStationType)AllianceStationInteractionHandler.StationCommon.SubType, AllianceStationInteractionHandler.StationCommon.Level);
             SetupStationEvent(raidEvent);
-            // The overlay goes up and credit is taken before the reply; a failed result leaves
-            // both as they are, since only success is handled.
+            // The overlay goes up and credit is taken before the reply; a failed result hides
+            // the overlay, returns the credit and reloads the scene.
             AllianceStationInteractionHandler.OverlayDeactivate.SetState(true);
             ClientCache.AllianceCache.OwnAllianceData.AddAllianceCredit(-credit);
 
@@ -126,6 +126,12 @@ namespace LpClient.NewInputSystem.SceneHandlers
                     // The reload waits for AnimationLength so the raid animation can finish
                     // playing.
                     ReloadScene(AllianceStationInteractionHandler.AnimationLength);
+                }
+                else
+                {
+                    AllianceStationInteractionHandler.OverlayDeactivate.SetState(false);
+                    ClientCache.AllianceCache.OwnAllianceData.AddAllianceCredit(credit);
+                    HandleStationEventComplete(result);
                 }
             };
 
