@@ -103,6 +103,14 @@ namespace LpClient.NewInputSystem.SceneHandlers
                 Math.Abs(initialBuilding.PositionY - tutorialBuilding.PositionY) < 0.00001f);
             }
 
+            foreach (var placedBuilding in buildings.OfType<BuildingCommon>())
+            {
+                possibleBuildings.RemoveAll((initialBuilding) => 
+                                            (byte)initialBuilding.BuildingType == placedBuilding.Type && 
+                Math.Abs(initialBuilding.PositionX - placedBuilding.PositionX) < 0.00001f && 
+                Math.Abs(initialBuilding.PositionY - placedBuilding.PositionY) < 0.00001f);
+            }
+
             var building = possibleBuildings.FirstOrDefault((building2) => building2.BuildingType == type);
             if (building != null)
             {
