@@ -50,9 +50,9 @@ namespace LpClient.Player
         var localizationData = LocalizationManager.Instance.GetPopupLocalizationData(PopupType.CompensateAttackCost);
         var compensatePopupEvent = new ShowCompensatePopupEvent(resource, localizationData.Content, gemCost, () =>
         {
-          // Gems are deducted from the whole credit cost, not from the shortfall, while the
-          // callback reports gemCost.
-          ClientCache.OwnPlayer.Gems -= _gemConversionLogic.CreditToGem(creditCost);
+          // Gems are deducted for the shortfall only, matching the gemCost the
+          // callback reports.
+          ClientCache.OwnPlayer.Gems -= gemCost;
           ClientCache.OwnPlayer.LoseResource(expendables.ResourceGroupCommon);
           callBack.Invoke(new ResourceGroupCommon(), gemCost);
         });
