@@ -70,14 +70,17 @@ namespace LpClient.Threading
         /// </summary>
         public static object GetLock(string key)
         {
-            object theLock;
-            Locks.TryGetValue(key, out theLock);
-            if (theLock == null)
+            lock (Locks)
             {
-                theLock = new object();
-                Locks.Add(key, theLock);
+                object theLock;
+                Locks.TryGetValue(key, out theLock);
+                if (theLock == null)
+                {
+                    theLock = new object();
+                    Locks.Add(key, theLock);
+                }
+                return theLock;
             }
-            return theLock;
         }
     }
 }
