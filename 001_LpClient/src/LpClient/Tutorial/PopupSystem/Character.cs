@@ -45,6 +45,7 @@ namespace LpClient.Tutorial.PopupSystem
         private SoundName _currentVoice;
         private CharacterPopup _currentCharacterMessagePopup;
         private string _currentMessageType;
+        private Coroutine _spawnCoroutine;
 
         protected virtual void Awake()
         {
@@ -137,7 +138,11 @@ namespace LpClient.Tutorial.PopupSystem
             // repeats. Note that string.GetHashCode is not guaranteed stable across runtimes.
             _rand = new System.Random(messageType.GetHashCode() * (int)voice);
 
-            StartCoroutine(DelaySpawnCharacter());
+            if (_spawnCoroutine != null)
+            {
+                StopCoroutine(_spawnCoroutine);
+            }
+            _spawnCoroutine = StartCoroutine(DelaySpawnCharacter());
         }
 
         /// <summary>
@@ -273,9 +278,9 @@ namespace LpClient.Tutorial.PopupSystem
             if (CharacterVoicesPool.Any())
             {
                 var prevVoice = _currentVoice;
-                // Rerolls until the voice differs from the previous one. With a pool of only one
-                // voice that equals the current voice, this loop never ends.
-                while (prevVoice == _currentVoice)
+                // Rerolls until the voice differs from the previous one, when the pool holds a
+                // different voice.
+                while (prevVoice == _currentVoice && CharacterVoicesPool.Any(v => v != prevVoice))
                 {
                     _currentVoice = CharacterVoicesPool[_rand.Next(0, CharacterVoicesPool.Count)];
                 }
