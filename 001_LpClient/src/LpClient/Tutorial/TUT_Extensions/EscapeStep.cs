@@ -10,16 +10,19 @@ namespace LpClient.Tutorial.TUT_Extensions
     {
         public GalaxyMapButton GalaxyMapButton;
 
+        private EventDelegate _clickDelegate;
+
         /// <summary>
-        /// Blocks building selection and disables the map button. A click handler is added to the
-        /// button, and it is added again each time this step is enabled.
+        /// Blocks building selection and disables the map button. A click handler is put first on
+        /// the button, so it runs before the step's own handler ends the step; it is removed when
+        /// the step is disabled.
         /// </summary>
         protected override void OnEnable()
         {
             base.OnEnable();
             ToggleBuildingSelectionPermission(false);
             GalaxyMapButton.Disable();
-            GalaxyMapButton.GetComponent<UIButton>().onClick.Add(new EventDelegate(() =>
+            GalaxyMapButton.GetComponent<UIButton>().onClick.Insert(0, _clickDelegate = new EventDelegate(() =>
             {
                 // Centers the camera on the origin, then hides the button and advances.
                 SingletonMonoBehaviourSimple<CameraWrapper>.Instance.LerpToTargetWithSpeed(
@@ -35,6 +38,7 @@ namespace LpClient.Tutorial.TUT_Extensions
         {
             base.OnDisable();
             ToggleBuildingSelectionPermission(true);
+            GalaxyMapButton.GetComponent<UIButton>().onClick.Remove(_clickDelegate);
         }
     }
 }
