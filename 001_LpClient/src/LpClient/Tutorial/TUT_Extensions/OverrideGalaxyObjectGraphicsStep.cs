@@ -1,6 +1,7 @@
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem;
 using LpClient.Utility.Generic;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace LpClient.Tutorial.TUT_Extensions
@@ -12,6 +13,10 @@ namespace LpClient.Tutorial.TUT_Extensions
     public abstract class OverrideGalaxyObjectGraphicsStep : TutorialConstraintStep
     {
         public bool OverrideGraphics;
+
+        // The step instance whose handler is currently subscribed, per concrete step type.
+        private static readonly Dictionary<System.Type, OverrideGalaxyObjectGraphicsStep> SubscribedSteps =
+            new Dictionary<System.Type, OverrideGalaxyObjectGraphicsStep>();
 
         protected abstract GalaxyObjectShape ObjectShape { get; }
 
@@ -26,10 +31,20 @@ namespace LpClient.Tutorial.TUT_Extensions
             if (OverrideGraphics)
             {
                 ObjectShape.OnUpdateCompleted += Override;
+                SubscribedSteps[GetType()] = this;
             }
             else
             {
-                ObjectShape.OnUpdateCompleted -= Override;
+                OverrideGalaxyObjectGraphicsStep subscribed;
+                if (SubscribedSteps.TryGetValue(GetType(), out subscribed))
+                {
+                    ObjectShape.OnUpdateCompleted -= subscribed.Override;
+                    SubscribedSteps.Remove(GetType());
+                }
+                else
+                {
+                    ObjectShape.OnUpdateCompleted -= Override;
+                }
             }
 
             // The step only sets up the hook, so it never waits for player input.
