@@ -74,6 +74,7 @@ namespace LpClient.Tutorial.TUT_Extensions
                 else
                 {
                     TutorialManager.WorldSpaceUIButtonsEnable(_nonNGUITargetButton);
+                    _nonNGUITargetButton.onClick.RemoveListener(HandleNonNGUIOnClick);
                     _nonNGUITargetButton.onClick.AddListener(HandleNonNGUIOnClick);
 
                     // Moving the arrow one frame later gives the button time to be placed.
