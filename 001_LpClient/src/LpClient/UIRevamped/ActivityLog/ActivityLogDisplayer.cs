@@ -59,9 +59,10 @@ namespace LpClient.UIRevamped.ActivityLog
             if (activities != null)
             {
                 List<ActivityLogEntryData> list = new List<ActivityLogEntryData>(activities);
-                // This sorts a local copy that is then discarded; the array passed on keeps its
-                // given order.
+                // This sorts a local copy, newest first, and passes it on in place of the given
+                // array.
                 list.Sort((entryData, logEntryData) => -entryData.Timestamp.CompareTo(logEntryData.Timestamp));
+                activities = list.ToArray();
             }
 
             // Passing a null array throws here even though it is checked above.
