@@ -170,7 +170,7 @@ namespace LpClient.UIRevamped.BuildingInfo
                         break;
 
                     case BuildingType.Mine:
-                        this.DisplayProperty(LocalizationManager.Instance.GenericBuilding.Damage, LineIconType.Damage, buildingConstant.Damage[tempBuildingLevelIndex]);
+                        this.DisplayProperty(LocalizationManager.Instance.GenericBuilding.Damage, LineIconType.Damage, damageBase, damageBonus);
                         break;
 
                     case BuildingType.Vault:
