@@ -110,18 +110,23 @@ namespace LpClient.UIRevamped
                 // right.
                 float localOffset = width+border;
 
-                // The start point is taken afresh on every open, so any drift in position carries
-                // into the next cycle.
-                _tweener.from = ChatClientContainer.localPosition;
-                _tweener.to = ChatClientContainer.localPosition + new Vector3(localOffset, 0, 0);
+                // The start point is taken afresh on every open unless a slide is still running,
+                // in which case the slide simply turns around.
+                if (!_tweener.enabled)
+                {
+                    _tweener.from = ChatClientContainer.localPosition;
+                    _tweener.to = ChatClientContainer.localPosition + new Vector3(localOffset, 0, 0);
+                }
                 IsChatShowing = true;
                 _tweener.PlayForward();
             }
             else
             {
-                // Closing reverses toward the stored start point instead of computing a new
-                // offset.
+                // Closing reverses toward a start point one open offset, and the extended offset
+                // while extended, back from the current end point.
                 IsChatShowing = false;
+                _tweener.from = _tweener.to - new Vector3(ChatLogContainer.GetComponent<UIWidget>().width + border
+                    + (IsExtendedChatEnabled ? ExtendedChatContainer.GetComponent<UIWidget>().width + border2 : 0), 0, 0);
                 _tweener.PlayReverse();
             }
 
