@@ -223,10 +223,10 @@ namespace LpClient.UIRevamped.Relic
  
             //This is to get the building Station BonusType from enemy base so that we can show correct relics info during attack, when in battle sim
             var buildingStationBonusLevel = BuildingInfoDisplayer.GetStationBonusLevel(ClientCache.CurrentSelectedPlayer, alliance.Stations, AllianceStationType.DefenceStation);
-            // The boon total is a sum of percentages, but it multiplies base health directly here,
-            // unlike the station bonus below, which is divided by 100.
+            // The boon total is a sum of percentages, so it is divided by 100 before it scales
+            // base health, like the station bonus below.
             var totalBoon = GetBoonBonusPercentage(currentBoonLevel, "health");
-            var totalHealth = totalBoon * conf.MaxHealth[_selectedObject.Data.Level];
+            var totalHealth = (totalBoon / 100f) * conf.MaxHealth[_selectedObject.Data.Level];
 
             // Adds the defence-station health bonus as a percentage of base health. Example: base
             // 1000 and a 20 bonus give +200.
