@@ -82,8 +82,10 @@ namespace LpClient.UIRevamped.StationUpgrade
         {
            
             // Station ids that are still upgrading are only added when the fetch callback runs.
-            // Until then this lookup can throw.
-            return _donations[CurrentSelected.TargetId];
+            // Until then this lookup returns null.
+            ContributionCommon donation;
+            _donations.TryGetValue(CurrentSelected.TargetId, out donation);
+            return donation;
         }
 
         public float GetCurrentCooldownTimeSeconds()
@@ -163,6 +165,10 @@ namespace LpClient.UIRevamped.StationUpgrade
 
         private void ExternalDonate(int value, string msg)
         {
+            if (CurrentSelected == null || !_donationLogics.ContainsKey(CurrentSelected.TargetId))
+            {
+                return;
+            }
             CurrencyType type = GetCurrentDonationLogic().ConvertToCurrencyType(value);
 
             OnExternalDonation.Invoke(type, msg);
