@@ -207,6 +207,14 @@ namespace LpClient.UIRevamped.StationUpgrade
                 // either of them can be used.
                 UpgradeButton.SetIsEnabled(IsUpgradePossible(_galaxyObjectCommon.TargetId));
             }
+            else
+            {
+                UpgradeTitleLabel.text = StringLogic.Process(LocalizationManager.Instance.UITexts.StationUpgradeHeader, new[] { "Name", stationLocalizationData.StationName, "Level", level.ToString() });
+                IconSprite.SetIcon((AllianceStationType)_galaxyObjectCommon.SubType);
+                UpgradeButton.SetIsEnabled(false);
+                AllianceLevelRequireContainer.SetState(false);
+                UpgradableContainer.SetState(false);
+            }
 
             // For other stations DisplayHealth may already have hidden this container for the
             // alliance-level limit, so its current state is kept and only the upgrading case hides
@@ -217,7 +225,7 @@ namespace LpClient.UIRevamped.StationUpgrade
             }
             else
             {
-                UpgradableContainer.SetState(!isUpgrading);
+                UpgradableContainer.SetState(level != nextLevel && !isUpgrading);
             }
 
             UpgradeButton.SetText(LocalizationManager.Instance.UITexts.StationUpgradeStart);
