@@ -44,7 +44,10 @@ public class SingletonMonobehaviour<T> : MonoBehaviour where T : MonoBehaviour
 
     private void OnDestroy()
     {
-        _instance = null;
+        if (_instance == this)
+        {
+            _instance = null;
+        }
     }
 }
 
