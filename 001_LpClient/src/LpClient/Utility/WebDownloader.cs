@@ -15,7 +15,7 @@ namespace LpClient.Utility
             // can pass a null response.
             var downloadRequest = new HTTPRequest(new Uri(uri), (originalRequest, response) =>
             {
-                onRequestFinished(response.DataAsText);
+                onRequestFinished(response != null ? response.DataAsText : null);
             });
             downloadRequest.Send();
         }
@@ -24,7 +24,7 @@ namespace LpClient.Utility
         {
             var downloadRequest = new HTTPRequest(new Uri(uri), (originalRequest, response) =>
             {
-                onRequestFinished(response.Data);
+                onRequestFinished(response != null && response.IsSuccess ? response.Data : null);
             });
             downloadRequest.Send();
         }
@@ -34,6 +34,11 @@ namespace LpClient.Utility
             var downloadRequest = new HTTPRequest(new Uri(uri), (originalRequest, response) =>
             {
                 // Assumes the body is gzip data.
+                if (response == null || !response.IsSuccess)
+                {
+                    onRequestFinished(null);
+                    return;
+                }
                 var decompressed = GzipCompressor.Decompress(response.Data);
                 onRequestFinished(decompressed);
             });
