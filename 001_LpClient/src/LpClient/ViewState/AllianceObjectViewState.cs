@@ -193,11 +193,16 @@ namespace LpClient.ViewState
 
                 MessageHandler.Instance.SendOperation(new StartRaidAttackRequest(_raidId, _targetId, _allianceId, (resultCode, raidAttackStart) =>
                 {
+                    if (raidAttackStart == null)
+                    {
+                        return;
+                    }
+
                     MetricsWrapper.LogMetrics("attack:start:" + AttackType.AllianceAttack);
                     int levelIndex = ownPlayerLevel;
                     int startAttackCost = Common.Constants.Conf.Instance.AllianceRaidConstant.StartAttackCost[levelIndex];
                     // The raid start cost is taken from the local alliance credit only after the
-                    // server has answered. The resultCode is not checked first.
+                    // server has answered with a start record.
                     _ownAllianceData.AddAllianceCredit(-startAttackCost);
 
                     ClientCache.AllianceAttackStartCommon = raidAttackStart;
