@@ -31,6 +31,8 @@ namespace LpClient.ViewState
 
         private readonly AlliancePushChannel _pushChannel;
 
+        private static ViewAttackerRaidEndingHandler _subscribed;
+
         public ViewAttackerRaidEndingHandler(
             Guid currentTargetId,
             AllianceRaidCommon attackerRaid, 
@@ -45,8 +47,14 @@ namespace LpClient.ViewState
             // alliance is running.
             _pushChannel = PushChannelContainer.Instance.GetAlliancePushChannel(ClientCache.OwnPlayer.AllianceId, string.Empty);
 
-            // Station and relic events share overloaded handlers. They stay subscribed until
-            // OnAttackStart removes them.
+            // Station and relic events share overloaded handlers. They stay subscribed until the
+            // raid ends, OnAttackStart runs or a newer handler replaces this one.
+            if (_subscribed != null)
+            {
+                _subscribed.Unsubscribe();
+            }
+            _subscribed = this;
+
             _pushChannel.OnAttackerStationRaidWon += Handle;
             _pushChannel.OnAttackerRelicRaidWon += Handle;
             _pushChannel.OnAttackerStationRaidLost += HandleLost;
@@ -98,6 +106,7 @@ namespace LpClient.ViewState
 
         private void HandleRaidWon(string message)
         {
+            Unsubscribe();
             RaidRefresher.StopRefresh();
             HealthRefresher.StopRefresh();
 
@@ -130,6 +139,7 @@ namespace LpClient.ViewState
 
         private void HandleRaidLost(string message)
         {
+            Unsubscribe();
             RaidRefresher.StopRefresh();
             HealthRefresher.StopRefresh();
 
@@ -159,10 +169,20 @@ namespace LpClient.ViewState
         /// </summary>
         public override void OnAttackStart()
         {
+            Unsubscribe();
+        }
+
+        private void Unsubscribe()
+        {
             _pushChannel.OnAttackerStationRaidWon -= Handle;
             _pushChannel.OnAttackerRelicRaidWon -= Handle;
             _pushChannel.OnAttackerStationRaidLost -= HandleLost;
             _pushChannel.OnAttackerRelicRaidLost -= HandleLost;
+
+            if (_subscribed == this)
+            {
+                _subscribed = null;
+            }
         }
     }
 }
