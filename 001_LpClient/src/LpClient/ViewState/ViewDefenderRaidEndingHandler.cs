@@ -28,6 +28,8 @@ namespace LpClient.ViewState
 
         private readonly AlliancePushChannel _pushChannel;
 
+        private static ViewDefenderRaidEndingHandler _subscribed;
+
         public ViewDefenderRaidEndingHandler(
             Guid currentTargetId,
             AllianceRaidCommon[] defenderRaids,
@@ -38,6 +40,13 @@ namespace LpClient.ViewState
             _targetId = currentTargetId;
 
             _pushChannel = PushChannelContainer.Instance.GetAlliancePushChannel(ClientCache.OwnPlayer.AllianceId, string.Empty);
+
+            // A newer handler replaces the one an earlier view left subscribed.
+            if (_subscribed != null)
+            {
+                _subscribed.OnAttackStart();
+            }
+            _subscribed = this;
 
             _pushChannel.OnDefenderStationRaidWon += HandleDefenderStationRaidWon;
             _pushChannel.OnDefenderStationRaidLost += HandleDefenderStationRaidLost;
@@ -106,6 +115,7 @@ namespace LpClient.ViewState
                 // Counting zero matches means the last raid on this target has ended.
                 if (d.Count(s => s.TargetId == _targetId) == 0)
                 {
+                    OnAttackStart();
                     RaidRefresher.StopRefresh();
                     HealthRefresher.StopRefresh();
                     GameStateManager.Instance.SwitchState(GameState.GameState.View, true);
@@ -133,6 +143,7 @@ namespace LpClient.ViewState
         {
             // A single lost raid ends the view at once, unlike a win, which waits until no raids
             // remain.
+            OnAttackStart();
             RaidRefresher.StopRefresh();
             HealthRefresher.StopRefresh();
 
@@ -164,6 +175,11 @@ namespace LpClient.ViewState
             _pushChannel.OnDefenderStationRaidLost -= HandleDefenderStationRaidLost;
             _pushChannel.OnDefenderRelicRaidLost -= HandleDefenderRelicRaidLost;
             _pushChannel.OnDefenderRelicRaidWon -= HandleDefenderRelicRaidWon;
+
+            if (_subscribed == this)
+            {
+                _subscribed = null;
+            }
         }
     }
 }
