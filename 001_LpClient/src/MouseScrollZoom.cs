@@ -31,13 +31,15 @@ public class MouseScrollZoom : MonoBehaviour
     void ZoomOrthoCamera(Vector3 zoomTowards, float amount)
     {
         // Moves a 1/size share toward the cursor: size 4 and amount 1 give 25%.
+        float clampedSize = Mathf.Clamp(camera.orthographicSize - amount, orthographicSizeMin, orthographicSizeMax);
+        amount = camera.orthographicSize - clampedSize;
         float multiplier = (1.0f / camera.orthographicSize * amount);
 
         // A negative amount moves away from the cursor and enlarges the size.
         var direction = zoomTowards - transform.position;
         transform.position += direction * multiplier;
         camera.orthographicSize -= amount;
-        // The clamp applies after the position has already moved.
+        // The amount was already limited so the size stays within range.
         camera.orthographicSize = Mathf.Clamp(camera.orthographicSize, orthographicSizeMin, orthographicSizeMax);
     }
 }
