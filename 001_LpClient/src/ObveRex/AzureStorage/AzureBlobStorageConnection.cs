@@ -79,7 +79,7 @@ namespace LpClient.AzureStorage
                             catch (Exception ex)
                             {
                                 r.Abort();
-                                if (IsDiskFull(ex) && onDiskWriteException != null)
+                                if (onDiskWriteException != null)
                                 {
                                     onDiskWriteException();
                                 }
@@ -385,7 +385,7 @@ namespace LpClient.AzureStorage
             var now = DateTime.UtcNow.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
             var canonicalizedHeaders = string.Format("x-ms-date:{0}\nx-ms-version:{1}",
                                                      now, MsVersion);
-            var canonicalizedResource = string.Format("/{0}/{1}", _azureStorageLogin.Account, resourceLocation);
+            var canonicalizedResource = string.Format("/{0}/{1}\ncomp:list\nrestype:container", _azureStorageLogin.Account, _azureStorageLogin.Container);
             var canonicalizedString = string.Format("{0}\n\n\n\n\n\n\n\n\n\n\n\n{1}\n{2}",
                                                     HTTPMethods.Get.ToString().ToUpper(),
                                                     canonicalizedHeaders, canonicalizedResource);
@@ -425,9 +425,9 @@ namespace LpClient.AzureStorage
                                     }
                                 }
                             }
-                        });
 
-                    onListRetrieved(blobsList);
+                            onListRetrieved(blobsList);
+                        });
                 });
 
             request.AddHeader("x-ms-date", now);
