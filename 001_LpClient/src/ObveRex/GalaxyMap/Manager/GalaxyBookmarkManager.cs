@@ -269,12 +269,12 @@ namespace LpClient.GalaxyMap.Manager {
 
         public void ClearBookmarks() {
             foreach (var targetIdBookmark in _targetIdBookmarks.Values) {
-                // Entries are recycled directly, without clearing indicators on map objects or
-                // emptying the outdated list.
+                // Entries are recycled directly, without clearing indicators on map objects.
                 PrefabPoolManager.Instance.Recycle(targetIdBookmark.gameObject);
             }
 
             _targetIdBookmarks.Clear();
+            _outdatedBookmarks.Clear();
 
             UpdateSortedBookmarks();
         }
