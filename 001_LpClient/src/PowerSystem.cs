@@ -26,9 +26,11 @@ public class PowerSystem
     public void HandleBuildingDestroyed(int initialBuildingsCount, int destroyedBuildingsCount)
     {
         // Example: 6 destroyed of 20 gives 0.3; with full boost set at 60 percent this makes 0.5
-        // fill. The value is not capped at 1, and a count of zero divides by zero.
+        // fill. The value is capped at 1, and a count of zero divides by zero.
         var percentage = destroyedBuildingsCount/new FInt(initialBuildingsCount);
         _currentPowerBoost = percentage/(CombatSettings.PercentageOfBuildingsDestroyedForFullPowerBoost/new FInt(100));
+        if (_currentPowerBoost.ToDouble() > 1)
+            _currentPowerBoost = new FInt(1);
         // While overcharged, the new value is only stored so the max boost stays visible.
         if (!_isMaxed)
             SetToCurrentPowerBoost();
