@@ -62,10 +62,9 @@ public class UnitTrainingCalculator
         if (!unitData.IsBuilding) return 0;
         
         var unitConstant = Conf.Instance.GetUnitConstant(unitData.Type);
-        // Training is taken to start at the later of the two times. The charge is therefore never
-        // less than the full BuildTime; a stamp 30 s past the instant time adds 30 s.
-        var trainingStart = instantCompleteTime > unitData.BuildTimeStamp ? 
-            instantCompleteTime : unitData.BuildTimeStamp;
+        // Training is taken to start at the build stamp, so only the time left is charged; a stamp
+        // 30 s past the instant time adds 30 s.
+        var trainingStart = unitData.BuildTimeStamp;
         var trainFinish = trainingStart.AddSeconds(unitConstant.BuildTime[(int) unitData.Level]);
         var timeOfDifferenceAsSeconds = Convert.ToInt32((trainFinish - instantCompleteTime).TotalSeconds);
         return _gemConversionLogic.TimeSecondsToGem(timeOfDifferenceAsSeconds);

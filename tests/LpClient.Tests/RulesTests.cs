@@ -94,8 +94,8 @@ namespace LpClient.Tests
 
             Assert.Equal(Now.AddMinutes(10), UnitTrainingCalculator.GetTrainingCompletionTimeStamp(unit));
             Assert.Equal(5, UnitTrainingCalculator.GetGemCostForSpeedUp(new[] { unit }, Now.AddSeconds(300)));
-            // each unit's own charge counts its training from no earlier than the instant finish
-            Assert.Equal(10, UnitTrainingCalculator.GetInstantCompleteCost(unit, Now.AddSeconds(300)));
+            // each unit's own charge is the time left of its training at the instant finish
+            Assert.Equal(5, UnitTrainingCalculator.GetInstantCompleteCost(unit, Now.AddSeconds(300)));
             Assert.Equal(11, UnitTrainingCalculator.GetInstantCompleteCost(unit, Now.AddSeconds(-60)));
             unit.IsBuilding = false;
             Assert.Equal(0, UnitTrainingCalculator.GetInstantCompleteCost(unit, Now));
