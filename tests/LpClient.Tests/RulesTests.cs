@@ -1,9 +1,12 @@
 using System;
+using Combat;
 using Common.Constants;
 using Common.Constants.Event;
 using Common.Enum;
 using Common.Logic;
+using Common.MathUtils.FixedPointMath;
 using Common.TextFilters;
+using Common.Utilities;
 using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using CommonData.TypeEnums.DailyTasks;
@@ -154,6 +157,23 @@ namespace LpClient.Tests
 
             tasks[0].CompletionCount = 2;
             Assert.Equal(0, DailiesLogic.SolveTaskCompletionData(tasks).CompletedCount);
+        }
+
+        // A corrosion that always takes hold, 10 damage a second for 3 seconds, on a unit of 100.
+        [Fact]
+        public void OneCorrosionHitDealsItsDamageOnceEachIntervalUntilItRunsOut()
+        {
+            var health = new Health(InertView.Of<IHealthView>(), Guid.NewGuid());
+            health.SetOriginalHealth(100);
+            var corrosion = new Corrosion(InertView.Of<IUnitColorEffect>(), health, new RandomGenerator());
+
+            corrosion.StartCorrosion(new FInt(3), new FInt(1), 10, 100);
+            corrosion.OnUpdate(new FInt(0.5f));
+            corrosion.OnUpdate(new FInt(0.5f));
+            Assert.Equal(90, health.CurrentHealth);
+            for (var i = 0; i < 10; i++)
+                corrosion.OnUpdate(new FInt(0.5f));
+            Assert.Equal(70, health.CurrentHealth);
         }
     }
 }
