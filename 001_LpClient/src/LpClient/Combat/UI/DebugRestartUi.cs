@@ -15,9 +15,13 @@ namespace LpClient.Combat.UI
 
 		private void OnEnable()
 		{
-			// Subscribes on each enable without unsubscribing, so re-enabling stacks restart
-			// handlers.
+			// Subscribes on each enable and unsubscribes on disable, so one press restarts once.
 			RestartButton.OnButtonPressed += HandleRestartButton;
+		}
+
+		private void OnDisable()
+		{
+			RestartButton.OnButtonPressed -= HandleRestartButton;
 		}
 
 		private void HandleRestartButton()
