@@ -146,9 +146,9 @@ namespace Common.Logic
             var popResult = new List<CommonVector2>();
 
             // PopRange
-            var minIndex = reservedAreaPositions.Count - areaCount;
-            // If fewer positions remain than areaCount, minIndex is negative and the loop empties
-            // the list, returning fewer than asked.
+            var minIndex = Math.Max(0, reservedAreaPositions.Count - areaCount);
+            // If fewer positions remain than areaCount, the loop empties the list, returning fewer
+            // than asked.
             while (reservedAreaPositions.Count > minIndex)
             {
                 var index = _random.Next(0, reservedAreaPositions.Count - 1);
