@@ -223,6 +223,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
                                                       Thread.Sleep(50);
                                                   }
                                               });
+            BackgroundSerializer.IsBackground = true;
             BackgroundSerializer.Start();
         }
 
