@@ -120,7 +120,9 @@ namespace Common.Logic.MapCache {
         public Guid GetClusterIdFromHash(int guidHashCode) {
             // Throws exception if no matching hash found. This is intentional
             // and should NEVER happen.
-            return _hashTable[guidHashCode];
+            lock (_tableLock) {
+                return _hashTable[guidHashCode];
+            }
         }
 
         /// <summary>
@@ -336,7 +338,9 @@ namespace Common.Logic.MapCache {
                 _clusterCoordinateTable.Add(coordinate, cluster);
             }
             _requestedClustersTable.Add(newClusterId, false);
-            _hashTable.Add(CommonMathUtils.GetHashInt(newClusterId), newClusterId);
+            lock (_tableLock) {
+                _hashTable.Add(CommonMathUtils.GetHashInt(newClusterId), newClusterId);
+            }
         }
 
         private void InsertClusterAt(Guid newClusterId, Point2 coordinate) {
