@@ -103,6 +103,43 @@ namespace LpClient.Tests
             _start.AtGalaxyMap();
         }
 
+        // An achievement past its last mark, its tiers claimed one by one with its entry's claim
+        // button: the badge keeps counting it while a tier is left, and the last tier shows full.
+        [Fact]
+        public void TheAchievementWindowClaimsEveryTierOfAnAchievement()
+        {
+            var exceptions = _start.Exceptions.Count;
+            DailyRewardJobTests.EnterStation(_start);
+            var server = ExampleStart.Server.State;
+            const AchievementType type = AchievementType.LootXExo;
+            var marks = Common.Constants.Conf.Instance.GetAchievementConstant(type).TierMarks;
+            // The player looted exo up to the last mark, on both sides.
+            var achievement = new CommonData.EntityCommons.AchievementCommon { Type = type, Progress = marks.Last() };
+            server.Achievements = server.Achievements.Concat(new[] { achievement }).ToArray();
+            ClientCache.AchievementController.UpdateProgress(type, marks.Last());
+            var badge = ExampleStart.AchievementButton.TotalCountLabel;
+            var unclaimed = ClientCache.AchievementController.GetUnclaimedAchievementCount();
+            Assert.Equal(unclaimed.ToString("#"), badge.text);
+            ExampleStart.AchievementButton.Display();
+            var window = UnityEngine.Object.FindObjectOfType<AchievementDisplayer>();
+            var entry = window.Collection.GetAllEntries().Cast<AchievementEntry>().Single(e => e.GetData().Type == type);
+
+            for (int tier = 1; tier < marks.Length; tier++)
+            {
+                EventDelegate.Execute(entry.ClaimButton.onClick);
+                Assert.True(ExampleStart.TickUntil(() => (int)achievement.ClaimedTiers == tier, 90), "the server did not take the claim");
+                ExampleStart.Tick(2);
+                // The mistake: the badge counted one fewer while the next tier was still to claim.
+                Assert.Equal((tier < marks.Length - 1 ? unclaimed : unclaimed - 1).ToString("#"), badge.text);
+            }
+            // The mistake: the last tier claimed, the window threw past the last mark.
+            Assert.False(entry.ClaimButton.gameObject.activeSelf);
+            Assert.Equal(marks.Last() + "/" + marks.Last(), entry.CurrentProgress.text);
+            window.gameObject.SetActive(false);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+            _start.AtGalaxyMap();
+        }
+
         // An achievement as the achievement window shows it from the client's cache (its tier, its
         // progress toward the next, whether it may be claimed), as the server's state holds it.
         internal static void SameAchievement(AchievementType type)
