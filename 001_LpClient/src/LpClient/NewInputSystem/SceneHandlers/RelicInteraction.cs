@@ -44,12 +44,10 @@ namespace LpClient.NewInputSystem.SceneHandlers
             var e = new RelicStartRaidEvent(raidCost, AllianceStationInteractionHandler.StationCommon.Id,
                 AllianceStationInteractionHandler.StationCommon.AllianceId,
                 (RelicType)(byte)AllianceStationInteractionHandler.StationCommon.SubType, AllianceStationInteractionHandler.StationCommon.Level);
-            // Overlay is shown immediately and stays on if the raid fails, because the callback
-            // only handles success.
+            // Overlay is shown immediately; a failed raid hides it again.
             AllianceStationInteractionHandler.OverlayDeactivate.SetState(true);
 
-            // Alliance credit is deducted before the server answers and is not restored on failure
-            // in this method.
+            // Alliance credit is deducted before the server answers and is returned on failure.
             ClientCache.AllianceCache.OwnAllianceData.AddAllianceCredit(-raidCost);
             
             e.callBack = result =>
@@ -60,6 +58,11 @@ namespace LpClient.NewInputSystem.SceneHandlers
                     GameObjectUtils.SetState(AllianceStationInteractionHandler.StartRaidAnimation, true);
                     // Scene reload waits for the raid start animation length.
                     ReloadScene(AllianceStationInteractionHandler.AnimationLength);
+                }
+                else
+                {
+                    AllianceStationInteractionHandler.OverlayDeactivate.SetState(false);
+                    ClientCache.AllianceCache.OwnAllianceData.AddAllianceCredit(raidCost);
                 }
             };
             Events.Fire(e);
