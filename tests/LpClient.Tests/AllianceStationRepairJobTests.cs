@@ -70,6 +70,23 @@ namespace LpClient.Tests
             AllianceJobTests.LeaveAlliance();
         }
 
+        // Nova's station under repair viewed from the map: its main building stands under the
+        // repair's construction, beside the time left.
+        [Fact]
+        public void AStationUnderRepairShowsItsConstructionInTheView()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceJobTests.ViewNovasStation(GameServerStandIn.NovaRepairingStationId);
+            Assert.True(ExampleStart.TickUntil(() => UnityEngine.Object.FindObjectOfType<AllianceStation.AllianceStationStateDisplay>().Timer.gameObject.activeSelf, 150), "no repair time shown");
+            var buildings = BuildingSystem.Building.BuildingManager.instance;
+            var main = buildings.Buildings.Single(b => Common.Logic.MainBuildingResolver.SolveIfMain((BuildingType)b.Type));
+            Assert.True(buildings.BuildingVisualMap[main].GetComponent<BuildingSystem.Building.BuildingProperties>().ConstructionGraphic.gameObject.activeSelf, "no construction shown");
+            _start.AtGalaxyMap();
+            Assert.True(ExampleStart.TickUntil(() => !GameState.GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300));
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
         // Nova's station under repair as the server holds it now.
         static CommonData.EntityCommons.AllianceStationCommon Station()
         {
