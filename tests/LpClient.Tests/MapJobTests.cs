@@ -281,6 +281,49 @@ namespace LpClient.Tests
             }
         }
 
+        // The campaign at its overseer step: the overseer's area, drawn anew, holds the overseer and
+        // its planets, each where the map finds its slot (where a move to it takes the camera).
+        [Fact]
+        public void TheOverseersAreaDrawsItsPlanetsWhereTheMapFindsThem()
+        {
+            var step = GameEvents.ClientCache.OwnPlayer.CurrentCampaignStep;
+            var overseerStep = Conf.Instance.CampaignConstant.Steps.Single(s => s.TargetType == Common.Constants.Campaign.Enum.CampaignTargetType.Overseer).StepId;
+            ExampleStart.Server.State.Player.CurrentCampaignStep = overseerStep;
+            GameEvents.ClientCache.OwnPlayer.CurrentCampaignStep = overseerStep;
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var camera = Camera.main.transform.position;
+            var finder = ((GalaxyMap.Manager.MapSystem.Handler.AreaType.NormalAreaHandler)MapManager.Instance.AreaHandler.GetAreaTypeHandler(AreaType.Normal)).CampaignOverseerFinder;
+            var at = finder.GetTargetLocation(GameEvents.ClientCache.OwnPlayer.GalaxyPositionData);
+            try
+            {
+                PanAwayFrom(at.ClusterId, (byte)at.AreaId);
+                BattleJobTests.InArea(at.ClusterId, (byte)at.AreaId, o => GameSystems.Campaign.CampaignCache.IsOverseer(o.Data.NewGalaxyObjectCommon));
+                var planets = MapManager.Instance.ObjectRepository.GetArea(at.ClusterId, at.AreaId).Values.Where(o => o.Data.SlotIndex != at.Slot).ToList();
+                Assert.NotEmpty(planets);
+                Assert.All(planets, o => Assert.True(Vector2.Distance(MapManager.Instance.AreaHandler.GetCoordinatePosition(at.ClusterId, at.AreaId, o.Data.SlotIndex).Value, o.transform.position) < 0.001f, "planet " + o.Data.SlotIndex + " stands off its slot"));
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                ExampleStart.Server.State.Player.CurrentCampaignStep = step;
+                GameEvents.ClientCache.OwnPlayer.CurrentCampaignStep = step;
+                // The overseer's area goes from the map, to be drawn without it.
+                PanAwayFrom(at.ClusterId, (byte)at.AreaId);
+                Camera.main.transform.position = camera;
+                ExampleStart.Tick(10);
+            }
+        }
+
+        // Moves the map's camera ten areas east of the area and ticks until the map dropped it.
+        static void PanAwayFrom(Guid clusterId, byte areaId)
+        {
+            var area = ClusterLogic.GetUniversalCoordinateForArea(MapManager.Instance.CacheRepository, clusterId, areaId);
+            var size = GalaxyMapConfig.Instance.AreaSize_UnityUnit;
+            Camera.main.transform.position = new Vector3((area.x + 10.5f) * size, (area.y + 0.5f) * size, Camera.main.transform.position.z);
+            Assert.True(ExampleStart.TickUntil(() => MapManager.Instance.ObjectRepository.GetArea(clusterId, areaId) == null, 300), "the area stayed on the map");
+        }
+
         // Moves the map's camera to the own planet's area (as its gesture handler does) and waits
         // until the own planet, a bot and another player stand on the map.
         static (GalaxyObject Own, GalaxyObject Bot, GalaxyObject Other) DrawnAroundTheOwnPlanet()
