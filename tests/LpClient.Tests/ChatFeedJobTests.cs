@@ -97,6 +97,33 @@ namespace LpClient.Tests
             }
         }
 
+        // Orion's card is opened from his global chat message and, before his data comes back,
+        // Nova's card (his data already known): Orion's reply leaves Nova's level on the card.
+        [Fact]
+        public void ALateReplyLeavesTheNextContactCardAlone()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var card = Card(() => FriendRow("Nova").ShowContactManagement(), "4");
+            ClientCache.CachedFriends.Remove(PlayerStateBuilder.OrionId);
+            var orionMessage = ((ListEntries)Chat.GlobalChannelDisplayer.EntriesDisplayer).GetAllEntries().OfType<ChatMessageEntry>().First(e => e.NameLabel.text == "Orion");
+            try
+            {
+                card.gameObject.SetActive(false);
+                EventDelegate.Execute(orionMessage.MetricButtonWidget.GetComponent<UIButton>().onClick);
+                FriendRow("Nova").ShowContactManagement();
+                Assert.True(ExampleStart.TickUntil(() => ClientCache.CachedFriends.ContainsKey(PlayerStateBuilder.OrionId), 150), "Orion's data did not come back");
+                ExampleStart.Tick(5);
+                Assert.Equal("Nova", card.Name.text);
+                Assert.Equal("4", card.Level.text);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                card.gameObject.SetActive(false);
+            }
+        }
+
         // The chat's toggle button opens the chat, and a swipe right from it extends the chat with
         // the feed; an empty post is not sent; a post goes out from its input and is liked, and the
         // second post reads the lists again: both as fresh (newest first) and hot (the liked first)
