@@ -40,7 +40,7 @@ namespace LpClient.Tests
         public void AtGalaxyMap()
         {
             Assert.True(Reached, "the start did not reach the galaxy map");
-            // A switch started while the cover still slides out would wait for its middle forever.
+            // Jobs start once the cover has slid out of the last switch.
             Assert.True(ExampleStart.TickUntil(() => !GameStateManager.Instance.LoadingManager.IsShowingLoading(), 300), "the loading cover stays");
             if (GameStateManager.Instance.CurrentState() != GameState.GameState.GalaxyMap)
             {

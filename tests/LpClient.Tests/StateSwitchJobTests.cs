@@ -45,6 +45,26 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // A switch asked for while the cover still slides out of the last one covers the screen
+        // again and loads.
+        [Fact]
+        public void ASwitchWhileTheCoverSlidesOutCoversAgainAndLoads()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var loading = GameStateManager.Instance.LoadingManager;
+            GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true);
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600));
+            Assert.True(ExampleStart.TickUntil(() => loading.LoadingAnimator.GetCurrentAnimatorStateInfo(0).IsName("transition_Out"), 300));
+
+            GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true);
+            Assert.True(ExampleStart.TickUntilLoaded(GameState.GameState.GalaxyMap, 600), "the second switch did not load");
+            Assert.True(ExampleStart.TickUntil(() => !loading.IsShowingLoading(), 300));
+            Assert.False(loading.LoadingWrapper.activeSelf);
+            Assert.False(GameStateManager.Instance.LoadingUIBlocker.gameObject.activeSelf);
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
         // Redeeming a chest that the player does not hold: the server refuses, the request's error
         // handler shows the client's error popup.
         [Fact]
