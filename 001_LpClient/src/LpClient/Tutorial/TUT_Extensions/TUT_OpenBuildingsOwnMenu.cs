@@ -126,6 +126,7 @@ namespace LpClient.Tutorial.TUT_Extensions
                 TutorialArrow.GetComponent<UIBuildingFollowing>().SetTarget(NonNGUITarget.transform);
 
                 TutorialManager.WorldSpaceUIButtonsEnable(_nonNGUITargetButton);
+                _nonNGUITargetButton.onClick.RemoveListener(HandleNonNGUIOnClick);
                 _nonNGUITargetButton.onClick.AddListener(HandleNonNGUIOnClick);
             }
         }
