@@ -248,7 +248,7 @@ namespace LpClient.GalaxyMap.Manager
 		{
 			RaycastHit raycast;
 			Ray cameraRay = new Ray(_camera.transform.position, _camera.transform.forward);
-			if (Physics.Raycast(cameraRay, out raycast, 5.368709E+08f))
+			if (Physics.Raycast(cameraRay, out raycast, Mathf.Infinity, 1 << SingletonMonoBehaviourSimple<CameraWrapper>.Instance.RayCastingLayer))
 			{
 				_cameraCenter.Set(raycast.point.x, raycast.point.y);
 			}
