@@ -194,6 +194,36 @@ namespace LpClient.Tests
             Assert.Equal(exceptions, _start.Exceptions.Count);
         }
 
+        // The chat's toggle button opens the chat, its feed button folds the feed out and in again,
+        // and the toggle button closes the chat: it slides back to where it started.
+        [Fact]
+        public void TheChatSlidesBackAfterItsFeedWasFoldedOutAndIn()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var toggler = Chat.ChatToggler;
+            var toggle = toggler.GetComponent<UIButton>();
+            var feedButton = toggler.ChatClientContainer.GetComponentInChildren<UIButton>(true);
+            var start = toggler.ChatClientContainer.localPosition;
+            try
+            {
+                foreach (var button in new[] { toggle, feedButton, feedButton, toggle })
+                {
+                    EventDelegate.Execute(button.onClick);
+                    ExampleStart.Tick(30);
+                }
+                Assert.False(toggler.IsChatShowing);
+                Assert.Equal(start, toggler.ChatClientContainer.localPosition);
+            }
+            finally
+            {
+                toggler.SetExtendedChat(false);
+                toggler.SetChat(false);
+                ExampleStart.Tick(30);
+            }
+            Assert.Equal(exceptions, _start.Exceptions.Count);
+        }
+
         // A player's swipe to the right that starts on the chat's toggle button, as TouchKit hands
         // it to the recognizer of the chat's swipe handler.
         static void SwipeRight()
