@@ -78,7 +78,7 @@ namespace Common.Constants
         {
             bool done = false;
             Exception error = null;
-            var thre = new System.Threading.Thread(() =>
+            var worker = new System.Threading.Thread(() =>
             {
                 // If parsing throws here, the error is kept and rethrown on the main thread once
                 // the worker finishes, and onDone does not run.
@@ -95,7 +95,7 @@ namespace Common.Constants
                     done = true;
                 }
             });
-            thre.Start();
+            worker.Start();
             while (!done)
                 yield return null;
             if (error != null)
