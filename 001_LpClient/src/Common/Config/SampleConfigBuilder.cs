@@ -26,13 +26,13 @@ namespace Common.Config
 					if (property.PropertyType.IsArray)
 					{
 
-						var array = property.PropertyType.GetElementType();
-						if (array != null)
+						var elementType = property.PropertyType.GetElementType();
+						if (elementType != null)
 						{
 							// A null array is replaced by a one-item array, so sample configs show
 							// one example element.
-							var temp = Array.CreateInstance(array, 1);
-							var val = Activator.CreateInstance(array);
+							var defaultArray = Array.CreateInstance(elementType, 1);
+							var val = Activator.CreateInstance(elementType);
 							// Nested class items are filled recursively; a class that contains
 							// itself recurses without end.
 							if (val.GetType().IsClass)
@@ -40,9 +40,9 @@ namespace Common.Config
 								val = Build(val);
 							}
 
-							temp.SetValue(val,0);
+							defaultArray.SetValue(val,0);
 
-							property.SetValue(o, temp, null);
+							property.SetValue(o, defaultArray, null);
 						}
 					}
 					else if (property.PropertyType == typeof (string))
