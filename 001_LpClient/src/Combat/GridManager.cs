@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Common.MathUtils.FixedPointMath;
 using System.Linq;
+using CommonData.TypeEnums;
 
 namespace Combat
 {
@@ -143,8 +144,8 @@ namespace Combat
 
 		public void HandleBuildingAdded(BuildingModel buildingModel)
 		{
-			// Type 17 is added as WalkableBuilding; all other types block.
-			if (buildingModel.BuildingCommon.Type == 17)
+			// Outposts are added as WalkableBuilding; all other types block.
+			if (buildingModel.BuildingCommon.Type == (byte)BuildingType.Outpost)
 			{
 				ModifyBuilding(buildingModel.BuildingCommon.Id, (int)buildingModel.InnerSize.x, (int)buildingModel.InnerSize.y, buildingModel.CenterPosition, GridState.WalkableBuilding, true);
 			}

@@ -8,6 +8,7 @@ using Common.Logic;
 using Common.Logic.MapCache;
 using Common.MathUtils;
 using CommonData;
+using CommonData.TypeEnums;
 using LpClient.GalaxyMap.Manager.MapSystem;
 using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.GalaxyMap.UI;
@@ -193,9 +194,9 @@ namespace LpClient.GalaxyMap.Manager {
         }
 
         private bool IsAreaLoaded(Dictionary<byte, GalaxyObject> objectsInArea) {
-            // An area holding any object of data type 7 counts as not yet loaded, so targets there
+            // An area holding any object of type Loading counts as not yet loaded, so targets there
             // are neither reported spotted nor moved.
-            var isPlaceholderData = objectsInArea.Values.Any(galaxyObject => galaxyObject.Data.Type == 7);
+            var isPlaceholderData = objectsInArea.Values.Any(galaxyObject => galaxyObject.Data.Type == (byte)GalaxyObjectType.Loading);
             return !isPlaceholderData;
         }
 
