@@ -11,13 +11,13 @@ namespace Combat.Network.Requests
 	{
 		protected GameNetworkRequest(Action<short> callBack) : base(callBack)
 		{
-			OperationCode = 2;
+			OperationCode = (byte)Common.NetworkCodes.OperationCode.Game;
 		}
 
 		protected GameNetworkRequest(Action<short> callBack, Action<ErrorCode, byte> reverseCallBack)
 			: base(callBack, reverseCallBack)
 		{
-			OperationCode = 2;
+			OperationCode = (byte)Common.NetworkCodes.OperationCode.Game;
 		}
 	}
 
@@ -28,13 +28,13 @@ namespace Combat.Network.Requests
 	{
 		protected GameNetworkRequest(Action<short, T> callBack) : base(callBack)
 		{
-			OperationCode = 2;
+			OperationCode = (byte)Common.NetworkCodes.OperationCode.Game;
 		}
 
 		protected GameNetworkRequest(Action<short, T> callBack, Action<ErrorCode, byte> reverseCallBack)
 			: base(callBack, reverseCallBack)
 		{
-			OperationCode = 2;
+			OperationCode = (byte)Common.NetworkCodes.OperationCode.Game;
 		}
 	}
 }

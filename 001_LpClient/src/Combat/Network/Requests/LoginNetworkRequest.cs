@@ -11,13 +11,13 @@ namespace Combat.Network.Requests
 	{
 		protected LoginNetworkRequest(Action<short> callBack) : base(callBack)
 		{
-			OperationCode = 0;
+			OperationCode = (byte)Common.NetworkCodes.OperationCode.Login;
 		}
 
 		protected LoginNetworkRequest(Action<short> callBack, Action<ErrorCode, byte> reverseCallBack)
 			: base(callBack, reverseCallBack)
 		{
-			OperationCode = 0;
+			OperationCode = (byte)Common.NetworkCodes.OperationCode.Login;
 		}
 	}
 
@@ -28,13 +28,13 @@ namespace Combat.Network.Requests
 	{
 		protected LoginNetworkRequest(Action<short, T> callBack) : base(callBack)
 		{
-			OperationCode = 0;
+			OperationCode = (byte)Common.NetworkCodes.OperationCode.Login;
 		}
 
 		protected LoginNetworkRequest(Action<short, T> callBack, Action<ErrorCode, byte> reverseCallBack)
 			: base(callBack, reverseCallBack)
 		{
-			OperationCode = 0;
+			OperationCode = (byte)Common.NetworkCodes.OperationCode.Login;
 		}
 	}
 }
