@@ -12,8 +12,8 @@ public class ActivateAllianceStationRequest : GameNetworkRequest
 	public ActivateAllianceStationRequest(Guid stationId, string socketId, Action<short> callBack)
 		: base(callBack)
 	{
-		Parameters.Add(139, stationId);
-		Parameters.Add(162, socketId);
+		Parameters.Add((byte)ClientParameterCode.StationId, stationId);
+		Parameters.Add((byte)ClientParameterCode.SocketId, socketId);
 	}
 
 	public override MessageSubCode MessageSubCode { 

@@ -17,7 +17,7 @@ public class ActivatePlanetCultivatorRequest : GameNetworkRequest<BuildingCommon
 	public ActivatePlanetCultivatorRequest(Guid stationId, Action<short, BuildingCommon> callBack)
 		: base(callBack)
 	{
-		Parameters.Add(139, stationId);
+		Parameters.Add((byte)ClientParameterCode.StationId, stationId);
 	}
 
 	public override MessageSubCode MessageSubCode {

@@ -12,8 +12,8 @@ public class ContributeToStationBuildingHealRequest : GameNetworkRequest
 	public ContributeToStationBuildingHealRequest(Guid buildingId, Guid stationId, Action<short> callBack)
 		: base(callBack)
 	{
-		Parameters.Add(133, buildingId);
-		Parameters.Add(139, stationId);
+		Parameters.Add((byte)ClientParameterCode.BuildingId, buildingId);
+		Parameters.Add((byte)ClientParameterCode.StationId, stationId);
 	}
 	
 	public override MessageSubCode MessageSubCode { 

@@ -12,10 +12,10 @@ public class ContributeToStationRepairRequest : GameNetworkRequest
 	public ContributeToStationRepairRequest(Guid stationId, int creditAmount, int gems, string socketId, Action<short> callBack)
 		: base(callBack)
 	{
-		Parameters.Add(139, stationId);
-		Parameters.Add(9, creditAmount);
-		Parameters.Add(221, gems);
-		Parameters.Add(162, socketId);
+		Parameters.Add((byte)ClientParameterCode.StationId, stationId);
+		Parameters.Add((byte)ClientParameterCode.Resources, creditAmount);
+		Parameters.Add((byte)ClientParameterCode.Gems, gems);
+		Parameters.Add((byte)ClientParameterCode.SocketId, socketId);
 	}
 
 	public override MessageSubCode MessageSubCode { 

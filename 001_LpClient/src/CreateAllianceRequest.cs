@@ -15,10 +15,10 @@ public class CreateAllianceRequest : GameNetworkRequest
 	public CreateAllianceRequest(string name, byte areaId, Guid targetAreaId, int gems, Action<short> callBack, Action<ErrorCode, byte> reverseCallBack)
 		: base(callBack, reverseCallBack)
 	{
-		Parameters.Add(100, name);
-		Parameters.Add(130, areaId);
-		Parameters.Add(141, targetAreaId);
-		Parameters.Add(221, gems);
+		Parameters.Add((byte)ClientParameterCode.Name, name);
+		Parameters.Add((byte)ClientParameterCode.AreaId, areaId);
+		Parameters.Add((byte)ClientParameterCode.TargetClusterId, targetAreaId);
+		Parameters.Add((byte)ClientParameterCode.Gems, gems);
 	}
 
 	public override MessageSubCode MessageSubCode { 

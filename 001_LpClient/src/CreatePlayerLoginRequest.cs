@@ -11,7 +11,7 @@ public class CreatePlayerLoginRequest : LoginNetworkRequest<string>
 {
 	public CreatePlayerLoginRequest(string countryCode, Action<short, string> callBack) : base(callBack)
 	{
-		Parameters.Add((byte) 185, countryCode);
+		Parameters.Add((byte) ClientParameterCode.Locale, countryCode);
 	}
 
 	public override bool Encrypt => true;

@@ -21,17 +21,17 @@ public class DoDamageAllianceAttackRequest : GameNetworkRequest<BuildingHealthSt
 
 		// Key 143 carries unit ids in the same byte[][] form as EndAllianceAttackRequest; a null
 		// killedUnitIds throws in Select.
-		Parameters.Add(143, list.ToArray());
-		Parameters.Add(139, targetStationId);
-		Parameters.Add(131, allianceId);
-		Parameters.Add(140, targetAllianceId);
-		Parameters.Add(137, raidId);
-		Parameters.Add(211, damageStates);
-		Parameters.Add(132, raidAttackId);
-		Parameters.Add(201, isWon);
-		Parameters.Add(205, replayBytes);
+		Parameters.Add((byte)ClientParameterCode.UnitId, list.ToArray());
+		Parameters.Add((byte)ClientParameterCode.StationId, targetStationId);
+		Parameters.Add((byte)ClientParameterCode.AllianceId, allianceId);
+		Parameters.Add((byte)ClientParameterCode.TargetAllianceId, targetAllianceId);
+		Parameters.Add((byte)ClientParameterCode.RaidId, raidId);
+		Parameters.Add((byte)ClientParameterCode.StationBuilding, damageStates);
+		Parameters.Add((byte)ClientParameterCode.BattleId, raidAttackId);
+		Parameters.Add((byte)ClientParameterCode.AttackWon, isWon);
+		Parameters.Add((byte)ClientParameterCode.Input, replayBytes);
 		// Key 16 tells the server whether this is the last damage request.
-		Parameters.Add(16, isLastRequest);
+		Parameters.Add((byte)ClientParameterCode.LastRequest, isLastRequest);
 	}
 
 	public override MessageSubCode MessageSubCode { 

@@ -15,9 +15,9 @@ public class EndAllianceAttackRequest : GameNetworkRequest
 			list.Add(lostUnits[i].ToByteArray());
 		}
 
-		Parameters.Add(137, raidId);
-		Parameters.Add(132, battleId); 
-		Parameters.Add(143, list.ToArray());
+		Parameters.Add((byte)ClientParameterCode.RaidId, raidId);
+		Parameters.Add((byte)ClientParameterCode.BattleId, battleId); 
+		Parameters.Add((byte)ClientParameterCode.UnitId, list.ToArray());
 	}
 	
 	public override MessageSubCode MessageSubCode { 

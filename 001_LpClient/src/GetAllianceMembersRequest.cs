@@ -13,7 +13,7 @@ public class GetAllianceMembersRequest : GameNetworkRequest<AllianceMemberCommon
 	{
 		// Without an id, key 131 is left out and the request carries no alliance id.
 		if (allianceId != null) {
-			Parameters.Add(131, allianceId.Value);
+			Parameters.Add((byte)ClientParameterCode.AllianceId, allianceId.Value);
 		}
 	}
 

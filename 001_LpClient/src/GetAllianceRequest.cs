@@ -13,7 +13,7 @@ public class GetAllianceRequest : GameNetworkRequest<AllianceCommon>
 	{
 		// A null id leaves key 131 out, so the request carries no alliance id.
 		if (allianceId != null) {
-			Parameters.Add(131, allianceId.Value);
+			Parameters.Add((byte)ClientParameterCode.AllianceId, allianceId.Value);
 		}
 	}
 

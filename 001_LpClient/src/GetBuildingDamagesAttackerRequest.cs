@@ -15,8 +15,8 @@ public class GetBuildingDamagesAttackerRequest : GameNetworkRequest<BuildingHeal
 	public GetBuildingDamagesAttackerRequest(Guid targetStationId, Guid raidId, Action<short, BuildingHealthStateCommon[]> callBack)
 		: base(callBack)
 	{
-		Parameters.Add(139, targetStationId);
-		Parameters.Add(137, raidId);
+		Parameters.Add((byte)ClientParameterCode.StationId, targetStationId);
+		Parameters.Add((byte)ClientParameterCode.RaidId, raidId);
 	}
 	
 	public override MessageSubCode MessageSubCode { 

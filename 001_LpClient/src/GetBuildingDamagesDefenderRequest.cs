@@ -14,7 +14,7 @@ public class GetBuildingDamagesDefenderRequest : GameNetworkRequest<BuildingHeal
 	public GetBuildingDamagesDefenderRequest(Guid targetStationId, Action<short, BuildingHealthStateCommon[]> callBack)
 		: base(callBack)
 	{
-		Parameters.Add(139, targetStationId);
+		Parameters.Add((byte)ClientParameterCode.StationId, targetStationId);
 	}
 	
 	public override MessageSubCode MessageSubCode { 

@@ -14,7 +14,7 @@ public class GetConfigVersionRequest : GameNetworkRequest<GetConfigResponseCommo
 	{
 		// Key 185 is also used by CreatePlayerLoginRequest. The meaning of the key depends on the
 		// subcode.
-		Parameters.Add((byte) 185, (byte) language);
+		Parameters.Add((byte) ClientParameterCode.Locale, (byte) language);
 	}
 
 	public GetConfigVersionRequest(string commonVersion, Action<short, GetConfigResponseCommon> callBack) : base(callBack)

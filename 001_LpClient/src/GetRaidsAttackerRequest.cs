@@ -14,7 +14,7 @@ public class GetRaidsAttackerRequest : GameNetworkRequest<AllianceRaidCommon[]>
 	public GetRaidsAttackerRequest(Guid allianceId, Action<short, AllianceRaidCommon[]> callBack)
 		: base(callBack)
 	{
-		Parameters.Add(131, allianceId);
+		Parameters.Add((byte)ClientParameterCode.AllianceId, allianceId);
 	}
 	
 	public override MessageSubCode MessageSubCode { 

@@ -14,7 +14,7 @@ public class JoinAllianceRequest : GameNetworkRequest
 	public JoinAllianceRequest(Guid allianceId, Action<short> callBack, Action<ErrorCode, byte> reverseCallBack)
 		: base(callBack, reverseCallBack)
 	{
-		Parameters.Add(131, allianceId);
+		Parameters.Add((byte)ClientParameterCode.AllianceId, allianceId);
 	}
 	
 	public override MessageSubCode MessageSubCode { 

@@ -15,7 +15,7 @@ public class KickFromAllianceRequest : GameNetworkRequest
     public KickFromAllianceRequest(Guid targetPlayerId, Action<short> callBack, Action<ErrorCode, byte> reverseCallBack)
         : base(callBack, reverseCallBack)
     {
-		Parameters.Add(142, targetPlayerId);
+		Parameters.Add((byte)ClientParameterCode.TargetPlayerId, targetPlayerId);
     }
 
     public override MessageSubCode MessageSubCode { 

@@ -10,8 +10,8 @@ public class MoveInAllianceRequest : GameNetworkRequest
 		: base(callBack)
 	{
 		// Key 134 holds the galaxy object id and key 40 the slot number as a short.
-		Parameters.Add(134, galaxyObjectId);
-		Parameters.Add(40, galaxySlotNumber);
+		Parameters.Add((byte)ClientParameterCode.GalaxyObjectId, galaxyObjectId);
+		Parameters.Add((byte)ClientParameterCode.GalaxySlotNumber, galaxySlotNumber);
 	}
 	
 	public override MessageSubCode MessageSubCode { 

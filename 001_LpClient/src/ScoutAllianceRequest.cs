@@ -14,9 +14,9 @@ public class ScoutAllianceRequest : GameNetworkRequest<BuildingCommon[]>
 	public ScoutAllianceRequest(Guid targetStationId, Guid targetAllianceId, bool useDrone, Action<short, BuildingCommon[]> callBack)
 	: base(callBack)
 	{
-		Parameters.Add(139, targetStationId);
-		Parameters.Add(140, targetAllianceId);
-		Parameters.Add(215, useDrone);
+		Parameters.Add((byte)ClientParameterCode.StationId, targetStationId);
+		Parameters.Add((byte)ClientParameterCode.TargetAllianceId, targetAllianceId);
+		Parameters.Add((byte)ClientParameterCode.UseDrone, useDrone);
 	}
 	
 	public override Common.NetworkCodes.MessageSubCode MessageSubCode {

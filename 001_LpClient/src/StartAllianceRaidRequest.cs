@@ -14,9 +14,9 @@ public class StartAllianceRaidRequest : GameNetworkRequest<AllianceRaidCommon>
 	public StartAllianceRaidRequest(Guid targetId, Guid targetAllianceId, bool isRelic, Action<short, AllianceRaidCommon> callBack)
 		: base(callBack)
 	{
-		Parameters.Add(139, targetId);
-		Parameters.Add(140, targetAllianceId);
-		Parameters.Add(214, isRelic);
+		Parameters.Add((byte)ClientParameterCode.StationId, targetId);
+		Parameters.Add((byte)ClientParameterCode.TargetAllianceId, targetAllianceId);
+		Parameters.Add((byte)ClientParameterCode.IsRelic, isRelic);
 	}
 	
 	public override Common.NetworkCodes.MessageSubCode MessageSubCode { 

@@ -15,8 +15,8 @@ public class StartStationBuildingHealRequest : GameNetworkRequest
 	public StartStationBuildingHealRequest(Guid buildingId, Guid stationId, Action<short> callBack, Action<ErrorCode, byte> reverseCallBack)
 		: base(callBack, reverseCallBack)
 	{
-		Parameters.Add(133, buildingId);
-		Parameters.Add(139, stationId);
+		Parameters.Add((byte)ClientParameterCode.BuildingId, buildingId);
+		Parameters.Add((byte)ClientParameterCode.StationId, stationId);
 	}
 
 	public override MessageSubCode MessageSubCode { 

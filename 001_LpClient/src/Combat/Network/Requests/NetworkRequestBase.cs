@@ -30,7 +30,7 @@ namespace Combat.Network.Requests
 			// Dictionary.Add throws on a duplicate key.
 			Parameters = new Dictionary<byte, object>
 			{
-				{(byte) 0, (byte) MessageSubCode}
+				{(byte) ClientParameterCode.SubOperationCode, (byte) MessageSubCode}
 			};
 		}
 

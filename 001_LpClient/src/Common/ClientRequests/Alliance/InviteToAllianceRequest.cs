@@ -17,7 +17,7 @@ namespace Common.ClientRequests.Alliance
         public InviteToAllianceRequest(Guid targetPlayerId, Action<short> callBack)
             : base(callBack)
         {
-		    Parameters.Add(142, targetPlayerId);
+		    Parameters.Add((byte)ClientParameterCode.TargetPlayerId, targetPlayerId);
         }
 
         public override MessageSubCode MessageSubCode { 

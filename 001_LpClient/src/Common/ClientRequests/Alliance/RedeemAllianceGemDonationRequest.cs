@@ -14,7 +14,7 @@ namespace Common.ClientRequests.Alliance
             : base(callBack)
 		{
 			// The donation id is sent under key 6, the only parameter.
-			Parameters.Add(6, donationId);
+			Parameters.Add((byte)ClientParameterCode.Id, donationId);
 		}
 		
 		public override MessageSubCode MessageSubCode { 

@@ -11,7 +11,7 @@ namespace Common.ClientRequests.Player
 	{
 		public CompleteTutorialCheckpoints(byte[] checkpointIds, Action<short> callBack) : base(callBack)
 		{
-			Parameters.Add((byte) 6, checkpointIds);
+			Parameters.Add((byte) ClientParameterCode.Id, checkpointIds);
 		}
 
 		public override MessageSubCode MessageSubCode => MessageSubCode.CompleteTutorialCheckpoint;

@@ -10,7 +10,7 @@ namespace Combat.Network.Requests.Achievements
         public RedeemAchievementRewardRequest(AchievementType type, Action<short> callBack)
             : base(callBack) {
             // The achievement type is sent as its int value under key 101.
-            Parameters.Add(101, (int)type);
+            Parameters.Add((byte)ClientParameterCode.Type, (int)type);
         }
 
         public override MessageSubCode MessageSubCode {

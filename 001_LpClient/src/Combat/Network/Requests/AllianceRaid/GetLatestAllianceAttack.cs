@@ -17,7 +17,7 @@ namespace Combat.Network.Requests.AllianceRaid
         public GetLatestAllianceAttack(Guid raidId, Action<short, RaidAttackCommon> callBack)
             :base(callBack)
         {
-            Parameters.Add(137, raidId);
+            Parameters.Add((byte)ClientParameterCode.RaidId, raidId);
         }
 
         public override MessageSubCode MessageSubCode

@@ -17,7 +17,7 @@ namespace Combat.Network.Requests.AllianceRaid
         public GetRaidParticipantRequest(Guid raidId, Action<short, RaidParticipantCommon> callBack)
             :base(callBack)
         {
-            Parameters.Add(137, raidId);
+            Parameters.Add((byte)ClientParameterCode.RaidId, raidId);
         }
 
         public override MessageSubCode MessageSubCode

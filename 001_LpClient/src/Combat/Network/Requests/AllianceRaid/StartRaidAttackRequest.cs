@@ -17,9 +17,9 @@ namespace Combat.Network.Requests.AllianceRaid
         public StartRaidAttackRequest(Guid raidId, Guid targetStationId, Guid targetAllianceId, Action<short, AllianceAttackStartCommon> callBack)
             : base(callBack)
         {
-            Parameters.Add(137, raidId);
-            Parameters.Add(139, targetStationId);
-            Parameters.Add(140, targetAllianceId);
+            Parameters.Add((byte)ClientParameterCode.RaidId, raidId);
+            Parameters.Add((byte)ClientParameterCode.StationId, targetStationId);
+            Parameters.Add((byte)ClientParameterCode.TargetAllianceId, targetAllianceId);
         }
 
         public override MessageSubCode MessageSubCode

@@ -17,7 +17,7 @@ namespace Combat.Network.Requests.AllianceRole
 		public PromoteToConstructorRequest(Guid targetPlayerId, Action<short> callBack, Action<ErrorCode, byte> reverseCallBack)
             : base(callBack, reverseCallBack)
 	    {
-		    Parameters.Add(142, targetPlayerId);
+		    Parameters.Add((byte)ClientParameterCode.TargetPlayerId, targetPlayerId);
 	    }
 
 	    public override MessageSubCode MessageSubCode { 

@@ -15,7 +15,7 @@ namespace Combat.Network.Requests.Friend
 			Parameters.Add((byte)ParameterCode.PlayerId, targetPlayerId);
 			// The operation type goes as a single byte, so every FriendOperationType value must
 			// fit in 0–255.
-			Parameters.Add((byte)101, (byte)operationType);
+			Parameters.Add((byte)ClientParameterCode.Type, (byte)operationType);
 		}
 
 		public override MessageSubCode MessageSubCode
