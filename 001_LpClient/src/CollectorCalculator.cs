@@ -236,7 +236,7 @@ public class CollectorCalculator
         var capacity = Conf.Instance.GetBuildingConstant((BuildingType)building.Type).Capacity[building.Level];
         
         // finalise the internal storage of the building
-        building.CurrentAmount = Math.Min(capacity, accumulated + (int)building.CurrentAmount);
+        building.CurrentAmount = Math.Min(capacity, accumulated + building.CurrentAmount);
 
         // where the cutoff point is for recalculating accumulation
         building.LastGatheredTimeStamp = utcNow;

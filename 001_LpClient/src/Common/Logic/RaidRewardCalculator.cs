@@ -26,7 +26,7 @@ namespace Common.Logic
 
             // Integer division truncates the ratio, and the Min caps it at 1, so the factor is
             // only 0 or 1: weaker defenders (sum below the attackers') yield no loot.
-            var lootFactor = (int)(defenderLevelsSum / attackerLevelsSum);
+            var lootFactor = defenderLevelsSum / attackerLevelsSum;
             lootFactor = Math.Min(lootFactor, 1);
             // Only the bank content above the station capacity can be looted, and never less than
             // zero.
@@ -75,7 +75,7 @@ namespace Common.Logic
                 // A non-zero remainder means an even split would leave points over, so the upper
                 // bound is raised by one below.
                 difShare = remainingReward%whoDidNotRedeemedCount;
-                randomShare = (int) (remainingReward/whoDidNotRedeemedCount);
+                randomShare = remainingReward/whoDidNotRedeemedCount;
             }
             else
             {

@@ -593,8 +593,8 @@ namespace LpClient.GalaxyMap.Manager
                 var areaCache = clusterCache.GetAreaCache(CurrentSelectedObject.Data.AreaIndex);
                 if (areaCache != null)
                 {
-                    areaCache.Remove((byte)oldSlotIndex);
-                    areaCache.Add((byte)newSlotIndex, CurrentSelectedObject.Data.NewGalaxyObjectCommon);
+                    areaCache.Remove(oldSlotIndex);
+                    areaCache.Add(newSlotIndex, CurrentSelectedObject.Data.NewGalaxyObjectCommon);
                 }
             }
         }
