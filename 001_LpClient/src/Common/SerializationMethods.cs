@@ -28,8 +28,7 @@ namespace Common
         {
             using (var ms = new MemoryStream(bytes))
             {
-                object o = Serializer.Deserialize(ms, null, typeof(object));
-                return o;
+                return Serializer.Deserialize(ms, null, typeof(object));
             }
         }
 
@@ -37,8 +36,7 @@ namespace Common
         {
             using (var ms = new MemoryStream(bytes))
             {
-                T o = (T) Serializer.Deserialize(ms, null, typeof(T));
-                return o;
+                return (T) Serializer.Deserialize(ms, null, typeof(T));
             }
         }
 
@@ -46,8 +44,7 @@ namespace Common
         {
             using (var ms = new MemoryStream(bytes))
             {
-                object o = Serializer.Deserialize(ms, null, t);
-                return o;
+                return Serializer.Deserialize(ms, null, t);
             }
         }
 

@@ -337,9 +337,7 @@ namespace Common.Logic
             var areasOfDistance = inboundAreasUniversal.Where(inboundArea => Point2.Distance(centralAreaInUniversalCoordinate, inboundArea) >= distance).ToArray();
 
             // Get the result Id
-            var result = GetIdsForInboundAreas(mapCacheRepository, areasOfDistance);
-
-            return result;
+            return GetIdsForInboundAreas(mapCacheRepository, areasOfDistance);
         }
 
         public Dictionary<Guid, byte[]> GetIdsForInboundAreas(IMapCacheRepository mapCacheRepository, Guid clusterId, byte areaId, int radius)
@@ -348,9 +346,7 @@ namespace Common.Logic
             var inboundAreasUniversal = GetUniversalCoordinateForInboundAreas(mapCacheRepository, clusterId, areaId, radius);
 
             // Get the result Id
-            var result = GetIdsForInboundAreas(mapCacheRepository, inboundAreasUniversal);
-
-            return result;
+            return GetIdsForInboundAreas(mapCacheRepository, inboundAreasUniversal);
         }
 
         public Point2[] GetUniversalCoordinateForInboundAreas(IMapCacheRepository mapCacheRepository, Guid clusterId, byte areaId, int radius)

@@ -23,8 +23,7 @@ namespace Common.MathUtils
             // The clamp stops rounding from pushing the dot product past ±1, where Acos returns
             // NaN. The constant converts radians to degrees, giving 0–180. A zero vector
             // normalizes to zero and yields 90.
-            double num = Math.Acos((double)CommonMathUtils.Clamp(CommonVector2.Dot(from.normalized, to.normalized), -1f, 1f));
-            return (float)num * 57.29578f;
+            return (float)Math.Acos((double)CommonMathUtils.Clamp(CommonVector2.Dot(from.normalized, to.normalized), -1f, 1f)) * 57.29578f;
         }
 
         public CommonVector2 normalized
@@ -55,8 +54,7 @@ namespace Common.MathUtils
         {
             get
             {
-                float num = (float)Math.Sqrt(this.x * this.x + this.y * this.y);
-                return num;
+                return (float)Math.Sqrt(this.x * this.x + this.y * this.y);
             }
         }
 

@@ -442,9 +442,7 @@ namespace LpClient.AzureStorage
         public string RemoveBomFromUtf8Xml(string document)
         {
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(document);
-            string result = System.Text.Encoding.UTF8.GetString(bytes, 3, bytes.Length - 3);
-
-            return result;
+            return System.Text.Encoding.UTF8.GetString(bytes, 3, bytes.Length - 3);
         }
         #endregion
 

@@ -61,9 +61,7 @@ namespace Common.Localization.LanguageCode
 			}
 
 			// An unknown code gives default(Language), the enum's zero value, not an error.
-			var result = Codes.FirstOrDefault(k => k.Value.Equals(language)).Key;
-
-			return result;
+			return Codes.FirstOrDefault(k => k.Value.Equals(language)).Key;
 		}
 	}
 }
