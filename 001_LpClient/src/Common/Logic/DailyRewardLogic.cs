@@ -156,8 +156,7 @@ namespace Common.Logic
         public static int GetChestNumber(int currentDay)
         {
             var batchNumber = currentDay/BatchSize;
-            // The 6 stays equal to BatchCount only by hand.
-            return batchNumber%6;
+            return batchNumber%BatchCount;
         }
 
         public bool IsChest(int day)
@@ -168,7 +167,7 @@ namespace Common.Logic
 
         public ChestType[] ChestTypes => Config.Chests;
 
-        public ChestType CurrentChestType => Config.Chests[_batchNumber%6];
+        public ChestType CurrentChestType => Config.Chests[_batchNumber%BatchCount];
 
         private DailyRewardConstant Config => Conf.Instance.DailyRewardConstant;
 
