@@ -260,14 +260,14 @@ namespace LpClient.BuildingSystem
 				pulses.Add(millisecondToCompleteLastUnit, (float)filledCapacity/ (float)totalCapacity);
 			}
 			// True only when units in the portal fill zero slots in total.
-			bool Overflowing = GetFillingAmount (portalId) == 0;
+			bool isEmpty = GetFillingAmount (portalId) == 0;
 			float upgradeRemaining = 0;
 			if (isConstructing)
 			{
 				// Seconds left on the portal upgrade, counted from lastUpdateTime.
 				upgradeRemaining = (float)((lastUpdateTime + TimeSpan.FromSeconds((double)constant.UpgradeTime[portalLevel]) - ServerTime.UtcNow).TotalSeconds);
 			}
-			return new ViewSquadTrainingData(pulses, Overflowing, upgradeRemaining);
+			return new ViewSquadTrainingData(pulses, isEmpty, upgradeRemaining);
 		}
 
 		public float GetTrainingTimeLeft(Guid buildingId)
