@@ -228,13 +228,13 @@ namespace LpClient.BuildingSystem
 			bool isConstructing)
 		{			
 			int filledCapacity = GetFillingAmount (GetTrainedUnits (portalId));
-			float millisecondToCompleteLastUnit = 0;
+			float secondsToCompleteLastUnit = 0;
 			const int buildingType = (int)BuildingType.Barracks;
 			var constant = Conf.Instance.GetBuildingConstant((BuildingType)buildingType);
 			int totalCapacity = constant.Capacity [portalLevel];
 			// Ordered by start time so cumulative completion times follow queue order.
 			var trainingUnits = GetTrainingUnits(portalId).OrderBy (unit => unit.BuildTimeStamp).ToArray();
-			var pulses = new Dictionary<float, float>{{millisecondToCompleteLastUnit, (float)filledCapacity/ (float)totalCapacity}};
+			var pulses = new Dictionary<float, float>{{secondsToCompleteLastUnit, (float)filledCapacity/ (float)totalCapacity}};
 
 			if (trainingUnits.Any ())
 			{
@@ -248,16 +248,16 @@ namespace LpClient.BuildingSystem
 				float fillingAmountProgress = timePassed / buildTime * ((float)unitFillingAmount / totalCapacity);
 				// Starts negative by the time already passed so the first completion time is what
 				// remains of its build.
-				millisecondToCompleteLastUnit -= timePassed;
+				secondsToCompleteLastUnit -= timePassed;
 				pulses[0] = pulses[0] + fillingAmountProgress;
 			}
 			foreach (var unit in trainingUnits)
 			{
-				millisecondToCompleteLastUnit += Conf.Instance.GetUnitConstant (unit.Type).BuildTime[unit.Level];
+				secondsToCompleteLastUnit += Conf.Instance.GetUnitConstant (unit.Type).BuildTime[unit.Level];
 
 				filledCapacity += GetFillingAmount(unit.Type);
 				// Two completions at the same key would make Add throw.
-				pulses.Add(millisecondToCompleteLastUnit, (float)filledCapacity/ (float)totalCapacity);
+				pulses.Add(secondsToCompleteLastUnit, (float)filledCapacity/ (float)totalCapacity);
 			}
 			// True only when units in the portal fill zero slots in total.
 			bool isEmpty = GetFillingAmount (portalId) == 0;
