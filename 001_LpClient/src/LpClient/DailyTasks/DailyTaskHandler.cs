@@ -30,8 +30,8 @@ namespace LpClient.DailyTasks
         protected readonly List<DailyTaskData> AllDailyTasksShownToday = new List<DailyTaskData>();
         
         /// <summary>
-        /// Last seen completed count, used so progress that does not finish a task triggers no
-        /// reward.
+        /// Completed count when a task was last completed; whether a call finished a task is read
+        /// from the task itself.
         /// </summary>
         private int _lastCompletionCount;
         
