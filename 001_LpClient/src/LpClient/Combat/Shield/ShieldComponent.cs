@@ -130,21 +130,20 @@ public class ShieldComponent : MonoBehaviour, IShieldView
         }
     }
     /// <summary>
-    /// The trail runs from the edge of this building to the edge of the shielded one, each offset
-    /// by half a size along the direction between them.
+    /// The trail runs from the edge of this, the shielded, building to the edge of the shield
+    /// building, each offset by half a size along the direction between them.
     /// </summary>
     void InstantiateShieldTrail(float shieldBuildingSize, Vector2 shieldBuildingPosition, float shieldedBuildingSize, Guid shieldBuildingId)
     {
         var trail = (GameObject)Instantiate(CombatPrefabContainer.Instance.ShieldTrail);
         trail.transform.parent = _shieldObject.transform;
 
-        var shieldBuildingPos = (Vector2)transform.position;
-        var shieldedBuildingPos = shieldBuildingPosition;
-        var shieldDir = (shieldedBuildingPos - shieldBuildingPos).normalized;
+        var shieldedBuildingPos = (Vector2)transform.position;
+        var shieldDir = (shieldBuildingPosition - shieldedBuildingPos).normalized;
         // Uses the shielded building size at this end and the shield building size at the far end,
         // as the caller passes them.
-        var trailStart = shieldBuildingPos + (shieldDir * shieldedBuildingSize / 2);
-        var trailEnd = shieldedBuildingPos - (shieldDir * shieldBuildingSize / 2);
+        var trailStart = shieldedBuildingPos + (shieldDir * shieldedBuildingSize / 2);
+        var trailEnd = shieldBuildingPosition - (shieldDir * shieldBuildingSize / 2);
         var trailEffect = trail.GetComponent<ShieldTrailEffect>();
         trailEffect.SetTarget(trailStart, trailEnd);
         // Hidden until the shield animation raises OnEnabled.
