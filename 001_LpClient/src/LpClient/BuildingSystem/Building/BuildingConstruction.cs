@@ -162,10 +162,9 @@ namespace LpClient.BuildingSystem.Building
                 TimeSpan timeLeft = BuildingConstructionLogic.GetTimeLeft(BuildingProperties.BuildingCommon, ServerTime.UtcNow);
                 double totalTime = BuildingProperties.BuildingConstantData.UpgradeTime[BuildingCommon.Level];
 
-                double elapsedSec = timeLeft.TotalSeconds;
-                double totalSec = totalTime;
+                double secondsLeft = timeLeft.TotalSeconds;
 
-                UpdateTimer(totalSec - elapsedSec, totalSec);
+                UpdateTimer(totalTime - secondsLeft, totalTime);
             }
             else
             {
