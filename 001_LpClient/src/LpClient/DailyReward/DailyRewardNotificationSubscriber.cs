@@ -54,7 +54,7 @@ namespace LpClient.DailyReward
         {
             // UTC minus local time in whole hours, so it is positive west of UTC; for example
             // UTC-3 gives 3.
-            int hoursFromNow = Convert.ToInt32((DateTime.UtcNow - DateTime.Now).TotalHours);
+            int hoursBehindUtc = Convert.ToInt32((DateTime.UtcNow - DateTime.Now).TotalHours);
             const int ClosestTimeZonesWest = -5;
             const int ClosestTimeZonesEast = -2;
 
@@ -62,9 +62,9 @@ namespace LpClient.DailyReward
             // Only offsets from -5 to -2 (zones two to five hours east of UTC) match; there the
             // time is 24 + offset - 2 hours after local midnight, e.g. -3 gives 19:00. Everywhere
             // else it defaults to 21:00.
-            if(hoursFromNow >= ClosestTimeZonesWest && hoursFromNow <= ClosestTimeZonesEast)
+            if(hoursBehindUtc >= ClosestTimeZonesWest && hoursBehindUtc <= ClosestTimeZonesEast)
             {
-                scheduled = DateTime.Now.Date.AddHours(24 + hoursFromNow - MinTimeHoursForNotificationBeforeDayChanges);
+                scheduled = DateTime.Now.Date.AddHours(24 + hoursBehindUtc - MinTimeHoursForNotificationBeforeDayChanges);
             }
             else
             {

@@ -26,8 +26,8 @@ namespace LpClient.BuildingSystem.UI
                     EventConstant e_constant = Conf.Instance.EventConstant;
                     // The player level indexes the cost table directly, so it must lie within
                     // AttackCostForPlayerLevel.
-                    int constant = e_constant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
-                    return constant;
+                    int attackCost = e_constant.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
+                    return attackCost;
                 }
                 else
                 {

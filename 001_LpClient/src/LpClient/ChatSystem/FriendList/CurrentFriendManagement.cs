@@ -53,9 +53,9 @@ namespace LpClient.ChatSystem.FriendList
             // possible. The indexer throws if the player is not in CachedFriends yet.
             DisabledInviteToAllianceButton.onClick.Add(new EventDelegate(() =>
             {
-                var isAlreadyInAlliance = ClientCache.CachedFriends[_playerId];
+                var cachedFriend = ClientCache.CachedFriends[_playerId];
                 var ownClientIsInAlliance = ClientCache.IsInAlliance;
-                var foundPlayerIsInAlliance = isAlreadyInAlliance.PlayerCommon.AllianceId != Guid.Empty;
+                var foundPlayerIsInAlliance = cachedFriend.PlayerCommon.AllianceId != Guid.Empty;
 
                 if (!ownClientIsInAlliance)
                 {

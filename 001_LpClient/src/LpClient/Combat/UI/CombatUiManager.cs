@@ -125,12 +125,12 @@ namespace LpClient.Combat.UI
 			CombatUi.SetActive(false);
 			AudioManager.Instance.StopMusic();
 
-			bool isFromGalaxyView = ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots;
+			bool isBotsTarget = ClientCache.AttackCache.CurrentGalaxyObjectType == GalaxyObjectType.Bots;
 			bool isCampaign = CampaignCache.IsCampaignTarget(ClientCache.AttackCache.GalaxyObject);
 
 			// A campaign win over an overseer (a bots target) waits for the dialog to end, then
 			// redeems the overseer chest instead of showing the result screen.
-			if (isFromGalaxyView && isCampaign && attackerWon)
+			if (isBotsTarget && isCampaign && attackerWon)
 			{
 				Events.AddListener<CampaignDialogueEndedEvent>(HandleCampaignWonDialogueEndedEvent);
 			}
