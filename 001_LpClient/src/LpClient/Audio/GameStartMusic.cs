@@ -16,8 +16,8 @@ namespace LpClient.Audio
             {
                 // The saved value is a sample position, so the theme resumes from where it was
                 // stored.
-                int num = PersistentData.LoadData<int>(AssetStreamingMusic.AssetStreamingMusicKey);
-                SingletonMonoBehaviourSimple<AudioManager>.Instance.PlayMusic(MusicName.Theme, 0f, num);
+                int savedSamplePosition = PersistentData.LoadData<int>(AssetStreamingMusic.AssetStreamingMusicKey);
+                SingletonMonoBehaviourSimple<AudioManager>.Instance.PlayMusic(MusicName.Theme, 0f, savedSamplePosition);
             }
         }
 

@@ -68,8 +68,8 @@ namespace LpClient.ChestReward
             var rewards = new System.Collections.Generic.List<ChestRewardWrapper>();
             // The rewards come from the tutorial configuration, not from the chest contents, so
             // every tutorial chest shows the same list.
-            var overadminReward = Common.Constants.Conf.Instance.TutorialConstant.OverseerChestReward;
-            foreach (var reward in overadminReward)
+            var overseerChestReward = Common.Constants.Conf.Instance.TutorialConstant.OverseerChestReward;
+            foreach (var reward in overseerChestReward)
             {
                 var chestRward = new ChestRewardWrapper(reward.RewardType, reward.Amount);
                 rewards.Add(chestRward);

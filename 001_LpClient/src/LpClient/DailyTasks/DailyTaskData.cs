@@ -52,13 +52,13 @@ namespace LpClient.DailyTasks
             IsTouched = false;
         }
 
-        public void IncreaseCount(int x)
+        public void IncreaseCount(int amount)
         {
             // Completed tasks are frozen, so the count can overshoot CompletionsNeeded only on the
             // call that completes it.
             if (!IsCompleted)
             {
-                TaskCommon.CompletionCount += x;
+                TaskCommon.CompletionCount += amount;
                 IsTouched = true;
             }
         }

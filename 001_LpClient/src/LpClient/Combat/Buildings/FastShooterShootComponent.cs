@@ -50,9 +50,9 @@ namespace LpClient.Combat.Buildings
         }
         public float getAngle360(Vector3 vector1, Vector3 vector2)
         {
-            float dira = getAngle180(vector1, vector2);
+            float angle = getAngle180(vector1, vector2);
             // Maps (-180, 180] to [0, 360), e.g. -90 becomes 270.
-            return dira < 0 ? dira + 360 : dira;
+            return angle < 0 ? angle + 360 : angle;
         }
 
         public void InitializeEffect(FVector[] projectilePositions)

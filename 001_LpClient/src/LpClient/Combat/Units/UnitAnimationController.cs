@@ -56,7 +56,7 @@ namespace LpClient.Combat.Units
             _health.OnHealthZero += HandleOnHealthZero;
         }
 
-        private void HandleOnHealthZero(Transform transform1)
+        private void HandleOnHealthZero(Transform unitTransform)
         {
             Instantiate(deathAnimPrefab, transform.position, Quaternion.identity);
         }

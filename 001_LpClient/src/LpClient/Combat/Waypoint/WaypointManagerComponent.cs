@@ -86,14 +86,14 @@ namespace LpClient.Combat.Waypoint
                     return;
                 }
                 // Remove current waypoint
-                GameObject waypoint1 = _waypoints[targetContainer.TargetId];
+                GameObject currentWaypoint = _waypoints[targetContainer.TargetId];
 
                 // Local position is read before Destroy. Since the new object is placed with it as
                 // a world position, this only matches while the manager sits at the world origin
                 // with no scale.
-                var pos = waypoint1.transform.localPosition;
+                var pos = currentWaypoint.transform.localPosition;
 
-                Destroy(waypoint1);
+                Destroy(currentWaypoint);
 
                 // Instantiate inactive waypoint at the same place
                 GameObject waypoint = Instantiate(InactiveWaypoint, pos, Quaternion.identity);

@@ -111,8 +111,8 @@ namespace LpClient.BuildingSystem.Building.BuildingSpriteAnimation
                     if (spriteColorMask3 != null) {
                         // The mask is always tinted with the local player's colour, not the owner
                         // of this building.
-                        var playerFkey = GameEvents.ClientCache.OwnPlayer.Color;
-                        var palette = Common.Constants.Conf.Instance.GetColorSetConstant(playerFkey);
+                        var playerColor = GameEvents.ClientCache.OwnPlayer.Color;
+                        var palette = Common.Constants.Conf.Instance.GetColorSetConstant(playerColor);
                         SetColorToMask(palette, spriteColorMask3);
                     }
                 }
