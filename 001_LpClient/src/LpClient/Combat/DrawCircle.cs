@@ -27,7 +27,7 @@ namespace LpClient.Combat
             // Point count is 360 / degreesPerSegment + 1, so the last point lands on the first and
             // closes the loop. For example, 10 degrees gives 37 points. degreesPerSegment must not
             // be zero.
-            _LRend = GetComponent<LineRenderer>() as LineRenderer;
+            _LRend = GetComponent<LineRenderer>();
             //set how many points the circle has
             _LRend.SetVertexCount((int)((360 / degreesPerSegment) + 1));
         }

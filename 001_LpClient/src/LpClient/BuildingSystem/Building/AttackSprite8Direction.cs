@@ -98,7 +98,7 @@ namespace LpClient.BuildingSystem.Building
             var targetPos = shooter.Shoot.TargetCenterPosition;
             // If the target sits on this object's position, the difference is zero and normalized
             // returns the zero vector.
-            var direction = (((Vector2) targetPos.ToVector2() - (Vector2) transform.position)).normalized;
+            var direction = ((targetPos.ToVector2() - (Vector2) transform.position)).normalized;
             return direction;
         }
 
