@@ -148,10 +148,9 @@ namespace LpClient.Combat.UI
 
             var orderedSquads = squadUnitCounts.OrderBy(s => s.Key);
 
-            var squads = orderedSquads;
             var buttons = new List<GameObject>();
 
-            foreach (var squad in squads)
+            foreach (var squad in orderedSquads)
             {
                 if (squad.Key != 0)
                 {

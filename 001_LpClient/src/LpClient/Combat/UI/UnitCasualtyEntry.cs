@@ -20,10 +20,8 @@ namespace LpClient.Combat.UI
 
             if (data != null)
             {
-                UnitCasualtyData unitData = data;
-
-                AmountLabel.text = unitData.Amount.ToString();
-                Icon.SetIcon(unitData.UnitType);
+                AmountLabel.text = data.Amount.ToString();
+                Icon.SetIcon(data.UnitType);
             }
         }
     }
