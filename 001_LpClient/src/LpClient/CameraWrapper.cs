@@ -197,7 +197,7 @@ namespace LpClient
             {
                 // Zero speed means an instant zoom. Negative speeds fall through and are raised to
                 // 0.1 to avoid dividing by a non-positive rate.
-                if (Math.Abs(speed) < 0.000001f)
+                if (Math.Abs(speed) < ClientLogic.ClientConstants.FloatZeroTolerance)
                 {
                     TryAdjustingCamera(_camera.transform.position, targetZoom);
                     if (callBack != null)
@@ -229,7 +229,7 @@ namespace LpClient
             float originalZoom = _camera.orthographicSize;
             float endTime = zoomCurve.length > 0 ? zoomCurve[zoomCurve.length - 1].time : 0f;
             // Ends when the zoom reaches the target or once the curve's last key time has passed.
-            while (Mathf.Abs(_camera.orthographicSize - targetZoom) > 0.000001f && time < endTime)
+            while (Mathf.Abs(_camera.orthographicSize - targetZoom) > ClientLogic.ClientConstants.FloatZeroTolerance && time < endTime)
             {
                 time += Time.deltaTime;
                 float progress = zoomCurve.Evaluate(time);
