@@ -78,7 +78,6 @@ namespace LpClient.Combat.Units.Army
                 case (int)UnitType.Fighter:
                     unit = Instantiate(Fighter);
                     break;
-                // Infantry units use the Tank prefab.
                 case (int)UnitType.Tank:
                     unit = Instantiate(Tank);
                     break;
