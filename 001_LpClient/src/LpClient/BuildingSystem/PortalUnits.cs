@@ -215,15 +215,15 @@ namespace LpClient.BuildingSystem
 
         private void FireChanged(HashSet<Action> listeners)
         {
-            foreach (Action unitTrainingChangedListener in listeners)
+            foreach (Action listener in listeners)
             {
                 // Each listener runs in its own try so that one that throws does not stop the
                 // rest; the exceptions are discarded.
                 try
                 {
-                    if (unitTrainingChangedListener != null)
+                    if (listener != null)
                     {
-                        unitTrainingChangedListener();
+                        listener();
                     }
                 }
                 catch (Exception)

@@ -13,7 +13,7 @@ namespace LpClient.Combat.UI
 	public class SquadButton : MonoBehaviour
     {
 		bool _isDisabled;
-		bool _isEnabled;
+		bool _isActive;
 		CombatButtonScale _buttonScale;
 		int _unitCount;
 		
@@ -72,20 +72,20 @@ namespace LpClient.Combat.UI
         {
 			if (_isDisabled) return;
 			
-			if (!_isEnabled)
+			if (!_isActive)
 			{
 				_buttonScale.OnPressed(true);
-				_isEnabled = true;
+				_isActive = true;
 			}
 
-			OnButtonPressed(_isEnabled);
+			OnButtonPressed(_isActive);
         }
 
 		public void Activate()
         {
 			if (_isDisabled) return;
 				
-			_isEnabled = true;
+			_isActive = true;
 			_buttonScale.OnPressed(true);
         }
 		
@@ -93,7 +93,7 @@ namespace LpClient.Combat.UI
         {
 			if (_isDisabled) return;
 				
-			_isEnabled = false;
+			_isActive = false;
 			_buttonScale.OnPressed(false);
         }
 
