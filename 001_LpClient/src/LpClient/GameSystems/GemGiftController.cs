@@ -22,7 +22,8 @@ namespace LpClient.GameSystems
 
         public GemGiftController ()
         {
-            // With no saved tick the marker is MaxValue, so every gift counts as older and all of
+            // Gift ticks count down from DateTime.MaxValue, so a newer gift has a smaller tick.
+            // With no saved tick the marker is MaxValue, so every gift counts as newer and all of
             // them are shown.
             _lastTick = DateTime.MaxValue.Ticks.ToString();
             _toBeShown = new List<GemGiftCommon> ();
@@ -72,7 +73,7 @@ namespace LpClient.GameSystems
                 }
             }
 
-            // Sorts in descending tick order, newest first.
+            // Sorts in descending tick order, oldest first.
             _toBeShown.Sort (delegate (GemGiftCommon gift1, GemGiftCommon gift2)
             {
                 return CompareTicks (gift2.Ticks, gift1.Ticks);
