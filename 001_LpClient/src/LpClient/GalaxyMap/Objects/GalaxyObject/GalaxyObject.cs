@@ -117,8 +117,8 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject
             EventSlotManager.RecycleAllSlots();
             PlanetTargetController.RecycleAnimation();
 
-            // This runs after _shape is set to null, so the call into the shape has no shape to
-            // act on.
+            // By now Data.Reset has set _shape again (its Type setter calls UpdateType), so this
+            // acts on the shape of the loading type.
             RemoveOverriddenIndicator();
 
             if (_relicOrbiter != null)
