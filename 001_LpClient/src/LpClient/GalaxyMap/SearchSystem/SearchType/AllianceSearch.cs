@@ -81,7 +81,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                     {
                         if (AllianceHasAvailableSlots(area.Value))
                         {
-                            AddResult(cluster.Key, (byte)area.Key, centralStar.TargetId);
+                            AddResult(cluster.Key, area.Key, centralStar.TargetId);
                         }
                     }
                 }

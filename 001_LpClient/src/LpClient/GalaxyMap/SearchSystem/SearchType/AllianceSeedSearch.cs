@@ -70,7 +70,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                         // cluster and area coordinates serves as the target id.
                         Guid pseudoTargetId = ClusterLogic.GeneratePseudoIdFromCoordinate(cluster.Key, area.Key);
 
-                        AddResult(cluster.Key, (byte)area.Key, pseudoTargetId);
+                        AddResult(cluster.Key, area.Key, pseudoTargetId);
                     }
                 }
             }

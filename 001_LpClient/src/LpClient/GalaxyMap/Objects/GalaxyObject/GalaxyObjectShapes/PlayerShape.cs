@@ -88,7 +88,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes
             }
             else
             {
-                var colorRoleInfo = RoleGraphics.Where(roleColor => (AllianceRoleType) roleColor.AllianceRoleType == (AllianceRoleType) memberCommon.RoleType).ToArray();
+                var colorRoleInfo = RoleGraphics.Where(roleColor => roleColor.AllianceRoleType == (AllianceRoleType) memberCommon.RoleType).ToArray();
 
                 foreach (var roleColor in colorRoleInfo)
                 {
