@@ -314,7 +314,7 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
             {
                 // Key 255 is read without a check, so the children dictionary must contain that
                 // entry whenever members are returned.
-                childrenOfAlliance[(byte)255].SetOwnColor();
+                childrenOfAlliance[(byte)GalaxyObjectSlot.Alliance].SetOwnColor();
                 foreach(var member in members)
                 {
                     var memberGalaxyObject = childrenOfAlliance.Values.FirstOrDefault(galaxyObject => galaxyObject.Data.TargetId == member.PlayerId);

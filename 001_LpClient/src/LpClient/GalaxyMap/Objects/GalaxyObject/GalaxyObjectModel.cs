@@ -44,7 +44,7 @@ namespace LpClient.GalaxyMap.Objects.GalaxyObject
             StationCommon = null;
             RelicCommon = null;
             AllianceMemberCommon = null;
-            SetCoordinateData(Guid.Empty, 0, 0, 255);
+            SetCoordinateData(Guid.Empty, 0, 0, (byte)SpecialSlotType.NonAllianceSlot);
             IsEventDoneAndShouldBeShown = false;
         }
 

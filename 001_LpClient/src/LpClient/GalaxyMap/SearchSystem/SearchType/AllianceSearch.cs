@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LpClient.GameEvents;
+using LpClient.GalaxyMap.Objects.GalaxyObject;
 using LpClient.Utility.Generic;
 using UnityEngine;
 
@@ -76,7 +77,7 @@ namespace LpClient.GalaxyMap.SearchSystem.SearchType
                     CommonData.EntityCommons.NewGalaxyObjectCommon centralStar;
                     // Slot 255 holds the central star whose TargetId identifies the alliance;
                     // areas without it are skipped.
-                    area.Value.TryGetValue(255, out centralStar);
+                    area.Value.TryGetValue((byte)GalaxyObjectSlot.Alliance, out centralStar);
                     if (centralStar != null)
                     {
                         if (AllianceHasAvailableSlots(area.Value))

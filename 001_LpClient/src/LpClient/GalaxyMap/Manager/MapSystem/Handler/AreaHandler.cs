@@ -336,7 +336,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler
 
             var areaTypeHandler = GetAreaTypeHandler(CommonData.TypeEnums.AreaType.Alliance);
             areaTypeHandler.ClearArea(clusterId, areaIndex);
-            var mapObject = MapManager.Instance.ObjectRepository.GetMapObject(clusterId, areaIndex, 255);
+            var mapObject = MapManager.Instance.ObjectRepository.GetMapObject(clusterId, areaIndex, (int)GalaxyObjectSlot.Alliance);
             mapObject.AllianceSlotManager.RecycleAllRings();
             mapObject.AllianceSlotManager.RecycleAllSlots();
         }

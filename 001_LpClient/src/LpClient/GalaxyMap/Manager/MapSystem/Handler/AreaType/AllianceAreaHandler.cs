@@ -36,10 +36,10 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
 
             var middle = GetTargetPosition(bottomLeft, 0, _offsetRand);
             var allianceObject = MapHandlerAccess.ObjectHandler.GenerateObject(middle);
-            allianceObject.Data.SetCoordinateData(clusterId, areaIndex, 255, allianceSlotNumber);
+            allianceObject.Data.SetCoordinateData(clusterId, areaIndex, (byte)GalaxyObjectSlot.Alliance, allianceSlotNumber);
 
             var relicSlotObject = MapHandlerAccess.ObjectHandler.GenerateObject(middle);
-            relicSlotObject.Data.SetCoordinateData(clusterId, areaIndex, 253, allianceSlotNumber);
+            relicSlotObject.Data.SetCoordinateData(clusterId, areaIndex, (byte)GalaxyObjectSlot.Relic, allianceSlotNumber);
 
             // Add throws if either slot already exists, so this must only run on a fresh
             // objectsInArea.

@@ -51,7 +51,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
             // Stays hidden until the server callback decides the event should be shown; if the
             // area is recycled first it never appears.
             newEventObject.gameObject.SetActive(false);
-            newEventObject.Data.SetCoordinateData(clusterId, areaIndex, 0, 255);
+            newEventObject.Data.SetCoordinateData(clusterId, areaIndex, 0, (byte)SpecialSlotType.NonAllianceSlot);
             // Slot 0 is added here, so a second instantiation of the same area would throw on the
             // duplicate key; InstantiateArea prevents that by returning early.
             objectsInArea.Add(newEventObject.Data.SlotIndex, newEventObject);
@@ -202,7 +202,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
                 if (!areaObjects.ContainsKey(slotNumber))
                 {
                     var portal = MapHandlerAccess.ObjectHandler.GenerateObject(slot.transform.position);
-                    portal.Data.SetCoordinateData(clusterId, areaIndex, slotNumber, 255);
+                    portal.Data.SetCoordinateData(clusterId, areaIndex, slotNumber, (byte)SpecialSlotType.NonAllianceSlot);
                     portal.Data.NewGalaxyObjectCommon = portalData;
 
                     slot.OccupyingObject = portal;

@@ -94,7 +94,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Handler.AreaType
             var targetPosition = GetTargetPosition(bottomLeft, slot, offsetRand);
 
             var newObj = MapHandlerAccess.ObjectHandler.GenerateObject(targetPosition);
-            newObj.Data.SetCoordinateData(clusterId, (byte)areaIndex, (byte)slot, 255);
+            newObj.Data.SetCoordinateData(clusterId, (byte)areaIndex, (byte)slot, (byte)SpecialSlotType.NonAllianceSlot);
             objectsInArea.Add(newObj.Data.SlotIndex, newObj);
         }
 

@@ -62,7 +62,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Repository.Extension
         {
             // The alliance object sits in slot 255. The indexer throws KeyNotFoundException if
             // that slot is empty, and does not return null.
-            return GetAllianceArea(clusterId, areaId)[255];
+            return GetAllianceArea(clusterId, areaId)[(byte)GalaxyObjectSlot.Alliance];
         }
 
         public GalaxyObject GetAllianceSunObject(Guid clusterId, int areaId)

@@ -98,7 +98,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Repository.Extension
             // membership. OwnAllianceObject checks membership.
             return _mapRepositoryAccess.ObjectRepository.GetMapObject(GameEvents.ClientCache.OwnPlayer.ClusterId
                                 , GameEvents.ClientCache.OwnPlayer.AreaId,
-                                    255);
+                                    (int)GalaxyObjectSlot.Alliance);
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Repository.Extension
             GalaxyObject relicOverflowObject;
             // The relic overflow object sits in slot 254. TryGetValue returns null when that slot
             // is empty.
-            allianceChildren.TryGetValue(254, out relicOverflowObject);
+            allianceChildren.TryGetValue((byte)GalaxyObjectSlot.RelicOverflow, out relicOverflowObject);
             return relicOverflowObject;
         }
 
