@@ -70,8 +70,8 @@ namespace LpClient.GameSystems.Campaign
         public bool IsDialogShownAlready(string dialogueType)
         {
             // A missing key reads as 0, so a dialogue never stored counts as not shown.
-            var isShownAlready = PlayerPrefs.GetInt(dialogueType) == 0;
-            return !isShownAlready;
+            var isNotShownYet = PlayerPrefs.GetInt(dialogueType) == 0;
+            return !isNotShownYet;
         }
 
         IEnumerator ShowDialogCoroutine(string dialogType, bool forceShowing)
