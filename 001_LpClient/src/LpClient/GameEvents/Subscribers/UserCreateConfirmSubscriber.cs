@@ -58,7 +58,7 @@ namespace LpClient.GameEvents.Subscribers
                 // Success ends the flow silently.
                 Action<ErrorCode, byte> errorHandler = (errorCode, s) => {
                     // The retry count is passed down through the recursion; with a limit of 3,
-                    // requests go out at counts 0, 1 and 2, and the fourth failure reaches the
+                    // requests go out at counts 0, 1 and 2, and the third failure reaches the
                     // popup.
                     CreatePlayerWithRetries (e, ++retries);
                 };
