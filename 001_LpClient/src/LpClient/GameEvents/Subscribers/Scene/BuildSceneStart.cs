@@ -247,9 +247,9 @@ namespace LpClient.GameEvents.Subscribers.Scene
         /// </summary>
         private void HandleLoadingPlayerComplete(PlayerCommon playerCommon)
         {
-            // This reads the Type of the selected object, not a bool, and falls back to Player if
-            // nothing is selected. The own-player branch below is written to handle that case.
-            var isAllianceStation = ClientCache.CurrentSelectedNewGalaxyObjectCommon != null
+            // The type of the selected object, or Player if nothing is selected. The own-player
+            // branch below is written to handle that case.
+            var selectedType = ClientCache.CurrentSelectedNewGalaxyObjectCommon != null
                 ? (GalaxyObjectType)ClientCache.CurrentSelectedNewGalaxyObjectCommon.Type
                 : GalaxyObjectType.Player;
 
@@ -277,7 +277,7 @@ namespace LpClient.GameEvents.Subscribers.Scene
                 return;
             }
 
-            if (isAllianceStation == GalaxyObjectType.AllianceStation || isAllianceStation == GalaxyObjectType.CampaignBot)
+            if (selectedType == GalaxyObjectType.AllianceStation || selectedType == GalaxyObjectType.CampaignBot)
             {
                 ClientCache.CurrentSelectedPlayer = (PlayerInfo)playerCommon;
                 // Campaign bots are also marked as AllianceStation on the selected player.
