@@ -345,9 +345,9 @@ namespace LpClient.GalaxyMap.GameController.EventHandler
 
         void CheckWarpGateStationCompleted(AllianceStationCommon stationCommon)
         {
-            // The message is shown only for stations with subtype 6 that have reached at least
+            // The message is shown only for warp gate stations that have reached at least
             // level 1, and only when the own member is known and has manager permission.
-            if(stationCommon.SubType == 6 && stationCommon.Level > 0 && ClientCache.AllianceCache.OwnAllianceData.OwnAllianceMember != null && AlliancePermission.IsAllianceManager())
+            if(stationCommon.SubType == (byte)CommonData.TypeEnums.AllianceStationType.WarpGateStation && stationCommon.Level > 0 && ClientCache.AllianceCache.OwnAllianceData.OwnAllianceMember != null && AlliancePermission.IsAllianceManager())
             {
                 Sini.Instance.ShowFirstTimeMessage(SiniHelp.WarpGateBuilt);
             }
