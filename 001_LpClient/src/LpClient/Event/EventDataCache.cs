@@ -148,12 +148,12 @@ namespace LpClient.Event
             {
                 // Reads the cache again rather than using the callback array, because that array
                 // is a copy and adding to it would not change the cache.
-                List<SharedEventParticipantCommon> sha = _cachedSharedParticipants.Get();
+                List<SharedEventParticipantCommon> cachedParticipants = _cachedSharedParticipants.Get();
 
-                SharedEventParticipantCommon existing = sha.FirstOrDefault(p => p.PlayerId == newSharedParticipant.PlayerId);
+                SharedEventParticipantCommon existing = cachedParticipants.FirstOrDefault(p => p.PlayerId == newSharedParticipant.PlayerId);
                 if (existing == null)
                 {
-                    sha.Add(newSharedParticipant);
+                    cachedParticipants.Add(newSharedParticipant);
                 }
             });
         }
