@@ -2,7 +2,6 @@ using System;
 using Common;
 using Common.Enum;
 using Common.Logic;
-using Common.Logic.GemConversion;
 using CommonData.EntityCommons;
 using LpClient.GameEvents;
 using LpClient.GameEvents.InheritedGameEvents;
@@ -13,8 +12,6 @@ namespace LpClient.Player
 {
   public class OwnPlayerManager
   {
-    private  GemConversionLogic _gemConversionLogic = new GemConversionLogic();
-
     public  PlayerInfo OwnPlayer
     {
       get { return ClientCache.OwnPlayer; }
