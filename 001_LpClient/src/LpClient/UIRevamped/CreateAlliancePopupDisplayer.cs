@@ -55,8 +55,7 @@ namespace LpClient.UIRevamped
             AllianceNameInput.value = string.Empty;
             // The character limit comes from shared configuration.
             AllianceNameInput.characterLimit = Conf.Instance.StringLengthConstant.AllianceNameMaxLength; 
-            // The cost is cast to int for display, so any fractional part is dropped.
-            int creditAmount = (int)Conf.Instance.AllianceConstant.ResourceCost.Credit;
+            int creditAmount = Conf.Instance.AllianceConstant.ResourceCost.Credit;
             CreditAmount.text = creditAmount.ToString("0");
         }
 

@@ -223,15 +223,15 @@ namespace LpClient.UIRevamped
 		{
 			// Only the station with SubType 0 feeds the credit bar. Without one, the bar keeps its
 			// previous data, but the labels are still refreshed.
-			AllianceStationCommon allianceStationCommon = stations.FirstOrDefault((AllianceStationCommon s) => (int)s.SubType == 0);
+			AllianceStationCommon allianceStationCommon = stations.FirstOrDefault((AllianceStationCommon s) => s.SubType == 0);
 			if (allianceStationCommon != null)
 			{
 				AllianceStationConstant stationConstant = Conf.Instance.GetStationConstant((AllianceStationType)allianceStationCommon.SubType);
 				this.AllianceCreditBarEntry.DisplayData(new ResourceBarEntryData
 				{
 					CurrencyInfoData = new Currency.CurrencyInfoEntryData(CurrencyType.AllianceCredit, alliance.AllianceCredit),
-					Max = (long)stationConstant.Capacity[(int)allianceStationCommon.Level],
-					Protected = (int)(stationConstant.ProtectionPercentage[(int)allianceStationCommon.Level] * (float)alliance.AllianceCredit / 100f)
+					Max = (long)stationConstant.Capacity[allianceStationCommon.Level],
+					Protected = (int)(stationConstant.ProtectionPercentage[allianceStationCommon.Level] * (float)alliance.AllianceCredit / 100f)
 				});
 			}
 			this.DisplayPlayerBasicInfo(ClientCache.OwnPlayer);

@@ -81,7 +81,7 @@ namespace LpClient.ViewState
 
             // The player's level indexes the cost table directly. The value is truncated to int
             // before it is charged.
-            int gemValue = (int)eventValues.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
+            int gemValue = eventValues.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
 
             OwnPlayerManager.CheckAndReduceResources(gemValue, (resources, gems) =>
             {

@@ -120,7 +120,7 @@ namespace LpClient.ViewState
 
             // The event attack cost comes from the event constants and is indexed by the player's
             // own level.
-            int gemValue = (int)eventValues.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
+            int gemValue = eventValues.AttackCostForPlayerLevel[ClientCache.OwnPlayer.Level];
 
             OwnPlayerManager.CheckAndReduceResources(gemValue, (resources, gems) =>
             {
