@@ -223,7 +223,7 @@ namespace LpClient.UIRevamped
 		{
 			// Only the station with SubType 0 feeds the credit bar. Without one, the bar keeps its
 			// previous data, but the labels are still refreshed.
-			AllianceStationCommon allianceStationCommon = stations.FirstOrDefault((AllianceStationCommon s) => s.SubType == 0);
+			AllianceStationCommon allianceStationCommon = stations.FirstOrDefault((AllianceStationCommon s) => s.SubType == (int)AllianceStationType.AllianceBank);
 			if (allianceStationCommon != null)
 			{
 				AllianceStationConstant stationConstant = Conf.Instance.GetStationConstant((AllianceStationType)allianceStationCommon.SubType);

@@ -189,7 +189,7 @@ namespace LpClient.UIRevamped.StationUpgrade
 
             // Only for station subtype 2 is the player's area cache invalidated after a completed
             // donation.
-            if (DonationController.Instance.CurrentSelected.SubType == 2) 
+            if (DonationController.Instance.CurrentSelected.SubType == (byte)AllianceStationType.AllianceSun) 
                 MapManager.Instance.CacheRepository.InvalidateAreaCache(ClientCache.OwnPlayer.ClusterId, ClientCache.OwnPlayer.AreaId);
 
             if (GameStateManager.Instance.CurrentState() == GameState.GameState.GalaxyMap)
