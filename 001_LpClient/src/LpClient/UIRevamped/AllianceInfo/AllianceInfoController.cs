@@ -30,8 +30,7 @@ namespace LpClient.UIRevamped.AllianceInfo
 			{
 				Guid ownDataClusterId = _view.SelectedObject.Data.ClusterId;
 				byte ownDataAreaIndex = _view.SelectedObject.Data.AreaIndex;
-				Guid retVal = MapManager.Instance.ObjectRepositoryExtension.GetAllianceObject(ownDataClusterId, ownDataAreaIndex).Data.TargetId;
-				return retVal;
+				return MapManager.Instance.ObjectRepositoryExtension.GetAllianceObject(ownDataClusterId, ownDataAreaIndex).Data.TargetId;
 			}
 		}
 

@@ -44,8 +44,7 @@ public class StackPool
         }
 
         // The stack is empty, so a new copy is made; nothing tracks how many copies exist.
-        var obj = (GameObject)Object.Instantiate(_gameObject);
-        return obj;     
+        return (GameObject)Object.Instantiate(_gameObject);
     }
 
     private void EnableProperties(GameObject o, bool b)
