@@ -29,8 +29,8 @@ public class PrefabPoolManager : SingletonMonoBehaviourSimple<PrefabPoolManager>
     {
 
         //add existing prefab pools
-        var res = GetComponentsInChildren<PrefabPool>();
-        foreach (var pool in res)
+        var pools = GetComponentsInChildren<PrefabPool>();
+        foreach (var pool in pools)
         {
             // Each child pool must already have ObjectPrefab set; a repeated prefab throws on Add.
             var prefabId = pool.ObjectPrefab.GetInstanceID();
@@ -129,10 +129,10 @@ public class PrefabPoolManager : SingletonMonoBehaviourSimple<PrefabPoolManager>
     {
         var result = prefabPool.Spawn();
 
-        var res = result.GetInstanceID();
+        var instanceId = result.GetInstanceID();
         // Remembers which pool made each instance so Recycle can send it back.
-        if (!_instanceIds.ContainsKey(res))
-            _instanceIds.Add(res, prefabPool);
+        if (!_instanceIds.ContainsKey(instanceId))
+            _instanceIds.Add(instanceId, prefabPool);
 
         return result;
     }
