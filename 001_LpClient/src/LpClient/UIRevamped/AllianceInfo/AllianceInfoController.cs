@@ -28,9 +28,9 @@ namespace LpClient.UIRevamped.AllianceInfo
 		{
 			get
 			{
-				Guid ownDataClusterId = _view.SelectedObject.Data.ClusterId;
-				byte ownDataAreaIndex = _view.SelectedObject.Data.AreaIndex;
-				return MapManager.Instance.ObjectRepositoryExtension.GetAllianceObject(ownDataClusterId, ownDataAreaIndex).Data.TargetId;
+				Guid selectedClusterId = _view.SelectedObject.Data.ClusterId;
+				byte selectedAreaIndex = _view.SelectedObject.Data.AreaIndex;
+				return MapManager.Instance.ObjectRepositoryExtension.GetAllianceObject(selectedClusterId, selectedAreaIndex).Data.TargetId;
 			}
 		}
 
