@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Example
 {
-    // The map build mode's station founding (issue 37): its build station button opens the build
+    // The map build mode's station founding: its build station button opens the build
     // menu (a row a station type with its counts, limits and cost; its select button places the
     // type's station on the first free slot), its confirm and cancel buttons found or drop the
     // station being placed.

@@ -32,7 +32,7 @@ namespace Example
             var twoButtons = Popup<GenericPopupTwoButton>("GenericPopupTwoButton");
             twoButtons.CancelButton = Child(twoButtons.gameObject, "CancelButton").AddComponent<UIButton>();
             twoButtons.CancelButtonLabel = Child(twoButtons.CancelButton.gameObject, "Label").AddComponent<UILabel>();
-            // Relics (issue 29): the cancel button closes the popup.
+            // Relics: the cancel button closes the popup.
             twoButtons.CancelButton.onClick.Add(new EventDelegate(twoButtons.DestroyPopup));
             popups.GenericPopupTwoButton = twoButtons.gameObject;
             popups.ConnectionRetryPopup = Popup<GenericPopupOneButton>("ConnectionRetryPopup").gameObject;
@@ -67,7 +67,7 @@ namespace Example
             // The galaxy map's alliance station build mode with its buttons.
             var buildModeObject = new GameObject("MapAllianceBuildModeManager");
             buildModeObject.SetActive(false);
-            // Beside the map's home button, which it hides while building (issue 27, the planet's move).
+            // Beside the map's home button, which it hides while building (the planet's move).
             buildModeObject.transform.SetParent(manager.GalaxyMapStateController.GetComponent<LpClient.GameState.GalaxyMapState.GalaxyMapStateController>().UiContainer.transform);
             var buildMode = buildModeObject.AddComponent<LpClient.GalaxyMap.Manager.MapAllianceBuildModeManager>();
             buildMode.BuildModeDisplay = Child(buildModeObject, "BuildModeDisplay").transform;

@@ -717,7 +717,7 @@ namespace GameServer
             MakeAllianceWorld();
             AllianceRecord alliance;
             List<BuildingCommon> buildings;
-            // Relics (issue 29): a relic of the player's alliance stands in its scene as its core.
+            // Relics: a relic of the player's alliance stands in its scene as its core.
             if (_alliances.TryGetValue(allianceId, out alliance) && !alliance.StationBuildings.ContainsKey(stationId) && AllianceRelics(allianceId).Any(r => r.RelicId == stationId))
             {
                 alliance.StationBuildings.Add(stationId, StationCore(stationId));
