@@ -62,7 +62,6 @@ namespace LpClient.Tests
             }
             ExampleStart.Tick(2);
             GalaxyMap.SearchSystem.PlayerSuggestionManager.ClearPlayerSuggestionDatabase();
-            typeof(GalaxyMap.SearchSystem.PlayerSuggestionManager).GetField("_suggestedPlayerDatabase", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         // Does what ends in the map's reload and ticks until the map finished loading again and its
