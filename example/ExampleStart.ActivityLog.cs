@@ -32,7 +32,7 @@ namespace Example
             var types = target.BuildingVisualPrefabArray.Select(p => p.GetComponent<LpClient.BuildingSystem.Building.BuildingProperties>().Type).ToList();
             foreach (var type in own.BuildingVisualPrefabArray.Select(p => p.GetComponent<LpClient.BuildingSystem.Building.BuildingProperties>().Type).Where(t => !types.Contains(t)).ToList())
             {
-                var prefab = BuildingPrefab((CommonData.TypeEnums.BuildingType)type);
+                var prefab = BuildingPrefab(type);
                 CombatBuilding(prefab);
                 target.BuildingVisualPrefabArray = target.BuildingVisualPrefabArray.Concat(new[] { prefab.transform }).ToArray();
             }

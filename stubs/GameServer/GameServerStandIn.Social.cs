@@ -323,7 +323,7 @@ namespace GameServer
             {
                 throw new RefusedException(ErrorCode.OperationDenied);
             }
-            PublishEventInvite(_state.Player.Id, _state.Player.Name, friendId, invited.EventId, (EventSubType)invited.EventSubType, invited.GalaxyPositionData.ClusterId, invited.GalaxyPositionData.AreaId, invited.StartTime, socketId);
+            PublishEventInvite(_state.Player.Id, _state.Player.Name, friendId, invited.EventId, invited.EventSubType, invited.GalaxyPositionData.ClusterId, invited.GalaxyPositionData.AreaId, invited.StartTime, socketId);
             return true;
         }
 
