@@ -238,10 +238,10 @@ namespace LpClient.Combat.UI
             if (notDeployedPortalIds.Length == 0)
                 return;
 
-            var orderedSquads = _squadPortalIds.Where(s => notDeployedPortalIds.Contains(s.Value)).OrderBy(s => s.Key).Select(s => new lr<int, Guid>(s.Key,s.Value));
+            var orderedSquads = _squadPortalIds.Where(s => notDeployedPortalIds.Contains(s.Value)).OrderBy(s => s.Key).Select(s => new ReferenceKeyValuePair<int, Guid>(s.Key,s.Value));
 
             // first get the one which is the next squad if it exists
-            lr<int, Guid> squadInfo = orderedSquads.Where(s => s.Key > _currentSquadNumber).FirstOrDefault();
+            ReferenceKeyValuePair<int, Guid> squadInfo = orderedSquads.Where(s => s.Key > _currentSquadNumber).FirstOrDefault();
 
             if (squadInfo == null)
             {

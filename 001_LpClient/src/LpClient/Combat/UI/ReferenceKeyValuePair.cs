@@ -4,9 +4,9 @@ namespace LpClient.Combat.UI
     /// A key and value pair held by reference, so a search that finds nothing gives null
     /// (SquadButtonManager orders squads as squad number to portal id with it).
     /// </summary>
-    public class lr<TKey, TValue>
+    public class ReferenceKeyValuePair<TKey, TValue>
     {
-        public lr(TKey key, TValue value)
+        public ReferenceKeyValuePair(TKey key, TValue value)
         {
             Key = key;
             Value = value;
