@@ -1,5 +1,5 @@
 // Stand-in for the XliffParser library's XlfDocument, XlfFile, XlfTransUnit and XlfDialect (the
-// rest of the library is in 001_LpClient/src/XliffParser): reads and writes XLIFF 1.x files with
+// rest of the library is in LpClient/src/XliffParser): reads and writes XLIFF 1.x files with
 // System.Xml.Linq.
 using System.Collections.Generic;
 using System.IO;
