@@ -11,7 +11,6 @@ using UnityEngine;
 using System.Text;
 using System.Security.Cryptography;
 using System.Security.Authentication;
-using System.Runtime.InteropServices;
 
 namespace LpClient.AzureStorage
 {
@@ -511,15 +510,6 @@ namespace LpClient.AzureStorage
             string fullPath = Path.GetFullPath(path);
             return fullPath.Length > fullFolder.Length &&
                    fullPath.StartsWith(fullFolder, StringComparison.Ordinal);
-        }
-
-        private bool IsDiskFull(Exception ex)
-        {
-            const int ERROR_HANDLE_DISK_FULL = 0x27;
-            const int ERROR_DISK_FULL = 0x70;
-
-            int win32ErrorCode = Marshal.GetHRForException(ex) & 0xFFFF;
-            return win32ErrorCode == ERROR_HANDLE_DISK_FULL || win32ErrorCode == ERROR_DISK_FULL;
         }
         #endregion
     }
