@@ -70,6 +70,31 @@ namespace LpClient.Tests
             AllianceJobTests.LeaveAlliance();
         }
 
+        // A member of Nova has the repair panel of its station under repair open when another
+        // member contributes to the repair of another of Nova's stations: the panel's repair keeps
+        // its progress.
+        [Fact]
+        public void AContributionToAnotherStationLeavesThePanelsRepair()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            AllianceJobTests.LeaveAlliance();
+            GalaxyMapStart.ReloadingTheMap(() => Events.Fire(new AllianceJoinEvent(GameServerStandIn.NovaAllianceId, false, success => { })));
+            var panel = DonateRepair(AllianceJobTests.DestroyedStation(GameServerStandIn.NovaRepairingStationId));
+            ExampleStart.Tick(60);
+            var fillRate = panel.Bar.FillRate;
+
+            // 10 credits buy a tenth of the hour that the repair takes.
+            PusherClient.PusherBroker.Publish(Common.Logic.PusherChannelResolver.GetAllianceChatChannelName(GameServerStandIn.NovaAllianceId), "alliance:station_repair_contributed",
+                MiniJSON.Json.Serialize(new System.Collections.Generic.Dictionary<string, object> { { "Name", "rigel" }, { "StationType", (int)AllianceStationType.AllianceBoost }, { "StationId", GameServerStandIn.NovaDestroyedStationId.ToString() }, { "Value", 10 } }));
+            ExampleStart.Tick(10);
+            Assert.InRange(panel.Bar.FillRate, fillRate, fillRate + 0.05f);
+            panel.gameObject.SetActive(false);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
+            AllianceJobTests.LeaveAlliance();
+        }
+
         // Nova's station under repair viewed from the map: its main building stands under the
         // repair's construction, beside the time left.
         [Fact]

@@ -19,13 +19,13 @@ namespace LpClient.GUI.StationRepairUI
     /// </summary>
     public class StationRepairController : MonoBehaviour
     {
-        public delegate void RepairContributionDelegate(int timeSeconds, string msg);
+        public delegate void RepairContributionDelegate(Guid stationId, int timeSeconds, string msg);
 
         private AlliancePushChannel _alliancePushChannel;
         /// <summary>
         /// Starts with an empty handler so it can be raised with no subscribers and no null check.
         /// </summary>
-        public event RepairContributionDelegate OnExternalRepairContribution = (a, b) => { };
+        public event RepairContributionDelegate OnExternalRepairContribution = (a, b, c) => { };
 
         void OnEnable()
         {
@@ -58,7 +58,7 @@ namespace LpClient.GUI.StationRepairUI
                 stationCommon.Level,
                 pushMessage.Value);
 
-            OnExternalRepairContribution(secondsToAdd, pushMessage.Message);
+            OnExternalRepairContribution(pushMessage.StationId, secondsToAdd, pushMessage.Message);
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace LpClient.GUI.StationRepairUI
                           allianceStation.Level,
                           creditContributionAmount);
 
-                      OnExternalRepairContribution(secondsToAdd, String.Empty);
+                      OnExternalRepairContribution(allianceStation.Id, secondsToAdd, String.Empty);
                       action();
                   }
               }

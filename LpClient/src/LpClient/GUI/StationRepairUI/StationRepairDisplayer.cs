@@ -60,11 +60,14 @@ namespace LpClient.GUI.StationRepairUI
             DisplayTimeLeft();
         }
 
-        void HandleExternalRepairContribution(int timeSeconds, string msg)
+        void HandleExternalRepairContribution(Guid stationId, int timeSeconds, string msg)
         {
             // Moving the start time earlier counts as repair progress, so the countdown and bar
-            // jump forward without a reload.
-            _allianceStation.RepairStartedTime -= TimeSpan.FromSeconds(timeSeconds);
+            // jump forward without a reload; contributions to other stations leave it.
+            if (_allianceStation != null && _allianceStation.Id == stationId)
+            {
+                _allianceStation.RepairStartedTime -= TimeSpan.FromSeconds(timeSeconds);
+            }
         }
 
         public void Display(NewGalaxyObjectCommon selectedObject, Action callBack)
