@@ -1,4 +1,7 @@
 using System;
+using System.Globalization;
+using System.IO;
+using System.Xml.Serialization;
 using Combat;
 using Common.Constants;
 using Common.Constants.Event;
@@ -174,6 +177,42 @@ namespace LpClient.Tests
             for (var i = 0; i < 10; i++)
                 corrosion.OnUpdate(new FInt(0.5f));
             Assert.Equal(70, health.CurrentHealth);
+        }
+
+        static T SavedAndLoaded<T>(T config)
+        {
+            var serializer = new XmlSerializer(typeof(T));
+            var text = new StringWriter();
+            serializer.Serialize(text, config);
+            return (T) serializer.Deserialize(new StringReader(text.ToString()));
+        }
+
+        [Fact]
+        public void AConfigDateSavedAndLoadedAgainKeepsItsDay()
+        {
+            var task = new DailyTaskConstant { DailyTaskType = DailyTaskType.WinAttack, TaskActivationDate = new DateTime(2026, 3, 1, 12, 0, 0) };
+
+            Assert.Equal(new DateTime(2026, 3, 1), SavedAndLoaded(task).TaskActivationDate);
+        }
+
+        [Fact]
+        public void AConfigFractionSavedWhereTheCultureUsesADecimalCommaLoadsTheSameValue()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            var decimalComma = (CultureInfo) CultureInfo.InvariantCulture.Clone();
+            decimalComma.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = decimalComma;
+            try
+            {
+                var loaded = SavedAndLoaded(new BuildingConstant { Type = BuildingType.Gun, ShieldRadius = 1.5f, Range = new[] { 2.5f, 3f } });
+
+                Assert.Equal(1.5f, loaded.ShieldRadius);
+                Assert.Equal(new[] { 2.5f, 3f }, loaded.Range);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -64,6 +64,12 @@ namespace SubServerCommon.Utilities
                     // ReadElementContentAs accepts for bool.
                     writer.WriteElementString(property.Name, ((bool)property.GetValue(this, null)).ToString().ToLower());
                 }
+                else if (property.PropertyType == typeof (DateTime))
+                {
+                    // Dates are written as the day, in the form ReadValue parses, so a saved date
+                    // reads back.
+                    writer.WriteElementString(property.Name, ((DateTime)property.GetValue(this, null)).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture));
+                }
                 else if (interfaces.Contains(typeof(System.Collections.IEnumerable)))
                 {
                     writer.WriteStartElement(property.Name);
@@ -84,7 +90,7 @@ namespace SubServerCommon.Utilities
                             writer.WriteEndElement();
                         }
                         else
-                            writer.WriteElementString(SolveUserFriendlyName(o.GetType()), o.ToString());
+                            writer.WriteElementString(SolveUserFriendlyName(o.GetType()), Convert.ToString(o, CultureInfo.InvariantCulture));
                     }
                     writer.WriteEndElement();
                 }else if (interfaces.Contains(typeof(IXmlSerializable)))
@@ -98,9 +104,9 @@ namespace SubServerCommon.Utilities
                 }
                 else
                 {
-                    // The fallback calls ToString on the value, so a null value of another
-                    // reference type throws here.
-                    writer.WriteElementString(property.Name, property.GetValue(this, null).ToString());
+                    // The fallback writes the value in the invariant culture, the form
+                    // ReadElementContentAs reads; a null value is written as an empty element.
+                    writer.WriteElementString(property.Name, Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -224,7 +230,7 @@ namespace SubServerCommon.Utilities
                 DateTime parsedDate;
                 // The failed parse result is ignored, so a date not in the form 31.12.2024 becomes
                 // DateTime.MinValue.
-                DateTime.TryParseExact(dateString, format, null, DateTimeStyles.None,out parsedDate);
+                DateTime.TryParseExact(dateString, format, CultureInfo.InvariantCulture, DateTimeStyles.None,out parsedDate);
                 value = parsedDate;
             }
             else
