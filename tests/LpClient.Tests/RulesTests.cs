@@ -1,7 +1,12 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Xml.Serialization;
+using BestHTTP;
 using Combat;
 using Common.Constants;
 using Common.Constants.Event;
@@ -14,6 +19,8 @@ using CommonData.EntityCommons;
 using CommonData.TypeEnums;
 using CommonData.TypeEnums.DailyTasks;
 using CommonData.TypeEnums.Events;
+using LpClient.AzureStorage;
+using LpClient.AzureStorage.Login;
 using Xunit;
 
 namespace LpClient.Tests
@@ -212,6 +219,58 @@ namespace LpClient.Tests
             finally
             {
                 CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        // Blob storage on this machine that answers every request with 404.
+        class LoopbackLogin : AzureStorageLogin
+        {
+            public int Port;
+            public override string Account { get { return "account"; } }
+            public override string Container { get { return "container"; } }
+            public override bool IsContainerPublic { get { return true; } }
+            public override string BlobEndPoint { get { return "http://127.0.0.1:" + Port + "/"; } }
+        }
+
+        [Fact]
+        public void AFailedBlobListingReachesItsCallerOnceAsNoList()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var login = new LoopbackLogin { Port = ((IPEndPoint) free.LocalEndpoint).Port };
+            free.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add(login.BlobEndPoint);
+            server.Start();
+            var requests = 0;
+            Task.Run(async () =>
+            {
+                while (server.IsListening)
+                {
+                    var context = await server.GetContextAsync();
+                    Interlocked.Increment(ref requests);
+                    context.Response.StatusCode = 404;
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                var answers = 0;
+                var list = new System.Collections.Generic.Dictionary<string, string>();
+                new AzureBlobStorageConnection(login).ListBlobs(l => { answers++; list = l; });
+                for (var i = 0; i < 100; i++)
+                {
+                    HTTPManager.OnUpdate();
+                    Thread.Sleep(10);
+                }
+
+                Assert.Equal(1, answers);
+                Assert.Null(list);
+                Assert.Equal(1, requests);
+            }
+            finally
+            {
+                server.Close();
             }
         }
     }

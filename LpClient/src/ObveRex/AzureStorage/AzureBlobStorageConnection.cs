@@ -105,7 +105,7 @@ namespace LpClient.AzureStorage
                                     GetBlob(blob, pathToSave, saveBlobHierarchy, onDownloadFinished, onProgress, onDiskWriteException);
                                 }
                             }
-                        });
+                        }, () => GetBlob(blob, pathToSave, saveBlobHierarchy, onDownloadFinished, onProgress, onDiskWriteException));
                 });
 
             request.OnProgress = (originalRequest, downloaded, length) =>
@@ -168,7 +168,7 @@ namespace LpClient.AzureStorage
                             {
                                 onPutBlobCompleted();
                             }
-                        });
+                        }, () => PutBlob(blobName, blobContent, onPutBlobCompleted));
                 });
             request.OnUploadProgress += (originalRequest, uploaded, length) =>
                 {
@@ -287,7 +287,7 @@ namespace LpClient.AzureStorage
                                                       {
                                                           onPutBlobCompleted();
                                                       }
-                                                  });
+                                                  }, () => PutBlock(blob, blockId, blockContent, onPutBlobCompleted));
                                           });
             request.RawData = blockContent;
             request.UploadLength = contentLength;    // We must set this up to indicate the content-length of the content uploaded
@@ -363,7 +363,7 @@ namespace LpClient.AzureStorage
                                                       {
                                                           onPutBlobCompleted();
                                                       }
-                                                  });
+                                                  }, () => PutBlockList(blob, blobMd5, blockList, onPutBlobCompleted));
                                           });
             request.RawData = blockListBytes;
             request.UploadLength = blockListBytes.Length;
@@ -426,7 +426,7 @@ namespace LpClient.AzureStorage
                             }
 
                             onListRetrieved(blobsList);
-                        });
+                        }, () => onListRetrieved(null));
                 });
 
             request.AddHeader("x-ms-date", now);
@@ -480,7 +480,7 @@ namespace LpClient.AzureStorage
             }
         }
 
-        private void DefaultHandler(HTTPRequest originalRequest, HTTPResponse response, Action onSuccess = null)
+        private void DefaultHandler(HTTPRequest originalRequest, HTTPResponse response, Action onSuccess = null, Action onFailure = null)
         {
             if (response != null)
             {
@@ -493,14 +493,20 @@ namespace LpClient.AzureStorage
                 }
                 else
                 {
-                    //retry
-                    originalRequest.Send();
+                    //failed: the caller decides whether to ask again with a freshly signed request
+                    if (onFailure != null)
+                    {
+                        onFailure();
+                    }
                 }
             }
             else
             {
-                //retry
-                originalRequest.Send();
+                //failed: the caller decides whether to ask again with a freshly signed request
+                if (onFailure != null)
+                {
+                    onFailure();
+                }
             }
         }
 
