@@ -315,6 +315,51 @@ namespace LpClient.Tests
             }
         }
 
+        // The campaign at its overseer step, in a galaxy of the player's cluster and, off its top right
+        // corner, the east cluster, whose first area is an alliance area: the overseer of a planet on the
+        // corner area is sought in both clusters and found one area away, and the step's distance stays
+        // as it is for the next search, one area from the planet's home.
+        [Fact]
+        public void TheOverseerIsSoughtInEachNearbyClusterAtTheStepsDistance()
+        {
+            _start.AtGalaxyMap();
+            var player = GameEvents.ClientCache.OwnPlayer;
+            var step = player.CurrentCampaignStep;
+            var overseer = Conf.Instance.CampaignConstant.Steps.Single(s => s.TargetType == Common.Constants.Campaign.Enum.CampaignTargetType.Overseer);
+            var distance = overseer.OverseerTarget.Distance;
+            player.CurrentCampaignStep = overseer.StepId;
+            try
+            {
+                var galaxy = new Common.Logic.MapCache.MapCacheRepository();
+                galaxy.InitGalaxyMap(new[]
+                {
+                    new CommonData.EntityCommons.ClusterCommon { ClusterId = player.ClusterId, PositionX = 0, PositionY = 0 },
+                    new CommonData.EntityCommons.ClusterCommon { ClusterId = EastCluster, PositionX = 1, PositionY = 1 },
+                });
+                Assert.Equal(AreaType.Alliance, galaxy.GetClusterCacheById(EastCluster).GetAreaType(0));
+                var finder = new GalaxyMap.Manager.MapSystem.Utility.CampaignOverseerFinder(galaxy, player.Id);
+                var areas = GalaxyMapConfig.Instance.ClusterSize_AreaUnit;
+                int AreasAway(CommonData.GalaxyPositionData from, CommonData.GalaxyPositionData to)
+                {
+                    var a = ClusterLogic.GetUniversalCoordinateForArea(galaxy, from.ClusterId, (byte)from.AreaId);
+                    var b = ClusterLogic.GetUniversalCoordinateForArea(galaxy, to.ClusterId, (byte)to.AreaId);
+                    return Math.Max(Math.Abs(a.x - b.x), Math.Abs(a.y - b.y));
+                }
+
+                var corner = new CommonData.GalaxyPositionData { ClusterId = player.ClusterId, AreaId = areas * areas - 1, Slot = 0 };
+                var at = finder.GetTargetLocation(corner);
+                Assert.Equal((player.ClusterId, distance), (at.ClusterId, AreasAway(corner, at)));
+                finder.PurgeCachedLocation();
+                var home = new CommonData.GalaxyPositionData { ClusterId = player.ClusterId, AreaId = 0, Slot = 0 };
+                Assert.Equal(distance, AreasAway(home, finder.GetTargetLocation(home)));
+            }
+            finally
+            {
+                overseer.OverseerTarget.Distance = distance;
+                player.CurrentCampaignStep = step;
+            }
+        }
+
         // Moves the map's camera ten areas east of the area and ticks until the map dropped it.
         static void PanAwayFrom(Guid clusterId, byte areaId)
         {

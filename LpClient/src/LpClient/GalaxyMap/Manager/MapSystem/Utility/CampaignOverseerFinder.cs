@@ -15,6 +15,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Utility
 {
     public class CampaignOverseerFinder : FakeTargetFinder
     {
+        private int _extraDistance;
 
         public CampaignOverseerFinder(IMapCacheRepository mapCacheRepository, Guid playerId) : base(mapCacheRepository, playerId) { }
 
@@ -30,12 +31,11 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Utility
             randomGenerator.Initialize(CommonMathUtils.GetHashInt(PlayerId) + currentStepConstant.StepId);
 
             // The result maps each nearby cluster id to its area ids within the overseer distance.
-            var idsAroundPlayer = ClusterLogic.GetIdsForAreasOfDistance(MapCacheRepository, playersCurrentLocation.ClusterId, (byte)playersCurrentLocation.AreaId, currentStepConstant.OverseerTarget.Distance);
+            var idsAroundPlayer = ClusterLogic.GetIdsForAreasOfDistance(MapCacheRepository, playersCurrentLocation.ClusterId, (byte)playersCurrentLocation.AreaId, currentStepConstant.OverseerTarget.Distance + _extraDistance);
             var sortedClusterIds = idsAroundPlayer.Keys.ToList();
             byte[] sortedCampaignableAreaIds;
             Guid foundClusterId;
-            // Draws clusters without replacement until one holds a Regular area. The loop also
-            // stops when one cluster id remains, so that last cluster is never drawn.
+            // Draws clusters without replacement until one holds a Regular area or none is left.
             do
             {
                 int nextClusterIndex = randomGenerator.GetNext(0, sortedClusterIds.Count);
@@ -47,15 +47,16 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Utility
                 sortedCampaignableAreaIds = nearbyClusterAreaIds
                     .Where(areaId => foundCluster.GetAreaType(areaId) == AreaType.Normal)
                     .ToArray();
-            } while (sortedClusterIds.Count > 1 && sortedCampaignableAreaIds.Length == 0);
+            } while (sortedClusterIds.Count > 0 && sortedCampaignableAreaIds.Length == 0);
 
-            // No Regular area was found, so the search widens by one. This changes the Distance
-            // value on the shared step constant and then searches again with a new generator.
+            // No Regular area was found, so the search widens by one and searches again with a new
+            // generator. The step constant keeps its distance, and the next search starts from it.
             if (sortedCampaignableAreaIds.Length == 0)
             {
-                currentStepConstant.OverseerTarget.Distance++;
+                _extraDistance++;
                 return Find(playersCurrentLocation);
             }
+            _extraDistance = 0;
             int nextAreaIndex = randomGenerator.GetNext(0, sortedCampaignableAreaIds.Length);
             byte randomAreaId = sortedCampaignableAreaIds[nextAreaIndex];
 

@@ -33,8 +33,8 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Utility
             var sortedClusterIds = idsAroundPlayer.Keys.ToList();
             byte[] sortedFfaEventAreaIds;
             Guid foundClusterId;
-            // Draws clusters without replacement until one holds a Tutorial_FFA area. The loop
-            // stops when one cluster id remains, leaving that cluster undrawn.
+            // Draws clusters without replacement until one holds a Tutorial_FFA area or none is
+            // left.
             do
             {
                 int nextClusterIndex = randomGenerator.GetNext(0, sortedClusterIds.Count);
@@ -46,7 +46,7 @@ namespace LpClient.GalaxyMap.Manager.MapSystem.Utility
                 sortedFfaEventAreaIds = nearbyClusterAreaIds
                     .Where(areaId => foundCluster.GetAreaType(areaId) == AreaType.Tutorial_FFA)
                     .ToArray();
-            } while (sortedClusterIds.Count > 1 && sortedFfaEventAreaIds.Length == 0);
+            } while (sortedClusterIds.Count > 0 && sortedFfaEventAreaIds.Length == 0);
 
             // The range grows by 2 and stays enlarged for later searches on this instance.
             if (sortedFfaEventAreaIds.Length == 0)
