@@ -63,5 +63,21 @@ namespace LpClient.Tests
             _controller.SetPlayerScore(Me, 1060);
             Assert.Equal(2, _requests.Sent.Count);
         }
+
+        // The daily global board asked for through the leaderboard's event: the global daily board
+        // is requested, and the answer reaches the event's callback.
+        [Fact]
+        public void TheDailyGlobalBoardAskedForThroughItsEventIsTheGlobalOne()
+        {
+            new GameObject("LeaderboardSubscriber").AddComponent<LpClient.GameEvents.Subscribers.LeaderboardSubscriber>();
+            LeaderboardDataCommon shown = null;
+            Events.Fire(new GameEvents.InheritedGameEvents.LeaderboardEvents.GetDailyGlobalLeaderboardEvent { CallBack = (ok, board) => shown = board });
+
+            var request = _requests.Sent.Single();
+            Assert.Equal(Common.NetworkCodes.MessageSubCode.GetDailyGlobalBoard, request.MessageSubCode);
+            var daily = new LeaderboardDataCommon { Top = new[] { Entry(A, 300), Entry(Me, 200) } };
+            request.CallTheCallBack(0, daily);
+            Assert.Same(daily, shown);
+        }
     }
 }

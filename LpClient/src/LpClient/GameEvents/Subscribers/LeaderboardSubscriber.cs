@@ -55,8 +55,7 @@ namespace LpClient.GameEvents.Subscribers
 
         private void HandleEvent(GetDailyGlobalLeaderboardEvent e)
         {
-            // Sends the same request as the daily local board.
-            MessageHandler.Instance.SendOperation(new GetDailyLocalBoardRequest((result, common) =>
+            MessageHandler.Instance.SendOperation(new GetDailyGlobalBoardRequest((result, common) =>
             {
                 e.CallBack.Invoke(result == (short) RequestResult.Success, common);
             }));
