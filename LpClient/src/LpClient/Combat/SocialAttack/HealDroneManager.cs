@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using CommonData.EntityCommons;
 using Combat;
+using Common.Constants;
+using LpClient.Network;
 
 namespace LpClient.Combat.SocialAttack
 {
@@ -80,7 +82,10 @@ namespace LpClient.Combat.SocialAttack
                             _healDrones.Add(healDroneId, healDrone);
                             _healDroneGroups[buildingId].Add(healDrone);
                         }
-                        else if (!_healDroneGroups[buildingId].Contains(healDrone))
+                        // A drone missing from its group (a new group, or no slot was free) comes
+                        // back only while its heal lasts, as a drone that healed its time stays listed.
+                        else if (!_healDroneGroups[buildingId].Contains(healDrone) && ServerTime.UtcNow < healDrone.SentTime.AddSeconds(
+                            Conf.Instance.AllianceRaidConstant.DroneStartDelaySeconds + Conf.Instance.AllianceRaidConstant.DroneHealLengthSeconds))
                         {
                             _healDroneGroups[buildingId].Add(healDrone);
                         }   
@@ -91,7 +96,8 @@ namespace LpClient.Combat.SocialAttack
         
         public void CheckIfEnded()
         {
-            foreach (var healDroneGroup in _healDroneGroups.Values)
+            // A copy, as a group whose heal period ended removes its own entry from the dictionary.
+            foreach (var healDroneGroup in new List<HealDroneGroup>(_healDroneGroups.Values))
             {
                 if (healDroneGroup != null)
                     healDroneGroup.CheckIfEnded();
