@@ -8,6 +8,8 @@ using System.Threading.Tasks;
 using System.Xml.Serialization;
 using BestHTTP;
 using Combat;
+using Combat.Army;
+using Combat.Units;
 using Common.Constants;
 using Common.Constants.Event;
 using Common.Enum;
@@ -167,6 +169,45 @@ namespace LpClient.Tests
 
             tasks[0].CompletionCount = 2;
             Assert.Equal(0, DailiesLogic.SolveTaskCompletionData(tasks).CompletedCount);
+        }
+
+        // A corroder of 30 damage, its station's defence boost adding half, hits a soldier of 100
+        // standing in its range (no corrosion over time), both built as their factories build them:
+        // the hit takes the boosted 45.
+        [Fact]
+        public void ACorrodersHitDealsItsDamageWithTheStationsDefenceBoost()
+        {
+            Conf.SetConfiguration(new Configuration
+            {
+                BoostConstant = new BoostConstant { DefenceBoostConstant = new DefenceBoostConstant { DamageBoostPercentage = new[] { 0, 50 } } },
+                BoonSystemConstant = new BoonSystemConstant(),
+                Buildings = new[] { new BuildingConstant { Type = BuildingType.Corroder, MaxHealth = new[] { 600, 600 }, SizeX = 1, SizeY = 1, Damage = new[] { 30, 30 }, FireRate = new[] { 1f, 1f }, Range = new[] { 4f, 4f }, MinRange = new[] { 0f, 0f }, HitChancePercentage = 100, OvertimeDamage = new[] { 0, 0 } } },
+                Units = new[] { new UnitConstant { Type = UnitType.BasicSoldierBot, Health = new[] { 100, 100 }, Damage = new[] { 9, 9 }, FireRate = 1, Range = new[] { 3f, 3f }, Speed = 2 } },
+            });
+            var random = new RandomGenerator();
+            var army = new ArmyData();
+            var actions = new ArmyActionsManager(army);
+            var grid = new GridManager();
+            var mines = new MineManager(InertView.Of<IAttackBuildingManagerView>(), actions);
+            var buildings = new CombatBuildingManager(InertView.Of<IAttackBuildingManagerView>(), null, grid, mines, null);
+            var squadData = new SquadData();
+            var squad = new SquadManager(InertView.Of<ISquadView>(), InertView.Of<IArmySpawner>(), new InitialBoostCalculator(), Guid.NewGuid(), squadData, new SquadControl(InertView.Of<ISquadView>(), squadData, buildings, army));
+            army.Deployed.Add(squad);
+            var unit = new UnitFactory(new ProjectileManager(actions), grid, buildings, actions, mines, random)
+                .Create(InertView.Of<IUnitView>(), squad, new UnitCommon { Id = Guid.NewGuid(), Type = (byte) UnitType.BasicSoldierBot, Level = 1 });
+            squadData.Units.Add(unit);
+            unit.Initialize(new InitialBoostCalculator());
+            unit.UnitDeploy.SetStartingPosition(new FVector(2, 0));
+            unit.UnitDeploy.Initialize(new FVector(2, 0), new FVector(2, 0));
+            unit.UnitDeploy.OnUpdate(new FInt(0.02f));
+
+            var model = new BuildingModel(new BuildingCommon { Id = Guid.NewGuid(), Type = (byte) BuildingType.Corroder, Level = 1 });
+            var corroder = new DefenceBuilding(InertView.Of<IBuildingView>(), model, new BuildingHealth(InertView.Of<IBuildingHealthView>(), model), actions,
+                new CorroderShoot(InertView.Of<ICorroderShootView>(), new ProjectileManager(actions), model, actions, null, random), new Shield(InertView.Of<IShieldView>(), model), random);
+            corroder.Initialize(new InitialBoostCalculator(new PlayerAttackStartCommon { DefenceBoostLevels = new[] { 1 } }));
+            for (var i = 0; i < 100 && unit.Health.CurrentHealth == 100; i++)
+                corroder.OnUpdate(new FInt(0.1f));
+            Assert.Equal(55, unit.Health.CurrentHealth);
         }
 
         // A corrosion that always takes hold, 10 damage a second for 3 seconds, on a unit of 100.

@@ -33,7 +33,7 @@ namespace Combat
                 var success = CheckIfSuccess();
                 if (success)
                 {
-                    unit.TakeHitFromCorrosion(BuildingModel.Damage, BuildingModel.OvertimeDamageDurationSeconds, BuildingModel.OvertimeDamageInterval, BuildingModel.OvertimeDamage, BuildingModel.CorrosionFromHitChancePercentage);
+                    unit.TakeHitFromCorrosion(Damage, BuildingModel.OvertimeDamageDurationSeconds, BuildingModel.OvertimeDamageInterval, BuildingModel.OvertimeDamage, BuildingModel.CorrosionFromHitChancePercentage);
                 }
             }
         }
