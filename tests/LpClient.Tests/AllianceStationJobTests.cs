@@ -87,6 +87,35 @@ namespace LpClient.Tests
             Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
         }
 
+        // The leader of a new alliance founds a booster station and opens its donation panel;
+        // another member's contribution of exo to the alliance's warp gate arrives on the
+        // alliance's channel, then one to the booster station: the panel's station keeps the
+        // server's progress through the first and gains a single donation of exo from the second.
+        [Fact]
+        public void AnotherMembersDonationsReachTheirOwnStation()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            LeaveAlliance();
+            var allianceId = OwnAlliance();
+            AllianceStationCommon station = null;
+            Events.Fire(new AllianceCreateStationEvent { AllianceStationType = AllianceStationType.BoosterStation, SlotIndex = ExampleStart.Server.State.Player.GalaxySlotNumber + 1, CallBack = (ok, galaxyObject, created) => station = created });
+            Assert.True(ExampleStart.TickUntil(() => station != null, 150));
+            var panel = DonationPanel(station.Id);
+            Action<AllianceStationCommon> contributed = to => PusherClient.PusherBroker.Publish(Common.Logic.PusherChannelResolver.GetAllianceChatChannelName(allianceId), "alliance:station_contributed",
+                MiniJSON.Json.Serialize(new System.Collections.Generic.Dictionary<string, object> { { "PlayerId", PlayerStateBuilder.LyraId.ToString() }, { "Name", "Lyra" }, { "StationType", to.SubType }, { "StationId", to.Id.ToString() }, { "Value", (int)CurrencyType.Exo } }));
+            contributed(Stations(allianceId).Single(s => s.SubType == (int)AllianceStationType.Warpgate));
+            SameStation(allianceId, station.Id);
+            contributed(station);
+            ExampleStart.Tick(5);
+            var client = ClientCache.AllianceCache.OwnAllianceData.GetStationById(station.Id);
+            Assert.Equal((0, 0, UIRevamped.StationUpgrade.DonationController.Instance.GetCurrentDonationLogic().GetSingleContributionCostForType(CurrencyType.Exo), 0), (client.PlasticContributed, client.AlloyContributed, client.ExoContributed, client.Level));
+            panel.gameObject.SetActive(false);
+            GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
+            LeaveAlliance();
+        }
+
         // A station of the own alliance as the server holds it, which the client's cache holds the
         // same.
         static AllianceStationCommon SameStation(Guid allianceId, Guid stationId)

@@ -133,12 +133,13 @@ namespace LpClient.UIRevamped.StationUpgrade
             {
                 amount = GetCurrentDonationLogic().GetSingleContributionCostForType(type);
             }
-            // The progress always grows by one full single cost, whatever was actually paid.
-            GetCurrentDonationLogic().IncreaseContributed(type, GetCurrentDonationLogic().GetSingleContributionCostForType(type));
+            // An own contribution grows the progress by one full single cost, whatever was actually
+            // paid. Another member's contribution was already added by ExternalDonate.
+            if (externalDonate == false) GetCurrentDonationLogic().IncreaseContributed(type, GetCurrentDonationLogic().GetSingleContributionCostForType(type));
 
 
-            // Contributions arriving from the push channel only update progress. They never fire a
-            // server event or touch this player's resources.
+            // Contributions arriving from the push channel never fire a server event or touch this
+            // player's resources.
             if (externalDonate == false)
             {
 
@@ -163,18 +164,17 @@ namespace LpClient.UIRevamped.StationUpgrade
             CheckDonationCompleted();
         }
 
-        private void ExternalDonate(int value, string msg)
+        private void ExternalDonate(Guid stationId, int value, string msg)
         {
-            if (CurrentSelected == null || !_donationLogics.ContainsKey(CurrentSelected.TargetId))
+            if (CurrentSelected == null || CurrentSelected.TargetId != stationId || !_donationLogics.ContainsKey(CurrentSelected.TargetId))
             {
                 return;
             }
             CurrencyType type = GetCurrentDonationLogic().ConvertToCurrencyType(value);
 
-            OnExternalDonation.Invoke(type, msg);
-
             var resourceDonationValue = GetCurrentDonationLogic().GetSingleContributionCostForType(type);
             GetCurrentDonationLogic().IncreaseContributed(type, resourceDonationValue);
+            OnExternalDonation.Invoke(type, msg);
             CheckDonationCompleted();
         }
 
@@ -295,7 +295,7 @@ namespace LpClient.UIRevamped.StationUpgrade
             // are skipped so they are not counted twice.
             if (pushMessage.PlayerId != ClientCache.OwnPlayer.Id)
             {
-                ExternalDonate(pushMessage.Value, pushMessage.Message);
+                ExternalDonate(pushMessage.StationId, pushMessage.Value, pushMessage.Message);
             }
         }
     }
