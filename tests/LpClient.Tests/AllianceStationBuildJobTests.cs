@@ -92,6 +92,47 @@ namespace LpClient.Tests
             LeaveAlliance();
         }
 
+        // The leader of a new alliance founds a trading post from the build mode where the next
+        // alliance level allows a second one: with slots for more stations still free, the build
+        // menu's trading post offers no build and names that level.
+        [Fact]
+        public void TheBuildMenuNamesTheLevelForAnotherStationOfItsType()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var buildMode = MapAllianceBuildModeManager.Instance;
+            var constant = Common.Constants.Conf.Instance.GetStationConstant(AllianceStationType.TradingPost);
+            var limits = constant.QuantityLevelLimit;
+            LeaveAlliance();
+            OwnAlliance();
+            var level = ClientCache.AllianceCache.OwnAllianceData.Alliance.Level;
+            constant.QuantityLevelLimit = limits.Select((limit, i) => i > level ? limit + 1 : limit).ToArray();
+            try
+            {
+                EnterBuildMode();
+                Pick("Trading post");
+                var placing = buildMode.CurrentPlacingObject;
+                ExampleStart.Tick(2);
+                EventDelegate.Execute(buildMode.StationBuildConfirmButton.onClick);
+                Assert.True(ExampleStart.TickUntil(() => placing.Data.TargetId != Guid.Empty, 150), "the station was not founded");
+                EventDelegate.Execute(buildMode.BuildStationButton.onClick);
+                ExampleStart.Tick(2);
+                var menu = BuildStationMenuDisplayer.Instance;
+                var entry = Enumerable.Range(0, BuildStationMenuDisplayer.Tab1Types.Length).Select(i => (BuildStationMenuEntry)menu.Tab1.GetEntry(i)).Single(e => e.NameLabel.text == "Trading post");
+                Assert.True(menu.Tab1.GetAllEntries().Cast<BuildStationMenuEntry>().Any(e => e.BuildSelectButton.isEnabled), "no slot left");
+                Assert.False(entry.BuildSelectButton.isEnabled);
+                Assert.Equal("Alliance level " + (level + 1) + " builds more stations", entry.AllianceLevelRequiredUpgrade.text);
+                menu.gameObject.SetActive(false);
+                ExitBuildMode();
+            }
+            finally
+            {
+                constant.QuantityLevelLimit = limits;
+            }
+            Assert.True(exceptions == _start.Exceptions.Count, string.Join(" | ", _start.Exceptions.Skip(exceptions).Select(x => x.ToString().Substring(0, Math.Min(900, x.ToString().Length)))));
+            LeaveAlliance();
+        }
+
         static void EnterBuildMode()
         {
             var buildMode = MapAllianceBuildModeManager.Instance;

@@ -87,9 +87,10 @@ namespace LpClient.UIRevamped.BuildStationMenu {
 
         private void ShowAllianceUpgradeLevelRequired() {
             string message = LocalizationManager.Instance.UITexts.AllianceLevelRequireToUnlockMoreTotalStation;
-            // Replaces the "Level" placeholder in the localized text with the required level.
+            // Replaces the "Level" placeholder in the localized text with the required level: with a
+            // slot free, the level that raises this type's limit, else the one that adds slots.
             message = StringLogic.ProcessConstantString(message, new Dictionary<string, string>() {
-                {"Level", "" + _data.AllianceLevelRequiredForMoreTotalStations}
+                {"Level", "" + (_data.CurrentTotalStations < _data.CurrentTotalStationsLimit ? _data.AllianceLevelRequiredForMoreStations : _data.AllianceLevelRequiredForMoreTotalStations)}
             });
             AllianceLevelRequiredUpgrade.text = message;
             AllianceLevelRequiredUpgrade.SetState(true);
