@@ -188,6 +188,83 @@ namespace LpClient.Tests
             }
         }
 
+        // The FFA event, once ended with two participants, shows in its info window as its final
+        // chest the chest that its track shows reached at two (its chests need 0, 1 and 2): the
+        // last one.
+        [Fact]
+        public void AnEndedEventsInfoWindowShowsTheLastChestItsParticipantsReached()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var ffa = ExampleStart.Server.FfaEvent;
+            var shape = (GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape)GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter.Instance.GetShapeShifter(CommonData.TypeEnums.GalaxyObjectType.Event);
+            var radar = AddRadar();
+            var cache = ClientCache.EventCache.GetEventDataCache(ffa.EventId);
+            var areaId = new Common.Logic.ClusterLogicInstance().GetReservedAreaTable(ClientCache.OwnPlayer.ClusterId)[CommonData.TypeEnums.AreaType.Event][0];
+            CommonData.EntityCommons.SharedEventParticipantCommon[] participants = null;
+            CommonData.EntityCommons.EventCommon held = null;
+            UIRevamped.EventInfo.EventInfoDisplayerRevamped window = null;
+            Func<UIRevamped.EventInfo.EventInfoDisplayerRevamped> shown = () => UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.EventInfoDisplayerRevamped>().FirstOrDefault(w => w.gameObject != shape.EventInfoContainer && w.gameObject.activeInHierarchy);
+            // Won by the attack's job already, the event runs again meanwhile, on both sides and on
+            // the map (its area read again).
+            var won = ffa.IsDone;
+            var endTime = ffa.EndTime;
+            Action<bool, DateTime> standing = (done, end) =>
+            {
+                ffa.IsDone = done;
+                ffa.EndTime = end;
+                var read = false;
+                cache.ForceGetEventCommon(e => read = true);
+                Assert.True(ExampleStart.TickUntil(() => read, 150), "the event was not read again");
+                GalaxyMap.Manager.MapSystem.MapManager.Instance.AreaHandler.RecycleArea(ClientCache.OwnPlayer.ClusterId, areaId);
+            };
+            try
+            {
+                if (won)
+                {
+                    standing(false, DateTime.UtcNow.AddDays(1));
+                }
+                var target = BattleJobTests.InArea(ClientCache.OwnPlayer.ClusterId, areaId, o => o.Data.TargetId == ffa.EventId && o.gameObject.activeSelf);
+                GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.Select(target.transform);
+                ExampleStart.Tick(2);
+                UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapInfoButton>().OnClick();
+                Assert.True(ExampleStart.TickUntil(() => (window = shown()) != null && window.ParticipantEntries.transform.childCount > 0, 150), "the info window did not show the participants");
+                held = cache.GetPotentiallyStale();
+                cache.GetSharedParticipants(s => participants = s);
+                UnityEngine.Object.Destroy(window.gameObject);
+                ExampleStart.Tick(2);
+
+                // The event ended with two of its participants.
+                cache.SetEvent(new CommonData.EntityCommons.EventCommon { EventId = ffa.EventId, ContentId = ffa.ContentId, StartTime = ffa.StartTime, EndTime = ffa.StartTime, EventType = ffa.EventType, EventSubType = ffa.EventSubType, IsDone = true, IsWon = true },
+                    participants.Take(2).ToArray(), cache.Status);
+                UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapInfoButton>().OnClick();
+                Assert.True(ExampleStart.TickUntil(() => (window = shown()) != null && window.EventEndedRewardsContainer.activeSelf, 150), "the info window did not show the event ended");
+                Assert.False(window.EventOnGoingRewardsContainer.activeSelf);
+                Assert.Equal(CommonData.TypeEnums.ChestType.EventUnique, window.EventFinalChestReward.ChestIcon.CurrentType);
+                Assert.True(window.EventFinalChestReward.CurrentChestEffect.gameObject.activeSelf);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                if (participants != null)
+                {
+                    cache.SetEvent(held, participants, cache.Status);
+                }
+                if (window != null)
+                {
+                    UnityEngine.Object.Destroy(window.gameObject);
+                }
+                GalaxyMap.Manager.MapCameraHandler.MapTouchHandler.Instance.CancelSelecting();
+                if (won)
+                {
+                    standing(true, endTime);
+                }
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+                GalaxyMapStart.ReloadingTheMap(() => GameState.GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true));
+            }
+        }
+
         static UIRevamped.EventInfo.SharedEventParticipantEntry Participant(UIRevamped.EventInfo.EventInfoDisplayerRevamped window, string name)
         {
             return window.ParticipantEntries.GetComponentsInChildren<UIRevamped.EventInfo.SharedEventParticipantEntry>().FirstOrDefault(e => e.NameLabel.text == name);

@@ -113,13 +113,13 @@ namespace LpClient.UIRevamped
                                         var counter = 0;
                                         var finalIndex = 0;
 
-                                        // Thresholds add up. With needs of 5, 10 and 10, the tiers
-                                        // unlock at 5, 15 and 25 participants, and 16 participants
-                                        // picks index 1. Below the first threshold, index 0 is
-                                        // still used.
+                                        // Each threshold is an absolute participant count, as in
+                                        // the event's info window. With needs of 5, 10 and 20, 16
+                                        // participants pick index 1. Below the first threshold,
+                                        // index 0 is still used.
                                         for (var i = 0; i < chests.Length; i++)
                                         {
-                                            counter += chests[i].ParticipantCountNeeded;
+                                            counter = chests[i].ParticipantCountNeeded;
 
                                             if (participants >= counter)
                                             {

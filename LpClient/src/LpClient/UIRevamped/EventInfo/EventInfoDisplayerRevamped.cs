@@ -284,9 +284,9 @@ namespace LpClient.UIRevamped.EventInfo
             EventOnGoingRewardsContainer.SetActive(false);
             EventEndedRewardsContainer.SetActive(true);
 
-            // Chests are paid out cumulatively: each chest reached uses up its own threshold from
-            // the count. With thresholds 0, 30, 60 and 50 players, chest 0 leaves 50, chest 1
-            // leaves 20, and chest 2 is not reached.
+            // Each threshold is an absolute participant count, as in the ongoing view: the last
+            // chest whose threshold the count reaches is earned. With thresholds 0, 30, 60 and 50
+            // players, chest 1 is earned.
             var participantCount = _sharedEventParticipantCommons == null ? 0 : _sharedEventParticipantCommons.Length;
             var chestIndexEarned = -1;
 
@@ -296,7 +296,6 @@ namespace LpClient.UIRevamped.EventInfo
                 if (participantCount >= chestData.ParticipantCountNeeded)
                 {
                     chestIndexEarned = i;
-                    participantCount -= chestData.ParticipantCountNeeded;
                 }
             }
 
