@@ -88,6 +88,59 @@ namespace LpClient.Tests
             }
         }
 
+        // The big event, won meanwhile, stays in its area for its staying time; its info window
+        // shows it won, though its sub type holds no chests to show.
+        [Fact]
+        public void AnEndedBigEventsInfoWindowShowsItWon()
+        {
+            _start.AtGalaxyMap();
+            var exceptions = _start.Exceptions.Count;
+            var big = ExampleStart.Server.BigEvent;
+            var shape = (GalaxyMap.Objects.GalaxyObject.GalaxyObjectShapes.EventShape)GalaxyMap.Objects.GalaxyObject.ShapeShiftingSystem.GalaxyObjectShapeShifter.Instance.GetShapeShifter(CommonData.TypeEnums.GalaxyObjectType.Event);
+            var radar = EventJobTests.AddRadar();
+            var cache = ClientCache.EventCache.GetEventDataCache(big.Event.EventId);
+            var endTime = big.Event.EndTime;
+            UIRevamped.EventInfo.EventInfoDisplayerRevamped window = null;
+            // The server holds the event as it stands (won or running), and the client reads it again.
+            Action<bool, DateTime> standing = (won, end) =>
+            {
+                big.Event.IsDone = won;
+                big.Event.IsWon = won;
+                big.Event.EndTime = end;
+                var read = false;
+                cache.ForceGetEventCommon(e => read = true);
+                Assert.True(ExampleStart.TickUntil(() => read, 150), "the event was not read again");
+            };
+            try
+            {
+                var target = Drawn(big);
+                standing(true, DateTime.UtcNow);
+                MapTouchHandler.Instance.Select(target.transform);
+                ExampleStart.Tick(2);
+
+                UnityEngine.Object.FindObjectOfType<GalaxyMap.UI.MapInfoButton>().OnClick();
+
+                Assert.True(ExampleStart.TickUntil(() => (window = UnityEngine.Object.FindObjectsOfType<UIRevamped.EventInfo.EventInfoDisplayerRevamped>().FirstOrDefault(w => w.gameObject != shape.EventInfoContainer && w.gameObject.activeInHierarchy)) != null, 150), "the info window did not show");
+                ExampleStart.Tick(2);
+                Assert.True(window.EventWinContainer.gameObject.activeSelf);
+                Assert.False(window.EventLostContainer.gameObject.activeSelf);
+                Assert.Equal("Cluster", window.EventNameLabel.text);
+                Assert.Equal(exceptions, _start.Exceptions.Count);
+            }
+            finally
+            {
+                if (window != null)
+                {
+                    UnityEngine.Object.Destroy(window.gameObject);
+                }
+                MapTouchHandler.Instance.CancelSelecting();
+                standing(false, endTime);
+                ClientCache.OwnBuildings.Remove(radar);
+                _start.AtGalaxyMap();
+                GalaxyMapStart.ReloadingTheMap(() => GameStateManager.Instance.SwitchState(GameState.GameState.GalaxyMap, true));
+            }
+        }
+
         // In an alliance (nova, joined as its member, unless the player is in one), the alliance event
         // shows in its area; pressing view joins it, and its attack from the view wins it.
         [Fact]

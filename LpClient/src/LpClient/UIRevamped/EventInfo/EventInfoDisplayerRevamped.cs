@@ -281,6 +281,11 @@ namespace LpClient.UIRevamped.EventInfo
 
         private void DisplayEventFinalChestReward(EventChestConstant[] eventChests)
         {
+            if (eventChests == null)
+            {
+                return;
+            }
+
             EventOnGoingRewardsContainer.SetActive(false);
             EventEndedRewardsContainer.SetActive(true);
 
